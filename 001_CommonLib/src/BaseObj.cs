@@ -1,0 +1,54 @@
+using System;
+using System.Linq;
+using CommonLib.Json;
+
+namespace CommonLib
+{
+    [Serializable]
+    public class BaseObj
+    {
+        #region Member Variable
+        protected DATA_TYPE m_nDataType;
+        #endregion
+
+        #region Constructor
+        public BaseObj()
+        {
+        }
+
+        public BaseObj(DATA_TYPE nDataType)
+        {
+            m_nDataType = nDataType;
+        }
+        #endregion
+
+        #region Get/Set
+        public DATA_TYPE DataType
+        {
+            get { return m_nDataType; }
+        }
+
+        protected Guid m_ParentUuid;
+        [MessageDistributor(MessageType.All)]
+        public Guid ParentUuid
+        {
+            get { return m_ParentUuid; }
+            set { m_ParentUuid = value; }
+        }
+
+        protected Guid m_Uuid;
+        [MessageDistributor(MessageType.All)]
+        public Guid Uuid
+        {
+            get { return m_Uuid; }
+            set { m_Uuid = value; }
+        }
+
+        [MessageDistributor(MessageType.All)]
+        virtual public String TypeName
+        {
+            get { return GetType().Name; }
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,72 @@
+namespace DataManMS.Enumerations
+{
+    /// <summary>
+    /// The base type is long because flags go past bit 31. A cast to int drops every capability
+    /// from CAP_UNIT_CAMERA_DEWARPED upward.
+    /// </summary>
+    public enum  VNPE_UNIT_CAP : long {
+        CAP_UNIT_NONE			= 0x00000000,
+        CAP_UNIT_LIVE			= 0x00000001,
+        CAP_UNIT_SEARCH			= 0x00000002,
+        CAP_UNIT_SEARCH_DEVICE	= 0x00000004,
+        CAP_UNIT_LISTEN			= 0x00000008,
+        CAP_UNIT_TALK			= 0x00000010,
+        CAP_UNIT_PTZ			= 0x00000020,
+        CAP_UNIT_REPLAY			= 0x00000040,
+        CAP_UNIT_SW_UPLOAD		= 0x00000080,
+        CAP_UNIT_CFG_IMPORT		= 0x00000100,
+        CAP_UNIT_CFG_EXPORT		= 0x00000200,
+        CAP_UNIT_ALARM_OUT_CONTROL	= 0x00000400,
+        CAP_UNIT_TIMEZONE		= 0x00000800, 
+        CAP_UNIT_BACKUP			= 0x00001000,
+        CAP_UNIT_BACKUP_DEVICE	= 0x00002000,
+        CAP_UNIT_VIDEO_SETTING  = 0x00004000,
+        CAP_UNIT_IV     = 0x00008000,
+        CAP_UNIT_REC_STATUS = 0x00010000,
+        CAP_UNIT_REC_CONTROL = 0x00020000,
+        CAP_UNIT_PEOPLE_COUNT= 0x00040000,
+        CAP_UNIT_PANORAMA = 0x00080000,
+        CAP_UNIT_FACE_DETECION = 0x00100000,
+        CAP_UNIT_TRACKING = 0x00200000,
+        CAP_EXTERNAL_AUX = 0x00400000,
+        CAP_UNIT_POWER_RESTART = 0x00800000,
+        CAP_OVERLAP_TRACK_SEARCH = 0x01000000,
+        CAP_UNIT_IV_RULE = 0x02000000,
+        CAP_UNIT_GET_VIDEO_INFO_EX = 0x04000000,
+        CAP_UNIT_SET_VIDEO_INFO_EX = 0x08000000,
+        CAP_UNIT_ATC = 0x10000000,
+        CAP_UNIT_AUDIO_DETECTION = 0x20000000,
+        CAP_DAY_NIGHT = 0x40000000,
+        /// <summary>
+        /// 0x80000000 is bit 31. It fits here only because the enum is long.
+        /// </summary>
+        CAP_UNIT_FISHEYE = 0x80000000,
+        CAP_UNIT_CAMERA_DEWARPED = 0x100000000,
+        /// <summary>
+        /// Multiplying by 0x100000000 shifts the low value up 32 bits: 2 * 2^32 = 8589934592, which
+        /// is bit 33.
+        /// </summary>
+        CAP_GET_VIDEO_INFO_EX2 = 0x00000002 * 0x100000000,
+        CAP_FORENSIC_SEARCH = 0x00000004 * 0x100000000,
+        CAP_VIDEO_SUMMARY = 0x00000008 * 0x100000000,
+        CAP_EDGE_STORAGE_BACKUP = 0x00000010 * 0x100000000,  // 68719476736
+        CAP_MULTI_TALK = 0x00000020 * 0x100000000,
+        CAP_IMAGE_ENHANCEMENT = 0x00000040 * 0x100000000,
+        CAP_IMAGE_CAMERA = 0x00000080 * 0x100000000,
+        CAP_AUTOTRACKING = 0x00000100 * 0x100000000,
+        CAP_IMAGE_FOCUS = 0x00000200 * 0x100000000,
+        CAP_UNIT_DEFOG = 0x00000400 * 0x100000000,
+        CAP_BOOKMARK = 0x00000800 * 0x100000000,
+        CAP_UNIT_CFG_IMPORT_EXCLUDE_NETWORK = 0x00001000 * 0x100000000,
+        CAP_UNIT_CFG_IMPORT_EXCLUDE_NETWORK_SELECTABLE = 0x00002000 * 0x100000000,
+        CAP_VIDEO_SUMMARY_BUG_FIX = 0x00004000 * 0x100000000,
+        CAP_DEFOCUSED = 0x00008000 * 0x100000000,
+        /// <summary>
+        /// 0x00010000 * 0x100000000 (bit 48) is not assigned, so that bit matches no flag.
+        /// </summary>
+        CAP_DIGITAL_PTZ = 0x00020000 * 0x100000000,
+        CAP_MOTION_ROI = 0x00040000 * 0x100000000,
+        CAP_DIGITAL_PTZ_PROFILE = 0x00080000 * 0x100000000,
+        CAP_CONFIGURATION = 0x00100000 * 0x100000000
+    }
+}

@@ -1,0 +1,9 @@
+using CommonLib;
+
+namespace DllDataMan
+{
+    /// <summary>
+    /// Async request handler: takes and returns a RequestObj.
+    /// </summary>
+    public delegate RequestObj Dele_AsyncReq_PtzAuthorityFunc(RequestObj ReqObj);
+}

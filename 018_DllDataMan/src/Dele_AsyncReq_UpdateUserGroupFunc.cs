@@ -1,0 +1,10 @@
+using CommonLib;
+using CommonMessage.DataManageMessage;
+
+namespace DllDataMan
+{
+    /// <summary>
+    /// Async request handler: takes and returns a RequestObj.
+    /// </summary>
+    public delegate RequestObj Dele_AsyncReq_UpdateUserGroupFunc(RequestObj ReqObj);
+}

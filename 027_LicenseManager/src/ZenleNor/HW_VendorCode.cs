@@ -1,0 +1,21 @@
+using System.Text;
+
+namespace LicenseManager.ZenleNor
+{
+	/// <summary>
+	/// Holds the hardware-key vendor code as text and as system-default-encoded bytes, for Sentinel
+	/// HASP calls.
+	/// </summary>
+	public class HW_VendorCode
+	{
+		private const string vendorCodeString = "<HW_VENDOR_CODE>";
+		public static byte[] Code
+		{
+			get { return System.Text.Encoding.Default.GetBytes(vendorCodeString); }
+		}
+		public static string CodeToString
+		{
+			get { return vendorCodeString; }
+		}
+	}
+}

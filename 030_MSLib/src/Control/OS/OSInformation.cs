@@ -1,0 +1,6 @@
+namespace MSLib.Control.OS
+{
+    internal class OSInformation
+    {
+    }
+}

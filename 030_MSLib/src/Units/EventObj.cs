@@ -1,0 +1,41 @@
+using System;
+using System.Collections.Generic;
+
+namespace MSLib.Units
+{
+    // Event Information(client->master)
+    [Serializable]
+    public class EventObj : BaseObj
+    {
+        public EVENT_TYPE m_nCommand;   // (private) command - constructor
+        public SUB_EVENT_TYPE m_nSubCommand;   // (protected) sub command - SetSubCommand
+        public DateTime m_tEvent;       // (private) event time - constructor
+        public int m_nParam;            // (private) param - constructor
+        public int m_nParam2;           // (private) param2 - constructor
+        public uint m_nUID;             // (private) user id - SetUID()
+        public string m_strLogMsg;      // (private) log message - SetLogMsg()
+        public List<BaseObj> m_lstData; // (protected) data - SetFrameInfo()
+        public UInt16 m_lSessionID;     // (private) session id - SetSessionID()
+
+        public EventObj()
+        {
+            m_nCommand = EVENT_TYPE.NONE;
+            m_nUID = 0;
+            m_strLogMsg = null;
+            m_nBaseType = BASE_OBJ_TYPE.EVENT;
+            m_tEvent = DateTime.UtcNow;
+
+            m_lstData = new List<BaseObj>();
+        }
+
+        ~EventObj()
+        {
+            m_lstData = null;
+        }
+
+        public EventObj Copy()
+        {
+            return ((EventObj)base.MemberwiseClone());
+        }
+    }
+}

@@ -1,0 +1,49 @@
+using System;
+using System.Collections.Generic;
+
+namespace MSLib.Units
+{
+    // Media Information
+    [Serializable]
+    public class MediaObj : BaseObj
+    {
+        public uint m_nMediaID;         // (private) serial number - constructor
+        public uint m_nUID;             // (private) user id - SetIDInfo()
+        public byte[] m_aOID;           // (private) object id - SetIDInfo()	
+        public STREAM_TYPE m_nStreamType;       // (private) stream type - constructor
+        public MEDIA_TYPE m_nMediaType;         // (private) media type - constructor
+        public FRAME_TYPE m_nFrameType;         // (private) frame type - constructor
+        public CLIENT_PROTOCOL_TYPE m_nPtclType;     // (private) protocol type - SetIDInfo()
+        public bool m_bUseGOP;                  // (private) use iframe - constructor
+        public bool m_bCovert;                  // (private) covert type - constructor
+        public List<byte[]> m_lstFrameData;     // (private) frame array - SetStream
+
+        public MediaObj()
+        {
+            m_nMediaID = 0;
+            m_nUID = 0;
+            m_nStreamType = STREAM_TYPE.NONE;
+            m_nMediaType = MEDIA_TYPE.NONE;
+            m_nFrameType = FRAME_TYPE.NONE;
+            m_nPtclType = CLIENT_PROTOCOL_TYPE.TCP;
+            m_bUseGOP = false;
+            m_bCovert = false;
+
+            m_nBaseType = BASE_OBJ_TYPE.MEDIA;
+
+            m_aOID = new byte[10];
+            m_lstFrameData = new List<byte[]>();
+        }
+
+        ~MediaObj()
+        {
+            m_aOID = null;
+            m_lstFrameData = null;
+        }
+
+        public MediaObj Copy()
+        {
+            return (MediaObj)MemberwiseClone();
+        }
+    }
+}

@@ -1,0 +1,51 @@
+using System;
+
+namespace ElvoVio.Units
+{
+	// 로그
+	[Serializable]
+	public class Log : BaseObj
+	{
+		public uint			m_nLogID;	// 로그 번호
+		public LOG_TYPE		m_nType;	// 로그 이벤트
+		public DateTime		m_nTime;	// 시간, UTC 사용
+		public DateTime		m_nStartTime;	// 시간, UTC 사용
+		public DateTime		m_nEndTime;	// 시간, UTC 사용
+		public string		m_strUser;	// 사용자 ID
+		public string		m_strWhat;	// 문제의 대상
+		public string		m_strBefore;	// 문제의 이전값
+		public string		m_strAfter;	// 문제 이후값
+		public string		m_strDescription;	// 설명값
+	
+		/// <summary>
+		/// Each UtcNow call reads the clock again, so the three times can differ by a few ticks.
+		/// </summary>
+		public Log()
+		{
+			m_nLogID = 0;
+
+			// 로그 이벤트
+			m_nType = LOG_TYPE.NONE;
+			
+			// 시간, UTC 사용
+			m_nTime = DateTime.UtcNow;
+			m_nStartTime = DateTime.UtcNow;
+			m_nEndTime = DateTime.UtcNow;
+			
+			// 사용자 ID
+			m_strUser = "";
+			
+			// 문제의 대상
+			m_strWhat = "";
+			
+			// 문제의 이전값
+			m_strBefore = "";
+			
+			// 문제 이후값
+			m_strAfter = "";
+			
+			// 설명값
+			m_strDescription = "";
+		}
+	};	
+}

@@ -1,0 +1,196 @@
+using System;
+using System.IO.Pipes;
+using System.Threading;
+using System.Collections.Generic;
+
+namespace PipeLibrary
+{
+    public class SolralixPipe
+    {
+        
+        private  volatile bool IsRun = true;
+        public delegate void ByteHandler(byte[] array);
+        private ByteHandler OnReceiveEvent;
+        public event ByteHandler OnReceive
+        {
+            add
+            {
+                ByteHandler temp = OnReceiveEvent;               // Local copy
+                ByteHandler comparand;                        // Another local copy
+                do
+                {
+                    comparand = temp;
+                    ByteHandler source = (ByteHandler)System.Delegate.Combine(comparand, value);                 // Current add to overall event
+                temp = Interlocked.CompareExchange(ref OnReceiveEvent, source, comparand); // Update with thread safety
+                }
+                while (temp != comparand);                          // Check if the event is the same as the one 
+                                                                    // you're trying to change. Loops if it was modified
+                                                                    // in some other thread
+            }
+            remove
+            {
+                ByteHandler temp = OnReceiveEvent;               // Local copy
+                ByteHandler comparand;                        // Another local copy
+                do
+                {
+                    comparand = temp;
+                    ByteHandler source = (ByteHandler)System.Delegate.Remove(comparand, value);           // Current remove from overall event
+                    temp = Interlocked.CompareExchange(ref OnReceiveEvent, source, comparand); // Update with thread safety
+                }
+                while (temp != comparand);                          // Check if the event is the same as the one 
+                                                                    // you're trying to change. Loops if it was modified
+                                                                    // in some other thread
+            }
+        }
+
+        public SolralixPipe(string name,bool IsServiceReceive = false, int maxTreadCount = 10)
+        {
+            Name = name;
+            MaxTreadCount = maxTreadCount;
+            if(!IsServiceReceive ) ThreadPool.QueueUserWorkItem(Receive);
+            else ThreadPool.QueueUserWorkItem(ServiceReceive);
+        }
+        public string Name { get; private set; }
+        public int MaxTreadCount { get; private set; }
+        public void Dispose(string name)
+        {
+            IsRun = false;
+            Send(name, null);
+        }
+        public void Dispose()
+        {
+            IsRun = false;
+            Send(Name,null);
+        }
+
+        private void Receive(object data)
+        {
+            while (IsRun)
+            {
+                NamedPipeServerStream obj = null;
+                try
+                {
+                    obj = new NamedPipeServerStream(Name, PipeDirection.InOut, MaxTreadCount, PipeTransmissionMode.Byte, PipeOptions.WriteThrough);
+
+                    obj.WaitForConnection();
+                    byte[] array = obj.Read();
+
+                    if (OnReceiveEvent != null && array != null)
+                    {
+                        OnReceiveEvent(array);
+                    }
+
+                    obj.Close();
+                }catch(Exception)
+                {
+                    Thread.Sleep(5000);
+                }
+            }
+        }
+
+        private void ServiceReceive(object data)
+        {
+            PipeAccessRule rule = new PipeAccessRule("Users", PipeAccessRights.ReadWrite, System.Security.AccessControl.AccessControlType.Allow);
+            PipeSecurity pipesecurity = new PipeSecurity();
+            pipesecurity.AddAccessRule(rule);
+
+            while (IsRun)
+            {
+                try
+                {
+                    NamedPipeServerStream obj = new NamedPipeServerStream(Name, PipeDirection.InOut, MaxTreadCount, PipeTransmissionMode.Byte, PipeOptions.None, 4028, 4028, pipesecurity);
+                    obj.WaitForConnection();
+                    
+                    byte[] array = obj.Read();
+
+                    if (OnReceiveEvent != null && array != null)
+                    {
+                        OnReceiveEvent(array);
+                    }
+
+                    obj.Close();
+                }catch(Exception)
+                {
+                }
+            }
+        }
+
+        public static PipeErrCode Send(string name,byte[] buf)
+        {
+            using (NamedPipeClientStream obj = new NamedPipeClientStream(".", name, PipeDirection.InOut, PipeOptions.None, System.Security.Principal.TokenImpersonationLevel.Anonymous))
+            {
+                try
+                {
+                    obj.Connect(0);
+                    if (obj.IsConnected)
+                    {
+                        obj.Write(buf);
+                        obj.Close();
+                        return PipeErrCode.Success;
+                    }
+                    else
+                    {
+                        obj.Close();
+                        return PipeErrCode.NotConnect;
+                    }
+                }
+                catch(UnauthorizedAccessException)
+                {
+                    obj.Close();
+                    return PipeErrCode.UnauthorizedAccessException;
+                }
+                catch(TimeoutException)
+                {
+                    obj.Close();
+                    return PipeErrCode.TimeoutException;
+                }
+                catch (Exception)
+                {
+                    obj.Close();
+                    return PipeErrCode.Exception;
+                }
+            }
+        }
+
+
+        public static PipeErrCode MediaSend(string name, byte[] buf)
+        {
+            using (NamedPipeClientStream obj = new NamedPipeClientStream(".", name, PipeDirection.InOut , PipeOptions.None,System.Security.Principal.TokenImpersonationLevel.Anonymous))
+            {
+                try
+                {
+
+                    obj.Connect();
+
+                    if (obj.IsConnected)
+                    {
+                        obj.Write(buf);
+                        obj.Close();
+                        
+                        return PipeErrCode.Success;
+                    }
+                    else
+                    {
+                        obj.Close();
+                        return PipeErrCode.NotConnect;
+                    }
+                }
+                catch (UnauthorizedAccessException)
+                {
+                    obj.Close();
+                    return PipeErrCode.UnauthorizedAccessException;
+                }
+                catch (TimeoutException)
+                {
+                    obj.Close();
+                    return PipeErrCode.TimeoutException;
+                }
+                catch (Exception)
+                {
+                    obj.Close();
+                    return PipeErrCode.Exception;
+                }
+            }
+        }
+    }
+}

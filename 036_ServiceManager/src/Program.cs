@@ -1,0 +1,32 @@
+using System;
+using System.Diagnostics;
+using System.Windows.Forms;
+
+namespace ServiceManager
+{
+    static class Program
+    {
+        /// <summary>
+        /// 해당 응용 프로그램의 주 진입점입니다.
+        /// </summary>
+        [STAThread]
+        static void Main()
+        {
+            // The count includes this process itself, so two or more means another instance is
+            // already running and this one exits without showing anything.
+            Process[] processes = Process.GetProcessesByName("SVMManager");
+
+            // 이미 실행 중인 경우
+            if (processes.Length >= 2)
+            {
+                // 이미 실행 중이므로 걍 종료.
+                Application.Exit();
+            }
+            else
+            {
+                // 아무 것도 표시되지 않는다
+                MainApp app = MainApp.StartUIThread();
+            }
+        }
+    }
+}

@@ -1,0 +1,167 @@
+namespace LannoRia
+{
+    using System;
+    using System.Drawing;
+    using System.Threading;
+    using System.Windows.Forms;
+
+    /// <summary>
+    /// Hosts one CustomSlide child and re-raises its down, move and up events under its own event
+    /// names.
+    /// </summary>
+    public class CustomSliderEx : Control
+    {
+        private OnSliderDown sliderDown;
+        private OnSliderMove sliderMove;
+        private OnSliderUP sliderUP;
+        private CustomSlide customSlide;
+        public int MaxValue = 10;
+        public int SlideValue;
+
+        public event OnSliderDown SliderDown
+        {
+            add
+            {
+                OnSliderDown handler = this.sliderDown;
+                OnSliderDown d;
+                // Lock-free subscribe: if another thread swapped the delegate between the read and
+                // the CompareExchange, the loop retries with the newer list so no handler is lost.
+                do
+                {
+                    d = handler;
+                    OnSliderDown value2 = (OnSliderDown) Delegate.Combine(d, value);
+                    handler = Interlocked.CompareExchange<OnSliderDown>(ref this.sliderDown, value2, d);
+                }
+                while (handler != d);
+            }
+            remove
+            {
+                OnSliderDown handler = this.sliderDown;
+                OnSliderDown d;
+                // Same retry loop as add, so a concurrent add or remove is never overwritten.
+                do
+                {
+                    d = handler;
+                    OnSliderDown value2 = (OnSliderDown) Delegate.Remove(d, value);
+                    handler = Interlocked.CompareExchange<OnSliderDown>(ref this.sliderDown, value2, d);
+                }
+                while (handler != d);
+            }
+        }
+
+        public event OnSliderMove SliderMove
+        {
+            add
+            {
+                OnSliderMove handler = this.sliderMove;
+                OnSliderMove d;
+                do
+                {
+                    d = handler;
+                    OnSliderMove value2 = (OnSliderMove) Delegate.Combine(d, value);
+                    handler = Interlocked.CompareExchange<OnSliderMove>(ref this.sliderMove, value2, d);
+                }
+                while (handler != d);
+            }
+            remove
+            {
+                OnSliderMove handler = this.sliderMove;
+                OnSliderMove d;
+                do
+                {
+                    d = handler;
+                    OnSliderMove value2 = (OnSliderMove) Delegate.Remove(d, value);
+                    handler = Interlocked.CompareExchange<OnSliderMove>(ref this.sliderMove, value2, d);
+                }
+                while (handler != d);
+            }
+        }
+
+        public event OnSliderUP SliderUP
+        {
+            add
+            {
+                OnSliderUP handler = this.sliderUP;
+                OnSliderUP d;
+                do
+                {
+                    d = handler;
+                    OnSliderUP value2 = (OnSliderUP) Delegate.Combine(d, value);
+                    handler = Interlocked.CompareExchange<OnSliderUP>(ref this.sliderUP, value2, d);
+                }
+                while (handler != d);
+            }
+            remove
+            {
+                OnSliderUP handler = this.sliderUP;
+                OnSliderUP d;
+                do
+                {
+                    d = handler;
+                    OnSliderUP value2 = (OnSliderUP) Delegate.Remove(d, value);
+                    handler = Interlocked.CompareExchange<OnSliderUP>(ref this.sliderUP, value2, d);
+                }
+                while (handler != d);
+            }
+        }
+
+        /// <summary>
+        /// Write-only; the text is stored on the inner CustomSlide, not here.
+        /// </summary>
+        public string ToolTipText
+        {
+            set
+            {
+                this.customSlide.ToolTipText = value;
+            }
+        }
+
+        public CustomSliderEx()
+        {
+            base.Size = new Size(120, 26);
+            this.BackColor = Color.FromArgb(0x2d, 0x2d, 0x2d);
+            // The child needs this control as its owner, and must exist before its size can be
+            // used to centre it.
+            this.customSlide = new CustomSlide(this);
+            // Centres the child once at construction; later size changes of this control do not
+            // move it.
+            this.customSlide.Location = new Point((base.Width - this.customSlide.Width) / 2, (base.Height - this.customSlide.Height) / 2);
+            base.Controls.Add(this.customSlide);
+            this.customSlide.SliderDown += new CustomSlide.OnSliderDown(this.customSlide_SliderDown);
+            this.customSlide.SliderMove += new CustomSlide.OnSliderMove(this.customSlide_SliderMove);
+            this.customSlide.SliderUP += new CustomSlide.OnSliderUP(this.customSlide_SliderUP);
+            base.EnabledChanged += new EventHandler(this.CustomSliderEx_EnabledChanged);
+        }
+
+        private void CustomSliderEx_EnabledChanged(object sender, EventArgs e)
+        {
+            // Lets the child react to the parent's Enabled state.
+            this.customSlide.CheckEnable();
+        }
+
+        private void customSlide_SliderDown(object Sender, int value)
+        {
+            // Invoked without a null check, so a slide event with no SliderDown subscriber throws
+            // NullReferenceException.
+            this.sliderDown(Sender, value);
+        }
+
+        private void customSlide_SliderMove(object Sender, int value)
+        {
+            // Same as SliderDown: needs at least one SliderMove subscriber.
+            this.sliderMove(Sender, value);
+        }
+
+        private void customSlide_SliderUP(object Sender, int value)
+        {
+            // Same as SliderDown: needs at least one SliderUP subscriber.
+            this.sliderUP(Sender, value);
+        }
+
+        public delegate void OnSliderDown(object Sender, int value);
+
+        public delegate void OnSliderMove(object Sender, int value);
+
+        public delegate void OnSliderUP(object Sender, int value);
+    }
+}
