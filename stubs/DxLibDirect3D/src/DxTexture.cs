@@ -18,6 +18,8 @@ namespace DxLibDirect3D
         {
             try
             {
+                // The callers build Windows paths; on Mono the backslashes are taken as separators.
+                if (!File.Exists(file)) file = file.Replace('\\', Path.DirectorySeparatorChar);
                 using (Image img = Image.FromFile(file))
                 {
                     Create(img.Width, img.Height, Format.A8R8G8B8);

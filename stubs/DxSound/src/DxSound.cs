@@ -3,7 +3,6 @@
 // nothing, and a capture buffer records silence. Positions do not move,
 // so no notification is ever signalled and the callers' waits time out as with a silent device.
 using System;
-using System.Threading;
 
 namespace DxSound
 {
