@@ -1,10 +1,8 @@
 using System.Windows.Forms;
 using System.ComponentModel;
 using System.Net.NetworkInformation;
-using hasp_net_windows;
 using LicenseManager.ZenleNor.Utility;
 using System.Xml.Serialization;
-using RSLMLangLib;
 
 namespace LicenseManager
 {

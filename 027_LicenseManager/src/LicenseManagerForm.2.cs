@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Management;
 using System.Windows.Forms;
-using hasp_net_csharp;
 using LMLangLib;
 using LicenseManager.ZenleNor;
 

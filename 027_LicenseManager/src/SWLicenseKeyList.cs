@@ -8,6 +8,7 @@ using System.Windows.Forms ;
 using System.Diagnostics;
 
 using LicenseManager.ZenleNor ;
+using LMLangLib;
 
 namespace LicenseManager
 {

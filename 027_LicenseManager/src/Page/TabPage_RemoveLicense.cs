@@ -1,0 +1,46 @@
+using System;
+using System.Threading;
+using System.Windows.Forms;
+using LMLangLib;
+
+namespace LicenseManager.Page
+{
+    /// <summary>
+    /// Licence removal page of the main form. It shows the removal text; the form asks it, on
+    /// closing, whether a removal is still running.
+    /// </summary>
+    public class TabPage_RemoveLicense : UserControl
+    {
+        private Thread _removeThread;
+        private System.Windows.Forms.Label lbDes1;
+
+        public TabPage_RemoveLicense()
+        {
+            InitializeComponent();
+            LoadTextList();
+        }
+
+        private void LoadTextList()
+        {
+            lbDes1.Text = SystemControl.GetText(StringID.IDS_LM_REMOVE_EXIST_KEY);
+        }
+
+        public bool IsActivating()
+        {
+            return _removeThread != null && _removeThread.IsAlive;
+        }
+
+        private void InitializeComponent()
+        {
+            this.lbDes1 = new System.Windows.Forms.Label();
+            this.SuspendLayout();
+            this.lbDes1.Location = new System.Drawing.Point(16, 38);
+            this.lbDes1.Name = "lbDes1";
+            this.lbDes1.Size = new System.Drawing.Size(610, 60);
+            this.Controls.Add(this.lbDes1);
+            this.Name = "TabPage_RemoveLicense";
+            this.Size = new System.Drawing.Size(642, 530);
+            this.ResumeLayout(false);
+        }
+    }
+}
