@@ -985,6 +985,7 @@ namespace LicenseManager.ZenleNor
 			catch (Exception ex)
 			{
 				Debug.WriteLine("[LM] can't read xml file. Error code = " + ex.Message);
+				bResult = false;
 			}
 			finally
 			{
