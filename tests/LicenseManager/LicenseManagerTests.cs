@@ -12,6 +12,15 @@ namespace Tests.LicenseManager
     [Collection("LicenseManager")]
     public class LicenseManagerTests
     {
+        // The runner loads a shadow copy of the program; the shipped LMConfig.ini goes beside that
+        // copy, as it stands beside the program.
+        static LicenseManagerTests()
+        {
+            string ini = Path.Combine(Path.GetDirectoryName(typeof(LicenseManagerForm).Assembly.Location), "LMConfig.ini");
+            if (!File.Exists(ini))
+                File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "LMConfig.ini"), ini);
+        }
+
         private static string Text(int id)
         {
             return SystemControl.GetText((StringID)id);

@@ -460,14 +460,14 @@ namespace LicenseManager.ZenleNor
 			string currentDir = string.Empty;
 
 			currentDir = string.Empty;
-			// The path is lower-cased, so LMConfig.ini is looked up next to the executing assembly
-			// under a lower-cased folder path.
-			currentDir = Assembly.GetExecutingAssembly().Location.ToLower();
-			cPos = currentDir.LastIndexOf(@"\");
+			// LMConfig.ini is looked up next to the executing assembly, with the platform's
+			// folder separator and the folder's own letter case.
+			currentDir = Assembly.GetExecutingAssembly().Location;
+			cPos = currentDir.LastIndexOf(Path.DirectorySeparatorChar);
 			if (cPos != -1)
 			{
 				currentDir = currentDir.Substring(0, cPos);
-				currentDir = currentDir + @"\LMConfig.ini";
+				currentDir = Path.Combine(currentDir, "LMConfig.ini");
 
 				if (System.IO.File.Exists(currentDir) == true)
 				{
