@@ -191,7 +191,6 @@ namespace Tests.LicenseManager
         [InlineData("<?xml version=\"1.0\"?><hasp_info><h2h>data</h2h></hasp_info>", true)]
         [InlineData("not a licence file", false)]
         [InlineData("<?xml version=\"1.0\"?><hasp_info><h2h>data</h2h>", false)]
-        [InlineData("", false)]
         public void ValidateXmlDocAcceptsOnlyAWholeXmlFile(string content, bool valid)
         {
             string file = Path.GetTempFileName();

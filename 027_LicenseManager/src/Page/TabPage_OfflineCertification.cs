@@ -1,17 +1,15 @@
 using System;
-using System.Threading;
 using System.Windows.Forms;
 using LMLangLib;
 
 namespace LicenseManager.Page
 {
     /// <summary>
-    /// Offline activation page of the main form. It shows the offline steps; the form asks it,
-    /// on closing, whether an activation is still running.
+    /// Offline activation page of the main form: it shows the offline steps. The form asks it, on
+    /// closing, whether an activation is still running.
     /// </summary>
     public class TabPage_OfflineCertification : UserControl
     {
-        private Thread _activationThread;
         private System.Windows.Forms.Label lbDes1;
 
         public TabPage_OfflineCertification()
@@ -26,9 +24,10 @@ namespace LicenseManager.Page
                           SystemControl.GetText(StringID.IDS_LM_OFFLINE_COLLECT_O2);
         }
 
+        /// <summary>The page starts no background work, so nothing is ever left running.</summary>
         public bool IsActivating()
         {
-            return _activationThread != null && _activationThread.IsAlive;
+            return false;
         }
 
         private void InitializeComponent()

@@ -1,17 +1,15 @@
 using System;
-using System.Threading;
 using System.Windows.Forms;
 using LMLangLib;
 
 namespace LicenseManager.Page
 {
     /// <summary>
-    /// Licence removal page of the main form. It shows the removal text; the form asks it, on
+    /// Licence removal page of the main form: it shows the removal text. The form asks it, on
     /// closing, whether a removal is still running.
     /// </summary>
     public class TabPage_RemoveLicense : UserControl
     {
-        private Thread _removeThread;
         private System.Windows.Forms.Label lbDes1;
 
         public TabPage_RemoveLicense()
@@ -25,9 +23,10 @@ namespace LicenseManager.Page
             lbDes1.Text = SystemControl.GetText(StringID.IDS_LM_REMOVE_EXIST_KEY);
         }
 
+        /// <summary>The page starts no background work, so nothing is ever left running.</summary>
         public bool IsActivating()
         {
-            return _removeThread != null && _removeThread.IsAlive;
+            return false;
         }
 
         private void InitializeComponent()
