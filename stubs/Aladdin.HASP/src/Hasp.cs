@@ -39,11 +39,6 @@ namespace Aladdin.HASP
             get { return new HaspFeature(0); }
         }
 
-        public int Feature
-        {
-            get { return feature; }
-        }
-
         public void SetOptions(FeatureOptions add, int remove)
         {
             options = (FeatureOptions)(((int)options & ~remove) | (int)add);
