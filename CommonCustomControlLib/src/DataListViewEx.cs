@@ -1,0 +1,144 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace CommonCustomControlLib
+{
+    /// <summary>
+    /// Read-mostly list on a DataGridView: columns are added with InsertTextBoxColumn and closed
+    /// with EndInsertColumn; rows are added with Insert. Each cell shows its value and keeps a Tag
+    /// (the given tag, or the value itself when no tags are given).
+    /// </summary>
+    public class DataListViewEx : DataGridView
+    {
+        public enum DATALISTVIEW_STYLE { STYLE_1 = 0 }
+
+        /// <summary>When true a click on a column header also reaches the cell-click handlers.</summary>
+        public bool m_bUseColumnHeaderMouseClick;
+
+        private bool _IsAbleSelect = true;
+
+        public DataListViewEx()
+        {
+            AllowUserToAddRows = false;
+            AllowUserToDeleteRows = false;
+            AllowUserToResizeRows = false;
+            RowHeadersVisible = false;
+            SelectionMode = DataGridViewSelectionMode.FullRowSelect;
+            MultiSelect = false;
+            ReadOnly = true;
+        }
+
+        public DATALISTVIEW_STYLE DataListViewStyle { get; set; }
+        /// <summary>When false a click on a row with an empty cell does not select it.</summary>
+        public bool AbleSelectEmptyCell { get; set; }
+        public bool IsAbleChoiceSelect { get; set; }
+
+        /// <summary>When false no row can be selected and the current selection is dropped.</summary>
+        public bool IsAbleSelect
+        {
+            get { return _IsAbleSelect; }
+            set { _IsAbleSelect = value; if (!value) ClearSelection(); }
+        }
+
+        public float FontSize
+        {
+            get { return Font.Size; }
+            set { Font = new Font(Font.FontFamily, value, Font.Style); }
+        }
+
+        public void InsertTextBoxColumn(string header, int width, bool readOnly)
+        {
+            DataGridViewTextBoxColumn column = new DataGridViewTextBoxColumn
+            {
+                HeaderText = header,
+                Name = header,
+                Width = width,
+                ReadOnly = readOnly,
+                SortMode = DataGridViewColumnSortMode.NotSortable
+            };
+            Columns.Add(column);
+        }
+
+        /// <summary>Closes the column set: the last column fills what width is left.</summary>
+        public void EndInsertColumn()
+        {
+            if (Columns.Count > 0)
+                Columns[Columns.Count - 1].AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
+        }
+
+        /// <summary>
+        /// Adds a row of values; tags (may be null) go into the cells' Tag, else each value does.
+        /// bAddLast appends the row; false puts it first.
+        /// </summary>
+        public int Insert(object[] values, object[] tags, bool bAddLast)
+        {
+            DataGridViewRow row = new DataGridViewRow();
+            row.CreateCells(this);
+            for (int i = 0; i < row.Cells.Count && i < values.Length; i++)
+            {
+                row.Cells[i].Value = values[i];
+                row.Cells[i].Tag = (tags != null && i < tags.Length) ? tags[i] : values[i];
+            }
+            int index = bAddLast ? Rows.Count : 0;
+            Rows.Insert(index, row);
+            if (!_IsAbleSelect) ClearSelection();
+            return index;
+        }
+
+        /// <summary>Removes every row; the columns stay.</summary>
+        public void Clear()
+        {
+            Rows.Clear();
+        }
+
+        public DataGridViewRow GetRowByIndex(int index)
+        {
+            return (index >= 0 && index < Rows.Count) ? Rows[index] : null;
+        }
+
+        /// <summary>The selected row, or null when none is.</summary>
+        public DataGridViewRow GetCurrentRow
+        {
+            get { return SelectedRows.Count > 0 ? SelectedRows[0] : CurrentRow; }
+        }
+
+        /// <summary>Selects the row at index and scrolls to it; -1 (or any index off the list) clears the selection.</summary>
+        public void SelectRow(int index)
+        {
+            ClearSelection();
+            if (index < 0 || index >= Rows.Count || !_IsAbleSelect) return;
+            Rows[index].Selected = true;
+            if (IsHandleCreated && Rows[index].Visible && Columns.Count > 0)
+            {
+                CurrentCell = Rows[index].Cells[0];
+                FirstDisplayedScrollingRowIndex = index;
+            }
+        }
+
+        public void AddCellMouseClickEventHandler(DataGridViewCellMouseEventHandler handler)
+        {
+            CellMouseClick += handler;
+        }
+
+        protected override void OnCellMouseClick(DataGridViewCellMouseEventArgs e)
+        {
+            if (e.RowIndex < 0 && !m_bUseColumnHeaderMouseClick) return;
+            if (e.RowIndex >= 0 && !AbleSelectEmptyCell && HasEmptyCell(Rows[e.RowIndex])) return;
+            base.OnCellMouseClick(e);
+        }
+
+        protected override void OnSelectionChanged(EventArgs e)
+        {
+            if (!_IsAbleSelect && SelectedRows.Count > 0) { ClearSelection(); return; }
+            base.OnSelectionChanged(e);
+        }
+
+        private static bool HasEmptyCell(DataGridViewRow row)
+        {
+            foreach (DataGridViewCell cell in row.Cells)
+                if (cell.Value == null || cell.Value.ToString().Length == 0) return true;
+            return false;
+        }
+    }
+}
