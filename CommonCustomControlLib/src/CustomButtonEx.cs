@@ -205,7 +205,7 @@ namespace CommonCustomControlLib
     {
         public event EventHandler BtnClick;
 
-        public new CustomTextButton.ButtonStyle Style { get; set; }
+        public new short Style { get; set; }
 
         protected override void OnClick(EventArgs e)
         {

@@ -62,16 +62,23 @@ namespace CommonCustomControlLib
             public const CustomButton.State STATE_NORMAL = CustomButton.State.Normal;
         }
 
-        public enum ButtonStyle { Flat = 0 }
+        /// <summary>
+        /// The text button's Style is a short (its designers write ((short)(0))): 0 is the flat
+        /// text look, -1 keeps whatever the caller set.
+        /// </summary>
+        public static class ButtonStyle
+        {
+            public const short Flat = 0;
+        }
 
         public static class ControlStyle
         {
-            public const ButtonStyle Default = ButtonStyle.Flat;
+            public const short Default = ButtonStyle.Flat;
         }
 
         public static class BUTTON_STYLE
         {
-            public const ButtonStyle TYPE_SMALLBT = ButtonStyle.Flat;
+            public const short TYPE_SMALLBT = ButtonStyle.Flat;
         }
     }
 
