@@ -16,7 +16,7 @@ namespace CommonCustomControlLib
         private int _DragOffset = -1;
 
         public event EventHandler ValueChanged;
-        public event ScrollEventHandler Scroll;
+        public new event ScrollEventHandler Scroll;
 
         public CustomVScrollBar()
         {

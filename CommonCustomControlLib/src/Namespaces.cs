@@ -9,3 +9,5 @@ namespace CommonCustomControlLib.InputText { internal static class NamespaceMark
 namespace CommonCustomControlLib.Tree { internal static class NamespaceMarker { } }
 namespace CommonCustomControl { internal static class NamespaceMarker { } }
 namespace CommonCustomControl.LedControl { internal static class NamespaceMarker { } }
+namespace CommonCustomControlLib.UCPager { internal static class NamespaceMarker { } }
+namespace CommonCustomControlLib.Controls { internal static class NamespaceMarker { } }

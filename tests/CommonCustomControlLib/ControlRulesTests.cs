@@ -170,6 +170,32 @@ namespace Tests.CommonCustomControlLibTests
         }
     }
 
+    public class TextBoxTests
+    {
+        private static bool Typed(Control box, ref char key)
+        {
+            var e = new KeyPressEventArgs(key);
+            typeof(Control).GetMethod("OnKeyPress", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(box, new object[] { e });
+            key = e.KeyChar;
+            return !e.Handled;
+        }
+
+        [Fact]
+        public void CharacterSetRefusesOtherKeysAndUpperCaseOnlyRaisesLetters()
+        {
+            var port = new CustomTextBoxEx { CharacterSet = "0123456789" };
+            char digit = '7', letter = 'a', back = '\b';
+            Assert.True(Typed(port.TextBox, ref digit));
+            Assert.False(Typed(port.TextBox, ref letter));
+            Assert.True(Typed(port.TextBox, ref back));
+
+            var id = new CustomTextBoxEx { UpperCaseOnly = true };
+            char lower = 'q';
+            Assert.True(Typed(id.TextBox, ref lower));
+            Assert.Equal('Q', lower);
+        }
+    }
+
     public class ScrollBarTests
     {
         [Fact]
