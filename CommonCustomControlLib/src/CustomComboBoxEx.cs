@@ -46,7 +46,9 @@ namespace CommonCustomControlLib
         public bool SearchEnabled { get; set; }
         /// <summary>Most rows the open list shows before it scrolls; 0 means 10.</summary>
         public int nMaxDefaultViewer { get; set; }
+        // Set by the designers; no caller reads it back.
         public int EditAbleIndex { get; set; }
+        /// <summary>When true the open list widens to fit its longest item.</summary>
         public bool ExType { get; set; }
 
         public Image ScrollAreaImage { get; set; }
@@ -71,15 +73,16 @@ namespace CommonCustomControlLib
         public int Count { get { return _ObjectList.Count; } }
 
         /// <summary>
-        /// -1 clears the selection; an index past the list is ignored. A change raises
-        /// SelectionChanged.
+        /// An index outside the list is ignored (the designers set 0 before any item is added);
+        /// Clear empties the selection. A change raises SelectionChanged; setting the same index
+        /// only refreshes the text.
         /// </summary>
         public int SelectedIndex
         {
             get { return _SelectedIndex; }
             set
             {
-                if (value < -1 || value >= _ObjectList.Count) return;
+                if (value < 0 || value >= _ObjectList.Count) return;
                 if (_SelectedIndex == value) { UpdateText(); return; }
                 _SelectedIndex = value;
                 UpdateText();
@@ -204,7 +207,11 @@ namespace CommonCustomControlLib
             _List.BackColor = _DropDownListColor[0];
             _List.SelectedIndex = _SelectedIndex;
             int rows = Math.Min(_ObjectList.Count, nMaxDefaultViewer > 0 ? nMaxDefaultViewer : 10);
-            Size size = new Size(Width, rows * _List.ItemHeight + 2);
+            int width = Width;
+            if (ExType)
+                for (int i = 0; i < _ObjectList.Count; i++)
+                    width = Math.Max(width, TextRenderer.MeasureText(GetItemText(i), Font).Width + _HorizontalMargin * 2 + SystemInformation.VerticalScrollBarWidth);
+            Size size = new Size(width, rows * _List.ItemHeight + 2);
             _List.Size = size;
             _DropDown.Items[0].Size = size;
             Point at = Direction == CustomComboBox.ItemDirection.UP ? new Point(0, -size.Height) : new Point(0, Height);

@@ -30,7 +30,7 @@ namespace CommonCustomControlLib
         }
 
         public DATALISTVIEW_STYLE DataListViewStyle { get; set; }
-        /// <summary>When false a click on a row with an empty cell does not select it.</summary>
+        // Kept for the callers, which set them; this list has no blank filler rows to select.
         public bool AbleSelectEmptyCell { get; set; }
         public bool IsAbleChoiceSelect { get; set; }
 
@@ -124,7 +124,6 @@ namespace CommonCustomControlLib
         protected override void OnCellMouseClick(DataGridViewCellMouseEventArgs e)
         {
             if (e.RowIndex < 0 && !m_bUseColumnHeaderMouseClick) return;
-            if (e.RowIndex >= 0 && !AbleSelectEmptyCell && HasEmptyCell(Rows[e.RowIndex])) return;
             base.OnCellMouseClick(e);
         }
 
@@ -132,13 +131,6 @@ namespace CommonCustomControlLib
         {
             if (!_IsAbleSelect && SelectedRows.Count > 0) { ClearSelection(); return; }
             base.OnSelectionChanged(e);
-        }
-
-        private static bool HasEmptyCell(DataGridViewRow row)
-        {
-            foreach (DataGridViewCell cell in row.Cells)
-                if (cell.Value == null || cell.Value.ToString().Length == 0) return true;
-            return false;
         }
     }
 }
