@@ -9,6 +9,7 @@ namespace CommonLib
     {
         #region Member Variable
         protected DATA_TYPE m_nDataType;
+        public BASE_OBJ_TYPE m_nBaseType = BASE_OBJ_TYPE.NONE;   // object type - set by RequestObj, EventObj, MediaObj
         #endregion
 
         #region Constructor

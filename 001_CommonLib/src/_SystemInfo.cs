@@ -7,10 +7,8 @@ using System.Net.NetworkInformation;
 using System.Management;
 using Microsoft.Win32;
 
-using MSLib;
-using CommonLib.ConnectionUnits;
 using CommonLib.Units;
-using MSLib.MSInfo;
+using MSInfoManager = HAUtility.SolralixInfo.SolralixInfoManager;
 using CommonLib.Control;
 
 namespace CommonLib

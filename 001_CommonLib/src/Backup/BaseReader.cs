@@ -5,7 +5,6 @@ using System.IO;
 using System.Windows.Forms;
 using System.Security.Permissions;
 
-using SecReader;
 
 namespace CommonLib.Backup
 {

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using CommonLib.Control;
 
 namespace CommonLib.Channels
 {
@@ -9,7 +10,7 @@ namespace CommonLib.Channels
     [Serializable]
     public class BackupSchedule : BaseConfig
     {
-        public SCHEDULE_CYCLE_TYPE m_nCycleType;
+        public BACKUP_SCHEDULE_CYCLE_TYPE m_nCycleType;
         public DateTime m_tStart;
         public DateTime m_tEnd;
 

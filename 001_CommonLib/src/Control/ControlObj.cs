@@ -1,5 +1,4 @@
 using System;
-using JDebug;
 using System.Collections.Generic;
 
 namespace CommonLib.Control
@@ -305,7 +304,7 @@ namespace CommonLib.Control
 
     #region SystemInfo
     [Serializable()]
-    public class SystemInfo : BaseObj
+    public partial class SystemInfo : BaseObj
     {
         public string m_strMACAddress = null;
         public string m_strNIC = null;

@@ -1,6 +1,5 @@
 using System;
 using CommonLib;
-using CommonLib.Db;
 using CommonLib.Json;
 
 namespace CommonLib.Control

@@ -1,7 +1,5 @@
 using System;
 using CommonLib;
-using CommonLib.App;
-using CommonLib.Db;
 using CommonLib.Json;
 using CommonLib.Network;
 using Newtonsoft.Json;

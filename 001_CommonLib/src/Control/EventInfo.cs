@@ -1,6 +1,5 @@
 using System.Drawing;
 using CommonLib;
-using CommonLib.Db;
 
 namespace CommonLib.Control
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using CommonLib;
-using CommonLib.Db;
 using CommonLib.Json;
 using Newtonsoft.Json;
 

@@ -1,4 +1,3 @@
-using JDebug;
 
 namespace CommonLib.IManager
 {

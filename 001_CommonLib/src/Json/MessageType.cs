@@ -17,6 +17,18 @@ namespace CommonLib.Json
         Attribute       = 0x01,
         Status          = 0x02,
         Configuration   = 0x04,
-        Command         = 0x08
+        Command         = 0x08,
+        Video           = 0x10,
+        SystemSetting   = 0x20,
+        CIGlobalCache   = 0x40,
+        RemoteClient    = 0x80,
+        Setup           = 0x100,
+        Response        = 0x200,
+        Name            = 0x400,
+        Info            = 0x800,
+        Control         = 0x1000,
+        ALL             = 0x1fff,
+        All             = ALL,
+        NonAttribute    = ALL & ~Attribute
     }
 }

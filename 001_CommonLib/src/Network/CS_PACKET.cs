@@ -100,7 +100,7 @@ namespace CommonLib.Network
     [StructLayout(LayoutKind.Sequential, Pack = 1)]
     public struct CS_AUTOSCAN_PACKET
     {
-        public CommonLib.Channels.CHANNEL_TYPE m_nUnitType;
+        public CommonLib.CHANNEL_TYPE m_nUnitType;
 
         [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 18)]
         public string m_strMACAddress;

@@ -1,4 +1,3 @@
-using Microsoft.VisualC;
 using Microsoft.Win32;
 using System;
 using System.Runtime.InteropServices;

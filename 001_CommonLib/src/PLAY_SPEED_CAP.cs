@@ -1,20 +1,6 @@
-using ElvoVio.Serializes;
-
-namespace ElvoVio.Units
+namespace CommonLib
 {
-    /// <summary>
-    /// Bit flags: a value can combine several, for example PLAY | PAUSE | SEEK is 0x0D.
-    /// </summary>
-    public enum PLAY_CAP : int
-    {
-        NONE = 0,
-        PLAY = 0x00000001,
-        SLOW_PLAY = 0x00000002,
-        PAUSE = 0x00000004,
-        SEEK = 0x00000008,
-        FSTEP = 0x00000010,
-        BSTEP = 0x00000020,
-    }
+    // PLAY_CAP stands in CommonDefine.cs (its fuller version).
 
     /// <summary>
     /// Forward speeds take the low byte and backward speeds the next byte, so each direction can be

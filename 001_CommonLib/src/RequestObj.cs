@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-namespace MSLib.Units
+namespace CommonLib
 {
     // Control Message Information(client->master)
     [Serializable]

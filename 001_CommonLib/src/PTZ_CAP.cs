@@ -1,6 +1,4 @@
-using ElvoVio.Serializes;
-
-namespace ElvoVio.Units
+namespace CommonLib
 {
     /// <summary>
     /// PTZ 기능

@@ -1,6 +1,6 @@
 using System;
 
-namespace ElvoVio.Units
+namespace CommonLib
 {
 	// 원격 백업 스케줄 관리 정보
 	[Serializable]

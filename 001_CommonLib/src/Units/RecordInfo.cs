@@ -1,6 +1,6 @@
 using System;
 
-namespace ElvoVio.Units
+namespace CommonLib
 {
 	// 기록 관리 정보 공통값
 	[Serializable]

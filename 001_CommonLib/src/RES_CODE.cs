@@ -1,4 +1,4 @@
-namespace MSLib.Units
+namespace CommonLib
 {
     /// <summary>
     /// Defines the response codes and error codes for operations.

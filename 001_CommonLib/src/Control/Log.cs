@@ -1,6 +1,6 @@
 using System;
 
-namespace ElvoVio.Units
+namespace CommonLib.Control
 {
 	// 로그
 	[Serializable]

@@ -1,4 +1,4 @@
-namespace MSLib.Units
+namespace CommonLib
 {
     // Network Setting
     public class DEF_NETWORK

@@ -1,6 +1,4 @@
-using ElvoVio.Serializes;
-
-namespace ElvoVio.Units
+namespace CommonLib
 {
     /// <summary>
     /// START and CONTINUE share 1, so a value of 1 turned back into a name can yield either.

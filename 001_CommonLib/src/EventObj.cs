@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-namespace MSLib.Units
+namespace CommonLib
 {
     // Event Information(client->master)
     [Serializable]

@@ -1,14 +1,14 @@
 using System;
 using System.Text;
-using ElvoVio.Diagnostics;
-using ElvoVio.SolralixInfo;
+using LogLib;
+using HAUtility.SolralixInfo;
 
 
 using System.IO;
 using System.Reflection;
 using Microsoft.Win32;
 
-namespace ElvoVio.Units
+namespace CommonLib.Control
 {
     public class NVRUtil
     {
@@ -113,9 +113,22 @@ namespace ElvoVio.Units
                
             return ndeviId;
         }
-        public static void OutputDebugString(string msg, string serviceName = "NULL", string methodName = "NULL", Level level = Level._2)
+        // Levels the callers hand to OutputDebugString.
+        public enum DebugLevel { Error = 1, Warning, Info }
+
+        public static void OutputDebugString(string msg, string serviceName = "NULL", string methodName = "NULL", DebugLevel level = DebugLevel.Warning)
         {
-            SOLRALIXDebug.WriteLine(msg, serviceName, methodName, level);
+            LogManager.OutputDebugString(level, null, String.Format("[{0}.{1}] {2}", serviceName, methodName, msg));
+        }
+
+        public static void OutputDebugString(long level, object sender, string msg)
+        {
+            LogManager.OutputDebugString(level, sender, msg);
+        }
+
+        public static void OutputDebugString(Enum level, object sender, string msg)
+        {
+            LogManager.OutputDebugString(level, sender, msg);
         }
 
         // Trace Log 파일 기록

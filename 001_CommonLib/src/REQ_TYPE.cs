@@ -1,4 +1,4 @@
-namespace MSLib.Units
+namespace CommonLib
 {
     /// <summary>
     /// Defines the request types for operations.

@@ -1,0 +1,122 @@
+namespace CommonLib
+{
+    // Enums the files name and the tree lacked; members are the ones the callers name.
+
+    /// <summary>
+    /// Screen mode of a layout or a screen; stored as its int value in the layout XML.
+    /// </summary>
+    public enum SCREEN_MODE
+    {
+        NONE = 0,
+        NORMAL, SINGLE, SingleScreen, FULL, FULL_SCREEN, FULL_SCREEN_ON, FULL_SCREEN_OFF, SCREEN_1x1_FULL, SCREEN_2x2_FULL,
+        MODE_1x2, MODE_2x2, MODE_4x4, FOUR_VIEWER, SCREEN_MODE_3X3, SCREEN_MODE_5X5, SCREEN_MODE_4DIVISION, SCREEN_MODE_9DIVISION,
+        SCREEN_MODE_4x4OUTPUT, SCREEN_MODE_SXGA, SCREEN_MODE_HS, SCREEN_MODE_AUTO, SCREEN_MODE_MANUAL, SCREEN_MODE_PIP, SCREEN_MODE_POP,
+        SCREEN_MODE_2D, SCREEN_MODE_3D_U, SCREEN_INDIVIDUAL, SPLIT_SCREEN, MULTI_SCREEN, MULTI_MONITOR, MULTIMONITORING, DIVIDE_SCREEN_FIX,
+        DIVIDE_SCREEN_MAP, TILE, TILE_PLUS_MAP, STAR, LIVE, LIVE_AUTO_ZOOM_ON, PLAYBACK, PLAYBACK_CURRENT_TIME, MULTI_PLAYBACK_MODE,
+        TIME_MACHINE, BACKUP, EVENTMONITORING, EVENT_BASIC, NAME_SEARCH, CAMERA_CHANGE, DIGITAL_ZOOM, VIRTUAL_DIGITAL_ZOOM,
+        MAP, MAP_ONLY, MAP_ALL, MAP_GROUP, MODE_MAP_GROUP, MAP_MEDIA, MAP_1_MEDIA, MAP_FREESTYLE, SCREEN_MAP, GIS_MAP,
+        SCREEN_MODE_DIGITALMAP, SCREEN_MODE_FREEMAP, SCREEN_MODE_MAP_FIT, SCREEN_MODE_MAP_SPECIFIC, PIP1_MAP, PIP1_MAP_FULL,
+        PANORAMA, PANORAMA_LAYOUT, PANORAMA_CAM_CHANGE, FULLDOME, HALFDOME, VIDEOWALL_FULLSCREEN, DANA, PLUGIN, _FM_MODE, _TMAP_MODE
+    }
+
+    public enum SCREEN_TYPE
+    {
+        eST_Normal = 0,
+        NODE, SETUP, VIDEO_SEARCH, PLAYBACK, PTZ, MAP, SCREEN_TYPE_MAP, SCREEN_PANORAMA, VIDEO_WALL, FULL1, CASE_ROK,
+        EVENT_SCREEN_MODE, MINI_PIP_SCREEN, HIDE_VIEW_MODE_MENU, USE_MEDIA_CLOSE_SCREEN
+    }
+
+    /// <summary>
+    /// Which of a camera's video profiles (streams) is meant.
+    /// </summary>
+    public enum PROFILE_TYPE
+    {
+        UNKNOWN = 0,
+        PRIMARY, HIGH, MEDIUM, LOW, LARGE, SMALL, LIVETIME, PLAYBACK,
+        High = HIGH, Low = LOW,
+        VIDEO_PROFILE_TYPE_FIRST = PRIMARY, VIDEO_PROFILE_TYPE_SECOND = MEDIUM, VIDEO_PROFILE_TYPE_PLAYBACK = PLAYBACK
+    }
+
+    /// <summary>
+    /// Aspect ratio of a resolution (CommUtil.GetResolutionRate).
+    /// </summary>
+    public enum RESOLUTION_RATE
+    {
+        RESOLUTION_UNKNOWN = 0,
+        RESOLUTION_4X3,
+        RESOLUTION_5X4,
+        RESOLUTION_16X9
+    }
+
+    /// <summary>
+    /// Commands fmifs.dll hands to the FormatEx callback (DiskControl).
+    /// </summary>
+    public enum CALLBACKCOMMAND
+    {
+        PROGRESS = 0,
+        DONEWITHSTRUCTURE,
+        UNKNOWN2,
+        UNKNOWN3,
+        UNKNOWN4,
+        UNKNOWN5,
+        INSUFFICIENTRIGHTS,
+        FSNOTSUPPORTED,
+        VOLUMEINUSE,
+        UNKNOWN9,
+        UNKNOWNA,
+        DONE,
+        UNKNOWNC,
+        UNKNOWND,
+        OUTPUT,
+        STRUCTUREPROGRESS,
+        CLUSTERSIZETOOSMALL
+    }
+
+    /// <summary>
+    /// Result of the _SystemInfo calls.
+    /// </summary>
+    public enum SS_ERR
+    {
+        OK = 0
+    }
+
+    /// <summary>
+    /// Result of CMailSender.SendMail.
+    /// </summary>
+    public enum MAIL_ERR
+    {
+        OK = 0,
+        SEND_FAIL
+    }
+
+    /// <summary>
+    /// Results of the CommUtil helpers that read files, registry and OIDs.
+    /// </summary>
+    public enum ERROR_CODE
+    {
+        XMAN_ERR_OK = 0,
+        XMAN_ERR_INVALID_PARAMETER,
+        XMAN_ERR_OTHER_OID_NOT_FOUND,
+        XMAN_ERR_FAIL_REGISTRY,
+        XLIB_ERR_FILE_OPEN
+    }
+
+    /// <summary>
+    /// Format of printed images (client setting PrintFormat).
+    /// </summary>
+    public enum PRINT_FORMAT_TYPE
+    {
+        NONE = 0
+    }
+
+    /// <summary>
+    /// File format of a local recording or backup (client setting RecordFileType).
+    /// </summary>
+    public enum RECORD_FILE_TYPE
+    {
+        AVI_FILE = 0,
+        SEC_FILE,
+        UNILINK,
+        AVI = AVI_FILE
+    }
+}
