@@ -53,6 +53,9 @@ namespace CommonLib
         COMPACT_DISC = 5,
         RAM_DISK = 6,
         FIXED = 7,
+        // members the callers name
+        CD_ROM = 8,
+        REMOTE_DRIVE = 9,
     }
 
     public enum FORMAT_STATUS
@@ -60,7 +63,9 @@ namespace CommonLib
         DISK_FORAMT_NONE = 0,
         FORMATTED = 1,
         UNFORMATTED = 2,
-        FORMATTING = 3
+        FORMATTING = 3,
+        // members the callers name
+        NONE = 4,
     }
 
     public enum DISK_STATUS
@@ -71,7 +76,9 @@ namespace CommonLib
         FREE = 3,
         SYSTEM = 4,
         ARCHIVE = 5,
-        RESTORE = 6
+        RESTORE = 6,
+        // members the callers name
+        NONE = 7,
     }
 
     /// <summary>

@@ -87,8 +87,9 @@ namespace CommonLib
 		USER				= 128,
 		RECORD				= 512,
 		AUDIO               = 1024,			// AUDIO 항목 추가
-		IV					= 256
-
+		IV					= 256,
+		// members the callers name
+		XNSE_LOG_HOUR = 2048,
 	};
 	
 	//////////////////////////////////////////////////////
@@ -720,7 +721,9 @@ namespace CommonLib
 	public enum NTP_SERVER_STATUS
 	{
 		STOP				= 0,
-		START				= 1
+		START				= 1,
+		// members the callers name
+		XNSE_NTP_CONNECTING = 2,
 	};
 
 	public enum NTP_SET_MODE
@@ -749,7 +752,9 @@ namespace CommonLib
     public enum DISPLAY_OPTION
     {
         NONE = 0,
-        WARNING_WRITE_BANDWIDTH_EXCEED
+        WARNING_WRITE_BANDWIDTH_EXCEED,
+        // members the callers name
+        DISPLAY_OPTION_NONE = 2,
     };
 
 	#endregion

@@ -147,5 +147,7 @@ namespace CommonLib
         /// of the long is reached.
         /// </summary>
         BOOKMARK = (long)1 << 43,                   /*!< bookmark*/
+        // members the callers name
+        DEFAULT = 17592186044416,
     }
 }

@@ -16,6 +16,9 @@ namespace CommonLib.Channels.Entities
         CONTROL_RELAY       = 0x00000020,
         CONTROL_PTZ         = 0x00000040,
         SENSOR              = 0x00000080,
+        // members the callers name
+        BASE = 0x100,
+        LIVE_VIDEO = 0x200,
     }
 
     /// <summary>
