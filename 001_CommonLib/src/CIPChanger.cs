@@ -95,6 +95,12 @@ namespace CommonLib
 
         }
 
+        // A dotted address as the IPAddr DWORD iphlpapi takes (bytes in network order).
+        static int MakeIPAddress(string szAddress)
+        {
+            return BitConverter.ToInt32(System.Net.IPAddress.Parse(szAddress).GetAddressBytes(), 0);
+        }
+
         /// <summary>
         /// DNS is set first, and the address, mask and gateway are applied only when that registry
         /// write returned 0. The return value is the DNS result alone. Passing 0 as bUseDHCP

@@ -129,4 +129,15 @@ namespace CommonLib
         UNILINK,
         AVI = AVI_FILE
     }
+
+    /// <summary>
+    /// wProcessorArchitecture values of SYSTEM_INFO (CommUtil's platform check).
+    /// </summary>
+    public enum SystemProcessorArchitecture : ushort
+    {
+        Intel = Win32API.PROCESSOR_ARCHITECTURE_INTEL,
+        IA64_ARM64 = Win32API.PROCESSOR_ARCHITECTURE_IA64,
+        AMD64_x64 = Win32API.PROCESSOR_ARCHITECTURE_AMD64,
+        Unknown = Win32API.PROCESSOR_ARCHITECTURE_UNKNOWN
+    }
 }

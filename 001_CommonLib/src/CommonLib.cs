@@ -564,7 +564,7 @@ namespace CommonLib
 
         DDNS = 0x10,   ///< 템프값, DDNS 를 위한...
         // members the callers name
-        SAMSUNG_DDNS = 0x11,
+        SAMSUNG_DDNS = QUAVILOR_DDNS,
     }
     /// <summary>
     /// Only NONE has an explicit value. Every later command is numbered by position (1, 2, 3…), so

@@ -28,6 +28,18 @@ namespace CommonLib
             m_lstData = new List<BaseObj>();
         }
 
+        public EventObj(EVENT_TYPE nCommand)
+            : this()
+        {
+            m_nCommand = nCommand;
+        }
+
+        public EventObj(EVENT_TYPE nCommand, SUB_EVENT_TYPE nSubCommand)
+            : this(nCommand)
+        {
+            m_nSubCommand = nSubCommand;
+        }
+
         ~EventObj()
         {
             m_lstData = null;

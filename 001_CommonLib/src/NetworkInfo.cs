@@ -61,6 +61,8 @@ namespace CommonLib
 		[JsonProperty("Password")]
 		[MessageDistributor(MessageType.Configuration)]
 		public string				m_strPassword = "";				//	비밀 번호
+		// The server's two network cards (_SystemInfo.SetNetworkInfo); not serialised.
+		public List<NicInfo>		m_lstNicInfo = new List<NicInfo> { new NicInfo(), new NicInfo() };
 
 		[JsonProperty("AdditionalPassword")]
 		[MessageDistributor(MessageType.Configuration)]

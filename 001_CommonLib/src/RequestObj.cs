@@ -34,6 +34,18 @@ namespace CommonLib
             m_ProtocolType = SOLRALIX_PROTOCOL_TYPE.WVNP;
         }
 
+        public RequestObj(REQ_TYPE nCommand)
+            : this()
+        {
+            m_nCommand = nCommand;
+        }
+
+        public RequestObj(REQ_TYPE nCommand, SUB_REQ_TYPE nSubCommand)
+            : this(nCommand)
+        {
+            m_nSubCommand = nSubCommand;
+        }
+
         ~RequestObj()
         {
             m_Requestor = null;
@@ -54,6 +66,18 @@ namespace CommonLib
         {
             Requestor rq = new Requestor(nManType, nSeqID);
             m_Requestor.Push(rq);
+        }
+
+        // The manager pushes itself with the request's current sequence id.
+        public void PushRequestor(MAN_TYPE nManType)
+        {
+            PushRequestor(nManType, m_nSeqID);
+        }
+
+        public int PopRequestor(ref MAN_TYPE nManType)
+        {
+            uint nSeqID = 0;
+            return PopRequestor(ref nManType, ref nSeqID);
         }
 
         public int PopRequestor(ref MAN_TYPE nManType, ref uint nSeqID)

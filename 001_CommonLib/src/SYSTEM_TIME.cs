@@ -69,6 +69,14 @@ namespace CommonLib
             get { return ToDateTime().Ticks / TimeSpan.TicksPerSecond; }
         }
 
+        /// <summary>
+        /// Back to the empty (all-zero) time.
+        /// </summary>
+        public void Reset()
+        {
+            this = new SYSTEM_TIME();
+        }
+
         public override string ToString()
         {
             return String.Format("{0:D4}-{1:D2}-{2:D2} {3:D2}:{4:D2}:{5:D2}", wYear, wMonth, wDay, wHour, wMinute, wSecond);

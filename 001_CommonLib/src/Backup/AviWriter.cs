@@ -825,7 +825,7 @@ namespace CommonLib.Backup
 		private void MakeAudioStreamHeader()
 		{
 			ushort wChannels = 1;
-            uint nSamplesPerSecond = ((m_nAudioCodec == CODEC_TYPE.PCM)            ? 8000 :
+            uint nSamplesPerSecond = (uint)(((m_nAudioCodec == CODEC_TYPE.PCM)            ? 8000 :
 									   ((m_nAudioCodec == CODEC_TYPE.PCM_WESP)     ? 16000 :
 							            ((m_nAudioCodec == CODEC_TYPE.IMA_ADPCM)   ? 8000 :
 							             ((m_nAudioCodec == CODEC_TYPE.G711_PENTA)   ? 8000 :
@@ -834,7 +834,7 @@ namespace CommonLib.Backup
 							                ((m_nAudioCodec == CODEC_TYPE.G723_SVR)     ? 16000 :
 							                 ((m_nAudioCodec == CODEC_TYPE.G726_4XXX)    ? 8000 :
 							                  ((m_nAudioCodec == CODEC_TYPE.G726_504X)    ? 8000 : 0
-							                   )))))))));
+							                   ))))))))));
             ushort wBitsPerSample = ((m_nAudioCodec == CODEC_TYPE.PCM)          ? (ushort)8 : 
 									  ((m_nAudioCodec == CODEC_TYPE.PCM_WESP)   ? (ushort)16 : 
 					                   ((m_nAudioCodec == CODEC_TYPE.IMA_ADPCM) ? (ushort)8 : 

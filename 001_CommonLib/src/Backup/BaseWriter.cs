@@ -8,6 +8,13 @@ namespace CommonLib.Backup
 {
     public class BaseWriter
     {
+        // Results of the write calls other than 0 (success).
+        public enum ERROR
+        {
+            IO_ERROR = 1,
+            UNKNOWN_ERROR = 2
+        }
+
         public bool IsClose
         {
             get

@@ -99,6 +99,8 @@ namespace CommonLib.Channels
     public class User : BaseConfig
     {
         public USER_CAP m_nPermission;
+        // Servers the user holds permissions of its own on; empty: the group's permissions apply.
+        public List<Guid> m_lstServerInfo = new List<Guid>();
 
         public User(Guid uuid, Guid parent_uuid)
             : base(uuid, parent_uuid, CONFIGURATION_TYPE.USER)

@@ -304,7 +304,7 @@ namespace CommonLib.Control
 
     #region SystemInfo
     [Serializable()]
-    public partial class SystemInfo : BaseObj
+    public class SystemInfo : BaseObj
     {
         public string m_strMACAddress = null;
         public string m_strNIC = null;

@@ -16,6 +16,12 @@ namespace CommonLib.Control
 		public string		m_strBefore;	// 문제의 이전값
 		public string		m_strAfter;	// 문제 이후값
 		public string		m_strDescription;	// 설명값
+		public string		m_strLogMsg;	// log message (InsertCustomLog: its time)
+		public string		m_strKeyword;	// result keyword of a confirmed event
+		public int			m_nKeyword;		// result keyword as a number
+		public uint			m_nUID;			// source id
+		public uint			m_nStatus;		// confirm status
+		public object		m_evtExtraInfo;	// extra event data (an MQ_Event)
 	
 		/// <summary>
 		/// Each UtcNow call reads the clock again, so the three times can differ by a few ticks.

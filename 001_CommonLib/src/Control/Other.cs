@@ -122,6 +122,22 @@ namespace CommonLib.Control
         /// 인증 여부 
         /// </summary>
         public string m_strSetup = "";
+        /// <summary>
+        /// The vendor's DDNS under the name the registry reader uses ("Quavilor DDNS"): the same value as m_strSamsungDDNS.
+        /// </summary>
+        public string m_strQuavilorDDNS
+        {
+            get { return m_strSamsungDDNS; }
+            set { m_strSamsungDDNS = value; }
+        }
+        /// <summary>
+        /// 1 when the device reports its MAC address (registry "ExistMAC").
+        /// </summary>
+        public int m_nExistMAC;
+        /// <summary>
+        /// 1 when the device speaks SUNAPI (registry "SUNAPI").
+        /// </summary>
+        public int m_nSupportSUNAPI;
     }
 
     /// <summary>

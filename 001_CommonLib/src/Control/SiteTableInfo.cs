@@ -14,6 +14,7 @@ namespace CommonLib.Control
             ADD = 0,
             REMOVE,
             UPDATE_ASSIGN,
+            UPDATE = UPDATE_ASSIGN,
         }
 
         public class ChannelAssignInfo

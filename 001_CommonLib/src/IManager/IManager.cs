@@ -8,4 +8,15 @@ namespace CommonLib.IManager
     /// </summary>
     public delegate int DeleRequestSync(ref RequestObj ReqObj);
     #endregion
+
+    /// <summary>
+    /// Results of the manager calls (BaseFormMan returns the same numbers).
+    /// </summary>
+    public enum RESULT
+    {
+        SUCCESS = 0,
+        EXIST_REQUESTOR = 259,
+        NOT_EXIST_MAN = 260,
+        NOT_SUPPORT = 261
+    }
 }

@@ -37,7 +37,7 @@ namespace CommonLib.XMLDataBaseLib.XMLElements
             }
         }
 
-        public void InitElement(Control.SystemInfo.Monitor Monitor)
+        public void InitElement(Channels.SystemInfo.Monitor Monitor)
         {
             // Clearing first is required because the constructor already added every key, and
             // SortedList.Add would throw on the repeats.

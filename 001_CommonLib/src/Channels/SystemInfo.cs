@@ -1,10 +1,14 @@
 using System;
 using System.Collections.Generic;
 
-namespace CommonLib.Control
+namespace CommonLib.Channels
 {
-    // The client settings XMLManager keeps in the System and Monitor entries of its XML store.
-    public partial class SystemInfo
+    /// <summary>
+    /// The client's own settings (configuration SYSTEM_INFO, kept by the DataCenter under an
+    /// empty Uuid): what XMLManager stores in the System and Monitor entries of its XML store.
+    /// </summary>
+    [Serializable()]
+    public class SystemInfo : BaseConfig
     {
         /// <summary>
         /// One output monitor: whether it is used, its tile count and its layout sequence.
@@ -82,6 +86,7 @@ namespace CommonLib.Control
         /// Every monitor slot (MAX_MULTIPLE_MONITOR) holds a Monitor, as XMLManager writes them all.
         /// </summary>
         public SystemInfo()
+            : base(Guid.Empty, Guid.Empty, CONFIGURATION_TYPE.SYSTEM_INFO)
         {
             m_Monitor = new Monitor[DEF_VALUE.MAX_MULTIPLE_MONITOR];
             for (int i = 0; i < m_Monitor.Length; i++)

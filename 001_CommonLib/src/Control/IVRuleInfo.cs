@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-namespace ElvoVio.Units
+namespace CommonLib.Control
 {
 	[Serializable]
 	public class IVRuleInfo : BaseCtrl
