@@ -9,7 +9,6 @@ using CommonLib.Channels;
 using CommonLib.Control;
 using CommonLib.XMLDataBaseLib;
 using CommonLib.XMLDataBaseLib.XMLElements;
-using SystemInfo = CommonLib.Channels.SystemInfo;
 
 namespace CommonLib
 {

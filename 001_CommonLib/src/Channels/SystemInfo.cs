@@ -26,6 +26,10 @@ namespace CommonLib.Channels
 
         public Monitor[] m_Monitor;
 
+        public string m_strMACAddress = null;
+        public string m_strNIC = null;
+        public string m_strIPAddress = null;
+
         public string m_strVersion = "";
         public LANGUAGE_TYPE m_nLanguage;
         public bool m_bKeepAspectRatio;

@@ -57,25 +57,7 @@ namespace CommonLib.Control
         ALL             = 0x0000ffff,
     }
 
-    #region Media Control
-    /// <summary>
-    /// Playback codes run 0 to 6 and talk codes start at 16. The numbers are fixed codes, so new
-    /// members must not reuse values in this range.
-    /// </summary>
-    public enum MEDIA_CONTROL : int
-    {
-        STOP			= 0,	/*!< stop*/
-        PLAY			= 1,	/*!< play*/
-        SLOW_PLAY		= 2,	/*!< SLOW PLAY*/
-        SEEK			= 3,	/*!< seek*/
-        STEP			= 4,	/*!< step*/
-        PAUSE			= 5,	/*!< pause*/
-        PAUSE_CANCEL	= 6,	/*!< pause_cancel*/
-        TALK_START	    = 16,	/*!< talk_start*/
-        TALK_STOP	    = 17,	/*!< talk_stop*/
-        TALK_SEND	    = 18	/*!< talk_send*/
-    }
-    #endregion
+    // MEDIA_CONTROL stands once, in CommonDefine.cs (CommonLib.MEDIA_CONTROL).
 
     #region Ptz Ctrl
     /// <summary>
@@ -302,15 +284,7 @@ namespace CommonLib.Control
     }
     #endregion
 
-    #region SystemInfo
-    [Serializable()]
-    public class SystemInfo : BaseObj
-    {
-        public string m_strMACAddress = null;
-        public string m_strNIC = null;
-        public string m_strIPAddress = null;
-    }
-    #endregion
+    // SystemInfo stands once, in Channels/SystemInfo.cs (CommonLib.Channels.SystemInfo), with these fields.
 
     #region SystemInformation
     [Serializable()]
