@@ -1,0 +1,87 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using CommonLib;
+using CommonLib.Json;
+using LogLib;
+using Newtonsoft.Json;
+using Xunit;
+
+namespace Tests.CommonLib
+{
+    public class CommonLibRulesTests
+    {
+        [Fact]
+        public void StoredPasswordDecryptsToWhatWasEncrypted()
+        {
+            StrongPW pw = new StrongPW();
+            byte[] first = pw.EncryptPW("admin!23");
+            byte[] second = pw.EncryptPW("admin!23");
+
+            // A fresh IV each time: the same password never gives the same bytes.
+            Assert.NotEqual(first, second);
+            Assert.Equal("admin!23", pw.DecryptPW(pw.GetByte(Convert.ToBase64String(first))));
+            Assert.Equal("admin!23", pw.DecryptPW(second));
+        }
+
+        [Fact]
+        public void ContractResolverKeepsOnlyTheMembersOfTheMessageType()
+        {
+            BaseUnit unit = new BaseUnit(CHANNEL_TYPE.CAMERA);
+            unit.Name = "cam-1";
+            unit.Disable = true;
+
+            string attribute = JsonConvert.SerializeObject(unit, new JsonSerializerSettings { ContractResolver = new JsonContractResolver(MessageType.Attribute) });
+            string nonAttribute = JsonConvert.SerializeObject(unit, new JsonSerializerSettings { ContractResolver = new JsonContractResolver(MessageType.NonAttribute) });
+
+            Assert.Contains("\"Name\":\"cam-1\"", attribute);
+            Assert.DoesNotContain("\"Disable\"", attribute);
+            Assert.Contains("\"Disable\":true", nonAttribute);
+            Assert.DoesNotContain("\"Name\"", nonAttribute);
+            // Members marked All go with every message type.
+            Assert.Contains("\"Uuid\"", attribute);
+            Assert.Contains("\"Uuid\"", nonAttribute);
+        }
+
+        [Fact]
+        public void ResponseGoesBackThroughTheRequestorsInReverseOrder()
+        {
+            RequestObj req = new RequestObj(REQ_TYPE.GET_OBJECT);
+            req.PushRequestor(MAN_TYPE.NONE, 7);
+            req.m_nSeqID = 9;
+            req.PushRequestor((MAN_TYPE)3);
+
+            RequestObj copy = req.Copy();
+            MAN_TYPE man = MAN_TYPE.NONE;
+            uint seq = 0;
+            Assert.Equal(1, req.PopRequestor(ref man, ref seq));
+            Assert.Equal((MAN_TYPE)3, man);
+            Assert.Equal(9u, seq);
+            Assert.Equal(0, req.PopRequestor(ref man));
+            Assert.Equal(-1, req.PopRequestor(ref man));
+            // The copy keeps its own requestor stack.
+            Assert.Equal((MAN_TYPE)3, copy.PeekLastManType());
+        }
+
+        [Fact]
+        public void DebugLineGoesOutThroughTrace()
+        {
+            StringWriter text = new StringWriter();
+            TextWriterTraceListener listener = new TextWriterTraceListener(text);
+            Trace.Listeners.Add(listener);
+            try
+            {
+                LogManager.OutputDebugString(LOG_LEVEL.ERROR, this, "disk full", SUB_LOG_TYPE.WARNING);
+                LogManager.OutputDebugString(5, this, "numbered level");
+                listener.Flush();
+            }
+            finally
+            {
+                Trace.Listeners.Remove(listener);
+            }
+
+            Assert.Contains("[ERROR][WARNING] CommonLibRulesTests: disk full", text.ToString());
+            Assert.Contains("[5] CommonLibRulesTests: numbered level", text.ToString());
+        }
+    }
+}
