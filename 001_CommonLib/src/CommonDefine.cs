@@ -282,7 +282,53 @@ namespace CommonLib
         GIS_LAYER          = 2,
         MONITOR_SEQUENCE   = 3,
         MONITOR_SPOT       = 4,
-        TILE_SPOT          = 5              
+        TILE_SPOT          = 5,
+        // members the callers name
+        APPLICATIONLAYOUT = 6,
+        BACKUP = 7,
+        BACKUP_LIVE = 8,
+        CAMERALAYOUT = 9,
+        CAM_GROUP_CELL = 10,
+        CHANGE_CAMERA_CELL = 11,
+        CREDENCETAG = 12,
+        CUSTOM = 13,
+        GPIORELAY = 14,
+        ITEM_CAMERA_GROUP = 15,
+        LAYOUT = 16,
+        LAYOUT_MULTI_FIXED = 17,
+        LAYOUT_SINGLE_FIXED = 18,
+        LAYOUT_USER_FIXED = 19,
+        LIVE = 20,
+        ML = 21,
+        MONITORLAYOUT = 22,
+        MONITORSPOT = 23,
+        MONITOR_EVENT_SPOT = 24,
+        MONITOR_ITEM_CAMERAGROUP = 25,
+        MONITOR_ITEM_MONITOR_SEQUENCE = 26,
+        MONITOR_ITEM_MONITOR_SPOT = 27,
+        MONITOR_ITEM_NONE = 28,
+        MONITOR_ITEM_TILE_SPOT = 29,
+        MONITOR_ITEM_TYPE_MONITOR_LAYOUT = 30,
+        MONITOR_ITEM_TYPE_MONITOR_SEQUENCE = 31,
+        MONITOR_ITEM_TYPE_MONITOR_SPOT = 32,
+        MONITOR_ITEM_TYPE_TILE_SPOT = 33,
+        MONITOR_NORMERL = 34,
+        Monitor_Layout = 35,
+        PLANAR = 36,
+        POPUP = 37,
+        SECONDARYCOSOLE = 38,
+        SEQUENCE = 39,
+        SITE = 40,
+        SOURCE = 41,
+        SPOT = 42,
+        TILED = 43,
+        TILESPOT = 44,
+        UNKNOWN = 45,
+        VIEW = 46,
+        VIEWER_FREE = 47,
+        VIEWER_ZOOM = 48,
+        VIRTUAL = 49,
+        WMATRIX = 50,
     };
 
     #endregion
@@ -380,8 +426,18 @@ namespace CommonLib
 		SWEDISH		= 23,
 		TAIWANESE	= 24,
 		THAI		= 25,
-		TURKISH		= 26
-
+		TURKISH		= 26,
+		// members the callers name
+		CHI = 27,
+		ENG = 28,
+		FRA = 29,
+		GER = 30,
+		ITA = 31,
+		JAP = 32,
+		KOR = 33,
+		RUS = 34,
+		SPA = 35,
+		TUR = 36,
     };
     #endregion
 
@@ -398,7 +454,10 @@ namespace CommonLib
         /// </summary>
         RTSP                = 4,
         MULTICAST           = 5,
-        MULTICAST2           = 6
+        MULTICAST2           = 6,
+        // members the callers name
+        RTSP_TCP = 7,
+        RTSP_UDP = 8,
     };
 
     #endregion
@@ -573,6 +632,10 @@ namespace CommonLib
         LINE_OFF            = 0x10000,
         AREA_OFF            = 0x20000,
         MOTION_OFF          = 0x40000,
+        // members the callers name
+        LEFT_RULE = 0x40001,
+        NONE_RULE = 0x40002,
+        RIGHT_RULE = 0x40003,
     };
     #endregion
 
@@ -633,6 +696,17 @@ namespace CommonLib
         /// highest is 0x800. Any new event at 0x10000 or above falls outside ALL.
         /// </summary>
         ALL                = 0xFFFF,
+        // members the callers name
+        IV_CROWDEDNESS = 0x10000,
+        IV_DIRECTION = 0x10001,
+        IV_ESCAPINGOBJECT = 0x10002,
+        IV_FACERECOG = 0x10003,
+        IV_INOUTFIELD = 0x10004,
+        IV_LINECROSS = 0x10005,
+        IV_LOITERING = 0x10006,
+        IV_OBJECTDETECT = 0x10007,
+        IV_PASSEDTIME_LONG = 0x10008,
+        IV_PASSEDTIME_SHORT = 0x10009,
     }
     #endregion
 
@@ -647,7 +721,12 @@ namespace CommonLib
         RIGHT_UP			= 0,
         RIGHT_DOWN			= 1,
         LEFT_UP				= 2,
-        LEFT_DOWN			= 3
+        LEFT_DOWN			= 3,
+        // members the callers name
+        LEFT_BOTTOM = 4,
+        LEFT_TOP = 5,
+        RIGHT_BOTTOM = 6,
+        RIGHT_TOP = 7,
     }
     #endregion
 
@@ -667,6 +746,45 @@ namespace CommonLib
 		CUSTOM_ICON		    = 7,
         GPS_POINT           = 8,
         WALL                = 9,
+		// members the callers name
+		ANALOG_CAM_OBJECT = 10,
+		CAM_MAP_ICON = 11,
+		CAM_STATIC_ICON = 12,
+		DO = 13,
+		EVENT_NOTICE = 14,
+		FLOOR_PLANE = 15,
+		GPS = 16,
+		GPS_ICON = 17,
+		INFO_PLANE = 18,
+		LINE = 19,
+		LINK_MAP_ICON = 20,
+		MAP = 21,
+		MAPLINKENTRY = 22,
+		MAP_OBJECT_ANALOG_INPUT = 23,
+		MAP_OBJECT_AO = 24,
+		MAP_OBJECT_CAM = 25,
+		MAP_OBJECT_LINK = 26,
+		MAP_OBJECT_PTZ = 27,
+		MAP_OBJECT_RELAY = 28,
+		MAP_OBJECT_SENSOR = 29,
+		MAP_OBJECT_USER_DEF = 30,
+		MAP_OBJECT_XVIEWTILE = 31,
+		MMEDIA = 32,
+		MPTZ = 33,
+		MSENSOR = 34,
+		MVOS = 35,
+		MVRUIS = 36,
+		PLANE = 37,
+		PTZ = 38,
+		RELAY_MAP_ICON = 39,
+		ROI_AOI = 40,
+		ROI_COMMON = 41,
+		SENSOR = 42,
+		SENSOR_MAP_ICON = 43,
+		SPEAKER = 44,
+		TEXT_ICON = 45,
+		TILE = 46,
+		UNDEF = 47,
     }
     #endregion
 
@@ -690,7 +808,77 @@ namespace CommonLib
         ACS                 = 11,
 
         MAP_GROUP           = 12,
-        INTERCOM            = 13
+        INTERCOM            = 13,
+        // members the callers name
+        ALARM_BOX = 14,
+        ALARM_E = 15,
+        ANALOG = 16,
+        AUDIO = 17,
+        CAMERA = 18,
+        CAMERA_DEG360 = 19,
+        CAMERA_NORMAL = 20,
+        CAMERA_NORMAL_BALL = 21,
+        CAMERA_PAN = 22,
+        CAMERA_PTZ = 23,
+        CAMERA_PTZ_BALL = 24,
+        COMMON_ACCSESSRIGHTS = 25,
+        COMMON_BLUR = 26,
+        COMMON_BLURINVERSE = 27,
+        COMMON_GLOBAL = 28,
+        COMMON_PRIVACY = 29,
+        COMMON_TAMPERING = 30,
+        CONTROLLER = 31,
+        DI = 32,
+        EQUIP_DO = 33,
+        FIXED = 34,
+        GPS_GENERAL = 35,
+        HIDDEN = 36,
+        HOME_VIEW = 37,
+        INTERCOM_VERINT = 38,
+        INTERCOM_XML = 39,
+        LINK_GENERAL = 40,
+        LINK_PANO = 41,
+        MAP_ANALOG_INPUT_NORMAL = 42,
+        MAP_AO_NORMAL = 43,
+        MAP_CAM_FIXED_BALL = 44,
+        MAP_CAM_FIXED_CASE = 45,
+        MAP_CAM_FIXED_DOME = 46,
+        MAP_CAM_FIXED_LENS = 47,
+        MAP_CAM_PTZ_BALL = 48,
+        MAP_CAM_PTZ_DOME = 49,
+        MAP_LINK_MAP = 50,
+        MAP_LINK_MAPGROUP = 51,
+        MAP_RELAY_ACS = 52,
+        MAP_RELAY_ALARM = 53,
+        MAP_RELAY_DOOR = 54,
+        MAP_RELAY_INTERCOM = 55,
+        MAP_RELAY_LIGHT = 56,
+        MAP_RELAY_SIREN = 57,
+        MAP_SENSOR_IR = 58,
+        MAP_SENSOR_NORMAL = 59,
+        MAP_SENSOR_RFID = 60,
+        MAP_USERDEFINED_ICON = 61,
+        MPTZ_CONE_ICON = 62,
+        MPTZ_ICON = 63,
+        MPTZ_PREVIEW = 64,
+        MPTZ_VERTEX = 65,
+        MPTZ_VIEW = 66,
+        MSENSOR_COLOR = 67,
+        MSENSOR_HEAD = 68,
+        MSENSOR_ICON = 69,
+        MSENSOR_VERTEX = 70,
+        PLANE = 71,
+        RELAY_AUDIOOUT = 72,
+        RELAY_DO = 73,
+        RELAY_GENERAL = 74,
+        RELAY_SIREN = 75,
+        SENSOR = 76,
+        SENSOR_FIRE = 77,
+        SENSOR_GENERAL = 78,
+        SENSOR_ULTRASONIC = 79,
+        SENSOR_VIBRATION = 80,
+        SENSOR_VIDEOANALYTICS = 81,
+        SPEAKER = 82,
     };
     #endregion
 
@@ -701,7 +889,13 @@ namespace CommonLib
         /// GPS is 0, so a default value means GPS coordinates.
         /// </summary>
         GPS                 = 0,
-        XY                  = 1
+        XY                  = 1,
+        // members the callers name
+        DECIMAL = 2,
+        DEGREE = 3,
+        GLOBAL_COORD = 4,
+        LOCAL_COORD = 5,
+        MAP_COORD_WGS84PIXEL = 6,
     };
     #endregion
 
@@ -730,7 +924,20 @@ namespace CommonLib
         CHANGE_WALL_SET_MODE    = 19,
         CHANGE_MAP_SET_MODE     = 20,
         CHANGE_MAP_COORD_TYPE   = 21,
-        SET_GPS_POS             = 22
+        SET_GPS_POS             = 22,
+		// members the callers name
+		MAP_EVENT_ADD = 23,
+		MAP_EVENT_APPLY = 24,
+		MAP_EVENT_GET_ATTRIBUTE = 25,
+		MAP_EVENT_GPS_CANCEL = 26,
+		MAP_EVENT_GPS_COORDTYPE = 27,
+		MAP_EVENT_GPS_LOCATION = 28,
+		MAP_EVENT_GPS_SET = 29,
+		MAP_EVENT_LOAD_MAP = 30,
+		MAP_EVENT_SEND_MAP = 31,
+		MAP_EVENT_SET_ATTRIBUTE = 32,
+		MAP_EVENT_UPDATE_MAP = 33,
+		MAP_EVENT_WALL_SET = 34,
     };
     #endregion
 
@@ -741,7 +948,11 @@ namespace CommonLib
     {
         SUCCESS                 = 0,
         FAIL                    = 1,
-        ASPECT_RATIO_ABNORMAL   = 2
+        ASPECT_RATIO_ABNORMAL   = 2,
+        // members the callers name
+        ERR_FAIL = 3,
+        OK = 4,
+        WARN_MV_POINT_IS_FURTHER_THAN_THRESHOLD = 5,
     }
     #endregion
 
@@ -1505,7 +1716,9 @@ namespace CommonLib
         ONE_TIME_SCHEDULE_BACKUP        = 0x000004000000,
         MULTI_SEC_BACKUP                = 0x000008000000,
         TWO_MAN_RULE                    = 0x000010000000,
-        ARCHIVING                       = 0x000020000000,        
+        ARCHIVING                       = 0x000020000000,
+        // members the callers name
+        PRODUCT_TYPE_TS_NVR = 0x40000000,
     };
 
     /// <summary>
@@ -1545,7 +1758,11 @@ namespace CommonLib
 
         //GB
         CALDAVIO_GB10                        = 801,
-        CALDAVIO_GB11                        = 802
+        CALDAVIO_GB11                        = 802,
+        // members the callers name
+        CASE_LIGHTWEIGHT = 803,
+        CASE_WEB_EVENT_REVIEW = 804,
+        FEATURE_ID_FOR_VMS = 805,
     }
     #endregion
 
@@ -1554,7 +1771,9 @@ namespace CommonLib
     {
         STATIC          = 0,
         BOOLEAN_FLAG    = 1,
-        COUNTER         = 2
+        COUNTER         = 2,
+        // members the callers name
+        LOADING_AT_CENTER = 3,
     }
     #endregion
 
@@ -1664,7 +1883,9 @@ namespace CommonLib
         DAYNIGHTSWITCHINGBRIGHTNESSBWTOCOLOR= 0x000100,
         DAYNIGHTSWITCHINGMODE               = 0x000200,
         DAYNIGHTALARMIN                     = 0x000400,
-        NEGATIVEMODEENABLE                  = 0x000800
+        NEGATIVEMODEENABLE                  = 0x000800,
+        // members the callers name
+        DAYNIGHT = 0x1000,
     }
     #endregion
 
@@ -1688,7 +1909,9 @@ namespace CommonLib
         SENSUPMODE          = 0x00800,
         SENSUPLEVEL         = 0x01000,
         SSNRENABLE          = 0x02000,
-        SSNRLEVEL           = 0x04000        
+        SSNRLEVEL           = 0x04000,
+        // members the callers name
+        PIRIS_POSITION = 0x8000,
     }
 
     public enum IMAGE_CAMERA_PIRISMODE
@@ -1706,7 +1929,9 @@ namespace CommonLib
     {
         NONE                = 0x00,
         ZOOM                = 0x01,	
-        FOCUS               = 0x02
+        FOCUS               = 0x02,
+        // members the callers name
+        MANUAL_FOCUS = 0x3,
     }
     #endregion
 

@@ -108,7 +108,17 @@ namespace CommonLib
         XMAN_ERR_INVALID_PARAMETER,
         XMAN_ERR_OTHER_OID_NOT_FOUND,
         XMAN_ERR_FAIL_REGISTRY,
-        XLIB_ERR_FILE_OPEN
+        XLIB_ERR_FILE_OPEN,
+        // members the callers name
+        ERR_EXTRA_PARAM = 5,
+        ERR_INVALID_REQUEST = 6,
+        ERR_NONE = 7,
+        ERR_PARAM = 8,
+        ERR_SUCCESS = 9,
+        ERR_SYSTEM_MEMORY_FULL = 10,
+        MGMT_ERR_CANCEL_APP = 11,
+        MGMT_ERR_FAIL_CONN = 12,
+        OK = 13,
     }
 
     /// <summary>
@@ -127,7 +137,10 @@ namespace CommonLib
         AVI_FILE = 0,
         SEC_FILE,
         UNILINK,
-        AVI = AVI_FILE
+        AVI = AVI_FILE,
+        // members the callers name
+        RAW = 3,
+        SEC = 4,
     }
 
     /// <summary>

@@ -38,6 +38,21 @@ namespace CommonLib
         HTTP = 0x03,
         HTTPS = 0x04,
         RTSP = 0x05,
+        // members the callers name
+        AT_MEDIA = 0x6,
+        DDNS = 0x7,
+        DEFAULT = 0x8,
+        DEVICE = 0x9,
+        DEVICE_LAN = 0xa,
+        EVENT = 0xb,
+        GCLIENT = 0xc,
+        IP = 0xd,
+        LIVE = 0xe,
+        LOCAL = 0xf,
+        NETWORK_ADDRESS = 0x10,
+        OUTER_IP = 0x11,
+        OUTER_TCP = 0x12,
+        PUBLIC = 0x13,
     }
     public enum ALARMIN_SUBTYPE
     {
@@ -78,6 +93,8 @@ namespace CommonLib
         NONE = 0x00, ///!<Invalid
         TARGETLOCKCOORDINATE = 0x01, ///!< 타겟락 좌표
         ENABLE = 0x2, ///!< Enable
+        // members the callers name
+        AUTO_TRACKING_LOCKON = 0x3,
     };
     /// <summary>
     /// This enum has the same two names as BITRATE_TYPE but different numbers. Here VBR is 1 and
@@ -205,6 +222,15 @@ namespace CommonLib
         FISHEYE_ONEPANORAMA_TWORECTANGLE = 0x09,	//!< Fisheye onepanorama tworectangle mode
         FISHEYE_ONEOVERVIEW_OCTARECTANGLE = 0x0A,	//!< Fisheye oneoverview octarectangle mode
         FISHEYE_360_PANORAMA = 0x0B,	//!< 360 panorama mode
+        // members the callers name
+        AUTOPANORAMA = 0xc,
+        BACK_CHUM = 0xd,
+        CEILING_CHUM = 0xe,
+        EPTZMODE = 0xf,
+        ONE_CHUM = 0x10,
+        PANORAMA = 0x11,
+        PTZ = 0x12,
+        _nCamera_2PtzView = 0x13,
     }
     /// <summary>
     /// Bit flags. An import selection is the OR of the sections to apply.
@@ -538,14 +564,28 @@ namespace CommonLib
         TRANSFER = 0x0004,
         RESOLVED = 0x0008,
         CONFIRMED = 0x0010,
-        CLOSE = 0x0020
+        CLOSE = 0x0020,
+        // members the callers name
+        ALARM_STATUS_CONFIRMED = 0x10000,
+        ALARM_STATUS_NEW = 0x10001,
+        CONFIRM = 0x10002,
+        CONFIRM_STATUS_FAIL = 0x10003,
+        CONFIRM_STATUS_NONE = 0x10004,
+        CONFIRM_STATUS_NOT_CHECK = 0x10005,
+        FORWARDING = 0x10006,
+        M_CONF = 0x10007,
+        _COMPLETED_ = 0x10008,
     }
     public enum CONFIRM_TIME_TYPE
     {
         NONE = 0x0,
         OCCUR = 0x0001,        // 이벤트 발생
         OCCUR_DEVICE = 0x0002, // 디바이스 동작 시간
-        CONFIRM = 0x0004       // confirm되는 시간
+        CONFIRM = 0x0004,       // confirm되는 시간
+        // members the callers name
+        AddedTime = 0x8,
+        CT_TIMESTRING = 0x10,
+        M_RESULT = 0x20,
     }
 
 
@@ -625,6 +665,14 @@ namespace CommonLib
         PTZ_ZOOM_STOP,
 
         CONTROL_PLAYBACK_STOP,
+        // members the callers name
+        LIVE_PLAYBACK_TOGGLE = 46,
+        NEXT_DAY = 47,
+        PAUSE_STEP_CONTROL = 48,
+        PLAY_BACKWARD = 49,
+        PLAY_FORWARD = 50,
+        PREV_DAY = 51,
+        TIME_CHANGE = 52,
     }
     public enum CONTROLLER_MODE
     {
@@ -695,6 +743,14 @@ namespace CommonLib
         YYYYMMDD = 0x01,
         MMDDYYYY = 0x02,
         DDMMYY = 0x03,
+        // members the callers name
+        CYYMMDD = 0x4,
+        DATE_FORMAT_DMY = 0x5,
+        DATE_FORMAT_MDY = 0x6,
+        DATE_FORMAT_TYPE_YYYYMMDD = 0x7,
+        DATE_FORMAT_YMD = 0x8,
+        DDMMYYYY = 0x9,
+        eDF_YMMDD = 0xa,
     }
     public enum DAY_WEEK_TYPE
     {
@@ -717,6 +773,41 @@ namespace CommonLib
         NONE = 0x02,
         IP_DECODER = 0x03,
         SPD_1600RP = 0x04,
+        // members the callers name
+        AD = 0x5,
+        CASTOR = 0x6,
+        DECODER_4K = 0x7,
+        DECODER_BYTE_TYPE = 0x8,
+        DECODER_SNODE = 0x9,
+        DECODER_SNODE_PLUS = 0xa,
+        DECODER_TYPE_ANALOG = 0xb,
+        DECODER_TYPE_DECODERKIT = 0xc,
+        DECODER_TYPE_DIGITAL = 0xd,
+        DECODER_TYPE_GENE_INTEL = 0xe,
+        DECODER_TYPE_HDMIENCODER = 0xf,
+        DECODER_TYPE_HDMIONLY = 0x10,
+        DECODER_TYPE_MGW = 0x11,
+        DECODER_TYPE_MIP = 0x12,
+        DECODER_TYPE_MIP_ZALNORO = 0x13,
+        DECODER_TYPE_NONE = 0x14,
+        DECODER_TYPE_PC_INTEL = 0x15,
+        DECODER_TYPE_SPD = 0x16,
+        DEVICE_TYPE_NVR = 0x17,
+        HD = 0x18,
+        INVALID_DECODER = 0x19,
+        LIVEBOX = 0x1a,
+        NONE_DECODER_TYPE = 0x1b,
+        ODD = 0x1c,
+        RS232_ADDSVR = 0x1d,
+        RS232_PIDS = 0x1e,
+        SVM = 0x1f,
+        TYPE_NYX1_4_S = 0x20,
+        TYPE_NYX1_9_S = 0x21,
+        TYPE_NYX_EXTERNAL = 0x22,
+        TYPE_NYX_K = 0x23,
+        TYPE_NYX_L = 0x24,
+        VIDEOMATRIX = 0x25,
+        VIDEOWALL = 0x26,
     }
     public enum DECODER_UNIT_CAP
     {
@@ -737,6 +828,13 @@ namespace CommonLib
         OFF = 0,
         AUTO,
         MANUAL,
+        // members the callers name
+        DEFOG_AUTO = 3,
+        DEFOG_MANUAL = 4,
+        DEFOG_MODE_AUTO = 5,
+        DEFOG_MODE_MANUAL = 6,
+        DEFOG_MODE_OFF = 7,
+        DEFOG_NORMAL = 8,
     }
 
     /// <summary>
@@ -832,6 +930,42 @@ namespace CommonLib
         ONEOVERVIEW_OCTARECTANGLE = 0x09,			//!< Fisheye oneoverview octarectangle
         CROPVIEW = 0x0A,			//!< Crop Normal View
         ONEOVERVIEW_FOURRECTANGLE = 0x0B,		//!< ImmerVision oneoverview fourrectangle
+        // members the callers name
+        BOOWONQUAD = 0xc,
+        CORRIDOR = 0xd,
+        CYNELOR5 = 0xe,
+        DEWARP_VIEWMODE_2PANEL = 0xf,
+        DEWARP_VIEWMODE_DOUBLE_PANORAMA = 0x10,
+        DEWARP_VIEWMODE_ORIGINAL = 0x11,
+        DEWARP_VIEWMODE_PANNEL = 0x12,
+        DEWARP_VIEWMODE_PANORAMA = 0x13,
+        DEWARP_VIEWMODE_QUAD = 0x14,
+        DEWARP_VIEWMODE_WALL = 0x15,
+        DEWARP_VIEWMODE_WALL_2P = 0x16,
+        DEWARP_VIEWMODE_WALL_8P = 0x17,
+        DOUBLE_PANORAMA1 = 0x18,
+        DOUBLE_PANORAMA2 = 0x19,
+        DP = 0x1a,
+        DWMODE_VIEW_NONE = 0x1b,
+        DWMODE_VIEW_PERI = 0x1c,
+        DWMODE_VIEW_QUAD = 0x1d,
+        IDV2_DUAL_180 = 0x1e,
+        QUAD = 0x1f,
+        QUAD_HORIZONTAL = 0x20,
+        SP = 0x21,
+        SP_2R = 0x22,
+        SP_3R = 0x23,
+        SR = 0x24,
+        VM_360 = 0x25,
+        VM_360_3R = 0x26,
+        VM_360_4R = 0x27,
+        VM_360_8R = 0x28,
+        VM_DOUBLE_PANORAMA = 0x29,
+        VM_PANORAMA = 0x2a,
+        VM_QUAD = 0x2b,
+        VM_SP_2R = 0x2c,
+        VM_SR = 0x2d,
+        _360 = 0x2e,
     }
     public enum DE_BLOCKING
     {
@@ -859,6 +993,22 @@ namespace CommonLib
         IPS = 0x20,
         META_DATA = 0x40,
         ALL = 0xffff,
+        // members the callers name
+        CAMERA_NAME_EXT = 0x10000,
+        DISPLAY_OSD_CAMERA_NAME = 0x10001,
+        DISPLAY_OSD_DATE = 0x10002,
+        DISPLAY_OSD_ICON = 0x10003,
+        DISPLAY_OSD_MULTI = 0x10004,
+        DISPLAY_OSD_TITLE = 0x10005,
+        DOT_BMP = 0x10006,
+        OSD_ALERT = 0x10007,
+        OSD_BATTERY = 0x10008,
+        OSD_CAMERA = 0x10009,
+        OSD_SIGNAL = 0x1000a,
+        OSD_TIME = 0x1000b,
+        RECORD = 0x1000c,
+        SHOW_FRAME_RATE = 0x1000d,
+        eOSD_ALL = 0x1000e,
     }
     /// <summary>
     /// Implicit numbering from 0 in declaration order. ALL = 7.
@@ -958,6 +1108,27 @@ namespace CommonLib
         PLAYBACK_AUTHORITY = 0x0080000000000000,	//!< playback 권한 메뉴를 제어할지 여부
 
         MULTI_PASSWORD = 0x0100000000000000,	//!< solvivik 사용시 비밀번호 추가시키기 여부
+        // members the callers name
+        AUDIO = 0x200000000000000,
+        CAPA_INTERCOM = 0x400000000000000,
+        CAP_DISCONTINUOUS = 0x800000000000000,
+        CAP_LIVE_VIDEO = 0x1000000000000000,
+        COVERT = 0x2000000000000000,
+        COVERT_CAMERA = 0x4000000000000000,
+        COVERT_PLAYBACK = 0x8000000000000000,
+        ECAP_AUDIO_STREAM = 0x8000000000000001,
+        ECAP_COVERT = 0x8000000000000002,
+        ECAP_COVERT_PLAYBACK = 0x8000000000000003,
+        ECAP_DELETED = 0x8000000000000004,
+        ECAP_USER_CAP_SHOW_COVERT = 0x8000000000000005,
+        ECAP_USER_CAP_SHOW_COVERT_PB = 0x8000000000000006,
+        ECAP_VIDEO_STREAM = 0x8000000000000007,
+        INTERCOM = 0x8000000000000008,
+        MEDIAOUT = 0x8000000000000009,
+        NOVIDEO = 0x800000000000000a,
+        RECORDING_SEARCH = 0x800000000000000b,
+        RECV_AV = 0x800000000000000c,
+        VIDEO_SHUT = 0x800000000000000d,
     }
     /// <summary>
     /// NONE and DISCONNECT share the value 0, so converting 0 to a name may return either one.
@@ -971,6 +1142,23 @@ namespace CommonLib
         VIDEOLOSS = 0x0000000000000002,		//!< 영상신호 끊김
         RECORD = 0x0000000000000004,		//!< 녹화 중
         RELAY_ON = 0x0000000000000008,		//!< 릴레이 On 상태
+        // members the callers name
+        CONNECTED = 0x10,
+        CONNECTION_CONNECTED = 0x20,
+        CONNECTION_DISCONNECTED = 0x40,
+        DEVS_LOSS = 0x80,
+        DEVS_RECORD = 0x100,
+        DISCONNECTED = 0x200,
+        ENTITY_ON = 0x400,
+        ENTITY_STATUS_DISCONNECTED = 0x800,
+        ES_READY = 0x1000,
+        INSTALL = 0x2000,
+        Normal = 0x4000,
+        RELAY_STATUS_OP_ON = 0x8000,
+        STATUS_CONNECT = 0x10000,
+        STATUS_DISCONNECT = 0x20000,
+        STATUS_INUSE = 0x40000,
+        STATUS_REC = 0x80000,
     }
     public enum ENTROPY_CODING
     {
@@ -1560,7 +1748,15 @@ namespace CommonLib
         LOG_CSV_FILE,
         GOOGLE_MAP,
         SSL_CERTIFICATION,
-        PANORAMA_TEXTURE
+        PANORAMA_TEXTURE,
+        // members the callers name
+        CERTIFICATE = 5,
+        CHANNEL_OSD_SOUND = 6,
+        COMMON = 7,
+        COMMON_DATA = 8,
+        DIGITALSIGN = 9,
+        EVENT_SOUND = 10,
+        FILETYPE_MEDIA = 11,
     }
     public enum FISHEYE_LENS_TYPE : uint
     {
@@ -1568,6 +1764,9 @@ namespace CommonLib
         CBC = 0x01,//!< Quavilor
         AMBARELLA = 0x02,//!< Quavilor
         BOOWONOPTICALS = 0x03,//!< Quavilor
+        // members the callers name
+        CEILING = 0x4,
+        DEFAULT = 0x5,
     }
     public enum FISHEYE_LOCATION_TYPE : uint
     {
@@ -1575,6 +1774,9 @@ namespace CommonLib
         WALL = 0x01,			//!< Wall installed camera
         CEILING = 0x02,			//!< Ceiling installed camera
         GROUND = 0x03,			//!< Ground installed camera
+        // members the callers name
+        FISHEYE_LOCATION_WALL = 0x4,
+        FISHEYE_LOCATION_WOLL = 0x5,
     }
     /// <summary>
     /// This numbering differs from DEWARP_VIEWMODE_TYPE and CAMERA_VIEW_MODE for modes with similar
@@ -1593,6 +1795,16 @@ namespace CommonLib
         VIEWTYPE_PANORAMA_TWO_RECTANGLE = 0x08,			//!< SEC Fisheye onepanorama twoverview
         VIEWTYPE_TWO_RECTANGLE_PANORAMA = 0x09,			//!< SEC Fisheye quard view가 추가된 onepanorama twoverview
         VIEWTYPE_OVERVIEW_EIGHT_RECTANGLE = 0x0A,			//!< SEC Fisheye oneoverview octarectangle
+        // members the callers name
+        CEILING_PANORAMA_2PTZ = 0xb,
+        QUAD = 0xc,
+        SEC_PTZ = 0xd,
+        SP_1R = 0xe,
+        SP_2R = 0xf,
+        SR = 0x10,
+        VIEWMODE_360_3R = 0x11,
+        WALL_PANORAMA_2PTZ = 0x12,
+        _360 = 0x13,
     }
 
     /// <summary>
@@ -1662,6 +1874,8 @@ namespace CommonLib
         WDRLIMIT = 0x100,   ///< WDR Limit
         WDRBLACKLEVEL = 0x200,   ///< WDR Black level
         WDRWHITELEVEL = 0x400,   ///< WDR White level
+        // members the callers name
+        BACKLIGHT = 0x800,
     };
 
     /// <summary>

@@ -162,6 +162,8 @@ namespace CommonLib
 		SUCCESS        		   = 0,	/// SUCCESS
 		FAIL           		   = -1,	/// Logic Exception
 		ERROR          		   = -2,	/// DB Query Error
+		// members the callers name
+		RET_ERR_COMMAND = 2,
 	}
 
 	public enum OBJECT_TYPE

@@ -249,7 +249,24 @@ namespace CommonLib.Channels
         TS_CONTAINER,
         NET_I_WARE = 8,
 
-        PANORAMA
+        PANORAMA,
+        // members the callers name
+        ANALOG = 10,
+        ANALOG_ND42 = 11,
+        ANALOG_NRC3 = 12,
+        ANALOG_NRC4 = 13,
+        AWARE = 14,
+        DIGITAL = 15,
+        HRDIP = 16,
+        HRDIP2 = 17,
+        IP_CAMERA = 18,
+        MOBILE = 19,
+        SIP = 20,
+        ServerBase = 21,
+        UNKNOWN = 22,
+        VIRTUAL_EMAP = 23,
+        VIRTUAL_RS = 24,
+        VIRTUAL_VMS = 25,
     }
 
     /// <summary>

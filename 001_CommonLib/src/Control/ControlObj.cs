@@ -55,6 +55,12 @@ namespace CommonLib.Control
         FACE_DETECTION  = 0x00004000,
         AUDIO           = 0x00008000,
         ALL             = 0x0000ffff,
+        // members the callers name
+        POST_ALARM = 0x10000,
+        PRE_ALARM = 0x10001,
+        SHOCK_SENSOR = 0x10002,
+        TAMPERING = 0x10003,
+        TEXT = 0x10004,
     }
 
     // MEDIA_CONTROL stands once, in CommonDefine.cs (CommonLib.MEDIA_CONTROL).
@@ -79,6 +85,25 @@ namespace CommonLib.Control
         TOUR		= 11,		// tour
         AREA_ZOOM_ABS = 12,		// area zoom absolute. Normalized coordinate
         AUTORUN    = 13,		// 3/4 auto run
+        // members the callers name
+        CMD_ABSOULUTE = 14,
+        CMD_AUTO = 15,
+        CMD_BOX = 16,
+        CMD_GROUP = 17,
+        CMD_MENU = 18,
+        CMD_PATTERN = 19,
+        CMD_PRESET = 20,
+        CMD_PTZ = 21,
+        CMD_SEQUENCE = 22,
+        CMD_SWING = 23,
+        CMD_TOUR = 24,
+        MOVE = 25,
+        PTZ_CMD_AREA_ZOOM = 26,
+        PTZ_CMD_LIVE_ACTION = 27,
+        PTZ_CMD_PRESET = 28,
+        PTZ_CMD_PRESET_MOVE = 29,
+        PTZ_CMD_SETTING = 30,
+        PTZ_SPECIFIC = 31,
     };
 
     /// <summary>
@@ -125,6 +150,50 @@ namespace CommonLib.Control
         HOME_SET = 30,
         SIMPLE_FOCUS = 31,
         THREE_AXIS_MOVE = 32,
+        // members the callers name
+        ABSOULUTE = 33,
+        ADD = 34,
+        BOXZOOM_STOP = 35,
+        CONTROL_STOP = 36,
+        DEL = 37,
+        DELETE_ALL = 38,
+        DOWNLEFT = 39,
+        DOWNRIGHT = 40,
+        FOCUSIN = 41,
+        FOCUSOUT = 42,
+        F_FOCUS = 43,
+        HOME = 44,
+        IRISIN = 45,
+        IRISOUT = 46,
+        LEFT_DOWN = 47,
+        LEFT_UP = 48,
+        MENU_OFF = 49,
+        MENU_ON = 50,
+        N_FOCUS = 51,
+        PAN_LEFT = 52,
+        PAN_RIGHT = 53,
+        PRESET_GOTO = 54,
+        PRESET_LIST = 55,
+        PTZ_CMD_ABS_POINT_START = 56,
+        PTZ_CMD_ABS_POINT_STOP = 57,
+        PTZ_ZOOM_STOP = 58,
+        RIGHT_DOWN = 59,
+        RIGHT_UP = 60,
+        SELECT_ZOOM = 61,
+        SETHOME = 62,
+        SIMPLE_ZOOM_IN = 63,
+        SIMPLE_ZOOM_OUT = 64,
+        SNAP_SHOT = 65,
+        TILT_DOWN = 66,
+        TILT_UP = 67,
+        UPLEFT = 68,
+        UPRIGHT = 69,
+        WORK_PRESET = 70,
+        ZOOMIN = 71,
+        ZOOMOUT = 72,
+        ZOOMOUT1X = 73,
+        ZOOM_STOP = 74,
+        _3AXIS = 75,
     }
     #endregion
 

@@ -23,6 +23,13 @@ namespace CommonLib.Network
         X_REQUEST = 0x21,
         X_RESPONSE = 0x21,
         X_EVENT = 0x22,
+        // members the callers name
+        CONTROL_PACKET_TYPE = 0x23,
+        EVENT_JSON = 0x24,
+        LOGIN_MEDIA = 0x25,
+        MEDIA = 0x26,
+        PT_REQUEST_MSG = 0x27,
+        REQQUEST_JSON = 0x28,
     }
 
     /// <summary>

@@ -95,7 +95,24 @@ namespace CommonLib.Channels.Entities
         B16  = 0x00001000,
         B32  = 0x00002000,
         B64  = 0x00004000,
-        B128 = 0x00008000
+        B128 = 0x00008000,
+        // members the callers name
+        PLAYBACK_128X = 0x10000,
+        PLAYBACK_128X_BK = 0x20000,
+        PLAYBACK_16X = 0x40000,
+        PLAYBACK_16X_BK = 0x80000,
+        PLAYBACK_1X = 0x100000,
+        PLAYBACK_1X_BK = 0x200000,
+        PLAYBACK_2X = 0x400000,
+        PLAYBACK_2X_BK = 0x800000,
+        PLAYBACK_32X = 0x1000000,
+        PLAYBACK_32X_BK = 0x2000000,
+        PLAYBACK_4X = 0x4000000,
+        PLAYBACK_4X_BK = 0x8000000,
+        PLAYBACK_64X = 0x10000000,
+        PLAYBACK_64X_BK = 0x20000000,
+        PLAYBACK_8X = 0x40000000,
+        PLAYBACK_8X_BK = 0x80000000,
     }
 
     /// <summary>
@@ -134,6 +151,9 @@ namespace CommonLib.Channels.Entities
         SIMPLE_FOCUS = 1<<27, // 2020.07.03, simple focus control
         BRIGHTNESS = 1 << 13, // 2015.07.10, Image Setup
         CONTRAST = 1 << 14, // 2015.07.10, Image Setup
+        // members the callers name
+        PTZ_CAP_ABS_QUERY = 1073741824,
+        PTZ_CAP_NONE = 2147483648,
     }
 
     /// <summary>
@@ -145,5 +165,11 @@ namespace CommonLib.Channels.Entities
         WALL = 1,
         CEILING = 2,
         GROUND = 3,
+        // members the callers name
+        INSTALL_CEIL_TYPE = 4,
+        INSTALL_SIDE_TYPE = 5,
+        INSTALL_WALL_TYPE = 6,
+        PTZ_WALL_DEFAULT = 7,
+        PTZ_WALL_UPSIDEDOWN = 8,
     }
 }
