@@ -16,6 +16,11 @@ namespace CommonLib
         public string m_strLogMsg;      // (private) log message - SetLogMsg()
         public List<BaseObj> m_lstData; // (protected) data - SetFrameInfo()
         public UInt16 m_lSessionID;     // (private) session id - SetSessionID()
+        public uint m_nSessID;          // session the event came in on
+        public uint m_nScreenID;        // screen (monitor) the event is for
+        public Guid m_EventSenderUuid;  // unit that sent the event
+        public DateTime m_tLocalEvent;  // event time, local
+        public DateTime m_tDeviceEvent; // event time on the device
 
         public EventObj()
         {

@@ -17,6 +17,11 @@ namespace CommonLib
         public bool m_bUseGOP;                  // (private) use iframe - constructor
         public bool m_bCovert;                  // (private) covert type - constructor
         public List<byte[]> m_lstFrameData;     // (private) frame array - SetStream
+        public List<BaseFrame> m_lstFrame = new List<BaseFrame>();  // the frames as objects
+        public uint m_nSessID;                  // session the media came in on
+        public uint m_nMediaControlID;          // sequence id of the media control it answers
+        public uint m_nScreenID;                // screen (monitor) it is shown on
+        public CommonLib.Control.MetaInfo m_MetaInfo;   // meta data of the frames
 
         public MediaObj()
         {

@@ -18,6 +18,10 @@ namespace CommonLib
         public bool m_bSyncResponse;    // (protected) set request method (default - asynchronous) - SetSyncResponse()
         public SOLRALIX_PROTOCOL_TYPE m_ProtocolType;  // (public) protocol type - SetProtocolType()
         public RES_CODE m_nResCode;     // (public) result type - SetResCode()
+        public uint m_nSessID;          // session the request came in on / goes out on
+        public uint m_nScreenID;        // screen (monitor) the request is for
+        public string m_strFileName;    // file a request reads or writes
+        public CommonLib.Control.MetaInfo m_MetaInfo;   // meta data carried with the request
 
         public RequestObj()
         {

@@ -57,11 +57,33 @@ namespace CommonLib.Channels
     [Serializable]
     public class Layout : BaseConfig
     {
+        /// <summary>
+        /// A map of a map layout: its image and the objects (cameras, links ...) placed on it.
+        /// </summary>
         [Serializable]
         public class Map
         {
+            [Serializable]
+            public class MapEntry
+            {
+                public Guid m_nEntryGUID;
+                public Guid m_nParentGUID;
+                public uint m_nEntrySubUID;
+                public MAP_OBJECT_TYPE m_nEntryType;
+                public MAP_OBJECT_SUBTYPE m_nEntrySubType;
+                public string m_strEntryName = "";
+                public string m_strEntryImageName = "";
+                public float m_fX;
+                public float m_fY;
+                public float m_fAngle;
+                public float m_fSize = 1.0f;
+                public double m_fLatitude;
+                public double m_fLongitude;
+            }
+
             public string m_strMapImagePath = "";
             public string m_strIconCabPath = "";
+            public List<MapEntry> m_lstEntry = new List<MapEntry>();
         }
 
         public uint m_nScreenID;
