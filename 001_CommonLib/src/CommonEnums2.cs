@@ -153,4 +153,57 @@ namespace CommonLib
         AMD64_x64 = Win32API.PROCESSOR_ARCHITECTURE_AMD64,
         Unknown = Win32API.PROCESSOR_ARCHITECTURE_UNKNOWN
     }
+
+    /// <summary>
+    /// Title of a message box the parts show (the text comes from the language table).
+    /// </summary>
+    public enum MESSAGEBOX_TITLE
+    {
+        NONE = 0,
+        // members the callers name
+        ASK = 1,
+        AST_04_001 = 2,
+        AddWindow = 3,
+        CHANGE_GUIDLINE = 4,
+        CHANGE_VIDEOWALL_MONITOR_LAYOUT = 5,
+        CONFIRM = 6,
+        DEL_DEVICE = 7,
+        ERROR = 8,
+        INFO = 9,
+        INFOMATION = 10,
+        INFORM = 11,
+        INFORMATION = 12,
+        Info = 13,
+        MB_ERROR = 14,
+        MB_INFO = 15,
+        MB_QUESTION = 16,
+        MB_WARNING = 17,
+        MESSAGE = 18,
+        MESSAGEBOX_TITLE_ALERT = 19,
+        MESSAGEBOX_TITLE_ERROR = 20,
+        MESSAGEBOX_TITLE_WARNING = 21,
+        MONITOR_SEQUENCE = 22,
+        MT_ADD_WALLLAYOUT = 23,
+        MT_CONFIRM = 24,
+        MT_ERROR = 25,
+        MT_INFORM = 26,
+        MT_MONITOR_LAYOUT_MANAGEMENT = 27,
+        MT_NONE = 28,
+        MT_WALLLAYOUT_MANAGEMENT = 29,
+        MT_WALLMODE = 30,
+        MT_WARNING = 31,
+        MonitorLayoutSaveAs = 32,
+        REGI_DEVICE = 33,
+        SVM_WARNING = 34,
+        SYSTEM = 35,
+        VIDEO_WALL = 36,
+        VMP_01_001 = 37,
+        WALL = 38,
+        WARNING = 39,
+        WallLayoutAdd = 40,
+        WallLayoutSaveAs = 41,
+        _INFO = 42,
+        tlt_NOTICE = 43,
+        tlt_WARNING = 44,
+    }
 }
