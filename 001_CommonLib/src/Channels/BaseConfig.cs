@@ -139,7 +139,7 @@ namespace CommonLib.Channels
         public List<Guid> m_lstOrdering = new List<Guid>();
 
         public Site(Guid uuid, Guid parent_uuid)
-            : base(uuid, parent_uuid, CONFIGURATION_TYPE.SYSTEM_INFO)
+            : base(uuid, parent_uuid, CONFIGURATION_TYPE.NONE)
         {
         }
     }
