@@ -51,5 +51,11 @@ namespace CommonLib
             get { return GetType().Name; }
         }
         #endregion
+
+        // Shallow copy; the derived objects hide it with their own typed Copy().
+        public BaseObj Copy()
+        {
+            return (BaseObj)MemberwiseClone();
+        }
     }
 }
