@@ -9,6 +9,7 @@ namespace CommonLib
     {
         #region Member Variable
         protected DATA_TYPE m_nDataType;
+        public BASE_OBJ_TYPE m_nBaseType = BASE_OBJ_TYPE.NONE;   // object type - set by RequestObj, EventObj, MediaObj
         #endregion
 
         #region Constructor
@@ -28,7 +29,7 @@ namespace CommonLib
             get { return m_nDataType; }
         }
 
-        protected Guid m_ParentUuid;
+        public Guid m_ParentUuid;
         [MessageDistributor(MessageType.All)]
         public Guid ParentUuid
         {
@@ -36,7 +37,7 @@ namespace CommonLib
             set { m_ParentUuid = value; }
         }
 
-        protected Guid m_Uuid;
+        public Guid m_Uuid;
         [MessageDistributor(MessageType.All)]
         public Guid Uuid
         {
@@ -50,5 +51,11 @@ namespace CommonLib
             get { return GetType().Name; }
         }
         #endregion
+
+        // Shallow copy; the derived objects hide it with their own typed Copy().
+        public BaseObj Copy()
+        {
+            return (BaseObj)MemberwiseClone();
+        }
     }
 }

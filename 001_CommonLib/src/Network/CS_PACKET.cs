@@ -23,6 +23,13 @@ namespace CommonLib.Network
         X_REQUEST = 0x21,
         X_RESPONSE = 0x21,
         X_EVENT = 0x22,
+        // members the callers name
+        CONTROL_PACKET_TYPE = 0x23,
+        EVENT_JSON = 0x24,
+        LOGIN_MEDIA = 0x25,
+        MEDIA = 0x26,
+        PT_REQUEST_MSG = 0x27,
+        REQQUEST_JSON = 0x28,
     }
 
     /// <summary>
@@ -100,7 +107,7 @@ namespace CommonLib.Network
     [StructLayout(LayoutKind.Sequential, Pack = 1)]
     public struct CS_AUTOSCAN_PACKET
     {
-        public CommonLib.Channels.CHANNEL_TYPE m_nUnitType;
+        public CommonLib.CHANNEL_TYPE m_nUnitType;
 
         [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 18)]
         public string m_strMACAddress;

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-namespace MSLib.Units
+namespace CommonLib
 {
     // Event Information(client->master)
     [Serializable]
@@ -16,6 +16,11 @@ namespace MSLib.Units
         public string m_strLogMsg;      // (private) log message - SetLogMsg()
         public List<BaseObj> m_lstData; // (protected) data - SetFrameInfo()
         public UInt16 m_lSessionID;     // (private) session id - SetSessionID()
+        public uint m_nSessID;          // session the event came in on
+        public uint m_nScreenID;        // screen (monitor) the event is for
+        public Guid m_EventSenderUuid;  // unit that sent the event
+        public DateTime m_tLocalEvent;  // event time, local
+        public DateTime m_tDeviceEvent; // event time on the device
 
         public EventObj()
         {
@@ -26,6 +31,18 @@ namespace MSLib.Units
             m_tEvent = DateTime.UtcNow;
 
             m_lstData = new List<BaseObj>();
+        }
+
+        public EventObj(EVENT_TYPE nCommand)
+            : this()
+        {
+            m_nCommand = nCommand;
+        }
+
+        public EventObj(EVENT_TYPE nCommand, SUB_EVENT_TYPE nSubCommand)
+            : this(nCommand)
+        {
+            m_nSubCommand = nSubCommand;
         }
 
         ~EventObj()

@@ -1,6 +1,4 @@
-using ElvoVio.Serializes;
-
-namespace ElvoVio.Units
+namespace CommonLib
 {
     /// <summary>
     /// PTZ 기능
@@ -136,5 +134,7 @@ namespace ElvoVio.Units
         /// 카메라의 현재 속도 정보 설정하기를 지원합니다.
         /// </summary>
         SET_POS_SPEED = 1 << 24,
+        // members the callers name
+        PTZ_COORD_ABS = 33554432,
     }
 }

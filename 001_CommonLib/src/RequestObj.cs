@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-namespace MSLib.Units
+namespace CommonLib
 {
     // Control Message Information(client->master)
     [Serializable]
@@ -18,6 +18,10 @@ namespace MSLib.Units
         public bool m_bSyncResponse;    // (protected) set request method (default - asynchronous) - SetSyncResponse()
         public SOLRALIX_PROTOCOL_TYPE m_ProtocolType;  // (public) protocol type - SetProtocolType()
         public RES_CODE m_nResCode;     // (public) result type - SetResCode()
+        public uint m_nSessID;          // session the request came in on / goes out on
+        public uint m_nScreenID;        // screen (monitor) the request is for
+        public string m_strFileName;    // file a request reads or writes
+        public CommonLib.Control.MetaInfo m_MetaInfo;   // meta data carried with the request
 
         public RequestObj()
         {
@@ -32,6 +36,18 @@ namespace MSLib.Units
             m_Requestor = new Stack<Requestor>();
             m_lstData = new List<BaseObj>();
             m_ProtocolType = SOLRALIX_PROTOCOL_TYPE.WVNP;
+        }
+
+        public RequestObj(REQ_TYPE nCommand)
+            : this()
+        {
+            m_nCommand = nCommand;
+        }
+
+        public RequestObj(REQ_TYPE nCommand, SUB_REQ_TYPE nSubCommand)
+            : this(nCommand)
+        {
+            m_nSubCommand = nSubCommand;
         }
 
         ~RequestObj()
@@ -54,6 +70,18 @@ namespace MSLib.Units
         {
             Requestor rq = new Requestor(nManType, nSeqID);
             m_Requestor.Push(rq);
+        }
+
+        // The manager pushes itself with the request's current sequence id.
+        public void PushRequestor(MAN_TYPE nManType)
+        {
+            PushRequestor(nManType, m_nSeqID);
+        }
+
+        public int PopRequestor(ref MAN_TYPE nManType)
+        {
+            uint nSeqID = 0;
+            return PopRequestor(ref nManType, ref nSeqID);
         }
 
         public int PopRequestor(ref MAN_TYPE nManType, ref uint nSeqID)
