@@ -380,7 +380,10 @@ namespace CommonLib
 		SWEDISH		= 23,
 		TAIWANESE	= 24,
 		THAI		= 25,
-		TURKISH		= 26
+		TURKISH		= 26,
+		// Short spellings (HelpForm, 003) of the languages above.
+		KOR = KOREAN, ENG = ENGLISH, CHI = CHINESE, FRA = FRENCH, GER = GERMAN,
+		ITA = ITALIAN, JAP = JAPANESE, TUR = TURKISH, RUS = RUSSIAN, SPA = SPANISH
 
     };
     #endregion

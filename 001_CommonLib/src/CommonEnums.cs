@@ -702,6 +702,7 @@ namespace CommonLib
         NONE = 0,
         HHMMSS = 1,
         HHMM = 2,
+        TIME_FORMAT_TYPE_24HR = HHMMSS, // RemoteServerSetForm (003): 24-hour HH:MM:SS
     }
 
     public enum TRANSCODER_AUDIO_CODEC

@@ -38,6 +38,10 @@ namespace CommonLib
         HTTP = 0x03,
         HTTPS = 0x04,
         RTSP = 0x05,
+        // DeviceInfoForm (003): the device's own address is its TCP (connection) address; the
+        // event address has its own slot and falls back to the device address when unset.
+        DEVICE = TCP,
+        EVENT = 0x06,
     }
     public enum ALARMIN_SUBTYPE
     {
@@ -695,6 +699,7 @@ namespace CommonLib
         YYYYMMDD = 0x01,
         MMDDYYYY = 0x02,
         DDMMYY = 0x03,
+        DATE_FORMAT_TYPE_YYYYMMDD = YYYYMMDD, // RemoteServerSetForm (003)
     }
     public enum DAY_WEEK_TYPE
     {

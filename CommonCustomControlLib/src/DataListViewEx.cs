@@ -30,6 +30,23 @@ namespace CommonCustomControlLib
         }
 
         public DATALISTVIEW_STYLE DataListViewStyle { get; set; }
+
+        /// <summary>How Insert writes DateTime values: the date part and the time part.</summary>
+        public CommonLib.DATE_FORMAT_TYPE DateFormatType { get; set; } = CommonLib.DATE_FORMAT_TYPE.YYYYMMDD;
+        public CommonLib.TIME_FORMAT_TYPE TimeFormatType { get; set; } = CommonLib.TIME_FORMAT_TYPE.HHMMSS;
+
+        private string FormatDateTime(DateTime value)
+        {
+            string date;
+            switch (DateFormatType)
+            {
+                case CommonLib.DATE_FORMAT_TYPE.MMDDYYYY: date = "MM/dd/yyyy"; break;
+                case CommonLib.DATE_FORMAT_TYPE.DDMMYY: date = "dd/MM/yy"; break;
+                default: date = "yyyy/MM/dd"; break;
+            }
+            string time = TimeFormatType == CommonLib.TIME_FORMAT_TYPE.HHMM ? "HH:mm" : "HH:mm:ss";
+            return value.ToString(date + " " + time, System.Globalization.CultureInfo.InvariantCulture);
+        }
         // Kept for the callers, which set them; this list has no blank filler rows to select.
         public bool AbleSelectEmptyCell { get; set; }
         public bool IsAbleChoiceSelect { get; set; }
@@ -77,7 +94,7 @@ namespace CommonCustomControlLib
             row.CreateCells(this);
             for (int i = 0; i < row.Cells.Count && i < values.Length; i++)
             {
-                row.Cells[i].Value = values[i];
+                row.Cells[i].Value = values[i] is DateTime ? FormatDateTime((DateTime)values[i]) : values[i];
                 row.Cells[i].Tag = (tags != null && i < tags.Length) ? tags[i] : values[i];
             }
             int index = bAddLast ? Rows.Count : 0;

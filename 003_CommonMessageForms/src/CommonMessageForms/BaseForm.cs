@@ -161,7 +161,7 @@ namespace CommonMessageForms
                 // ReleaseCapture frees the mouse from the title bar so that Windows takes the
                 // faked caption press and starts its own window drag while the left button is
                 // held.
-                Win32API.SendMessage(this.Handle, (int)Win32API.WM_NCLBUTTONDOWN, (int)Win32API.HTCAPTION, 0);
+                Win32API.SendMessage(this.Handle, (int)Win32API.WM_NCLBUTTONDOWN, (int)Win32API.HT_CAPTION, 0);
             }
         }
 

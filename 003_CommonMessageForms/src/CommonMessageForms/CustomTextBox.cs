@@ -3,7 +3,7 @@ using System.Windows.Forms;
 using System.Drawing;
 using CommonMessageForms.Properties;
 using CustomControls;
-using ValleRel;
+using CustomDatePicker;
 
 namespace CommonMessageForms
 {

@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 using System.Drawing;
-using ValleRel;
 using CommonMessageForms.Properties;
 
 
@@ -9,7 +8,7 @@ namespace CommonMessageForms
     /// <summary>
     /// Text box with preset image sets, colours, margins and transparency chosen by Style.
     /// </summary>
-    public class CustomTextBoxEx : CustomTextBox
+    public partial class CustomTextBoxEx : CustomTextBox
     {
         public CustomTextBoxEx()
         {

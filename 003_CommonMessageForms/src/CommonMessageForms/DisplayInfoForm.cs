@@ -1010,13 +1010,13 @@ namespace CommonMessageForms
         /// </summary>
         public class DisplayInfoFormEx : DisplayInfoForm
         {
-            IManager.DeleRequest Del_Request;
+            CommonLib.IManager.DeleRequest Del_Request;
 
             SYSTEM_TIME m_sysCaptureTime;
             bool m_bCapture;
             Guid m_nUID = Guid.Empty;
             Guid m_nDevUID = Guid.Empty;
-            public DisplayInfoFormEx(string title, bool IshavePathInfo, Screen send_ParentScreeen, IManager.DeleRequest Send_Request, SYSTEM_TIME sysCaptureTime, Guid nUID, Guid nDevUID)
+            public DisplayInfoFormEx(string title, bool IshavePathInfo, Screen send_ParentScreeen, CommonLib.IManager.DeleRequest Send_Request, SYSTEM_TIME sysCaptureTime, Guid nUID, Guid nDevUID)
                 : base(title, IshavePathInfo, send_ParentScreeen)
             {
                 this.Del_Request = Send_Request;

@@ -19,7 +19,7 @@ namespace CommonMessageForms
 	{
 		private string m_strIP;
 		private uint m_nPort;
-		private CustomButtonEx OkBtn;
+		private CustomControls.CustomButtonEx OkBtn;
 		private System.Windows.Forms.Label PortLabel;
 		private System.Windows.Forms.Label IPLabel;
 		private bool m_bLocalMode;
@@ -27,7 +27,7 @@ namespace CommonMessageForms
 		private bool m_bExcutePwdChange;
 		private bool m_bMulticast;
 		private CommonCustomControlLib.DataListViewEx m_dataListViewIPPorts;
-		private CustomTextBoxEx PortTextBox;
+		private CommonCustomControlLib.CustomTextBoxEx PortTextBox;
         private CommonCustomControlLib.CustomIPInputBoxEx IpTextBox;
 		private System.ComponentModel.Container components = null;
 		protected List<string> macAddresses;
@@ -37,9 +37,9 @@ namespace CommonMessageForms
         private System.Windows.Forms.CheckBox StandaloneChk;
 		private Language m_language;
 		private List<CommonLib.Control.DeviceIpScan> m_lstDeviceIpScan = new List<CommonLib.Control.DeviceIpScan>();
-        private CustomButtonEx m_btnRefreshList;
+        private CustomControls.CustomButtonEx m_btnRefreshList;
 		private bool m_bApplyClick = true;
-        private CustomTextBoxEx m_txtBoxDDNS;
+        private CommonCustomControlLib.CustomTextBoxEx m_txtBoxDDNS;
         private System.Windows.Forms.Label m_lblDDNS;
 		private string m_strDDNS = "";
 		private int m_nSelectedType = -1;

@@ -8,7 +8,7 @@ namespace CustomControls
     /// Button with preset styles that pick a fixed skin, colours and size. The icon is never
     /// painted in this subclass.
     /// </summary>
-    public class CustomButtonEx : CustomButton
+    public partial class CustomButtonEx : CustomButton
     {
         private int _Style = 0;
         public CustomButtonEx()
