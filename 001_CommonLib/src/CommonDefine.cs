@@ -1509,6 +1509,7 @@ namespace CommonLib
         MULTI_SEC_BACKUP                = 0x000008000000,
         TWO_MAN_RULE                    = 0x000010000000,
         ARCHIVING                       = 0x000020000000,        
+        PRODUCT_TYPE_TS_NVR             = 0x000040000000,   // TS NVR product: the report's TS layout (035)
     };
 
     /// <summary>

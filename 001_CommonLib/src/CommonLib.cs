@@ -38,10 +38,7 @@ namespace CommonLib
         HTTP = 0x03,
         HTTPS = 0x04,
         RTSP = 0x05,
-        // DeviceInfoForm (003): the device's own address is its TCP (connection) address; the
-        // event address has its own slot and falls back to the device address when unset.
-        DEVICE = TCP,
-        EVENT = 0x06,
+        EVENT = 0x06, // DeviceInfoForm (003): the event address, shown when set
     }
     public enum ALARMIN_SUBTYPE
     {
@@ -542,7 +539,10 @@ namespace CommonLib
         TRANSFER = 0x0004,
         RESOLVED = 0x0008,
         CONFIRMED = 0x0010,
-        CLOSE = 0x0020
+        CLOSE = 0x0020,
+        // The report's (035) spellings of the two states it counts.
+        ALARM_STATUS_NEW = NEW,
+        ALARM_STATUS_CONFIRMED = CONFIRMED
     }
     public enum CONFIRM_TIME_TYPE
     {

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using CommonLib.Control;
 using CommonLib.Channels;
-using CommonMessageForms.CategorySearchBarForms;
 using System.Windows.Forms;
 using CommonLib;
 using CommonCustomControlLib.CustomControls.Event;
@@ -722,9 +721,8 @@ namespace ReportLib
                 {
                     for (int nCnt = 0; nCnt < m_lstCntEvent.Count; nCnt++)
                     {
-                        // The EPOS fallback looks for LOG_TYPE_EPOS_NORMAL, while the EPOS bucket
-                        // built in Init lists only LOG_TYPE_EPOS.
-                        if (m_lstCntEvent[nCnt].IsLogType(LOG_TYPE.LOG_TYPE_EPOS_NORMAL))
+                        // The EPOS bucket built in Init lists LOG_TYPE_EPOS.
+                        if (m_lstCntEvent[nCnt].IsLogType(LOG_TYPE.LOG_TYPE_EPOS))
                         {
                             nLstPos = nCnt;
                             break;

@@ -128,7 +128,7 @@ namespace ReportLib
 
                             string ip = "";
                             UInt16 port = 0;
-                            camera.NetInfo.GetAddress(ADDRESS_TYPE.AT_MEDIA, out ip, out port);
+                            camera.NetInfo.GetAddress(ADDRESS_TYPE.TCP, out ip, out port);
 
                             if (viewCamName2 == false)
                                 oResult = String.Format("{0}({1}:{2})", camera.Name, ip, port);
@@ -151,7 +151,7 @@ namespace ReportLib
 
                             string ip = "";
                             UInt16 port = 0;
-                            recorder.NetInfo.GetAddress(ADDRESS_TYPE.AT_MEDIA, out ip, out port);
+                            recorder.NetInfo.GetAddress(ADDRESS_TYPE.TCP, out ip, out port);
 
                             if (viewCamName2 == false)
                                 oResult = String.Format("{0}({1}:{2})", recorder.Name, ip, port);

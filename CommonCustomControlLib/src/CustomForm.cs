@@ -61,6 +61,13 @@ namespace CommonCustomControlLib
             set { _SizeChangeMode = value; UpdateHeaderButtons(); }
         }
 
+        /// <summary>False shows Minimize and Maximize (Restore) beside Close, as SizeChangeMode does.</summary>
+        protected bool m_bHideUpperIcons
+        {
+            get { return !SizeChangeMode; }
+            set { SizeChangeMode = !value; }
+        }
+
         private CustomButtonEx NewHeaderButton(string name, EventHandler click)
         {
             CustomButtonEx b = new CustomButtonEx { Name = name, Size = new Size(17, 17), Text = "", TabStop = false, Anchor = AnchorStyles.Top | AnchorStyles.Right };

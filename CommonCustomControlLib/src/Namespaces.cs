@@ -1,6 +1,5 @@
 // Namespaces the callers import (using directives) but from which they call no type. A namespace
 // only exists with a type in it, so each holds this one internal marker.
-namespace CommonCustomControlLib.CustomControls.Event { internal static class NamespaceMarker { } }
 namespace CommonCustomControlLib.CustomControls.EventControl.ListView { internal static class NamespaceMarker { } }
 namespace CommonCustomControlLib.PrintManager { internal static class NamespaceMarker { } }
 namespace CommonCustomControlLib.CustomDrawing.Colorable3DPie { internal static class NamespaceMarker { } }

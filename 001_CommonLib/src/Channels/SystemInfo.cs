@@ -37,6 +37,8 @@ namespace CommonLib.Channels
         public bool m_bUseInstantViewer;
         public bool m_bViewDisconnectedCamera;
         public bool m_bViewCamName2;
+        /// <summary>The site's confirm-type names by id (the report's Normal/Abnormal/Etc labels).</summary>
+        public Dictionary<uint, string> m_dicConfirmTypeItem = new Dictionary<uint, string>();
         public bool m_bFullScreen;
         public int m_nFullDecChannel;
         public int m_nUseLowVideoUID;

@@ -137,10 +137,10 @@ namespace CommonMessageForms {
                 //엔터값을 제거합니다.
                 string _str_Descritption = DeviceInfo.Description;
                 _str_Descritption = RemoveEnterString(_str_Descritption);
-                string sbIPAddress = DeviceInfo.NetInfo.GetAddress(ADDRESS_TYPE.DEVICE);
+                string sbIPAddress = DeviceInfo.NetInfo.GetAddress(ADDRESS_TYPE.TCP);
                 string sbEventIPAddress = DeviceInfo.NetInfo.GetAddress(ADDRESS_TYPE.EVENT);
                 if (sbEventIPAddress.Length == 0 || sbEventIPAddress == "0.0.0.0") {
-                    sbEventIPAddress = DeviceInfo.NetInfo.GetAddress(ADDRESS_TYPE.DEVICE);
+                    sbEventIPAddress = DeviceInfo.NetInfo.GetAddress(ADDRESS_TYPE.TCP);
                 }
                 // Every row uses height 23 except the description, which is 83 tall and is the
                 // only row with the flag set to true.
@@ -153,7 +153,7 @@ namespace CommonMessageForms {
                 CustomControls.CustomInfoListBoxItem ipAddress = new CustomControls.CustomInfoListBoxItem(sbsbIPAddress, (DeviceInfo.NetInfo.m_nConnectType == CONNECT_TYPE.IP  || 
                     DeviceInfo.NetInfo.m_nConnectType == CONNECT_TYPE.URL)?
                     sbIPAddress : sbEventIPAddress, System.Drawing.Color.Black, false, 153, 23);
-                CustomControls.CustomInfoListBoxItem devicePort = new CustomControls.CustomInfoListBoxItem(sbDevicePort, DeviceInfo.NetInfo.GetPort(ADDRESS_TYPE.DEVICE).ToString(), System.Drawing.Color.Black, false, 153, 23);
+                CustomControls.CustomInfoListBoxItem devicePort = new CustomControls.CustomInfoListBoxItem(sbDevicePort, DeviceInfo.NetInfo.GetPort(ADDRESS_TYPE.TCP).ToString(), System.Drawing.Color.Black, false, 153, 23);
 				CustomControls.CustomInfoListBoxItem httpPort = new CustomControls.CustomInfoListBoxItem(sbHTTPPort, DeviceInfo.NetInfo.GetPort(ADDRESS_TYPE.HTTP).ToString(), System.Drawing.Color.Black, false, 153, 23);
 				CustomControls.CustomInfoListBoxItem userId = new CustomControls.CustomInfoListBoxItem(sbUserID, DeviceInfo.NetInfo.m_strID, System.Drawing.Color.Black, false, 153, 23);
                 // A ninth row with fixed "Temp" text, added last.
@@ -207,8 +207,8 @@ namespace CommonMessageForms {
 					description = new CustomControls.CustomInfoListBoxItem(sbDescription, _str_Descritption, System.Drawing.Color.Black, true, 153, 83);
 					model = new CustomControls.CustomInfoListBoxItem(sbModel, DeviceInfo.NetInfo.m_strModelName, System.Drawing.Color.Black, false, 153, 23); 
 					addrType = new CustomControls.CustomInfoListBoxItem(sbADDType, sbAddrType, System.Drawing.Color.Black, false, 153, 23);
-					ipadress = new CustomControls.CustomInfoListBoxItem(sbsbIPAddress, DeviceInfo.NetInfo.GetAddress(ADDRESS_TYPE.DEVICE), System.Drawing.Color.Black, false, 153, 23);
-					deviceport = new CustomControls.CustomInfoListBoxItem(sbDevicePort, DeviceInfo.NetInfo.GetPort(ADDRESS_TYPE.DEVICE).ToString(), System.Drawing.Color.Black, false, 153, 23);
+					ipadress = new CustomControls.CustomInfoListBoxItem(sbsbIPAddress, DeviceInfo.NetInfo.GetAddress(ADDRESS_TYPE.TCP), System.Drawing.Color.Black, false, 153, 23);
+					deviceport = new CustomControls.CustomInfoListBoxItem(sbDevicePort, DeviceInfo.NetInfo.GetPort(ADDRESS_TYPE.TCP).ToString(), System.Drawing.Color.Black, false, 153, 23);
 					httpport = new CustomControls.CustomInfoListBoxItem(sbHTTPPort, DeviceInfo.NetInfo.GetPort(ADDRESS_TYPE.HTTP).ToString(), System.Drawing.Color.Black, false, 153, 23);
 					userid = new CustomControls.CustomInfoListBoxItem(sbUserID, DeviceInfo.NetInfo.m_strID, System.Drawing.Color.Black, false, 153, 23);
 					name2 = new CustomControls.CustomInfoListBoxItem("Temp", "Temp", System.Drawing.Color.Black, false, 153, 23);
@@ -221,7 +221,7 @@ namespace CommonMessageForms {
 					addrType = new CustomControls.CustomInfoListBoxItem(sbADDType, sbAddrType, System.Drawing.Color.Black, false, 153, 23);
 					// In this branch, non-IP/URL connections show PeerAddress in the IP row.
 					ipadress = new CustomControls.CustomInfoListBoxItem(sbsbIPAddress, DeviceInfo.PeerAddress, System.Drawing.Color.Black, false, 153, 23);
-					deviceport = new CustomControls.CustomInfoListBoxItem(sbDevicePort, DeviceInfo.NetInfo.GetPort(ADDRESS_TYPE.DEVICE).ToString(), System.Drawing.Color.Black, false, 153, 23);
+					deviceport = new CustomControls.CustomInfoListBoxItem(sbDevicePort, DeviceInfo.NetInfo.GetPort(ADDRESS_TYPE.TCP).ToString(), System.Drawing.Color.Black, false, 153, 23);
 					httpport = new CustomControls.CustomInfoListBoxItem(sbHTTPPort, DeviceInfo.NetInfo.GetPort(ADDRESS_TYPE.HTTP).ToString(), System.Drawing.Color.Black, false, 153, 23);
 					userid = new CustomControls.CustomInfoListBoxItem(sbUserID, DeviceInfo.NetInfo.m_strID, System.Drawing.Color.Black, false, 153, 23);
 					name2 = new CustomControls.CustomInfoListBoxItem("Temp", "Temp", System.Drawing.Color.Black, false, 153, 23);
