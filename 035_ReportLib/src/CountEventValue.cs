@@ -81,6 +81,10 @@ namespace ReportLib
             strTemp = DataCenter.GetInstance().EvtTable.Get(LOG_TYPE.LOG_TYPE_VIDEO_MOTION_DETECT).m_strName;
             m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strTemp, LOG_TYPE.LOG_TYPE_VIDEO_MOTION_DETECT));
                        
+            // 장치/카메라/감지(오디오)
+            strTemp = DataCenter.GetInstance().EvtTable.Get(LOG_TYPE.LOG_TYPE_AUDIO_LEVEL_DETECT).m_strName;
+            m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strTemp, LOG_TYPE.LOG_TYPE_AUDIO_LEVEL_DETECT));
+                        
             // 장치/카메라/감지(인지) / Video Loss
             List<LOG_TYPE> lst_LogType = new List<LOG_TYPE>();           
             // This bucket matches all five signal detect, restore and not-detect types, so they
@@ -94,10 +98,6 @@ namespace ReportLib
             strTemp = DataCenter.GetInstance().EvtTable.Get(LOG_TYPE.LOG_TYPE_CAMERA_SIGNAL_DETECT).m_strName;            
             m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strTemp, lst_LogType));
 
-            // 장치/카메라/감지(오디오)
-            strTemp = DataCenter.GetInstance().EvtTable.Get(LOG_TYPE.LOG_TYPE_AUDIO_LEVEL_DETECT).m_strName;
-            m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strTemp, LOG_TYPE.LOG_TYPE_AUDIO_LEVEL_DETECT));
-                        
             // 장치/카메라(VA)/passing
             strTemp = DataCenter.GetInstance().EvtTable.Get(LOG_TYPE.LOG_TYPE_VA_PASSING).m_strName;
             m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strTemp, LOG_TYPE.LOG_TYPE_VA_PASSING));

@@ -1,0 +1,155 @@
+using System;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using System.Windows.Forms;
+using CommonMessageForms;
+using Xunit;
+
+namespace Tests.Forms
+{
+    [Collection("Forms")]
+    public class MessageBoxTests
+    {
+        [Fact]
+        public void OneButtonBoxClosesWithOkAndTellsItsOwner()
+        {
+            int closed = 0;
+            DialogResult result = DialogRunner.Run(
+                () =>
+                {
+                    var box = new OneBtnForm("Warning", MSG_IMAGE_TYPE.E_ERR, Screen.PrimaryScreen);
+                    box.MessageText = "Disk full";
+                    box.DeleCloseForm = () => closed++;
+                    return box;
+                },
+                box => box.CloseTitleByEnter(),
+                box => box.ShowDialog());
+            Assert.Equal(DialogResult.OK, result);
+            Assert.Equal(1, closed);
+        }
+
+        [Fact]
+        public void TwoButtonBoxClosedFromItsTitleBarAnswersCancel()
+        {
+            DialogResult result = DialogRunner.Run(
+                () => new TwoBtnForm("Logout", MSG_IMAGE_TYPE.QUESTION, MSG_FORM_TYPE.YES_NO, Screen.PrimaryScreen) { MessageText = "Log out?" },
+                box => box.CloseTitle(),
+                box => box.ShowDialog());
+            Assert.Equal(DialogResult.Cancel, result);
+        }
+
+        [Fact]
+        public void OnlyOneDialogStaysOpenPerKey()
+        {
+            OneBtnForm first = null, second = null;
+            bool firstShown = false, secondShown = true;
+            DialogRunner.Run(
+                () => new Form { ShowInTaskbar = false },
+                host =>
+                {
+                    first = new OneBtnForm("Warning", MSG_IMAGE_TYPE.INFORMATION, Screen.PrimaryScreen);
+                    firstShown = SingletoneDialog.Instance.Show(ref first, "ERR_SYSTEM_MEMORY_FULL");
+                    second = new OneBtnForm("Warning", MSG_IMAGE_TYPE.INFORMATION, Screen.PrimaryScreen);
+                    OneBtnForm opened = first;
+                    secondShown = SingletoneDialog.Instance.Show(ref second, "ERR_SYSTEM_MEMORY_FULL");
+                    Assert.Same(opened, second);
+                    first.Close();
+                    OneBtnForm third = new OneBtnForm("Warning", MSG_IMAGE_TYPE.INFORMATION, Screen.PrimaryScreen);
+                    Assert.True(SingletoneDialog.Instance.Show(ref third, "ERR_SYSTEM_MEMORY_FULL"));
+                    third.Close();
+                    host.Close();
+                });
+            Assert.True(firstShown);
+            Assert.False(secondShown);
+        }
+    }
+
+    [Collection("Forms")]
+    public class PasswordDialogTests
+    {
+        [Fact]
+        public void PasswordInputReturnsWhatWasTypedOnOk()
+        {
+            PasswordInputForm dialog = null;
+            DialogResult result = DialogRunner.Run(
+                () => dialog = new PasswordInputForm("Password", Screen.PrimaryScreen),
+                d => { d.Password = "s3cret"; d.btn_OK_MouseClick(d, null); },
+                d => d.ShowDialog());
+            Assert.Equal(DialogResult.OK, result);
+            Assert.Equal("s3cret", dialog.Password);
+        }
+
+        [Fact]
+        public void UiLockClosedByTheProgramFromAnotherThreadAnswersIgnore()
+        {
+            var sysInfo = new CommonLib.Channels.SystemInfo();
+            UILockForm lockForm = null;
+            DialogResult result = DialogRunner.Run(
+                () => { lockForm = new UILockForm("Locked", sysInfo, true, 1); lockForm.UserID = "admin"; return lockForm; },
+                f => new Thread(() => f.Exit()) { IsBackground = true }.Start(),
+                f => f.ShowDialog());
+            Assert.Equal(DialogResult.Ignore, result);
+            Assert.Equal("", lockForm.Password);
+        }
+    }
+
+    [Collection("Forms")]
+    public class ServerStatusCheckTests
+    {
+        /// <summary>A loopback HTTP server answering every request with `body` (and an sslport header).</summary>
+        private sealed class StatusServer : IDisposable
+        {
+            private readonly HttpListener listener = new HttpListener();
+            public int Requests;
+            public readonly int Port;
+
+            public StatusServer(string body)
+            {
+                var probe = new TcpListener(IPAddress.Loopback, 0);
+                probe.Start();
+                Port = ((IPEndPoint)probe.LocalEndpoint).Port;
+                probe.Stop();
+                listener.Prefixes.Add("http://127.0.0.1:" + Port + "/");
+                listener.Start();
+                new Thread(() =>
+                {
+                    try
+                    {
+                        while (listener.IsListening)
+                        {
+                            HttpListenerContext ctx = listener.GetContext();
+                            if (ctx.Request.Url.AbsolutePath == "/V1/report/status")
+                                Interlocked.Increment(ref Requests);
+                            byte[] data = Encoding.UTF8.GetBytes(body);
+                            ctx.Response.Headers["sslport"] = "443";
+                            ctx.Response.OutputStream.Write(data, 0, data.Length);
+                            ctx.Response.Close();
+                        }
+                    }
+                    catch (Exception) { }
+                }) { IsBackground = true }.Start();
+            }
+
+            public void Dispose()
+            {
+                listener.Close();
+            }
+        }
+
+        [Fact]
+        public void ClosesWithOkOnceTheServerAnswersItsStatusRequest()
+        {
+            using (var server = new StatusServer("true"))
+            {
+                DialogResult result = DialogRunner.Run(
+                    () => new ServerStatusCheckForm("127.0.0.1", (uint)server.Port),
+                    f => { },
+                    f => f.ShowDialog());
+                Assert.Equal(DialogResult.OK, result);
+                Assert.True(server.Requests >= 1);
+            }
+        }
+    }
+}
