@@ -109,9 +109,16 @@ namespace CommonCustomControlLib
             Rows.Clear();
         }
 
+        /// <summary>
+        /// The row at index; past the last row the grid shows blank filler rows, and such an index
+        /// gives a blank row (cells with no value and no Tag) that is not in the list.
+        /// </summary>
         public DataGridViewRow GetRowByIndex(int index)
         {
-            return (index >= 0 && index < Rows.Count) ? Rows[index] : null;
+            if (index >= 0 && index < Rows.Count) return Rows[index];
+            DataGridViewRow blank = new DataGridViewRow();
+            blank.CreateCells(this);
+            return blank;
         }
 
         /// <summary>The selected row, or null when none is.</summary>

@@ -124,7 +124,7 @@ namespace Tests.CommonCustomControlLibTests
             Assert.Equal(3, list.RowCount);
             Assert.Equal("127.0.0.3", list.GetRowByIndex(0).Cells[0].Value);
             Assert.Equal("9998", list.GetRowByIndex(2).Cells[1].Tag);
-            Assert.Null(list.GetRowByIndex(3));
+            Assert.Null(list.GetRowByIndex(3).Cells[0].Tag);
             list.Clear();
             Assert.Equal(0, list.RowCount);
         }
