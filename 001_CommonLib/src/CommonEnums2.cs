@@ -127,7 +127,8 @@ namespace CommonLib
         AVI_FILE = 0,
         SEC_FILE,
         UNILINK,
-        AVI = AVI_FILE
+        AVI = AVI_FILE,
+        SEC = SEC_FILE // CommonFunction (002)
     }
 
     /// <summary>

@@ -700,6 +700,7 @@ namespace CommonLib
         MMDDYYYY = 0x02,
         DDMMYY = 0x03,
         DATE_FORMAT_TYPE_YYYYMMDD = YYYYMMDD, // RemoteServerSetForm (003)
+        DDMMYYYY = DDMMYY, // CommonFunction (002)
     }
     public enum DAY_WEEK_TYPE
     {

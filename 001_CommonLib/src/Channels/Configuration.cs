@@ -249,7 +249,8 @@ namespace CommonLib.Channels
         TS_CONTAINER,
         NET_I_WARE = 8,
 
-        PANORAMA
+        PANORAMA,
+        UNKNOWN = NONE // ShowProperty (002): a recorder not yet known
     }
 
     /// <summary>
