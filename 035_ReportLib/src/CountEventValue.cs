@@ -756,11 +756,11 @@ namespace ReportLib
             {
                 return;
             }
-            if (logInfo.m_nStatus == CONFIRM_STATUS.ALARM_STATUS_NEW)
+            if (logInfo.m_nStatus == CONFIRM_STATUS.NEW)
             {
                 m_lstCntEvent[nLstPos].m_nNew++;
             }
-            else if (logInfo.m_nStatus == CONFIRM_STATUS.ALARM_STATUS_CONFIRMED)
+            else if (logInfo.m_nStatus == CONFIRM_STATUS.CONFIRMED)
             {
                 // Confirmed is the total of all confirmed logs. Normal, Abnormal and Etc split
                 // that total by keyword, so for a bucket the three always add up to Confirmed. For

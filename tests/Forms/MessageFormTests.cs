@@ -84,7 +84,7 @@ namespace Tests.Forms
         [Fact]
         public void UiLockClosedByTheProgramFromAnotherThreadAnswersIgnore()
         {
-            var sysInfo = new CommonLib.Channels.SystemInfo();
+            var sysInfo = new global::CommonLib.Channels.SystemInfo();
             UILockForm lockForm = null;
             DialogResult result = DialogRunner.Run(
                 () => { lockForm = new UILockForm("Locked", sysInfo, true, 1); lockForm.UserID = "admin"; return lockForm; },

@@ -47,10 +47,10 @@ namespace Tests.Forms
         public void CountsEachLogByItsStatusAndConfirmKeyword()
         {
             CountEventValue counter = NewCounter();
-            counter.AddLog(NewLog(LOG_TYPE.LOG_TYPE_USER_NORMAL, CONFIRM_STATUS.ALARM_STATUS_NEW));
-            counter.AddLog(NewLog(LOG_TYPE.LOG_TYPE_USER_NORMAL, CONFIRM_STATUS.ALARM_STATUS_CONFIRMED, "1"));
-            counter.AddLog(NewLog(LOG_TYPE.LOG_TYPE_USER_NORMAL, CONFIRM_STATUS.ALARM_STATUS_CONFIRMED, "2"));
-            counter.AddLog(NewLog(LOG_TYPE.LOG_TYPE_USER_NORMAL, CONFIRM_STATUS.ALARM_STATUS_CONFIRMED, "x"));
+            counter.AddLog(NewLog(LOG_TYPE.LOG_TYPE_USER_NORMAL, CONFIRM_STATUS.NEW));
+            counter.AddLog(NewLog(LOG_TYPE.LOG_TYPE_USER_NORMAL, CONFIRM_STATUS.CONFIRMED, "1"));
+            counter.AddLog(NewLog(LOG_TYPE.LOG_TYPE_USER_NORMAL, CONFIRM_STATUS.CONFIRMED, "2"));
+            counter.AddLog(NewLog(LOG_TYPE.LOG_TYPE_USER_NORMAL, CONFIRM_STATUS.CONFIRMED, "x"));
             counter.AddLog(NewLog(LOG_TYPE.LOG_TYPE_USER_NORMAL, CONFIRM_STATUS.LOG));
 
             CountEvent user = counter.GetTotal[0];
@@ -66,9 +66,9 @@ namespace Tests.Forms
         public void EachReportLineShowsTheCountsOfItsOwnEventType()
         {
             CountEventValue counter = NewCounter();
-            counter.AddLog(NewLog(LOG_TYPE.LOG_TYPE_AUDIO_LEVEL_DETECT, CONFIRM_STATUS.ALARM_STATUS_NEW));
-            counter.AddLog(NewLog(LOG_TYPE.LOG_TYPE_CAMERA_SIGNAL_NOTDETECT, CONFIRM_STATUS.ALARM_STATUS_NEW));
-            counter.AddLog(NewLog(LOG_TYPE.LOG_TYPE_CAMERA_SIGNAL_DETECT_RESTORE, CONFIRM_STATUS.ALARM_STATUS_NEW));
+            counter.AddLog(NewLog(LOG_TYPE.LOG_TYPE_AUDIO_LEVEL_DETECT, CONFIRM_STATUS.NEW));
+            counter.AddLog(NewLog(LOG_TYPE.LOG_TYPE_CAMERA_SIGNAL_NOTDETECT, CONFIRM_STATUS.NEW));
+            counter.AddLog(NewLog(LOG_TYPE.LOG_TYPE_CAMERA_SIGNAL_DETECT_RESTORE, CONFIRM_STATUS.NEW));
 
             var text = new ReportText();
             counter.MatchingCount(ref text);
@@ -80,9 +80,9 @@ namespace Tests.Forms
         public void TypesWithoutALineFallBackToTheirFamilyAndOthersAreNotCounted()
         {
             CountEventValue counter = NewCounter();
-            counter.AddLog(NewLog(LOG_TYPE.MOTION_DETECT, CONFIRM_STATUS.ALARM_STATUS_NEW));   // camera: the device line
-            counter.AddLog(NewLog(LOG_TYPE.EPOS_OCCUR, CONFIRM_STATUS.ALARM_STATUS_NEW));      // EPOS: the EPOS line
-            counter.AddLog(NewLog(LOG_TYPE.EXTERNAL, CONFIRM_STATUS.ALARM_STATUS_NEW));        // no family: dropped
+            counter.AddLog(NewLog(LOG_TYPE.MOTION_DETECT, CONFIRM_STATUS.NEW));   // camera: the device line
+            counter.AddLog(NewLog(LOG_TYPE.EPOS_OCCUR, CONFIRM_STATUS.NEW));      // EPOS: the EPOS line
+            counter.AddLog(NewLog(LOG_TYPE.EXTERNAL, CONFIRM_STATUS.NEW));        // no family: dropped
 
             var text = new ReportText();
             counter.MatchingCount(ref text);
@@ -96,8 +96,8 @@ namespace Tests.Forms
         public void SummaryFormShowsTheTotalsCountedFromTheLogs()
         {
             CountEventValue counter = NewCounter();
-            counter.AddLog(NewLog(LOG_TYPE.LOG_TYPE_SYSTEM_NORMAL, CONFIRM_STATUS.ALARM_STATUS_NEW));
-            counter.AddLog(NewLog(LOG_TYPE.LOG_TYPE_SYSTEM_NORMAL, CONFIRM_STATUS.ALARM_STATUS_CONFIRMED, "2"));
+            counter.AddLog(NewLog(LOG_TYPE.LOG_TYPE_SYSTEM_NORMAL, CONFIRM_STATUS.NEW));
+            counter.AddLog(NewLog(LOG_TYPE.LOG_TYPE_SYSTEM_NORMAL, CONFIRM_STATUS.CONFIRMED, "2"));
             var text = new ReportText();
             var shown = new Dictionary<string, string>();
 
