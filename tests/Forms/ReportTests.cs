@@ -164,3 +164,48 @@ namespace Tests.Forms
         }
     }
 }
+
+namespace Tests.Forms
+{
+    [Collection("Forms")]
+    public class ScheduledReportTests
+    {
+        /// <summary>Runs `body` and puts the registry value `name` back as it was.</summary>
+        private static void KeepingRegValue(string name, Action body)
+        {
+            string before = "";
+            global::CommonLib.CommUtil.GetRegValue(name, ref before);
+            try { body(); }
+            finally { global::CommonLib.CommUtil.SetRegValue(name, before); }
+        }
+
+        [Fact]
+        public void MonthlyReportIsDueInTheFirstHourOfTheMonthUntilItIsRecorded()
+        {
+            var man = new ScheduledReportMan();
+            Assert.True(man.CheckDate(new DateTime(2024, 3, 1, 0, 30, 0), SCHEDULE_REPORT_INTERVAL.Monthly));
+            Assert.False(man.CheckDate(new DateTime(2024, 3, 1, 1, 0, 0), SCHEDULE_REPORT_INTERVAL.Monthly));
+            Assert.False(man.CheckDate(new DateTime(2024, 3, 2, 0, 0, 0), SCHEDULE_REPORT_INTERVAL.Monthly));
+
+            KeepingRegValue("Console\\PrevReportGen", () =>
+            {
+                man.SaveScheduledReportGenHistory(new DateTime(2023, 12, 15), SCHEDULE_REPORT_INTERVAL.Monthly);
+                Assert.True(man.IsPrevReportGenerated(SCHEDULE_REPORT_INTERVAL.Monthly, new DateTime(2024, 1, 1, 0, 5, 0)));
+                Assert.False(man.IsPrevReportGenerated(SCHEDULE_REPORT_INTERVAL.Monthly, new DateTime(2024, 2, 1, 0, 5, 0)));
+            });
+        }
+
+        [Fact]
+        public void TimerFlagIsKeptInTheRegistry()
+        {
+            var man = new ScheduledReportMan();
+            KeepingRegValue("Console\\TimerOn", () =>
+            {
+                man.SetTimerRegValue(true);
+                Assert.Equal("1", man.GetTimerRegValue());
+                man.SetTimerRegValue(false);
+                Assert.Equal("0", man.GetTimerRegValue());
+            });
+        }
+    }
+}
