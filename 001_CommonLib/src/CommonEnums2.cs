@@ -140,7 +140,7 @@ namespace CommonLib
         AVI = AVI_FILE,
         // members the callers name
         RAW = 3,
-        SEC = 4,
+        SEC = SEC_FILE,
     }
 
     /// <summary>

@@ -745,11 +745,11 @@ namespace CommonLib
         DDMMYY = 0x03,
         // members the callers name
         CYYMMDD = 0x4,
-        DATE_FORMAT_DMY = 0x5,
-        DATE_FORMAT_MDY = 0x6,
-        DATE_FORMAT_TYPE_YYYYMMDD = 0x7,
-        DATE_FORMAT_YMD = 0x8,
-        DDMMYYYY = 0x9,
+        DATE_FORMAT_DMY = DDMMYY,
+        DATE_FORMAT_MDY = MMDDYYYY,
+        DATE_FORMAT_TYPE_YYYYMMDD = YYYYMMDD,
+        DATE_FORMAT_YMD = YYYYMMDD,
+        DDMMYYYY = DDMMYY,
         eDF_YMMDD = 0xa,
     }
     public enum DAY_WEEK_TYPE
