@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-namespace MSLib.Units
+namespace CommonLib
 {
     // Event Information(client->master)
     [Serializable]
@@ -26,6 +26,18 @@ namespace MSLib.Units
             m_tEvent = DateTime.UtcNow;
 
             m_lstData = new List<BaseObj>();
+        }
+
+        public EventObj(EVENT_TYPE nCommand)
+            : this()
+        {
+            m_nCommand = nCommand;
+        }
+
+        public EventObj(EVENT_TYPE nCommand, SUB_EVENT_TYPE nSubCommand)
+            : this(nCommand)
+        {
+            m_nSubCommand = nSubCommand;
         }
 
         ~EventObj()
