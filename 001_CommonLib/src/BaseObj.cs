@@ -37,7 +37,7 @@ namespace CommonLib
             set { m_ParentUuid = value; }
         }
 
-        protected Guid m_Uuid;
+        public Guid m_Uuid;
         [MessageDistributor(MessageType.All)]
         public Guid Uuid
         {

@@ -1554,7 +1554,8 @@ namespace CommonLib
     {
         STATIC          = 0,
         BOOLEAN_FLAG    = 1,
-        COUNTER         = 2
+        COUNTER         = 2,
+        LOADING_AT_CENTER = 3
     }
     #endregion
 

@@ -77,6 +77,36 @@ namespace CommonLib
             this = new SYSTEM_TIME();
         }
 
+        public static bool operator ==(SYSTEM_TIME a, SYSTEM_TIME b)
+        {
+            return a.Equals(b);
+        }
+
+        public static bool operator !=(SYSTEM_TIME a, SYSTEM_TIME b)
+        {
+            return !a.Equals(b);
+        }
+
+        public static bool operator <(SYSTEM_TIME a, SYSTEM_TIME b)
+        {
+            return a.ToDateTime() < b.ToDateTime();
+        }
+
+        public static bool operator >(SYSTEM_TIME a, SYSTEM_TIME b)
+        {
+            return a.ToDateTime() > b.ToDateTime();
+        }
+
+        public static bool operator <=(SYSTEM_TIME a, SYSTEM_TIME b)
+        {
+            return a.ToDateTime() <= b.ToDateTime();
+        }
+
+        public static bool operator >=(SYSTEM_TIME a, SYSTEM_TIME b)
+        {
+            return a.ToDateTime() >= b.ToDateTime();
+        }
+
         public override string ToString()
         {
             return String.Format("{0:D4}-{1:D2}-{2:D2} {3:D2}:{4:D2}:{5:D2}", wYear, wMonth, wDay, wHour, wMinute, wSecond);
