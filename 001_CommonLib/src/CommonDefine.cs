@@ -741,7 +741,10 @@ namespace CommonLib
     {
         SUCCESS                 = 0,
         FAIL                    = 1,
-        ASPECT_RATIO_ABNORMAL   = 2
+        ASPECT_RATIO_ABNORMAL   = 2,
+        OK                      = SUCCESS,
+        ERR_FAIL                = FAIL,
+        WARN_MV_POINT_IS_FURTHER_THAN_THRESHOLD = 3
     }
     #endregion
 
