@@ -573,6 +573,9 @@ namespace CommonLib
         LINE_OFF            = 0x10000,
         AREA_OFF            = 0x20000,
         MOTION_OFF          = 0x40000,
+        LEFT_RULE,
+        NONE_RULE,
+        RIGHT_RULE
     };
     #endregion
 

@@ -77,6 +77,16 @@ namespace CommonLib
         META_LIVE = 4096,
         META_PLAYBACK = 8192,
         META_BACKUP = 16384,
+        AV_MULTI = 32,
+        AV_SINGLE = 64,
+        CCTV_PLAYER = 128,
+        STREAM_TYPE_EXPORT = BACKUP,
+        STREAM_TYPE_FACE_THUMBNAIL = 32768,
+        STREAM_TYPE_PLAYBACK = PLAYBACK,
+        STREAM_TYPE_REALTIME = LIVE,
+        ST_SETUP_NVR_MASTER = 96,
+        SUB = 160,
+        VTP_PLAYBACK = PLAYBACK
     }
 
     /// <summary>
@@ -702,6 +712,7 @@ namespace CommonLib
         NONE = 0,
         HHMMSS = 1,
         HHMM = 2,
+        eTF_HHMMSS = HHMMSS
     }
 
     public enum TRANSCODER_AUDIO_CODEC

@@ -695,6 +695,7 @@ namespace CommonLib
         YYYYMMDD = 0x01,
         MMDDYYYY = 0x02,
         DDMMYY = 0x03,
+        eDF_YMMDD = 0x04
     }
     public enum DAY_WEEK_TYPE
     {
@@ -832,6 +833,15 @@ namespace CommonLib
         ONEOVERVIEW_OCTARECTANGLE = 0x09,			//!< Fisheye oneoverview octarectangle
         CROPVIEW = 0x0A,			//!< Crop Normal View
         ONEOVERVIEW_FOURRECTANGLE = 0x0B,		//!< ImmerVision oneoverview fourrectangle
+        BOOWONQUAD,
+        CYNELOR5,
+        DP,
+        QUAD,
+        SP,
+        SP_2R,
+        SP_3R,
+        SR,
+        _360
     }
     public enum DE_BLOCKING
     {
@@ -859,6 +869,9 @@ namespace CommonLib
         IPS = 0x20,
         META_DATA = 0x40,
         ALL = 0xffff,
+        RECORD = 0x80,
+        CAMERA_NAME_EXT = 0x100,
+        eOSD_ALL = ALL
     }
     /// <summary>
     /// Implicit numbering from 0 in declaration order. ALL = 7.
@@ -1541,6 +1554,27 @@ namespace CommonLib
         WALL = 0x1013c,
         WALL_CONFIG_DATAMANAGER = 0x1013d,
         WINUNIT_CHANGED = 0x1013e,
+        CAMERA_AUDIO_DETECT,
+        CAMERA_FOG_DETECT,
+        CAMERA_MOTION_DETECT,
+        CAMERA_VIDEO_ANALYSIS,
+        CAMERA_VIDEO_LOSS,
+        DEVICE_ALARM_IN,
+        DIRECTION_MATCHING,
+        EVT_ADMIN,
+        EVT_ANR,
+        EVT_BYPASS,
+        EVT_ENCODER,
+        EVT_FOG,
+        EVT_FTP,
+        EVT_RESTART,
+        EVT_SENSOR,
+        EVT_SYSTEM,
+        EVT_TAMPER,
+        VA_DWELL_TIME,
+        VA_OCCUPY,
+        VIDEO_ANALYSIS_INTRUSIVE_PROTECTION,
+        eEVENT_None = NONE
     }
     /// <summary>
     /// ONLY_EVENTACTION restricts the event type to the event-action setup.
@@ -1568,6 +1602,8 @@ namespace CommonLib
         CBC = 0x01,//!< Quavilor
         AMBARELLA = 0x02,//!< Quavilor
         BOOWONOPTICALS = 0x03,//!< Quavilor
+        CEILING,
+        DEFAULT
     }
     public enum FISHEYE_LOCATION_TYPE : uint
     {
@@ -1593,6 +1629,15 @@ namespace CommonLib
         VIEWTYPE_PANORAMA_TWO_RECTANGLE = 0x08,			//!< SEC Fisheye onepanorama twoverview
         VIEWTYPE_TWO_RECTANGLE_PANORAMA = 0x09,			//!< SEC Fisheye quard view가 추가된 onepanorama twoverview
         VIEWTYPE_OVERVIEW_EIGHT_RECTANGLE = 0x0A,			//!< SEC Fisheye oneoverview octarectangle
+        CEILING_PANORAMA_2PTZ,
+        QUAD,
+        SEC_PTZ,
+        SP_1R,
+        SP_2R,
+        SR,
+        VIEWMODE_360_3R,
+        WALL_PANORAMA_2PTZ,
+        _360
     }
 
     /// <summary>

@@ -9,6 +9,7 @@ using System.Runtime.InteropServices;
 using CommonLib.Control;
 using CommonLib;
 using LogLib;
+using LOG_TYPE = LogLib.LOG_TYPE;
  
 
 namespace XTile

@@ -6,6 +6,7 @@ using System.Runtime.InteropServices;
 
 using CommonLib;
 using LogLib;
+using Channels = CommonLib.Channels;
 
 namespace XTile
 {
@@ -444,7 +445,7 @@ namespace XTile
                 }
                 else
                 {
-					if ((int)m_rStatus.m_nCodec == (int)CODEC_TYPE.H264)
+					if ((int)m_rStatus.m_nVideoCodec == (int)CODEC_TYPE.H264)
 					{
 						pInBuf = (IntPtr)((UInt32)pInBuf + 20);
 						nInLength -= 20;
@@ -459,7 +460,7 @@ namespace XTile
 						pInBuf = (IntPtr)((UInt32)pInBuf - 20);
 						nInLength += 20;
 					}
-					if ((int)m_rStatus.m_nCodec == (int)CODEC_TYPE.H265 || (int)m_rStatus.m_nCodec == (int)CODEC_TYPE.H265V2)
+					if ((int)m_rStatus.m_nVideoCodec == (int)CODEC_TYPE.H265 || (int)m_rStatus.m_nVideoCodec == (int)CODEC_TYPE.H265V2)
 					{
 						pInBuf = (IntPtr)((UInt32)pInBuf + 20);
 						nInLength -= 20;
@@ -508,7 +509,7 @@ namespace XTile
                 }
                 else
                 {
-                    this.m_nVideoCodec = m_rStatus.m_nCodec;
+                    this.m_nVideoCodec = m_rStatus.m_nVideoCodec;
                 }
                 if (CheckTotalVideo(m_nWidth, m_nHeight) == true)
                 {

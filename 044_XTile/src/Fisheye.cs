@@ -4,42 +4,12 @@ using System.Drawing;
 using System.Runtime.InteropServices;
 
 using CommonLib;
-using CommonLib.Managers;
-using CommonLib.Utilities;
 using CommonLib.Channels.Entities;
 using LogLib;
+using LOG_TYPE = LogLib.LOG_TYPE;
 
 namespace XTile
 {
-    public enum FisheyeViewType
-    {
-        /// <summary>
-        /// E_VIEW_SP = 3 restarts the numbering, so E_VIEW_360_3R and E_VIEW_SP share the value 3,
-        /// E_VIEW_DP is 4 and E_VIEW_QUAD is 5. These values go to the native engine as ints, so
-        /// reordering or renumbering members changes what it receives.
-        /// </summary>
-        E_VIEW_360, E_VIEW_SR, E_VIEW_SP_2R, E_VIEW_360_3R ,E_VIEW_SP = 3, E_VIEW_DP, E_VIEW_QUAD
-    };
-
-    public enum FisheyePositionType
-    {
-        E_POS_WALL, E_POS_CEILING, E_POS_GROUND
-    };
-
-    public enum FisheyeCynelorViewMode
-    {
-        /// <summary>
-        /// The member order sets the int handed to Fisheye_Cynelor_ChangeViewMode and compared with
-        /// Fisheye_Cynelor_GetViewMode, so members must not be reordered.
-        /// </summary>
-        BYPASS, WALL_ORIGINAL_3PTZ, WALL_ORIGINAL_4PTZ, WALL_ORIGINAL_8PTZ, WALL_PANORAMA, WALL_PANORAMA_2PTZ, CEILING_ORIGINAL_3PTZ, CEILING_ORIGINAL_4PTZ, CEILING_ORIGINAL_8PTZ, CEILING_PANORAMA, CEILING_PANORAMA_2PTZ, CEILING_PANORAMA_DOUBLE, MAX
-    };
-
-    public enum FisheyeColorFormat
-    {
-        E_COLOR_ARGB_8888, E_COLOR_RGB888, E_COLOR_RGB565, E_COLOR_BGR888, E_COLOR_BGR565
-    };
-
     /// <summary>
     /// Marshalled with StructureToPtr into native memory for the PTZ calls, so the field order and
     /// the double types make up its native layout.

@@ -8,8 +8,6 @@ using System.Windows.Forms;
 #region Standard Custom Lib
 using CommonLib;
 using CommonLib.Control;
-using CommonLib.Control.DynamicSetup.Model;
-using CommonLib.Control.IVControl;
 using LogLib;
 #endregion
 

@@ -6,6 +6,7 @@ using System.Runtime.InteropServices;
 using System.Drawing;
 
 using LogLib;
+using LOG_TYPE = LogLib.LOG_TYPE;
 using DxLibDirect3D;
 using CommonLib;
 using CommonLib.Channels;

@@ -6,8 +6,6 @@ using CommonLib.Control;
 using DxLibDirect3D;
 using LogLib;
 using CommonLib;
-using Custom.Control;
-using Direct3DCtrl;
 
 namespace XTile
 {
@@ -506,14 +504,14 @@ namespace XTile
                 else if (m_rStatus.m_nStreamType == STREAM_TYPE.AV_MULTI)
                 {
                     // All bits of the capability mask must be set to skip drawing.
-                    if ((m_rStatus.m_nUserCap & (int)STREAM_USER_CAP.META_CTRL_VEND_VIS_ANA_MOSAIC_MASK) == (int)STREAM_USER_CAP.META_CTRL_VEND_VIS_ANA_MOSAIC_MASK)
+                    if (((int)m_rStatus.m_nUserCap & (int)STREAM_USER_CAP.META_CTRL_VEND_VIS_ANA_MOSAIC_MASK) == (int)STREAM_USER_CAP.META_CTRL_VEND_VIS_ANA_MOSAIC_MASK)
                     {
                         return;
                     }
                 }
                 else if (m_rStatus.m_nStreamType == STREAM_TYPE.AV_SINGLE||m_rStatus.m_nStreamType ==STREAM_TYPE.CCTV_PLAYER)
                 {
-                    if ((m_rStatus.m_nUserCap & (int)STREAM_USER_CAP.IPROOF_CTRL_VEND_ANA_MOSAIC_MASK) == (int)STREAM_USER_CAP.IPROOF_CTRL_VEND_ANA_MOSAIC_MASK)
+                    if (((int)m_rStatus.m_nUserCap & (int)STREAM_USER_CAP.IPROOF_CTRL_VEND_ANA_MOSAIC_MASK) == (int)STREAM_USER_CAP.IPROOF_CTRL_VEND_ANA_MOSAIC_MASK)
                     {
                         return;
                     }

@@ -5,10 +5,8 @@ using System.Drawing;
 using DxLibDirect3D;
 
 using CommonLib;
-using CommonLib.AxisCgi;
 using CommonLib.Channels;
 using CommonLib.Control;
-using CommonLib.Edit.LanguageStore;
 
 namespace XTile
 {

@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 
 using CommonLib;
-using DirectXLib;
 
 namespace XTile
 {
@@ -125,7 +124,19 @@ namespace XTile
         EVENT_VA_OCCUPANCY,
         STAT_NO_RIGHT,
         STAT_PANORAMA_ERR,
-        EVENT_FOG_DETECT
+        EVENT_FOG_DETECT,
+        EVENT_AA,
+        EVENT_DI,
+        EVENT_EX_FOG,
+        EVENT_MD,
+        EVENT_VA,
+        EVENT_VA_DFC,
+        EVENT_VA_DWELL,
+        EVENT_VA_INTRUSIVE,
+        EVENT_VA_OCCUPY,
+        EVENT_VL,
+        MINT,
+        WHITE1PX
     };
 
     public enum VERTEX_BUFFER_INDEX
@@ -192,7 +203,23 @@ namespace XTile
         ARROW_DOWN = 64,
         ARROW_LEFT = 68,
         ARROW_RIGHT = 72,
-        VIDEO_STATUS = 76
+        VIDEO_STATUS = 76,
+        SCREEN = VIDEO_PLAIN,
+        PIP_BLACK_BORDER = PIP,
+        COUNT = VIDEO_STATUS,
+        YELLOW_BORDER = 0,
+        WHITE_BORDER = 4,
+        WHITE_BORDER1 = 8,
+        BLACK_BORDER1 = 12,
+        PIP_WHITE_BORDER = 16,
+        PIP_WHITE_BORDER1 = 20,
+        PIP_AZ_WHITE_BORDER = 24,
+        PIP_AZ_WHITE_BORDER1 = 28,
+        PIP_AZ_BLACK_BORDER = 32,
+        PIP_AZ_BLACK_BORDER1 = 36,
+        AZ_BLACK_BORDER = 40,
+        AZ_BLACK_BORDER1 = 44,
+        AZ_WHITE_BORDER = (int)VERTEX_INDEX2.AREA_ZOOM_RECT
     }
 
     public enum VERTEX_INDEX2
@@ -239,6 +266,8 @@ namespace XTile
         
         NO_RIGHT            = 0x00000100,    // 볼 수 있는 카메라가 아닌 경우...
         PANORAMA_ERROR      = 0x00000200,    // 파노라마관련 설정/초기화 오류
+        eTS_None = NONE,
+        CAM_CONTROL = 0x00000400
     }
 
     public enum REGION_TYPE
@@ -296,6 +325,7 @@ namespace XTile
         SET_EX_POLY                     = 4,        // Exclude Mode
         SET_MASK_RECT                   = 5,        // Mask area mode
         SET_BACKUP_MASK                 = 6,        // Mask area mode
+        eFM_NONE = NONE
     };
 
     public enum FIGURE_SCREEN_TYPE
@@ -303,6 +333,7 @@ namespace XTile
         NONE                            = 0,
         SMART_SEARCH                    = 1,
         VIDEO_SUMMURY                   = 2,
+        eFST_VIDEO = 3
     };
     #endregion 벽면보완 추가
 

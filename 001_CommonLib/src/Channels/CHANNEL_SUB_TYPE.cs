@@ -25,5 +25,14 @@ namespace CommonLib.Channels
         RELAY_DOOR = 0x400000000ul,
         RELAY_BEEP = 0x800000000ul,
         RELAY_AUX = 0x1000000000ul,
+        D51XX,
+        P55XX,
+        P56XX,
+        Q6000_E,
+        SUB_CHANNEL_180,
+        SUB_CHANNEL_360,
+        SUB_CHANNEL_360_LR,
+        SUB_CHANNEL_360_UD,
+        SUB_CHANNEL_FISHEYE
     }
 }

@@ -249,7 +249,8 @@ namespace CommonLib.Channels
         TS_CONTAINER,
         NET_I_WARE = 8,
 
-        PANORAMA
+        PANORAMA,
+        MOBILE
     }
 
     /// <summary>

@@ -57,6 +57,11 @@ namespace CommonLib.Channels
         public int m_nBufferingSec;
         public bool m_bUseCUDADecoder;
         public int m_nCUDADecChannelCnt;
+        public bool m_bDefog;
+        public bool m_bStabilizer;
+        public int m_bPlaySpeed;
+        public uint m_XProfile;
+        public Level m_LevelMode;
         public int m_nInstantViewerCount;
         public int m_nInstantDiscardDuration;
         public int m_nInstantPlayDuration;
@@ -99,5 +104,14 @@ namespace CommonLib.Channels
                 m_Monitor[i].m_nIndex = i;
             }
         }
+    }
+}
+
+namespace CommonLib
+{
+    /// <summary>Decoder level the client asks for (SystemInfo.m_LevelMode); AUTO lets the decoder choose.</summary>
+    public enum Level
+    {
+        LEVEL_AUTO = 0
     }
 }

@@ -28,10 +28,21 @@ namespace CommonLib.Control
 		public List<RuleObject>		m_lstLineObj;
 
 		public List<RuleObject>	m_lstAreaObj;
+		public List<RuleObject>	m_lstMotionObj = new List<RuleObject>();
 		public RuleSizeObject[]	m_arrSizeObj;
 		public RuleFullObject	m_FullObj;
 		public RuleSensitivity	m_Sensitivity;
 		
+		/// <summary>A copy whose rule lists can change without touching this one.</summary>
+		public IVRuleInfo Copy()
+		{
+			IVRuleInfo info = (IVRuleInfo)MemberwiseClone();
+			info.m_lstLineObj = new List<RuleObject>(m_lstLineObj);
+			info.m_lstAreaObj = new List<RuleObject>(m_lstAreaObj);
+			info.m_lstMotionObj = new List<RuleObject>(m_lstMotionObj);
+			return info;
+		}
+
 		public IVRuleInfo()
 		{
 			m_nCommand = 0;

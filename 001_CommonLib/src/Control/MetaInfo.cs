@@ -354,7 +354,7 @@ namespace CommonLib.Control
     [Serializable()]
     public class MetaRule : BaseCommand
     {
-        public enum VA_TYPE { NONE, COUNT };
+        public enum VA_TYPE { NONE, COUNT, COUNT_CROSS };
 
         /// <summary>
         /// The only count field whose name lacks the n prefix; code refers to it by this name.

@@ -96,6 +96,11 @@ namespace CommonLib.Control
         public bool m_bAreaZoom = false;    //  TILE ZOOM
         public bool m_bRealSize = false;
         public bool m_bIVRuleInfo = false;
+        public bool m_bReceiveMobileStream;         // the stream comes transcoded for mobile
+        public int m_UuidSize;                      // length of the camera id handed to the decoder
+        public int m_nStreamCnt;                    // streams received on this tile
+        public SCREEN_TYPE m_nScreenType;
+        public bool m_bTearDown;                    // the stream is being torn down
         public bool m_bMotionGrid = false;
         /// <summary>
         /// Defaults here are the values a full reset restores: volume 100 and zoom ratio 1.0, but

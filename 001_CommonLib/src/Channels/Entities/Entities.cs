@@ -145,5 +145,8 @@ namespace CommonLib.Channels.Entities
         WALL = 1,
         CEILING = 2,
         GROUND = 3,
+        INSTALL_SIDE_TYPE,
+        INSTALL_WALL_TYPE = WALL,
+        INSTALL_CEIL_TYPE = CEILING
     }
 }
