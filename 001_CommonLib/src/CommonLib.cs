@@ -971,6 +971,24 @@ namespace CommonLib
         PLAYBACK_AUTHORITY = 0x0080000000000000,	//!< playback 권한 메뉴를 제어할지 여부
 
         MULTI_PASSWORD = 0x0100000000000000,	//!< solvivik 사용시 비밀번호 추가시키기 여부
+        COVERT = VIDEO_COVERT_LIVE,
+        COVERT_CAMERA = VIDEO_COVERT_LIVE,
+        ECAP_COVERT = VIDEO_COVERT_LIVE,
+        COVERT_PLAYBACK = VIDEO_COVERT_PLAYBACK,
+        ECAP_COVERT_PLAYBACK = VIDEO_COVERT_PLAYBACK,
+        NOVIDEO = VIDEO_OFF,
+        VIDEO_SHUT = VIDEO_OFF,
+        AUDIO = LISTEN,
+        ECAP_AUDIO_STREAM = LISTEN,
+        INTERCOM = TALK,
+        CAPA_INTERCOM = TALK,
+        RECORDING_SEARCH = PLAYBACK,
+        ECAP_VIDEO_STREAM = LIVE,
+        RECV_AV = LIVE | LISTEN,
+        MEDIAOUT = 0x0200000000000000,
+        ECAP_DELETED = 0x0400000000000000,
+        ECAP_USER_CAP_SHOW_COVERT = 0x0800000000000000,
+        ECAP_USER_CAP_SHOW_COVERT_PB = 0x1000000000000000
     }
     /// <summary>
     /// NONE and DISCONNECT share the value 0, so converting 0 to a name may return either one.
@@ -984,6 +1002,9 @@ namespace CommonLib
         VIDEOLOSS = 0x0000000000000002,		//!< 영상신호 끊김
         RECORD = 0x0000000000000004,		//!< 녹화 중
         RELAY_ON = 0x0000000000000008,		//!< 릴레이 On 상태
+        CONNECTION_CONNECTED = CONNECT,
+        CONNECTION_DISCONNECTED = DISCONNECT,
+        RELAY_STATUS_OP_ON = RELAY_ON
     }
     public enum ENTROPY_CODING
     {

@@ -83,7 +83,7 @@ namespace XTile
         public CONDITION m_nFakeCloseState = CONDITION.NONE;
         public LAYOUT_PATTERN m_nLayoutPattern;
         public DEFOG_MODE m_CamDefogMode;
-        public int m_nCamDefogLevel;
+        public uint m_nCamDefogLevel;
         public Rectangle m_XScreenFullRect
         {
             get { return m_VideoRender.m_XScreenFullRect; }
@@ -110,7 +110,7 @@ namespace XTile
         public float Z3D;
         public float fTileSizeRatio = 1f;
         public float MapZoomRatioRatio = 1f;
-        public object PbReader;
+        public CommonLib.Backup.BaseReader PbReader;
         private string m_strDigitalSignPassword;
         private string m_strDigitalSignPath;
         private bool m_bVerifyingSignature;
@@ -296,7 +296,7 @@ namespace XTile
         public STREAM_TYPE nStreamType { get { return m_Status.m_nStreamType; } set { m_Status.m_nStreamType = value; } }
         public uint nCurProfile { get { return m_Status.m_nCurProfile; } set { m_Status.m_nCurProfile = value; } }
         public int nDispLevel { get { return m_Status.m_nDispLevel; } set { m_Status.m_nDispLevel = value; } }
-        public ENTITY_CAPABILITY nUserCap { get { return m_Status.m_nProfileCap; } set { m_Status.m_nProfileCap = value; } }
+        public USER_CAP nUserCap { get { return m_Status.m_nUserCap; } set { m_Status.m_nUserCap = value; } }
         public SYSTEM_TIME tRecTime { get { return m_VideoRender.tRecTime; } set { m_VideoRender.tRecTime = value; } }
 
         public bool bMediaOpen { get { return m_Status.m_bMediaOpen; } set { m_Status.m_bMediaOpen = value; } }
@@ -360,6 +360,27 @@ namespace XTile
             }
         }
 
+        /// <summary>The camera the tile shows: profiles, names, identity, state and capabilities.</summary>
+        public void SetCameraInfo(uint nProfileHigh, uint nProfileLow, string strName, string strName2, string strAddress, Guid CamUuid, Guid DeviceUuid,
+                                  ENTITY_STATUS nStatus, ENTITY_CAPABILITY nCap, CommonLib.Channels.CHANNEL_SUB_TYPE nChannelSubType,
+                                  CommonLib.Channels.Entities.PTZ_INSTALL_TYPE nInstType, uint nLensType, bool bDisable)
+        {
+            m_Status.m_nProfileHigh = nProfileHigh;
+            m_Status.m_nProfileLow = nProfileLow;
+            m_Status.m_strCamName = strName;
+            m_Status.m_strCamName2 = strName2;
+            m_Status.m_strCamNameExt = strAddress;
+            m_Status.m_CamUuid = CamUuid;
+            m_Status.m_DeviceUuid = DeviceUuid;
+            m_Status.m_nUnitCapV2 = nCap;
+            m_Status.m_nChannelSubType = nChannelSubType;
+            m_Status.m_nPtzInstType = nInstType;
+            m_Status.m_nLensType = nLensType;
+            m_Status.m_bDisable = bDisable;
+            m_Status.m_bCovert = (nCap & ENTITY_CAPABILITY.COVERT_CAMERA) == ENTITY_CAPABILITY.COVERT_CAMERA;
+            m_Status.m_bCameraOff = (nCap & ENTITY_CAPABILITY.NOVIDEO) == ENTITY_CAPABILITY.NOVIDEO;
+        }
+
         public void SetUserCap(USER_CAP nUserCap)
         {
             m_Status.m_nUserCap = nUserCap;
@@ -393,9 +414,9 @@ namespace XTile
             m_Status.m_nTalkFrameSize = nFrameSize;
         }
 
-        public void SetPlaybackProfile(uint nProfile)
+        public void SetPlaybackProfile(TRANSCODER_PROFILE_TYPE nProfile)
         {
-            m_Status.m_nCurProfile = nProfile;
+            m_Status.m_nTranscoderProfile = nProfile;
         }
 
         public void SetProfileInfo(int cropX, int cropY, int cropWidth, int cropHeight, int lensWidth, int lensHeight, bool truncated,
@@ -429,7 +450,7 @@ namespace XTile
         /// Opens the tile for a stream: the status takes the stream's identity and the tile waits
         /// for its first frame.
         /// </summary>
-        public void MediaOpen(STREAM_TYPE nStreamType, Guid nDeviceUID, Guid nCamUID, uint nProfile, uint nMediaID, SYSTEM_TIME tStart,
+        public bool MediaOpen(STREAM_TYPE nStreamType, Guid nDeviceUID, Guid nCamUID, uint nProfile, uint nMediaID, SYSTEM_TIME tStart,
                               bool bLivePlayback, int nTrackID, CommonLib.Channels.CHANNEL_SUB_TYPE nChannelSubType)
         {
             lock (m_VideoQueue)
@@ -453,6 +474,19 @@ namespace XTile
             bReqMediaClose = false;
             if (tStart.wYear > 0)
                 m_VideoRender.tRecTime = tStart;
+            return true;
+        }
+
+        /// <summary>
+        /// Opens the tile for a recorded file (backup player): the file name and its password go
+        /// to the status, the rest as for a stream.
+        /// </summary>
+        public bool MediaOpen(STREAM_TYPE nStreamType, string strFileName, Guid nCamUID, uint nMediaID, SYSTEM_TIME tStart, bool bFakeToggle,
+                              CommonLib.Channels.CHANNEL_SUB_TYPE nChannelSubType, string strPassword)
+        {
+            m_Status.m_strFileName = strFileName;
+            m_Status.m_strPassword = strPassword;
+            return MediaOpen(nStreamType, Guid.Empty, nCamUID, 0, nMediaID, tStart, false, 0, nChannelSubType);
         }
 
         /// <summary>Asks the screen to change playback (play, pause, speed, seek) of this tile's stream.</summary>
@@ -502,7 +536,7 @@ namespace XTile
         /// Local recording of the stream on or off; the file names are the recorder's, the tile
         /// keeps the state and tells the screen when it stops.
         /// </summary>
-        public void MediaRecord(bool bRecord, string strPath, string strCamName, string strStart, string strEnd, string strExt, RECORD_FILE_TYPE nFileType)
+        public void MediaRecord(bool bRecord, string strFilePath, string strFileName, string strDevName, string strCamName, string strPassword, RECORD_FILE_TYPE nRecType, int nDuration = 0)
         {
             bool bWasRecording = m_Status.m_bRecord;
             m_Status.m_bRecord = bRecord;
@@ -839,18 +873,39 @@ namespace XTile
         }
 
         /// <summary>
-        /// Checks the backup file the tile plays against its signature. No signature engine is
-        /// at hand, so the check reports not verified.
+        /// Checks the signed backup file the tile plays (SetDigitalSignitureInfo) against its
+        /// signature on a worker thread, reporting progress and the result; a file that cannot be
+        /// checked counts as not verified.
         /// </summary>
         public void Request_verifySignature()
         {
+            string strPath = m_strDigitalSignPath;
             m_bVerifyingSignature = true;
-            if (OnNotifyProgress != null) OnNotifyProgress(0);
-            m_Status.m_bDigitalSign = false;
-            m_bVerifyingSignature = false;
-            if (OnNotifyVerifyComplete != null) OnNotifyVerifyComplete(false);
+            System.Threading.Thread th = new System.Threading.Thread(() =>
+            {
+                bool bVerified = false;
+                try
+                {
+                    CommonLib.Backup.VerifySignature verify = new CommonLib.Backup.VerifySignature(strPath);
+                    verify.NotifyProgress = p => { if (m_bVerifyingSignature && OnNotifyProgress != null) OnNotifyProgress(p); };
+                    if (verify.init_Signature())
+                        bVerified = verify.verifyingSignature() == 1;
+                    verify.Close();
+                }
+                catch (Exception e)
+                {
+                    LogManager.OutputDebugString(LOG_LEVEL.LEVEL_ERROR, this, "[EXCEPTION] Tile.Request_verifySignature : " + e.Message);
+                }
+                m_Status.m_bDigitalSign = bVerified;
+                if (m_bVerifyingSignature && OnNotifyVerifyComplete != null)
+                    OnNotifyVerifyComplete(bVerified);
+                m_bVerifyingSignature = false;
+            });
+            th.IsBackground = true;
+            th.Start();
         }
 
+        /// <summary>Stops reporting the running check; its result is dropped.</summary>
         public void Cancel_verifySignature()
         {
             m_bVerifyingSignature = false;
