@@ -9,5 +9,8 @@ namespace XTile
         public static int g_pic_unit_size = 0;
         public static byte g_mb_y_flag = 0;
         public static byte g_frame_mbs_only_flag = 0;
+
+        /// <summary>The picture size (pixels) this decoder has counted into nTotalVideoSize.</summary>
+        private int m_nCountedVideoSize = 0;
     }
 }

@@ -141,14 +141,33 @@ namespace XTile
             ReleaseStabilizer();
         }
 
+        /// <summary>
+        /// Counts this decoder's picture size (in pixels) into the total that all tiles decode;
+        /// true when the new size would take the total past what the tiles may decode (as many
+        /// full-HD pictures as there are tiles), in which case nothing is counted.
+        /// </summary>
         private bool CheckTotalVideo(int framem_nWidth, int framem_nHeight)
         {
-            return true;
+            lock (hVideoSizeLock)
+            {
+                int nSize = framem_nWidth * framem_nHeight;
+                if (nTotalVideoSize - m_nCountedVideoSize + nSize > DEF_VALUE.MAX_TOTAL_TILE_NUM * 1920 * 1080)
+                    return true;
+                nTotalVideoSize += nSize - m_nCountedVideoSize;
+                m_nCountedVideoSize = nSize;
+                return false;
+            }
         }
 
 
+        /// <summary>Takes this decoder's picture size back out of the total.</summary>
         public void ResetTotalVideo()
         {
+            lock (hVideoSizeLock)
+            {
+                nTotalVideoSize -= m_nCountedVideoSize;
+                m_nCountedVideoSize = 0;
+            }
         }
 
         public void CreateDefog()
@@ -429,7 +448,7 @@ namespace XTile
                 {
                     if ((byte)nRecvFrameData[19] == (byte)DvrConfig.VideoFrameFlag.H264_STREAM)
                     {
-                        pInBuf = (IntPtr)((UInt32)pInBuf + 20);
+                        pInBuf = pInBuf + 20;
                         nInLength -= 20;
 
                         nRet = BitReader.get_H264_SPS_Info(pInBuf, nInLength, out tmp_mb_x, out tmp_mb_y, out tmp_sps_mb_y_flag, out field_pic_flag, out frame_mbs_only_flag, out pic_unit_size_max_flag, out pic_unit_size_plus128);
@@ -439,7 +458,7 @@ namespace XTile
                             return nRet;
                         }
 
-                        pInBuf = (IntPtr)((UInt32)pInBuf - 20);
+                        pInBuf = pInBuf - 20;
                         nInLength += 20;
                     }
                 }
@@ -447,7 +466,7 @@ namespace XTile
                 {
 					if ((int)m_rStatus.m_nVideoCodec == (int)CODEC_TYPE.H264)
 					{
-						pInBuf = (IntPtr)((UInt32)pInBuf + 20);
+						pInBuf = pInBuf + 20;
 						nInLength -= 20;
 
 						nRet = BitReader.get_H264_SPS_Info(pInBuf, nInLength, out tmp_mb_x, out tmp_mb_y, out tmp_sps_mb_y_flag, out field_pic_flag, out frame_mbs_only_flag, out pic_unit_size_max_flag, out pic_unit_size_plus128);
@@ -457,12 +476,12 @@ namespace XTile
 							return nRet;
 						}
 
-						pInBuf = (IntPtr)((UInt32)pInBuf - 20);
+						pInBuf = pInBuf - 20;
 						nInLength += 20;
 					}
 					if ((int)m_rStatus.m_nVideoCodec == (int)CODEC_TYPE.H265 || (int)m_rStatus.m_nVideoCodec == (int)CODEC_TYPE.H265V2)
 					{
-						pInBuf = (IntPtr)((UInt32)pInBuf + 20);
+						pInBuf = pInBuf + 20;
 						nInLength -= 20;
 
 						nRet = BitReader.get_H265_SPS_Info(pInBuf, nInLength, out tmp_sps_mb_y_flag, out pic_unit_size_max_flag, out pic_unit_size_plus128);
@@ -471,7 +490,7 @@ namespace XTile
 							m_bWaitNextIFrame = false;
 						}
 
-						pInBuf = (IntPtr)((UInt32)pInBuf - 20);
+						pInBuf = pInBuf - 20;
 						nInLength += 20;
 					}
 				}

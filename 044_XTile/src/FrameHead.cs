@@ -55,13 +55,14 @@ namespace XTile
     }
 
     /// <summary>
-    /// State the tile engine shares: the resolution read from the last sequence header
-    /// (BitReader), and which streams come transcoded.
+    /// State of the tile engine: the picture size of the frame being decoded on this thread (the
+    /// received frame's, or what its sequence header says: BitReader), and which streams come
+    /// transcoded.
     /// </summary>
     public static class XTile
     {
-        public static ushort RECV_WIDTH;
-        public static ushort RECV_HEIGHT;
+        [ThreadStatic] public static ushort RECV_WIDTH;
+        [ThreadStatic] public static ushort RECV_HEIGHT;
 
         /// <summary>A stream sent for mobile clients is transcoded to H.264 by the server.</summary>
         public static bool IsTranscodingCam(bool bReceiveMobileStream)

@@ -507,8 +507,8 @@ namespace XTile
             if (m_Status.m_bMic) bMic = false;
             m_Status.m_bSpeaker = false;
             BufferFlush(false);
-            lock (m_Decoder.m_hDecoderLock) { }
             m_Decoder.Release();
+            m_Decoder.ResetTotalVideo();
             m_VideoRender.ReleaseVideoTexture();
             m_VideoRender.TileReset();
             m_Status.m_bMediaOpen = false;
@@ -619,6 +619,9 @@ namespace XTile
             if (m_Status.m_nVideoCodec == CODEC_TYPE.NONE)
                 m_Status.m_nVideoCodec = frame.m_nCodecType;
 
+            // the received size; a sequence header in the frame says it again (BitReader)
+            XTile.RECV_WIDTH = frame.m_nWidth;
+            XTile.RECV_HEIGHT = frame.m_nHeight;
             byte[] btIn = MakeChunk(frame, bKey);
             GCHandle hIn = GCHandle.Alloc(btIn, GCHandleType.Pinned);
             int nRet;
@@ -737,14 +740,16 @@ namespace XTile
                     return;
                 VideoOutBuffer[] bufs = m_VideoRender.m_lstVideoOutBuf;
                 int nLength = nWidth * nHeight * 4 + sizeof(double) * 2;
-                // A new size gets new buffers (black), so no slot holds a picture of another size.
-                foreach (VideoOutBuffer buf in bufs)
+                // A new size gets new buffers (black), so no slot holds a picture of another size;
+                // the render side then has nothing older to show than the picture written now.
+                if (bufs[0].m_btVideoBuf.Length != nLength)
                 {
-                    if (buf.m_btVideoBuf.Length != nLength)
+                    foreach (VideoOutBuffer buf in bufs)
                     {
                         buf.m_btVideoBuf = new byte[nLength];
                         buf.m_nVideoBufStartIdx = 0;
                     }
+                    m_VideoRender.m_nVideoBufEndIdx = m_VideoRender.m_nVideoBufFrontIdx;
                 }
                 int nNext = (m_VideoRender.m_nVideoBufFrontIdx + 1) % bufs.Length;
                 Buffer.BlockCopy(btPixels, 0, bufs[nNext].m_btVideoBuf, 0, Math.Min(btPixels.Length, nLength - sizeof(double) * 2));

@@ -123,3 +123,13 @@ long WritePrivateProfileString(const char *section, const char *key, const char 
     free(buf);
     return 1;
 }
+
+/* GetTickCount: milliseconds since the system started, wrapping at 2^32 as on Windows
+ * (CommonLib.Win32API.GetTickCount: tile video-loss timers, time synchronisation). */
+#include <time.h>
+unsigned int GetTickCount(void)
+{
+    struct timespec ts;
+    clock_gettime(CLOCK_MONOTONIC, &ts);
+    return (unsigned int)((unsigned long long)ts.tv_sec * 1000ULL + (unsigned long long)ts.tv_nsec / 1000000ULL);
+}
