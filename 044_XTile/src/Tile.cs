@@ -585,9 +585,12 @@ namespace XTile
                     continue;
                 }
                 AudioFrame aFrame = frame as AudioFrame;
-                if (aFrame != null && m_Status.m_bSpeaker && aFrame.m_btFrame != null)
+                if (aFrame != null && m_Status.m_bSpeaker)
                 {
-                    m_AudioRender.OnAudio(aFrame.m_nSampling, (short)aFrame.m_nBits, (short)aFrame.m_nChannel, aFrame.m_btFrame);
+                    int nSampleRate;
+                    byte[] btPcm = m_Decoder.DecodeAudio(aFrame, out nSampleRate);
+                    if (btPcm != null)
+                        m_AudioRender.OnAudio(nSampleRate, 16, (short)Math.Max(1, aFrame.m_nChannel), btPcm);
                 }
             }
             if (bFirst && m_Status.m_bMediaRecved && OnNotifyReceiveMedia != null)
