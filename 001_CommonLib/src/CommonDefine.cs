@@ -650,7 +650,11 @@ namespace CommonLib
         RIGHT_UP			= 0,
         RIGHT_DOWN			= 1,
         LEFT_UP				= 2,
-        LEFT_DOWN			= 3
+        LEFT_DOWN			= 3,
+        RIGHT_TOP = RIGHT_UP,
+        RIGHT_BOTTOM = RIGHT_DOWN,
+        LEFT_TOP = LEFT_UP,
+        LEFT_BOTTOM = LEFT_DOWN
     }
     #endregion
 
@@ -670,6 +674,34 @@ namespace CommonLib
 		CUSTOM_ICON		    = 7,
         GPS_POINT           = 8,
         WALL                = 9,
+        MAP_OBJECT_CAM = CAMERA,
+        MAP_OBJECT_PTZ = PTZ_CAMERA,
+        MAP_OBJECT_LINK = MAPLINK_ICON,
+        MAP_OBJECT_USER_DEF = CUSTOM_ICON,
+        MAP_OBJECT_XVIEWTILE = CAMERA_TILE,
+        MAP_OBJECT_SENSOR = ALARM_IN,
+        MAP_OBJECT_RELAY = ALARM_OUT,
+        GPS = GPS_POINT,
+        DO = 10,
+        EVENT_NOTICE = 11,
+        FLOOR_PLANE = 12,
+        INFO_PLANE = 13,
+        LINE = 14,
+        MAP = 15,
+        MAP_OBJECT_ANALOG_INPUT = 16,
+        MAP_OBJECT_AO = 17,
+        MMEDIA = 18,
+        MPTZ = 19,
+        MSENSOR = 20,
+        MVOS = 21,
+        MVRUIS = 22,
+        PLANE = 23,
+        PTZ = 24,
+        ROI_AOI = 25,
+        ROI_COMMON = 26,
+        SENSOR = 27,
+        SPEAKER = 28,
+        TILE = 29
     }
     #endregion
 
@@ -693,7 +725,58 @@ namespace CommonLib
         ACS                 = 11,
 
         MAP_GROUP           = 12,
-        INTERCOM            = 13
+        INTERCOM            = 13,
+        ALARM_BOX,
+        ALARM_E,
+        ANALOG,
+        AUDIO,
+        CAMERA,
+        COMMON_ACCSESSRIGHTS,
+        COMMON_BLUR,
+        COMMON_BLURINVERSE,
+        COMMON_GLOBAL,
+        COMMON_PRIVACY,
+        COMMON_TAMPERING,
+        CONTROLLER,
+        DI,
+        EQUIP_DO,
+        FIXED,
+        HIDDEN,
+        HOME_VIEW,
+        INTERCOM_VERINT,
+        INTERCOM_XML,
+        MAP_ANALOG_INPUT_NORMAL,
+        MAP_AO_NORMAL,
+        MAP_CAM_FIXED_BALL,
+        MAP_CAM_FIXED_CASE,
+        MAP_CAM_FIXED_DOME,
+        MAP_CAM_FIXED_LENS,
+        MAP_CAM_PTZ_BALL,
+        MAP_CAM_PTZ_DOME,
+        MAP_LINK_MAP,
+        MAP_LINK_MAPGROUP,
+        MAP_RELAY_ACS,
+        MAP_RELAY_ALARM,
+        MAP_RELAY_DOOR,
+        MAP_RELAY_INTERCOM,
+        MAP_RELAY_LIGHT,
+        MAP_RELAY_SIREN,
+        MAP_SENSOR_IR,
+        MAP_SENSOR_NORMAL,
+        MAP_SENSOR_RFID,
+        MAP_USERDEFINED_ICON,
+        MPTZ_CONE_ICON,
+        MPTZ_ICON,
+        MPTZ_PREVIEW,
+        MPTZ_VERTEX,
+        MPTZ_VIEW,
+        MSENSOR_COLOR,
+        MSENSOR_HEAD,
+        MSENSOR_ICON,
+        MSENSOR_VERTEX,
+        PLANE,
+        SENSOR,
+        SPEAKER
     };
     #endregion
 
@@ -704,7 +787,10 @@ namespace CommonLib
         /// GPS is 0, so a default value means GPS coordinates.
         /// </summary>
         GPS                 = 0,
-        XY                  = 1
+        XY                  = 1,
+        DECIMAL = 2,
+        DEGREE = 3,
+        MAP_COORD_WGS84PIXEL = 4
     };
     #endregion
 
@@ -733,7 +819,19 @@ namespace CommonLib
         CHANGE_WALL_SET_MODE    = 19,
         CHANGE_MAP_SET_MODE     = 20,
         CHANGE_MAP_COORD_TYPE   = 21,
-        SET_GPS_POS             = 22
+        SET_GPS_POS             = 22,
+        MAP_EVENT_ADD,
+        MAP_EVENT_APPLY,
+        MAP_EVENT_GET_ATTRIBUTE,
+        MAP_EVENT_GPS_CANCEL,
+        MAP_EVENT_GPS_COORDTYPE,
+        MAP_EVENT_GPS_LOCATION,
+        MAP_EVENT_GPS_SET,
+        MAP_EVENT_LOAD_MAP,
+        MAP_EVENT_SEND_MAP,
+        MAP_EVENT_SET_ATTRIBUTE,
+        MAP_EVENT_UPDATE_MAP,
+        MAP_EVENT_WALL_SET
     };
     #endregion
 
@@ -1551,7 +1649,8 @@ namespace CommonLib
 
         //GB
         CALDAVIO_GB10                        = 801,
-        CALDAVIO_GB11                        = 802
+        CALDAVIO_GB11                        = 802,
+        FEATURE_ID_FOR_VMS
     }
     #endregion
 

@@ -205,6 +205,13 @@ namespace CommonLib
         FISHEYE_ONEPANORAMA_TWORECTANGLE = 0x09,	//!< Fisheye onepanorama tworectangle mode
         FISHEYE_ONEOVERVIEW_OCTARECTANGLE = 0x0A,	//!< Fisheye oneoverview octarectangle mode
         FISHEYE_360_PANORAMA = 0x0B,	//!< 360 panorama mode
+        AUTOPANORAMA,
+        BACK_CHUM,
+        CEILING_CHUM,
+        ONE_CHUM,
+        PANORAMA,
+        PTZ,
+        _nCamera_2PtzView
     }
     /// <summary>
     /// Bit flags. An import selection is the OR of the sections to apply.
@@ -625,6 +632,13 @@ namespace CommonLib
         PTZ_ZOOM_STOP,
 
         CONTROL_PLAYBACK_STOP,
+        LIVE_PLAYBACK_TOGGLE,
+        NEXT_DAY,
+        PAUSE_STEP_CONTROL,
+        PLAY_BACKWARD,
+        PLAY_FORWARD,
+        PREV_DAY,
+        TIME_CHANGE
     }
     public enum CONTROLLER_MODE
     {
@@ -738,6 +752,9 @@ namespace CommonLib
         OFF = 0,
         AUTO,
         MANUAL,
+        DEFOG_MODE_AUTO = AUTO,
+        DEFOG_MODE_MANUAL = MANUAL,
+        DEFOG_MODE_OFF = OFF
     }
 
     /// <summary>
@@ -841,7 +858,30 @@ namespace CommonLib
         SP_2R,
         SP_3R,
         SR,
-        _360
+        _360,
+        CORRIDOR,
+        DEWARP_VIEWMODE_2PANEL,
+        DEWARP_VIEWMODE_DOUBLE_PANORAMA,
+        DEWARP_VIEWMODE_ORIGINAL,
+        DEWARP_VIEWMODE_PANNEL,
+        DEWARP_VIEWMODE_PANORAMA,
+        DEWARP_VIEWMODE_QUAD,
+        DEWARP_VIEWMODE_WALL,
+        DEWARP_VIEWMODE_WALL_2P,
+        DEWARP_VIEWMODE_WALL_8P,
+        DOUBLE_PANORAMA1,
+        DOUBLE_PANORAMA2,
+        IDV2_DUAL_180,
+        QUAD_HORIZONTAL,
+        VM_360,
+        VM_360_3R,
+        VM_360_4R,
+        VM_360_8R,
+        VM_DOUBLE_PANORAMA,
+        VM_PANORAMA,
+        VM_QUAD,
+        VM_SP_2R,
+        VM_SR
     }
     public enum DE_BLOCKING
     {
@@ -1615,7 +1655,8 @@ namespace CommonLib
         LOG_CSV_FILE,
         GOOGLE_MAP,
         SSL_CERTIFICATION,
-        PANORAMA_TEXTURE
+        PANORAMA_TEXTURE,
+        DIGITALSIGN
     }
     public enum FISHEYE_LENS_TYPE : uint
     {
@@ -1632,6 +1673,8 @@ namespace CommonLib
         WALL = 0x01,			//!< Wall installed camera
         CEILING = 0x02,			//!< Ceiling installed camera
         GROUND = 0x03,			//!< Ground installed camera
+        FISHEYE_LOCATION_WALL = WALL,
+        FISHEYE_LOCATION_WOLL = WALL
     }
     /// <summary>
     /// This numbering differs from DEWARP_VIEWMODE_TYPE and CAMERA_VIEW_MODE for modes with similar

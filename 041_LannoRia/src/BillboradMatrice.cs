@@ -1,6 +1,5 @@
 namespace LannoRia
 {
-    using DirectXLib;
     using System;
 
     /// <summary>

@@ -35,5 +35,8 @@ namespace LannoRia
     public enum MAP_TYPE
     {
         NORMAL, MINI_MAP, PANORAMA_MAP,
+        MAP_PLANE,
+        MINIMAP,
+        XMAP_MAP
     }
 }

@@ -9,6 +9,7 @@ using CommonLib;
 using CommonLib.Control;
 using XTile;
 using CommonLib.Channels;
+using Channels = CommonLib.Channels;
 using System.IO;
 using System.Runtime.InteropServices;
 

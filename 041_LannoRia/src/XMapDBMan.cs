@@ -6,10 +6,8 @@ using XTile;
 using CommonLib;
 using LogLib;
 using CommonLib.Channels;
-using CommonLib.Config;
 using CommonLib.Control;
 using System.Drawing;
-using CommonLib.SCI.Headers;
 #endregion Using
 
 namespace LannoRia

@@ -2,7 +2,6 @@ namespace LannoRia
 {
     using System;
     using System.Runtime.InteropServices;
-    using DirectXLib;
 
     /// <summary>
     /// One square tile of a map plane. Image bytes land in a byte array from SetImage and are

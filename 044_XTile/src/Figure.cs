@@ -20,6 +20,9 @@ namespace XTile
             EX_POLY         = 4,
             MASK_RECT       = 5,
             BACKUP_MASK_RECT= 6,
+            DATETIME,
+            FIGURE_CHAR,
+            FIGURE_TYPE_PRIVACY
         }
         /// <summary>
         /// Values are distinct single bits, so they can be combined as flags.

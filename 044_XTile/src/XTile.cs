@@ -283,7 +283,16 @@ namespace XTile
         ARROW_UP            = 0x00000004,   //! stay
         ARROW_DOWN          = 0x00000005,   //! stay
         ARROW_LEFT          = 0x00000006,
-        ARROW_RIGHT         = 0x00000007
+        ARROW_RIGHT         = 0x00000007,
+        REGION_TYPE_NONE = NONE,
+        REGION_TYPE_TILE = TILE,
+        MAP_TILE = MAPTILE,
+        AREA = 8,
+        BOTTOM = 9,
+        IMV_SELECT = 10,
+        LEFT = 11,
+        RIGHT = 12,
+        TOP = 13
     }
 
     public enum PLAYBACK_CONTROL
@@ -304,7 +313,19 @@ namespace XTile
         RESTART             = 10,
         ACTIVE              = 11,
         DEACTIVE            = 12,
-        CLOSE               = 13
+        CLOSE               = 13,
+        X_NONE = NONE,
+        BACKWARD = 14,
+        FAST = 15,
+        FORWARD = 16,
+        PAUSE = 17,
+        PLAYBACK_EXIT = 18,
+        PLAYBACK_OFF = 19,
+        PLAYBACK_ON = 20,
+        REQUEST_SINGLE_PLAY = 21,
+        REQUEST_TILE_CLOSE = 22,
+        REVERSE = 23,
+        SLOW = 24
     }
     #endregion DEVICE_SCREEN
 
@@ -325,7 +346,15 @@ namespace XTile
         SET_EX_POLY                     = 4,        // Exclude Mode
         SET_MASK_RECT                   = 5,        // Mask area mode
         SET_BACKUP_MASK                 = 6,        // Mask area mode
-        eFM_NONE = NONE
+        eFM_NONE = NONE,
+        NONE_MODE = NONE,
+        SET_RECT = SET_ROI_RECT,
+        SET_POLY = SET_ROI_POLY,
+        SET_LINE = SET_ROI_LINE,
+        SET_POLY_EX = SET_EX_POLY,
+        SET_BACKUP_MASK_RECT = SET_BACKUP_MASK,
+        DRAW_MODE = 7,
+        MODE_IDLE = 8
     };
 
     public enum FIGURE_SCREEN_TYPE
@@ -426,6 +455,11 @@ namespace XTile
         E_VTYPE_PTZ                 = 0,      //single PTZ
         E_VTYPE_QUAD                = 1,      //single Quad-View
         E_VTYPE_PERI                = 2,      //single Periphery
+        QUAD,
+        VIEW_TYPE_PANNEL,
+        VIEW_TYPE_PANO,
+        VIEW_TYPE_PTZ,
+        eViewType_Dewarped
     };
 
     // color format
@@ -471,7 +505,10 @@ namespace XTile
         /// This interpolates only between stop frames, while E_FILTER_BILINEAR applies the simple
         /// interpolation everywhere.
         /// </summary>
-        E_FILTER_BILINEAR_ONSTOP    = 2         // Bi-linear interpolation between stop frames
+        E_FILTER_BILINEAR_ONSTOP    = 2, // Bi-linear interpolation between stop frames
+        FILTER_TYPE_AA_OFF,
+        FILTER_TYPE_AA_ON,
+        FILTER_TYPE_AA_ON_STOP
     };
     #endregion q2fix Fisheye Object
 

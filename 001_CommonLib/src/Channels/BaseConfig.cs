@@ -62,6 +62,24 @@ namespace CommonLib.Channels
         {
             public string m_strMapImagePath = "";
             public string m_strIconCabPath = "";
+            public List<MapEntry> m_lstEntry = new List<MapEntry>();
+
+            /// <summary>One object placed on the map (camera tile, icon, link): what it is and where.</summary>
+            [Serializable]
+            public class MapEntry
+            {
+                public MAP_OBJECT_TYPE m_nEntryType;
+                public MAP_OBJECT_SUBTYPE m_nEntrySubType;
+                public Guid m_nEntryGUID;
+                public Guid m_nParentGUID;
+                public uint m_nEntrySubUID;
+                public string m_strEntryName = "";
+                public uint m_nMediaID;
+                public float m_fX;
+                public float m_fY;
+                public float m_fAngle;
+                public float m_fSize;
+            }
         }
 
         public uint m_nScreenID;

@@ -33,6 +33,23 @@ namespace CommonLib.Channels
         SUB_CHANNEL_360,
         SUB_CHANNEL_360_LR,
         SUB_CHANNEL_360_UD,
-        SUB_CHANNEL_FISHEYE
+        SUB_CHANNEL_FISHEYE,
+        CHANNEL_SUB_TYPE_IPCAM,
+        CHANNEL_SUB_TYPE_IPCAM_PT,
+        FISHEYE,
+        GENERAL,
+        IMV,
+        IMV_PTZ,
+        IP_DEVICE,
+        NORMAL_BALL_CAMERA,
+        NORMAL_CAMERA,
+        PANORAMA,
+        PANORAMA_CAM,
+        PANORAMA_PTZ,
+        PAN_CAMERA,
+        PTZ,
+        PTZ_360_CAMERA,
+        PTZ_CAMERA,
+        VIDEO_CODEC
     }
 }

@@ -250,7 +250,8 @@ namespace CommonLib.Channels
         NET_I_WARE = 8,
 
         PANORAMA,
-        MOBILE
+        MOBILE,
+        AWARE
     }
 
     /// <summary>

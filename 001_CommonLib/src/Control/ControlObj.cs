@@ -79,6 +79,8 @@ namespace CommonLib.Control
         TOUR		= 11,		// tour
         AREA_ZOOM_ABS = 12,		// area zoom absolute. Normalized coordinate
         AUTORUN    = 13,		// 3/4 auto run
+        PTZ_CMD_SETTING,
+        PTZ_SPECIFIC
     };
 
     /// <summary>
@@ -125,6 +127,18 @@ namespace CommonLib.Control
         HOME_SET = 30,
         SIMPLE_FOCUS = 31,
         THREE_AXIS_MOVE = 32,
+        LEFT_DOWN,
+        LEFT_UP,
+        PAN_LEFT,
+        PAN_RIGHT,
+        PTZ_CMD_ABS_POINT_START,
+        PTZ_CMD_ABS_POINT_STOP,
+        RIGHT_DOWN,
+        RIGHT_UP,
+        TILT_DOWN,
+        TILT_UP,
+        WORK_PRESET,
+        ZOOM_STOP
     }
     #endregion
 
