@@ -701,7 +701,15 @@ namespace CommonLib
         ROI_COMMON = 26,
         SENSOR = 27,
         SPEAKER = 28,
-        TILE = 29
+        TILE = 29,
+        UNDEF = 30,
+        CAM_MAP_ICON = CAMERA,
+        CAM_STATIC_ICON = 31,
+        GPS_ICON = GPS_POINT,
+        LINK_MAP_ICON = MAPLINK_ICON,
+        RELAY_MAP_ICON = ALARM_OUT,
+        SENSOR_MAP_ICON = ALARM_IN,
+        TEXT_ICON = 32
     }
     #endregion
 
@@ -776,7 +784,25 @@ namespace CommonLib
         MSENSOR_VERTEX,
         PLANE,
         SENSOR,
-        SPEAKER
+        SPEAKER,
+        CAMERA_DEG360,
+        CAMERA_NORMAL,
+        CAMERA_NORMAL_BALL,
+        CAMERA_PAN,
+        CAMERA_PTZ,
+        CAMERA_PTZ_BALL,
+        GPS_GENERAL,
+        LINK_GENERAL,
+        LINK_PANO,
+        RELAY_AUDIOOUT,
+        RELAY_DO,
+        RELAY_GENERAL,
+        RELAY_SIREN,
+        SENSOR_FIRE,
+        SENSOR_GENERAL,
+        SENSOR_ULTRASONIC,
+        SENSOR_VIBRATION,
+        SENSOR_VIDEOANALYTICS
     };
     #endregion
 
@@ -790,7 +816,9 @@ namespace CommonLib
         XY                  = 1,
         DECIMAL = 2,
         DEGREE = 3,
-        MAP_COORD_WGS84PIXEL = 4
+        MAP_COORD_WGS84PIXEL = 4,
+        GLOBAL_COORD = GPS,
+        LOCAL_COORD = XY
     };
     #endregion
 
@@ -1572,6 +1600,12 @@ namespace CommonLib
         UNDEFINE = 10145,
         USER_OPERATION = 10146,
         U_EVT_SENSOR = 10147,
+        EVT_VMD_CAMPER_INFO_REQUEST,
+        EVT_VMD_CAMPER_INFO_REPORT,
+        EVT_SVR_NOTIFY_CONFIG_UPDATE,
+        EVT_VMD_SEARCH_CAMPER_INFO_REQUEST,
+        EVT_VMD_SEARCH_CAMPER_INFO_REPORT,
+        EVT_VMD_CAMPER_EVENT_NOTIFY
     };
     #endregion
 

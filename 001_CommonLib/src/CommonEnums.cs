@@ -86,7 +86,8 @@ namespace CommonLib
         STREAM_TYPE_REALTIME = LIVE,
         ST_SETUP_NVR_MASTER = 96,
         SUB = 160,
-        VTP_PLAYBACK = PLAYBACK
+        VTP_PLAYBACK = PLAYBACK,
+        STREAM_PRIMARY = LIVE
     }
 
     /// <summary>

@@ -911,7 +911,9 @@ namespace CommonLib
         ALL = 0xffff,
         RECORD = 0x80,
         CAMERA_NAME_EXT = 0x100,
-        eOSD_ALL = ALL
+        eOSD_ALL = ALL,
+        CAM_NAME = CAMERA_NAME,
+        IP_ADDRESS = IP_ADDR
     }
     /// <summary>
     /// Implicit numbering from 0 in declaration order. ALL = 7.
@@ -1028,7 +1030,8 @@ namespace CommonLib
         MEDIAOUT = 0x0200000000000000,
         ECAP_DELETED = 0x0400000000000000,
         ECAP_USER_CAP_SHOW_COVERT = 0x0800000000000000,
-        ECAP_USER_CAP_SHOW_COVERT_PB = 0x1000000000000000
+        ECAP_USER_CAP_SHOW_COVERT_PB = 0x1000000000000000,
+        CAP_SUB_STREAM = VIDEO_MULTI_PROFILE
     }
     /// <summary>
     /// NONE and DISCONNECT share the value 0, so converting 0 to a name may return either one.
@@ -1044,7 +1047,9 @@ namespace CommonLib
         RELAY_ON = 0x0000000000000008,		//!< 릴레이 On 상태
         CONNECTION_CONNECTED = CONNECT,
         CONNECTION_DISCONNECTED = DISCONNECT,
-        RELAY_STATUS_OP_ON = RELAY_ON
+        RELAY_STATUS_OP_ON = RELAY_ON,
+        CHANNEL_STATUS_CONNECTED = CONNECT,
+        RELAY_STATUS_CONTROL = RELAY_ON
     }
     public enum ENTROPY_CODING
     {

@@ -11,6 +11,7 @@ namespace CommonLib
         public SUB_EVENT_TYPE m_nSubCommand;   // (protected) sub command - SetSubCommand
         public DateTime m_tEvent;       // (private) event time - constructor
         public int m_nParam;            // (private) param - constructor
+        public EVENT_STATUS m_nStatus;  // (public) handling state of the event (manual off, confirmed)
         public int m_nParam2;           // (private) param2 - constructor
         public uint m_nUID;             // (private) user id - SetUID()
         public string m_strLogMsg;      // (private) log message - SetLogMsg()
@@ -49,5 +50,16 @@ namespace CommonLib
         {
             return ((EventObj)base.MemberwiseClone());
         }
+    }
+
+    /// <summary>Handling state of an event (bits): confirmed or not, from analytics, switched off by hand.</summary>
+    [Flags]
+    public enum EVENT_STATUS
+    {
+        NONE = 0,
+        UNCONFIRMED = 0x01,
+        CONFIRMD = 0x02,
+        VCA = 0x04,
+        EVENT_STATUS_MANUAL_OFF = 0x08,
     }
 }

@@ -133,7 +133,6 @@ namespace CommonLib
         /// <summary>
         /// 카메라의 현재 속도 정보 설정하기를 지원합니다.
         /// </summary>
-        SET_POS_SPEED = 1 << 24,
-        PTZ_COORD_ABS = 1 << 25
+        SET_POS_SPEED = 1 << 24
     }
 }

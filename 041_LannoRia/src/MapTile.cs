@@ -10,6 +10,11 @@ using CommonLib.Control;
 using XTile;
 using CommonLib.Channels;
 using Channels = CommonLib.Channels;
+using STATUS_CHANNEL = CommonLib.ENTITY_STATUS;
+using STATUS_RELAY = CommonLib.ENTITY_STATUS;
+using FLAGS_CAPABILITIES = CommonLib.ENTITY_CAPABILITY;
+using PTZ_CAP = CommonLib.Channels.Entities.PTZ_CAP_TYPE;
+using LOG_TYPE = CommonLib.LOG_TYPE;
 using System.IO;
 using System.Runtime.InteropServices;
 
@@ -2459,7 +2464,7 @@ namespace LannoRia
                     if (m_plMapPlane.bWallSetupMode)
                     {
                         m_plMapPlane.Picking_WallLine(m_sMainValue.X, m_sMainValue.Y, true, false);
-                        short nCtrl = Win32API.GetKeyState((int)CONST_KEY.VK_SHIFT);
+                        short nCtrl = Win32API.GetKeyState((int)Keys.ShiftKey);
                         if (nCtrl <= -127)
                         {
                             m_plMapPlane.Set3DWallPos(m_sMainValue.X, m_sMainValue.Y, true, true);
@@ -2577,7 +2582,7 @@ namespace LannoRia
                             // Without Shift, dragging a connected camera starts a drag-drop of a
                             // primary-stream live request. A multi-selected camera drags every
                             // selected UID.
-                            short nCtrl = Win32API.GetKeyState((int)CONST_KEY.VK_SHIFT);
+                            short nCtrl = Win32API.GetKeyState((int)Keys.ShiftKey);
                             if (nCtrl <= -127)
                             {
                                 m_plMapPlane.Set_MultiSelectNowPosition(m_sMainValue.X, m_sMainValue.Y);
@@ -2770,7 +2775,7 @@ namespace LannoRia
             {
                 // Right-click with Shift passes true as the last argument of Set3DWallPos, and
                 // without Shift passes false. A left click picks a wall line.
-                short nCtrl = Win32API.GetKeyState((int)CONST_KEY.VK_SHIFT);
+                short nCtrl = Win32API.GetKeyState((int)Keys.ShiftKey);
 				if (nCtrl <= -127)
 				{
                     m_plMapPlane.Set3DWallPos(m_sMainValue.X, m_sMainValue.Y, false, true);

@@ -384,7 +384,7 @@ namespace LannoRia
                                             // flag set, and only outside setup mode.
                                             if (MapObject.m_ObjectKind == MAP_OBJECT_TYPE.DO
                                                 && MapUnit.GetType() == typeof(Relay)
-                                    			&& ( (long)((MapUnit as Relay).Status ) & ( (long) ENTITY_STATUS.RELAY_STATUS_OP_ON ) 
+                                    			&& ( ( (long)((MapUnit as Relay).Status ) & ( (long) ENTITY_STATUS.RELAY_STATUS_OP_ON ) )
                                     					== ( (long) ENTITY_STATUS.RELAY_STATUS_OP_ON ) )
                                                 && !m_Parent.bSetupMode
                                                 )

@@ -1568,7 +1568,7 @@ namespace LannoRia
 			if (ObjectUnit != null && bEnable)
 			{
 				ObjectName = "";
-				if ((m_Parent.m_Parent.m_rParams.nDisplayOSD & XMapControl.DISPLAY_OSD.CAM_NAME) == XMapControl.DISPLAY_OSD.CAM_NAME)
+				if ((m_Parent.m_Parent.m_rParams.nDisplayOSD & DISPLAY_OSD_TYPE.CAM_NAME) == DISPLAY_OSD_TYPE.CAM_NAME)
 				{
 					if (m_Parent.m_Parent.m_rParams.bViewCamName2)
 					{
@@ -1588,7 +1588,7 @@ namespace LannoRia
 					}
 				}
 
-                if ((m_Parent.m_Parent.m_rParams.nDisplayOSD & XMapControl.DISPLAY_OSD.IP_ADDRESS) == XMapControl.DISPLAY_OSD.IP_ADDRESS)
+                if ((m_Parent.m_Parent.m_rParams.nDisplayOSD & DISPLAY_OSD_TYPE.IP_ADDRESS) == DISPLAY_OSD_TYPE.IP_ADDRESS)
                 {
                     if(m_ObjectKind != MAP_OBJECT_TYPE.PLANE)
                         if (ObjectUnit is BaseUnit)
@@ -1697,7 +1697,7 @@ namespace LannoRia
 			{
                 
 				ObjectName = "";
-				if ((m_Parent.m_Parent.m_rParams.nDisplayOSD & XMapControl.DISPLAY_OSD.CAM_NAME) == XMapControl.DISPLAY_OSD.CAM_NAME)
+				if ((m_Parent.m_Parent.m_rParams.nDisplayOSD & DISPLAY_OSD_TYPE.CAM_NAME) == DISPLAY_OSD_TYPE.CAM_NAME)
 				{
 					if (m_Parent.m_Parent.m_rParams.bViewCamName2)
 					{
@@ -1717,7 +1717,7 @@ namespace LannoRia
 					}
 				}
 
-                if ((m_Parent.m_Parent.m_rParams.nDisplayOSD & XMapControl.DISPLAY_OSD.IP_ADDRESS) == XMapControl.DISPLAY_OSD.IP_ADDRESS)
+                if ((m_Parent.m_Parent.m_rParams.nDisplayOSD & DISPLAY_OSD_TYPE.IP_ADDRESS) == DISPLAY_OSD_TYPE.IP_ADDRESS)
                 {
                     if (m_ObjectKind != MAP_OBJECT_TYPE.PLANE && ObjectUnit is BaseUnit)
                         ObjectName = ObjectName + " (" + (ObjectUnit as BaseUnit).PeerAddress + ")";

@@ -1246,7 +1246,7 @@ namespace LannoRia
                             if (m_ObjectsList[i].m_ObjectKind == CommonLib.MAP_OBJECT_TYPE.CAM_MAP_ICON ||
                                 m_ObjectsList[i].m_ObjectKind == CommonLib.MAP_OBJECT_TYPE.CAM_STATIC_ICON)
                             {
-                                if ((((CommonLib.Channels.Camera)m_ObjectsList[i].ObjectUnit).Capability &
+                                if (((long)((CommonLib.Channels.Camera)m_ObjectsList[i].ObjectUnit).Capability &
                                     (long)CommonLib.Channels.Entities.CAMERA_CAP_TYPE.CAP_PTZ) ==
                                     (long)CommonLib.Channels.Entities.CAMERA_CAP_TYPE.CAP_PTZ)
                                 {
@@ -2876,7 +2876,7 @@ namespace LannoRia
                         return;
                     }
                 }
-                MapObj.m_ObjectSubKind = GetMapObjectSubType(ObjectInfo.Obj);
+                MapObj.m_ObjectSubKind = GetMapObjectSubType((CommonLib.BaseObj)ObjectInfo.Obj);
                 MapObj.LinkedUID = ObjectInfo.m_LinkedUuid;
                 // For link icons, ObjectInfo.Obj must be a Layout; otherwise the cast throws.
                 MapObj.LinkedMapName = ((CommonLib.Channels.Layout)ObjectInfo.Obj).Name;
@@ -2925,13 +2925,13 @@ namespace LannoRia
 
             if (objectUnit is CommonLib.BaseUnit)
             {
-                if ((((objectUnit as CommonLib.BaseUnit).Status &
-                    (long)CommonLib.SYSTEM_STATUS.ST_CONN) == (long)CommonLib.SYSTEM_STATUS.ST_CONN))
+                if ((((long)(objectUnit as CommonLib.BaseUnit).Status &
+                    (long)CommonLib.ENTITY_STATUS.CONNECT) == (long)CommonLib.ENTITY_STATUS.CONNECT))
                 {
                     MapObj.bConnected = true;
                 }
-                else if ((((objectUnit as CommonLib.BaseUnit).Status &
-                    (long)CommonLib.SYSTEM_STATUS.ST_CONN)) == 0)
+                else if ((((long)(objectUnit as CommonLib.BaseUnit).Status &
+                    (long)CommonLib.ENTITY_STATUS.CONNECT)) == 0)
                 {
                     MapObj.bConnected = false;
                 }
@@ -2977,7 +2977,7 @@ namespace LannoRia
                 if (((CommonLib.Channels.Camera)mapObj).ChannelSubType ==
                         CommonLib.Channels.CHANNEL_SUB_TYPE.NORMAL_CAMERA)
                 {
-                    if (((((CommonLib.Channels.Camera)mapObj).Capability &
+                    if ((((long)((CommonLib.Channels.Camera)mapObj).Capability &
                             (long)CommonLib.Channels.Entities.CAMERA_CAP_TYPE.CAP_PTZ) ==
                             (long)CommonLib.Channels.Entities.CAMERA_CAP_TYPE.CAP_PTZ))
                     {
@@ -3107,7 +3107,7 @@ namespace LannoRia
                         }
                         else if (MapObj.uid == objUID)
                         {
-                            if ((m_ObjectsList[i].m_UnitCap &
+                            if (((long)m_ObjectsList[i].m_UnitCap &
                                             (long)CommonLib.Channels.Entities.CAMERA_CAP_TYPE.CAP_PTZ) ==
                                             (long)CommonLib.Channels.Entities.CAMERA_CAP_TYPE.CAP_PTZ)
                             {
@@ -4063,12 +4063,12 @@ namespace LannoRia
                             }
                         }
                         m_ObjectsList[i].m_bEventLog = Event_Log;
-                        if (Event_Log.m_nType != CommonLib.CL3000_EVENT.EVT_VMD_CAMPER_INFO_REQUEST &&
-                            Event_Log.m_nType != CommonLib.CL3000_EVENT.EVT_VMD_CAMPER_INFO_REPORT &&
-                            Event_Log.m_nType != CommonLib.CL3000_EVENT.EVT_SVR_NOTIFY_CONFIG_UPDATE &&
-                            Event_Log.m_nType != CommonLib.CL3000_EVENT.EVT_VMD_SEARCH_CAMPER_INFO_REQUEST &&
-                            Event_Log.m_nType != CommonLib.CL3000_EVENT.EVT_VMD_SEARCH_CAMPER_INFO_REPORT &&
-                            Event_Log.m_nType != CommonLib.CL3000_EVENT.EVT_VMD_CAMPER_EVENT_NOTIFY)
+                        if (Event_Log.m_nType != CommonLib.LOG_TYPE.EVT_VMD_CAMPER_INFO_REQUEST &&
+                            Event_Log.m_nType != CommonLib.LOG_TYPE.EVT_VMD_CAMPER_INFO_REPORT &&
+                            Event_Log.m_nType != CommonLib.LOG_TYPE.EVT_SVR_NOTIFY_CONFIG_UPDATE &&
+                            Event_Log.m_nType != CommonLib.LOG_TYPE.EVT_VMD_SEARCH_CAMPER_INFO_REQUEST &&
+                            Event_Log.m_nType != CommonLib.LOG_TYPE.EVT_VMD_SEARCH_CAMPER_INFO_REPORT &&
+                            Event_Log.m_nType != CommonLib.LOG_TYPE.EVT_VMD_CAMPER_EVENT_NOTIFY)
                         {
                             m_ObjectsList[i].m_bAlarmEvent = true;
                         }
@@ -4193,7 +4193,7 @@ namespace LannoRia
                     {
                         if (mapObject is CommonLib.Channels.Camera)
                         {
-                            if ((((CommonLib.Channels.Camera)mapObject).Capability &
+                            if (((long)((CommonLib.Channels.Camera)mapObject).Capability &
                                     (long)CommonLib.Channels.Entities.CAMERA_CAP_TYPE.CAP_PTZ) ==
                                     (long)CommonLib.Channels.Entities.CAMERA_CAP_TYPE.CAP_PTZ)
                             {

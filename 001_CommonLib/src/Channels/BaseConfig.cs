@@ -63,6 +63,25 @@ namespace CommonLib.Channels
             public string m_strMapImagePath = "";
             public string m_strIconCabPath = "";
             public List<MapEntry> m_lstEntry = new List<MapEntry>();
+            // How the map is shown: name, description, view position and angles, image size and
+            // revision, icon scale, text size and place, 2D/3D, zoom, coordinates, floor.
+            public string m_strMapName = "";
+            public string m_strDescription = "";
+            public float m_fMapPosX;
+            public float m_fMapPosY;
+            public float m_fMapPosZ;
+            public float m_fMapAngX;
+            public float m_fMapAngY;
+            public int m_nMapImageRevNum;
+            public int m_nMapImageWidth;
+            public int m_nMapImageHeight;
+            public float m_fIconScale = 1f;
+            public int m_nFontSize;
+            public int m_nTextLocation;
+            public bool m_b3DMapMode;
+            public float m_fMapZoom = 1f;
+            public MAP_COORD_TYPE m_nCoordType;
+            public int m_nFloor;
 
             /// <summary>One object placed on the map (camera tile, icon, link): what it is and where.</summary>
             [Serializable]
@@ -79,6 +98,10 @@ namespace CommonLib.Channels
                 public float m_fY;
                 public float m_fAngle;
                 public float m_fSize;
+                public float m_fLatitude;
+                public float m_fLongitude;
+                public Guid m_nLinkedLayoutGUID;
+                public string m_strEntryImageName = "";
             }
         }
 

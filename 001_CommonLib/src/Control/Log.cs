@@ -8,6 +8,8 @@ namespace CommonLib.Control
 	{
 		public uint			m_nLogID;	// 로그 번호
 		public LOG_TYPE		m_nType;	// 로그 이벤트
+		/// <summary>No log: what an object that has no event holds.</summary>
+		public static readonly Log OFF = null;
 		public DateTime		m_nTime;	// 시간, UTC 사용
 		public DateTime		m_nStartTime;	// 시간, UTC 사용
 		public DateTime		m_nEndTime;	// 시간, UTC 사용

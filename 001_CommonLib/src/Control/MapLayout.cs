@@ -36,7 +36,9 @@ namespace CommonLib.Control
         public Int32 SelectedMID = -1;
 
         public TEXT_LOCATION m_TextLocation;
-        public enum TEXT_LOCATION { TOP, BOTTOM, RIGHT, LEFT, CENTER, NONE
+        public enum TEXT_LOCATION { TOP, BOTTOM, RIGHT, LEFT, CENTER, NONE,
+ UP = 6,
+ DOWN = 7
         };
     }
 }

@@ -134,6 +134,8 @@ namespace CommonLib.Channels.Entities
         SIMPLE_FOCUS = 1<<27, // 2020.07.03, simple focus control
         BRIGHTNESS = 1 << 13, // 2015.07.10, Image Setup
         CONTRAST = 1 << 14, // 2015.07.10, Image Setup
+        PTZ_COORD_ABS = SET_POSITION,
+        PTZ_CAP_ABS_QUERY = GET_POSITION
     }
 
     /// <summary>
@@ -147,6 +149,14 @@ namespace CommonLib.Channels.Entities
         GROUND = 3,
         INSTALL_SIDE_TYPE,
         INSTALL_WALL_TYPE = WALL,
-        INSTALL_CEIL_TYPE = CEILING
+        INSTALL_CEIL_TYPE = CEILING,
+        PTZ_WALL_DEFAULT = WALL,
+        PTZ_WALL_UPSIDEDOWN = 5
+    }
+
+    /// <summary>Capability bits of a camera as the map reads them (PTZ control).</summary>
+    public enum CAMERA_CAP_TYPE : ulong
+    {
+        CAP_PTZ = ENTITY_CAPABILITY.PTZ_CONTROL,
     }
 }
