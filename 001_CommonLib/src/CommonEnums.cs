@@ -87,7 +87,8 @@ namespace CommonLib
         ST_SETUP_NVR_MASTER = 96,
         SUB = 160,
         VTP_PLAYBACK = PLAYBACK,
-        STREAM_PRIMARY = LIVE
+        STREAM_PRIMARY = LIVE,
+        SUBSTREAM = SUB
     }
 
     /// <summary>

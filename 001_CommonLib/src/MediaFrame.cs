@@ -47,6 +47,15 @@ namespace CommonLib
             : base(nMediaType)
         {
         }
+
+        /// <summary>A copy with its own frame bytes.</summary>
+        public VideoFrame Copy()
+        {
+            VideoFrame frame = (VideoFrame)MemberwiseClone();
+            if (m_btFrame != null)
+                frame.m_btFrame = (byte[])m_btFrame.Clone();
+            return frame;
+        }
     }
 
     [Serializable]

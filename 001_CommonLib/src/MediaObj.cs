@@ -19,6 +19,7 @@ namespace CommonLib
         public List<byte[]> m_lstFrameData;     // (private) frame array - SetStream
         public List<BaseFrame> m_lstFrame = new List<BaseFrame>();  // decoded/parsed frames of this media
         public int m_nMediaControlID;           // media control sequence id the frames answer
+        public RES_CODE m_nResCode;             // result the media carries (an error instead of frames)
 
         public MediaObj()
         {

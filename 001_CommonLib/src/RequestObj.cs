@@ -14,6 +14,7 @@ namespace CommonLib
         public UInt16 m_lSessionID;     // (private) session id - SetSessionID()
         public int m_nParam;            // (protected) param - constructor
         public MAN_TYPE m_DestMan;      // (public) manager the request is meant for
+        public uint m_nScreenID;        // (public) screen the request comes from
         public Stack<Requestor> m_Requestor;
         public List<BaseObj> m_lstData; // (protected) data - AddData
         public bool m_bSyncResponse;    // (protected) set request method (default - asynchronous) - SetSyncResponse()

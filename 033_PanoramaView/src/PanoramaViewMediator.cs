@@ -4,7 +4,7 @@ using System.Linq;
 
 using System.Threading;
 using System.IO;
-using Decoder;
+using static PanoramaView.Decoder;
 
 using CommonLib;
 using CommonLib.Control;

@@ -835,12 +835,15 @@ namespace XTile
             return new Point((X - disp.Left) * m_Status.m_nImgWidth / disp.Width, (Y - disp.Top) * m_Status.m_nImgHeight / disp.Height);
         }
 
-        /// <summary>How much the picture is scaled down for this tile's size (1, 2 or 4).</summary>
-        public int GetImageDevideValue()
+        /// <summary>
+        /// How much a picture of the given size is scaled down for this tile (1, 2 or 4): by the
+        /// whole factor it is larger than the tile, unless the tile decodes in full.
+        /// </summary>
+        public int GetImageDevideValue(int nWidth, int nHeight)
         {
-            if (bFullDecoding || m_Status.m_nImgWidth == 0 || m_TileRect.Width == 0)
+            if (bFullDecoding || nWidth <= 0 || nHeight <= 0 || m_TileRect.Width == 0 || m_TileRect.Height == 0)
                 return 1;
-            int nDevide = m_Status.m_nImgWidth / Math.Max(1, m_TileRect.Width);
+            int nDevide = Math.Min(nWidth / m_TileRect.Width, nHeight / m_TileRect.Height);
             return nDevide >= 4 ? 4 : nDevide >= 2 ? 2 : 1;
         }
 
