@@ -33,7 +33,8 @@ namespace CommonLib
     {
         eST_Normal = 0,
         NODE, SETUP, VIDEO_SEARCH, PLAYBACK, PTZ, MAP, SCREEN_TYPE_MAP, SCREEN_PANORAMA, VIDEO_WALL, FULL1, CASE_ROK,
-        EVENT_SCREEN_MODE, MINI_PIP_SCREEN, HIDE_VIEW_MODE_MENU, USE_MEDIA_CLOSE_SCREEN
+        EVENT_SCREEN_MODE, MINI_PIP_SCREEN, HIDE_VIEW_MODE_MENU, USE_MEDIA_CLOSE_SCREEN,
+        SYSCONFIG
     }
 
     /// <summary>
@@ -109,13 +110,12 @@ namespace CommonLib
         XMAN_ERR_OTHER_OID_NOT_FOUND,
         XMAN_ERR_FAIL_REGISTRY,
         XLIB_ERR_FILE_OPEN,
-        // members the callers name
+        ERR_SYSTEM_MEMORY_FULL,
         ERR_EXTRA_PARAM = 5,
         ERR_INVALID_REQUEST = 6,
         ERR_NONE = 7,
         ERR_PARAM = 8,
         ERR_SUCCESS = 9,
-        ERR_SYSTEM_MEMORY_FULL = 10,
         MGMT_ERR_CANCEL_APP = 11,
         MGMT_ERR_FAIL_CONN = 12,
         OK = 13,

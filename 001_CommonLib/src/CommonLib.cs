@@ -222,15 +222,14 @@ namespace CommonLib
         FISHEYE_ONEPANORAMA_TWORECTANGLE = 0x09,	//!< Fisheye onepanorama tworectangle mode
         FISHEYE_ONEOVERVIEW_OCTARECTANGLE = 0x0A,	//!< Fisheye oneoverview octarectangle mode
         FISHEYE_360_PANORAMA = 0x0B,	//!< 360 panorama mode
-        // members the callers name
-        AUTOPANORAMA = 0xc,
-        BACK_CHUM = 0xd,
-        CEILING_CHUM = 0xe,
+        AUTOPANORAMA,
+        BACK_CHUM,
+        CEILING_CHUM,
+        ONE_CHUM,
+        PANORAMA,
+        PTZ,
+        _nCamera_2PtzView,
         EPTZMODE = 0xf,
-        ONE_CHUM = 0x10,
-        PANORAMA = 0x11,
-        PTZ = 0x12,
-        _nCamera_2PtzView = 0x13,
     }
     /// <summary>
     /// Bit flags. An import selection is the OR of the sections to apply.
@@ -665,14 +664,13 @@ namespace CommonLib
         PTZ_ZOOM_STOP,
 
         CONTROL_PLAYBACK_STOP,
-        // members the callers name
-        LIVE_PLAYBACK_TOGGLE = 46,
-        NEXT_DAY = 47,
-        PAUSE_STEP_CONTROL = 48,
-        PLAY_BACKWARD = 49,
-        PLAY_FORWARD = 50,
-        PREV_DAY = 51,
-        TIME_CHANGE = 52,
+        LIVE_PLAYBACK_TOGGLE,
+        NEXT_DAY,
+        PAUSE_STEP_CONTROL,
+        PLAY_BACKWARD,
+        PLAY_FORWARD,
+        PREV_DAY,
+        TIME_CHANGE,
     }
     public enum CONTROLLER_MODE
     {
@@ -743,14 +741,13 @@ namespace CommonLib
         YYYYMMDD = 0x01,
         MMDDYYYY = 0x02,
         DDMMYY = 0x03,
-        // members the callers name
-        CYYMMDD = 0x4,
-        DATE_FORMAT_DMY = DDMMYY,
-        DATE_FORMAT_MDY = MMDDYYYY,
-        DATE_FORMAT_TYPE_YYYYMMDD = YYYYMMDD,
-        DATE_FORMAT_YMD = YYYYMMDD,
-        DDMMYYYY = DDMMYY,
-        eDF_YMMDD = 0xa,
+        eDF_YMMDD = 0x04,
+        CYYMMDD = 5,
+        DATE_FORMAT_DMY = 6,
+        DATE_FORMAT_MDY = 7,
+        DATE_FORMAT_TYPE_YYYYMMDD = 8,
+        DATE_FORMAT_YMD = 9,
+        DDMMYYYY = 10,
     }
     public enum DAY_WEEK_TYPE
     {
@@ -828,12 +825,11 @@ namespace CommonLib
         OFF = 0,
         AUTO,
         MANUAL,
-        // members the callers name
+        DEFOG_MODE_AUTO = AUTO,
+        DEFOG_MODE_MANUAL = MANUAL,
+        DEFOG_MODE_OFF = OFF,
         DEFOG_AUTO = 3,
         DEFOG_MANUAL = 4,
-        DEFOG_MODE_AUTO = 5,
-        DEFOG_MODE_MANUAL = 6,
-        DEFOG_MODE_OFF = 7,
         DEFOG_NORMAL = 8,
     }
 
@@ -930,42 +926,41 @@ namespace CommonLib
         ONEOVERVIEW_OCTARECTANGLE = 0x09,			//!< Fisheye oneoverview octarectangle
         CROPVIEW = 0x0A,			//!< Crop Normal View
         ONEOVERVIEW_FOURRECTANGLE = 0x0B,		//!< ImmerVision oneoverview fourrectangle
-        // members the callers name
-        BOOWONQUAD = 0xc,
-        CORRIDOR = 0xd,
-        CYNELOR5 = 0xe,
-        DEWARP_VIEWMODE_2PANEL = 0xf,
-        DEWARP_VIEWMODE_DOUBLE_PANORAMA = 0x10,
-        DEWARP_VIEWMODE_ORIGINAL = 0x11,
-        DEWARP_VIEWMODE_PANNEL = 0x12,
-        DEWARP_VIEWMODE_PANORAMA = 0x13,
-        DEWARP_VIEWMODE_QUAD = 0x14,
-        DEWARP_VIEWMODE_WALL = 0x15,
-        DEWARP_VIEWMODE_WALL_2P = 0x16,
-        DEWARP_VIEWMODE_WALL_8P = 0x17,
-        DOUBLE_PANORAMA1 = 0x18,
-        DOUBLE_PANORAMA2 = 0x19,
-        DP = 0x1a,
+        BOOWONQUAD,
+        CYNELOR5,
+        DP,
+        QUAD,
+        SP,
+        SP_2R,
+        SP_3R,
+        SR,
+        _360,
+        CORRIDOR,
+        DEWARP_VIEWMODE_2PANEL,
+        DEWARP_VIEWMODE_DOUBLE_PANORAMA,
+        DEWARP_VIEWMODE_ORIGINAL,
+        DEWARP_VIEWMODE_PANNEL,
+        DEWARP_VIEWMODE_PANORAMA,
+        DEWARP_VIEWMODE_QUAD,
+        DEWARP_VIEWMODE_WALL,
+        DEWARP_VIEWMODE_WALL_2P,
+        DEWARP_VIEWMODE_WALL_8P,
+        DOUBLE_PANORAMA1,
+        DOUBLE_PANORAMA2,
+        IDV2_DUAL_180,
+        QUAD_HORIZONTAL,
+        VM_360,
+        VM_360_3R,
+        VM_360_4R,
+        VM_360_8R,
+        VM_DOUBLE_PANORAMA,
+        VM_PANORAMA,
+        VM_QUAD,
+        VM_SP_2R,
+        VM_SR,
         DWMODE_VIEW_NONE = 0x1b,
         DWMODE_VIEW_PERI = 0x1c,
         DWMODE_VIEW_QUAD = 0x1d,
-        IDV2_DUAL_180 = 0x1e,
-        QUAD = 0x1f,
-        QUAD_HORIZONTAL = 0x20,
-        SP = 0x21,
-        SP_2R = 0x22,
-        SP_3R = 0x23,
-        SR = 0x24,
-        VM_360 = 0x25,
-        VM_360_3R = 0x26,
-        VM_360_4R = 0x27,
-        VM_360_8R = 0x28,
-        VM_DOUBLE_PANORAMA = 0x29,
-        VM_PANORAMA = 0x2a,
-        VM_QUAD = 0x2b,
-        VM_SP_2R = 0x2c,
-        VM_SR = 0x2d,
-        _360 = 0x2e,
     }
     public enum DE_BLOCKING
     {
@@ -993,8 +988,11 @@ namespace CommonLib
         IPS = 0x20,
         META_DATA = 0x40,
         ALL = 0xffff,
-        // members the callers name
-        CAMERA_NAME_EXT = 0x10000,
+        RECORD = 0x80,
+        CAMERA_NAME_EXT = 0x100,
+        eOSD_ALL = ALL,
+        CAM_NAME = CAMERA_NAME,
+        IP_ADDRESS = IP_ADDR,
         DISPLAY_OSD_CAMERA_NAME = 0x10001,
         DISPLAY_OSD_DATE = 0x10002,
         DISPLAY_OSD_ICON = 0x10003,
@@ -1006,9 +1004,7 @@ namespace CommonLib
         OSD_CAMERA = 0x10009,
         OSD_SIGNAL = 0x1000a,
         OSD_TIME = 0x1000b,
-        RECORD = 0x1000c,
         SHOW_FRAME_RATE = 0x1000d,
-        eOSD_ALL = 0x1000e,
     }
     /// <summary>
     /// Implicit numbering from 0 in declaration order. ALL = 7.
@@ -1108,27 +1104,27 @@ namespace CommonLib
         PLAYBACK_AUTHORITY = 0x0080000000000000,	//!< playback 권한 메뉴를 제어할지 여부
 
         MULTI_PASSWORD = 0x0100000000000000,	//!< solvivik 사용시 비밀번호 추가시키기 여부
-        // members the callers name
-        AUDIO = 0x200000000000000,
-        CAPA_INTERCOM = 0x400000000000000,
-        CAP_DISCONTINUOUS = 0x800000000000000,
-        CAP_LIVE_VIDEO = 0x1000000000000000,
-        COVERT = 0x2000000000000000,
-        COVERT_CAMERA = 0x4000000000000000,
-        COVERT_PLAYBACK = 0x8000000000000000,
-        ECAP_AUDIO_STREAM = 0x8000000000000001,
-        ECAP_COVERT = 0x8000000000000002,
-        ECAP_COVERT_PLAYBACK = 0x8000000000000003,
-        ECAP_DELETED = 0x8000000000000004,
-        ECAP_USER_CAP_SHOW_COVERT = 0x8000000000000005,
-        ECAP_USER_CAP_SHOW_COVERT_PB = 0x8000000000000006,
-        ECAP_VIDEO_STREAM = 0x8000000000000007,
-        INTERCOM = 0x8000000000000008,
-        MEDIAOUT = 0x8000000000000009,
-        NOVIDEO = 0x800000000000000a,
-        RECORDING_SEARCH = 0x800000000000000b,
-        RECV_AV = 0x800000000000000c,
-        VIDEO_SHUT = 0x800000000000000d,
+        COVERT = VIDEO_COVERT_LIVE,
+        COVERT_CAMERA = VIDEO_COVERT_LIVE,
+        ECAP_COVERT = VIDEO_COVERT_LIVE,
+        COVERT_PLAYBACK = VIDEO_COVERT_PLAYBACK,
+        ECAP_COVERT_PLAYBACK = VIDEO_COVERT_PLAYBACK,
+        NOVIDEO = VIDEO_OFF,
+        VIDEO_SHUT = VIDEO_OFF,
+        AUDIO = LISTEN,
+        ECAP_AUDIO_STREAM = LISTEN,
+        INTERCOM = TALK,
+        CAPA_INTERCOM = TALK,
+        RECORDING_SEARCH = PLAYBACK,
+        ECAP_VIDEO_STREAM = LIVE,
+        RECV_AV = LIVE | LISTEN,
+        MEDIAOUT = 0x0200000000000000,
+        ECAP_DELETED = 0x0400000000000000,
+        ECAP_USER_CAP_SHOW_COVERT = 0x0800000000000000,
+        ECAP_USER_CAP_SHOW_COVERT_PB = 0x1000000000000000,
+        CAP_SUB_STREAM = VIDEO_MULTI_PROFILE,
+        CAP_DISCONTINUOUS = 1152921504606846977,
+        CAP_LIVE_VIDEO = 1152921504606846978,
     }
     /// <summary>
     /// NONE and DISCONNECT share the value 0, so converting 0 to a name may return either one.
@@ -1142,10 +1138,12 @@ namespace CommonLib
         VIDEOLOSS = 0x0000000000000002,		//!< 영상신호 끊김
         RECORD = 0x0000000000000004,		//!< 녹화 중
         RELAY_ON = 0x0000000000000008,		//!< 릴레이 On 상태
-        // members the callers name
+        CONNECTION_CONNECTED = CONNECT,
+        CONNECTION_DISCONNECTED = DISCONNECT,
+        RELAY_STATUS_OP_ON = RELAY_ON,
+        CHANNEL_STATUS_CONNECTED = CONNECT,
+        RELAY_STATUS_CONTROL = RELAY_ON,
         CONNECTED = 0x10,
-        CONNECTION_CONNECTED = 0x20,
-        CONNECTION_DISCONNECTED = 0x40,
         DEVS_LOSS = 0x80,
         DEVS_RECORD = 0x100,
         DISCONNECTED = 0x200,
@@ -1154,7 +1152,6 @@ namespace CommonLib
         ES_READY = 0x1000,
         INSTALL = 0x2000,
         Normal = 0x4000,
-        RELAY_STATUS_OP_ON = 0x8000,
         STATUS_CONNECT = 0x10000,
         STATUS_DISCONNECT = 0x20000,
         STATUS_INUSE = 0x40000,
@@ -1729,6 +1726,27 @@ namespace CommonLib
         WALL = 0x1013c,
         WALL_CONFIG_DATAMANAGER = 0x1013d,
         WINUNIT_CHANGED = 0x1013e,
+        CAMERA_AUDIO_DETECT,
+        CAMERA_FOG_DETECT,
+        CAMERA_MOTION_DETECT,
+        CAMERA_VIDEO_ANALYSIS,
+        CAMERA_VIDEO_LOSS,
+        DEVICE_ALARM_IN,
+        DIRECTION_MATCHING,
+        EVT_ADMIN,
+        EVT_ANR,
+        EVT_BYPASS,
+        EVT_ENCODER,
+        EVT_FOG,
+        EVT_FTP,
+        EVT_RESTART,
+        EVT_SENSOR,
+        EVT_SYSTEM,
+        EVT_TAMPER,
+        VA_DWELL_TIME,
+        VA_OCCUPY,
+        VIDEO_ANALYSIS_INTRUSIVE_PROTECTION,
+        eEVENT_None = NONE
     }
     /// <summary>
     /// ONLY_EVENTACTION restricts the event type to the event-action setup.
@@ -1749,12 +1767,11 @@ namespace CommonLib
         GOOGLE_MAP,
         SSL_CERTIFICATION,
         PANORAMA_TEXTURE,
-        // members the callers name
+        DIGITALSIGN,
         CERTIFICATE = 5,
         CHANNEL_OSD_SOUND = 6,
         COMMON = 7,
         COMMON_DATA = 8,
-        DIGITALSIGN = 9,
         EVENT_SOUND = 10,
         FILETYPE_MEDIA = 11,
     }
@@ -1764,9 +1781,8 @@ namespace CommonLib
         CBC = 0x01,//!< Quavilor
         AMBARELLA = 0x02,//!< Quavilor
         BOOWONOPTICALS = 0x03,//!< Quavilor
-        // members the callers name
-        CEILING = 0x4,
-        DEFAULT = 0x5,
+        CEILING,
+        DEFAULT,
     }
     public enum FISHEYE_LOCATION_TYPE : uint
     {
@@ -1774,9 +1790,8 @@ namespace CommonLib
         WALL = 0x01,			//!< Wall installed camera
         CEILING = 0x02,			//!< Ceiling installed camera
         GROUND = 0x03,			//!< Ground installed camera
-        // members the callers name
-        FISHEYE_LOCATION_WALL = 0x4,
-        FISHEYE_LOCATION_WOLL = 0x5,
+        FISHEYE_LOCATION_WALL = WALL,
+        FISHEYE_LOCATION_WOLL = WALL,
     }
     /// <summary>
     /// This numbering differs from DEWARP_VIEWMODE_TYPE and CAMERA_VIEW_MODE for modes with similar
@@ -1795,16 +1810,15 @@ namespace CommonLib
         VIEWTYPE_PANORAMA_TWO_RECTANGLE = 0x08,			//!< SEC Fisheye onepanorama twoverview
         VIEWTYPE_TWO_RECTANGLE_PANORAMA = 0x09,			//!< SEC Fisheye quard view가 추가된 onepanorama twoverview
         VIEWTYPE_OVERVIEW_EIGHT_RECTANGLE = 0x0A,			//!< SEC Fisheye oneoverview octarectangle
-        // members the callers name
-        CEILING_PANORAMA_2PTZ = 0xb,
-        QUAD = 0xc,
-        SEC_PTZ = 0xd,
-        SP_1R = 0xe,
-        SP_2R = 0xf,
-        SR = 0x10,
-        VIEWMODE_360_3R = 0x11,
-        WALL_PANORAMA_2PTZ = 0x12,
-        _360 = 0x13,
+        CEILING_PANORAMA_2PTZ,
+        QUAD,
+        SEC_PTZ,
+        SP_1R,
+        SP_2R,
+        SR,
+        VIEWMODE_360_3R,
+        WALL_PANORAMA_2PTZ,
+        _360,
     }
 
     /// <summary>

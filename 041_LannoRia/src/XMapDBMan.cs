@@ -6,10 +6,8 @@ using XTile;
 using CommonLib;
 using LogLib;
 using CommonLib.Channels;
-using CommonLib.Config;
 using CommonLib.Control;
 using System.Drawing;
-using CommonLib.SCI.Headers;
 #endregion Using
 
 namespace LannoRia
@@ -386,7 +384,7 @@ namespace LannoRia
                                             // flag set, and only outside setup mode.
                                             if (MapObject.m_ObjectKind == MAP_OBJECT_TYPE.DO
                                                 && MapUnit.GetType() == typeof(Relay)
-                                    			&& ( (long)((MapUnit as Relay).Status ) & ( (long) ENTITY_STATUS.RELAY_STATUS_OP_ON ) 
+                                    			&& ( ( (long)((MapUnit as Relay).Status ) & ( (long) ENTITY_STATUS.RELAY_STATUS_OP_ON ) )
                                     					== ( (long) ENTITY_STATUS.RELAY_STATUS_OP_ON ) )
                                                 && !m_Parent.bSetupMode
                                                 )

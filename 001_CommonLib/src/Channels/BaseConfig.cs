@@ -63,27 +63,50 @@ namespace CommonLib.Channels
         [Serializable]
         public class Map
         {
-            [Serializable]
-            public class MapEntry
-            {
-                public Guid m_nEntryGUID;
-                public Guid m_nParentGUID;
-                public uint m_nEntrySubUID;
-                public MAP_OBJECT_TYPE m_nEntryType;
-                public MAP_OBJECT_SUBTYPE m_nEntrySubType;
-                public string m_strEntryName = "";
-                public string m_strEntryImageName = "";
-                public float m_fX;
-                public float m_fY;
-                public float m_fAngle;
-                public float m_fSize = 1.0f;
-                public double m_fLatitude;
-                public double m_fLongitude;
-            }
 
             public string m_strMapImagePath = "";
             public string m_strIconCabPath = "";
             public List<MapEntry> m_lstEntry = new List<MapEntry>();
+            // How the map is shown: name, description, view position and angles, image size and
+            // revision, icon scale, text size and place, 2D/3D, zoom, coordinates, floor.
+            public string m_strMapName = "";
+            public string m_strDescription = "";
+            public float m_fMapPosX;
+            public float m_fMapPosY;
+            public float m_fMapPosZ;
+            public float m_fMapAngX;
+            public float m_fMapAngY;
+            public int m_nMapImageRevNum;
+            public int m_nMapImageWidth;
+            public int m_nMapImageHeight;
+            public float m_fIconScale = 1f;
+            public int m_nFontSize;
+            public int m_nTextLocation;
+            public bool m_b3DMapMode;
+            public float m_fMapZoom = 1f;
+            public MAP_COORD_TYPE m_nCoordType;
+            public int m_nFloor;
+
+            /// <summary>One object placed on the map (camera tile, icon, link): what it is and where.</summary>
+            [Serializable]
+            public class MapEntry
+            {
+                public MAP_OBJECT_TYPE m_nEntryType;
+                public MAP_OBJECT_SUBTYPE m_nEntrySubType;
+                public Guid m_nEntryGUID;
+                public Guid m_nParentGUID;
+                public uint m_nEntrySubUID;
+                public string m_strEntryName = "";
+                public uint m_nMediaID;
+                public float m_fX;
+                public float m_fY;
+                public float m_fAngle;
+                public float m_fSize;
+                public float m_fLatitude;
+                public float m_fLongitude;
+                public Guid m_nLinkedLayoutGUID;
+                public string m_strEntryImageName = "";
+            }
         }
 
         public uint m_nScreenID;

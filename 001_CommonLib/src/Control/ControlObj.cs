@@ -85,7 +85,8 @@ namespace CommonLib.Control
         TOUR		= 11,		// tour
         AREA_ZOOM_ABS = 12,		// area zoom absolute. Normalized coordinate
         AUTORUN    = 13,		// 3/4 auto run
-        // members the callers name
+        PTZ_CMD_SETTING,
+        PTZ_SPECIFIC,
         CMD_ABSOULUTE = 14,
         CMD_AUTO = 15,
         CMD_BOX = 16,
@@ -102,8 +103,6 @@ namespace CommonLib.Control
         PTZ_CMD_LIVE_ACTION = 27,
         PTZ_CMD_PRESET = 28,
         PTZ_CMD_PRESET_MOVE = 29,
-        PTZ_CMD_SETTING = 30,
-        PTZ_SPECIFIC = 31,
     };
 
     /// <summary>
@@ -150,7 +149,18 @@ namespace CommonLib.Control
         HOME_SET = 30,
         SIMPLE_FOCUS = 31,
         THREE_AXIS_MOVE = 32,
-        // members the callers name
+        LEFT_DOWN,
+        LEFT_UP,
+        PAN_LEFT,
+        PAN_RIGHT,
+        PTZ_CMD_ABS_POINT_START,
+        PTZ_CMD_ABS_POINT_STOP,
+        RIGHT_DOWN,
+        RIGHT_UP,
+        TILT_DOWN,
+        TILT_UP,
+        WORK_PRESET,
+        ZOOM_STOP,
         ABSOULUTE = 33,
         ADD = 34,
         BOXZOOM_STOP = 35,
@@ -165,34 +175,22 @@ namespace CommonLib.Control
         HOME = 44,
         IRISIN = 45,
         IRISOUT = 46,
-        LEFT_DOWN = 47,
-        LEFT_UP = 48,
         MENU_OFF = 49,
         MENU_ON = 50,
         N_FOCUS = 51,
-        PAN_LEFT = 52,
-        PAN_RIGHT = 53,
         PRESET_GOTO = 54,
         PRESET_LIST = 55,
-        PTZ_CMD_ABS_POINT_START = 56,
-        PTZ_CMD_ABS_POINT_STOP = 57,
         PTZ_ZOOM_STOP = 58,
-        RIGHT_DOWN = 59,
-        RIGHT_UP = 60,
         SELECT_ZOOM = 61,
         SETHOME = 62,
         SIMPLE_ZOOM_IN = 63,
         SIMPLE_ZOOM_OUT = 64,
         SNAP_SHOT = 65,
-        TILT_DOWN = 66,
-        TILT_UP = 67,
         UPLEFT = 68,
         UPRIGHT = 69,
-        WORK_PRESET = 70,
         ZOOMIN = 71,
         ZOOMOUT = 72,
         ZOOMOUT1X = 73,
-        ZOOM_STOP = 74,
         _3AXIS = 75,
     }
     #endregion

@@ -151,8 +151,8 @@ namespace CommonLib.Channels.Entities
         SIMPLE_FOCUS = 1<<27, // 2020.07.03, simple focus control
         BRIGHTNESS = 1 << 13, // 2015.07.10, Image Setup
         CONTRAST = 1 << 14, // 2015.07.10, Image Setup
-        // members the callers name
-        PTZ_CAP_ABS_QUERY = 1073741824,
+        PTZ_COORD_ABS = SET_POSITION,
+        PTZ_CAP_ABS_QUERY = GET_POSITION,
         PTZ_CAP_NONE = 2147483648,
     }
 
@@ -166,10 +166,16 @@ namespace CommonLib.Channels.Entities
         CEILING = 2,
         GROUND = 3,
         // members the callers name
-        INSTALL_CEIL_TYPE = 4,
-        INSTALL_SIDE_TYPE = 5,
-        INSTALL_WALL_TYPE = 6,
-        PTZ_WALL_DEFAULT = 7,
-        PTZ_WALL_UPSIDEDOWN = 8,
+        INSTALL_SIDE_TYPE,
+        INSTALL_WALL_TYPE = WALL,
+        INSTALL_CEIL_TYPE = CEILING,
+        PTZ_WALL_DEFAULT = WALL,
+        PTZ_WALL_UPSIDEDOWN = 5
+    }
+
+    /// <summary>Capability bits of a camera as the map reads them (PTZ control).</summary>
+    public enum CAMERA_CAP_TYPE : ulong
+    {
+        CAP_PTZ = ENTITY_CAPABILITY.PTZ_CONTROL,
     }
 }
