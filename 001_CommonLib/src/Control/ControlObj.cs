@@ -1,5 +1,4 @@
 using System;
-using JDebug;
 using System.Collections.Generic;
 
 namespace CommonLib.Control
