@@ -65,7 +65,7 @@ namespace DllWebService
         public WebService()
         {
             sf = new StdSchedulerFactory();
-            sched = sf.GetScheduler();
+            sched = sf.GetScheduler().Result;
             sched.Start();
         }
         /// <summary>
@@ -936,7 +936,7 @@ namespace DllWebService
             return nStatus;
         }
 
-        public int POST_EVENT(EventMessage eventmsg, bool bUser)
+        public int POST_EVENT(HAUtility.EventMessage eventmsg, bool bUser)
         {
             int nStatus = 0;
             String strResult = "";
