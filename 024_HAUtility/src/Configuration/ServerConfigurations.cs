@@ -385,7 +385,7 @@ namespace HAUtility.Configuration
             ERROR_CODE errorCode = CheckPasswordCondition(password);
 
             // Only these results store the password, which is encrypted again before saving.
-            if ((errorCode == ERROR_CODE.ERROR_0000) || ((errorCode >= ERROR_CODE.ERROR_2002) && (errorCode <= ERROR_CODE.ERROR_2005)))
+            if ((errorCode == ERROR_CODE.ERROR_0000) || ((errorCode >= ERROR_CODE.ERROR_1002) && (errorCode <= ERROR_CODE.ERROR_1005)))
             {
                 Password = AES256Cipher.Encrypt(password, HAEnvironment.AES256_CIPHER_KEY);
 

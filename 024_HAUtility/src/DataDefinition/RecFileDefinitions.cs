@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using HAUtility.Logging;
 using System.Collections.Concurrent;
 using System.Runtime.Serialization.Formatters.Binary;
 

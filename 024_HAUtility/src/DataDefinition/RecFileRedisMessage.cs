@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using HAUtility.Logging;
 using System.Collections.Concurrent;
 using System.Runtime.Serialization.Formatters.Binary;
 

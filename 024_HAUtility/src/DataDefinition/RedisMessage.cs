@@ -64,7 +64,11 @@ namespace HAUtility.DataDefinition
     public class DefaultRecoveryConfig
     {
         public static readonly int SCHEDULER_CYCLE = 10000; //10s
+        public static readonly int SCHDULER_MIN_CYCLE = 1000; //1s
+        public static readonly int SCHDULER_MAX_CYCLE = 600000; //10min
         public static readonly long MIN_HARD_SPACE = 2 * 1000 * 1000000;  //2 Gigabyte.
+        public static readonly long MIN_SPACE_MIN = 0;  // exclusive
+        public static readonly long MIN_SPACE_MAX = 1000L * 1000 * 1000000;  //1 Terabyte.
         public static readonly string RECFILE_EXTENSION = "nmd, nmt";
         public static readonly string RECVERY_FOLDER_NAME = "RSData";
         public static readonly string RECID = "8";

@@ -13,7 +13,7 @@ namespace HAUtility.DataDefinition
     }
 
     /// <summary>
-    /// Members after NULL take values 1 to 5 in this order. Reordering them changes any value that
+    /// Members after NULL take values 1 to 6 in this order. Reordering them changes any value that
     /// is stored or sent as a number.
     /// </summary>
     public enum HAClientState
@@ -23,7 +23,8 @@ namespace HAUtility.DataDefinition
         WAITING,
         ACTIVE,
         STANDBY,
-        FAKEACTIVE
+        FAKEACTIVE,
+        FAILURE
     }
 
     public enum HAServerState
@@ -78,20 +79,6 @@ namespace HAUtility.DataDefinition
         SERVICE_NOTIFY_STATUS_UPDATED,
         SERVICE_NOTIFY_CLIENT_UPDATED,
         SERVICE_NOTIFY_LICENSE_CHANGED
-    }
-
-    public enum RECFILERECOVERY_PIPE_MESSAGE_TYPE
-    {
-        NONE = 0,
-        EVENT,
-        ERROR,
-        RECOVERY_START,
-        RECFILES_INFO,
-        RECOVERY_STOP,
-        RECOVERY_COMPLETE,
-        RECFILE_INFO,
-        RECFILE_PROGRESS,
-        RECFILE_SUCCESS
     }
 
     public enum RESPONSE_TYPE

@@ -497,7 +497,7 @@ namespace HAUtility.Redis
                         // publisher and has actually been answered; replies still marked
                         // NOT_RESPONDED keep it pending.
                         if ((redisMessageInfo.publisherAddress == received_redis_message.ConsumerAddress) &&
-                            (received_redis_message.MessageResponse.ResponseType != RESPONSE_TYPE.NOT_RESPONDED))
+                            (received_redis_message.MessageResponse.ResponseType != RESPONSE_TYPE.NO))
                         {
                             log.Debug($"[RedisMessageHandler] MessagePublishClearOne : Publish Message Success -> {received_redis_message.Id} / {received_redis_message.MessageType}");
                             redisMessageInfo.TimeoutTimerStop();
@@ -529,7 +529,7 @@ namespace HAUtility.Redis
                 return false;
             }
 
-            if (received_redis_message.MessageResponse.ResponseType != RESPONSE_TYPE.NOT_RESPONDED)
+            if (received_redis_message.MessageResponse.ResponseType != RESPONSE_TYPE.NO)
             {
                 return false;
             }

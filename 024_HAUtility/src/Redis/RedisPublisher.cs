@@ -6,6 +6,7 @@ using System;
 using System.Net.Sockets;
 using System.Reflection;
 using ServiceStack.Text;
+using ServiceStack;
 using HAUtility.LangLib;
 
 namespace HAUtility.Redis

@@ -1,5 +1,4 @@
 using HAUtility.Encryption;
-using ServiceStack.Redis.Support;
 using System.Collections.Generic;
 
 namespace HAUtility.Redis

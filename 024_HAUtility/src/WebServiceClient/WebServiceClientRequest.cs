@@ -197,7 +197,7 @@ namespace HAUtility.WebServiceClient
 
             // Model is created above and only passed by ref, so the status check is the usual
             // cause of failure here.
-            if ((Model == null) || (status != HTTP_STATUS_CODE.OK))
+            if ((Model == null) || (status != HTTP_STATUS_CODE.HTTP_OK))
             {
                 string strErr = string.Format("{0}:{1} ErrCode({2})", HAAddress, HAPort, status);
                 log.Error(string.Format("[WebServiceClientRequest] CALDAVIORegister Err : {0}", strErr));
@@ -234,7 +234,7 @@ namespace HAUtility.WebServiceClient
 
             HTTP_STATUS_CODE status = m_WebServiceStub.POST_SESSION(ref loginResponse, ref req, ref res);
 
-            if (status != HTTP_STATUS_CODE.OK)
+            if (status != HTTP_STATUS_CODE.HTTP_OK)
             {
                 log.Error(string.Format("[WebServiceClientRequest] ReqCALDAVIOLogin : Exception - {0}", status));
                 log.Error(string.Format("[WebServiceClientRequest] ReqCALDAVIOLogin : REQ - {0}", req));
@@ -320,7 +320,7 @@ namespace HAUtility.WebServiceClient
                 return false;
             }
 
-            if (status != HTTP_STATUS_CODE.OK)
+            if (status != HTTP_STATUS_CODE.HTTP_OK)
             {
                 log.Error(string.Format("[WebServiceClientRequest] CALDAVIOLogin Err : {0}", status.ToString()));
                 return false;
@@ -346,7 +346,7 @@ namespace HAUtility.WebServiceClient
             WebClient wc = new WebClient();
 
             // Request Http 패킷의 메시지부분을 설정한다.
-            Model.HA hamodel = new Model.HA()
+            HA hamodel = new HA()
             {
                 Type = 0x304,      // HA Type =  0x304
                 ParentUID = 0x02,   // Router=T-SPM  
@@ -356,7 +356,7 @@ namespace HAUtility.WebServiceClient
                 Port = 0
             };
             // Request Http 패킷의 메시지부분을 Serialize한다.
-            byte[] requestContents = XMLSerializeManager.SerializeObject<Model.HA>(hamodel);
+            byte[] requestContents = XMLSerializeManager.SerializeObject<HA>(hamodel);
 
 
             HttpWebRequest request = null;
@@ -528,12 +528,12 @@ namespace HAUtility.WebServiceClient
         public void EventRequest(string SMAddress, int SMPort, string eventType, string eventName, string eventMessage)
         {
             // Event Message Data 담을 전용 Class Model
-            Model.EventMessage em = new Model.EventMessage();
+            EventMessage em = new EventMessage();
             // As in ReqCALDAVIOEvent, a non-numeric eventType throws here, before the try block.
             long EventCode = Convert.ToInt32(eventType);
             em.Type = EventCode;
             em.Classification = eventName;
-            Model.MetaInfo mf = new Model.MetaInfo();
+            MetaInfo mf = new MetaInfo();
             mf.Message = eventMessage;
             em.MetaInfo = mf;
             em.Status = 2;
@@ -631,7 +631,7 @@ namespace HAUtility.WebServiceClient
         {
             
             // Request Http 패킷의 메시지부분을 설정한다.
-            Model.HA hamodel = new Model.HA()
+            HA hamodel = new HA()
             {
                 Type = 0x304,      // HA Type =  0x304
                 ParentUID = 0x02,   // Router=T-SPM  
@@ -641,7 +641,7 @@ namespace HAUtility.WebServiceClient
                 Port = 0
             };
             // Request Http 패킷의 메시지부분을 Serialize한다.
-            byte[] requestContents = XMLSerializeManager.SerializeObject<Model.HA>(hamodel);
+            byte[] requestContents = XMLSerializeManager.SerializeObject<HA>(hamodel);
 
 
             HttpWebRequest request = null;
