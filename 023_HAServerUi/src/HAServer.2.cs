@@ -130,8 +130,8 @@ namespace HAServerUi
                     continue;
                 }
 
-                string enable = redisHandler.Get(ip, REDIS_KEY_DEF.WORK.ToString());
-                string active = redisHandler.Get(ip, REDIS_KEY_DEF.ACT.ToString());
+                string enable = redisHandler.Get(ip, REDIS_KEY_DEF.ISHA_ENABLE.ToString());
+                string active = redisHandler.Get(ip, REDIS_KEY_DEF.MODE.ToString());
 
                 ClientItem item = new ClientItem(ip, enable, active);
 

@@ -167,7 +167,7 @@ namespace HAServerUi
             configurationHandler.FailbackSuccessTime = (int)numericUpDown_Property_FailbackTimeout.Value * 1000;
 
             // The new values stay in memory even when the write fails.
-            if (ERROR_CODE.DEFINITE != configurationHandler.UpdateConfiguration())
+            if (ERROR_CODE.ERROR_0000 != configurationHandler.UpdateConfiguration())
             {
                 MessageBox.Show("Save Property Failed");
                 return false;

@@ -163,7 +163,7 @@ namespace HAServerUi
         {
             // When the load does not return DEFINITE, every control keeps its previous value and
             // only an error is logged.
-            if (ERROR_CODE.DEFINITE == configurationHandler.LoadConfiguration())
+            if (ERROR_CODE.ERROR_0000 == configurationHandler.LoadConfiguration())
             {
                 //[ UI Component의 Field에 Config Data를 Update ]
                 if (this.InvokeRequired)  //[ UI Compoennt의 ThreadID != UI component를 change하려는 ThreadID ]
@@ -607,7 +607,7 @@ namespace HAServerUi
                 }
 
                 // This call is outside the try, so an exception here propagates to the caller.
-                if (ERROR_CODE.DEFINITE != configurationHandler.UpdateConfiguration())
+                if (ERROR_CODE.ERROR_0000 != configurationHandler.UpdateConfiguration())
                 {
                     log.Error(string.Format("[HAServer] Apply : UpdateConfiguration"));
                     return false;
@@ -630,7 +630,7 @@ namespace HAServerUi
                 string currentLanguage = LangManager.GetCurrnetLanguage().ToLower();
 
                 string curPassword = AES256Cipher.Decrypt(configurationHandler.Password, HAEnvironment.AES256_CIPHER_KEY);
-                ERROR_CODE resultErrCode = ERROR_CODE.DEFINITE;
+                ERROR_CODE resultErrCode = ERROR_CODE.ERROR_0000;
 
                 // Checks run in this order: any field empty, current password wrong, confirmation
                 // differs, new equals old, then the condition check.
@@ -665,8 +665,8 @@ namespace HAServerUi
                 // NUMBER code do not block the change. The user is still asked and the password is
                 // saved. This relies on enum order: any code placed between these two is treated
                 // the same.
-                if (((resultErrCode == ERROR_CODE.DEFINITE) ||
-                     ((resultErrCode >= ERROR_CODE.HASERVER_CHANGE_PASSWORD_INVALIDCONDITION_UPPER) && (resultErrCode <= ERROR_CODE.HASERVER_CHANGE_PASSWORD_INVAILDCONDITION_NUMBER))))
+                if (((resultErrCode == ERROR_CODE.ERROR_0000) ||
+                     ((resultErrCode >= ERROR_CODE.ERROR_1002) && (resultErrCode <= ERROR_CODE.ERROR_1005))))
                 {
                     DialogResult result;
                     if (currentLanguage == "korean")
@@ -701,7 +701,7 @@ namespace HAServerUi
 
                             // Apply runs only if ChangePassword succeeded. On failure, the box and
                             // the in-memory Password already hold the new value.
-                            if ((ERROR_CODE.DEFINITE == err_changePassword) && (Apply()))
+                            if ((ERROR_CODE.ERROR_0000 == err_changePassword) && (Apply()))
                             {
                                 log.Debug("[HAServer] ChangePassword : Changed");
 
@@ -1166,15 +1166,15 @@ namespace HAServerUi
             {
                 switch (serverStatus.State)
                 {
-                    case HAServerState.HAS_DISABLE:
+                    case HAServerState.DISABLE:
                         DisplayDisable(serverStatus.ErrInfo);
                         break;
 
-                    case HAServerState.HAS_ENABLE:
+                    case HAServerState.ENABLE:
                         DisplayEnable();
                         break;
 
-                    case HAServerState.HAS_WAITING:
+                    case HAServerState.WAITING:
                         //[ Transient state ]
                         DisplayWaiting(serverStatus.OldState, serverStatus.WaitingState);
                         break;
@@ -1190,7 +1190,7 @@ namespace HAServerUi
         {
             // Redraws only while enabled. A disabled or waiting status text does not show the
             // license.
-            if (serverStatus.State == HAServerState.HAS_ENABLE)
+            if (serverStatus.State == HAServerState.ENABLE)
             {
                 DisplayEnable();
             }

@@ -35,7 +35,7 @@ namespace HAServerUi
             iconMap = new Dictionary<HAServerState, Icon>();
             // Only STOP and ENABLE have icons; the files are loaded relative to the working
             // directory.
-            iconMap.Add(HAServerState.STOP, new Icon("icon\\Disable.ico"));
+            iconMap.Add(HAServerState.DISABLE, new Icon("icon\\Disable.ico"));
             iconMap.Add(HAServerState.ENABLE, new Icon("icon\\Enable.ico"));
 
             //타이머 주기 설정
@@ -44,7 +44,7 @@ namespace HAServerUi
             timerCheckServiceStatus.Start();
 
             //trayicon의 아이콘 설정
-            trayIcon.Icon = iconMap[HAServerState.STOP];
+            trayIcon.Icon = iconMap[HAServerState.DISABLE];
             trayIcon.Visible = false;
 
             //configration파일로부터 옵션을 할당
@@ -119,7 +119,7 @@ namespace HAServerUi
             status.Copy(ref serverStatus);
 
             //active랑 stand by일때는 로딩중이므로 icon을 바꾸지 않음
-            if (serverStatus.State != HAServerState.ACTIVE && serverStatus.State != HAServerState.STAND_BY)
+            if (serverStatus.State != HAServerState.WAITING && serverStatus.State != HAServerState.WAITING)
             {
                 log.Debug("[SystemTray] OnUpdateServiceStatus : " + serverStatus.State + "Tray Icon을 갱신");
                 trayIcon.Icon = iconMap[serverStatus.State];
@@ -218,11 +218,11 @@ namespace HAServerUi
                             serverStatus.ErrInfo = null;
 
                         //띄우는 아이콘은 setting되지 않았다는 의미의 stop으로
-                        trayIcon.Icon = iconMap[HAServerState.STOP];
+                        trayIcon.Icon = iconMap[HAServerState.DISABLE];
                         //프로세스의 상태는 STOP으로 바꿈
-                        serverStatus.State = HAServerState.STOP;
+                        serverStatus.State = HAServerState.DISABLE;
                         // The current service status text is passed with the error code.
-                        serverStatus.ErrInfo = new ErrorInfo(ERROR_CODE.FR_ERROR_CODE_TOPOPEN, ErrorMessageType.LANG_FILE, sc.Status.ToString());
+                        serverStatus.ErrInfo = new ErrorInfo(ERROR_CODE.FR_ERROR_CODE_TOPOPEN, ErrorMessageType.STRING, sc.Status.ToString());
 
                         if (menu != null)
                         {

@@ -10,9 +10,9 @@ namespace HAServerService.Controller
     using System.Reflection;
     using System.Text;
     using System.Threading;
-    using HAServerService.HAClientInfo;
-    using HAServerService.Handler;
-    using HAServerService.OperationComposite;
+    using global::HAServerService.HAClientInfo;
+    using global::HAServerService.Handler;
+    using global::HAServerService.OperationComposite;
     using HAUtility;
     using HAUtility.DataDefinition;
     using HAUtility.Configuration;
@@ -77,8 +77,8 @@ namespace HAServerService.Controller
         private object lockRedisMQ = new object();
 
         //NIC Monitoring 용 자료구조
-        private NetworkConfigurator.NIC_STATUS NICSTATUS = NetworkConfigurator.NIC_STATUS.UNKNOWN;
-        private NetworkConfigurator.NIC_STATUS OLD_NICSTATUS = NetworkConfigurator.NIC_STATUS.UNKNOWN;
+        private NetworkConfigurator.NIC_STATUS NICSTATUS = NetworkConfigurator.NIC_STATUS.Unknown;
+        private NetworkConfigurator.NIC_STATUS OLD_NICSTATUS = NetworkConfigurator.NIC_STATUS.Unknown;
 
         private Boolean isStarted = false;
 
@@ -105,7 +105,7 @@ namespace HAServerService.Controller
                 log.Debug(String.Format("[ServerServiceController] NICMonitoringTimer Start, timerPeriod - {0}", 5000));
             }
 
-            fileInterface = new FileInterface(HA_SERVICE_TYPE.HASERVER, new OnFileMessage(OnReceiveFileRequest));
+            fileInterface = new FileInterface(HA_SERVICE_TYPE.SERVER, new OnFileMessage(OnReceiveFileRequest));
             fileInterface.Start();
 
             //File Request Handler
@@ -116,7 +116,7 @@ namespace HAServerService.Controller
 
             ERROR_CODE err = configuration.LoadConfiguration();
 
-            if (err == ERROR_CODE.OK)
+            if (err == ERROR_CODE.ERROR_0000)
             {
                 // HA Server Start
                 log.Debug("[ServerServiceController] ServerServiceController : Configuration Loaded,  HA Server Start");
@@ -124,7 +124,7 @@ namespace HAServerService.Controller
                 if (configuration.Password == "" || configuration.Password == null)
                 {
                     configuration.Password = HAEnvironment.SERVER_PASSWORD_DEFAULT;
-                    if (UpdateConfigFile(false) == ERROR_CODE.OK)
+                    if (UpdateConfigFile(false) == ERROR_CODE.ERROR_0000)
                     {
                         log.Debug("[ServerServiceController] ServerServiceController : No P/W, Write Default P/W");
                     }
@@ -166,7 +166,7 @@ namespace HAServerService.Controller
             {
                 ERROR_CODE err = this.configuration.LoadConfiguration(true);
 
-                if (err != ERROR_CODE.OK)
+                if (err != ERROR_CODE.ERROR_0000)
                 {
                     OnErrorStatus(new ErrorInfo(err));
                     return;
@@ -464,7 +464,7 @@ namespace HAServerService.Controller
                 log.Debug("[ServerServiceController] OnConfigurationChange");
                 ERROR_CODE err = configuration.LoadConfiguration();
 
-                if (err == ERROR_CODE.OK)
+                if (err == ERROR_CODE.ERROR_0000)
                 {
                     log.Debug("[ServerServiceController] OnConfigurationChange : Config File Reload Success");
                 }
@@ -483,7 +483,7 @@ namespace HAServerService.Controller
                 fileMessageProcessRequest = fileMessageRequestToServer.ProcessRequest.ToUpper();
 
             String completeFileName = requestFileInfo.FileName;
-            ERROR_CODE err = ERROR_CODE.OK;
+            ERROR_CODE err = ERROR_CODE.ERROR_0000;
 
             if (fileMessageProcessRequest == "ENABLE")
             {
@@ -492,7 +492,7 @@ namespace HAServerService.Controller
                     log.Debug(String.Format("[ServerServiceController] OnReceiveFileRequest : Already Enable"));
                     this.configuration.IsHAServerEnable = true;
                     this.UpdateConfigFile(false);
-                    err = ERROR_CODE.OK;
+                    err = ERROR_CODE.ERROR_0000;
                 }
                 else
                 {
@@ -504,7 +504,7 @@ namespace HAServerService.Controller
                     if (this.serverStatus.State == HAServerState.ENABLE)
                     {
                         log.Debug(String.Format("[ServerServiceController] OnReceiveFileRequest : Request Enable - Success"));
-                        err = ERROR_CODE.OK;
+                        err = ERROR_CODE.ERROR_0000;
                     }
                     else
                     {
@@ -528,7 +528,7 @@ namespace HAServerService.Controller
                     log.Debug(String.Format("[ServerServiceController] OnReceiveFileRequest : Already Disable"));
                     this.configuration.IsHAServerEnable = false;
                     this.UpdateConfigFile(false);
-                    err = ERROR_CODE.OK;
+                    err = ERROR_CODE.ERROR_0000;
                 }
                 else
                 {
@@ -540,7 +540,7 @@ namespace HAServerService.Controller
                     if (this.serverStatus.State == HAServerState.DISABLE)
                     {
                         log.Debug(String.Format("[ServerServiceController] OnReceiveFileRequest : Request Disable - Success"));
-                        err = ERROR_CODE.OK;
+                        err = ERROR_CODE.ERROR_0000;
                     }
                     else
                     {
@@ -564,7 +564,7 @@ namespace HAServerService.Controller
                 {
                     err = this.configuration.ChangePasswordFromEncryptedStr(fileMessageRequestToServer.NewPassword);
 
-                    if (err == ERROR_CODE.OK || (err > ERROR_CODE.CLIENT_WARNING_START && err < ERROR_CODE.CLIENT_WARNING_END))
+                    if (err == ERROR_CODE.ERROR_0000 || (err >= ERROR_CODE.ERROR_1002 && err <= ERROR_CODE.ERROR_1005))
                     {
                         this.UpdateConfigFile(false);
                     }
@@ -604,34 +604,34 @@ namespace HAServerService.Controller
                 {
                     switch (recvMessage.MessageType)
                     {
-                        case REDIS_MESSAGE_TYPE.ACTIVE_HEARTBEAT:
+                        case REDIS_MESSAGE_TYPE.HEARTBEAT_ACTIVE:
                             response = OnActiveHeartBeat(recvMessage.Id, recvMessage.ServiceAddress);
-                            if (response.ResponseType != RESPONSE_TYPE.NONE)
+                            if (response.ResponseType != RESPONSE_TYPE.NO)
                             {
                                 this.messageHandler.Respond(recvMessage, response);
                             }
                             break;
-                        case REDIS_MESSAGE_TYPE.STANDBY_HEARTBEAT:
+                        case REDIS_MESSAGE_TYPE.HEARTBEAT_STANDBY:
                             response = OnStandbyHeartBeat(recvMessage.Id);
-                            if (response.ResponseType != RESPONSE_TYPE.NONE)
+                            if (response.ResponseType != RESPONSE_TYPE.NO)
                             {
                                 this.messageHandler.Respond(recvMessage, response);
                             }
                             break;
-                        case REDIS_MESSAGE_TYPE.FAKE_ACTIVE_HEARTBEAT:
+                        case REDIS_MESSAGE_TYPE.HEARTBEAT_FAKEACTIVE:
                             response = OnFakeActiveHeartBeat(recvMessage.Id, recvMessage.ServiceAddress);
-                            if (response.ResponseType != RESPONSE_TYPE.NONE)
+                            if (response.ResponseType != RESPONSE_TYPE.NO)
                             {
                                 this.messageHandler.Respond(recvMessage, response);
                             }
                             break;
-                        case REDIS_MESSAGE_TYPE.REQUEST_ACTIVE_ENABLE:
+                        case REDIS_MESSAGE_TYPE.CLIENT_LOGIN_ACTIVE:
                             OnRequestActiveClientEnable(recvMessage);
                             break;
-                        case REDIS_MESSAGE_TYPE.REQUEST_STANDBY_ENABLE:
+                        case REDIS_MESSAGE_TYPE.CLIENT_LOGIN_STANDBY:
                             OnRequestStandbyClientEnable(recvMessage);
                             break;
-                        case REDIS_MESSAGE_TYPE.REQUEST_REDUNDANCY_DISABLE:
+                        case REDIS_MESSAGE_TYPE.CLIENT_LOGOUT:
                             OnRequestClientDisable(recvMessage);
                             break;
                         case REDIS_MESSAGE_TYPE.CHECK_CONNECTION:
@@ -745,7 +745,7 @@ namespace HAServerService.Controller
             {
                 ERROR_CODE err = this.configuration.LoadConfiguration(true);
 
-                if (err == ERROR_CODE.OK)
+                if (err == ERROR_CODE.ERROR_0000)
                 {
                     this.Start();
                 }
@@ -767,7 +767,7 @@ namespace HAServerService.Controller
 
         private void EnableState()
         {
-            this.ChangeState(HAServerState.CHANGING, HAServerState.ENABLE);
+            this.ChangeState(HAServerState.WAITING, HAServerState.ENABLE);
             
             // client data init
             if(this.clientData == null)
@@ -815,7 +815,7 @@ namespace HAServerService.Controller
                             log.Error("[ServerServiceController] EnableState : Redis start fail");
                             this.ChangeState(HAServerState.DISABLE);
                             this.serverStatus.ErrInfo.errorType = ERROR_CODE.SERVICE_REDIS_FAILURE;
-                            this.pipeHandler.SendToUi(PIPE_SERVER_MESSAGE_TYPE.SERVICE_NOTIFY_ERROR, this.serverStatus);
+                            this.pipeHandler.SendToUi(PIPE_SERVER_MESSAGE_TYPE.SERVICE_NOTIFY_STATUS_UPDATED, this.serverStatus);
                             throw new Exception("redis start fail");
                         }
                         else if (serviceChk.GetLength(0) == 0)
@@ -920,7 +920,7 @@ namespace HAServerService.Controller
         }
         private void DisableState()
         {
-            this.ChangeState(HAServerState.CHANGING, HAServerState.DISABLE);
+            this.ChangeState(HAServerState.WAITING, HAServerState.DISABLE);
             this.isStarted = false;
 
             if (this.loginServerThread != null)
@@ -1017,7 +1017,7 @@ namespace HAServerService.Controller
 
         private void ChangeState(HAServerState newState, HAServerState waitingState)
         {
-            if (newState == HAServerState.CHANGING)
+            if (newState == HAServerState.WAITING)
             {
                 this.serverStatus.SetWaitingState(waitingState);
                 this.pipeHandler.SendToUi(PIPE_SERVER_MESSAGE_TYPE.SERVICE_NOTIFY_STATUS_UPDATED, this.serverStatus);
@@ -1062,12 +1062,12 @@ namespace HAServerService.Controller
                     if (IP == this.configuration.ServerAddress)
                     {
                         log.Error("[ServerServiceController] OnRequestActiveClientEnable : Request IP have used in HA Server");
-                        res = new MESSAGE_RESPONSE(RESPONSE_TYPE.NOK, ERROR_CODE.CLIENT_ADDR_IS_USED_AS_SERVER);
+                        res = new MESSAGE_RESPONSE(RESPONSE_TYPE.ERROR, ERROR_CODE.CLIENT_ADDR_IS_USED_AS_SERVER);
                     }
                     else if (this.clientData.ContainsStandby(IP) == true)
                     {
                         log.Error("[ServerServiceController] OnRequestActiveClientEnable : Request IP have used in Standby Client");
-                        res = new MESSAGE_RESPONSE(RESPONSE_TYPE.NOK, ERROR_CODE.CLIENT_ADDR_IS_USED_AS_OTHER);
+                        res = new MESSAGE_RESPONSE(RESPONSE_TYPE.ERROR, ERROR_CODE.CLIENT_ADDR_IS_USED_AS_OTHER);
                     }
                     else
                     {
@@ -1107,7 +1107,7 @@ namespace HAServerService.Controller
                                             activeHAClient.SetWaitingState(HAClientState.DISABLE);
                                             log.Debug(String.Format("[ServerServiceController] OnRequestActiveClientEnable : Active({0}) State Chagne Disable -> Waiting(Active)", activeHAClient.ControlAddress));
 
-                                            if (standbyHAClient3.State == HAClientState.FAKED)
+                                            if (standbyHAClient3.State == HAClientState.FAKEACTIVE)
                                             {
                                                 log.Debug(String.Format("[ServerServiceController] OnRequestActiveClientEnable : Search Standby Client({0}) - Success", activeHAClient.ReplacementInfo.ReplaceClientId));
                                                 log.Debug(String.Format("[ServerServiceController] OnRequestActiveClientEnable : Standby({0}) State Chagne FakeActive -> Waiting(Standby)", standbyHAClient3.ControlAddress));
@@ -1176,7 +1176,7 @@ namespace HAServerService.Controller
                             if (res2 == false)
                             {
                                 // 3. register active
-                                this.clientData.AddActive(IP, new HAClient(IP, serviceAddress, serviceSubnet, HAClientState.DISABLE, HAClientState.NONE, clientNetworkCardMAC));
+                                this.clientData.AddActive(IP, new HAClient(IP, serviceAddress, serviceSubnet, HAClientState.DISABLE, HAClientState.NULL, clientNetworkCardMAC));
                                 res = new MESSAGE_RESPONSE(RESPONSE_TYPE.OK, true);
                             }
                             else
@@ -1185,7 +1185,7 @@ namespace HAServerService.Controller
                                 HAClient standbyHAClient = null;
                                 if (this.clientData.GetStandby(standbyKey, out standbyHAClient) == true)
                                 {
-                                    if (standbyHAClient.State == HAClientState.FAKED)
+                                    if (standbyHAClient.State == HAClientState.FAKEACTIVE)
                                     {
                                         standbyHAClient.SetWaitingState(HAClientState.STANDBY);
                                         res = new MESSAGE_RESPONSE(RESPONSE_TYPE.WAIT); //waiting message to standby
@@ -1211,7 +1211,7 @@ namespace HAServerService.Controller
                 else
                 {
                     log.Error("[ServerServiceController] OnRequestActiveClientEnable : No operation, HAServer is Stopped");
-                    res = new MESSAGE_RESPONSE(RESPONSE_TYPE.NOK, ERROR_CODE.CLIENT_HASERVER_ISNOT_STARTED);
+                    res = new MESSAGE_RESPONSE(RESPONSE_TYPE.ERROR, ERROR_CODE.CLIENT_HASERVER_ISNOT_STARTED);
                 }
 
                 if (res != null)
@@ -1238,14 +1238,14 @@ namespace HAServerService.Controller
                             this.operationComposite.Enable(activeHAClient, requestMessage);
                         }
                     }
-                    else if (res.ResponseType == RESPONSE_TYPE.NOK)
+                    else if (res.ResponseType == RESPONSE_TYPE.ERROR)
                     {
                         this.operationComposite.SendErrorMessage(null, requestMessage);
                     }
                 }
                 else
                 {
-                    OnErrorStatus(new ErrorInfo(ERROR_CODE.SERVICE_REDIS_MESSAGE_FAIL, ErrorMessageType.ERROR_MANUAL, "Response is null"));
+                    OnErrorStatus(new ErrorInfo(ERROR_CODE.SERVICE_REDIS_MESSAGE_FAIL, ErrorMessageType.STRING, "Response is null"));
                 }
             }
         }
@@ -1264,12 +1264,12 @@ namespace HAServerService.Controller
                     if (IP == this.configuration.ServerAddress)
                     {
                         log.Error("[ServerServiceController] OnRequestStandbyClientEnable : Request IP have used in HA Server");
-                        res = new MESSAGE_RESPONSE(RESPONSE_TYPE.NOK, new ErrorInfo(ERROR_CODE.CLIENT_ADDR_IS_USED_AS_SERVER));
+                        res = new MESSAGE_RESPONSE(RESPONSE_TYPE.ERROR, new ErrorInfo(ERROR_CODE.CLIENT_ADDR_IS_USED_AS_SERVER));
                     }
                     else if (this.clientData.ContainsActive(IP) == true)
                     {
                         log.Error("[ServerServiceController] OnRequestStandbyClientEnable : Request IP have used in Active Client");
-                        res = new MESSAGE_RESPONSE(RESPONSE_TYPE.NOK, ERROR_CODE.CLIENT_ADDR_IS_USED_AS_OTHER);
+                        res = new MESSAGE_RESPONSE(RESPONSE_TYPE.ERROR, ERROR_CODE.CLIENT_ADDR_IS_USED_AS_OTHER);
                     }
                     else
                     {
@@ -1278,14 +1278,14 @@ namespace HAServerService.Controller
                         {
                             this.clientData.RemoveStandby(IP);
                         }
-                        this.clientData.AddStandby(IP, new HAClient(IP, null, null, HAClientState.STANDBY, HAClientState.NONE, clientNetworkCardMAC));
+                        this.clientData.AddStandby(IP, new HAClient(IP, null, null, HAClientState.STANDBY, HAClientState.NULL, clientNetworkCardMAC));
                         res = new MESSAGE_RESPONSE(RESPONSE_TYPE.OK, true);
                     }
                 }
                 else
                 {
                     log.Debug("[ServerServiceController] OnRequestStandbyClientEnable : No operation, HAServer is Stopped");
-                    res = new MESSAGE_RESPONSE(RESPONSE_TYPE.NOK, ERROR_CODE.CLIENT_HASERVER_ISNOT_STARTED);
+                    res = new MESSAGE_RESPONSE(RESPONSE_TYPE.ERROR, ERROR_CODE.CLIENT_HASERVER_ISNOT_STARTED);
                 }
 
                 if (res != null)
@@ -1299,7 +1299,7 @@ namespace HAServerService.Controller
                             this.operationComposite.Enable(standbyHAClient2, requestMessage);
                         }
                     }
-                    else if (res.ResponseType == RESPONSE_TYPE.NOK)
+                    else if (res.ResponseType == RESPONSE_TYPE.ERROR)
                     {
                         this.operationComposite.SendErrorMessage(null, requestMessage);
                     }
@@ -1346,13 +1346,13 @@ namespace HAServerService.Controller
                     catch (Exception e)
                     {
                         log.Error("Unregister Error" + e);
-                        res = new MESSAGE_RESPONSE(RESPONSE_TYPE.NOK, ERROR_CODE.SERVICE_REDIS_MESSAGE_FAIL);
+                        res = new MESSAGE_RESPONSE(RESPONSE_TYPE.ERROR, ERROR_CODE.SERVICE_REDIS_MESSAGE_FAIL);
                     }
                 }
                 else
                 {
                     log.Debug("[ServerServiceController] Unregister : No operation, HAServer is Stopped");
-                    res = new MESSAGE_RESPONSE(RESPONSE_TYPE.NOK, ERROR_CODE.CLIENT_HASERVER_ISNOT_STARTED);
+                    res = new MESSAGE_RESPONSE(RESPONSE_TYPE.ERROR, ERROR_CODE.CLIENT_HASERVER_ISNOT_STARTED);
                 }
 
                 if (res != null)
@@ -1361,7 +1361,7 @@ namespace HAServerService.Controller
                     {
                         this.operationComposite.Disable(HAclient, requestMessage, false);
                     }
-                    else if (res.ResponseType == RESPONSE_TYPE.NOK)
+                    else if (res.ResponseType == RESPONSE_TYPE.ERROR)
                     {
                         this.operationComposite.SendErrorMessage(null, requestMessage);
                     }
@@ -1392,18 +1392,18 @@ namespace HAServerService.Controller
                         
                         HAclient.ResetTimestamp();
 
-                        res = new MESSAGE_RESPONSE(RESPONSE_TYPE.NONE);
+                        res = new MESSAGE_RESPONSE(RESPONSE_TYPE.NO);
                     }
                     else
                     {
                         log.Debug(String.Format("[ServerServiceController] NotifyActiveHeartBeat : Error, ERROR_0014 - {0}", controlAddress));
-                        res = new MESSAGE_RESPONSE(RESPONSE_TYPE.NOK, ERROR_CODE.CLIENT_INVALID_CONNECT_ACTIVE);
+                        res = new MESSAGE_RESPONSE(RESPONSE_TYPE.ERROR, ERROR_CODE.ERROR_0014);
                     }
                 }
                 else
                 {
                     log.Debug("[ServerServiceController] NotifyActiveHeartBeat : No operation, HAServer is Stopped");
-                    res = new MESSAGE_RESPONSE(RESPONSE_TYPE.NOK, ERROR_CODE.CLIENT_HASERVER_ISNOT_STARTED);
+                    res = new MESSAGE_RESPONSE(RESPONSE_TYPE.ERROR, ERROR_CODE.CLIENT_HASERVER_ISNOT_STARTED);
                 }
 
                 return res;
@@ -1420,24 +1420,24 @@ namespace HAServerService.Controller
                 {
                     if (this.clientData.GetStandby(controlAddress, out HAclient))
                     {
-                        if (HAclient.State == HAClientState.WAITING && HAclient.WaitingState == HAClientState.FAKED)
+                        if (HAclient.State == HAClientState.WAITING && HAclient.WaitingState == HAClientState.FAKEACTIVE)
                         {
-                            HAclient.State = HAClientState.FAKED;
+                            HAclient.State = HAClientState.FAKEACTIVE;
                         }
 
                         HAclient.ResetTimestamp();
-                        res = new MESSAGE_RESPONSE(RESPONSE_TYPE.NONE);
+                        res = new MESSAGE_RESPONSE(RESPONSE_TYPE.NO);
                     }
                     else
                     {
                         log.Debug(String.Format("[ServerServiceController] NotifyFakeActiveHeartBeat : Error, ERROR_0014 - {0}", controlAddress));
-                        res = new MESSAGE_RESPONSE(RESPONSE_TYPE.NOK, ERROR_CODE.CLIENT_INVALID_CONNECT_ACTIVE);
+                        res = new MESSAGE_RESPONSE(RESPONSE_TYPE.ERROR, ERROR_CODE.ERROR_0014);
                     }
                 }
                 else
                 {
                     log.Debug("[ServerServiceController] NotifyFakeActiveHeartBeat : No operation, HAServer is Stopped");
-                    res = new MESSAGE_RESPONSE(RESPONSE_TYPE.NOK, ERROR_CODE.CLIENT_HASERVER_ISNOT_STARTED);
+                    res = new MESSAGE_RESPONSE(RESPONSE_TYPE.ERROR, ERROR_CODE.CLIENT_HASERVER_ISNOT_STARTED);
                 }
 
                 return res;
@@ -1460,18 +1460,18 @@ namespace HAServerService.Controller
                         }
 
                         HAclient.ResetTimestamp();
-                        res = new MESSAGE_RESPONSE(RESPONSE_TYPE.NONE);
+                        res = new MESSAGE_RESPONSE(RESPONSE_TYPE.NO);
                     }
                     else
                     {
                         log.Debug(String.Format("[ServerServiceController] OnStandbyHeartBeat : Error, ERROR_0014 - {0}", controlAddress));
-                        res = new MESSAGE_RESPONSE(RESPONSE_TYPE.NOK, ERROR_CODE.CLIENT_INVALID_CONNECT_ACTIVE);
+                        res = new MESSAGE_RESPONSE(RESPONSE_TYPE.ERROR, ERROR_CODE.ERROR_0014);
                     }
                 }
                 else
                 {
                     log.Debug("[ServerServiceController] OnStandbyHeartBeat : No operation, HAServer is Stopped");
-                    res = new MESSAGE_RESPONSE(RESPONSE_TYPE.NOK, ERROR_CODE.CLIENT_HASERVER_ISNOT_STARTED);
+                    res = new MESSAGE_RESPONSE(RESPONSE_TYPE.ERROR, ERROR_CODE.CLIENT_HASERVER_ISNOT_STARTED);
                 }
 
                 return res;
@@ -1489,7 +1489,7 @@ namespace HAServerService.Controller
             if (this.OLD_LICENSE != this.LICENSE)
             {
                 log.Error("[ServerServiceController] NICMonitoring : CALDAVIO License is Changed !! : " + this.LICENSE);
-                this.pipeHandler.SendToUi(PIPE_SERVER_MESSAGE_TYPE.SERVICE_NOTIFY_LICENSE_STATUS, this.LICENSE);
+                this.pipeHandler.SendToUi(PIPE_SERVER_MESSAGE_TYPE.SERVICE_NOTIFY_LICENSE_CHANGED, this.LICENSE);
             }
 
             // for NIC monitoring & enable or disable
@@ -1497,21 +1497,21 @@ namespace HAServerService.Controller
             this.NICSTATUS = NetworkConfigurator.GetNICStatusFromOneNIC(this.configuration.NetworkCard);
 
             // do nothing
-            if (this.OLD_NICSTATUS == NetworkConfigurator.NIC_STATUS.UNKNOWN
-                    || this.NICSTATUS == NetworkConfigurator.NIC_STATUS.UNKNOWN)
+            if (this.OLD_NICSTATUS == NetworkConfigurator.NIC_STATUS.Unknown
+                    || this.NICSTATUS == NetworkConfigurator.NIC_STATUS.Unknown)
             {
                 return;
             }
 
             // $$ NIC DOWN
-            if (this.OLD_NICSTATUS == NetworkConfigurator.NIC_STATUS.ENABLE
-                    && this.NICSTATUS > NetworkConfigurator.NIC_STATUS.ENABLE) //disable, unplugged
+            if (this.OLD_NICSTATUS == NetworkConfigurator.NIC_STATUS.Up
+                    && this.NICSTATUS > NetworkConfigurator.NIC_STATUS.Up) //disable, unplugged
             {
                 log.Error("[ServerServiceController] NICMonitoring : HA Server's NIC is down! - Disable start!");
                 this.Stop(false);
             }
-            else if (this.OLD_NICSTATUS > NetworkConfigurator.NIC_STATUS.ENABLE
-                    && this.NICSTATUS == NetworkConfigurator.NIC_STATUS.ENABLE) //enable(recover)
+            else if (this.OLD_NICSTATUS > NetworkConfigurator.NIC_STATUS.Up
+                    && this.NICSTATUS == NetworkConfigurator.NIC_STATUS.Up) //enable(recover)
             {
                 log.Error("[ServerServiceController] NICMonitoring : HA Server's NIC is up! - Enable start!");
                 this.Restart();
@@ -1536,7 +1536,7 @@ namespace HAServerService.Controller
                     if (this.clientData.GetStandby(standbyClientKey, out standbyClient))
                     {
                         if (standbyClient.ReplacementInfo.ReplaceClientId == activeClientKey
-                            && standbyClient.State == HAClientState.FAKED
+                            && standbyClient.State == HAClientState.FAKEACTIVE
                             && !this.IsExpired(standbyClient.Timestamp, this.configuration.FailoverSuccessTime))
                         {
                             activeClient = null;
@@ -1547,7 +1547,7 @@ namespace HAServerService.Controller
                             }
                         }
                         else if (standbyClient.State == HAClientState.WAITING
-                            && standbyClient.WaitingState == HAClientState.FAKED
+                            && standbyClient.WaitingState == HAClientState.FAKEACTIVE
                             && this.IsExpired(standbyClient.Timestamp, this.configuration.FailoverSuccessTime))
                         {
                             this.ClientFailure(standbyClient.ControlAddress, true);
@@ -1570,7 +1570,7 @@ namespace HAServerService.Controller
                         }
                         else
                         {
-                            this.OnErrorStatus(new ErrorInfo(ERROR_CODE.SERVICE_REDIS_MESSAGE_FAIL, ErrorMessageType.ERROR_MANUAL, "Failover Requester Active Client Removed"));
+                            this.OnErrorStatus(new ErrorInfo(ERROR_CODE.SERVICE_REDIS_MESSAGE_FAIL, ErrorMessageType.STRING, "Failover Requester Active Client Removed"));
                         }
                     }
                 }
@@ -1716,7 +1716,7 @@ namespace HAServerService.Controller
 
                     if (!redundancyCtrlFailed)
                     {
-                        if (haClient.ClientMode == HAClientMode.DELEGATE)
+                        if (haClient.ClientMode == HAClientMode.ACTIVE)
                         {
                             log.Debug(String.Format("[ServerServiceController] ClientFailure : {0} FailoverRequest", haclientKey));
                             this.FailoverRequest(haclientKey);
@@ -1754,7 +1754,7 @@ namespace HAServerService.Controller
                     {
                         if (pair.Value.State == HAClientState.STANDBY)
                         {
-                            pair.Value.SetWaitingState(HAClientState.FAKED);
+                            pair.Value.SetWaitingState(HAClientState.FAKEACTIVE);
                             pair.Value.ReplacementInfo.ReplaceClientId = activeClientKey;
                             // active-standby matching
                             standbyClientForFailover = pair.Value;
@@ -1857,8 +1857,8 @@ namespace HAServerService.Controller
                     }
                     else
                     {
-                        activeClient.ErrInfo.errorType = ERROR_CODE.OK;
-                        activeClient.ErrInfo.errorMessageType = ErrorMessageType.NONE;
+                        activeClient.ErrInfo.errorType = ERROR_CODE.ERROR_0000;
+                        activeClient.ErrInfo.errorMessageType = ErrorMessageType.NULL;
                         activeClient.ErrInfo.errorMessage = null;
                     }
                     log.Debug("[ServerServiceController] FailbackRequest : Update Active Client State - Disable -> Waiting Active");
@@ -1867,7 +1867,7 @@ namespace HAServerService.Controller
 
                     if (standbyClientForFailback != null)
                     {
-                        if (standbyClientForFailback.State == HAClientState.FAKED)
+                        if (standbyClientForFailback.State == HAClientState.FAKEACTIVE)
                         {
                             log.Debug("[ServerServiceController] FailbackRequest : Update Standby Client State - FakeActive -> Waiting Standby");
                             standbyClientForFailback.SetWaitingState(HAClientState.STANDBY);

@@ -38,15 +38,15 @@ namespace HAServerService.HAClientInfo
                 {
                     // Leaving Waiting by a direct set drops the pending target, so a later
                     // UpdateState does nothing.
-                    if (_State == HAClientState.Waiting)
-                        _WaitingState = HAClientState.Invalid;
+                    if (_State == HAClientState.WAITING)
+                        _WaitingState = HAClientState.NULL;
 
                     // OldState never holds Waiting or Invalid, so ChangeState's transition checks
                     // compare real states.
-                    if (_State != HAClientState.Waiting && _State != HAClientState.Invalid)
+                    if (_State != HAClientState.WAITING && _State != HAClientState.NULL)
                         _OldState = _State;
 
-                    if (value != HAClientState.Failed)
+                    if (value != HAClientState.FAILURE)
                         _ErrInfo = null;
 
                     _State = value;
@@ -64,17 +64,17 @@ namespace HAServerService.HAClientInfo
             {
                 switch (waitingState)
                 {
-                    case HAClientState.Invalid:
-                    case HAClientState.Waiting:
+                    case HAClientState.NULL:
+                    case HAClientState.WAITING:
                         break; //已經存在的狀態及等待狀態不設定
 
                     default:
                         _WaitingState = waitingState;
 
-                        if (_State != HAClientState.Waiting && _State != HAClientState.Invalid)
+                        if (_State != HAClientState.WAITING && _State != HAClientState.NULL)
                             _OldState = _State;
 
-                        _State = HAClientState.Waiting;
+                        _State = HAClientState.WAITING;
                         break;
                 }
             }
@@ -98,10 +98,10 @@ namespace HAServerService.HAClientInfo
         {
             lock (lockStatus)
             {
-                if (_State == HAClientState.Waiting && _WaitingState != HAClientState.Invalid)
+                if (_State == HAClientState.WAITING && _WaitingState != HAClientState.NULL)
                 {
                     _State = _WaitingState;
-                    _WaitingState = HAClientState.Invalid;
+                    _WaitingState = HAClientState.NULL;
                 }
             }
         }
@@ -140,9 +140,9 @@ namespace HAServerService.HAClientInfo
         {
             // Fields are written directly, bypassing the State setter, because lockStatus does not
             // exist yet on first call and the setter would record OldState.
-            _State = HAClientState.Failed;
-            _OldState = HAClientState.Invalid;
-            _WaitingState = HAClientState.Invalid;
+            _State = HAClientState.FAILURE;
+            _OldState = HAClientState.NULL;
+            _WaitingState = HAClientState.NULL;
             // Calling this again replaces the lock object; threads already holding the old lock
             // are not excluded by the new one.
             lockStatus = new Object();
@@ -164,9 +164,9 @@ namespace HAServerService.HAClientInfo
             // A service address selects mode A; a null one selects mode C, which changes how
             // ChangeState tracks failure and recovery.
             if (serviceAddress != null)
-                this.ClientMode = HAClientMode.ClientModeIsA;
+                this.ClientMode = HAClientMode.ACTIVE;
             else
-                this.ClientMode = HAClientMode.ClientModeIsC;
+                this.ClientMode = HAClientMode.STANDBY;
             this.State = state;
             // Milliseconds of local time since year 1; e.g. 10,000 ticks make 1 ms.
             this.Timestamp = DateTime.Now.Ticks / TimeSpan.TicksPerMillisecond;
@@ -174,12 +174,12 @@ namespace HAServerService.HAClientInfo
 
             // With a waitState of Invalid or Waiting the constructor returns before setting
             // ApprovalWaitingEnd, leaving it false.
-            if (state == HAClientState.Waiting)
+            if (state == HAClientState.WAITING)
             {
                 switch (waitState)
                 {
-                    case HAClientState.Invalid:
-                    case HAClientState.Waiting:
+                    case HAClientState.NULL:
+                    case HAClientState.WAITING:
                         return;
 
                     default:
@@ -207,38 +207,38 @@ namespace HAServerService.HAClientInfo
                 // call.
                 this.State = state;
 
-                if (waitState != HAClientState.Invalid && waitState != HAClientState.Waiting)
+                if (waitState != HAClientState.NULL && waitState != HAClientState.WAITING)
                 {
                     this.SetWaitingState(waitState);
                     this.ApprovalWaitingEnd = false;
                 }
 
-                if (this.ClientMode == HAClientMode.ClientModeIsA)
+                if (this.ClientMode == HAClientMode.ACTIVE)
                 {
                     // Mode A: failure is timed only when leaving Standby, and RecoveryTime is
                     // cleared so a recovery from an earlier failure is not reported.
-                    if (this.State == HAClientState.Failed && this.OldState == HAClientState.Standby)
+                    if (this.State == HAClientState.FAILURE && this.OldState == HAClientState.STANDBY)
                     {
                         this.ReplacementInfo.FailureTime = DateTime.Now;
                         this.ReplacementInfo.RecoveryTime = DateTime.MinValue;
                     }
 
-                    if (this.State == HAClientState.Standby && this.OldState == HAClientState.Failed)
+                    if (this.State == HAClientState.STANDBY && this.OldState == HAClientState.FAILURE)
                         this.ReplacementInfo.RecoveryTime = DateTime.Now;
                 }
                 else
                 {
-                    if (this.State == HAClientState.Failed)
+                    if (this.State == HAClientState.FAILURE)
                     {
                         // Other modes: failure is timed only when leaving a running state.
-                        if (this.OldState == HAClientState.RunningInA || this.OldState == HAClientState.RunningInE)
+                        if (this.OldState == HAClientState.ACTIVE || this.OldState == HAClientState.FAKEACTIVE)
                         {
                             this.ReplacementInfo.FailureTime = DateTime.Now;
                             this.ReplacementInfo.RecoveryTime = DateTime.MinValue;
                         }
                     }
 
-                    if (this.State == HAClientState.RunningInA && this.OldState == HAClientState.Failed)
+                    if (this.State == HAClientState.ACTIVE && this.OldState == HAClientState.FAILURE)
                         this.ReplacementInfo.RecoveryTime = DateTime.Now;
                 }
             }

@@ -280,16 +280,16 @@ namespace HAServerService.Handler
                             log.Debug(string.Format("[PipeHandler] threadProcMessageHandler : Message type - {0}", Convert.ToString(content.Type)));
                             switch (content.Type)
                             {
-                                case PIPE_SERVER_MESSAGE_TYPE.CONFIGURATION_CHANGE:
+                                case PIPE_SERVER_MESSAGE_TYPE.UI_NOTIFY_CONFIG_UPDATED:
                                     pipeMessageListener.OnConfigurationChange();
                                     break;
-                                case PIPE_SERVER_MESSAGE_TYPE.HA_SERVER_DISABLE:
+                                case PIPE_SERVER_MESSAGE_TYPE.UI_REQUEST_HA_SERVER_DISABLE:
                                     pipeMessageListener.OnHAServerDisableRequest();
                                     break;
-                                case PIPE_SERVER_MESSAGE_TYPE.HA_SERVER_ENABLE:
+                                case PIPE_SERVER_MESSAGE_TYPE.UI_REQUEST_HA_SERVER_ENABLE:
                                     pipeMessageListener.OnHAServerEnableRequest();
                                     break;
-                                case PIPE_SERVER_MESSAGE_TYPE.HA_STATUS_REQUEST:
+                                case PIPE_SERVER_MESSAGE_TYPE.UI_REQUEST_SERVICE_STATUS:
                                     pipeMessageListener.OnStatusReportRequest();
                                     break;
                                 default:
@@ -374,47 +374,47 @@ namespace HAServerService.Handler
         #region Check
         public void SendErrorMessage(HAClient haclient, REDIS_MESSAGE requestMessage)
         {
-            this.SendToUi(PIPE_SERVER_MESSAGE_TYPE.HA_STATUS_REPORT);
+            this.SendToUi(PIPE_SERVER_MESSAGE_TYPE.SERVICE_NOTIFY_CLIENT_UPDATED);
         }
 
         public void Enable(HAClient haclient, REDIS_MESSAGE requestMessage)
         {
-            this.SendToUi(PIPE_SERVER_MESSAGE_TYPE.HA_STATUS_REPORT);
+            this.SendToUi(PIPE_SERVER_MESSAGE_TYPE.SERVICE_NOTIFY_CLIENT_UPDATED);
         }
 
         public void Disable(HAClient haclient, REDIS_MESSAGE requestMessage, bool failure)
         {
-            this.SendToUi(PIPE_SERVER_MESSAGE_TYPE.HA_STATUS_REPORT);
+            this.SendToUi(PIPE_SERVER_MESSAGE_TYPE.SERVICE_NOTIFY_CLIENT_UPDATED);
         }
 
         public void FailoverRequest(HAClient activeClient, HAClient standbyClient)
         {
-            this.SendToUi(PIPE_SERVER_MESSAGE_TYPE.HA_STATUS_REPORT);
+            this.SendToUi(PIPE_SERVER_MESSAGE_TYPE.SERVICE_NOTIFY_CLIENT_UPDATED);
         }
 
         public void FailoverSuccess(HAClient activeClient, HAClient standbyClient)
         {
-            this.SendToUi(PIPE_SERVER_MESSAGE_TYPE.HA_STATUS_REPORT);
+            this.SendToUi(PIPE_SERVER_MESSAGE_TYPE.SERVICE_NOTIFY_CLIENT_UPDATED);
         }
 
         public void FailoverFailed(HAClient activeClient, HAClient standbyClient)
         {
-            this.SendToUi(PIPE_SERVER_MESSAGE_TYPE.HA_STATUS_REPORT);
+            this.SendToUi(PIPE_SERVER_MESSAGE_TYPE.SERVICE_NOTIFY_CLIENT_UPDATED);
         }
 
         public void FailbackRequest(HAClient standbyClient, HAClient activeClient)
         {
-            this.SendToUi(PIPE_SERVER_MESSAGE_TYPE.HA_STATUS_REPORT);
+            this.SendToUi(PIPE_SERVER_MESSAGE_TYPE.SERVICE_NOTIFY_CLIENT_UPDATED);
         }
 
         public void FailbackSuccess(HAClient standbyClient, HAClient activeClient)
         {
-            this.SendToUi(PIPE_SERVER_MESSAGE_TYPE.HA_STATUS_REPORT);
+            this.SendToUi(PIPE_SERVER_MESSAGE_TYPE.SERVICE_NOTIFY_CLIENT_UPDATED);
         }
 
         public void FailbackFailed(HAClient standbyClient, HAClient activeClient)
         {
-            this.SendToUi(PIPE_SERVER_MESSAGE_TYPE.HA_STATUS_REPORT);
+            this.SendToUi(PIPE_SERVER_MESSAGE_TYPE.SERVICE_NOTIFY_CLIENT_UPDATED);
         }
         #endregion
         

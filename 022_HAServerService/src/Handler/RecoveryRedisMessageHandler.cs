@@ -1,18 +1,13 @@
 using HAUtility;
 using HAUtility.DataDefinition;
 using HAUtility.Redis;
-using HAUtility.SocketModule;
-using HAUtility.SocketModule.Message;
-using HAUtility.SocketModule.Util;
 using HAServerService.HAClientInfo;
 using HAServerService.OperationComposite;
 using log4net;
-using PipLibrary.Logger;
 using System;
 using System.Reflection;
 using System.Collections.Concurrent;
 using ServiceStack.Redis;
-using ServiceStack.Redis.Support.Locking;
 
 namespace HAServerService.Handler
 {
@@ -142,7 +137,7 @@ namespace HAServerService.Handler
 
             // Enable and Disable publish only if Start has created the publisher; otherwise the
             // call fails on a null publisher.
-            REDIS_MESSAGE _send_message = new REDIS_MESSAGE(haclient.ControlAddress, null, null, REDIS_MESSAGE_TYPE.ENABLE_CLIENT_COMPLETE, redisAddress, haclient.ControlAddress, haclient.clientNetworkCardMAC);
+            REDIS_MESSAGE _send_message = new REDIS_MESSAGE(haclient.ControlAddress, null, null, REDIS_MESSAGE_TYPE.HA_RECOVERY_ENABLE, redisAddress, haclient.ControlAddress, haclient.clientNetworkCardMAC);
             redisPublisher.PublishOnly(REDIS_CHANNEL.SERVER_TO_RECFILERECOVERY, _send_message);
         }
 
@@ -154,7 +149,7 @@ namespace HAServerService.Handler
                 return;
             }
 
-            REDIS_MESSAGE _send_message = new REDIS_MESSAGE(haclient.ControlAddress, null, null, REDIS_MESSAGE_TYPE.DISABLE_CLIENT_COMPLETE, redisAddress, haclient.ControlAddress, haclient.clientNetworkCardMAC);
+            REDIS_MESSAGE _send_message = new REDIS_MESSAGE(haclient.ControlAddress, null, null, REDIS_MESSAGE_TYPE.HA_RECOVERY_DISABLE, redisAddress, haclient.ControlAddress, haclient.clientNetworkCardMAC);
             redisPublisher.PublishOnly(REDIS_CHANNEL.SERVER_TO_RECFILERECOVERY, _send_message);
         }
 
@@ -172,7 +167,7 @@ namespace HAServerService.Handler
 
             // Only the standby client is notified of a completed failover; the active client is
             // not used.
-            REDIS_MESSAGE _send_standby_message = new REDIS_MESSAGE(standbyClient.ControlAddress, null, null, REDIS_MESSAGE_TYPE.FAILOVER_SUCCESS, redisAddress, standbyClient.ControlAddress, standbyClient.clientNetworkCardMAC);
+            REDIS_MESSAGE _send_standby_message = new REDIS_MESSAGE(standbyClient.ControlAddress, null, null, REDIS_MESSAGE_TYPE.HA_RECOVERY_FAILOVER_SUCCESS, redisAddress, standbyClient.ControlAddress, standbyClient.clientNetworkCardMAC);
             redisPublisher.PublishOnly(REDIS_CHANNEL.SERVER_TO_RECFILERECOVERY, _send_standby_message);
         }
 
@@ -201,10 +196,10 @@ namespace HAServerService.Handler
             }
 
             // The standby notice is published before the active one.
-            REDIS_MESSAGE _send_standby_message = new REDIS_MESSAGE(standbyClient.ControlAddress, null, null, REDIS_MESSAGE_TYPE.FAILBACK_SUCCESS, redisAddress, standbyClient.ControlAddress, standbyClient.clientNetworkCardMAC);
+            REDIS_MESSAGE _send_standby_message = new REDIS_MESSAGE(standbyClient.ControlAddress, null, null, REDIS_MESSAGE_TYPE.HA_RECOVERY_FAILBACK_SUCCESS, redisAddress, standbyClient.ControlAddress, standbyClient.clientNetworkCardMAC);
             redisPublisher.PublishOnly(REDIS_CHANNEL.SERVER_TO_RECFILERECOVERY, _send_standby_message);
 
-            REDIS_MESSAGE _send_active_message = new REDIS_MESSAGE(activeClient.ControlAddress, null, null, REDIS_MESSAGE_TYPE.FAILBACK_SUCCESS, redisAddress, activeClient.ControlAddress, activeClient.clientNetworkCardMAC);
+            REDIS_MESSAGE _send_active_message = new REDIS_MESSAGE(activeClient.ControlAddress, null, null, REDIS_MESSAGE_TYPE.HA_RECOVERY_FAILBACK_SUCCESS, redisAddress, activeClient.ControlAddress, activeClient.clientNetworkCardMAC);
             redisPublisher.PublishOnly(REDIS_CHANNEL.SERVER_TO_RECFILERECOVERY, _send_active_message);
         }
 

@@ -8,12 +8,8 @@ using System;
 using System.Collections.Concurrent;
 
 using System.Threading;
-using HAUtility.SocketModule;
 using System.Reflection;
-using PipLibrary.Logger;
-using HAUtility.SocketModule.Message;
 using ServiceStack.Redis;
-using ServiceStack.Redis.Support.Locking;
 
 namespace HAServerService.Handler
 {
@@ -177,16 +173,16 @@ namespace HAServerService.Handler
             if (requestMessage != null)
             {
                 // [중요] HAClient를 활성화하고, 활성화 승인 대기중인 상태인 경우 - 성공 응답하지 않음!!!
-                if (haclient.State == HAClientState.CLIENT_WORKING && haclient.ApprovalWaitingEnd == false)
+                if (haclient.State == HAClientState.WAITING && haclient.ApprovalWaitingEnd == false)
                 {
                     log.Debug(string.Format("[RedisMessageHandler] Enable : Client IP({0}) Wait Enable..State({1}) Approval({2})", haclient.ControlAddress, haclient.State, haclient.ApprovalWaitingEnd));
-                    redisPublishManager.Respond(requestMessage, new MESSAGE_RESPONSE(RESPONSE_TYPE.NO_RESPONSE));
+                    redisPublishManager.Respond(requestMessage, new MESSAGE_RESPONSE(RESPONSE_TYPE.WAIT));
                     return;
                 }
 
                 // Client에게 전송!
                 log.Debug(string.Format("[RedisMessageHandler] Enable : Client IP({0})", haclient.ControlAddress));
-                redisPublishManager.Respond(requestMessage, new MESSAGE_RESPONSE(RESPONSE_TYPE.SUCCESS, true));
+                redisPublishManager.Respond(requestMessage, new MESSAGE_RESPONSE(RESPONSE_TYPE.APPROVAL, true));
 
             }
         }
@@ -196,7 +192,7 @@ namespace HAServerService.Handler
             log.Debug("[RedisMessageHandler] Disable");
             if (requestMessage != null)
             {
-                redisPublishManager.Respond(requestMessage, new MESSAGE_RESPONSE(RESPONSE_TYPE.SUCCESS, true));
+                redisPublishManager.Respond(requestMessage, new MESSAGE_RESPONSE(RESPONSE_TYPE.APPROVAL, true));
             }
         }
 
@@ -210,7 +206,7 @@ namespace HAServerService.Handler
                     // [중요] 장애복구를 수행해야할 Standby HAClient에게만 서비스 VIP를 전송
                     this.redisPublishManager.Publish(REDIS_CHANNEL.SERVER_TO_CLIENT, new REDIS_MESSAGE(standbyClient.ControlAddress, activeClient.ServiceAddress, 
                             activeClient.ServiceSubnet,
-                        REDIS_MESSAGE_TYPE.SYNC_HA, redisAddress, standbyClient.ControlAddress, standbyClient.clientNetworkCardMAC),
+                        REDIS_MESSAGE_TYPE.CMD_CLIENT_CHANGE_ACTIVE, redisAddress, standbyClient.ControlAddress, standbyClient.clientNetworkCardMAC),
                         false);
                 }
             }
@@ -242,7 +238,7 @@ namespace HAServerService.Handler
                     this.redisPublishManager.Publish(REDIS_CHANNEL.SERVER_TO_CLIENT, new REDIS_MESSAGE(standbyClient.ControlAddress,
                         null,
                         null,
-                        REDIS_MESSAGE_TYPE.FAILBACK_REVOVERY_REQUEST, redisAddress, standbyClient.ControlAddress, standbyClient.clientNetworkCardMAC),
+                        REDIS_MESSAGE_TYPE.CMD_CLIENT_CHANGE_STANDBY, redisAddress, standbyClient.ControlAddress, standbyClient.clientNetworkCardMAC),
                         false);
                 }
             }
@@ -418,11 +414,11 @@ namespace HAServerService.Handler
 
                         if (requestChangeStatus == ModuleStatus.Started)
                         {
-                            this.OnErrorStatus(new ErrorInfo(ERROR_CODE.REDIS_MODULE_STARTED_TIMEOUT, ErrorMessageType.Socket, description));
+                            this.OnErrorStatus(new ErrorInfo(ERROR_CODE.ERROR_0004, ErrorMessageType.STRING, description));
                         }
                         else
                         {
-                            this.OnErrorStatus(new ErrorInfo(ERROR_CODE.REDIS_MODULE_STOPPED_TIMEOUT, ErrorMessageType.Socket, description));
+                            this.OnErrorStatus(new ErrorInfo(ERROR_CODE.ERROR_0005, ErrorMessageType.STRING, description));
                         }
 
                         CheckModulesStatusTimer.Change(Timeout.Infinite, Timeout.Infinite);

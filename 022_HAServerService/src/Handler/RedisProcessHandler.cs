@@ -97,7 +97,7 @@ namespace HAServerService.Handler
         private void redisProcess_Exited(object sender, EventArgs e)
         {
             log.Error(String.Format("[RedisProcessHandler] redisProcess_Exited : Unexpectly Terminated, ExitCode : {0}",this.redisProcess.ExitCode));
-            OnErrorStatus(new ErrorInfo(ERROR_CODE.UNEXPECTLY_TERMINATION, ErrorMessageType.TRAP, redisProcess.ExitCode.ToString()));
+            OnErrorStatus(new ErrorInfo(ERROR_CODE.UNEXPECTLY_TERMINATION, ErrorMessageType.STRING, redisProcess.ExitCode.ToString()));
         }
 
         public void StopRedisServer()

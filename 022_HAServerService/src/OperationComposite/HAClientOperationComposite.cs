@@ -265,7 +265,7 @@ namespace HAServerService.OperationComposite
             if (haclient != null)
             {
                 // Any mode other than HA_ACTIVE puts the client in the standby slot.
-                if (haclient.ClientMode == HAClientMode.HA_ACTIVE)
+                if (haclient.ClientMode == HAClientMode.ACTIVE)
                 {
                     WorkQueue.Enqueue(new OperationInfo(OPERATION.SEND_ERROR_MESSAGE, haclient, null, requestMessage));
                 }
@@ -281,7 +281,7 @@ namespace HAServerService.OperationComposite
         }
         public void Enable(HAClient haclient, REDIS_MESSAGE requestMessage)
         {
-            if (haclient.ClientMode == HAClientMode.HA_ACTIVE)
+            if (haclient.ClientMode == HAClientMode.ACTIVE)
             {
                 WorkQueue.Enqueue(new OperationInfo(OPERATION.ENABLE, haclient, null, requestMessage));
             }
@@ -295,7 +295,7 @@ namespace HAServerService.OperationComposite
         {
             if (haclient != null)
             {
-                if (haclient.ClientMode == HAClientMode.HA_ACTIVE)
+                if (haclient.ClientMode == HAClientMode.ACTIVE)
                 {
                     WorkQueue.Enqueue(new OperationInfo(OPERATION.DISABLE, haclient, null, requestMessage, failure));
                 }

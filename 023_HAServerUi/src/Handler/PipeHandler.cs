@@ -69,13 +69,13 @@ namespace HAServerUi.Handler
                         log.Debug(string.Format("[PipeHandler] OnServiceMessage : Message from service - {0}", pipeMessage.Type));
                         switch (pipeMessage.Type)
                         {
-                            case PIPE_SERVER_MESSAGE_TYPE.TYPE_NOTIFY_TO_UI_UPDATED_STATUS:
+                            case PIPE_SERVER_MESSAGE_TYPE.SERVICE_NOTIFY_STATUS_UPDATED:
                                 if (pipeMessage.Data != null)
                                 {
                                     pipeListener.OnUpdateServiceStatus((HAServerStatus)pipeMessage.Data);
                                 }
                                 break;
-                            case PIPE_SERVER_MESSAGE_TYPE.TYPE_NOTIFY_TO_UI_UPDATED_CONFIG:
+                            case PIPE_SERVER_MESSAGE_TYPE.SERVICE_NOTIFY_CONFIG_UPDATED:
                                 pipeListener.OnUpdateConfigFile();
                                 break;
                             case PIPE_SERVER_MESSAGE_TYPE.TYPE_UA_RESPONSE_SERVICE:
@@ -84,10 +84,10 @@ namespace HAServerUi.Handler
                                     pipeListener.OnUpdateServiceStatus((HAServerStatus)pipeMessage.Data);
                                 }
                                 break;
-                            case PIPE_SERVER_MESSAGE_TYPE.TYPE_UA_CLIENT_UPDATED:
+                            case PIPE_SERVER_MESSAGE_TYPE.SERVICE_NOTIFY_CLIENT_UPDATED:
                                 pipeListener.OnUpdateClinetStatus();
                                 break;
-                            case PIPE_SERVER_MESSAGE_TYPE.TYPE_UA_LICENSE_MODE_CHANGED:
+                            case PIPE_SERVER_MESSAGE_TYPE.SERVICE_NOTIFY_LICENSE_CHANGED:
                                 if (pipeMessage.Data != null)
                                 {
                                     pipeListener.OnChangeLicense((bool)pipeMessage.Data);
@@ -168,22 +168,22 @@ namespace HAServerUi.Handler
 
         public void RequestServiceStatus()
         {
-            SendToService(PIPE_SERVER_MESSAGE_TYPE.TYPE_UA_REQUEST_SERVICE);
+            SendToService(PIPE_SERVER_MESSAGE_TYPE.UI_REQUEST_SERVICE_STATUS);
         }
 
         public void NotifyConfigUpdated()
         {
-            SendToService(PIPE_SERVER_MESSAGE_TYPE.TYPE_NOTIFY_TO_SERVICE_CONFIG_UPDATED);
+            SendToService(PIPE_SERVER_MESSAGE_TYPE.UI_NOTIFY_CONFIG_UPDATED);
         }
 
         public void RequestHAServerDisable()
         {
-            SendToService(PIPE_SERVER_MESSAGE_TYPE.TYPE_UA_REQUEST_DISABLE_HA_DELAY);
+            SendToService(PIPE_SERVER_MESSAGE_TYPE.UI_REQUEST_HA_SERVER_DISABLE);
         }
 
         public void RequestHAServerEnable()
         {
-            SendToService(PIPE_SERVER_MESSAGE_TYPE.TYPE_UA_REQUEST_ENABLE_HA);
+            SendToService(PIPE_SERVER_MESSAGE_TYPE.UI_REQUEST_HA_SERVER_ENABLE);
         }
 
         public static void RequestTrayIconPopup()
