@@ -90,9 +90,17 @@ namespace PipeLibrary
 
         private void ServiceReceive(object data)
         {
-            PipeAccessRule rule = new PipeAccessRule("Users", PipeAccessRights.ReadWrite, System.Security.AccessControl.AccessControlType.Allow);
-            PipeSecurity pipesecurity = new PipeSecurity();
-            pipesecurity.AddAccessRule(rule);
+            PipeSecurity pipesecurity = null;
+            try
+            {
+                PipeAccessRule rule = new PipeAccessRule("Users", PipeAccessRights.ReadWrite, System.Security.AccessControl.AccessControlType.Allow);
+                pipesecurity = new PipeSecurity();
+                pipesecurity.AddAccessRule(rule);
+            }
+            catch (Exception)
+            {
+                pipesecurity = null; // no "Users" account nor pipe ACLs (Mono): the pipe keeps its default access
+            }
 
             while (IsRun)
             {

@@ -804,7 +804,7 @@ namespace HAServerService.Controller
                 bool reconnected = false;
                 while (true)
                 {
-                    serviceChk = Process.GetProcessesByName("redis-server");
+                    serviceChk = this.serviceHandler.GetRunningRedisServer();
                     Thread.Sleep(1000);
                     timer++;
                     log.Info(String.Format("[ServerServiceController] EnableState : Redis Start......waiting.... {0}", timer));

@@ -47,6 +47,7 @@ namespace HAServerService.Handler
 
             // LIcense Check
             this.LicenseAurhorizeThread = new Thread(this.LicenseThreadProc);
+            this.LicenseAurhorizeThread.IsBackground = true; // the poll never ends: it must not keep the stopped service's process alive
             this.LicenseAurhorizeThread.Start();
 
             // Event Send

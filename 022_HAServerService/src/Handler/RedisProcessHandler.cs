@@ -48,7 +48,7 @@ namespace HAServerService.Handler
                 startInfo.FileName = HAEnvironment.SERVER_REDIS_EXECUTION_PATH;
                 // The path is quoted so spaces survive, and backslashes are doubled because
                 // redis-server reads the argument as an escaped string.
-                startInfo.Arguments = "\"" + HAEnvironment.SERVER_REDIS_CONFIGURATION_PATH.Replace(@"\", @"\\") + "\"";
+                startInfo.Arguments = "\"" + HAEnvironment.SERVER_REDIS_CONFIGURATION_PATH.Replace(@"\", Path.DirectorySeparatorChar == '\\' ? @"\\" : "/") + "\"";
                 // Output is redirected but never read; if the child fills the pipe buffer it may
                 // block.
                 startInfo.RedirectStandardOutput = true;
@@ -92,6 +92,18 @@ namespace HAServerService.Handler
             {
                 log.Error("[RedisProcessHandler] Redis Start : Already Redis-Server Started");
             }
+        }
+
+        /// <summary>
+        /// The redis-server this handler started while it runs, else those found by name (under
+        /// Mono on Debian the process is named after the binary redis-check-rdb, so by name finds
+        /// none).
+        /// </summary>
+        public Process[] GetRunningRedisServer()
+        {
+            if (this.redisProcess != null && !this.redisProcess.HasExited)
+                return new Process[] { this.redisProcess };
+            return Process.GetProcessesByName("redis-server");
         }
 
         private void redisProcess_Exited(object sender, EventArgs e)
@@ -180,13 +192,16 @@ namespace HAServerService.Handler
         {
             string logpath      = HAEnvironment.SERVER_REDIS_LOG_PATH.Replace(@"\", @"\\");
             string localpath    = HAEnvironment.SERVER_REDIS_CONFIGURATION_PATH;
+            // A password that does not decrypt (null) gets no requirepass line: redis-server
+            // refuses "requirepass" without a value.
+            string password     = AES256Cipher.Decrypt(HAEnvironment.REDIS_PASSWORD, HAEnvironment.AES256_CIPHER_KEY);
 
-            // Writes the Redis password in plain text into the config file; the file holds exactly
+            // Writes the Redis password in plain text into the config file; the file holds three or
             // four directives, with no trailing newline.
             File.WriteAllText(localpath, "port " + port + Environment.NewLine
             + "loglevel warning " + Environment.NewLine
             + "logfile stdout" + Environment.NewLine
-            + "requirepass " + AES256Cipher.Decrypt(HAEnvironment.REDIS_PASSWORD, HAEnvironment.AES256_CIPHER_KEY));
+            + (password == null ? "" : "requirepass " + password));
 
             // This log line shows a debug level and a log path that were not written to the file;
             // the file itself uses loglevel warning and stdout.

@@ -626,7 +626,7 @@ namespace HAUtility.Configuration
         /// With validation false, the result reports only read errors. With true, invalid data
         /// still replaces the current values, but ERROR_0028 is returned.
         /// </summary>
-        public ERROR_CODE LoadConfiguration(bool validation = true)
+        public ERROR_CODE LoadConfiguration(bool validation = false)
         {
             ServerConfigurations serializedData = null;
             FileStream fileStream = null;
