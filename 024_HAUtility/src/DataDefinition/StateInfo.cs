@@ -6,6 +6,6 @@ namespace HAUtility.DataDefinition
     public class StateInfo
     {
         public state thisState = state.IDLE;
-        public enum state { NONE, IDLE, RUNNING };
+        public enum state { NONE, IDLE, RUNNING, STOP, NOT_DEFINED, BUSY };
     }
 }
