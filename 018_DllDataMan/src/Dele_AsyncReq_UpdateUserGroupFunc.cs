@@ -1,5 +1,4 @@
 using CommonLib;
-using CommonMessage.DataManageMessage;
 
 namespace DllDataMan
 {

@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
-using CMS.SVRS.COD;
-using COD;
 using System.Runtime.InteropServices;
-using WrapperClientLib;
 
 namespace DllDataMan
 {

@@ -8,13 +8,9 @@ namespace DllDataMan
     using LogLib;
     using CommonLib;
     using CommonLib.Control;
-    using CommonLib.Control.Event;
-    using CommonLib.Thread;
     using CommonLib.Channels;
-    using XmlLib;
     using MQClient;
     using Newtonsoft.Json;
-    using CommonLib.Control.Device;
 
     /// <summary>
     /// Bridges the broker client and DataMan. Broker callbacks only queue messages. One worker
@@ -173,7 +169,6 @@ namespace DllDataMan
         private Thread m_SendEventThread;
         private bool m_bThread;
 
-        private XMLSerializeManager m_XmlSerialize;
 
         private ActiveMQMessageClient m_MQClient;
         /// <summary>

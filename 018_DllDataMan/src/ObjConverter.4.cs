@@ -5,17 +5,14 @@ using CommonLib.Channels;
 using WebServiceStubDll;
 using CommonLib;
 using CommonLib.Control;
-using CommonLib.Comm;
-using XmlLib.Setup;
 using MQClient;
-using CommonLib.Control.Event;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 using System.Globalization;
 namespace DllDataMan
 {
-    public class ObjConverter
+    public partial class ObjConverter
     {
         public static LogMessageStubModel ConvertConfirmLogMessage(Log logInfo)
         {

@@ -6,7 +6,6 @@ using CommonLib.Channels;
 using CommonLib.Channels.Entities;
 using CommonLib.Control;
 using LogLib;
-using CommonLib.Interface.Management;
 using System.Collections;
 using MQClient;
 using WebServiceStubDll;
@@ -16,7 +15,7 @@ namespace DllDataMan
     /// Maps between the management server's web-service stub models and the client's configuration
     /// objects; every method is static and builds a new result object.
     /// </summary>
-    public class ObjConverter
+    public partial class ObjConverter
     {
         /// <summary>
         /// Each key entry becomes one type entry, with the licence ID as Value and the product name

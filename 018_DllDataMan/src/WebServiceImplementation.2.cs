@@ -4,9 +4,9 @@ using System.Text;
 using CommonLib;
 using WebServiceStubDll;
 using CommonLib.Control;
+using static CommonLib.Control.PtzCtrl;
 using CommonLib.Channels;
 using CommonLib.Channels.Entities;
-using CommonLib.Control.PtzCtrl;
 using LogLib;
 using Newtonsoft.Json;
 
@@ -89,7 +89,7 @@ namespace DllDataMan
                 
                 HTTP_STATUS_CODE HttpStatus = m_WebServiceStub.POST_SESSION(false, strID, strPwd, strIp, nService_type, CommUtil.GetVersion(), ref nLogInFailCnt, ref LockTime, ref strStatus);
 
-                if (HttpStatus == HTTP_STATUS_CODE.OK)
+                if (HttpStatus == HTTP_STATUS_CODE.HTTP_OK)
                 {
                     nResult = 0;
                 }
@@ -171,7 +171,7 @@ namespace DllDataMan
 
             HTTP_STATUS_CODE HttpStatus = m_WebServiceStub.DELETE(strMKXP, true);
 
-            if (HttpStatus == HTTP_STATUS_CODE.OK)
+            if (HttpStatus == HTTP_STATUS_CODE.HTTP_OK)
             {
                 return (int)CM_ERROR.DEF_MSG_SUCCESS;
             }
@@ -336,7 +336,7 @@ namespace DllDataMan
                 lstReturn.Add(usergroupData);
             }
           
-            if (HttpStatus == HTTP_STATUS_CODE.OK)
+            if (HttpStatus == HTTP_STATUS_CODE.HTTP_OK)
             {
                 return lstReturn;
             }
@@ -358,7 +358,7 @@ namespace DllDataMan
                 lstReturn.Add(userdata);
             }
 
-            if (HttpStatus == HTTP_STATUS_CODE.OK)
+            if (HttpStatus == HTTP_STATUS_CODE.HTTP_OK)
             {
                 return lstReturn;
             }
@@ -433,7 +433,7 @@ namespace DllDataMan
             EventActionListStubModel eventActList = new EventActionListStubModel();
             HTTP_STATUS_CODE HttpStatus = m_WebServiceStub.GET_EVENTACTION_TABLE(ref eventActList);
 
-            if (HttpStatus == HTTP_STATUS_CODE.OK)
+            if (HttpStatus == HTTP_STATUS_CODE.HTTP_OK)
             {
                 List<EventActionTable> eventActTable = ObjConverter.ConvertEventActionTable(eventActList);
                 lstReturn.AddRange(eventActTable);
@@ -452,7 +452,7 @@ namespace DllDataMan
             EventActionListStubModel eventActList = new EventActionListStubModel();
             HTTP_STATUS_CODE HttpStatus = m_WebServiceStub.GET_EVENTACTION(guid, ref eventActList);
 
-            if (HttpStatus == HTTP_STATUS_CODE.OK)
+            if (HttpStatus == HTTP_STATUS_CODE.HTTP_OK)
             {
                 List<EventActionTable> eventActTable = ObjConverter.ConvertEventActionTable(eventActList);
                 lstReturn.AddRange(eventActTable);
@@ -487,7 +487,7 @@ namespace DllDataMan
             mgmtServer.NetInfo.m_strDdnsID = DdnsID ;
             mgmtServer.NetInfo.m_bUseDdns = UseDdnsMode;
             
-            if (HttpStatus == HTTP_STATUS_CODE.OK)
+            if (HttpStatus == HTTP_STATUS_CODE.HTTP_OK)
             {
                 return 0;
 
@@ -502,7 +502,7 @@ namespace DllDataMan
         {
             HTTP_STATUS_CODE HttpStatus = m_WebServiceStub.GET_ENTITIY(EntityUID, ref entityModel);
 
-            if (HttpStatus == HTTP_STATUS_CODE.OK)
+            if (HttpStatus == HTTP_STATUS_CODE.HTTP_OK)
             {
                 return 0;
             }
@@ -562,7 +562,7 @@ namespace DllDataMan
             HTTP_STATUS_CODE HttpStatus = m_WebServiceStub.GET_COMPONENT(nUID, ref recorderModel);
 
             
-            if (HttpStatus != HTTP_STATUS_CODE.OK || recorderModel == null)
+            if (HttpStatus != HTTP_STATUS_CODE.HTTP_OK || recorderModel == null)
             {
                 return lstRetrun;
             }
@@ -582,7 +582,7 @@ namespace DllDataMan
             List<ChannelStubModel> channelListModel = new List<ChannelStubModel>();
             HTTP_STATUS_CODE HttpStatus2 = m_WebServiceStub.GET_CHANNELV2_LIST(((BaseObj)com).Uuid.ToString(), ref channelListModel);
 
-            if (HttpStatus2 == HTTP_STATUS_CODE.OK)
+            if (HttpStatus2 == HTTP_STATUS_CODE.HTTP_OK)
             {
                 // Channel types other than the four handled here are dropped silently.
                 foreach (ChannelStubModel channel in channelListModel)
@@ -639,7 +639,7 @@ namespace DllDataMan
             PresetListStubModel presetModel = new PresetListStubModel();
             HTTP_STATUS_CODE HttpStatus = m_WebServiceStub.GET_CAMERA_PRESET(parentGuid, guid, ref presetModel);
             
-            if (HttpStatus == HTTP_STATUS_CODE.OK)
+            if (HttpStatus == HTTP_STATUS_CODE.HTTP_OK)
             {
                 lstRetrun = ObjConverter.ConvertCameraPreset(presetModel);
             }

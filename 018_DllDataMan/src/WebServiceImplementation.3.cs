@@ -1,9 +1,7 @@
 using CommonLib;
 using CommonLib.Channels;
 using CommonLib.Control;
-using CommonMessage;
 using CommonMessageForms;
-using DllMessage;
 using LogLib;
 using MQClient;
 using Newtonsoft.Json;
@@ -16,7 +14,6 @@ using System.Runtime.InteropServices;
 using System.Text;
 using System.Windows.Forms;
 using WebServiceStubDll;
-using XmlLib;
 
 namespace DllDataMan
 {
@@ -202,7 +199,7 @@ namespace DllDataMan
             // a failure from a server with no recipients.
             HTTP_STATUS_CODE nRet = m_WebServiceStub.GET_EMAIL(ref listStubModel);
 
-            if (nRet == HTTP_STATUS_CODE.OK)
+            if (nRet == HTTP_STATUS_CODE.HTTP_OK)
             {
                 foreach (EmailStubModel stubModel in listStubModel.EMAIL)
                 {
@@ -260,7 +257,7 @@ namespace DllDataMan
 
             RegisterResListStubModel registerRes = new RegisterResListStubModel();
             HTTP_STATUS_CODE nRet = m_WebServiceStub.POST_USERGROUP(userGroup, ref registerRes);
-            if (nRet == HTTP_STATUS_CODE.OK)
+            if (nRet == HTTP_STATUS_CODE.HTTP_OK)
             {
                 // Exactly one item was posted, so the first returned UID is the new group's id; an
                 // OK response with no UID would throw here.
@@ -280,7 +277,7 @@ namespace DllDataMan
 
             RegisterResListStubModel registerRes = new RegisterResListStubModel();
             HTTP_STATUS_CODE nRet = m_WebServiceStub.POST_USER(userList, ref registerRes);
-            if (nRet == HTTP_STATUS_CODE.OK)
+            if (nRet == HTTP_STATUS_CODE.HTTP_OK)
             {
                 // One user was posted, so UID[0] is its new id.
                 nUID = new Guid(registerRes.UID[0]);
@@ -295,7 +292,7 @@ namespace DllDataMan
             FavoriteListStubModel favorite = ObjConverter.ConvertFavorite((Favorite)Obj);
             RegisterResListStubModel registerRes = new RegisterResListStubModel();
             HTTP_STATUS_CODE nRet = m_WebServiceStub.POST_FAVORITE(Obj.ParentUuid, favorite, ref registerRes);
-            if (nRet == HTTP_STATUS_CODE.OK)
+            if (nRet == HTTP_STATUS_CODE.HTTP_OK)
             {
                 // The favorite is posted under its owning user (ParentUuid), and UID[0] is the new
                 // favorite's id.
@@ -316,7 +313,7 @@ namespace DllDataMan
 
             RegisterResStubModel register = new RegisterResStubModel();
             int nRet = (int)m_WebServiceStub.POST_COMPONENT(componentStubModel, ref register);
-            if (nRet != (int)HTTP_STATUS_CODE.OK)
+            if (nRet != (int)HTTP_STATUS_CODE.HTTP_OK)
             {
                 nRet = (int)ExceptionCode.EX_FAIL;
             }
@@ -364,7 +361,7 @@ namespace DllDataMan
             // Channels are posted under their parent component, so ParentUuid must be the
             // recorder's id.
             HTTP_STATUS_CODE nRet = m_WebServiceStub.POST_CHANNELV2_LIST(unit.ParentUuid.ToString(), listChannelStub, ref register);
-            if (nRet == HTTP_STATUS_CODE.OK)
+            if (nRet == HTTP_STATUS_CODE.HTTP_OK)
             {
                 // The unit is cast to BaseUnit to store the external id, so it must derive from
                 // BaseUnit or this throws.
@@ -400,7 +397,7 @@ namespace DllDataMan
             LayoutListStubModel layoutList = ObjConverter.convert((Layout)Obj);
             RegisterResListStubModel regiseterRes = new RegisterResListStubModel();
             HTTP_STATUS_CODE nRet = m_WebServiceStub.POST_LAYOUT(layoutList, ref regiseterRes);
-            if (nRet == HTTP_STATUS_CODE.OK)
+            if (nRet == HTTP_STATUS_CODE.HTTP_OK)
             {
                 // UID[0] is the id of the single layout that was posted.
                 nUID = new Guid(regiseterRes.UID[0]);
@@ -421,7 +418,7 @@ namespace DllDataMan
                 RegisterResListStubModel registerResList = new RegisterResListStubModel();
 
                 HTTP_STATUS_CODE nRet = m_WebServiceStub.POST_EMAIL(emailListStub, ref registerResList);
-                if (nRet == HTTP_STATUS_CODE.OK)
+                if (nRet == HTTP_STATUS_CODE.HTTP_OK)
                 {
                     // One recipient was posted, so UID[0] is its id.
                     nUID = new Guid(registerResList.UID[0]);
@@ -442,7 +439,7 @@ namespace DllDataMan
 
             RegisterResListStubModel registerRes = new RegisterResListStubModel();
             HTTP_STATUS_CODE nRet = m_WebServiceStub.POST_SITE(siteStub, ref registerRes);
-            if (nRet == HTTP_STATUS_CODE.OK)
+            if (nRet == HTTP_STATUS_CODE.HTTP_OK)
             {
                 // One site was posted, so UID[0] is its id.
                 nUID = new Guid(registerRes.UID[0]);
@@ -522,7 +519,7 @@ namespace DllDataMan
             RegisterResListStubModel regiseterRes = new RegisterResListStubModel();
 
             HTTP_STATUS_CODE nRet = m_WebServiceStub.POST_EVENTACTION_TABLE(eventActionList, ref regiseterRes);
-            if (nRet == HTTP_STATUS_CODE.OK)
+            if (nRet == HTTP_STATUS_CODE.HTTP_OK)
             {
                 // UID[0] is the id of the single event table that was posted.
                 nUID = new Guid(regiseterRes.UID[0]);
@@ -558,7 +555,7 @@ namespace DllDataMan
 
             HTTP_STATUS_CODE nRet = m_WebServiceStub.PUT_USERGROUP(stubList);
 
-            if (nRet == HTTP_STATUS_CODE.OK)
+            if (nRet == HTTP_STATUS_CODE.HTTP_OK)
             {
                 return (int)ExceptionCode.EX_SUCCESS;
             }
@@ -572,7 +569,7 @@ namespace DllDataMan
            
             // This starts as OK, so an operation other than add or delete sends nothing and
             // reports success.
-            HTTP_STATUS_CODE result = HTTP_STATUS_CODE.OK;
+            HTTP_STATUS_CODE result = HTTP_STATUS_CODE.HTTP_OK;
             if (operation == SiteTableInfo.OPERATION.OPERATION_ADD)
             {
                 result = m_WebServiceStub.PUT_SITE_ASSIGN(siteGuid, guidList);
@@ -582,7 +579,7 @@ namespace DllDataMan
                 result = m_WebServiceStub.DELETE_SITE_ASSIGN(siteGuid, guidList);
             }
 
-            if (result == HTTP_STATUS_CODE.OK)
+            if (result == HTTP_STATUS_CODE.HTTP_OK)
             {
                 nRet = (int)ExceptionCode.EX_SUCCESS;
             }
@@ -602,7 +599,7 @@ namespace DllDataMan
 
             // As with sites, an operation other than add or delete sends nothing and returns
             // EX_SUCCESS.
-            HTTP_STATUS_CODE result = HTTP_STATUS_CODE.OK;
+            HTTP_STATUS_CODE result = HTTP_STATUS_CODE.HTTP_OK;
             if (operation == SiteTableInfo.OPERATION.OPERATION_ADD)
             {
                 result = m_WebServiceStub.PUT_USERGROUP_ASSIGN(userGroupGuid, guidList);
@@ -611,7 +608,7 @@ namespace DllDataMan
             {
                 result = m_WebServiceStub.DELETE_USERGROUP_ASSIGN(userGroupGuid, guidList);
             }
-            if (result == HTTP_STATUS_CODE.OK)
+            if (result == HTTP_STATUS_CODE.HTTP_OK)
             {
                 nRet = (int)ExceptionCode.EX_SUCCESS;
             }
@@ -630,7 +627,7 @@ namespace DllDataMan
 
             // The dictionary is sent as it stands; its entries map layout grids to monitors.
             HTTP_STATUS_CODE result = m_WebServiceStub.PUT_USERGROUP_LAYOUT(userGroupGuid, userGroupMapping);
-            if (result == HTTP_STATUS_CODE.OK)
+            if (result == HTTP_STATUS_CODE.HTTP_OK)
             {
                 nRet = (int)ExceptionCode.EX_SUCCESS;
             }
@@ -647,7 +644,7 @@ namespace DllDataMan
             int nRet = 0;
 
             HTTP_STATUS_CODE result = m_WebServiceStub.DELETE_USERGROUP_LAYOUT(userGroupGuid, layoutList);
-            if (result == HTTP_STATUS_CODE.OK)
+            if (result == HTTP_STATUS_CODE.HTTP_OK)
             {
                 nRet = (int)ExceptionCode.EX_SUCCESS;
             }
@@ -663,7 +660,7 @@ namespace DllDataMan
         {
             UserStubModel stubModel = ObjConverter.convert((User)Obj);
             HTTP_STATUS_CODE nRet = m_WebServiceStub.PUT_USER(stubModel);
-            if (nRet == HTTP_STATUS_CODE.OK)
+            if (nRet == HTTP_STATUS_CODE.HTTP_OK)
             {
                 // When the edited user is the one logged in, the stored credentials are refreshed
                 // so that later signed requests use the new name and password.
@@ -684,7 +681,7 @@ namespace DllDataMan
             // A preset is addressed by camera (Uuid) under its parent device (ParentUuid).
             HTTP_STATUS_CODE nRet = m_WebServiceStub.PUT_CAMERA_PRESET(Obj.ParentUuid, Obj.Uuid, stubModel);
 
-            if (nRet == HTTP_STATUS_CODE.OK)
+            if (nRet == HTTP_STATUS_CODE.HTTP_OK)
             {
                 return (int)ExceptionCode.EX_SUCCESS;
             }
@@ -698,7 +695,7 @@ namespace DllDataMan
             FavoriteListStubModel favoriteList = ObjConverter.ConvertFavorite((Favorite)Obj);
             // The favorite is addressed under its owning user (ParentUuid).
             HTTP_STATUS_CODE nRet = m_WebServiceStub.PUT_FAVORITE(Obj.ParentUuid, Obj.Uuid, favoriteList);
-            if (nRet == HTTP_STATUS_CODE.OK)
+            if (nRet == HTTP_STATUS_CODE.HTTP_OK)
             {
                 return (int)ExceptionCode.EX_SUCCESS;
             }
@@ -756,7 +753,7 @@ namespace DllDataMan
             // The original object, not the copy, is converted for the PUT.
             LayoutListStubModel layoutList = ObjConverter.convert((Layout)Obj);
             HTTP_STATUS_CODE http_nRet = m_WebServiceStub.PUT_LAYOUT(layoutList);
-            if (http_nRet == HTTP_STATUS_CODE.OK)
+            if (http_nRet == HTTP_STATUS_CODE.HTTP_OK)
             {
                 return (int)ExceptionCode.EX_SUCCESS;
             }
@@ -867,7 +864,7 @@ namespace DllDataMan
             emailListStub.EMAIL.Add(stubModel);
 
             HTTP_STATUS_CODE nRet = m_WebServiceStub.PUT_EMAIL(emailListStub);
-            if (nRet == HTTP_STATUS_CODE.OK)
+            if (nRet == HTTP_STATUS_CODE.HTTP_OK)
             {
                 return (int)ExceptionCode.EX_SUCCESS;
             }
@@ -946,7 +943,7 @@ namespace DllDataMan
         {
             SiteStubModel stubModel = ObjConverter.convert((Site)Obj);
             HTTP_STATUS_CODE nRet = m_WebServiceStub.PUT_SITE(stubModel);
-            if (nRet == HTTP_STATUS_CODE.OK)
+            if (nRet == HTTP_STATUS_CODE.HTTP_OK)
             {
                 return (int)ExceptionCode.EX_SUCCESS;
             }

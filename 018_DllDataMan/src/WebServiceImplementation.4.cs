@@ -5,14 +5,11 @@ using CommonLib;
 using LogLib;
 using System.Net;
 using System.Xml;
-using XmlLib;
 using Newtonsoft.Json;
 using CommonLib.Channels;
 using CommonLib.Control;
-using CommonLib.Workflow;
 using WebServiceStubDll;
 using MQClient;
-using WindowsHelper;
 
 namespace DllDataMan
 {

@@ -8,11 +8,8 @@ using WebServiceStubDll;
 
 using CommonLib;
 using CommonLib.Channels;
-using CommonLib.WindowLayout;
-using CommonLib.ChannelLayout;
 
 using Newtonsoft.Json;
-using DllDataMan.JsonTokenData;
 using System.Windows.Forms;
 
 
@@ -213,13 +210,13 @@ namespace DllDataMan
             {
                 ComponentStubModel Component = ObjConverter.convert((CommonLib.Channels.DecoderServer)Obj);
 				HTTP_STATUS_CODE ret = this.m_WebServiceStub.PUT_COMPONENT(Obj.Uuid, Component);
-				if(ret == HTTP_STATUS_CODE.STATUS_CODE_200_OK)
+				if(ret == HTTP_STATUS_CODE.HTTP_OK)
 				{
 					foreach(CommonLib.Channels.DecoderMonitor monitor in ((CommonLib.Channels.DecoderServer)Obj).m_lstDecoderMonitor)
 					{
 						ChannelStubModel Channel = ObjConverter.convert(monitor);
 						ret = this.m_WebServiceStub.PUT_CHANNEL(monitor.ParentUuid, monitor.Uuid, Channel);
-						if(ret != HTTP_STATUS_CODE.STATUS_CODE_200_OK)
+						if(ret != HTTP_STATUS_CODE.HTTP_OK)
 						{
 							return (int)RES_CODE.RES_FAIL;
 						}
@@ -241,7 +238,7 @@ namespace DllDataMan
         {
             ComponentStubModel Component = ObjConverter.convert((CommonLib.Channels.VideoWall)Obj);
 			HTTP_STATUS_CODE ret = this.m_WebServiceStub.PUT_COMPONENT(Obj.Uuid, Component);
-			if(ret == HTTP_STATUS_CODE.STATUS_CODE_200_OK)
+			if(ret == HTTP_STATUS_CODE.HTTP_OK)
 			{
 				return (int)RES_CODE.RES_OK;
 			}
@@ -294,7 +291,7 @@ namespace DllDataMan
                 uint Idle_Timeout_In_Minute = 0;
 
 				HTTP_STATUS_CODE ret = m_WebServiceStub.POST_SESSION(false, tmpSelfUuid.ToString(), strSelfUuid, "0", (int)CN_TYPE.CN_TYPE_DECODER_SERVER, "", ref Timeout_In_Minute, ref Idle_Timeout_In_Minute, ref jsonResult);
-				if (ret == HTTP_STATUS_CODE.STATUS_CODE_200_OK)
+				if (ret == HTTP_STATUS_CODE.HTTP_OK)
 				{
 					string strResult = "";
 					uint nFailedCount = 0;
@@ -329,7 +326,7 @@ namespace DllDataMan
 
 			string url = m_strHttp + m_WebServerURL + ":" + m_nV1Port + "/V1/Session";
 			HTTP_STATUS_CODE ret = m_WebServiceStub.DELETE(url, true);
-			if (ret == HTTP_STATUS_CODE.STATUS_CODE_200_OK)
+			if (ret == HTTP_STATUS_CODE.HTTP_OK)
 			{
 				return (int)RES_CODE.RES_OK;
 			}
@@ -1061,11 +1058,11 @@ namespace DllDataMan
 				if (e.Response != null)
 				{
 					int nStatus = (int)((HttpWebResponse)e.Response).StatusCode;
-					if (nStatus == (int)HTTP_STATUS_CODE.STATUS_CODE_404_NOTFOUND)
+					if (nStatus == (int)HTTP_STATUS_CODE.HTTP_NOT_FOUND)
 					{
 						return (int)RES_CODE.RES_NOT_FOUND;
 					}
-					else if (nStatus == (int)HTTP_STATUS_CODE.STATUS_CODE_400_BADREQUEST)
+					else if (nStatus == (int)HTTP_STATUS_CODE.HTTP_BAD_REQUEST)
 					{
 						return (int)RES_CODE.RES_INVALID_REQ_VALUE;
 					}

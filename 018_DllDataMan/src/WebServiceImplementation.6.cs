@@ -1,13 +1,10 @@
 using System;
 
 using CommonLib;
-using CommonLib.Data.DataClass;
 
 using System.Net;
 using System.IO;
 
-using WebServiceStub.Common;
-using CommonError;
 using LogLib;
 
 

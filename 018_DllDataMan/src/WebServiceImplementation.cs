@@ -924,7 +924,7 @@ namespace DllDataMan
             int result = (int)WEBSERVER_RESULT.OK;
 
             WebServiceStubDll.HTTP_STATUS_CODE http_result = m_WebServiceStub.POST_SESSION(true, strID, strPwd, strIp, nPType, CommUtil.GetVersion(), ref nLogInFailCnt, ref LockTime, ref response);
-            if (http_result == WebServiceStubDll.HTTP_STATUS_CODE.OK)
+            if (http_result == WebServiceStubDll.HTTP_STATUS_CODE.HTTP_OK)
             {
                 result = (int)WEBSERVER_RESULT.OK;
             }

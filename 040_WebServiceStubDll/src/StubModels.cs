@@ -8,7 +8,7 @@ namespace WebServiceStubDll
     // through carry none yet (their readers are in 018).
 
     /// <summary>Fields every SM unit (schedule, record schedule) shares.</summary>
-    public class UnitStubModel
+    public partial class UnitStubModel
     {
         public string UID { get; set; }
         public string ParentUID { get; set; }
@@ -17,26 +17,26 @@ namespace WebServiceStubDll
         public uint Type { get; set; }
     }
 
-    public class SiteUserGroupMappingStubModel
+    public partial class SiteUserGroupMappingStubModel
     {
         public List<UserGroupMappingUIDListStubModel> UserGroupMappingUIDList { get; set; }
     }
 
-    public class UserGroupMappingUIDListStubModel
+    public partial class UserGroupMappingUIDListStubModel
     {
         public string ParentUID { get; set; }
         public string UID { get; set; }
     }
 
     /// <summary>One workflow (event log) message.</summary>
-    public class LogMessageStubModel
+    public partial class LogMessageStubModel
     {
-        public class MetaInfoStubModel
+        public partial class MetaInfoStubModel
         {
             public string ElementID { get; set; }
         }
 
-        public class ParameterStubModel
+        public partial class ParameterStubModel
         {
             public string Key { get; set; }
             public string Value { get; set; }
@@ -62,19 +62,19 @@ namespace WebServiceStubDll
     }
 
     /// <summary>Answer to a registration (component status, POST of a unit): the new unit's ids.</summary>
-    public class RegisterResStubModel
+    public partial class RegisterResStubModel
     {
         public string UID { get; set; }
         public string PID { get; set; }
     }
 
-    public class ComponentStubModel
+    public partial class ComponentStubModel
     {
         /// <summary>The OID the SM gave the component.</summary>
         public string oid { get; set; }
     }
 
-    public class LoginRequestStubModel
+    public partial class LoginRequestStubModel
     {
         public string id { get; set; }
         public string password { get; set; }
@@ -83,24 +83,24 @@ namespace WebServiceStubDll
         public string clientVersion { get; set; }
     }
 
-    public class LoginResponseStubModel
+    public partial class LoginResponseStubModel
     {
         public string SessionId { get; set; }
     }
 
-    public class EvtMsgParam
+    public partial class EvtMsgParam
     {
         public string Key { get; set; }
         public string Value { get; set; }
     }
 
-    public class EventMetaInfo
+    public partial class EventMetaInfo
     {
         public string Message { get; set; }
     }
 
     /// <summary>An event reported to the SM's workflow.</summary>
-    public class EventMessageStubModel
+    public partial class EventMessageStubModel
     {
         public long Operation { get; set; }
         public long Type { get; set; }
@@ -114,19 +114,19 @@ namespace WebServiceStubDll
         public List<EvtMsgParam> Parameter { get; set; } = new List<EvtMsgParam>();
     }
 
-    public class ComponentListStubModel { }
-    public class DDNSStubModel { }
-    public class DeviceStubModel { }
-    public class DeviceListStubModel { }
-    public class ChannelStubModel { }
-    public class ChannelListStubModel { }
-    public class LayoutStubModel { }
-    public class LayoutListStubModel { }
-    public class SequenceStubModel { }
-    public class SequenceListStubModel { }
-    public class SpotStubModel { }
-    public class SpotListStubModel { }
-    public class ProgramStubModel { }
-    public class ProgramListStubModel { }
-    public class DeviceChannelMappingListStubModel { }
+    public partial class ComponentListStubModel { }
+    public partial class DDNSStubModel { }
+    public partial class DeviceStubModel { }
+    public partial class DeviceListStubModel { }
+    public partial class ChannelStubModel { }
+    public partial class ChannelListStubModel { }
+    public partial class LayoutStubModel { }
+    public partial class LayoutListStubModel { }
+    public partial class SequenceStubModel { }
+    public partial class SequenceListStubModel { }
+    public partial class SpotStubModel { }
+    public partial class SpotListStubModel { }
+    public partial class ProgramStubModel { }
+    public partial class ProgramListStubModel { }
+    public partial class DeviceChannelMappingListStubModel { }
 }

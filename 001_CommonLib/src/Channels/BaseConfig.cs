@@ -102,6 +102,19 @@ namespace CommonLib.Channels
         // Servers the user holds permissions of its own on; empty: the group's permissions apply.
         public List<Guid> m_lstServerInfo = new List<Guid>();
 
+        /// <summary>An SM the user logs in to: its address, the account, and what the login returned.</summary>
+        [Serializable]
+        public class ServerInfo
+        {
+            public string m_strServerIp = "";
+            public int m_nServerPort;
+            public string m_strId = "";
+            public string m_strPassword = "";
+            public Guid m_nSMKey;
+            public User m_LogInUser;
+            public UserGroup m_LogInUserGroup;
+        }
+
         public User(Guid uuid, Guid parent_uuid)
             : base(uuid, parent_uuid, CONFIGURATION_TYPE.USER)
         {
