@@ -282,7 +282,11 @@ namespace CommonLib
         GIS_LAYER          = 2,
         MONITOR_SEQUENCE   = 3,
         MONITOR_SPOT       = 4,
-        TILE_SPOT          = 5              
+        TILE_SPOT          = 5,
+        // members the data manager (018) names
+        TILED = 6,
+        SEQUENCE = 7,
+        LIVE = 8,
     };
 
     #endregion

@@ -538,14 +538,21 @@ namespace CommonLib
         TRANSFER = 0x0004,
         RESOLVED = 0x0008,
         CONFIRMED = 0x0010,
-        CLOSE = 0x0020
+        CLOSE = 0x0020,
+        // members the data manager (018) names
+        CONFIRM_STATUS_NONE = NONE,
+        CONFIRM_STATUS_FAIL = 0x0040,
+        CONFIRM_STATUS_NOT_CHECK = 0x0080,
     }
     public enum CONFIRM_TIME_TYPE
     {
         NONE = 0x0,
         OCCUR = 0x0001,        // 이벤트 발생
         OCCUR_DEVICE = 0x0002, // 디바이스 동작 시간
-        CONFIRM = 0x0004       // confirm되는 시간
+        CONFIRM = 0x0004,       // confirm되는 시간
+        // members the data manager (018) names
+        M_RESULT = 0x0008,
+        AddedTime = 0x0010,
     }
 
 
@@ -971,6 +978,9 @@ namespace CommonLib
         VIDEOLOSS = 0x0000000000000002,		//!< 영상신호 끊김
         RECORD = 0x0000000000000004,		//!< 녹화 중
         RELAY_ON = 0x0000000000000008,		//!< 릴레이 On 상태
+        // members the data manager (018) names
+        INSTALL = 0x0000000000000010,
+        ENTITY_ON = 0x0000000000000020,
     }
     public enum ENTROPY_CODING
     {
@@ -1560,7 +1570,14 @@ namespace CommonLib
         LOG_CSV_FILE,
         GOOGLE_MAP,
         SSL_CERTIFICATION,
-        PANORAMA_TEXTURE
+        PANORAMA_TEXTURE,
+        // members the data manager (018) names
+        CHANNEL_OSD_SOUND,
+        CERTIFICATE,
+        COMMON_DATA,
+        COMMON,
+        FILETYPE_MEDIA,
+        EVENT_SOUND,
     }
     public enum FISHEYE_LENS_TYPE : uint
     {

@@ -85,7 +85,7 @@ namespace DllDataMan
 
         public override int StartService()
         {
-            m_nStatus = SERVICE_STATUS.SERVICE_UP;
+            m_nStatus = SERVICE_STATUS.SS_RUNNING;
             return 0;
         }
 
@@ -205,7 +205,7 @@ namespace DllDataMan
             Guid nSMKey = CurrentSMKey;
             m_MQManager.StubDisconnect(nSMKey);
             m_WebServiceManager.LogOutRequest(nSMKey);
-            m_nStatus = SERVICE_STATUS.SERVICE_UP;
+            m_nStatus = SERVICE_STATUS.SS_RUNNING;
             return m_LoginFunc.LogOut();
         }
 
@@ -365,7 +365,7 @@ namespace DllDataMan
         /// <summary>Assignments of channels to parents changed (DBUpdateMsgNew, DBUpdateMsgMapping).</summary>
         public void NotifyAssginUpdate(Guid nSMKey, MQServiceImplementation.AlredorDBUpdateMsg evt)
         {
-            Notify(EVENT_TYPE.UPDATE_OBJECT, SUB_EVENT_TYPE.ASSIGN, evt);
+            Notify(EVENT_TYPE.UPDATE_OBJECT, SUB_EVENT_TYPE.CHANGE, evt);
         }
 
         /// <summary>Assignments of a child federation's devices changed.</summary>
@@ -405,7 +405,7 @@ namespace DllDataMan
 
         public void NotifyMappingUpdate(Guid nSMKey, MappingListUpdateList data, bool bDelete)
         {
-            Notify(EVENT_TYPE.UPDATE_OBJECT, bDelete ? SUB_EVENT_TYPE.DELETE : SUB_EVENT_TYPE.INSERT, data);
+            Notify(EVENT_TYPE.UPDATE_OBJECT, bDelete ? SUB_EVENT_TYPE.EVENT_UNIT_DELETE : SUB_EVENT_TYPE.INSERT, data);
         }
 
         /// <summary>The broker connection came back after a loss.</summary>

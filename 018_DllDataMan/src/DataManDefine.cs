@@ -1,4 +1,5 @@
 using System;
+using CommonLib;
 
 namespace DllDataMan
 {
@@ -71,4 +72,78 @@ namespace DllDataMan
 
     /// <summary>Progress report of a long SM job (import, export, upload): job type, percent, error.</summary>
     public delegate void Dele_WebServCallBack(int nCallFuncType, uint nProgress, int nErrorCode);
+}
+
+namespace DllDataMan
+{
+    /// <summary>The data manager's result codes that LoginFunc compares with the int results of the SM calls.</summary>
+    public static class ERROR_CODE
+    {
+        public const int OK = 0;
+        public const int ERR_SUCCESS = 0;
+        /// <summary>The SM did not answer (connection failed).</summary>
+        public const int MGMT_ERR_FAIL_CONN = 1091;
+        /// <summary>The user closed the login dialog.</summary>
+        public const int MGMT_ERR_CANCEL_APP = 1092;
+    }
+
+    /// <summary>Session check result of the REST calls made without a session.</summary>
+    public enum RESULT_CODE
+    {
+        E_CODE_CALDAVIO_UNAUTHORIZED = WEB_SERVER_ERROR.E_CODE_CALDAVIO_UNAUTHORIZED
+    }
+
+    /// <summary>Results of the SM login and data calls; the login errors are LoginFunc's codes.</summary>
+    public enum CM_ERROR
+    {
+        DEF_MSG_SUCCESS = 0,
+        ERROR_LOG_IN_INVAILD_ID = LoginFunc.LOGIN_ID_ERROR,
+        ERROR_LOG_IN_INVAILD_PW = LoginFunc.LOGIN_PASSWORD_ERROR,
+        DBA_QUERY_FAIRLURE = 5100
+    }
+
+    public enum NVRINFO_ERROR
+    {
+        DBA_QUERY_FAIRLURE = CM_ERROR.DBA_QUERY_FAIRLURE
+    }
+
+    /// <summary>The confirm states a log query asks for, as the SM's status ids.</summary>
+    public static class EVENT_STATUS
+    {
+        public const CONFIRM_STATUS UNCONFIRMED = CONFIRM_STATUS.NEW;
+        public const CONFIRM_STATUS CONFIRMD = CONFIRM_STATUS.CONFIRMED;
+        public const CONFIRM_STATUS VCA = CONFIRM_STATUS.LOG;
+    }
+
+    /// <summary>The long SM job a progress callback (Dele_WebServCallBack) reports on.</summary>
+    public enum INFO_CALLBACK_TYPE
+    {
+        EXPORT_FILE_DOWNLOAD = 1,
+        IMPORT_FILE_UPLOAD = 2
+    }
+
+    /// <summary>The kind of client a login announces to the SM (as SERVICE_TYPE).</summary>
+    public enum ACTIVITY_CLASS
+    {
+        CONSOLE = SERVICE_TYPE.CONSOLE,
+        SCHEDULE = SERVICE_TYPE.SCHEDULE,
+        CONFIG_MAN = SERVICE_TYPE.CONFIG_MAN,
+        ONETIME_SCHEDULE_BACKUP = SERVICE_TYPE.ONETIME_SCHEDULE_BACKUP,
+        CLIENT_SDK = SERVICE_TYPE.CLIENT_SDK
+    }
+
+    /// <summary>Entity type of a channel's entity (EntityStubModel.type).</summary>
+    public enum MQ_ENTITY_TYPE
+    {
+        MQ_ENTITYTYPE_LIVEVIDEO = 1,
+        MQ_ENTITYTYPE_PLAYBACKVIDEO = 2,
+        MQ_ENTITYTYPE_TALK = 3
+    }
+
+    /// <summary>Source type of a log the SM's transaction events name.</summary>
+    public enum LOG_SOURCE_TYPE
+    {
+        TYPE_SYSTEM = 1,
+        TYPE_SENSOR_MODULE = 2
+    }
 }

@@ -1337,7 +1337,7 @@ namespace DllDataMan
                     m_bSaveID = logInDlg.SaveID;
                     m_bAutoLogin = logInDlg.AutoLogin;
 
-                    return CommonLib.ERROR_CODE.MGMT_ERR_CANCEL_APP;
+                    return ERROR_CODE.MGMT_ERR_CANCEL_APP;
                 }
             }
 

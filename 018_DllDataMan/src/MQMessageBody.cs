@@ -9,7 +9,7 @@ namespace DllDataMan
     /// <summary>A list of unit ids.</summary>
     public class UIDList
     {
-        public uint[] UID { get; set; }
+        public string[] UID { get; set; }
     }
 
     /// <summary>A list of unit ids split into the units of this SM (Original) and of federated ones (External).</summary>
@@ -46,7 +46,7 @@ namespace DllDataMan
     {
         public int Type { get; set; }
         public int CRUDOperation { get; set; }
-        public int FromWhere { get; set; }
+        public string FromWhere { get; set; }
         public UIDList ChannelUIDList { get; set; }
         public UIDList ParentUIDList { get; set; }
     }
@@ -56,7 +56,7 @@ namespace DllDataMan
     {
         public int Type { get; set; }
         public int CRUDOperation { get; set; }
-        public int FromWhere { get; set; }
+        public string FromWhere { get; set; }
         public UIDMappingList ChannelList { get; set; }
         public UIDMappingList ParentList { get; set; }
     }

@@ -6,6 +6,7 @@ namespace DllDataMan
     using System.Threading;
     using System.Runtime.InteropServices;
     using LogLib;
+    using LOG_TYPE = CommonLib.LOG_TYPE;
     using CommonLib;
     using CommonLib.Control;
     using CommonLib.Channels;
@@ -807,7 +808,7 @@ namespace DllDataMan
                     MQ_Event evt = JsonConvert.DeserializeObject<MQ_Event>(str);
                     CommonLib.Control.Log log = new CommonLib.Control.Log();
                     {
-                        log.m_nLogID = evt.id;
+                        long.TryParse(evt.id, out log.m_nLogID);
                         log.m_nType = (LOG_TYPE)(uint)evt.type;
                         log.Uuid = new Guid(evt.sourceID);
                         log.m_DeviceUuid = new Guid(evt.sourcePID);

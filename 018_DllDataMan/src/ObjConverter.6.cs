@@ -6,6 +6,7 @@ using CommonLib.Channels;
 using CommonLib.Channels.Entities;
 using CommonLib.Control;
 using LogLib;
+using LOG_TYPE = CommonLib.LOG_TYPE;
 using System.Collections;
 using MQClient;
 using WebServiceStubDll;

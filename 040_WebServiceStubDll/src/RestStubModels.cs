@@ -10,36 +10,36 @@ namespace WebServiceStubDll
         {
             public string TargetUID { get; set; }
             public string WorkflowUID { get; set; }
-            public string bAlarmOutEnable { get; set; }
+            public int bAlarmOutEnable { get; set; }
         }
 
         public partial class CameraActionStubModel
         {
-            public string PTZGroup { get; set; }
-            public string PTZSwing { get; set; }
-            public string PTZTouring { get; set; }
-            public string ShowThumbnail { get; set; }
+            public int PTZGroup { get; set; }
+            public int PTZSwing { get; set; }
+            public int PTZTouring { get; set; }
+            public int ShowThumbnail { get; set; }
             public string TargetUID { get; set; }
-            public string UseTalk { get; set; }
+            public int UseTalk { get; set; }
             public string WorkflowUID { get; set; }
             public int bInstantViewer { get; set; }
-            public string bInstantViewerRecord { get; set; }
-            public string bRecordingStop { get; set; }
-            public uint eventRecordTimeSec { get; set; }
-            public string nPresetIndex { get; set; }
+            public int bInstantViewerRecord { get; set; }
+            public int bRecordingStop { get; set; }
+            public int eventRecordTimeSec { get; set; }
+            public int nPresetIndex { get; set; }
         }
 
         public partial class ConsoleActionStubModel
         {
             public string WorkflowUID { get; set; }
-            public string bPopUp { get; set; }
-            public string bSound { get; set; }
+            public int bPopUp { get; set; }
+            public int bSound { get; set; }
         }
 
         public partial class SystemManagerActionStubModel
         {
             public string WorkflowUID { get; set; }
-            public string bEmail { get; set; }
+            public int bEmail { get; set; }
         }
 
         public List<AlarmOutActionStubModel> AlarmOutAction { get; set; }
@@ -79,7 +79,7 @@ namespace WebServiceStubDll
     {
         public List<EntityStubModel> EntityList { get; set; }
         public long capability { get; set; }
-        public long createTime { get; set; }
+        public string createTime { get; set; }
         public string description { get; set; }
         public bool disable { get; set; }
         public bool extension { get; set; }
@@ -152,7 +152,7 @@ namespace WebServiceStubDll
         {
             public string Address { get; set; }
             public string EmailUID { get; set; }
-            public string IsCC { get; set; }
+            public int IsCC { get; set; }
             public string UserUID { get; set; }
         }
 
@@ -167,7 +167,7 @@ namespace WebServiceStubDll
         public string Subject { get; set; }
         public string UID { get; set; }
         public int UseAuthentication { get; set; }
-        public string UseSSL { get; set; }
+        public int UseSSL { get; set; }
     }
 
     public partial class EntityStubModel
@@ -233,14 +233,14 @@ namespace WebServiceStubDll
         public string extkey { get; set; }
         public long filter { get; set; }
         public string name { get; set; }
-        public string type { get; set; }
+        public long type { get; set; }
         public uint value { get; set; }
     }
 
     public partial class FavoriteChannelStubModel
     {
         public string CamUID { get; set; }
-        public string Channel { get; set; }
+        public int Channel { get; set; }
     }
 
     public partial class FavoriteListStubModel
@@ -301,9 +301,9 @@ namespace WebServiceStubDll
             public int jobid { get; set; }
             public string jobname { get; set; }
             public bool lastsyncstatus { get; set; }
-            public string lastsynctime { get; set; }
+            public long lastsynctime { get; set; }
             public string siteuid { get; set; }
-            public string status { get; set; }
+            public int status { get; set; }
             public int timeinterval { get; set; }
         }
 
@@ -366,7 +366,7 @@ namespace WebServiceStubDll
 
     public partial class LayoutStubModel
     {
-        public string ScreenMode { get; set; }
+        public int ScreenMode { get; set; }
         public string UID { get; set; }
     }
 
@@ -386,7 +386,7 @@ namespace WebServiceStubDll
 
     public partial class ManagementServerDdnsStubModel
     {
-        public string Active { get; set; }
+        public int Active { get; set; }
         public string DdnsId { get; set; }
         public long Status { get; set; }
     }
@@ -396,7 +396,7 @@ namespace WebServiceStubDll
         public string Description { get; set; }
         public long EventDiscardDuration { get; set; }
         public string GoogleLicenseKey { get; set; }
-        public string KeepDeviceEvent { get; set; }
+        public int KeepDeviceEvent { get; set; }
         public long LockMaintainTime { get; set; }
         public long LogExpireDay { get; set; }
         public string Name { get; set; }
@@ -430,10 +430,10 @@ namespace WebServiceStubDll
     public partial class MetaInfoStubModel
     {
         public string color { get; set; }
-        public string display { get; set; }
+        public long display { get; set; }
         public long priority { get; set; }
         public long unit_type { get; set; }
-        public string used_event_action { get; set; }
+        public long used_event_action { get; set; }
     }
 
     public partial class NetworkInfoStubModel
@@ -459,9 +459,9 @@ namespace WebServiceStubDll
     public partial class NtpSettingStubModel
     {
         public string lastSyncTime { get; set; }
-        public string ntpEnabled { get; set; }
+        public bool ntpEnabled { get; set; }
         public string ntpHostName { get; set; }
-        public string ntpServerEnabled { get; set; }
+        public bool ntpServerEnabled { get; set; }
         public int ntpSyncInterval { get; set; }
     }
 
@@ -530,7 +530,7 @@ namespace WebServiceStubDll
 
     public partial class RegisterResListStubModel
     {
-        public string UID { get; set; }
+        public List<string> UID { get; set; }
     }
 
     public partial class RegisterResStubModel
@@ -575,7 +575,7 @@ namespace WebServiceStubDll
         public string ParentUID { get; set; }
         public long Type { get; set; }
         public string UID { get; set; }
-        public long createTime { get; set; }
+        public string createTime { get; set; }
         public string systemuid { get; set; }
         public bool top { get; set; }
         public string uuid { get; set; }
@@ -775,7 +775,7 @@ namespace WebServiceStubDll
         public int TalkIndex { get; set; }
         public int Type { get; set; }
         public string WorkflowUID { get; set; }
-        public string bEnable { get; set; }
+        public int bEnable { get; set; }
     }
 
 }

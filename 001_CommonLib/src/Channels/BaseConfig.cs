@@ -82,12 +82,23 @@ namespace CommonLib.Channels
             : base(uuid, parent_uuid, CONFIGURATION_TYPE.LAYOUT)
         {
         }
+
+        public Layout Copy()
+        {
+            return (Layout)MemberwiseClone();
+        }
     }
 
     [Serializable]
     public class UserGroup : BaseConfig
     {
         public USER_CAP m_nPermission;
+        public USER_GROUP_TYPE m_userGroupType;
+
+        public UserGroup Copy()
+        {
+            return (UserGroup)MemberwiseClone();
+        }
 
         public UserGroup(Guid uuid, Guid parent_uuid)
             : base(uuid, parent_uuid, CONFIGURATION_TYPE.USER_GROUP)
@@ -101,6 +112,20 @@ namespace CommonLib.Channels
         public USER_CAP m_nPermission;
         // Servers the user holds permissions of its own on; empty: the group's permissions apply.
         public List<Guid> m_lstServerInfo = new List<Guid>();
+        public USER_TYPE m_userType;
+        public string m_strUserName = "";
+        public string m_strPassword = "";
+        public bool m_bEncryption;
+        public string m_strPhone = "";
+        public string m_strEmail = "";
+        public string m_strAddress = "";
+        /// <summary>The key of the SM the user logged in to.</summary>
+        public Guid m_nLogInSMKey;
+
+        public User Copy()
+        {
+            return (User)MemberwiseClone();
+        }
 
         /// <summary>An SM the user logs in to: its address, the account, and what the login returned.</summary>
         [Serializable]
@@ -128,6 +153,10 @@ namespace CommonLib.Channels
     public class Site : BaseConfig
     {
         public List<Guid> m_lstOrdering = new List<Guid>();
+        public CHANNEL_TYPE ChannelType { get; set; }
+        public long CreateTime { get; set; }
+        public bool IsTopSite { get; set; }
+        public Guid SystemGuid { get; set; }
 
         public Site(Guid uuid, Guid parent_uuid)
             : base(uuid, parent_uuid, CONFIGURATION_TYPE.SYSTEM_INFO)
@@ -138,6 +167,10 @@ namespace CommonLib.Channels
     [Serializable]
     public class ClientConfig : BaseConfig
     {
+        public bool m_bKeepDeviceEvent;
+        public bool m_bLoginLock;
+        public uint m_nLogInLockTime;
+
         public ClientConfig(Guid uuid, Guid parent_uuid)
             : base(uuid, parent_uuid, CONFIGURATION_TYPE.CLIENT)
         {
@@ -147,6 +180,15 @@ namespace CommonLib.Channels
     [Serializable]
     public class Favorite : BaseConfig
     {
+        /// <summary>Cameras of the favorite's tiles, by tile (0-based).</summary>
+        public Guid[] m_lstCamGUID = new Guid[64];
+        public LAYOUT_PATTERN m_nPattern;
+
+        public Favorite()
+            : this(Guid.Empty, Guid.Empty)
+        {
+        }
+
         public Favorite(Guid uuid, Guid parent_uuid)
             : base(uuid, parent_uuid, CONFIGURATION_TYPE.FAVORITE)
         {
@@ -156,6 +198,68 @@ namespace CommonLib.Channels
     [Serializable]
     public class EventActionTable : BaseConfig
     {
+        /// <summary>An event of the rule: the unit it comes from and its log type.</summary>
+        [Serializable]
+        public class BaseEvent
+        {
+            public Guid m_Uuid;
+            public LOG_TYPE m_nUnitType;
+        }
+
+        /// <summary>An action of the rule on a unit; m_nUnitType tells the kind (6000 alarm out, 4000 camera).</summary>
+        [Serializable]
+        public class BaseAction
+        {
+            public Guid m_Uuid;
+            public LOG_TYPE m_nUnitType;
+        }
+
+        [Serializable]
+        public class RelayAction : BaseAction
+        {
+            public bool m_bUse;
+        }
+
+        [Serializable]
+        public class CameraAction : BaseAction
+        {
+            public bool m_bBroadcast;
+            public bool m_bPreset;
+            public int m_nPresetIndex;
+            public uint m_bInstantViewer;
+            public bool m_bVideoExport;
+            public bool m_bShowThumbnail;
+            public bool m_bTour;
+            public int m_nTourIndex;
+            public bool m_bSwing;
+            public int m_nSwingIndex;
+            public bool m_bGroup;
+            public int m_nGroupIndex;
+            public bool m_bRecording;
+            public uint m_nRecordingTime;
+            public bool m_bRecordingStop;
+        }
+
+        public bool m_bEnable;
+        public Guid m_nScheduleGuid;
+        public uint m_nReturnTime;
+        public uint m_nLevel;
+        public uint m_nBroadcastFileIndex;
+        public string m_strBroadcastFileName = "";
+        public string m_strBroadcastPath = "";
+        public COMPOSITE_EVENT_TYPE m_nCompositeEventType;
+        public uint m_nCompositeEventDurationTime;
+        public bool m_bSound;
+        public bool m_bPopupMsg;
+        public bool m_bEmail;
+        public List<BaseEvent> m_lstEvent = new List<BaseEvent>();
+        public List<BaseAction> m_lstAction = new List<BaseAction>();
+
+        public EventActionTable()
+            : this(Guid.Empty, Guid.Empty)
+        {
+        }
+
         public EventActionTable(Guid uuid, Guid parent_uuid)
             : base(uuid, parent_uuid, CONFIGURATION_TYPE.EVENTACTION_TABLE)
         {

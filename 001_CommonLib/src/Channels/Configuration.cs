@@ -249,7 +249,9 @@ namespace CommonLib.Channels
         TS_CONTAINER,
         NET_I_WARE = 8,
 
-        PANORAMA
+        PANORAMA,
+        // members the data manager (018) names
+        ServerBase,
     }
 
     /// <summary>

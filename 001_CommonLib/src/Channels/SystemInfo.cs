@@ -10,6 +10,14 @@ namespace CommonLib.Channels
     [Serializable()]
     public class SystemInfo : BaseConfig
     {
+        // members the data manager (018) names
+        public bool m_bUseDDNS;
+
+        public SystemInfo Copy()
+        {
+            return (SystemInfo)MemberwiseClone();
+        }
+
         /// <summary>
         /// One output monitor: whether it is used, its tile count and its layout sequence.
         /// </summary>

@@ -6,7 +6,7 @@ namespace CommonLib.Control
 	[Serializable]
 	public class Log : BaseObj
 	{
-		public uint			m_nLogID;	// 로그 번호
+		public long			m_nLogID;	// 로그 번호
 		public LOG_TYPE		m_nType;	// 로그 이벤트
 		public DateTime		m_nTime;	// 시간, UTC 사용
 		public DateTime		m_nStartTime;	// 시간, UTC 사용
@@ -20,8 +20,21 @@ namespace CommonLib.Control
 		public string		m_strKeyword;	// result keyword of a confirmed event
 		public int			m_nKeyword;		// result keyword as a number
 		public uint			m_nUID;			// source id
-		public uint			m_nStatus;		// confirm status
+		public CONFIRM_STATUS	m_nStatus;		// confirm status
 		public object		m_evtExtraInfo;	// extra event data (an MQ_Event)
+		// members the data manager (018) names: the SM's event log fields
+		public Guid			m_DeviceUuid;	// parent (device) of the source
+		public Guid			m_nElementID;
+		public Guid			m_systemUuid;
+		public string		m_strName;		// classification
+		public ulong		m_nDeviceTime;	// occurrence time on the device (time_t)
+		public DateTime		m_tTime;		// detection time
+		public DateTime		m_tConfirmTime;
+		public DateTime		m_tLocalTime;
+		public RES_CODE		m_nResCode;
+		public uint			m_nSubLogType;
+		public ulong		m_nSourceType;
+		public ulong		PlayTimeTick;
 	
 		/// <summary>
 		/// Each UtcNow call reads the clock again, so the three times can differ by a few ticks.

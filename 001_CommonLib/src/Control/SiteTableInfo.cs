@@ -15,6 +15,9 @@ namespace CommonLib.Control
             REMOVE,
             UPDATE_ASSIGN,
             UPDATE = UPDATE_ASSIGN,
+            // members the data manager (018) names
+            OPERATION_ADD = ADD,
+            OPERATION_DEL = REMOVE,
         }
 
         public class ChannelAssignInfo

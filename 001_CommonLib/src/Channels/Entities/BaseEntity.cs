@@ -30,6 +30,10 @@ namespace CommonLib.Channels.Entities
     [Serializable]
     public class LiveVideoEntity : BaseEntity
     {
+        public ENTITY_CAPABILITY Capability { get; set; }
+        public CODEC_TYPE m_nVideoCodecCap;
+        public CODEC_TYPE m_nAudioCodecCap;
+
         public LiveVideoEntity(Guid uuid)
             : base(uuid, ENTITY_TYPE.MEDIA_VIDEO_LIVE)
         {
@@ -39,6 +43,12 @@ namespace CommonLib.Channels.Entities
     [Serializable]
     public class PlaybackVideoEntity : BaseEntity
     {
+        public CODEC_TYPE m_nVideoCodecCap;
+        public CODEC_TYPE m_nAudioCodecCap;
+        public PLAYBACK_CAP m_nPlayCap;
+        public PLAYBACK_SPEED_CAP m_nSpeedCap;
+        public PLAYBACK_SPEED_CAP m_nSlowSpeedCap;
+
         public PlaybackVideoEntity(Guid uuid)
             : base(uuid, ENTITY_TYPE.MEDIA_VIDEO_PLAYBACK)
         {
@@ -48,6 +58,12 @@ namespace CommonLib.Channels.Entities
     [Serializable]
     public class TalkEntity : BaseEntity
     {
+        public CODEC_TYPE m_nCodec;
+        public short m_nChannel;
+        public short m_nBitsPerSample;
+        public int m_nSampleRate;
+        public int m_nFrameSize;
+
         public TalkEntity(Guid uuid)
             : base(uuid, ENTITY_TYPE.MEDIA_AUDIO_TALK)
         {
