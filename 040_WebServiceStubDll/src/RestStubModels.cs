@@ -79,7 +79,7 @@ namespace WebServiceStubDll
     {
         public List<EntityStubModel> EntityList { get; set; }
         public long capability { get; set; }
-        public string createTime { get; set; }
+        public long createTime { get; set; }
         public string description { get; set; }
         public bool disable { get; set; }
         public bool extension { get; set; }
@@ -261,7 +261,7 @@ namespace WebServiceStubDll
 
     public partial class FederationEventFilterStubModel
     {
-        public uint EventCode { get; set; }
+        public int EventCode { get; set; }
         public string Name { get; set; }
         public long Source { get; set; }
         public int Status { get; set; }
@@ -382,6 +382,26 @@ namespace WebServiceStubDll
             public string Message { get; set; }
         }
 
+    }
+
+    public partial class LoginRequestStubModel
+    {
+        public bool? force { get; set; }
+    }
+
+    public partial class LoginResponseStubModel
+    {
+        public uint Result { get; set; }
+        public uint PasswordChangePeriod { get; set; }
+        public uint FailCount { get; set; }
+        public uint LockTime { get; set; }
+        public uint LicenseStatus { get; set; }
+        public uint LicenseFeatureID { get; set; }
+        public uint LicenseCap { get; set; }
+        public string UserUID { get; set; }
+        public string UserGroupUID { get; set; }
+        public string SiteUID { get; set; }
+        public string InstanceID { get; set; }
     }
 
     public partial class ManagementServerDdnsStubModel
@@ -575,7 +595,7 @@ namespace WebServiceStubDll
         public string ParentUID { get; set; }
         public long Type { get; set; }
         public string UID { get; set; }
-        public string createTime { get; set; }
+        public long createTime { get; set; }
         public string systemuid { get; set; }
         public bool top { get; set; }
         public string uuid { get; set; }

@@ -9,7 +9,7 @@ using System.Collections.Generic;
 namespace WebServiceStubDll
 {
     // Class For WebService calls
-    public class WebServiceStub
+    public partial class WebServiceStub
     {
         private const string SESSION_NAME = "Session_ID";
 
