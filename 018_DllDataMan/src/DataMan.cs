@@ -371,7 +371,7 @@ namespace DllDataMan
         /// <summary>Assignments of a child federation's devices changed.</summary>
         public void NotifyChildFederationAssginUpdate(Guid nSMKey, MQServiceImplementation.AlredorChildFederationAssignUpdateMsg evt)
         {
-            Notify(EVENT_TYPE.UPDATE_OBJECT, SUB_EVENT_TYPE.FEDERATION, evt);
+            Notify(EVENT_TYPE.UPDATE_OBJECT, SUB_EVENT_TYPE.FEDERATION_SYSTEM, evt);
         }
 
         /// <summary>An event log, a confirmation or a forced logout reached the SM's workflow.</summary>

@@ -207,3 +207,21 @@ namespace DllDataMan
         public long Order { get; set; }
     }
 }
+
+namespace DllDataMan
+{
+    /// <summary>One unit mapped to a target (a box camera to a panorama): its parent, its id and the kind of mapping.</summary>
+    public class Mapping
+    {
+        public string MappingPID { get; set; }
+        public string MappingID { get; set; }
+        public int MappingType { get; set; }
+    }
+
+    /// <summary>The units mapped to a target (GET/PUT .../mapping of the SM).</summary>
+    public class MappingList
+    {
+        public string TargetID { get; set; }
+        public List<Mapping> Mapping { get; set; }
+    }
+}

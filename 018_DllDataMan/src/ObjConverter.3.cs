@@ -9,6 +9,9 @@ namespace DllDataMan
     public partial class ObjConverter
     {
         #region Convert to Object
+        // ConvertWallMonitor .. ConvertTileSpot repeat the converters of ObjConverter.2.cs
+        // (ConvertStubModelTo*, which also null-check the ids); one copy is built, callers use .2's.
+#if OBJCONVERTER_REPEATED_CONVERTERS
 
         /// <summary>
         /// Builds a WallMonitor from a channel stub. Only null is checked on the guid fields, so an
@@ -359,6 +362,7 @@ namespace DllDataMan
             return c;
         }
 
+#endif
         /// <summary>
         /// networkInfo is handed to ConvertNetworkInfo as it is. svmComponent is dereferenced
         /// without a null check, so a component stub must always carry it.

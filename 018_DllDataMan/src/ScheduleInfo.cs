@@ -95,7 +95,7 @@ namespace CommonLib.Channels
     [Serializable]
     public class FederationEventInfo : BaseObj
     {
-        public uint fedevent_code;
+        public int fedevent_code;
         public string fedevent_systemuuid;
         public int fedevent_status;
         public LOG_TYPE fedevent_type;

@@ -37,7 +37,7 @@ namespace DllDataMan
 					{
 						foreach (SpotStubModel model in spotList_ret.SpotList)
 						{
-							MonitorSpot monitorSpot = ObjConverter.ConvertMonitorSpot(model);
+							MonitorSpot monitorSpot = ObjConverter.ConvertStubModelToMonitorSpot(model);
 							spotList.Add(monitorSpot);
 						}
 
@@ -85,7 +85,7 @@ namespace DllDataMan
 					{
 						foreach (SpotStubModel model in spotList_ret.SpotList)
 						{
-							WallSpot wallSpot = ObjConverter.ConvertWallSpot(model);
+							WallSpot wallSpot = ObjConverter.ConvertStubModelToWallSpot(model);
 							spotList.Add(wallSpot);
 						}
 
@@ -132,7 +132,7 @@ namespace DllDataMan
 					{
 						foreach (SpotStubModel model in spotList_ret.SpotList)
 						{
-							TileSpot tileSpot = ObjConverter.ConvertTileSpot(model);
+							TileSpot tileSpot = ObjConverter.ConvertStubModelToTileSpot(model);
 							spotList.Add(tileSpot);
 						}
 
@@ -178,7 +178,7 @@ namespace DllDataMan
 					{
 						foreach(SequenceStubModel model in layoutList_ret.LayoutList)
 						{
-							MonitorSequence monitorSeq = ObjConverter.ConvertMonitorLayoutSeq(model);
+							MonitorSequence monitorSeq = ObjConverter.ConvertStubModelToMonitorSequence(model);
 							layoutList.Add(monitorSeq);
 						}
 

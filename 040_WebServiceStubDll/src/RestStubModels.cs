@@ -359,6 +359,13 @@ namespace WebServiceStubDll
         public string Panorama { get; set; }
     }
 
+    public partial class LayoutItemStubModel
+    {
+        public long Channel { get; set; }
+        public string CamUID { get; set; }
+        public long ProfileID { get; set; }
+    }
+
     public partial class LayoutListStubModel
     {
         public List<LayoutInfoStubModel> LAYOUTINFO { get; set; }
@@ -368,11 +375,26 @@ namespace WebServiceStubDll
     {
         public int ScreenMode { get; set; }
         public string UID { get; set; }
+        public string ParentUID { get; set; }
+        public string Name { get; set; }
+        public string Description { get; set; }
+        public long PatternID { get; set; }
+        public long LayoutType { get; set; }
+        public List<LayoutItemStubModel> LayoutItem { get; set; }
     }
 
     public partial class LicenseListStubModel
     {
-        public string License { get; set; }
+        public List<LicenseStubModel> License { get; set; }
+    }
+
+    public partial class LicenseStubModel
+    {
+        public string UID { get; set; }
+        public string ServerName { get; set; }
+        public string ProductName { get; set; }
+        public string LicenseID { get; set; }
+        public int Activate { get; set; }
     }
 
     public partial class LogMessageStubModel
@@ -429,6 +451,8 @@ namespace WebServiceStubDll
 
     public partial class MapStubModel
     {
+        public string MapImagePath { get; set; }
+        public string IconCabPath { get; set; }
     }
 
     public partial class MappingStubModel

@@ -71,7 +71,7 @@ namespace WebServiceStubDll
     public partial class ComponentStubModel
     {
         /// <summary>The OID the SM gave the component.</summary>
-        public string oid { get; set; }
+        public string oid;
     }
 
     public partial class LoginRequestStubModel
