@@ -283,7 +283,7 @@ namespace CommonLib
         MONITOR_SEQUENCE   = 3,
         MONITOR_SPOT       = 4,
         TILE_SPOT          = 5,
-        // members the data manager (018) names
+        // members the data managers (014, 018) name
         TILED = 6,
         SEQUENCE = 7,
         LIVE = 8,

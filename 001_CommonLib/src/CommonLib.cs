@@ -38,6 +38,9 @@ namespace CommonLib
         HTTP = 0x03,
         HTTPS = 0x04,
         RTSP = 0x05,
+        // members the data managers (014, 018) name
+        OUTER_IP = TCP,
+        OUTER_TCP = TCP,
     }
     public enum ALARMIN_SUBTYPE
     {
@@ -539,7 +542,7 @@ namespace CommonLib
         RESOLVED = 0x0008,
         CONFIRMED = 0x0010,
         CLOSE = 0x0020,
-        // members the data manager (018) names
+        // members the data managers (014, 018) name
         CONFIRM_STATUS_NONE = NONE,
         CONFIRM_STATUS_FAIL = 0x0040,
         CONFIRM_STATUS_NOT_CHECK = 0x0080,
@@ -550,7 +553,7 @@ namespace CommonLib
         OCCUR = 0x0001,        // 이벤트 발생
         OCCUR_DEVICE = 0x0002, // 디바이스 동작 시간
         CONFIRM = 0x0004,       // confirm되는 시간
-        // members the data manager (018) names
+        // members the data managers (014, 018) name
         M_RESULT = 0x0008,
         AddedTime = 0x0010,
     }
@@ -978,9 +981,10 @@ namespace CommonLib
         VIDEOLOSS = 0x0000000000000002,		//!< 영상신호 끊김
         RECORD = 0x0000000000000004,		//!< 녹화 중
         RELAY_ON = 0x0000000000000008,		//!< 릴레이 On 상태
-        // members the data manager (018) names
+        // members the data managers (014, 018) name
         INSTALL = 0x0000000000000010,
         ENTITY_ON = 0x0000000000000020,
+        Normal = CONNECT,
     }
     public enum ENTROPY_CODING
     {
@@ -1571,7 +1575,7 @@ namespace CommonLib
         GOOGLE_MAP,
         SSL_CERTIFICATION,
         PANORAMA_TEXTURE,
-        // members the data manager (018) names
+        // members the data managers (014, 018) name
         CHANNEL_OSD_SOUND,
         CERTIFICATE,
         COMMON_DATA,

@@ -5,7 +5,7 @@ using System.Text;
 using System.Web;
 using Newtonsoft.Json;
 using LogLib;
-using JSonSchema;
+using static DllTSMan.JSonSchema;
 using CommonLib;
 using System.Collections.Generic;
 

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using JSonSchema;
+using static DllTSMan.JSonSchema;
 
 namespace DllTSMan
 {

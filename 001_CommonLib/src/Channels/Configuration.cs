@@ -250,7 +250,7 @@ namespace CommonLib.Channels
         NET_I_WARE = 8,
 
         PANORAMA,
-        // members the data manager (018) names
+        // members the data managers (014, 018) name
         ServerBase,
     }
 

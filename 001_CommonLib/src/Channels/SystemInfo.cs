@@ -10,7 +10,7 @@ namespace CommonLib.Channels
     [Serializable()]
     public class SystemInfo : BaseConfig
     {
-        // members the data manager (018) names
+        // members the data managers (014, 018) name
         public bool m_bUseDDNS;
 
         public SystemInfo Copy()

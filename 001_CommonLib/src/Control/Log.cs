@@ -22,7 +22,7 @@ namespace CommonLib.Control
 		public uint			m_nUID;			// source id
 		public CONFIRM_STATUS	m_nStatus;		// confirm status
 		public object		m_evtExtraInfo;	// extra event data (an MQ_Event)
-		// members the data manager (018) names: the SM's event log fields
+		// members the data managers (014, 018) name: the SM's event log fields
 		public Guid			m_DeviceUuid;	// parent (device) of the source
 		public Guid			m_nElementID;
 		public Guid			m_systemUuid;

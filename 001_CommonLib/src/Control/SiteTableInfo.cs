@@ -15,7 +15,7 @@ namespace CommonLib.Control
             REMOVE,
             UPDATE_ASSIGN,
             UPDATE = UPDATE_ASSIGN,
-            // members the data manager (018) names
+            // members the data managers (014, 018) name
             OPERATION_ADD = ADD,
             OPERATION_DEL = REMOVE,
         }
