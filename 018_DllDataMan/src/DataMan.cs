@@ -394,7 +394,7 @@ namespace DllDataMan
 
         public void NotifyAnnouncement(Guid nSMKey, string strAnnouncementID, string strAnnouncementDate)
         {
-            Notify(EVENT_TYPE.ANNOUNCEMENT, SUB_EVENT_TYPE.NONE, new string[] { strAnnouncementID, strAnnouncementDate });
+            Notify(EVENT_TYPE.ANNOUNCEMENT, SUB_EVENT_TYPE.NONE, (object)new string[] { strAnnouncementID, strAnnouncementDate });
         }
 
         /// <summary>An action of an event-action rule (show a camera, go to a preset, ...).</summary>

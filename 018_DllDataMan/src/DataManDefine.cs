@@ -15,11 +15,15 @@ namespace DllDataMan
         EX_NOT_MATCH_INSTALL_KEY = 3
     }
 
-    /// <summary>Result of the SM server-side jobs (DB import/export/reset, downloads).</summary>
+    /// <summary>
+    /// Result of the SM server-side jobs (DB import/export/reset, downloads). A connection
+    /// failure is the 1091 the SM calls return for it (ERROR_CODE.MGMT_ERR_FAIL_CONN), which
+    /// LoginFunc tests IsAliveServer_withSSL's result against.
+    /// </summary>
     public enum WEBSERVER_RESULT
     {
         OK = 0,
-        ERROR_CONNECTION_LINE_FAIL = 5001,
+        ERROR_CONNECTION_LINE_FAIL = 1091,
         ERROR_DB_EXPORT = 5002,
         ERROR_DB_IMPORT = 5003,
         ERROR_DB_RESET = 5004,
@@ -31,7 +35,8 @@ namespace DllDataMan
     }
 
     /// <summary>
-    /// Errors of the SM web server. E_CODE_JSON_RESTART and E_CODE_CALDAVIO_UNAUTHORIZED are the
+    /// Errors of the SM web server; E_SERVER_UNAVAILABLE (no answer) is the connection failure
+    /// of WEBSERVER_RESULT, which IsAliveServer_withSSL passes on. E_CODE_JSON_RESTART and E_CODE_CALDAVIO_UNAUTHORIZED are the
     /// HTTP statuses the readers compare the failed response's status with; the others are results.
     /// </summary>
     public enum WEB_SERVER_ERROR
@@ -39,7 +44,7 @@ namespace DllDataMan
         EE_OK = 0,
         E_CODE_CALDAVIO_UNAUTHORIZED = 401,
         E_CODE_JSON_RESTART = 500,
-        E_SERVER_UNAVAILABLE = 6001,
+        E_SERVER_UNAVAILABLE = WEBSERVER_RESULT.ERROR_CONNECTION_LINE_FAIL,
         E_SERVER_NOT_AVAILABLE_SSL = 6002,
         E_SERVER_FEDE_INVALID_COOKIE = 6003,
         E_CODE_ERROR_REQUESTED_ID_IS_REGISTERED = 6004,

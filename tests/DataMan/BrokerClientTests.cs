@@ -10,7 +10,8 @@ namespace Tests.DataMan
     /// The project's broker client (MQClient.ActiveMQMessageClient) against a real ActiveMQ
     /// broker that the fixture starts on loopback.
     /// </summary>
-    public class BrokerClientTests : IClassFixture<BrokerFixture>
+    [Collection("Broker")]
+    public class BrokerClientTests
     {
         private readonly BrokerFixture m_broker;
 
