@@ -291,32 +291,6 @@ namespace DllDataMan
 
         #endregion
 
-        #region VMD registration (VmdViewMan.RegisterOwnVMDToSystemManager)
-
-        /// <summary>
-        /// Points the REST session at the SM (address and port) with the VMD's account, for the
-        /// VMD's own registration; nothing is sent yet.
-        /// </summary>
-        public void SetVMDServerInfo(string strServerIp, int nServerPort, string strID, string strPassword)
-        {
-            WebServiceImplementation webService = m_WebServiceManager.GetWebService(LoginFunc.DefaultGuid);
-            webService.SetWebServerInfo(strServerIp, nServerPort);
-            webService.SetVMDWebServiceStubInfo(strServerIp, nServerPort.ToString(), strID, strPassword, null);
-        }
-
-        /// <summary>Registers the VMD (a DecoderServer with its monitors) with the SM and logs it in; the user group it belongs to comes back.</summary>
-        public int RegisterVMD(DecoderServer vmd, ref Guid nUserGroupUuid)
-        {
-            return m_WebServiceManager.GetWebService(LoginFunc.DefaultGuid).DeviceLogin(vmd, ref nUserGroupUuid);
-        }
-
-        public int UnregisterVMD(DecoderServer vmd)
-        {
-            return m_WebServiceManager.GetWebService(LoginFunc.DefaultGuid).DeviceLogout(vmd);
-        }
-
-        #endregion
-
         #region Notify (MQServiceImplementation: the SM's broker messages)
 
         /// <summary>Carries a notification body that is not a unit in an event's data list.</summary>

@@ -221,6 +221,9 @@ namespace DllDataMan
             }
         }
         #endregion
+        // Repeat of MQServiceImplementation.AlredorDBUpdateMsg (the one the broker messages fill);
+        // one copy is built.
+#if MQMANAGER_REPEATED_DBUPDATEMSG
         public class AlredorDBUpdateMsg
         {
             public int m_nType;  //Session, User, UserGroup, DEF . . . . Value
@@ -243,5 +246,6 @@ namespace DllDataMan
                 m_lstExternalParentUIDList = new List<uint>();
             }
         }
+#endif
     }
 }
