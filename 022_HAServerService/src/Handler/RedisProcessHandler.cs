@@ -48,7 +48,10 @@ namespace HAServerService.Handler
                 startInfo.FileName = HAEnvironment.SERVER_REDIS_EXECUTION_PATH;
                 // The path is quoted so spaces survive, and backslashes are doubled because
                 // redis-server reads the argument as an escaped string.
-                startInfo.Arguments = "\"" + HAEnvironment.SERVER_REDIS_CONFIGURATION_PATH.Replace(@"\", Path.DirectorySeparatorChar == '\\' ? @"\\" : "/") + "\"";
+                // Off Windows the file stands under '/' (MONO_IOMAP=all) or under its literal name.
+                string confPath = HAEnvironment.SERVER_REDIS_CONFIGURATION_PATH.Replace(@"\", Path.DirectorySeparatorChar == '\\' ? @"\\" : "/");
+                if (Path.DirectorySeparatorChar != '\\' && !File.Exists(confPath)) confPath = HAEnvironment.SERVER_REDIS_CONFIGURATION_PATH;
+                startInfo.Arguments = "\"" + confPath + "\"";
                 // Output is redirected but never read; if the child fills the pipe buffer it may
                 // block.
                 startInfo.RedirectStandardOutput = true;

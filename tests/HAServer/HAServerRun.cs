@@ -1,0 +1,181 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using HAUtility;
+using HAUtility.Encryption;
+using Xunit;
+
+namespace Tests.HAServer
+{
+    // The HA server tests share the service's global pipe name: they run one at a time.
+    [CollectionDefinition("HAServer", DisableParallelization = true)]
+    public class HAServerCollection { }
+
+    /// <summary>
+    /// The HA server service run as it ships: mono-service on HAServerService.exe, %HA_HOME_PATH%
+    /// a fresh folder holding its HAServer.ini (loopback, a free port, the timings given) and its
+    /// redis-server launcher. Dispose stops the service (SIGTERM) and makes sure its Redis is gone.
+    /// </summary>
+    public sealed class HAServerRun : IDisposable
+    {
+        public const string Password = "Ha-Test-Pass-1";
+        public readonly string Home;
+        public readonly int RedisPort;
+        private readonly string root;
+        private readonly Process service;
+        private readonly PipeLibrary.SolralixPipe uiPipe;
+
+        public HAServerRun(int failureDetectionTime = 20000)
+        {
+            HAHome.Ensure();
+            string bin = Path.GetDirectoryName(new Uri(typeof(HAServerRun).Assembly.CodeBase).LocalPath); // not the shadow copy
+            // The service keeps its request files at %HA_HOME_PATH%\..\..\FileMessage: inside root.
+            root = Path.Combine(Path.GetTempPath(), "ha_server_" + Guid.NewGuid().ToString("N"));
+            Home = Path.Combine(root, "HA", "Server");
+            Directory.CreateDirectory(Home);
+            RedisPort = FreePortPair();
+            string launcher = Path.Combine(Home, "redis-server.exe");
+            File.Copy(Path.Combine(bin, "redis-server.exe"), launcher);
+            Process.Start("chmod", "+x \"" + launcher + "\"").WaitForExit();
+            File.WriteAllText(Path.Combine(Home, "HAServer.ini"), string.Format(
+                "<?xml version=\"1.0\"?><ServerConfigurations>" +
+                "<ServerAddress>127.0.0.1</ServerAddress><ServerPort>{0}</ServerPort>" +
+                "<SMAddress>127.0.0.1</SMAddress><SMPort>{1}</SMPort>" +
+                "<FailureDetectionTime>{2}</FailureDetectionTime><FailoverSuccessTime>60000</FailoverSuccessTime>" +
+                "<FailbackSuccessTime>60000</FailbackSuccessTime><NetworkCard>lo(000000000000)</NetworkCard>" +
+                "<Password>{3}</Password><IsHAServerEnable>true</IsHAServerEnable><Language>English</Language>" +
+                "<LisenceCheckPeriod>180000</LisenceCheckPeriod></ServerConfigurations>",
+                RedisPort, FreePortPair(), failureDetectionTime, EncryptedPassword()));
+
+            // The UI's end of the service's pipe: without it every notice to the UI is retried for seconds.
+            uiPipe = new PipeLibrary.SolralixPipe(HAUtility.DataDefinition.PIPE_NAME.HA_SERVER_UI_PIPE);
+            uiPipe.OnReceive += bytes => { };
+
+            ProcessStartInfo start = new ProcessStartInfo("mono-service",
+                "--no-daemon -l:\"" + Path.Combine(Home, "service.lock") + "\" -d:\"" + Home + "\" -m:HAServerTest \"" + Path.Combine(bin, "HAServerService.exe") + "\"");
+            start.UseShellExecute = false;
+            start.RedirectStandardOutput = true;
+            start.RedirectStandardError = true;
+            start.EnvironmentVariables["HA_HOME_PATH"] = Home;
+            start.EnvironmentVariables["MONO_IOMAP"] = "all";
+            service = Process.Start(start);
+            service.OutputDataReceived += (s, e) => { };
+            service.ErrorDataReceived += (s, e) => { };
+            service.BeginOutputReadLine();
+            service.BeginErrorReadLine();
+        }
+
+        // Apart, so that HAEnvironment (read on JIT of the caller under Mono) comes after HAHome.Ensure.
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private static string EncryptedPassword()
+        {
+            return AES256Cipher.Encrypt(Password, HAEnvironment.AES256_CIPHER_KEY);
+        }
+
+        /// <summary>The password login server listens on ServerPort + 1 once the server is enabled.</summary>
+        public int LoginPort { get { return RedisPort + 1; } }
+
+        public void WaitUntilEnabled(int timeoutMs = 20000)
+        {
+            Stopwatch watch = Stopwatch.StartNew();
+            while (watch.ElapsedMilliseconds < timeoutMs)
+            {
+                try
+                {
+                    using (TcpClient client = new TcpClient())
+                    {
+                        client.Connect(IPAddress.Loopback, LoginPort);
+                        return;
+                    }
+                }
+                catch (SocketException)
+                {
+                    Assert.False(service.HasExited, "the service process ended");
+                    Thread.Sleep(200);
+                }
+            }
+            Assert.True(false, "the login server did not start within " + timeoutMs + " ms");
+        }
+
+        /// <summary>Sends a password to the login server and returns its reply.</summary>
+        public string Login(string password)
+        {
+            using (TcpClient client = new TcpClient())
+            {
+                client.Connect(IPAddress.Loopback, LoginPort);
+                client.ReceiveTimeout = 5000;
+                NetworkStream stream = client.GetStream();
+                byte[] bytes = System.Text.Encoding.ASCII.GetBytes(password);
+                stream.Write(bytes, 0, bytes.Length);
+                byte[] reply = new byte[100];
+                int n = stream.Read(reply, 0, reply.Length);
+                return System.Text.Encoding.ASCII.GetString(reply, 0, n);
+            }
+        }
+
+        private static bool PortOpen(int port)
+        {
+            try
+            {
+                using (TcpClient client = new TcpClient())
+                {
+                    client.Connect(IPAddress.Loopback, port);
+                    return true;
+                }
+            }
+            catch (SocketException) { return false; }
+        }
+
+        /// <summary>Two consecutive free ports (Redis, login server).</summary>
+        internal static int FreePortPair()
+        {
+            for (int i = 0; i < 50; i++)
+            {
+                TcpListener first = new TcpListener(IPAddress.Loopback, 0);
+                first.Start();
+                int port = ((IPEndPoint)first.LocalEndpoint).Port;
+                try
+                {
+                    TcpListener second = new TcpListener(IPAddress.Loopback, port + 1);
+                    second.Start();
+                    second.Stop();
+                    return port;
+                }
+                catch (SocketException) { }
+                finally { first.Stop(); }
+            }
+            throw new InvalidOperationException("no free port pair");
+        }
+
+        public void Dispose()
+        {
+            try
+            {
+                if (!service.HasExited)
+                {
+                    // mono-service's SIGTERM runs the service's OnStop; once its Redis is gone the
+                    // stop is through and the process, which lingers on Mono, is ended.
+                    Process.Start("kill", "-TERM " + service.Id).WaitForExit();
+                    Stopwatch watch = Stopwatch.StartNew();
+                    while (watch.ElapsedMilliseconds < 8000 && !service.HasExited && PortOpen(RedisPort))
+                        Thread.Sleep(200);
+                    if (!service.HasExited)
+                        service.Kill();
+                }
+            }
+            catch (InvalidOperationException) { }
+            // The service stops its Redis; should it not have, Redis is asked to end here.
+            try
+            {
+                using (var redis = StackExchange.Redis.ConnectionMultiplexer.Connect("127.0.0.1:" + RedisPort + ",connectTimeout=1000,abortConnect=true,allowAdmin=true"))
+                    redis.GetServer("127.0.0.1", RedisPort).Shutdown(StackExchange.Redis.ShutdownMode.Never);
+            }
+            catch (Exception) { }
+            uiPipe.Dispose();
+            try { Directory.Delete(root, true); } catch (Exception) { }
+        }
+    }
+}

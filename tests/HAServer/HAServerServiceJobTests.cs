@@ -1,0 +1,58 @@
+using System.Collections.Generic;
+using HAUtility.DataDefinition;
+using Xunit;
+
+namespace Tests.HAServer
+{
+    [Collection("HAServer")]
+    public class HAServerServiceJobTests
+    {
+        // Job 1: mono-service starts the service; it starts its Redis on the configured port and its
+        // password login server on ServerPort + 1. No SM answers the licence poll, so the right
+        // password gets "Unauthorized" (the licence check stays in force) and a wrong one "Fail".
+        [Fact]
+        public void ServiceStartsRedisAndItsLoginServer()
+        {
+            using (HAServerRun server = new HAServerRun())
+            {
+                server.WaitUntilEnabled();
+                using (HAClientPlayer client = new HAClientPlayer(server.RedisPort))
+                {
+                    Assert.False(client.Redis.ContainsKey("no-such-key"));
+                }
+                Assert.Equal("Unauthorized", server.Login(HAServerRun.Password));
+                Assert.Equal("Fail", server.Login("not-the-password"));
+            }
+        }
+
+        // Job 2: an active and a standby client registering over Redis are approved and recorded
+        // in Redis (one hash per client, its MODE, as the server UI reads it).
+        [Fact]
+        public void ActiveAndStandbyRegistrationsAreRecorded()
+        {
+            using (HAServerRun server = new HAServerRun())
+            {
+                server.WaitUntilEnabled();
+                using (HAClientPlayer client = new HAClientPlayer(server.RedisPort))
+                {
+                    client.Send(REDIS_MESSAGE_TYPE.CLIENT_LOGIN_ACTIVE, "127.0.0.2", "127.0.0.12");
+                    REDIS_MESSAGE active = client.WaitFor(m => m.Id == "127.0.0.2" && m.MessageType == REDIS_MESSAGE_TYPE.CLIENT_LOGIN_ACTIVE, 15000);
+                    client.Send(REDIS_MESSAGE_TYPE.CLIENT_LOGIN_STANDBY, "127.0.0.3");
+                    REDIS_MESSAGE standby = client.WaitFor(m => m.Id == "127.0.0.3" && m.MessageType == REDIS_MESSAGE_TYPE.CLIENT_LOGIN_STANDBY, 15000);
+
+                    Assert.Empty(client.Errors);
+                    Assert.NotNull(active);
+                    Assert.Equal(RESPONSE_TYPE.APPROVAL, active.MessageResponse.ResponseType);
+                    Assert.NotNull(standby);
+                    Assert.Equal(RESPONSE_TYPE.APPROVAL, standby.MessageResponse.ResponseType);
+
+                    Dictionary<string, string> activeRecord = client.Redis.GetAllEntriesFromHash("127.0.0.2");
+                    Dictionary<string, string> standbyRecord = client.Redis.GetAllEntriesFromHash("127.0.0.3");
+                    Assert.Equal("Active", activeRecord["MODE"]);
+                    Assert.Equal("127.0.0.12", activeRecord["TARGETIP1"]);
+                    Assert.Equal("Standby", standbyRecord["MODE"]);
+                }
+            }
+        }
+    }
+}
