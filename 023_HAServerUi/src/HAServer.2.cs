@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using HAUtility;
 using HAUtility.DataDefinition;
 using HAUtility.LangLib;
-using HAUtility.Log;
 using HAUtility.Util;
 using HAServerUi.Handler;
 using System.Collections.Generic;

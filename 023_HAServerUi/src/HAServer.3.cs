@@ -3,7 +3,6 @@ using System.IO;
 using System.Windows.Forms;
 using HAUtility;
 using HAUtility.LangLib;
-using HAUtility.Log;
 using HAUtility.Util;
 using HAServerUi.Handler;
 using System.Collections.Generic;

@@ -3,7 +3,6 @@ using System.Reflection;
 using System.Windows.Forms;
 using HAUtility;
 using HAUtility.LangLib;
-using HAUtility.Log;
 using HAUtility.Util;
 using HAServerUi.Handler;
 using log4net;

@@ -252,6 +252,9 @@ namespace HAServerUi
             {
                 log.Error(string.Format("[SystemTray] timerCheckServiceStatus_Tick : ArgumentException - {0}", ex.Message));
             }
+            catch (NotImplementedException)    // no service manager to ask (Mono): the state comes over the pipe
+            {
+            }
         }
 
         private void menuItem_ViewtheHAServerConfigration(object sender, EventArgs e)

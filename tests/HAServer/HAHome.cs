@@ -18,7 +18,7 @@ namespace Tests.HAServer
                 string home = Environment.GetEnvironmentVariable("HA_HOME_PATH");
                 if (string.IsNullOrEmpty(home))
                 {
-                    home = Path.Combine(Path.GetTempPath(), "ha_tests_" + Guid.NewGuid().ToString("N"), "HA", "Home");
+                    home = Path.Combine(Path.GetTempPath(), "ha_tests_" + Guid.NewGuid().ToString("N"), "HA", "Bin", "Config"); // three below a root: the code reaches home\..\..\X
                     Environment.SetEnvironmentVariable("HA_HOME_PATH", home);
                 }
                 Directory.CreateDirectory(home);

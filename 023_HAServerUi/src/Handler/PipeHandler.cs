@@ -78,12 +78,6 @@ namespace HAServerUi.Handler
                             case PIPE_SERVER_MESSAGE_TYPE.SERVICE_NOTIFY_CONFIG_UPDATED:
                                 pipeListener.OnUpdateConfigFile();
                                 break;
-                            case PIPE_SERVER_MESSAGE_TYPE.TYPE_UA_RESPONSE_SERVICE:
-                                if (pipeMessage.Data != null)
-                                {
-                                    pipeListener.OnUpdateServiceStatus((HAServerStatus)pipeMessage.Data);
-                                }
-                                break;
                             case PIPE_SERVER_MESSAGE_TYPE.SERVICE_NOTIFY_CLIENT_UPDATED:
                                 pipeListener.OnUpdateClinetStatus();
                                 break;
@@ -150,7 +144,7 @@ namespace HAServerUi.Handler
                                             PIPE_NAME.HA_SERVICE_PIPE,
                                             type));
                 PipeErrCode err = SolralixPipe.Send(PIPE_NAME.HA_SERVER_SERVICE_PIPE, stream.ToArray());
-                if (err != PipeErrCode.OK)
+                if (err != PipeErrCode.Success)
                 {
                     log.Error(string.Format("[PipeHandler] SendToService : Error -{0}", err.ToString()));
                 }

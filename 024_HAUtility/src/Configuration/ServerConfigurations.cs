@@ -531,7 +531,7 @@ namespace HAUtility.Configuration
         /// With validation true, invalid settings are rejected with ERROR_0028 before the file is
         /// touched. Any write failure gives ERROR_0026.
         /// </summary>
-        public ERROR_CODE UpdateConfiguration(bool validation)
+        public ERROR_CODE UpdateConfiguration(bool validation = true)
         {
             ERROR_CODE retErrorCode = ERROR_CODE.ERROR_0000;
             FileStream fileStream = null;
