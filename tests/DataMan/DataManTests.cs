@@ -92,11 +92,11 @@ namespace Tests.DataMan
         {
             Guid uid = Guid.NewGuid(), live = Guid.NewGuid();
             string json = "{\"guid\":\"" + uid + "\",\"parentGuid\":\"" + Guid.Empty + "\",\"type\":" + (int)CHANNEL_TYPE.CAMERA +
-                ",\"name\":\"Gate\",\"EntityList\":[{\"guid\":\"" + live + "\",\"type\":" + (int)CommonLib.Channels.Entities.ENTITY_TYPE.MEDIA_VIDEO_LIVE + "}]}";
+                ",\"name\":\"Gate\",\"EntityList\":[{\"guid\":\"" + live + "\",\"type\":" + (int)global::CommonLib.Channels.Entities.ENTITY_TYPE.MEDIA_VIDEO_LIVE + "}]}";
             Camera camera = ObjConverter.convertCamera(JsonConvert.DeserializeObject<ChannelStubModel>(json));
             Assert.Equal(uid, camera.Uuid);
             Assert.Equal("Gate", camera.Name);
-            Assert.Equal(CommonLib.Channels.Entities.ENTITY_TYPE.MEDIA_VIDEO_LIVE, camera.m_lstEntity[live]);
+            Assert.Equal(global::CommonLib.Channels.Entities.ENTITY_TYPE.MEDIA_VIDEO_LIVE, camera.m_lstEntity[live]);
 
             ChannelStubModel back = ObjConverter.convert(camera);
             Assert.Equal(uid.ToString(), back.guid);
