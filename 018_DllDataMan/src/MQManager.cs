@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
-using CMS.SVRS.COD;
-using COD;
 using System.Runtime.InteropServices;
-using WrapperClientLib;
 
 namespace DllDataMan
 {
@@ -224,6 +221,9 @@ namespace DllDataMan
             }
         }
         #endregion
+        // Repeat of MQServiceImplementation.AlredorDBUpdateMsg (the one the broker messages fill);
+        // one copy is built.
+#if MQMANAGER_REPEATED_DBUPDATEMSG
         public class AlredorDBUpdateMsg
         {
             public int m_nType;  //Session, User, UserGroup, DEF . . . . Value
@@ -246,5 +246,6 @@ namespace DllDataMan
                 m_lstExternalParentUIDList = new List<uint>();
             }
         }
+#endif
     }
 }

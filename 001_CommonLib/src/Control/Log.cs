@@ -6,7 +6,7 @@ namespace CommonLib.Control
 	[Serializable]
 	public class Log : BaseObj
 	{
-		public uint			m_nLogID;	// 로그 번호
+		public long			m_nLogID;	// 로그 번호
 		public LOG_TYPE		m_nType;	// 로그 이벤트
 		/// <summary>No log: what an object that has no event holds.</summary>
 		public static readonly Log OFF = null;
@@ -24,6 +24,19 @@ namespace CommonLib.Control
 		public uint			m_nUID;			// source id
 		public CONFIRM_STATUS	m_nStatus;		// confirm status
 		public object		m_evtExtraInfo;	// extra event data (an MQ_Event)
+		// members the data managers (014, 018) name: the SM's event log fields
+		public Guid			m_DeviceUuid;	// parent (device) of the source
+		public Guid			m_nElementID;
+		public Guid			m_systemUuid;
+		public string		m_strName;		// classification
+		public ulong		m_nDeviceTime;	// occurrence time on the device (time_t)
+		public DateTime		m_tTime;		// detection time
+		public DateTime		m_tConfirmTime;
+		public DateTime		m_tLocalTime;
+		public RES_CODE		m_nResCode;
+		public uint			m_nSubLogType;
+		public ulong		m_nSourceType;
+		public ulong		PlayTimeTick;
 	
 		/// <summary>
 		/// Each UtcNow call reads the clock again, so the three times can differ by a few ticks.

@@ -15,6 +15,9 @@ namespace CommonLib.Control
             REMOVE,
             UPDATE_ASSIGN,
             UPDATE = UPDATE_ASSIGN,
+            // members the data managers (014, 018) name
+            OPERATION_ADD = ADD,
+            OPERATION_DEL = REMOVE,
         }
 
         public class ChannelAssignInfo

@@ -385,7 +385,7 @@ namespace HAUtility.Configuration
             ERROR_CODE errorCode = CheckPasswordCondition(password);
 
             // Only these results store the password, which is encrypted again before saving.
-            if ((errorCode == ERROR_CODE.ERROR_0000) || ((errorCode >= ERROR_CODE.ERROR_2002) && (errorCode <= ERROR_CODE.ERROR_2005)))
+            if ((errorCode == ERROR_CODE.ERROR_0000) || ((errorCode >= ERROR_CODE.ERROR_1002) && (errorCode <= ERROR_CODE.ERROR_1005)))
             {
                 Password = AES256Cipher.Encrypt(password, HAEnvironment.AES256_CIPHER_KEY);
 
@@ -531,7 +531,7 @@ namespace HAUtility.Configuration
         /// With validation true, invalid settings are rejected with ERROR_0028 before the file is
         /// touched. Any write failure gives ERROR_0026.
         /// </summary>
-        public ERROR_CODE UpdateConfiguration(bool validation)
+        public ERROR_CODE UpdateConfiguration(bool validation = true)
         {
             ERROR_CODE retErrorCode = ERROR_CODE.ERROR_0000;
             FileStream fileStream = null;
@@ -626,7 +626,7 @@ namespace HAUtility.Configuration
         /// With validation false, the result reports only read errors. With true, invalid data
         /// still replaces the current values, but ERROR_0028 is returned.
         /// </summary>
-        public ERROR_CODE LoadConfiguration(bool validation)
+        public ERROR_CODE LoadConfiguration(bool validation = false)
         {
             ServerConfigurations serializedData = null;
             FileStream fileStream = null;
