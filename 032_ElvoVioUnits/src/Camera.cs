@@ -1,5 +1,9 @@
 using System;
 using System.Collections.Generic;
+using CommonLib;
+using CommonLib.Control;
+using Unit = MSLib.Units.Unit;
+using Record = CommonLib.Units.Record;
 
 namespace ElvoVio.Units
 {

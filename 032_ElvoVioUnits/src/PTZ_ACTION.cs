@@ -1,4 +1,3 @@
-using ElvoVio.Serializes;
 
 namespace ElvoVio.Units
 {
@@ -146,5 +145,9 @@ namespace ElvoVio.Units
         /// LIST DELETE ALL
         /// </summary>
         LIST_DELETE_ALL,
+        // joined from 030's version
+        HOME_GO,
+        HOME_SET,
+        SIMPLE_FOCUS,
     }
 }

@@ -1,5 +1,3 @@
-using ElvoVio.Serializes;
-using ElvoVio.Controls;
 
 namespace ElvoVio.Units
 {

@@ -1,4 +1,3 @@
-using ElvoVio.Serializes;
 
 namespace ElvoVio.Units
 {

@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using CommonLib;
+using CommonLib.Control;
 
 namespace ElvoVio.Units
 {

@@ -140,6 +140,7 @@ namespace MSLib.Units
         BW_UNLIMITED
     }
 
+#if MSLIB_OWN_BASEOBJ // BASE_OBJ_TYPE went with BaseObj into CommonLib (the one copy)
     public enum BASE_OBJ_TYPE
     {
         NONE = 0,
@@ -149,6 +150,7 @@ namespace MSLib.Units
         UNIT,
         CONTROL
     }
+#endif
 
     public enum CAMERA_AUTH_INFO
     {

@@ -1,11 +1,16 @@
 using System;
 using System.Collections.Generic;
 using MSLib.Diagnostics;
-using MSLib.Security;
-using MSLib.Storage;
 using MSLib.Diagnostics.Log;
 using System.Net.NetworkInformation;
 using System.ServiceProcess;
+using CommonLib;
+using ElvoVio.Units;
+using NetworkInfo = ElvoVio.Units.NetworkInfo;
+using RegInfo = CommonLib.Control.RegInfo;
+using DDNSInfo = CommonLib.Units.DDNSInfo;
+using SystemCfg = CommonLib.Units.SystemCfg;
+using UNIT_TYPE = ElvoVio.Units.UNIT_TYPE;
 
 namespace MSLib.Units
 {
@@ -403,6 +408,7 @@ namespace MSLib.Units
         }
     }
 
+#if MSLIB_OWN_EMAIL // EmailReceiver, EmailCC, Email are built once, in CommonLib.Units (Email.cs); this repeat stays out
     [Serializable]
     public class EmailReceiver : Unit
     {
@@ -476,6 +482,7 @@ namespace MSLib.Units
         }
     }
 
+#endif
     [Serializable]
     public class BackupSchedule : Unit
     {

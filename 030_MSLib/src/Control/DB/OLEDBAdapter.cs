@@ -4,6 +4,10 @@ using System.Data.OleDb;
 
 using MSLib.Diagnostics;
 using MSLib.Units;
+using CommonLib;
+using NetworkInfo = ElvoVio.Units.NetworkInfo;
+using UNIT_TYPE = ElvoVio.Units.UNIT_TYPE;
+using USER_CAP = ElvoVio.Units.USER_CAP;
 
 namespace MSLib.Control.DB
 {
