@@ -1,4 +1,4 @@
-using ElvoVio.SolralixInfo;
+using HAUtility.SolralixInfo;
 using System;
 using System.Collections.Generic;
 using System.IO;

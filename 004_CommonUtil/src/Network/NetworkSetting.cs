@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using MSLib.MSInfo;
+using MSInfoManager = HAUtility.SolralixInfo.SolralixInfoManager;
 using System.Management;
 using System.Diagnostics;
 using System.IO;
