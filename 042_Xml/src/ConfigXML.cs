@@ -2106,3 +2106,84 @@ public class ALARM_IN
         }
     }
 }
+
+/// <remarks/>
+[System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.0.30319.1")]
+[System.SerializableAttribute()]
+[System.Diagnostics.DebuggerStepThroughAttribute()]
+[System.ComponentModel.DesignerCategoryAttribute("code")]
+[System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true)]
+[System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=false)]
+public class ALARM_OUT
+{
+    
+    private UNIT uNITField;
+    
+    private string oIDField;
+    
+    private ulong unitCapField;
+    
+    private int eventStatusField;
+    
+    public UNIT UNIT
+    {
+        get {
+            return this.uNITField;
+        }
+        set {
+            this.uNITField = value;
+        }
+    }
+    
+    public string OID
+    {
+        get {
+            return this.oIDField;
+        }
+        set {
+            this.oIDField = value;
+        }
+    }
+    
+    public ulong UnitCap
+    {
+        get {
+            return this.unitCapField;
+        }
+        set {
+            this.unitCapField = value;
+        }
+    }
+    
+    public int EventStatus
+    {
+        get {
+            return this.eventStatusField;
+        }
+        set {
+            this.eventStatusField = value;
+        }
+    }
+}
+
+/// <remarks/>
+[System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.0.30319.1")]
+[System.SerializableAttribute()]
+[System.Diagnostics.DebuggerStepThroughAttribute()]
+[System.ComponentModel.DesignerCategoryAttribute("code")]
+[System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true)]
+public class CAMERA_UID_DEVICE
+{
+    
+    private uint uIDField;
+    
+    public uint UID
+    {
+        get {
+            return this.uIDField;
+        }
+        set {
+            this.uIDField = value;
+        }
+    }
+}

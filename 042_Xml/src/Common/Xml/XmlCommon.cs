@@ -1,6 +1,6 @@
 using System;
 using Common.Xml;
-using Common.Utils;
+using Xml;
 
 namespace Common.Xml
 {
