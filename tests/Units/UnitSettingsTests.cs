@@ -33,7 +33,8 @@ namespace Tests.Units
         {
             File.WriteAllText(m_dir + "Config/MSInfo.ini", "[Common]\nSearchChannel=9\nBackupChannel=3\n");
 
-            NetworkInfo info = new NetworkInfo();
+            // A server unit makes its network settings when it is made.
+            NetworkInfo info = new MSLib.Units.MasterServer().m_NetworkInfo;
 
             Assert.Equal(9, info.m_nSearchChannelCount);
             Assert.Equal(3, info.m_nBackupChannelCount);
