@@ -197,7 +197,7 @@ namespace ServiceManager
             System.Threading.Thread.Sleep(2000); // 2초 대기
             // start vmd app
             string setupPath = GetVMDSetupFolder();
-            string IP = "192.168.217.158";
+            string IP = HAUtility.SolralixInfo.SolralixInfoManager.IniReadValue("IPWall", "ServerIP");
             string serverPort = "9999";
             if (setupPath != null)
             {

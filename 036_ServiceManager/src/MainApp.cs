@@ -158,7 +158,7 @@ namespace ServiceManager
         {
             try
             {
-                textBox_UpdateServerPort.Text = ElvoVio.SolralixInfo.SolralixInfoManager.IniReadValue(ElvoVio.SolralixInfo.SolralixInfoManager.UpdateSession, "ServerPort");
+                textBox_UpdateServerPort.Text = HAUtility.SolralixInfo.SolralixInfoManager.IniReadValue(HAUtility.SolralixInfo.SolralixInfoManager.UpdateSession, "ServerPort");
             }
             catch
             {
@@ -166,7 +166,7 @@ namespace ServiceManager
             }
             try
             {
-                AutoCheck = ElvoVio.SolralixInfo.SolralixInfoManager.IniReadValue(ElvoVio.SolralixInfo.SolralixInfoManager.UpdateSession, "AutoCheck");
+                AutoCheck = HAUtility.SolralixInfo.SolralixInfoManager.IniReadValue(HAUtility.SolralixInfo.SolralixInfoManager.UpdateSession, "AutoCheck");
                 if (AutoCheck.Contains("Y"))
                 {
                     checkBoxUse.Checked = true;
@@ -176,7 +176,7 @@ namespace ServiceManager
                     checkBoxUse.Checked = false;
                 }
 
-                CheckCycle = ElvoVio.SolralixInfo.SolralixInfoManager.IniReadValue(ElvoVio.SolralixInfo.SolralixInfoManager.UpdateSession, "CheckCycle");
+                CheckCycle = HAUtility.SolralixInfo.SolralixInfoManager.IniReadValue(HAUtility.SolralixInfo.SolralixInfoManager.UpdateSession, "CheckCycle");
                 
                 // The cycle radio button has to be set before the day and time are read back,
                 // because its CheckedChanged handler refills the day list and resets the time to
@@ -206,12 +206,12 @@ namespace ServiceManager
                     // 233000 splits into 23 h (233000 / 10000), 30 min ((233000 / 100) % 100) and
                     // 0 s (233000 % 100). The date part is fixed; only the time of day is shown by
                     // the picker.
-                    nTime = int.Parse(ElvoVio.SolralixInfo.SolralixInfoManager.IniReadValue(ElvoVio.SolralixInfo.SolralixInfoManager.UpdateSession, "CheckValue2"));
+                    nTime = int.Parse(HAUtility.SolralixInfo.SolralixInfoManager.IniReadValue(HAUtility.SolralixInfo.SolralixInfoManager.UpdateSession, "CheckValue2"));
                     dateTimeValue.Value = new System.DateTime(2008, 4, 11, nTime / 10000, (nTime / 100) % 100, nTime % 100);
 
                     if (!CheckCycle.Contains("1"))
                     {
-                        nDay = int.Parse(ElvoVio.SolralixInfo.SolralixInfoManager.IniReadValue(ElvoVio.SolralixInfo.SolralixInfoManager.UpdateSession, "CheckValue1"));
+                        nDay = int.Parse(HAUtility.SolralixInfo.SolralixInfoManager.IniReadValue(HAUtility.SolralixInfo.SolralixInfoManager.UpdateSession, "CheckValue1"));
                         // CheckValue1 is stored as SelectedIndex + 1 when saving, so subtracting
                         // one here restores the same list position. The list it indexes is the one
                         // filled by the cycle handler for weekly or monthly.
@@ -219,17 +219,17 @@ namespace ServiceManager
                     }
                 }
 
-                string ServerType = ElvoVio.SolralixInfo.SolralixInfoManager.IniReadValue(ElvoVio.SolralixInfo.SolralixInfoManager.UpdateSession, "ServerType");
+                string ServerType = HAUtility.SolralixInfo.SolralixInfoManager.IniReadValue(HAUtility.SolralixInfo.SolralixInfoManager.UpdateSession, "ServerType");
                 if (ServerType == "IP")
                 {
-                    textBox_UpdateServerAddress.Text = ElvoVio.SolralixInfo.SolralixInfoManager.IniReadValue(ElvoVio.SolralixInfo.SolralixInfoManager.UpdateSession, "ServerIP"); ;
+                    textBox_UpdateServerAddress.Text = HAUtility.SolralixInfo.SolralixInfoManager.IniReadValue(HAUtility.SolralixInfo.SolralixInfoManager.UpdateSession, "ServerIP"); ;
                 }	
                 else if (ServerType == "URL")
                 {
-                    textBox_UpdateServerAddress.Text = ElvoVio.SolralixInfo.SolralixInfoManager.IniReadValue(ElvoVio.SolralixInfo.SolralixInfoManager.UpdateSession, "ServerURL");
+                    textBox_UpdateServerAddress.Text = HAUtility.SolralixInfo.SolralixInfoManager.IniReadValue(HAUtility.SolralixInfo.SolralixInfoManager.UpdateSession, "ServerURL");
                 }
                 
-                ServerType = ElvoVio.SolralixInfo.SolralixInfoManager.IniReadValue(ElvoVio.SolralixInfo.SolralixInfoManager.UpdateSession, "UpdateAsk");
+                ServerType = HAUtility.SolralixInfo.SolralixInfoManager.IniReadValue(HAUtility.SolralixInfo.SolralixInfoManager.UpdateSession, "UpdateAsk");
                 if (ServerType == "Y")
                 {
                     checkBox_WhetherToAskUpdate.Checked = true;
@@ -293,7 +293,7 @@ namespace ServiceManager
             m_ContextMenu.MenuItems.Add(
                 new System.Windows.Forms.MenuItem("Exit", new System.EventHandler(ExitApplication)));
 
-            System.Drawing.Icon i = new System.Drawing.Icon(System.Windows.Forms.Application.StartupPath + "\\VMD.ico");
+            System.Drawing.Icon i = new System.Drawing.Icon(System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "VMD.ico"));
 
             m_Container = new System.ComponentModel.Container();
             m_NotifyIcon = new NotifyIcon(m_Container);
@@ -558,14 +558,14 @@ namespace ServiceManager
             string ServerType = CheckAddressType(textBox_UpdateServerAddress.Text);
             if (ServerType != null)
             {
-                ElvoVio.SolralixInfo.SolralixInfoManager.IniWriteValue(ElvoVio.SolralixInfo.SolralixInfoManager.UpdateSession, "ServerType", ServerType);
+                HAUtility.SolralixInfo.SolralixInfoManager.IniWriteValue(HAUtility.SolralixInfo.SolralixInfoManager.UpdateSession, "ServerType", ServerType);
                 switch (ServerType)
                 {
                     case "IP":
-                        ElvoVio.SolralixInfo.SolralixInfoManager.IniWriteValue(ElvoVio.SolralixInfo.SolralixInfoManager.UpdateSession, "ServerIP", textBox_UpdateServerAddress.Text);
+                        HAUtility.SolralixInfo.SolralixInfoManager.IniWriteValue(HAUtility.SolralixInfo.SolralixInfoManager.UpdateSession, "ServerIP", textBox_UpdateServerAddress.Text);
                         break;
                     case "URL":
-                        ElvoVio.SolralixInfo.SolralixInfoManager.IniWriteValue(ElvoVio.SolralixInfo.SolralixInfoManager.UpdateSession, "ServerURL", textBox_UpdateServerAddress.Text);
+                        HAUtility.SolralixInfo.SolralixInfoManager.IniWriteValue(HAUtility.SolralixInfo.SolralixInfoManager.UpdateSession, "ServerURL", textBox_UpdateServerAddress.Text);
                         break;
                 }
             }
@@ -575,23 +575,23 @@ namespace ServiceManager
                 return false;
             }
 
-            ElvoVio.SolralixInfo.SolralixInfoManager.IniWriteValue(ElvoVio.SolralixInfo.SolralixInfoManager.UpdateSession, "UpdateAsk", checkBox_WhetherToAskUpdate.Checked == true ? "Y" : "N");
+            HAUtility.SolralixInfo.SolralixInfoManager.IniWriteValue(HAUtility.SolralixInfo.SolralixInfoManager.UpdateSession, "UpdateAsk", checkBox_WhetherToAskUpdate.Checked == true ? "Y" : "N");
 
-            ElvoVio.SolralixInfo.SolralixInfoManager.IniWriteValue(ElvoVio.SolralixInfo.SolralixInfoManager.UpdateSession, "AutoCheck", checkBoxUse.Checked == true ? "Y" : "N");
-            ElvoVio.SolralixInfo.SolralixInfoManager.IniWriteValue(ElvoVio.SolralixInfo.SolralixInfoManager.UpdateSession, "CheckCycle", m_nCycleIndex.ToString());
+            HAUtility.SolralixInfo.SolralixInfoManager.IniWriteValue(HAUtility.SolralixInfo.SolralixInfoManager.UpdateSession, "AutoCheck", checkBoxUse.Checked == true ? "Y" : "N");
+            HAUtility.SolralixInfo.SolralixInfoManager.IniWriteValue(HAUtility.SolralixInfo.SolralixInfoManager.UpdateSession, "CheckCycle", m_nCycleIndex.ToString());
             // An empty day list is stored as an empty CheckValue1, which is the case for cycles 1
             // and 4.
             if (comboBoxValue.Text.Trim() != "")
             {
-                ElvoVio.SolralixInfo.SolralixInfoManager.IniWriteValue(ElvoVio.SolralixInfo.SolralixInfoManager.UpdateSession, "CheckValue1", (comboBoxValue.SelectedIndex + 1).ToString());
+                HAUtility.SolralixInfo.SolralixInfoManager.IniWriteValue(HAUtility.SolralixInfo.SolralixInfoManager.UpdateSession, "CheckValue1", (comboBoxValue.SelectedIndex + 1).ToString());
             }
             else
             {
-                ElvoVio.SolralixInfo.SolralixInfoManager.IniWriteValue(ElvoVio.SolralixInfo.SolralixInfoManager.UpdateSession, "CheckValue1", "");
+                HAUtility.SolralixInfo.SolralixInfoManager.IniWriteValue(HAUtility.SolralixInfo.SolralixInfoManager.UpdateSession, "CheckValue1", "");
             }
             // Written as HHmmss so it can be read back as a number, for example 23:30:00 becomes
             // "233000".
-            ElvoVio.SolralixInfo.SolralixInfoManager.IniWriteValue(ElvoVio.SolralixInfo.SolralixInfoManager.UpdateSession, "CheckValue2", dateTimeValue.Value.ToString("HHmmss"));
+            HAUtility.SolralixInfo.SolralixInfoManager.IniWriteValue(HAUtility.SolralixInfo.SolralixInfoManager.UpdateSession, "CheckValue2", dateTimeValue.Value.ToString("HHmmss"));
 
             return true;
         }

@@ -11,7 +11,7 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.Runtime.InteropServices;
 
-using ElvoVio.SolralixInfo;
+using HAUtility.SolralixInfo;
 using UpdateCommon;
 
 namespace ServiceManager
@@ -71,7 +71,7 @@ namespace ServiceManager
             {
             }
 
-            m_szDownloadPath = DltempPath + "\\";
+            m_szDownloadPath = DltempPath + Path.DirectorySeparatorChar;
         }
 
         ~VMUpdateService()
