@@ -25,6 +25,8 @@ namespace ServiceManager
             else
             {
                 // 아무 것도 표시되지 않는다
+                // MSInfo.ini is read from Config\ beside the program.
+                HAUtility.SolralixInfo.SolralixInfoManager.Path = Application.StartupPath + "\\";
                 MainApp app = MainApp.StartUIThread();
             }
         }

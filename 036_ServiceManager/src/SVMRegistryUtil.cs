@@ -77,6 +77,7 @@ namespace ServiceManager
             }
 
             Debug.WriteLine("ReadVMDReg() - END (" + result + ")");
+            rk.Close(); // Closed so the next read sees what other processes wrote (Mono caches an open key).
             return result;
         }
 
@@ -107,6 +108,7 @@ namespace ServiceManager
                 Console.WriteLine("Cannot read VMD registry - " + itemName);
             }
 
+            rk.Close(); // Closed so the next read sees what other processes wrote (Mono caches an open key).
             return result;
         }
 
@@ -142,6 +144,7 @@ namespace ServiceManager
                 Console.WriteLine("Cannot write VMD registry - " + itemName);
             }
 
+            rk.Close(); // Closed so the next read sees what other processes wrote (Mono caches an open key).
             return result;
         }
 
@@ -171,6 +174,7 @@ namespace ServiceManager
                 Console.WriteLine("Cannot write VMD registry - " + itemName);
             }
 
+            rk.Close(); // Closed so the next read sees what other processes wrote (Mono caches an open key).
             return result;
         }
 
@@ -215,6 +219,7 @@ namespace ServiceManager
                 Console.WriteLine("Cannot read VMG registry - " + itemName);
             }
 
+            rk.Close(); // Closed so the next read sees what other processes wrote (Mono caches an open key).
             return result;
         }
 
