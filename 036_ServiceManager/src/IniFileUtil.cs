@@ -65,7 +65,7 @@ namespace ServiceManager
         {
             string strRead = "";
 
-            strRead = GetInitValue("COMMON", "DURATION_VMG_ALIVECHECK ");
+            strRead = GetInitValue("COMMON", "DURATION_VMG_ALIVECHECK");
             if (int.TryParse(strRead,out INI_VALUE.DURATION_VMG_ALIVECHECK) == false)
                 INI_VALUE.DURATION_VMG_ALIVECHECK = 10;
 

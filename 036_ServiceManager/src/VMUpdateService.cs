@@ -31,7 +31,7 @@ namespace ServiceManager
         private Label labelProgress = new Label();
         private ProgressBar progressHTTP = new ProgressBar();
         private ClassUpdateHTTP updateHTTP = new ClassUpdateHTTP(GetServerIP(), GetServerPort());
-        private ClassFileLog m_FileLog = new ClassFileLog(SolralixInfoManager.IniReadValue(SolralixInfoManager.UpdateSession, "DownloadFolder ") + "\\Log\\update_log_");
+        private ClassFileLog m_FileLog = new ClassFileLog(SolralixInfoManager.IniReadValue(SolralixInfoManager.UpdateSession, "DownloadFolder") + "\\Log\\update_log_");
         private bool m_bResumeFile { get; set; }
         string m_szUpdateFolder = "";
         string m_szDownloadPath = SolralixInfoManager.IniReadValue(SolralixInfoManager.UpdateSession, "DownloadFolder");
@@ -44,7 +44,7 @@ namespace ServiceManager
             m_strVersion = SolralixInfoManager.IniReadValue(SolralixInfoManager.UpdateSession, "Version");
 
             m_szUpdateFolder = ClassDefine.NETI_GROUP_NAME + "/" +
-                                SolralixInfoManager.IniReadValue(SolralixInfoManager.UpdateSession, "Layer2 ") + "/" +
+                                SolralixInfoManager.IniReadValue(SolralixInfoManager.UpdateSession, "Layer2") + "/" +
                                 SolralixInfoManager.IniReadValue(SolralixInfoManager.UpdateSession, "Layer3") + "/" +
                                 SolralixInfoManager.IniReadValue(SolralixInfoManager.UpdateSession, "Layer4") + "/" +
                                 SolralixInfoManager.IniReadValue(SolralixInfoManager.UpdateSession, "Layer5");
@@ -577,9 +577,9 @@ namespace ServiceManager
             {
                 DisplayMessage(2, "[" + szToken[0] + "] " + szToken[5] + ClassDefine.GetMessage(43));
                 if (szToken[6].Trim() != "")
-                    SolralixInfoManager.IniWriteValue(SolralixInfoManager.UpdateSession, "LastReleaseNote ", m_szDownloadPath + szToken[6]);
+                    SolralixInfoManager.IniWriteValue(SolralixInfoManager.UpdateSession, "LastReleaseNote", m_szDownloadPath + szToken[6]);
                 else
-                    SolralixInfoManager.IniWriteValue(SolralixInfoManager.UpdateSession, "LastReleaseNote ", "");
+                    SolralixInfoManager.IniWriteValue(SolralixInfoManager.UpdateSession, "LastReleaseNote", "");
                 m_bUpgrading = false;
                 Environment.Exit(0);
                 return true;

@@ -1,0 +1,146 @@
+using System;
+using System.CodeDom.Compiler;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using Microsoft.CSharp;
+using Xunit;
+
+namespace Tests.ServiceManager
+{
+    /// <summary>
+    /// A small update server on loopback: the model folder that MSInfo.ini's [Update] names
+    /// (NetI/VM/SVM/Service/Manager) with its history file and the installer.
+    /// </summary>
+    sealed class UpdateServer : IDisposable
+    {
+        public const string Folder = "/NetI/VM/SVM/Service/Manager/";
+        public readonly int Port;
+        public string History = "";
+        public byte[] Installer = new byte[0];
+        private readonly HttpListener listener = new HttpListener();
+
+        public UpdateServer()
+        {
+            TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+            free.Start();
+            Port = ((IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+            listener.Prefixes.Add("http://127.0.0.1:" + Port + "/");
+            listener.Start();
+            new Thread(Serve) { IsBackground = true }.Start();
+        }
+
+        private void Serve()
+        {
+            while (listener.IsListening)
+            {
+                HttpListenerContext c;
+                try { c = listener.GetContext(); } catch (Exception) { return; }
+                string path = c.Request.Url.AbsolutePath;
+                byte[] body = path == "/" ? Encoding.ASCII.GetBytes("update server")
+                            : path == Folder + "UpdateInfo.txt" ? Encoding.ASCII.GetBytes(History)
+                            : path == Folder + "setup.exe" ? Installer : null;
+                c.Response.StatusCode = body == null ? 404 : 200;
+                if (body != null) c.Response.OutputStream.Write(body, 0, body.Length);
+                c.Response.Close();
+            }
+        }
+
+        public void Dispose() { listener.Close(); }
+    }
+
+    [Collection("SVM")]
+    public class UpdateTests
+    {
+        private static void Compile(string source, string exe, params string[] references)
+        {
+            CompilerParameters options = new CompilerParameters(references, exe) { GenerateExecutable = true };
+            CompilerResults result = new CSharpCodeProvider().CompileAssemblyFromSource(options, source);
+            Assert.False(result.Errors.HasErrors, result.Errors.Count > 0 ? result.Errors[0].ToString() : "");
+        }
+
+        /// <summary>
+        /// Runs the program's VMUpdateService.UpdateProcess, as its timer calls it, in a process of
+        /// its own started from the test folder (a successful update ends the program); its exit code.
+        /// </summary>
+        private static int RunUpdate(Svm svm)
+        {
+            string driver = Path.Combine(svm.Dir, "svmupdate.exe");
+            Compile(@"using System; using System.Reflection;
+                class Run { static void Main(string[] a) {
+                    AppDomain.CurrentDomain.AssemblyResolve += (s, e) => Assembly.LoadFrom(System.IO.Path.Combine(
+                        System.IO.Path.GetDirectoryName(a[0]), new AssemblyName(e.Name).Name + "".dll""));
+                    Assembly svm = Assembly.LoadFrom(a[0]);
+                    svm.GetType(""HAUtility.SolralixInfo.SolralixInfoManager"").GetField(""Path"").SetValue(null, a[1]);
+                    Type t = svm.GetType(""ServiceManager.VMUpdateService"");
+                    t.GetMethod(""UpdateProcess"").Invoke(Activator.CreateInstance(t, true), null);
+                    Environment.Exit(3);
+                } }", driver);
+            ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + driver + "\" \"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SVMManager.exe") + "\" \"" + svm.Dir + "/\"")
+            {
+                UseShellExecute = false, WorkingDirectory = svm.Dir, RedirectStandardError = true
+            };
+            StringBuilder errors = new StringBuilder();
+            using (Process run = Process.Start(start))
+            {
+                run.ErrorDataReceived += (s, e) => { lock (errors) errors.AppendLine(e.Data); };
+                run.BeginErrorReadLine();
+                if (!run.WaitForExit(20000)) { run.Kill(); Assert.True(false, "the update did not end: " + errors); }
+                run.WaitForExit();
+                lock (errors) Assert.True(run.ExitCode == 0 || run.ExitCode == 3, errors.ToString());
+                return run.ExitCode;
+            }
+        }
+
+        private static void UseServer(Svm svm, UpdateServer server)
+        {
+            string ini = Path.Combine(svm.Dir, "Config", "MSInfo.ini");
+            File.WriteAllText(ini, File.ReadAllText(ini).Replace("ServerPort=8080", "ServerPort=" + server.Port));
+        }
+
+        [Fact]
+        public void NewerVersionIsDownloadedAndItsInstallerRunWithAutoUpdate()
+        {
+            using (Svm svm = new Svm())
+            using (UpdateServer server = new UpdateServer())
+            {
+                UseServer(svm, server);
+                // The installer: writes the arguments it was started with beside itself.
+                string installer = Path.Combine(svm.Dir, "installer.exe");
+                Compile("class Setup { static void Main(string[] a) { System.IO.File.WriteAllText(System.IO.Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, \"args.txt\"), string.Join(\" \", a)); } }", installer);
+                server.Installer = File.ReadAllBytes(installer);
+                server.History = "1.60.7|20260101|120000|N|N|setup.exe|\r\n1.61.0|20261201|120000|N|N|setup.exe|\r\n";
+
+                Assert.Equal(0, RunUpdate(svm));
+
+                string download = Path.Combine(svm.Dir, "Download");
+                Assert.Equal(server.Installer, File.ReadAllBytes(Path.Combine(download, "setup.exe")));
+                Assert.True(Svm.Until(() => File.Exists(Path.Combine(download, "args.txt"))));
+                Thread.Sleep(200);
+                Assert.Equal("/z AutoUpdate", File.ReadAllText(Path.Combine(download, "args.txt")));
+            }
+        }
+
+        [Fact]
+        public void NothingIsDownloadedWhenTheServerHasNoNewerVersion()
+        {
+            using (Svm svm = new Svm())
+            using (UpdateServer server = new UpdateServer())
+            {
+                UseServer(svm, server);
+                server.History = "1.60|20260101|120000|N|N|setup.exe|\r\n1.60.7|20260601|120000|Y|N|setup.exe|\r\n";
+                string download = Path.Combine(svm.Dir, "Download");
+
+                Assert.Equal(3, RunUpdate(svm));
+
+                Assert.True(File.Exists(Path.Combine(download, "UpdateInfo.txt")));
+                Assert.False(File.Exists(Path.Combine(download, "setup.exe")));
+                Assert.Contains("There is no newer version.", File.ReadAllText(Directory.GetFiles(Path.Combine(download, "Log"))[0]));
+            }
+        }
+    }
+}
