@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
+using System.Linq;
 using System.Windows.Forms;
 
 namespace ServiceManager
@@ -14,7 +16,7 @@ namespace ServiceManager
         {
             // The count includes this process itself, so two or more means another instance is
             // already running and this one exits without showing anything.
-            Process[] processes = Process.GetProcessesByName("SVMManager");
+            Process[] processes = Process.GetProcessesByName("SVMManager").Concat(MonoCopies()).ToArray();
 
             // 이미 실행 중인 경우
             if (processes.Length >= 2)
@@ -28,6 +30,21 @@ namespace ServiceManager
                 // MSInfo.ini is read from Config\ beside the program.
                 HAUtility.SolralixInfo.SolralixInfoManager.Path = Application.StartupPath + "\\";
                 MainApp app = MainApp.StartUIThread();
+            }
+        }
+
+        /// <summary>
+        /// Under Mono every other managed process is named after the runtime ("mono-sgen"), so a
+        /// copy running there is known by the SVMManager.exe it has loaded.
+        /// </summary>
+        static IEnumerable<Process> MonoCopies()
+        {
+            foreach (Process p in Process.GetProcesses())
+            {
+                bool copy = false;
+                try { copy = p.ProcessName.StartsWith("mono") && p.Modules.Cast<ProcessModule>().Any(m => m.ModuleName == "SVMManager.exe"); }
+                catch (Exception) { }
+                if (copy) yield return p;
             }
         }
     }

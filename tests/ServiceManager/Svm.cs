@@ -1,10 +1,12 @@
 using System;
+using System.CodeDom.Compiler;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using Microsoft.CSharp;
 using Microsoft.Win32;
 using Xunit;
 
@@ -22,7 +24,8 @@ namespace Tests.ServiceManager
     {
         public const string VmdKey = @"SOFTWARE\Quavilor\Velnelor\TSM-2100\SVM(VMD)";
         public const string VmgKey = @"SOFTWARE\Quavilor\Velnelor\TSM-2100\SVM(VMG)";
-        public static readonly Assembly Asm = Assembly.Load("SVMManager");
+        // Loaded from its bytes: a process that maps SVMManager.exe counts as a running copy of the program.
+        public static readonly Assembly Asm = Assembly.Load(File.ReadAllBytes(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SVMManager.exe")));
         private const BindingFlags All = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
 
         public readonly string Dir = Path.Combine(Path.GetTempPath(), "svm_" + Guid.NewGuid().ToString("N"));
@@ -89,6 +92,22 @@ namespace Tests.ServiceManager
             started.Add(p.Id);
             return p;
         }
+
+        public static void Compile(string source, string exe, params string[] references)
+        {
+            CompilerParameters options = new CompilerParameters(references, exe) { GenerateExecutable = true };
+            CompilerResults result = new CSharpCodeProvider().CompileAssemblyFromSource(options, source);
+            Assert.False(result.Errors.HasErrors, result.Errors.Count > 0 ? result.Errors[0].ToString() : "");
+        }
+
+        /// <summary>Copies the program (with its libraries and art) into the test folder.</summary>
+        public void InstallProgram()
+        {
+            foreach (string f in new[] { "SVMManager.exe", "UpdateCommon.dll", "WmiEvents.dll", "log4net.dll", "VMD.ico" })
+                File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, f), Path.Combine(Dir, f), true);
+        }
+
+        public void Started(int pid) { started.Add(pid); }
 
         public static void Freeze(int pid) { Process.Start("kill", "-STOP " + pid).WaitForExit(); }
 

@@ -56,13 +56,6 @@ namespace Tests.ServiceManager
     [Collection("SVM")]
     public class UpdateTests
     {
-        private static void Compile(string source, string exe, params string[] references)
-        {
-            CompilerParameters options = new CompilerParameters(references, exe) { GenerateExecutable = true };
-            CompilerResults result = new CSharpCodeProvider().CompileAssemblyFromSource(options, source);
-            Assert.False(result.Errors.HasErrors, result.Errors.Count > 0 ? result.Errors[0].ToString() : "");
-        }
-
         /// <summary>
         /// Runs the program's VMUpdateService.UpdateProcess, as its timer calls it, in a process of
         /// its own started from the test folder (a successful update ends the program); its exit code.
@@ -70,7 +63,7 @@ namespace Tests.ServiceManager
         private static int RunUpdate(Svm svm)
         {
             string driver = Path.Combine(svm.Dir, "svmupdate.exe");
-            Compile(@"using System; using System.Reflection;
+            Svm.Compile(@"using System; using System.Reflection;
                 class Run { static void Main(string[] a) {
                     AppDomain.CurrentDomain.AssemblyResolve += (s, e) => Assembly.LoadFrom(System.IO.Path.Combine(
                         System.IO.Path.GetDirectoryName(a[0]), new AssemblyName(e.Name).Name + "".dll""));
@@ -89,7 +82,7 @@ namespace Tests.ServiceManager
             {
                 run.ErrorDataReceived += (s, e) => { lock (errors) errors.AppendLine(e.Data); };
                 run.BeginErrorReadLine();
-                if (!run.WaitForExit(20000)) { run.Kill(); Assert.True(false, "the update did not end: " + errors); }
+                if (!run.WaitForExit(20000)) { run.Kill(); Assert.Fail("the update did not end: " + errors); }
                 run.WaitForExit();
                 lock (errors) Assert.True(run.ExitCode == 0 || run.ExitCode == 3, errors.ToString());
                 return run.ExitCode;
@@ -111,7 +104,7 @@ namespace Tests.ServiceManager
                 UseServer(svm, server);
                 // The installer: writes the arguments it was started with beside itself.
                 string installer = Path.Combine(svm.Dir, "installer.exe");
-                Compile("class Setup { static void Main(string[] a) { System.IO.File.WriteAllText(System.IO.Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, \"args.txt\"), string.Join(\" \", a)); } }", installer);
+                Svm.Compile("class Setup { static void Main(string[] a) { System.IO.File.WriteAllText(System.IO.Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, \"args.txt\"), string.Join(\" \", a)); } }", installer);
                 server.Installer = File.ReadAllBytes(installer);
                 server.History = "1.60.7|20260101|120000|N|N|setup.exe|\r\n1.61.0|20261201|120000|N|N|setup.exe|\r\n";
 
