@@ -116,9 +116,9 @@ namespace ServiceManager
                 IniFileWatcher = new System.IO.FileSystemWatcher(vru.ReadVMGReg("Path"));
                 IniFileWatcher.Filter = "Vmgconfig.ini";
                 
-                // Watch for changes in size and LastAccess and LastWrite times.
+                // Watch for changes in size and LastWrite times (not LastAccess: the reload reads the file, which would fire it again without end).
                 IniFileWatcher.NotifyFilter = System.IO.NotifyFilters.Size
-                                    | System.IO.NotifyFilters.LastWrite | System.IO.NotifyFilters.LastAccess;
+                                    | System.IO.NotifyFilters.LastWrite;
 
                 // Begin watching.
                 IniFileWatcher.EnableRaisingEvents = true;

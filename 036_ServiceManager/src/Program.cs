@@ -26,9 +26,9 @@ namespace ServiceManager
             }
             else
             {
-                // 아무 것도 표시되지 않는다
                 // MSInfo.ini is read from Config\ beside the program.
                 HAUtility.SolralixInfo.SolralixInfoManager.Path = Application.StartupPath + "\\";
+                // 아무 것도 표시되지 않는다
                 MainApp app = MainApp.StartUIThread();
             }
         }

@@ -77,7 +77,7 @@ namespace ServiceManager
             }
 
             Debug.WriteLine("ReadVMDReg() - END (" + result + ")");
-            rk.Close(); // Closed so the next read sees what other processes wrote (Mono caches an open key).
+            rk.Close(); // so the next read sees what other processes wrote (Mono caches open keys)
             return result;
         }
 
@@ -108,7 +108,7 @@ namespace ServiceManager
                 Console.WriteLine("Cannot read VMD registry - " + itemName);
             }
 
-            rk.Close(); // Closed so the next read sees what other processes wrote (Mono caches an open key).
+            rk.Close(); // so the next read sees what other processes wrote (Mono caches open keys)
             return result;
         }
 
@@ -144,7 +144,7 @@ namespace ServiceManager
                 Console.WriteLine("Cannot write VMD registry - " + itemName);
             }
 
-            rk.Close(); // Closed so the next read sees what other processes wrote (Mono caches an open key).
+            rk.Close(); // so the next read sees what other processes wrote (Mono caches open keys)
             return result;
         }
 
@@ -174,7 +174,7 @@ namespace ServiceManager
                 Console.WriteLine("Cannot write VMD registry - " + itemName);
             }
 
-            rk.Close(); // Closed so the next read sees what other processes wrote (Mono caches an open key).
+            rk.Close(); // so the next read sees what other processes wrote (Mono caches open keys)
             return result;
         }
 
@@ -219,7 +219,7 @@ namespace ServiceManager
                 Console.WriteLine("Cannot read VMG registry - " + itemName);
             }
 
-            rk.Close(); // Closed so the next read sees what other processes wrote (Mono caches an open key).
+            rk.Close(); // so the next read sees what other processes wrote (Mono caches open keys)
             return result;
         }
 

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
@@ -23,6 +24,13 @@ namespace Tests.ServiceManager
         }
 
         private static Control C(object form, string name) { return Svm.Field<Control>(form, name); }
+
+        private static void Close(Form form)
+        {
+            FileSystemWatcher watcher = Svm.Field<FileSystemWatcher>(form, "IniFileWatcher");
+            if (watcher != null) watcher.Dispose();
+            form.Dispose();
+        }
 
         [Fact]
         public void VmgVmdAndUpdateTabsLoadTheirSettingsAndApplySavesThem()
@@ -65,7 +73,7 @@ namespace Tests.ServiceManager
                     Assert.False(Svm.Field<Button>(form, "buttonApply").Enabled);
                     Assert.Contains("VMD will be restarted because SM Address or Port changed.", boxes.Shown);
                 }
-                finally { form.Dispose(); }
+                finally { Close(form); }
             }
         }
 
@@ -98,7 +106,29 @@ namespace Tests.ServiceManager
                     Assert.Equal("127.0.0.2", svm.Ini("Vmgconfig.ini", "COMMON", "SM_ADDRESS"));
                     Assert.Equal("9999", svm.Ini("Vmgconfig.ini", "COMMON", "SM_PORT"));
                 }
-                finally { form.Dispose(); }
+                finally { Close(form); }
+            }
+        }
+
+        [Fact]
+        public void VmgSettingsAreReloadedWhenTheirFileIsWrittenAndNotWhenTheProgramReadsIt()
+        {
+            using (Svm svm = new Svm())
+            {
+                Installed(svm);
+                Form form = (Form)Svm.New("MainApp");
+                try
+                {
+                    int fired = 0;
+                    Svm.Field<FileSystemWatcher>(form, "IniFileWatcher").Changed += (s, e) => Interlocked.Increment(ref fired);
+                    Thread.Sleep(1000);
+                    Assert.Equal(0, fired);
+
+                    File.WriteAllText(Path.Combine(svm.Dir, "Vmgconfig.ini"), "[COMMON]\r\nSM_ADDRESS=127.0.0.2\r\nSM_PORT=7002\r\n");
+                    System.Reflection.FieldInfo port = Svm.Asm.GetType("ServiceManager.INI_VALUE").GetField("SM_PORT");
+                    Assert.True(Svm.Until(() => (int)port.GetValue(null) == 7002, 5000));
+                }
+                finally { Close(form); }
             }
         }
     }
