@@ -2,6 +2,7 @@
 
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Text;
 using System.Timers;
 using System.Diagnostics;
@@ -723,7 +724,8 @@ namespace ServiceManager
             DisplayMessage(2, ClassDefine.GetMessage(55));
             try
             {
-                Process[] process = Process.GetProcesses();
+                // Only the two programs are listed: reading the name of any other process that ends meanwhile would throw.
+                Process[] process = Process.GetProcessesByName("setupapp").Concat(Process.GetProcessesByName("niwservicemanagerapp")).ToArray();
                 for (int i = 0; i < process.Length; i++)
                 {
                     Process p = process[i];
