@@ -1,0 +1,342 @@
+namespace CommonLib
+{
+    /// <summary>
+    /// Defines the response codes and error codes for operations.
+    /// </summary>
+    public enum RES_CODE
+    {
+        /// <summary>
+        /// NOERR is zero, so an uninitialised code reads as success.
+        /// </summary>
+        NOERR = 0x00,
+        /// <summary>
+        /// ERR_UNKNOWN is 0xFFFF, above every other code, so it does not collide with any group
+        /// below.
+        /// </summary>
+        ERR_UNKNOWN = 0xFFFF,
+
+        /// <summary>
+        /// Status values from 0x10 to 0x13 are not in the 0x0100 and higher error groups.
+        /// </summary>
+        FILE_TRANSFERRING = 0x10,
+        WAITING_RESPONSE = 0x11,
+
+        /// <summary>
+        /// RES_VIDEO_LOSS and RES_VIDEO_COVERT are status codes alongside the transfer states, not
+        /// members of an error group.
+        /// </summary>
+        RES_VIDEO_LOSS = 0x12,
+        RES_VIDEO_COVERT = 0x13,
+
+        /* ErrorCode - Service */
+        ERR_NO_OBJECT = 0x0100,
+        /// <summary>
+        /// The high byte 0x02 marks connection and service errors.
+        /// </summary>
+        ERR_DISCONNECTED = 0x0200,
+        ERR_NOTCONNECT = 0x0201,
+        ERR_REMOTE_NOTCONNECT = 0x0202,
+        ERR_NETWORK = 0x0203,
+        ERR_DO_STOP = 0x0204,
+        ERR_DO_START = 0x0205,
+
+        /* ErrorCode - CPacket */
+        ERR_SEND_PACKET = 0x0300,
+        /// <summary>
+        /// The 0x03xx block covers packet errors.
+        /// </summary>
+        ERR_RECV_PACKET = 0x0301,
+        ERR_INVALID_SESSION = 0x0302,
+        ERR_INVALID_PACKET_LENGTH = 0x0303,
+        ERR_INVALID_HEADER = 0x0304,
+        ERR_INVALID_DATA = 0x0305,
+        ERR_INVALID_FORMAT = 0x0306,
+        ERR_INVALID_PARAMETER = 0x0307,
+        ERR_INVALID_RESPONSE = 0x0308,
+        ERR_INVALID_REQUEST = 0x0309,
+        ERR_INVALID_RANGE = 0x030A,
+        ERR_INVALID_CRC_HEADER = 0x030B,
+        ERR_INVALID_CRC_DATA = 0x030C,
+        ERR_INVALID_OBJECT = 0x030D,
+
+        /* ErrorCode - CQueue */
+        ERR_NO_RESPONSE = 0x0400,
+        /// <summary>
+        /// The 0x04xx block covers queue, address, session and upload errors.
+        /// </summary>
+        ERR_PEND_REQUEST = 0x0401,
+        ERR_PEND_RESPONSE = 0x0402,
+        ERR_ADDRESS = 0x0403,
+        ERR_MAC_ADDRESS = 0x0404,
+        ERR_LOGOUT_BY_ADMIN = 0x0405,
+        ERR_AUTHORITY = 0x0406,
+        ERR_BANNED = 0x0407,
+        ERR_ADDRESS_CONFLICTED = 0x0408,
+        ERR_MAC_CONFLICTED = 0x0409,
+        ERR_INVALID_MAC = 0x040A,
+        ERR_NO_HEARTBEAT = 0x040B,
+        ERR_UPLOAD_FILESIZE = 0x040C,
+        ERR_UPLOAD_DEVICE_FAIL = 0x040D,
+        ERR_UPLOAD_ING = 0x040E,
+
+        /* ErrorCode - SOLRALIX_Session */
+        ERR_MEDIA_USER_FULL = 0x0500,
+        /// <summary>
+        /// The 0x05xx block covers media, file, PTZ, license, backup and IV errors. It is the
+        /// largest group and runs up to 0x053B.
+        /// </summary>
+        ERR_MEDIA_AUTHORITY = 0x0501,
+        ERR_MEDIA_LIMIT_FULL = 0x0502,
+        ERR_MEDIA_SKIPPED_BY_BANDWIDTH_LIMIT = 0x0503,
+        ERR_UNSUPPORTED_MEDIA_TYPE = 0x0504,
+        ERR_DEVICE_NOT_SUPPORTED = 0x0505,
+        ERR_VERSION_NOT_SUPPORTED = 0x0506,
+        ERR_DB_ERROR = 0x0507,
+        ERR_SEND_EVENT = 0x0508,
+        ERR_FILEOPEN = 0x0509,
+        ERR_INVALID_FILE = 0x050A,
+        ERR_INVALID_VERSION = 0x050B,
+        ERR_UPLOAD = 0x050C,
+        ERR_IMPORT = 0x050D,
+        ERR_EXPORT = 0x050E,
+        ERR_NO_OLDEST_FILE = 0x050F,
+        ERR_DISK_FULL = 0x0510,
+        ERR_CREATE_DIRECTORY = 0x0511,
+        ERR_CREATE_FILE = 0x0512,
+        ERR_REQUEST_VLOSS = 0x0513,
+        ERR_BEYOND_FILE_START = 0x0514,
+        ERR_BEYOND_FILE_END = 0x0515,
+        ERR_FILE_ERROR = 0x0516,
+        ERR_NO_FILE_END = 0x0517,
+        /// <summary>
+        /// ERR_TRUE and ERR_FALSE are codes in this block like the others. They are not bool
+        /// values.
+        /// </summary>
+        ERR_TRUE = 0x0518,
+        ERR_FALSE = 0x0519,
+        ERR_NO_FILE = 0x051A,
+        ERR_FILE_NOT_FOUND = 0x051B,
+        ERR_PTZ_NOT_SUPPORTED = 0x051C,
+        ERR_PTZ_ACCESS_CONFLICTED = 0x051D,
+        ERR_PTZ_ACCESS_CONFLICTED2 = 0x051E,
+        ERR_SYSTEM = 0x051F,
+        ERR_LICENSE_ACTIVATION_SYSTEM = 0x0520,
+        ERR_LICENSE_ACTIVATION_EXPIRED = 0x0521,
+        ERR_LICENSE_ACTIVATION_INVALID = 0x0522,
+        ERR_OBJECT_LIST_FAILED = 0x0523,
+        ERR_INSERT_STORAGE_FAILED = 0x0524,
+        ERR_INSERT_DEVICE_FAILED = 0x0525,
+        ERR_MEDIA_OPEN_FAILED = 0x0526,
+        ERR_MEDIA_CLOSE_FAILED = 0x0527,
+        ERR_REMOVE_STORAGE_FAILED = 0x0528,
+        ERR_REMOVE_DEVICE_FAILED = 0x0529,
+        ERR_DISCONNECT_STORAGE_SERVER_FAILED = 0x052A,
+        ERR_DISCONNECT_DEVICE_FAILED = 0x052B,
+        ERR_CAMERA_ACTIVATE = 0x052C,
+        ERR_DDNS_NO_CHANGE = 0x052D,
+        ERR_DDNS_NO_AUTHORITY = 0x052E,
+        ERR_DDNS_BANNED = 0x052F,
+        ERR_BACKUP_FAIL = 0x0530,
+        ERR_USER_CANCEL = 0x0531,
+        ERR_CANCEL_DENIED = 0x0532,
+        ERR_CONNECT_DENIED = 0x0533,
+        ERR_BACKUP_NOT_ENOUGH_SPACE = 0x0534,
+        ERR_SEARCH_TOKEN_ALREADY_EXIST = 0x0535,
+        ERR_SEARCH_TOKEN_FAILED = 0x0536,
+        ERR_WINDOWS_LOGON_FAIL = 0x0537,
+        ERR_DEVICE_MODEL_MISMATCH = 0x0538,
+        ERR_IV_NOT_SUPPORTED_FUNCTION = 0x0539,
+        ERR_IV_NOT_ACTIVATED = 0x053A,
+        ERR_IV_NOT_SUPPORTED_RESOLUTION = 0x053B,
+
+        /* ErrorCode - Login */
+        ERR_LOGIN_ID = 0x1101,
+        ERR_LOGIN_PW = 0x1102,
+        ERR_LOGIN_FULL = 0x1103,
+        ERR_LOGIN_CONFLICT = 0x1104,
+        ERR_LOGIN_NEW_SESSION = 0x1105,
+        ERR_LOGIN_SERVER_MODE = 0x1106,
+        ERR_LOGIN_IPFILTER = 0x1107,
+        ERR_LOGIN_PERMISSION_FAIL = 0x1108,
+        ERR_LOGIN_COM_VERSION_FAIL = 0x1109,
+
+        /* ErrorCode - Logout */
+        ERR_LOGOUT_INVAILID_ID = 0x1111,
+        /// <summary>
+        /// Logout codes use 0x1111 to 0x1113. The names are used exactly as spelled.
+        /// </summary>
+        ERR_LOGOUT_INVAILID_PASSWORD = 0x1112,
+        ERR_LOGOUT_NOT_EXIST = 0x1113,
+
+        /* ErrorCode - Add Fail */
+        ERR_DEVICE_FULL = 0x1114,
+        ERR_USER_GROUP_FULL = 0x1115,
+        ERR_USER_FULL = 0x1116,
+        ERR_CONFLICT_NAME = 0x1117,
+        ERR_MINIMUM_REC_TIME = 0x1118,
+        ERR_DUPLICATE_OBJECT = 0x1119,
+        ERR_REC_START_NO_DISK = 0x111A,
+        ERR_EMAIL_SEND_FAIL = 0x111B,
+        ERR_SYSTEM_RESTART = 0x111C,
+        ERR_MEDIA_SERVICE_UNAVAILABLE = 0x111D,
+        ERR_UPLOAD_USER_FULL = 0x111E,
+        ERR_MIN_DISK_SPACE_INSUFFICIENT = 0x111F,
+        ERR_DISK_NO_MORE_FREE_SPACE = 0x1120,
+        ERR_NTP_SERVICE_DISABLED = 0x1121,
+        ERR_NTP_TIMEOUT = 0x1122,
+        ERR_NTP_HOST_NOT_FOUND = 0x1123,
+        /// <summary>
+        /// DDNS and disk path codes continue in the same 0x11xx run.
+        /// </summary>
+        ERR_DALBEREX_DDNS_ID_NOT_FOUND = 0x1124,
+        ERR_DRIVE_PATH = 0x1125,
+        ERR_CAMERA_AUTHORITY = 0x1126,
+
+        /// <summary>
+        /// The path codes keep the 0x11xx numbering. The next free code is 0x1129.
+        /// </summary>
+        ERR_INVALID_USB_HDD_PATH = 0x1127,
+        ERR_INVALID_NETWORK_DRIVE_PATH = 0x1128,
+        // members the callers name
+        ACCESS_DENIED = 0x10000,
+        ADD_OBJECT = 0x10001,
+        ALREADY_EXIST_WND = 0x10002,
+        ALREADY_LOGGED_IN = 0x10003,
+        ALREADY_LOGIN = 0x10004,
+        ALREADY_REGISTER = 0x10005,
+        A_OK = 0x10006,
+        CAM_COVERT = 0x10007,
+        CAM_DISABLED = 0x10008,
+        CAM_NO_CAPABILITY = 0x10009,
+        CANCEL = 0x1000a,
+        CONNECT_ERR = 0x1000b,
+        CS_CHECK_FAIL_PASSWORD_CHANGE_IS_REQUIRED = 0x1000c,
+        CS_CHECK_FAIL_RESULT_ALREADY_CONNECTED = 0x1000d,
+        CS_CHECK_FAIL_RESULT_ALREADY_LOGINED_ID = 0x1000e,
+        CS_CHECK_FAIL_RESULT_FALSE_PASSWORD = 0x1000f,
+        CS_CHECK_FAIL_RESULT_LOCK_IP = 0x10010,
+        CS_CHECK_FAIL_RESULT_NOT_EXIST_ACCOUNT = 0x10011,
+        DELETE_OBJECT = 0x10012,
+        DEV_OFFLINE = 0x10013,
+        DO = 0x10014,
+        DUPLICATE_REQ = 0x10015,
+        ERR = 0x10016,
+        ERRCODE_LOGINFAIL = 0x10017,
+        ERRCODE_OK = 0x10018,
+        ERR_CALDAVIO_HTTP_ERROR = 0x10019,
+        ERR_COMMUNICATION = 0x1001a,
+        ERR_COMMUNICATION_DATA = 0x1001b,
+        ERR_CONFIG_FILE_ALREADY_EXIST = 0x1001c,
+        ERR_CONNECT = 0x1001d,
+        ERR_EXCEPTION = 0x1001e,
+        ERR_INVALID_PARAM = 0x1001f,
+        ERR_INVALID_TILEIDX = 0x10020,
+        ERR_LIVE_PANORAMA_CANT_GET_PANO_IMAGE = 0x10021,
+        ERR_LIVE_PANORAMA_CANT_GET_PANO_SOURCE = 0x10022,
+        ERR_LIVE_PANORAMA_LESS_THAN_2_BOX = 0x10023,
+        ERR_LIVE_PANORAMA_MAP_IMPORT_FAIL = 0x10024,
+        ERR_LIVE_PANORAMA_MULTI_VIEW_POINT_IS_FAR_WITH_EACH_OTHER = 0x10025,
+        ERR_MEDIA_CONN_FAIL = 0x10026,
+        ERR_MEDIA_NOT_FOUND = 0x10027,
+        ERR_MEDIA_OPEN_ID_NOTFOUND = 0x10028,
+        ERR_MEDIA_OVER_USER_BW = 0x10029,
+        ERR_MEDIA_USER_IS_FULL = 0x1002a,
+        ERR_NOT_FOUND = 0x1002b,
+        ERR_NO_PERMISSION = 0x1002c,
+        ERR_SEQ_ID = 0x1002d,
+        ERR_SOCKET_ERROR = 0x1002e,
+        ERR_SW_FILE_ALREADY_EXIST = 0x1002f,
+        ERR_SYSTEM_MEMORY_FULL = 0x10030,
+        ERR_WRONG_PARAM = 0x10031,
+        FAILURE = 0x10032,
+        FAIL_REGISTER_TS = 0x10033,
+        ILLEGAL_REQUEST = 0x10034,
+        INTERNAL_ERROR = 0x10035,
+        INVALID_COMMAND = 0x10036,
+        INVALID_MAN = 0x10037,
+        INVALID_MEDIA = 0x10038,
+        INVALID_MED_TOKEN = 0x10039,
+        INVALID_PACKET_DATA = 0x1003a,
+        INVALID_PARAM = 0x1003b,
+        INVALID_PARAMETER = 0x1003c,
+        LOGIN_FAIL_ALREADY_ACCESSED_FROM_NDS_OR_UAC = 0x1003d,
+        LOGIN_FAIL_CHANGE_PASSWORD_FROM_NDS = 0x1003e,
+        LOGIN_FAIL_ID_FAIL_FROM_NDS = 0x1003f,
+        LOGIN_FAIL_LOCK_ACCOUNT_FROM_NDS = 0x10040,
+        LOGIN_FAIL_LOCK_IP_FROM_NDS = 0x10041,
+        LOGIN_FAIL_PW_FAIL_FROM_NDS = 0x10042,
+        LOG_SENDER_MAX = 0x10043,
+        NEOE_ERROR = 0x10044,
+        NEOE_INVALID_DEV_IP = 0x10045,
+        NEOE_INVALID_DEV_PORT = 0x10046,
+        NEOE_INVALID_REQUEST = 0x10047,
+        NEOE_OK = 0x10048,
+        NEOE_PARAMS_ERR = 0x10049,
+        NEOE_STREAM_NOT_OPENED = 0x1004a,
+        NG = 0x1004b,
+        NONE = 0x1004c,
+        NOT_FOUND_EVENT_TABLE = 0x1004d,
+        NOT_FOUND_GROUP = 0x1004e,
+        NOT_NEED_PROCESSING = 0x1004f,
+        NO_AUTH = 0x10050,
+        NO_CHANNEL = 0x10051,
+        NO_ERROR = 0x10052,
+        NO_EVENT_DATA = 0x10053,
+        NO_EXIST = 0x10054,
+        NO_PLAYBACK_RIGHT = 0x10055,
+        NO_UUID_DATA = 0x10056,
+        OK = 0x10057,
+        OK_MEDIA_DO_NOT_RETRY = 0x10058,
+        OK_MEDIA_OPEN_FAILED = 0x10059,
+        OK_MEDIA_OPEN_SUCCESS = 0x1005a,
+        OK_MEDIA_PLAY_NO_EXIST = 0x1005b,
+        OK_MEDIA_VIDEO_LOSS = 0x1005c,
+        PERMISSION_DUPLICATED = 0x1005d,
+        PERMISSION_NEED_SG_PW = 0x1005e,
+        RC_EXIST_USER = 0x1005f,
+        RC_SUCCESS = 0x10060,
+        REC_NOT_FOUND = 0x10061,
+        REGISTER_TS_INVALID = 0x10062,
+        REQUEST_FAIL_ALREADY_CONNECTED = 0x10063,
+        RESULT_CODE_DUPLICATE_CONTENTS = 0x10064,
+        RESULT_DISCONNECT_BY_SVMGATEWAY = 0x10065,
+        RESULT_LOGIN_NDSERVER_NO_RESPONSE = 0x10066,
+        RESULT_SUCCESS = 0x10067,
+        RESULT_WALL_PERMISSION = 0x10068,
+        RES_CLOSING = 0x10069,
+        RES_CODE_NOERROR = 0x1006a,
+        RES_CODE_OK = 0x1006b,
+        RES_CONNFAIL = 0x1006c,
+        RES_ERR_TIMEOUT = 0x1006d,
+        RES_FAIL = 0x1006e,
+        RES_INVALID_REQUEST = 0x1006f,
+        RES_INVALID_REQ_VALUE = 0x10070,
+        RES_NOT_FOUND = 0x10071,
+        RES_NO_DATA = 0x10072,
+        RES_OK = 0x10073,
+        RES_SESSION_TERMINATED = 0x10074,
+        RES_SUCCESS = 0x10075,
+        RES_TALK_BUSY = 0x10076,
+        RES_ZALNORO_INVALID_DEQUEST = 0x10077,
+        RES_ZALNORO_INVALID_LOGIN_INFO = 0x10078,
+        R_FAIL_MSG_SEND = 0x10079,
+        R_INVALID_PARAM = 0x1007a,
+        R_OK = 0x1007b,
+        SCC_SUCCESS = 0x1007c,
+        SERVER_BUSY = 0x1007d,
+        SERVER_DISCONNECTED = 0x1007e,
+        SUCCESS = 0x1007f,
+        SUCCESS_ALREADY = 0x10080,
+        SUCCESS_ALREADY_CLOSED = 0x10081,
+        SVM_NO_SESSION = 0x10082,
+        SVM_PRECOMM_ERROR = 0x10083,
+        SVR_NOT_READY = 0x10084,
+        TS_REGISTER = 0x10085,
+        UNEXPECTED_ERROR = 0x10086,
+        UNKNOWN = 0x10087,
+        UPDATE_FAIL_ENTER_DUPLICATED_MAC_IP = 0x10088,
+        VMD_CAMERA_RESULT = 0x10089,
+        WALL_MODE_TYPE = 0x1008a,
+        WALL_MODE_UNCOMPATIBLE = 0x1008b,
+    }
+}
