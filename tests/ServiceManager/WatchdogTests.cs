@@ -23,7 +23,11 @@ namespace Tests.ServiceManager
         {
             Svm.Call(service, "Start");          // the check re-arms the timer; Stop below ends it
             try { Svm.Call(service, check, null, null); }
-            finally { Svm.Call(service, "Stop"); }
+            finally
+            {
+                Svm.Call(service, "Stop");
+                Svm.Call(Svm.Field<object>(service, "m_ProcessWatcher"), "Stop");
+            }
         }
 
         [Fact]
