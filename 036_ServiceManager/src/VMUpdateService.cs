@@ -2,6 +2,7 @@
 
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Text;
 using System.Timers;
 using System.Diagnostics;
@@ -11,7 +12,7 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.Runtime.InteropServices;
 
-using ElvoVio.SolralixInfo;
+using HAUtility.SolralixInfo;
 using UpdateCommon;
 
 namespace ServiceManager
@@ -31,7 +32,7 @@ namespace ServiceManager
         private Label labelProgress = new Label();
         private ProgressBar progressHTTP = new ProgressBar();
         private ClassUpdateHTTP updateHTTP = new ClassUpdateHTTP(GetServerIP(), GetServerPort());
-        private ClassFileLog m_FileLog = new ClassFileLog(SolralixInfoManager.IniReadValue(SolralixInfoManager.UpdateSession, "DownloadFolder ") + "\\Log\\update_log_");
+        private ClassFileLog m_FileLog = new ClassFileLog(SolralixInfoManager.IniReadValue(SolralixInfoManager.UpdateSession, "DownloadFolder") + "\\Log\\update_log_");
         private bool m_bResumeFile { get; set; }
         string m_szUpdateFolder = "";
         string m_szDownloadPath = SolralixInfoManager.IniReadValue(SolralixInfoManager.UpdateSession, "DownloadFolder");
@@ -44,7 +45,7 @@ namespace ServiceManager
             m_strVersion = SolralixInfoManager.IniReadValue(SolralixInfoManager.UpdateSession, "Version");
 
             m_szUpdateFolder = ClassDefine.NETI_GROUP_NAME + "/" +
-                                SolralixInfoManager.IniReadValue(SolralixInfoManager.UpdateSession, "Layer2 ") + "/" +
+                                SolralixInfoManager.IniReadValue(SolralixInfoManager.UpdateSession, "Layer2") + "/" +
                                 SolralixInfoManager.IniReadValue(SolralixInfoManager.UpdateSession, "Layer3") + "/" +
                                 SolralixInfoManager.IniReadValue(SolralixInfoManager.UpdateSession, "Layer4") + "/" +
                                 SolralixInfoManager.IniReadValue(SolralixInfoManager.UpdateSession, "Layer5");
@@ -71,7 +72,7 @@ namespace ServiceManager
             {
             }
 
-            m_szDownloadPath = DltempPath + "\\";
+            m_szDownloadPath = DltempPath + Path.DirectorySeparatorChar;
         }
 
         ~VMUpdateService()
@@ -577,9 +578,9 @@ namespace ServiceManager
             {
                 DisplayMessage(2, "[" + szToken[0] + "] " + szToken[5] + ClassDefine.GetMessage(43));
                 if (szToken[6].Trim() != "")
-                    SolralixInfoManager.IniWriteValue(SolralixInfoManager.UpdateSession, "LastReleaseNote ", m_szDownloadPath + szToken[6]);
+                    SolralixInfoManager.IniWriteValue(SolralixInfoManager.UpdateSession, "LastReleaseNote", m_szDownloadPath + szToken[6]);
                 else
-                    SolralixInfoManager.IniWriteValue(SolralixInfoManager.UpdateSession, "LastReleaseNote ", "");
+                    SolralixInfoManager.IniWriteValue(SolralixInfoManager.UpdateSession, "LastReleaseNote", "");
                 m_bUpgrading = false;
                 Environment.Exit(0);
                 return true;
@@ -723,7 +724,8 @@ namespace ServiceManager
             DisplayMessage(2, ClassDefine.GetMessage(55));
             try
             {
-                Process[] process = Process.GetProcesses();
+                // Only the two programs are listed: reading the name of any other process that ends meanwhile would throw.
+                Process[] process = Process.GetProcessesByName("setupapp").Concat(Process.GetProcessesByName("niwservicemanagerapp")).ToArray();
                 for (int i = 0; i < process.Length; i++)
                 {
                     Process p = process[i];
