@@ -17,8 +17,11 @@ namespace CommonLib
         public bool m_bUseGOP;                  // (private) use iframe - constructor
         public bool m_bCovert;                  // (private) covert type - constructor
         public List<byte[]> m_lstFrameData;     // (private) frame array - SetStream
-        public List<BaseFrame> m_lstFrame = new List<BaseFrame>();  // decoded/parsed frames of this media
-        public int m_nMediaControlID;           // media control sequence id the frames answer
+        public List<BaseFrame> m_lstFrame = new List<BaseFrame>();  // the frames as objects
+        public uint m_nSessID;                  // session the media came in on
+        public uint m_nMediaControlID;          // sequence id of the media control it answers
+        public uint m_nScreenID;                // screen (monitor) it is shown on
+        public CommonLib.Control.MetaInfo m_MetaInfo;   // meta data of the frames
         public RES_CODE m_nResCode;             // result the media carries (an error instead of frames)
 
         public MediaObj()

@@ -116,7 +116,7 @@ namespace Tests.XTile
         public void H264KeyFrame_OpensTheDecoderAtTheSizeItsSpsGives()
         {
             TileTests.Channels_SystemInfo();
-            CommonLib.Control.TileStatus status = new CommonLib.Control.TileStatus();
+            global::CommonLib.Control.TileStatus status = new global::CommonLib.Control.TileStatus();
             status.m_nVideoCodec = CODEC_TYPE.H264;
             Decoder decoder = new Decoder(status, global::DxLibDirect3D.Format.X8R8G8B8);
             Push(decoder, H264Sps());
@@ -131,7 +131,7 @@ namespace Tests.XTile
         public void H265KeyFrame_OpensTheDecoderAtTheSizeItsSpsGives()
         {
             TileTests.Channels_SystemInfo();
-            CommonLib.Control.TileStatus status = new CommonLib.Control.TileStatus();
+            global::CommonLib.Control.TileStatus status = new global::CommonLib.Control.TileStatus();
             status.m_nVideoCodec = CODEC_TYPE.H265;
             Decoder decoder = new Decoder(status, global::DxLibDirect3D.Format.X8R8G8B8);
             Push(decoder, H265Sps());

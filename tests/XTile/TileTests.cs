@@ -13,6 +13,11 @@ namespace Tests.XTile
     // The tile engine's job: a frame a camera sends reaches a Tile (OnMedia), is decoded on the
     // decode pass (DecoderLib stand-in on FFmpeg), handed to the VideoRender and drawn on the
     // tile's place of the screen (read back under Xvfb).
+    // Drawing through WinForms/GDI+ under Mono: run alone, not beside other form tests.
+    [CollectionDefinition("XTileScreen", DisableParallelization = true)]
+    public class XTileScreenCollection { }
+
+    [Collection("XTileScreen")]
     public class TileTests
     {
         /// <summary>A JPEG picture in four solid quarters, as a camera would send it.</summary>
@@ -75,7 +80,7 @@ namespace Tests.XTile
                 tile.bVisible = true;
                 tile.bOSD = false;
                 Guid cam = Guid.NewGuid();
-                Assert.True(tile.MediaOpen(STREAM_TYPE.LIVE, Guid.NewGuid(), cam, 0, 7, new SYSTEM_TIME(), false, 0, default(CommonLib.Channels.CHANNEL_SUB_TYPE)));
+                Assert.True(tile.MediaOpen(STREAM_TYPE.LIVE, Guid.NewGuid(), cam, 0, 7, new SYSTEM_TIME(), false, 0, default(global::CommonLib.Channels.CHANNEL_SUB_TYPE)));
 
                 Color red = Color.FromArgb(200, 0, 0), green = Color.FromArgb(0, 200, 0), blue = Color.FromArgb(0, 0, 200), white = Color.White;
                 VideoFrame frame = new VideoFrame();
@@ -126,8 +131,8 @@ namespace Tests.XTile
         internal static void Channels_SystemInfo()
         {
             // The client's settings, as the program loads them before any tile decodes.
-            if (CommonLib.Channels.DataCenter.GetInstance().SysInfo == null)
-                CommonLib.Channels.DataCenter.GetInstance().SysInfo = new CommonLib.Channels.SystemInfo();
+            if (global::CommonLib.Channels.DataCenter.GetInstance().SysInfo == null)
+                global::CommonLib.Channels.DataCenter.GetInstance().SysInfo = new global::CommonLib.Channels.SystemInfo();
         }
     }
 }

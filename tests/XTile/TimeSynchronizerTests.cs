@@ -23,7 +23,7 @@ namespace Tests.XTile
             return timeline;
         }
 
-        private static MediaObj Frame(Guid cam, int nSecond, int nMediaControlID)
+        private static MediaObj Frame(Guid cam, int nSecond, uint nMediaControlID)
         {
             VideoFrame frame = new VideoFrame();
             frame.m_tRecTime = T0.AddSeconds(nSecond);

@@ -57,9 +57,32 @@ namespace CommonLib.Channels
     [Serializable]
     public class Layout : BaseConfig
     {
+        /// <summary>
+        /// A map of a map layout: its image and the objects (cameras, links ...) placed on it.
+        /// </summary>
         [Serializable]
         public class Map
         {
+            [Serializable]
+            public class MapEntry
+            {
+                public Guid m_nEntryGUID;
+                public Guid m_nParentGUID;
+                public uint m_nEntrySubUID;
+                public MAP_OBJECT_TYPE m_nEntryType;
+                public MAP_OBJECT_SUBTYPE m_nEntrySubType;
+                public string m_strEntryName = "";
+                public string m_strEntryImageName = "";
+                public float m_fX;
+                public float m_fY;
+                public float m_fAngle;
+                public float m_fSize = 1.0f;
+                public double m_fLatitude;
+                public double m_fLongitude;
+                public Guid m_nLinkedLayoutGUID;
+                public uint m_nMediaID;
+            }
+
             public string m_strMapImagePath = "";
             public string m_strIconCabPath = "";
             public List<MapEntry> m_lstEntry = new List<MapEntry>();
@@ -82,27 +105,6 @@ namespace CommonLib.Channels
             public float m_fMapZoom = 1f;
             public MAP_COORD_TYPE m_nCoordType;
             public int m_nFloor;
-
-            /// <summary>One object placed on the map (camera tile, icon, link): what it is and where.</summary>
-            [Serializable]
-            public class MapEntry
-            {
-                public MAP_OBJECT_TYPE m_nEntryType;
-                public MAP_OBJECT_SUBTYPE m_nEntrySubType;
-                public Guid m_nEntryGUID;
-                public Guid m_nParentGUID;
-                public uint m_nEntrySubUID;
-                public string m_strEntryName = "";
-                public uint m_nMediaID;
-                public float m_fX;
-                public float m_fY;
-                public float m_fAngle;
-                public float m_fSize;
-                public float m_fLatitude;
-                public float m_fLongitude;
-                public Guid m_nLinkedLayoutGUID;
-                public string m_strEntryImageName = "";
-            }
         }
 
         public uint m_nScreenID;
@@ -158,7 +160,7 @@ namespace CommonLib.Channels
         public List<Guid> m_lstOrdering = new List<Guid>();
 
         public Site(Guid uuid, Guid parent_uuid)
-            : base(uuid, parent_uuid, CONFIGURATION_TYPE.SYSTEM_INFO)
+            : base(uuid, parent_uuid, CONFIGURATION_TYPE.NONE)
         {
         }
     }
