@@ -35,7 +35,7 @@ namespace Tests.ServiceManager
         {
             Directory.CreateDirectory(Path.Combine(Dir, "Config"));
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Config", "MSInfo.ini"), Path.Combine(Dir, "Config", "MSInfo.ini"));
-            Asm.GetType("HAUtility.SolralixInfo.SolralixInfoManager").GetField("Path").SetValue(null, Dir + "/");
+            HAUtility.SolralixInfo.SolralixInfoManager.Path = Dir + "/";
             Registry.LocalMachine.DeleteSubKeyTree(VmdKey, false);
             Registry.LocalMachine.DeleteSubKeyTree(VmgKey, false);
         }
@@ -103,7 +103,7 @@ namespace Tests.ServiceManager
         /// <summary>Copies the program (with its libraries and art) into the test folder.</summary>
         public void InstallProgram()
         {
-            foreach (string f in new[] { "SVMManager.exe", "UpdateCommon.dll", "WmiEvents.dll", "log4net.dll", "VMD.ico" })
+            foreach (string f in new[] { "SVMManager.exe", "UpdateCommon.dll", "WmiEvents.dll", "log4net.dll", "CommonLib.dll", "LogLib.dll", "Newtonsoft.Json.dll", "VMD.ico" })
                 File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, f), Path.Combine(Dir, f), true);
         }
 

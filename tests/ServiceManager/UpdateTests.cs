@@ -68,7 +68,7 @@ namespace Tests.ServiceManager
                     AppDomain.CurrentDomain.AssemblyResolve += (s, e) => Assembly.LoadFrom(System.IO.Path.Combine(
                         System.IO.Path.GetDirectoryName(a[0]), new AssemblyName(e.Name).Name + "".dll""));
                     Assembly svm = Assembly.LoadFrom(a[0]);
-                    svm.GetType(""HAUtility.SolralixInfo.SolralixInfoManager"").GetField(""Path"").SetValue(null, a[1]);
+                    Assembly.LoadFrom(System.IO.Path.Combine(System.IO.Path.GetDirectoryName(a[0]), ""CommonLib.dll"")).GetType(""HAUtility.SolralixInfo.SolralixInfoManager"").GetField(""Path"").SetValue(null, a[1]);
                     Type t = svm.GetType(""ServiceManager.VMUpdateService"");
                     t.GetMethod(""UpdateProcess"").Invoke(Activator.CreateInstance(t, true), null);
                     Environment.Exit(3);

@@ -13,6 +13,11 @@ namespace Tests.XTile
     // The tile engine's job: a frame a camera sends reaches a Tile (OnMedia), is decoded on the
     // decode pass (DecoderLib stand-in on FFmpeg), handed to the VideoRender and drawn on the
     // tile's place of the screen (read back under Xvfb).
+    // Drawing through WinForms/GDI+ under Mono: run alone, not beside other form tests.
+    [CollectionDefinition("XTileScreen", DisableParallelization = true)]
+    public class XTileScreenCollection { }
+
+    [Collection("XTileScreen")]
     public class TileTests
     {
         /// <summary>A JPEG picture in four solid quarters, as a camera would send it.</summary>
