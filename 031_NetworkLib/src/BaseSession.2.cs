@@ -15,5 +15,13 @@ namespace NetworkLib
         UDP = 2,
         UDP_MULTICAST = 3,
         TCP_SSL = 4,
+        // Names the managers use for this same TLS-over-TCP transport (client, listener, accepted server session).
+        TCP_TLS = TCP_SSL,
+        SSL_TCP = TCP_SSL,
+        SERVER_SSL = TCP_SSL,
+        PROTOCOL_TCP_SERVER = TCP_SSL,
+        WEBSOCKET = 5,
+        CIG_TCP = 6,
+        CIG_SSL = 7,
     }
 }
