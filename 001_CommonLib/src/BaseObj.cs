@@ -29,7 +29,7 @@ namespace CommonLib
             get { return m_nDataType; }
         }
 
-        protected Guid m_ParentUuid;
+        public Guid m_ParentUuid;
         [MessageDistributor(MessageType.All)]
         public Guid ParentUuid
         {
@@ -37,7 +37,7 @@ namespace CommonLib
             set { m_ParentUuid = value; }
         }
 
-        protected Guid m_Uuid;
+        public Guid m_Uuid;
         [MessageDistributor(MessageType.All)]
         public Guid Uuid
         {

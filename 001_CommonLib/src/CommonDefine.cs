@@ -398,7 +398,9 @@ namespace CommonLib
         /// </summary>
         RTSP                = 4,
         MULTICAST           = 5,
-        MULTICAST2           = 6
+        MULTICAST2           = 6,
+        RTSP_UDP            = 0x10,     // flags of a camera's RTSP transports
+        RTSP_TCP            = 0x20,
     };
 
     #endregion

@@ -77,6 +77,12 @@ namespace CommonLib
         META_LIVE = 4096,
         META_PLAYBACK = 8192,
         META_BACKUP = 16384,
+        PLAYBACK_RTSP = 0x8001,
+        PLAYBACK_RTSP_UDP = 0x8002,
+        PLAYBACK_RTP = 0x8003,
+        MEDIA = 0x8004,
+        LIVE_WORKER_TYPE = 0x8005,
+        STREAM_RTSP_UDP_UNICAST = 0x8006,
     }
 
     /// <summary>

@@ -38,6 +38,9 @@ namespace CommonLib
         HTTP = 0x03,
         HTTPS = 0x04,
         RTSP = 0x05,
+        LOCAL = 0x06,
+        PUBLIC = 0x07,
+        DDNS = 0x08,
     }
     public enum ALARMIN_SUBTYPE
     {
@@ -971,6 +974,8 @@ namespace CommonLib
         VIDEOLOSS = 0x0000000000000002,		//!< 영상신호 끊김
         RECORD = 0x0000000000000004,		//!< 녹화 중
         RELAY_ON = 0x0000000000000008,		//!< 릴레이 On 상태
+        CONNECTED = CONNECT,
+        DISCONNECTED = DISCONNECT,
     }
     public enum ENTROPY_CODING
     {

@@ -16,6 +16,8 @@ namespace CommonLib
         public string m_strLogMsg;      // (private) log message - SetLogMsg()
         public List<BaseObj> m_lstData; // (protected) data - SetFrameInfo()
         public UInt16 m_lSessionID;     // (private) session id - SetSessionID()
+        public uint m_nSessID;          // session id of the connection the event came in on
+        public RES_CODE m_nResCode;     // result the event reports
 
         public EventObj()
         {

@@ -17,6 +17,11 @@ namespace CommonLib
         public bool m_bUseGOP;                  // (private) use iframe - constructor
         public bool m_bCovert;                  // (private) covert type - constructor
         public List<byte[]> m_lstFrameData;     // (private) frame array - SetStream
+        public List<BaseFrame> m_lstFrame = new List<BaseFrame>();  // decoded/parsed frames of this media
+        public int m_nMediaControlID;           // media control sequence id the frames answer
+        public uint m_nSessID;                  // session id of the connection the frames came in on
+        public uint m_nViewMode;                // view mode the gateway sent with the frames
+        public Control.MetaInfo m_MetaInfo;     // meta data (XML) that came with the frames
 
         public MediaObj()
         {

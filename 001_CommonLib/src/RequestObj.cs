@@ -18,6 +18,7 @@ namespace CommonLib
         public bool m_bSyncResponse;    // (protected) set request method (default - asynchronous) - SetSyncResponse()
         public SOLRALIX_PROTOCOL_TYPE m_ProtocolType;  // (public) protocol type - SetProtocolType()
         public RES_CODE m_nResCode;     // (public) result type - SetResCode()
+        public uint m_nSessID;          // session id of the connection the request goes out on
 
         public RequestObj()
         {

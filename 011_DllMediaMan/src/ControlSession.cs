@@ -10,7 +10,7 @@ using Newtonsoft.Json.Schema;
 using CommonLib;
 using CommonLib.Json;
 using CommonLib.Network;
-using CommonLib.Tiled;
+using IManager = CommonLib.IManager;
 using NetworkLib;
 
 using LogLib;
@@ -771,7 +771,7 @@ namespace DllMediaMan
 
                             // PTZ MOVE commands get no queued token, so any reply to them finds no
                             // match in OnResponse and is dropped.
-                            if (reqMedia.m_nCommand == PTZ_COMMAND.MOVE)
+                            if (reqMedia.m_nCommand == Control.PTZ_COMMAND.MOVE_PTZ)
                             {
                             }
                             else
@@ -944,7 +944,7 @@ namespace DllMediaMan
                     // On SERVER_DISCONNECTED, the token is put back with a fresh tick and no
                     // callback fires. Reply data is appended, and a lone MediaGateway request
                     // payload is dropped first.
-                    if (header.nResCode == (ushort)RES_CODE.SERVER_DISCONNECTED)
+                    if (header.nResCode == unchecked((ushort)RES_CODE.SERVER_DISCONNECTED))
                     {
                         if (ResObj.m_lstData.Count == 1 && ResObj.m_lstData[0].GetType() == typeof(CommonLib.Channels.MediaGateway))
                         {
@@ -1003,7 +1003,7 @@ namespace DllMediaMan
                     // On SERVER_BUSY, the original token goes back into the queue and the callback
                     // receives a copy. A later reply then still finds the token, and its object
                     // has not been modified.
-                    if (header.nResCode == (ushort)RES_CODE.SERVER_BUSY)
+                    if (header.nResCode == unchecked((ushort)RES_CODE.SERVER_BUSY))
                     {
                         ReqToken.m_tRegTick = CommonLib.Win32API.GetTickCount();
                         m_ReqQueue.PushRequest(ReqToken);
@@ -1039,7 +1039,7 @@ namespace DllMediaMan
                 case (ushort) REQ_TYPE.ADMIN_IMPORT:
                 case (ushort) REQ_TYPE.SW_UPGRADE:
                 {
-                    if (header.nResCode == (ushort)RES_CODE.SERVER_BUSY)
+                    if (header.nResCode == unchecked((ushort)RES_CODE.SERVER_BUSY))
                     {
                         ReqToken.m_tRegTick = CommonLib.Win32API.GetTickCount();
                         m_ReqQueue.PushRequest(ReqToken);
@@ -1051,7 +1051,7 @@ namespace DllMediaMan
                     break;
 
                 case (ushort) REQ_TYPE.ADMIN_EXPORT:
-                    if (header.nResCode == (ushort)RES_CODE.SERVER_BUSY)
+                    if (header.nResCode == unchecked((ushort)RES_CODE.SERVER_BUSY))
                     {
                         ReqToken.m_tRegTick = CommonLib.Win32API.GetTickCount();
                         m_ReqQueue.PushRequest(ReqToken);
@@ -1069,7 +1069,7 @@ namespace DllMediaMan
                 case (ushort) REQ_TYPE.LOAD_SERVER_CONFIG:
                     {
                         Control.MediaServerConfig msgConfig;
-                        if (header.nResCode == (ushort)RES_CODE.SERVER_BUSY)
+                        if (header.nResCode == unchecked((ushort)RES_CODE.SERVER_BUSY))
                         {
                             ReqToken.m_tRegTick = CommonLib.Win32API.GetTickCount();
                             m_ReqQueue.PushRequest(ReqToken);

@@ -249,6 +249,56 @@ namespace DllMediaMan
                 return ((ControlSession)session).Request(ReqObj);
             }
         }
+        /// <summary>
+        /// Requests from the system manager: local commands are handled here, the rest go to the
+        /// control session of the gateway that owns the first data object.
+        /// </summary>
+        public override int Request(ref RequestObj ReqObj)
+        {
+            switch (ReqObj.m_nCommand)
+            {
+                case REQ_TYPE.SERVICE_START:
+                    return Req_ServiceStart(ReqObj);
+                case REQ_TYPE.SERVICE_STOP:
+                    return Req_ServiceStop(ReqObj);
+                case REQ_TYPE.LOGIN:
+                    return Req_LogIn(ReqObj);
+                case REQ_TYPE.LOGOUT:
+                    return Req_LogOut(ReqObj);
+                case REQ_TYPE.ADD_OBJECT:
+                    return Req_AddObject(ReqObj);
+                case REQ_TYPE.DELETE_OBJECT:
+                    return Req_DeleteObject(ReqObj);
+                case REQ_TYPE.UPDATE_OBJECT:
+                    return Req_UpdateObject(ReqObj);
+                case REQ_TYPE.GET_OBJECT:
+                    return Req_GetObject(ReqObj);
+                case REQ_TYPE.REQ_CHANGE_MEDIA_GATEWAY:
+                    return Req_ChangeMediagateway(ReqObj);
+                case REQ_TYPE.DEVICE_CONNECT:
+                    return Req_DeviceConnect(ReqObj);
+                case REQ_TYPE.MEDIA_OPEN:
+                case REQ_TYPE.MEDIA_TALK:
+                    return Req_MediaOpen(ref ReqObj);
+                case REQ_TYPE.MEDIA_CLOSE:
+                case REQ_TYPE.MEDIA_CLOSE_INIT:
+                    return Req_MediaClose(ref ReqObj);
+                case REQ_TYPE.MEDIA_TALK_SEND:
+                    return Req_MediaTalkSend(ref ReqObj);
+                case REQ_TYPE.AUTHORITY:
+                    return Req_SearchAuthority(ref ReqObj);
+                case REQ_TYPE.REC_CAMERA_MODE_DAY_NIGHT_REQ:
+                    return Req_DayNightControl(ref ReqObj);
+                case REQ_TYPE.DEVICE_AUTOSCAN:
+                    return Req_DeviceAutoScan(ReqObj);
+                case REQ_TYPE.SW_UPGRADE:
+                    return Req_SwUpload(ref ReqObj, true);
+                default:
+                    if (ReqObj.m_lstData.Count == 0)
+                        return (int)ERRORCODE.DATA_OFFSET_ERROR;
+                    return RequestEx(ref ReqObj, ReqObj.m_lstData[0].Uuid);
+            }
+        }
         public override int OnResponse(RequestObj ResObj)
         {
             switch (ResObj.m_nCommand)

@@ -10,6 +10,7 @@ using CommonLib;
 using CommonLib.IManager;
 using CommonLib.Network;
 using CommonLib.Control;
+using MEDIA_CODEC_TYPE = CommonLib.CODEC_TYPE;
 
 namespace DllMediaMan
 {

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Net.Sockets;
 using NetworkLib;
 using CommonLib;
+using IManager = CommonLib.IManager;
 using Newtonsoft.Json.Linq;
 
 namespace DllMediaMan

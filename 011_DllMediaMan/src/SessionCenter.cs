@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 
 using CommonLib;
-using CommonLib.Events;
 using CommonLib.Channels;
 
 using NetworkLib;

@@ -413,6 +413,14 @@ namespace NetworkLib
         {
             return Connect(strAddress, nPort, m_nSSLPort, state);
         }
+        public int Connect(string strAddress, int nPort)
+        {
+            return Connect(strAddress, nPort, null);
+        }
+        public int ConnectSSL(string strAddress, int nSSLPort, string strHostName)
+        {
+            return ConnectSSL(strAddress, nSSLPort, strHostName, null);
+        }
         //--------------------------------------------------------------------------------
         //Method for making connection
         public int ConnectSSL(string strAddress, int nSSLPort, string strHostName, object state)

@@ -35,6 +35,7 @@ namespace CommonLib.Channels
         public bool m_bKeepAspectRatio;
         public bool m_bKeepLastEnvironment;
         public bool m_bUseInstantViewer;
+        public bool m_bUseDDNS;
         public bool m_bViewDisconnectedCamera;
         public bool m_bViewCamName2;
         public bool m_bFullScreen;

@@ -29,6 +29,8 @@ namespace CommonLib.Json
         Control         = 0x1000,
         ALL             = 0x1fff,
         All             = ALL,
-        NonAttribute    = ALL & ~Attribute
+        NonAttribute    = ALL & ~Attribute,
+        NONE            = None,
+        GET_FILE_LIST   = 0x2000 | ALL,
     }
 }

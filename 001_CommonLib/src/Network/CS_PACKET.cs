@@ -23,6 +23,14 @@ namespace CommonLib.Network
         X_REQUEST = 0x21,
         X_RESPONSE = 0x21,
         X_EVENT = 0x22,
+
+        // JSON and media bodies of the media gateway ('TSM') and wall ('SVM') headers.
+        REQQUEST_JSON = 0x31,
+        EVENT_JSON = 0x32,
+        MEDIA = 0x33,
+        LOGIN_MEDIA = 0x34,
+        CONTROL_PACKET_TYPE = 0x41,
+        PT_REQUEST_MSG = 0x42,
     }
 
     /// <summary>
