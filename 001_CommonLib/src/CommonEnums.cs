@@ -708,6 +708,8 @@ namespace CommonLib
         NONE = 0,
         HHMMSS = 1,
         HHMM = 2,
+        TIME_FORMAT_24H = HHMMSS,
+        TIME_FORMAT_DAY = 3,         // 12-hour clock with AM/PM
     }
 
     public enum TRANSCODER_AUDIO_CODEC

@@ -698,6 +698,9 @@ namespace CommonLib
         YYYYMMDD = 0x01,
         MMDDYYYY = 0x02,
         DDMMYY = 0x03,
+        DATE_FORMAT_YMD = YYYYMMDD,
+        DATE_FORMAT_MDY = MMDDYYYY,
+        DATE_FORMAT_DMY = DDMMYY,
     }
     public enum DAY_WEEK_TYPE
     {
@@ -862,6 +865,11 @@ namespace CommonLib
         IPS = 0x20,
         META_DATA = 0x40,
         ALL = 0xffff,
+        DISPLAY_OSD_DATE = DATE_TIME,
+        DISPLAY_OSD_ICON = ICON,
+        DISPLAY_OSD_CAMERA_NAME = CAMERA_NAME,
+        DISPLAY_OSD_TITLE = 0x80,
+        DISPLAY_OSD_MULTI = 0x100,
     }
     /// <summary>
     /// Implicit numbering from 0 in declaration order. ALL = 7.
@@ -1546,6 +1554,8 @@ namespace CommonLib
         WALL = 0x1013c,
         WALL_CONFIG_DATAMANAGER = 0x1013d,
         WINUNIT_CHANGED = 0x1013e,
+        EVT_SVM_VIDEO_METADATA = 0x1013f,
+        EVT_VMD_TASKLIST_ADD = 0x10140,
     }
     /// <summary>
     /// ONLY_EVENTACTION restricts the event type to the event-action setup.

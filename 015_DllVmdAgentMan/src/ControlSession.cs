@@ -5,6 +5,8 @@ using System.Net.Security;
 using NetworkLib;
 using CommonLib;
 using CommonLib.NetworkSVM;
+using CommonLib.Network;
+using IManager = CommonLib.IManager;
 using System.Runtime.InteropServices;
 using System.Diagnostics;
 using CommonLib.Channels;

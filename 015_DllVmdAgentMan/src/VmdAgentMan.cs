@@ -6,6 +6,7 @@ using System.Threading;
 using NetworkLib;
 using System.Net.Sockets;
 using CommonLib.IManager;
+using IManager = CommonLib.IManager;
 using System.Diagnostics;
 using CommonLib.SVM;
 using System.Globalization;
@@ -287,8 +288,8 @@ namespace DllVmdAgentMan
         public override int OnEvent(EventObj EvtObj)
         {
             if (m_nStatus != SERVICE_STATUS.SS_RUNNING &&
-                EvtObj.m_nCommand != EVT_TYPE.EVT_SVM_VIDEO_METADATA &&
-                EvtObj.m_nCommand != EVT_TYPE.EVT_VMD_TASKLIST_ADD)
+                EvtObj.m_nCommand != EVENT_TYPE.EVT_SVM_VIDEO_METADATA &&
+                EvtObj.m_nCommand != EVENT_TYPE.EVT_VMD_TASKLIST_ADD)
             {
                 //Run 상태 아니면 VMD 센서 이벤트 무시, Metadata는 예외, VMD Task list는 예외
                 return (int)RES_CODE.SVR_NOT_READY;

@@ -773,6 +773,11 @@ namespace NetworkLib
             return packet.SentLength;
         }
         //--------------------------------------------------------------------------------
+        public bool BeginSend(SendPacket packet)
+        {
+            return BeginSend(packet, true);
+        }
+        //--------------------------------------------------------------------------------
         public bool BeginSend(SendPacket packet, bool bRetry)
         {
             int nResult = 0;

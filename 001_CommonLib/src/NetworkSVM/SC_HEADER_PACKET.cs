@@ -1,0 +1,121 @@
+using System;
+using System.Runtime.InteropServices;
+
+using CommonLib.Network;
+
+namespace CommonLib.NetworkSVM
+{
+    /// <summary>
+    /// Header of every wall-controller ('SVM') packet: 'S','V','M',0, the body type, command,
+    /// sub-command, sequence and session ids, result, and the size of the struct body after it.
+    /// Pack = 1, 24 bytes.
+    /// </summary>
+    [StructLayout(LayoutKind.Sequential, Pack = 1)]
+    public struct SC_HEADER_PACKET
+    {
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 4)]
+        public byte[] delimeter;
+        public ushort nBodyType;
+        public ushort nCommand;
+        public ushort nSubCommand;
+        public uint nSeqID;
+        public uint nSessID;
+        public ushort nResCode;
+        public int nBodySize;
+
+        public void SetHeader(uint nSessID, CS_PACKET_TYPE nBodyType, RequestObj ReqObj, int nBodySize)
+        {
+            delimeter = new byte[] { (byte)'S', (byte)'V', (byte)'M', 0 };
+            this.nBodyType = (ushort)nBodyType;
+            nCommand = (ushort)ReqObj.m_nCommand;
+            nSubCommand = (ushort)ReqObj.m_nSubCommand;
+            nSeqID = ReqObj.m_nSeqID;
+            this.nSessID = nSessID;
+            nResCode = (ushort)ReqObj.m_nResCode;
+            this.nBodySize = nBodySize;
+        }
+
+        public static SC_HEADER_PACKET Read_BytesToHeader(byte[] btPacket)
+        {
+            int nSize = Marshal.SizeOf(typeof(SC_HEADER_PACKET));
+            IntPtr ptr = Marshal.AllocHGlobal(nSize);
+            try
+            {
+                Marshal.Copy(btPacket, 0, ptr, nSize);
+                return (SC_HEADER_PACKET)Marshal.PtrToStructure(ptr, typeof(SC_HEADER_PACKET));
+            }
+            finally
+            {
+                Marshal.FreeHGlobal(ptr);
+            }
+        }
+
+        /// <summary>
+        /// The header and the marshalled body struct (or raw bytes) in one buffer; nBodySize is
+        /// set to the body's size.
+        /// </summary>
+        public static byte[] Binary_StructuresToBytes(SC_HEADER_PACKET header, object body)
+        {
+            byte[] btBody = body as byte[];
+            if (btBody == null && body != null)
+            {
+                btBody = new byte[Marshal.SizeOf(body)];
+                IntPtr pBody = Marshal.AllocHGlobal(btBody.Length);
+                try
+                {
+                    Marshal.StructureToPtr(body, pBody, false);
+                    Marshal.Copy(pBody, btBody, 0, btBody.Length);
+                }
+                finally
+                {
+                    Marshal.FreeHGlobal(pBody);
+                }
+            }
+            header.nBodySize = (btBody != null) ? btBody.Length : 0;
+
+            int nSize = Marshal.SizeOf(typeof(SC_HEADER_PACKET));
+            byte[] btPacket = new byte[nSize + header.nBodySize];
+            IntPtr ptr = Marshal.AllocHGlobal(nSize);
+            try
+            {
+                Marshal.StructureToPtr(header, ptr, false);
+                Marshal.Copy(ptr, btPacket, 0, nSize);
+            }
+            finally
+            {
+                Marshal.FreeHGlobal(ptr);
+            }
+            if (header.nBodySize > 0)
+                Buffer.BlockCopy(btBody, 0, btPacket, nSize, btBody.Length);
+            return btPacket;
+        }
+    }
+
+    /// <summary>
+    /// A decoder (or other device) that asks the wall controller to register it.
+    /// </summary>
+    [StructLayout(LayoutKind.Sequential, Pack = 1, CharSet = CharSet.Ansi)]
+    public struct SC_REGISTER_DEVICE_PACKET
+    {
+        public CHANNEL_TYPE m_nType;
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 64)]
+        public string m_DeviceIP;
+        public UInt32 m_nDevicePort;
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 64)]
+        public string m_strID;
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 64)]
+        public string m_strPass;
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 64)]
+        public string m_strSMIPaddr;
+        public UInt32 m_nSMPort;
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 64)]
+        public string m_strSession;
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 64)]
+        public string m_strName;
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 256)]
+        public string m_strDescription;
+        public Guid m_Uuid;
+        public Guid m_ParentUuid;
+        public Guid m_UserGroupUuid;
+    }
+}

@@ -1,0 +1,114 @@
+using System;
+
+using CommonLib.SVM;
+
+namespace CommonLib
+{
+    // The message objects that the wall controller's packets (CommonLib.NetworkSVM) become when
+    // they travel in a RequestObj/EventObj; each carries the fields of its packet struct.
+
+    /// <summary>One monitor's layout (structMonitorLayoutInfo as a message).</summary>
+    [Serializable]
+    public class MonitorLayoutInfo : BaseObj
+    {
+        public uint m_nMonitorIndex;
+        public MONITOR_ITEM_TYPE m_nMonitorItemType;
+        public Guid m_nMonitorItemUUID;
+        public string m_strMonitorName;
+        public Guid m_WallLayoutUuid;
+
+        public MonitorLayoutInfo() { }
+
+        public MonitorLayoutInfo(uint nMonitorIndex, MONITOR_ITEM_TYPE nItemType, Guid itemUuid, string strName, Guid wallLayoutUuid)
+        {
+            m_nMonitorIndex = nMonitorIndex;
+            m_nMonitorItemType = nItemType;
+            m_nMonitorItemUUID = itemUuid;
+            m_strMonitorName = strName;
+            m_WallLayoutUuid = wallLayoutUuid;
+        }
+    }
+
+    /// <summary>One monitor's layout with its pattern and cameras (structMonitorLayoutInfoEx).</summary>
+    [Serializable]
+    public class MonitorLayoutInfoEx : BaseObj
+    {
+        public uint m_nMonitorIndex;
+        public MONITOR_ITEM_TYPE m_nMonitorItemType;
+        public Guid m_nMonitorLayoutUUID;
+        public string m_strMonitorName;
+        public Guid m_WallLayoutUuid;
+        public LAYOUT_PATTERN m_nPattern;
+        public Guid[] m_arrCamUuid = new Guid[64];
+        public bool m_bIsSequence;
+
+        public MonitorLayoutInfoEx() { }
+
+        public MonitorLayoutInfoEx(uint nMonitorIndex, MONITOR_ITEM_TYPE nItemType, Guid itemUuid, string strName, Guid wallLayoutUuid,
+            LAYOUT_PATTERN nPattern, Guid[] arrCamUuid, bool bIsSequence)
+        {
+            m_nMonitorIndex = nMonitorIndex;
+            m_nMonitorItemType = nItemType;
+            m_nMonitorLayoutUUID = itemUuid;
+            m_strMonitorName = strName;
+            m_WallLayoutUuid = wallLayoutUuid;
+            m_nPattern = nPattern;
+            if (arrCamUuid != null)
+                m_arrCamUuid = (Guid[])arrCamUuid.Clone();
+            m_bIsSequence = bIsSequence;
+        }
+    }
+
+    /// <summary>How one monitor is merged with its neighbours (structVmdMergeInfo).</summary>
+    [Serializable]
+    public class VmdMergeInfo : BaseObj
+    {
+        public uint nMonitorIndex;
+        public uint nWidthResizeRatio;
+        public uint nHeightResizeRatio;
+        public uint nRow;
+        public uint nColumn;
+    }
+
+    /// <summary>A viewer window's split pattern (NetworkSVM.SvmPattern).</summary>
+    [Serializable]
+    public class CSvmPattern : BaseObj
+    {
+        public UInt32 nSMIdx;
+        public LAYOUT_PATTERN nPattern;
+    }
+
+    /// <summary>Decoding options of the display agent (SC_VMDOPTION_PACKET).</summary>
+    [Serializable]
+    public class VmdOption : BaseObj
+    {
+        public UInt32 m_nVmdMonitorCount;
+        public UInt32 m_nGisMonitorIndex;
+        public UInt32 m_nIFrameCount;
+        public UInt32 m_nLowResolutionCount;
+        public UInt32 m_nBufferingResolution;
+        public bool m_bUseCudaDecoder;
+        public UInt32 m_nCudaDecoderChannel;
+    }
+
+    /// <summary>A camera put on a monitor tile (SC_SHOW_CAMERA_VMD_PACKET, SC_PLAYBACK_CAMERA_VMD_PACKET).</summary>
+    [Serializable]
+    public class CameraItem : BaseObj
+    {
+        public UInt32 m_nMonitorIndex;
+        public UInt32 m_nTileIndex;
+        public Guid m_DeviceUuid;
+        public Guid m_CameraUuid;
+        public LOG_TYPE m_nEventType;
+        public UInt32 m_nPlaybackMediaID;
+    }
+}
+
+namespace CommonLib.SVM
+{
+    /// <summary>ASN.1 (BER) tags that begin an agent's object id.</summary>
+    public enum ASN1_SVM_OID : byte
+    {
+        BER_INTERGER = 0x02,
+    }
+}
