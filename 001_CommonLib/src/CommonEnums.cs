@@ -83,6 +83,10 @@ namespace CommonLib
         MEDIA = 0x8004,
         LIVE_WORKER_TYPE = 0x8005,
         STREAM_RTSP_UDP_UNICAST = 0x8006,
+        STREAM_NONE = NONE,
+        STREAM_CONTROL = CONTROL,
+        STREAM_VIDEO = LIVE,
+        STREAM_ALL = 0xFFFF,
     }
 
     /// <summary>

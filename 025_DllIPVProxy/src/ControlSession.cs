@@ -8,6 +8,7 @@ using System.Runtime.InteropServices;
 using CommonLib;
 using NetworkLib;
 using CommonLib_Xsd;
+using IManager = CommonLib.IManager;
 
 namespace DllIPVProxy
 {
@@ -551,7 +552,7 @@ namespace DllIPVProxy
         //세션 고유번호 반환
         public Guid Uuid
         {
-            get { return Uuid; }
+            get { return m_Uuid; }
         }
 
         //세션 Type

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using NetworkLib;
 using CommonLib;
 using CommonLib.IManager;
+using IManager = CommonLib.IManager;
 
 namespace DllIPVProxy
 {

@@ -4,6 +4,7 @@ using System.Net.Sockets;
 
 using CommonLib ;
 using CommonLib.IManager ;
+using IManager = CommonLib.IManager;
 using NetworkLib;
 
 namespace DllIPVProxy
