@@ -1,3 +1,6 @@
+// The tests drive the internal ControlSession against a loopback wall.
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("Tests")]
+
 namespace DllIPVProxy
 {
     /// <summary>
