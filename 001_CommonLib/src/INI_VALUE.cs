@@ -59,6 +59,7 @@ namespace CommonLib
         public static int SETUP_INSTANTVIEWER_NUM = 3;			// Instant View Number  Menu설정 저장.
         public static string THUMBNAIL_ACTION = "";			// Thumbnail 적용방법 2x2, live, playback, load
         public static int VMD_RECONNECT_TIME = 10;           // seconds a session waits before it dials again
+        public static int LOG_LEVEL = 0;                     // 0 writes no trace lines; higher levels write more
         public static int MAX_BUFFERING_COUNT = 30;
         public static bool SHOW_MULTICAST_INSERT_CONTROL = false;
 

@@ -5,6 +5,8 @@ using NetworkLib;
 using CommonLib;
 using LogLib;
 using CommonLib.Channels;
+using CommonLib.NetworkSVM;
+using IManager = CommonLib.IManager;
 
 namespace DllZalnoroProxy
 {

@@ -4,6 +4,8 @@ namespace DllZalnoroProxy
     using CommonLib.Channels;
     using CommonLib.IManager;
     using CommonLib.Network;
+    using CommonLib.NetworkSVM;
+    using CommonLib.SVM;
     using LogLib;
     using NetworkLib;
     using System;

@@ -6,8 +6,9 @@ using CommonLib.Network;
 namespace CommonLib.NetworkSVM
 {
     /// <summary>
-    /// Header of every wall-controller ('SVM') packet: 'S','V','M',0, the body type, command,
-    /// sub-command, sequence and session ids, result, and the size of the struct body after it.
+    /// Header of every wall-controller ('SVM') packet: 'S','V','M',0, the sequence and session
+    /// ids, the size of the struct body after the header, the result, then the body type (byte 18,
+    /// which the decoder proxy reads to tell commands apart), command and sub-command.
     /// Pack = 1, 24 bytes.
     /// </summary>
     [StructLayout(LayoutKind.Sequential, Pack = 1)]
@@ -15,13 +16,13 @@ namespace CommonLib.NetworkSVM
     {
         [MarshalAs(UnmanagedType.ByValArray, SizeConst = 4)]
         public byte[] delimeter;
+        public uint nSeqID;
+        public uint nSessID;
+        public int nBodySize;
+        public ushort nResCode;
         public ushort nBodyType;
         public ushort nCommand;
         public ushort nSubCommand;
-        public uint nSeqID;
-        public uint nSessID;
-        public ushort nResCode;
-        public int nBodySize;
 
         public void SetHeader(uint nSessID, CS_PACKET_TYPE nBodyType, RequestObj ReqObj, int nBodySize)
         {

@@ -103,6 +103,39 @@ namespace CommonLib
         public UInt32 m_nPlaybackMediaID;
     }
 
+    /// <summary>A device (decoder) to register with the wall controller (SC_REGISTER_DEVICE_PACKET).</summary>
+    [Serializable]
+    public class RegisterDevice : BaseObj
+    {
+        public CHANNEL_TYPE m_nType;
+        public string m_strAddress = "";
+        public UInt32 m_nPort;
+        public string m_strID = "";
+        public string m_strPW = "";
+        public string m_strSMIPaddr = "";
+        public UInt32 m_nSMPort;
+        public string m_strSession = "";
+        public string m_strName = "";
+        public string m_strDescription = "";
+        public Guid m_UserGroupUuid;
+
+        public RegisterDevice Copy()
+        {
+            return (RegisterDevice)MemberwiseClone();
+        }
+    }
+
+    /// <summary>OSD settings of one monitor as the controller sends them (structMonitorOsdInfo).</summary>
+    [Serializable]
+    public class MonitorOsdInfo : BaseObj
+    {
+        public UInt32 m_nVmdMonitorIndex;
+        public string strWallOsdFlag = "";
+        public UInt32 m_nOsdTextSize;
+        public UInt32 m_nOsdIconSize;
+        public UInt32 m_nMapTileSize;
+    }
+
     /// <summary>The controller's log-in, and the SSL settings the agent answers it with.</summary>
     [Serializable]
     public class VmdLogInInfo : BaseObj
