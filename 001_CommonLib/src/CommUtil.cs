@@ -595,6 +595,15 @@ namespace CommonLib
             return true;
         }
 
+        // The value, or nDefault when it cannot be read.
+        public static bool GetRegValue(string strName, ref int nValue, int nDefault)
+        {
+            if (GetRegValue(strName, ref nValue))
+                return true;
+            nValue = nDefault;
+            return false;
+        }
+
         // XmanApi.dll의 XSetRegValue()대체용
         public static bool SetRegValue(string strName, object nValue)
         {

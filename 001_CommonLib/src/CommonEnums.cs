@@ -87,6 +87,10 @@ namespace CommonLib
         STREAM_CONTROL = CONTROL,
         STREAM_VIDEO = LIVE,
         STREAM_ALL = 0xFFFF,
+        None = NONE,
+        DEFAULT = NONE,
+        STREAM_ALARM = 0x8007,
+        ZALNORO_SESSION = 0x8008,
     }
 
     /// <summary>

@@ -41,6 +41,8 @@ namespace CommonLib
         LOCAL = 0x06,
         PUBLIC = 0x07,
         DDNS = 0x08,
+        DEVICE_LAN = 0x09,
+        DEFAULT = NONE,
     }
     public enum ALARMIN_SUBTYPE
     {

@@ -18,6 +18,8 @@ namespace CommonLib
         // server version.
         public static readonly ushort MAJOR_VERSION = 1;
         public static readonly ushort MINOR_VERSION = 0;
+        // Uuid of a decoder session opened before the decoder's own Uuid is known.
+        public static readonly Guid TEMPORARY_SESSION_ZALNORO_GUID = new Guid("00000000-0000-0000-0000-00000000ffff");
 
         #region mapping table value
 

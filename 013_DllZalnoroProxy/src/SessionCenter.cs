@@ -163,7 +163,7 @@ namespace DllZalnoroProxy
             string sIp = "";
             UInt16 nPort = 0;
 
-            server.NetInfo.GetAddress(ADDRESS_TYPE.DEFAULT, ref sIp, ref nPort);
+            server.NetInfo.GetAddress(ADDRESS_TYPE.DEFAULT, out sIp, out nPort);
 
             session = new ZalnoroSession(STREAM_TYPE.ZALNORO_SESSION, server.Uuid, D_OnResponse, D_OnEvent, D_OnMedia);
             // The session is kept only if Connect returns 0. A failed session is neither stored
@@ -211,7 +211,7 @@ namespace DllZalnoroProxy
                 string sIp = "";
                 UInt16 nPort = 0;
 
-                server.NetInfo.GetAddress(ADDRESS_TYPE.DEFAULT, ref sIp, ref nPort);
+                server.NetInfo.GetAddress(ADDRESS_TYPE.DEFAULT, out sIp, out nPort);
 
                 ((ZalnoroSession)session).Connect(sIp, nPort);
 

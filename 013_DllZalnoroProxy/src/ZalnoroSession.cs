@@ -384,7 +384,7 @@ namespace DllZalnoroProxy
                         DecoderServer dec = (DecoderServer)ReqObj.m_lstData[0];
                         string ip = "";
                         UInt16 port = 0;
-                        dec.NetInfo.GetAddress(ADDRESS_TYPE.DEVICE_LAN, ref ip, ref port);
+                        dec.NetInfo.GetAddress(ADDRESS_TYPE.DEVICE_LAN, out ip, out port);
                         this.m_nPort = port;
 
                         this.Connect(ip, port);
@@ -520,7 +520,7 @@ namespace DllZalnoroProxy
                 case ZALNORO_REQ_TYPE.ZALNORO_HEART_BEAT:
                     {
                         sPacket = new SC_HEADER_PACKET();
-                        nHeaderSize = Marshal.SizeOf(typeof(CS_HEADER_PACKET));
+                        nHeaderSize = Marshal.SizeOf(typeof(SC_HEADER_PACKET));
                         CS_HEART_BEAT_PACKET pkt = new CS_HEART_BEAT_PACKET();
 
                         sPacket.SetHeader((UInt32)0, CS_PACKET_TYPE.PT_REQUEST_MSG, ReqObj, Marshal.SizeOf(typeof(CS_HEART_BEAT_PACKET)));
@@ -538,7 +538,7 @@ namespace DllZalnoroProxy
                     if (ReqObj.m_nSubCommand == SUB_REQ_TYPE.SUB_REQ_GENERAL && ((object)ReqObj.m_lstData[0]).GetType() == typeof(RegisterDevice))
                     {
                         sPacket = new SC_HEADER_PACKET();
-                        nHeaderSize = Marshal.SizeOf(typeof(CS_HEADER_PACKET));
+                        nHeaderSize = Marshal.SizeOf(typeof(SC_HEADER_PACKET));
                         SC_REGISTER_DEVICE_PACKET pkt = new SC_REGISTER_DEVICE_PACKET();
                         sPacket.SetHeader((UInt32)0, CS_PACKET_TYPE.PT_REQUEST_MSG, ReqObj, Marshal.SizeOf(typeof(SC_REGISTER_DEVICE_PACKET)));
                         SendPacket = SC_HEADER_PACKET.Binary_StructuresToBytes(sPacket, pkt);
@@ -757,7 +757,7 @@ namespace DllZalnoroProxy
                         pkt.m_nDeviceUID = (int)item.m_nDeviceUID;
                         pkt.m_nCameraUID = (int)item.m_nCameraUID;
                         pkt.m_nTrackID = item.m_nTrackID;
-                        pkt.m_nControl = Convert.ToInt32(item.m_nControl);
+                        pkt.m_nControl = (MEDIA_CONTROL)Convert.ToInt32(item.m_nControl);
                         pkt.m_nSpeed = item.m_nSpeed;
                         pkt.m_TimeList = item.m_TimeList;
 

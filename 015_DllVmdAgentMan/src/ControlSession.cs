@@ -430,7 +430,7 @@ namespace DllVmdAgentMan
                             obj.m_nIFrameCount = option_packet.m_nIFrameCount;
                             obj.m_nVmdMonitorCount = option_packet.m_nVmdMonitorCount;
                             obj.m_nGisMonitorIndex = option_packet.m_nGisMonitorIndex;
-                            obj.m_nBufferingResolution = option_packet.m_nBufferingDuration;
+                            obj.m_nBufferingDuration = option_packet.m_nBufferingDuration;
                             obj.m_bUseCudaDecoder = option_packet.m_bUseCudaDecoder;
                             obj.m_nCudaDecoderChannel = option_packet.m_nCudaDecoderChannel;
                             

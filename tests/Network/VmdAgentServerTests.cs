@@ -142,7 +142,7 @@ namespace Tests.Network
             VmdOption got = Assert.IsType<VmdOption>(Assert.Single(evt.m_lstData));
             Assert.Equal(4u, got.m_nVmdMonitorCount);
             Assert.Equal(9u, got.m_nLowResolutionCount);
-            Assert.Equal(300u, got.m_nBufferingResolution);
+            Assert.Equal(300u, got.m_nBufferingDuration);
             Assert.True(got.m_bUseCudaDecoder);
 
             evt = NextEvent();

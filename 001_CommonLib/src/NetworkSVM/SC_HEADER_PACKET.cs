@@ -118,5 +118,45 @@ namespace CommonLib.NetworkSVM
         public Guid m_Uuid;
         public Guid m_ParentUuid;
         public Guid m_UserGroupUuid;
+
+        // The names the decoder proxy writes the same fields under.
+        public string m_strAddress { get { return m_DeviceIP; } set { m_DeviceIP = value; } }
+        public UInt32 m_nPort { get { return m_nDevicePort; } set { m_nDevicePort = value; } }
+        public string m_strPW { get { return m_strPass; } set { m_strPass = value; } }
+    }
+
+    /// <summary>Decoding options the proxy sends to a decoder.</summary>
+    [StructLayout(LayoutKind.Sequential, Pack = 1)]
+    public struct SC_DECODER_OPTION_PACKET
+    {
+        public UInt32 m_nLowResolutionCount;
+        public UInt32 m_nBufferingDuration;
+    }
+
+    /// <summary>Frame colours of up to four decoder monitors.</summary>
+    [StructLayout(LayoutKind.Sequential, Pack = 1)]
+    public struct SC_VMD_FRAME_COLOR_PACKET
+    {
+        public UInt32 nListCount;
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 4, ArraySubType = UnmanagedType.Struct)]
+        public CommonLib.SVM.structFrameColorInfo[] lstFrameColorInfo;
+    }
+}
+
+namespace CommonLib.SVM
+{
+    [StructLayout(LayoutKind.Sequential, Pack = 1)]
+    public struct structFrameColorInfo
+    {
+        public UInt32 m_nVmdMonitorIndex;
+        public FRAME_DRAW_TYPE m_nMonitorFrameDrawType;
+        public UInt32 m_nMonitorColorRed;
+        public UInt32 m_nMonitorColorGreen;
+        public UInt32 m_nMonitorColorBlue;
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 64)]
+        public FRAME_DRAW_TYPE[] m_arrTileFrameDrawType;
+        public UInt32 m_nTileColorRed;
+        public UInt32 m_nTileColorGreen;
+        public UInt32 m_nTileColorBlue;
     }
 }

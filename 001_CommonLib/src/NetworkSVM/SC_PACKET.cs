@@ -536,6 +536,10 @@ namespace CommonLib.NetworkSVM
         public Int32 m_nSpeed;
 
         public structTimeList m_TimeList;
+        // Ids the decoder proxy plays by (device, camera, recording track).
+        public Int32 m_nDeviceUID;
+        public Int32 m_nCameraUID;
+        public Int32 m_nTrackID;
     }
 
     [StructLayout(LayoutKind.Sequential, Pack = 1)]
@@ -548,6 +552,10 @@ namespace CommonLib.NetworkSVM
         public System.Guid m_CameraUuid;
 
         public structTimeList m_TimeList;
+        // Ids the decoder proxy plays by (device, camera, recording track).
+        public Int32 m_nDeviceUID;
+        public Int32 m_nCameraUID;
+        public Int32 m_nTrackID;
     }
 
     #endregion

@@ -68,6 +68,11 @@ namespace CommonLib
         public uint nHeightResizeRatio;
         public uint nRow;
         public uint nColumn;
+
+        public VmdMergeInfo Copy()
+        {
+            return (VmdMergeInfo)MemberwiseClone();
+        }
     }
 
     /// <summary>A viewer window's split pattern (NetworkSVM.SvmPattern).</summary>
@@ -86,9 +91,10 @@ namespace CommonLib
         public UInt32 m_nGisMonitorIndex;
         public UInt32 m_nIFrameCount;
         public UInt32 m_nLowResolutionCount;
-        public UInt32 m_nBufferingResolution;
+        public UInt32 m_nBufferingDuration;
         public bool m_bUseCudaDecoder;
         public UInt32 m_nCudaDecoderChannel;
+        public Guid m_VmdUuid;                  // the display agent the options are for
     }
 
     /// <summary>A camera put on a monitor tile (SC_SHOW_CAMERA_VMD_PACKET, SC_PLAYBACK_CAMERA_VMD_PACKET).</summary>
@@ -134,6 +140,40 @@ namespace CommonLib
         public UInt32 m_nOsdTextSize;
         public UInt32 m_nOsdIconSize;
         public UInt32 m_nMapTileSize;
+    }
+
+    /// <summary>A decoder tile shown full screen, or back (SC_VMD_FULLSCREEN_PACKET).</summary>
+    [Serializable]
+    public class VmdFullScreenInfo : BaseObj
+    {
+        public UInt32 m_nMonitorIndex;
+        public UInt32 m_nTileIndex;
+        public Guid m_CameraUuid;
+        public bool m_bFullScreen;
+        public bool m_bFullScreenMediaClose;
+    }
+
+    /// <summary>Frame drawing of one decoder monitor and its tiles (structFrameColorInfo).</summary>
+    [Serializable]
+    public class FrameColorInfo : BaseObj
+    {
+        public UInt32 m_nVmdMonitorIndex;
+        public FRAME_DRAW_TYPE m_nMonitorFrameDrawType;
+        public UInt32 m_nMonitorColorRed;
+        public UInt32 m_nMonitorColorGreen;
+        public UInt32 m_nMonitorColorBlue;
+        public FRAME_DRAW_TYPE[] m_arrTileFrameDrawType = new FRAME_DRAW_TYPE[64];
+        public UInt32 m_nTileColorRed;
+        public UInt32 m_nTileColorGreen;
+        public UInt32 m_nTileColorBlue;
+    }
+
+    /// <summary>How a monitor or tile frame is drawn.</summary>
+    public enum FRAME_DRAW_TYPE : uint
+    {
+        NONE = 0,
+        LINE = 1,
+        BLINK = 2,
     }
 
     /// <summary>The controller's log-in, and the SSL settings the agent answers it with.</summary>
