@@ -91,6 +91,7 @@ namespace CommonLib
         DEFAULT = NONE,
         STREAM_ALARM = 0x8007,
         ZALNORO_SESSION = 0x8008,
+        STREAM_XNS = 0x8009,
     }
 
     /// <summary>

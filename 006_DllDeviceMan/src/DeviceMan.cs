@@ -4,13 +4,9 @@ using CommonLib.Channels;
 using System.Diagnostics;
 using CommonLib;
 using CommonLib.Control;
-using CommonLib.Operation;
-using PipLibrary;
 using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
 using CommonLib.IManager;
-using CommonLib.Runtime;
-using CommonLib.Log;
 
 namespace DllDeviceMan
 {
@@ -138,6 +134,39 @@ namespace DllDeviceMan
             }
 
             return nRet;
+        }
+
+        public override int Request(ref RequestObj ReqObj)
+        {
+            switch (ReqObj.m_nCommand)
+            {
+                case REQ_TYPE.SERVICE_START:
+                    return Req_ServiceStart(ReqObj);
+                case REQ_TYPE.SERVICE_STOP:
+                    return Req_ServiceStop(ReqObj);
+                case REQ_TYPE.ADD_OBJECT:
+                    return Req_AddObject(ReqObj);
+                case REQ_TYPE.DELETE_OBJECT:
+                    return Req_DeleteObject(ReqObj);
+                case REQ_TYPE.UPDATE_OBJECT:
+                    return Req_UpdateObject(ReqObj);
+                case REQ_TYPE.GET_OBJECT:
+                    return Req_GetObject(ReqObj);
+                case REQ_TYPE.DEVICE_AUTOSCAN:
+                    return Req_DeviceAutoScan(ReqObj);
+                default:
+                    return OnResponse(ReqObj);
+            }
+        }
+
+        public override int AcceptInput(IManInput Input)
+        {
+            if (Input.ManType != MAN_TYPE.MAN_SYSTEM)
+                return -1;
+
+            m_ISystemSink = new ISystemInputSink(this);
+            AddInputSink(m_ISystemSink);
+            return m_ISystemSink.AcceptInput(Input);
         }
 
         public override int StartService() //INITIALIZATION

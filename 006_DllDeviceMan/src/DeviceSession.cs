@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using CommonLib;
 using System.Runtime.InteropServices;
 using System.Threading;
-using CommonLib.TxControl;
 using CommonLib.Control;
 using CommonLib.Channels;
 using CommonLib.IManager;
@@ -24,7 +23,7 @@ namespace DllDeviceMan
         public byte[] m_btOID;
         public String m_strAddress;
         public int m_nPort;
-        public List<CommonLib.Channels.BaseUnit> m_lstUnit;
+        public List<CommonLib.BaseUnit> m_lstUnit;
         public List<SearchToken> m_lstSearchToken;
         #endregion
 
@@ -41,7 +40,7 @@ namespace DllDeviceMan
             // 10 bytes, the same OID length used when unit OIDs are built in GetObject.
             m_btOID = new byte[10];
 
-            m_lstUnit = new List<CommonLib.Channels.BaseUnit>();
+            m_lstUnit = new List<CommonLib.BaseUnit>();
             m_lstSearchToken = new List<SearchToken>();
         }
         #endregion
@@ -77,9 +76,9 @@ namespace DllDeviceMan
         /// <param name="unit">
         /// A pointer of CBaseEntity object
         /// </param>
-        public void AddObject(CommonLib.Channels.BaseUnit unit)
+        public void AddObject(CommonLib.BaseUnit unit)
         {
-            CommonLib.Channels.BaseUnit temp = null;
+            CommonLib.BaseUnit temp = null;
 
             // The lock stays held across UpdateObject, which enters the same monitor again;
             // Monitor is reentrant, so this does not deadlock.
@@ -113,7 +112,7 @@ namespace DllDeviceMan
         /// </summary>
         /// <param name="btOID"></param>
         /// <returns></returns>
-        public CommonLib.Channels.BaseUnit GetObject(byte[] btOID)
+        public CommonLib.BaseUnit GetObject(byte[] btOID)
         {
             byte[] btUnitOID = null;
 
@@ -152,7 +151,7 @@ namespace DllDeviceMan
         /// Found object pointer
         /// if no found object, it return null
         /// </returns>
-        public CommonLib.Channels.BaseUnit GetObject(Guid Uuid)
+        public CommonLib.BaseUnit GetObject(Guid Uuid)
         {
             Monitor.Enter(m_lstUnit);
             foreach (BaseUnit temp in m_lstUnit)
@@ -174,7 +173,7 @@ namespace DllDeviceMan
         /// </summary>
         /// <param name="btOID"></param>
         /// <returns></returns>
-        public CommonLib.Channels.BaseUnit GetObjectWithoutMAC(byte[] btOID)
+        public CommonLib.BaseUnit GetObjectWithoutMAC(byte[] btOID)
         {
             byte[] btUnitOID = null;
 
@@ -247,7 +246,7 @@ namespace DllDeviceMan
         /// If device information is updated, return 0
         /// but, if there is no object, This function return -1
         /// </returns>
-        public int UpdateObject(CommonLib.Channels.BaseUnit unit)
+        public int UpdateObject(CommonLib.BaseUnit unit)
         {
             // i follows the foreach position, so the replacement lands in the same slot and list
             // order is kept.

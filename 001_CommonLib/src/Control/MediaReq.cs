@@ -109,6 +109,11 @@ namespace CommonLib.Control
         [JsonProperty("AgentMID")]
         public UInt32 m_nAgentMID;
 
+        // Numeric ids of the device, the user and the video the device manager opens media by.
+        public UInt32 m_nParentUID;
+        public UInt32 m_nUID;
+        public UInt32 m_nVideoUID;
+
         /// <summary>
         /// No wire attributes; these two fields stay local.
         /// </summary>
