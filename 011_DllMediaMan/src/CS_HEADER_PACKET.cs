@@ -198,7 +198,7 @@ namespace DllMediaMan
     {
         public Guid uuid;
         public uint nMediaID;
-        public int nMediaCtrlSeqID;
+        public uint nMediaCtrlSeqID;
         public STREAM_TYPE nStreamType;
         public uint nViewMode;
         public MEDIA_TYPE nMediaType;
