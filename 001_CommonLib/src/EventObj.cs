@@ -22,6 +22,7 @@ namespace CommonLib
         public Guid m_EventSenderUuid;  // unit that sent the event
         public DateTime m_tLocalEvent;  // event time, local
         public DateTime m_tDeviceEvent; // event time on the device
+        public RES_CODE m_nResCode;     // result the event reports
 
         public EventObj()
         {

@@ -23,6 +23,7 @@ namespace CommonLib
         public uint m_nScreenID;                // screen (monitor) it is shown on
         public CommonLib.Control.MetaInfo m_MetaInfo;   // meta data of the frames
         public RES_CODE m_nResCode;             // result the media carries (an error instead of frames)
+        public uint m_nViewMode;                // view mode the gateway sent with the frames
 
         public MediaObj()
         {
