@@ -29,12 +29,18 @@ namespace CommonLib
         SCREEN_MODE_VIRTUAL_MATRIX = 84,
     }
 
+    /// <summary>
+    /// Bit flags: the screens test their type with (nScreenType &amp; X) == X (043, 044).
+    /// </summary>
+    [System.Flags]
     public enum SCREEN_TYPE
     {
         eST_Normal = 0,
-        NODE, SETUP, VIDEO_SEARCH, PLAYBACK, PTZ, MAP, SCREEN_TYPE_MAP, SCREEN_PANORAMA, VIDEO_WALL, FULL1, CASE_ROK,
-        EVENT_SCREEN_MODE, MINI_PIP_SCREEN, HIDE_VIEW_MODE_MENU, USE_MEDIA_CLOSE_SCREEN,
-        SYSCONFIG
+        NODE = 1 << 0, SETUP = 1 << 1, VIDEO_SEARCH = 1 << 2, PLAYBACK = 1 << 3, PTZ = 1 << 4, MAP = 1 << 5,
+        SCREEN_TYPE_MAP = 1 << 6, SCREEN_PANORAMA = 1 << 7, VIDEO_WALL = 1 << 8, FULL1 = 1 << 9, CASE_ROK = 1 << 10,
+        EVENT_SCREEN_MODE = 1 << 11, MINI_PIP_SCREEN = 1 << 12, HIDE_VIEW_MODE_MENU = 1 << 13, USE_MEDIA_CLOSE_SCREEN = 1 << 14,
+        SYSCONFIG = 1 << 15,
+        X_SPLIT_VIEW = 1 << 16, XPRESS_MODE = 1 << 17, SMART_SEARCH_MASK = 1 << 18, FAKE_MASK = 1 << 19
     }
 
     /// <summary>
@@ -205,5 +211,81 @@ namespace CommonLib
         _INFO = 42,
         tlt_NOTICE = 43,
         tlt_WARNING = 44,
+    }
+}
+
+namespace CommonLib
+{
+    /// <summary>
+    /// The search tool a playback screen switches to (043's context menu).
+    /// </summary>
+    public enum SEARCH_MODE_CONTEXT
+    {
+        MASK_BACKUP = 0,
+        HEATMAP = 1,
+        MOTION_SEARCH = 2,
+        VIDEO_SUMMARY = 3,
+        FORENSIC = 4,
+    }
+}
+
+namespace CommonLib
+{
+    /// <summary>
+    /// A tile's playback speed codes (043): 0 is paused, 1 is normal play.
+    /// </summary>
+    public enum PLAYBACK_SPEED
+    {
+        PAUSE = 0,
+        PLAY = 1,
+    }
+
+    /// <summary>
+    /// Results of the screen's tile requests (043): success is 0, errors are negative.
+    /// </summary>
+    public enum COMMON_RESULT
+    {
+        RESULT_SUCCEEDED = 0,
+        RESULT_ERROR_SCREEN_TILE_NOT_EXIST = -1,
+        RESULT_ERROR_TILECONTROLLER_BAD_MEDIA_ID = -2,
+        RESULT_ERROR_MEDIA_MEMORY_FULL = -3,
+    }
+
+    /// <summary>
+    /// Errors of the screen's local devices (043's audio out).
+    /// </summary>
+    public enum CommError
+    {
+        err_audio_out_device_open = -100,
+    }
+
+    /// <summary>
+    /// Bits of a profile's extended capability (043 casts ENTITY_CAPABILITY to it).
+    /// </summary>
+    [System.Flags]
+    public enum PROFILE_CAPABILITIES_EXT : ulong
+    {
+        NONE = 0,
+        SUPPORT_MULTI_VIEW_DEVICE = 0x4000000000000000,
+    }
+
+    /// <summary>
+    /// Extended server status bits (043).
+    /// </summary>
+    [System.Flags]
+    public enum SVR_STATUS_EX : long
+    {
+        NONE = 0,
+        ERSO = 0x1,
+    }
+
+    /// <summary>
+    /// Third set of user capability bits (043 tests them against a tile's user capability).
+    /// </summary>
+    [System.Flags]
+    public enum USER_CAP_V3
+    {
+        NONE = 0,
+        WATERMARK_UNMARKING_CAMERA = 0x1,
     }
 }

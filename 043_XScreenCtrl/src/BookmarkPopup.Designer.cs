@@ -1,3 +1,4 @@
+using CommonLib;
 namespace XScreenCtrl
 {
     partial class BookmarkPopup

@@ -5,7 +5,7 @@ using CommonMessageForms;
 
 namespace XScreenCtrl
 {
-    public class BookmarkPopup : BaseForm
+    public partial class BookmarkPopup : BaseForm
     {
         private System.Windows.Forms.Form m_ParentForm = null;
 

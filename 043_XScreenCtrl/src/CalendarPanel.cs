@@ -8,6 +8,7 @@ using CommonLib;
 using System.Collections.Generic;
 using CommonLib.Control;
 using System.Globalization;
+using IManager = CommonLib.IManager;
 
 namespace XScreenCtrl
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using DxLibDirect3D;
-using DxLibDirect3D9;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.Reflection;
@@ -9,6 +8,7 @@ using System.IO;
 using CommonLib;
 using XTile;
 using LannoRia;
+using JCP = LogLib;
 
 
 
@@ -2344,7 +2344,7 @@ namespace XScreenCtrl
             }
         }
 
-        public void HoldDisplay(bool bRenderWait, bool bDevicelost)
+        public void HoldDisplay(bool bRenderWait, bool bDevicelost = false)
         {
             // A second hold while one is pending or in effect is ignored, including its
             // bDevicelost argument.

@@ -1369,7 +1369,7 @@ namespace XScreenCtrl
                                 // A hidden synced-playback sub stream takes the record time, speed
                                 // and control from a visible tile of the same device before it
                                 // reopens. That way it rejoins in step.
-                                if ((tile.Status.m_nStreamType == STREAM_TYPE.PLAYBACK_SUB) && (tile.Status.m_nPlayCapV2 & PLAYBACK_CAP_V2.SYNC_PLAY) == PLAYBACK_CAP_V2.SYNC_PLAY)
+                                if ((tile.Status.m_nStreamType == STREAM_TYPE.PLAYBACK_SUB) && (tile.Status.m_nPlayCapV2 & CommonLib.Channels.Entities.PLAYBACK_CAP.SYNC_PLAY) == CommonLib.Channels.Entities.PLAYBACK_CAP.SYNC_PLAY)
                                 {
                                     foreach (BaseTile dtile in tiles)
                                     {
@@ -2383,7 +2383,7 @@ namespace XScreenCtrl
             }
         }
 
-        public void SetFullScreen(bool bFullScreen, uint nTileID, int nTimeOut, bool bUserClick)
+        public void SetFullScreen(bool bFullScreen, uint nTileID, int nTimeOut = 0, bool bUserClick = false)
         {
             // Event or Temporal
             // set time over callback.
@@ -2538,7 +2538,7 @@ namespace XScreenCtrl
 
                         if (tile.GetType() == typeof(Tile) && tile.bHide)
                         {
-                            if ((tile.Status.m_nStreamType == STREAM_TYPE.PLAYBACK_SUB) && (tile.Status.m_nPlayCapV2 & PLAYBACK_CAP_V2.SYNC_PLAY) == PLAYBACK_CAP_V2.SYNC_PLAY)
+                            if ((tile.Status.m_nStreamType == STREAM_TYPE.PLAYBACK_SUB) && (tile.Status.m_nPlayCapV2 & CommonLib.Channels.Entities.PLAYBACK_CAP.SYNC_PLAY) == CommonLib.Channels.Entities.PLAYBACK_CAP.SYNC_PLAY)
                             {
                                 // Synced playback tiles of the same device copy their position and
                                 // speed from the tile leaving full screen.

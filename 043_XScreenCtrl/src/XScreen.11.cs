@@ -8,12 +8,10 @@ using CommonCustomControlLib;
 using CommonLib;
 using CommonLib.Channels;
 using CommonLib.Control;
-using CommonLib.Protocol;
 using CommonLib.IManager;
 
 using PanoramaView;
 
-using PPDirect3D;
 using XTile;
 using LannoRia;
 
@@ -572,7 +570,7 @@ namespace XScreenCtrl
                                 // The subtype is a bit flag, so the masked value is compared
                                 // rather than using equality. That lets a camera carry ImmerVision
                                 // and fisheye at the same time.
-                                if ((((Camera)baseObj).ChannelSubType & ChannelSubType.IMMERVISION) == ChannelSubType.IMMERVISION)
+                                if ((((Camera)baseObj).ChannelSubType & CHANNEL_SUB_TYPE.CAMERA_IMMERVISION) == CHANNEL_SUB_TYPE.CAMERA_IMMERVISION)
                                 {
                                     // 새로 로드된 camera가 immervision인 경우 setting load가 중복될 수 있으므로 여기서 매번 reset해줌.
                                     float fZoomRatio = 0.0f;
@@ -585,7 +583,7 @@ namespace XScreenCtrl
                                     tileToLoad.m_bEnableIMV = true;		// 설정 로드시 활성화 상태로 초기화.
 
                                     //quad일때는 immervision 비활성화. not bySplitView
-                                    tileToLoad.m_bEnableIMV = ((m_Params.nScreenType & MAN_TYPE.X_SPLIT_VIEW) != MAN_TYPE.X_SPLIT_VIEW) &&
+                                    tileToLoad.m_bEnableIMV = ((m_Params.nScreenType & SCREEN_TYPE.X_SPLIT_VIEW) != SCREEN_TYPE.X_SPLIT_VIEW) &&
                                         tileToLoad.m_bEnableIMV;
 
                                     // 새로 로드된 camera가 화각 보정 기능을 가진 경우 multi zoom도 reset 시켜줌.
@@ -597,7 +595,7 @@ namespace XScreenCtrl
                                     tileToLoad.bAreaZoom = false;
                                 }
 
-                                if ((((Camera)baseObj).ChannelSubType & ChannelSubType.FISHEYE) == ChannelSubType.FISHEYE)
+                                if ((((Camera)baseObj).ChannelSubType & CHANNEL_SUB_TYPE.CAMERA_FISHEYE) == CHANNEL_SUB_TYPE.CAMERA_FISHEYE)
                                 {
                                     // 새로 로드된 camera가 fisheye인 경우 setting load가 중복될 수 있으므로 여기서 매번 reset해줌.
                                     float fZoomRatio = 0.0f;
@@ -606,12 +604,12 @@ namespace XScreenCtrl
                                     tileToLoad.Status.m_bIVRuleInfo = false;
                                     // Fisheye dewarping is turned off on a split screen and on for
                                     // any other screen type.
-                                    tileToLoad.bEnableFisheye = (m_Params.nScreenType & MAN_TYPE.X_SPLIT_VIEW) == MAN_TYPE.X_SPLIT_VIEW ? false : true;
+                                    tileToLoad.bEnableFisheye = (m_Params.nScreenType & SCREEN_TYPE.X_SPLIT_VIEW) == SCREEN_TYPE.X_SPLIT_VIEW ? false : true;
                                     tileToLoad.bAreaZoom = false;
                                 }
                                 // -> fisheye 에서 fisheye가 아닌 카메라로 변경된 경우.
-                                else if ((tileToLoad.Status.m_nChannelSubType & ChannelSubType.FISHEYE) == ChannelSubType.FISHEYE &&
-                                    (((Camera)baseObj).ChannelSubType & ChannelSubType.FISHEYE) != ChannelSubType.FISHEYE)
+                                else if ((tileToLoad.Status.m_nChannelSubType & CHANNEL_SUB_TYPE.CAMERA_FISHEYE) == CHANNEL_SUB_TYPE.CAMERA_FISHEYE &&
+                                    (((Camera)baseObj).ChannelSubType & CHANNEL_SUB_TYPE.CAMERA_FISHEYE) != CHANNEL_SUB_TYPE.CAMERA_FISHEYE)
                                 {
                                     // fisheye 관련 event클래스 제거
                                     tileToLoad.bEnableFisheye = false;
@@ -656,12 +654,12 @@ namespace XScreenCtrl
                     // An ImmerVision lens takes the home position through its own filter and has
                     // its dewarp view mode reset to 0. ImmerVision is tested first, so a camera
                     // flagged as both ImmerVision and fisheye takes this branch.
-                    if ((tile.Status.m_nChannelSubType & ChannelSubType.IMMERVISION) == ChannelSubType.IMMERVISION)
+                    if ((tile.Status.m_nChannelSubType & CHANNEL_SUB_TYPE.CAMERA_IMMERVISION) == CHANNEL_SUB_TYPE.CAMERA_IMMERVISION)
 					{
                         tile.m_FilterMgr.m_ImmerVision.IMV_SetAutoHome(ptz.m_lstItem[0].m_fPan, ptz.m_lstItem[0].m_fTilt, ptz.m_lstItem[0].m_fZoom);
 						tile.Status.m_nDewarpViewMode = 0u;
 					}
-                    else if ((tile.Status.m_nChannelSubType & ChannelSubType.FISHEYE) == ChannelSubType.FISHEYE)
+                    else if ((tile.Status.m_nChannelSubType & CHANNEL_SUB_TYPE.CAMERA_FISHEYE) == CHANNEL_SUB_TYPE.CAMERA_FISHEYE)
                     {
                         bool fdewarpResultLock_taken = false;
                         try
@@ -819,7 +817,7 @@ namespace XScreenCtrl
                 {
                     // Profiles that support multiview are not touched here and keep whatever
                     // visible and enabled state they had before.
-                    if ((videoprofile.m_lstProfile[j].Capability & Protocol.Profile.Capability.PROFILE_MULTIVIEW_SUPPORT) != Protocol.Profile.Capability.PROFILE_MULTIVIEW_SUPPORT)
+                    if ((videoprofile.m_lstProfile[j].Capability & ENTITY_CAPABILITY.PROFILE_MULTIVIEW_SUPPORT) != ENTITY_CAPABILITY.PROFILE_MULTIVIEW_SUPPORT)
                     {
                         // The current profile is left as it is, so choosing it again is not
                         // offered. The tile's current profile is counted from 1, to match the menu
@@ -857,7 +855,7 @@ namespace XScreenCtrl
 
                         // DPTZ의 capability가 있으면 "DPTZ"을 표시한다.
                         // 프로비전 확인
-                        if ((videoprofile.m_lstProfile[j].Capability & Protocol.Profile.Capability.PROFILE_DIGITAL_PTZ_SUPPORT) == Protocol.Profile.Capability.PROFILE_DIGITAL_PTZ_SUPPORT)
+                        if ((videoprofile.m_lstProfile[j].Capability & ENTITY_CAPABILITY.PROFILE_DIGITAL_PTZ_SUPPORT) == ENTITY_CAPABILITY.PROFILE_DIGITAL_PTZ_SUPPORT)
                         {
                             m_Menu_Video_Profile.DropDownItems[j + 1].Text =
                               m_Menu_Video_Profile.DropDownItems[j + 1].Text + ":DPTZ";
@@ -867,7 +865,7 @@ namespace XScreenCtrl
             }
 
             //[Express200] 익스프레스 모드에서 프로파일메뉴가 Disabled 된다.2011.04.26 =====
-            if ((m_Params.nScreenType & MAN_TYPE.XPRESS_MODE) == MAN_TYPE.XPRESS_MODE)
+            if ((m_Params.nScreenType & SCREEN_TYPE.XPRESS_MODE) == SCREEN_TYPE.XPRESS_MODE)
             {
                 m_Menu_Video_Profile.DropDownItems[0].Visible = true;
                 m_Menu_Video_Profile.DropDownItems[0].Enabled = selectedTile.Status.m_bSaveProfile;

@@ -3,21 +3,18 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
-using CommonLib.Mediators;
 using PanoramaView;
-using PanoramaView.Decoder;
 
 using XTile;
 using CommonLib;
-using CommonLib.Util;
 using CommonLib.Channels;
 using CommonLib.Control;
 using CommonLib.IManager;
 using CommonLib.Channels.Entities;
-using CommonLib.Parsers;
 using LogLib;
 
 using LannoRia;
+using LOG_TYPE = LogLib.LOG_TYPE;
 
 namespace XScreenCtrl
 {
@@ -683,14 +680,14 @@ namespace XScreenCtrl
 					{
 						if (mediaReq.m_nStreamType == STREAM_TYPE.STREAM_TYPE_CAMERA)
 						{
-							if ((((Tile)tile).nUserCap & ENTITY_CAPABILITY.ECAP_USER_CAP_SHOW_COVERT) != ENTITY_CAPABILITY.ECAP_USER_CAP_SHOW_COVERT)
+							if ((((Tile)tile).nUserCap & USER_CAP.OPEN_COVERT_LIVE) != USER_CAP.OPEN_COVERT_LIVE)
 							{
 								nCap |= ENTITY_CAPABILITY.ECAP_COVERT;
 							}
 						}
 						else if (mediaReq.m_nStreamType == STREAM_TYPE.STREAM_TYPE_PLAYBACK)
 						{
-							if ((((Tile) tile).nUserCap & ENTITY_CAPABILITY.ECAP_USER_CAP_SHOW_COVERT_PB) != ENTITY_CAPABILITY.ECAP_USER_CAP_SHOW_COVERT_PB)
+							if ((((Tile) tile).nUserCap & USER_CAP.OPEN_COVERT_PLAY) != USER_CAP.OPEN_COVERT_PLAY)
 							{
 								nCap |= ENTITY_CAPABILITY.ECAP_COVERT_PLAYBACK;
 							}

@@ -4,15 +4,13 @@ using System.Windows.Forms;
 
 using CommonLib;
 using LogLib;
-using Util;
 using CommonLib.Control;
-using CommonLib.Message;
 using CommonMessageForms;
 using CommonCustomControlLib;
 using TimeSynchronize;
 using LannoRia;
-using InputDeviceMgr;
 using XTile;
+using LOG_TYPE = LogLib.LOG_TYPE;
 
 namespace XScreenCtrl
 {
@@ -642,7 +640,7 @@ namespace XScreenCtrl
                 if (tileStatus != null)
                 {
                     // playback 지원여부 체크 playback support
-                    if ((tileStatus.m_nUnitCapV2 & (uint)DEVICE_CAP2.PLAYBACK_SUPPORT) == (uint)DEVICE_CAP2.PLAYBACK_SUPPORT)
+                    if ((tileStatus.m_nUnitCapV2 & ENTITY_CAPABILITY.PLAYBACK) == ENTITY_CAPABILITY.PLAYBACK)
                     { 
                         // Live mode
                         if (tileStatus.m_nStreamType == STREAM_TYPE.LIVE)

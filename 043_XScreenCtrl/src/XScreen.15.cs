@@ -235,7 +235,7 @@ namespace XScreenCtrl
             get
             {
                 // True only when every SETUP flag bit is set in the screen type.
-                if ((this.m_Params.nScreenType & XTile.XParams.SCREEN_TYPE.SETUP) != XTile.XParams.SCREEN_TYPE.SETUP)
+                if ((this.m_Params.nScreenType & CommonLib.SCREEN_TYPE.SETUP) != CommonLib.SCREEN_TYPE.SETUP)
                 {
                     return false;
                 }
@@ -248,11 +248,11 @@ namespace XScreenCtrl
             // True when either the SETUP or the SYSCONFIG flags are fully set.
             get
             {
-                if ((this.m_Params.nScreenType & XTile.XParams.SCREEN_TYPE.SETUP) == XTile.XParams.SCREEN_TYPE.SETUP)
+                if ((this.m_Params.nScreenType & CommonLib.SCREEN_TYPE.SETUP) == CommonLib.SCREEN_TYPE.SETUP)
                 {
                     return true;
                 }
-                if ((this.m_Params.nScreenType & XTile.XParams.SCREEN_TYPE.SYSCONFIG) == XTile.XParams.SCREEN_TYPE.SYSCONFIG)
+                if ((this.m_Params.nScreenType & CommonLib.SCREEN_TYPE.SYSCONFIG) == CommonLib.SCREEN_TYPE.SYSCONFIG)
                 {
                     return true;
                 }

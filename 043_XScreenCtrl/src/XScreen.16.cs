@@ -30,29 +30,10 @@ namespace XScreenCtrl
         RENDER_RUN,
         RENDER_HOLD_REQ,
         RENDER_LESS,
+        RENDER_SCENE,
     }
 
-    public enum FIGURE_SCREEN_TYPE
-    {
-        NONE,
-        SMART_SEARCH,
-        VIDEO_SUMMURY,
-    }
-
-    /// <summary>
-    /// NONE is 0, so a newly created field of this type starts in NONE until a mode is set.
-    /// </summary>
-    public enum FIGURE_MODE
-    {
-        NONE,
-        DRAW_MODE,
-        SET_RECT,
-        SET_POLY,
-        SET_POLY_EX,
-        SET_LINE,
-        SET_MASK_RECT,
-        SET_BACKUP_MASK_RECT,
-    }
+    // FIGURE_SCREEN_TYPE and FIGURE_MODE: XTile's (044) fuller versions are the ones built
 
     public partial class XScreen : System.Windows.Forms.UserControl
     {
@@ -94,13 +75,7 @@ namespace XScreenCtrl
         /// through one screen affects all of them.
         /// </summary>
         private static uint tArrangeGap = 18;
-        private delegate void del_ShowMicSpeakerOFFMessage();
-        private delegate void del_ShowRecordOffMessage();
         private delegate void del_SetVideoProfileMenuActivate(CommonLib.Control.VideoProfile videoprofile);
-        private delegate void DelePTZAthorityForm();
-        private delegate void del_MessageBoxEx(string strTitle, string strMessage);
-        private delegate void del_MessageBoxSingletone(string strTitle, string strMessage, string strKey);
-        private delegate int DelRes_CamDefog(CommonLib.RequestObj ResObj);
         private delegate object DeleReq_MapOrderToXScreen(ref CommonLib.Control.MapOrder order);
         /// <summary>
         /// The array is passed by ref, so the handler may replace it with a new buffer instead of
@@ -118,7 +93,6 @@ namespace XScreenCtrl
         public delegate void OnChangePlaybackProfile(CommonLib.TRANSCODER_PROFILE_TYPE selectedProfile);
         public delegate void OnChangeSearhMode(CommonLib.SEARCH_MODE_CONTEXT nSearchMode);
 
-        public delegate void Del_NotifyReceiveMedia(XTile.Tile tile);
         public delegate void DeleNotifyProgress(double nProgress);
         public delegate void ReqTilePlaybackCtrl(XTile.Tile tile, XTile.PLAYBACK_CONTROL nCtrl);
 

@@ -4,18 +4,17 @@ using System.Drawing.Drawing2D;
 using System.Drawing.Text;
 using System.Threading;
 using System.Windows.Forms;
-using System.ServiceModel;
 
 using LogLib;
 using XScreenCtrl.Properties;
 using XTile;
-using AlgoCom;
 using LannoRia;
 using CommonLib;
-using DirectXLib;
 using CommonLib.Channels;
 using PanoramaView;
-using XCoreService;
+using IManager = CommonLib.IManager;
+using Channels = CommonLib.Channels;
+using LOG_TYPE = CommonLib.LOG_TYPE;
 
 namespace XScreenCtrl
 {
@@ -79,7 +78,7 @@ namespace XScreenCtrl
                 tile.OnNotifySelectedTileStatus = new Del_NotifySelectedTileStatus(this.NotifySelectedTileStatus);
                 tile.OnGetIVRuleInfo = new Del_GetIVRuleInfo(this.Req_IVRuleInfo);
                 tile.OnNotifyProgress = new XTile.DeleNotifyProgress(this.OnNotifyProgressFunc);
-                tile.OnNotifyReceiveMedia = new Del_NotifyReceiveMedia(this.NotifyReceiveMedia);
+                tile.OnNotifyReceiveMedia = new XTile.Del_NotifyReceiveMedia(this.NotifyReceiveMedia);
                 tile.OnNotifyVerifyComplete = new DeleNotifyVerifyComplete(this.OnNotifyCompleteFunc);
                 tile.InsertLogRecordStop = new DeleInsertLogRecordStop(this.InsertLogRecordStop);
                 tile.SetCommonResource(m_lstBrush);
@@ -472,7 +471,7 @@ namespace XScreenCtrl
                 tileList[i].SetUserCap(userGroup.m_nPermission);
                 CommonLib.BaseUnit pUnit = this.m_DataCenter.GetChannel(tileList[i].nCamUID);
 
-                if (pUnit != null && pUnit.ChannelType == CommonLib.Ontology.eChannelType.Camera)
+                if (pUnit != null && pUnit.ChannelType == CommonLib.CHANNEL_TYPE.CAMERA)
                 {
                     Camera pCamera = (Camera)pUnit;
                     // Covert cameras stay hidden unless the user has the matching open-covert
@@ -482,7 +481,7 @@ namespace XScreenCtrl
                     {
                         if (tileList[i].nStreamType == CommonLib.STREAM_TYPE.LIVE)
                         {
-                            if (((int)tileList[i].nUserCap & (int)CommonLib.USER_CAP.OPEN_COVERT_LIVE) != (int)CommonLib.USER_CAP.OPEN_COVERT_LIVE)
+                            if (((uint)tileList[i].nUserCap & (uint)CommonLib.USER_CAP.OPEN_COVERT_LIVE) != (uint)CommonLib.USER_CAP.OPEN_COVERT_LIVE)
                             {
                                 tileList[i].Status.m_bCovert = true;
                             }
@@ -493,7 +492,7 @@ namespace XScreenCtrl
                         }
                         else if (tileList[i].nStreamType == CommonLib.STREAM_TYPE.RECORD)
                         {
-                            if (((int)tileList[i].nUserCap & (int)CommonLib.USER_CAP.OPEN_COVERT_PLAY) != (int)CommonLib.USER_CAP.OPEN_COVERT_PLAY)
+                            if (((uint)tileList[i].nUserCap & (uint)CommonLib.USER_CAP.OPEN_COVERT_PLAY) != (uint)CommonLib.USER_CAP.OPEN_COVERT_PLAY)
                             {
                                 tileList[i].Status.m_bCovert = true;
                             }
@@ -508,7 +507,7 @@ namespace XScreenCtrl
                 // When the record right is removed, a tile that is recording stops. Listening is
                 // turned off first only if audio was requested without the speaker, then recording
                 // stops and the stop is logged.
-                if (((int)userGroup.m_nPermission & (int)CommonLib.USER_CAP.RECORD_START) != (int)CommonLib.USER_CAP.RECORD_START)
+                if (((uint)userGroup.m_nPermission & (uint)CommonLib.USER_CAP.RECORD_START) != (uint)CommonLib.USER_CAP.RECORD_START)
                 {
                     if (tileList[i].Status.m_bRecord)
                     {
@@ -529,16 +528,16 @@ namespace XScreenCtrl
                 // case.
                 if (tileList[i].bSelected)
                 {
-                    if (((int)userGroup.m_nPermission & (int)CommonLib.USER_CAP.PTZ_CONTROL) != (int)CommonLib.USER_CAP.PTZ_CONTROL)
+                    if (((uint)userGroup.m_nPermission & (uint)CommonLib.USER_CAP.PTZ_CONTROL) != (uint)CommonLib.USER_CAP.PTZ_CONTROL)
                     {
                         tileList[i].ArrowStatus = XTile.REGION_TYPE.NONE;
-                        this.Req_PtzControl(tileList[i], CommonLib.PTZ_ACTION.STOP);
+                        this.Req_PtzControl(tileList[i], CommonLib.Control.PTZ_ACTION.STOP);
                     }
                     this.NotifySelectedTileStatus(tileList[i], false);
                 }
 
                 // Without the backup right, any live-playback session on the tile is closed.
-                if (((int)userGroup.m_nPermission & (int)CommonLib.USER_CAP.BACKUP_START) != (int)CommonLib.USER_CAP.BACKUP_START)
+                if (((uint)userGroup.m_nPermission & (uint)CommonLib.USER_CAP.BACKUP_START) != (uint)CommonLib.USER_CAP.BACKUP_START)
                 {
                     if (tileList[i].Status.m_bLivePlayback)
                     {
@@ -557,7 +556,7 @@ namespace XScreenCtrl
             m_Params.nUserCap = nUserCap;
             this.m_TileCenter.SetXParams(m_Params);
 
-            if (((int)nUserCap & (int)CommonLib.USER_CAP.RECORD_START) != (int)CommonLib.USER_CAP.RECORD_START)
+            if (((uint)nUserCap & (uint)CommonLib.USER_CAP.RECORD_START) != (uint)CommonLib.USER_CAP.RECORD_START)
             {
                 // Only the one tile TileCenter reports as recording is stopped, and only if it is
                 // a camera tile.
@@ -586,11 +585,11 @@ namespace XScreenCtrl
             {
                 if (tile.GetType() == typeof(XTile.Tile))
                 {
-                    if ((((int)nUserCap) & ((int)CommonLib.USER_CAP.PTZ_CONTROL)) !=
-                              (int)CommonLib.USER_CAP.PTZ_CONTROL)
+                    if ((((uint)nUserCap) & ((uint)CommonLib.USER_CAP.PTZ_CONTROL)) !=
+                              (uint)CommonLib.USER_CAP.PTZ_CONTROL)
                     {
                         ((XTile.Tile)tile).ArrowStatus = XTile.REGION_TYPE.NONE;
-                        this.Req_PtzControl((XTile.Tile)tile, CommonLib.PTZ_ACTION.STOP);
+                        this.Req_PtzControl((XTile.Tile)tile, CommonLib.Control.PTZ_ACTION.STOP);
                     }
                     this.NotifySelectedTileStatus(tile, false);
                 }
@@ -637,10 +636,10 @@ namespace XScreenCtrl
                                 int nBufferingSec = 0,
                                 bool bUseDigitalSignature = false)
         {
-            LogManager.OutputDebugString(CommonLib.CommonDefine.SubType.DEVICE, this,
+            LogManager.OutputDebugString(LogLib.LogType.DEVICE, this,
                 string.Format("[XScreen] nDisplayOSD: {0}, nDateFormat: {1}, nTimeFormat: {2}, bViewCamName2: {3}, bKeepAspectRatio: {4}, nEventSingleMode: {5}, nLowProfileTileNum: {6}, nFullDecTileNum: {7}, nDeblockingTileNume: {8}, nBufferingSec: {9}, bUserDigitalSignature: {10}",
                 nDisplayOSD, nDateFormat, nTimeFormat, bViewCamName2, bKeepAspectRatio, nEventSingleMode, nLowProfileTileNum, nFullDecTileNum, nDeblockingTileNum, nBufferingSec, bUseDigitalSignature));
-            LogManager.OutputDebugString(CommonLib.CommonDefine.SubType.DEVICE, this,
+            LogManager.OutputDebugString(LogLib.LogType.DEVICE, this,
                 string.Format("[XScreen] MAX_BUFFERING_COUNT : {0}", CommonLib.INI_VALUE.MAX_BUFFERING_COUNT));
 
             m_Params.nDisplayOSD = nDisplayOSD;

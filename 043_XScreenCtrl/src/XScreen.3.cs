@@ -9,7 +9,6 @@ using LogLib;
 using CommonLib;
 using CommonLib.Control;
 using CommonLib.Channels;
-using TimeSynchronizer;
 
 using XTile;
 using LannoRia;
@@ -68,7 +67,7 @@ namespace XScreenCtrl
                     {
                         // Linked-event layout switching happens only in live screens. A PLAYBACK
                         // screen ignores it so the playback layout is not replaced.
-                        if ((m_Params.nScreenType & ScreenType.PLAYBACK) != ScreenType.PLAYBACK)
+                        if ((m_Params.nScreenType & SCREEN_TYPE.PLAYBACK) != SCREEN_TYPE.PLAYBACK)
                         {
                             SetLinkMap(order);
 
@@ -330,7 +329,7 @@ namespace XScreenCtrl
 
                 case LANNORIA_CMD.MAP_LAYOUTGROUP_LOAD_ACTIVATED:
                     {
-                        if ((m_Params.nScreenType & ScreenType.PLAYBACK) != ScreenType.PLAYBACK)
+                        if ((m_Params.nScreenType & SCREEN_TYPE.PLAYBACK) != SCREEN_TYPE.PLAYBACK)
                         {
                             if (m_TileCenter.MiniMapTile != null)
                             {
@@ -676,7 +675,7 @@ namespace XScreenCtrl
                 CommonLib.Channels.Relay relayDevice = m_DataCenter.GetChannel(airout.Uuid) as CommonLib.Channels.Relay;
 
                 // 출입문일경우에만 물어봐야 함.
-                if (((long)SUBDEVICE_TYPE.DOOR_RELAY) == relayDevice.ChannelSubType)
+                if (CommonLib.Channels.CHANNEL_SUB_TYPE.RELAY_DOOR == relayDevice.ChannelSubType)
                 {
                     // Confirmation is asked only when a door relay goes from closed to open
                     // (status 1). Closing a door, or switching any other relay, is sent without a

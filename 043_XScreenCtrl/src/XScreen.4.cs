@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using CommonLib;
 using CommonLib.Control;
 using CommonLib.Channels;
-using CommonLib.Message;
 
 using XTile;
 using LannoRia;
@@ -197,7 +196,7 @@ namespace XScreenCtrl
         /// Non-click calls are dropped when this screen is not selected or is sequencing, unless
         /// the tile itself is selected; mouse clicks always pass through.
         /// </summary>
-        public void NotifySelectedTileStatus(BaseTile tile, bool bMouseClick)
+        public void NotifySelectedTileStatus(BaseTile tile, bool bMouseClick = false)
         {
             if (!bMouseClick)
             {
@@ -337,7 +336,7 @@ namespace XScreenCtrl
             {
                 // Panorama PTZ channels, dewarped fisheye and tiles with no data keep their
                 // current zoom; fRatio reports the current ratio and nothing changes.
-                if ((tile.Status.m_nChannelSubType & (int)CHANNEL_SUB_TYPE.PANORAMA_PTZ) == (int)CHANNEL_SUB_TYPE.PANORAMA_PTZ
+                if ((tile.Status.m_nChannelSubType & CHANNEL_SUB_TYPE.PANORAMA_PTZ) == CHANNEL_SUB_TYPE.PANORAMA_PTZ
                     || tile.Status.m_bFishEyeDewarpOn || tile.Status.m_bNoData)
                 {
                     fRatio = tile.Status.m_fDzRatio;
@@ -449,7 +448,7 @@ namespace XScreenCtrl
             {
                 // When starting, audio is requested if it is not already on and the unit has the
                 // speaker-to-camera function, so the recording can include sound.
-                if (!(((Tile)tile).bAudioReq) && (tile.Status.m_nUnitCapV2 & (int)PP_FUNCTION.SPEAKER_TO_CAMERA) == (int)PP_FUNCTION.SPEAKER_TO_CAMERA)
+                if (!(((Tile)tile).bAudioReq) && (tile.Status.m_nUnitCapV2 & ENTITY_CAPABILITY.TALK) == ENTITY_CAPABILITY.TALK)
                     Req_MediaListen((Tile)tile, true);
             }
             else

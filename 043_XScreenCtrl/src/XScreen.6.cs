@@ -7,13 +7,9 @@ using System.Linq;
 using System.Collections.Generic;
 using CommonLib;
 using CommonLib.Control;
-using CommonLib.Message;
 using CommonLib.Channels;
-using CommonLib.Event;
 using LogLib;
-using DirectXLib;
 using XTile;
-using PanoramaViewMediator;
 
 namespace XScreenCtrl
 {
@@ -132,7 +128,7 @@ namespace XScreenCtrl
                     // the tile is connected, open, not covert and its camera is on. It also needs
                     // the profile-manage capability bit. Every other action in this branch stays
                     // disabled.
-                    m_Menu_Video_Profile.Enabled = (status.m_nUnitCapV2 & CommonLib.DEVICE_CAP_V2.HAS_VIDEO_PROFILE_MANAGE) == CommonLib.DEVICE_CAP_V2.HAS_VIDEO_PROFILE_MANAGE;
+                    m_Menu_Video_Profile.Enabled = (status.m_nUnitCapV2 & CommonLib.ENTITY_CAPABILITY.HAS_VIDEO_PROFILE_MANAGE) == CommonLib.ENTITY_CAPABILITY.HAS_VIDEO_PROFILE_MANAGE;
                 }
                 else
                 {
@@ -156,7 +152,7 @@ namespace XScreenCtrl
                 m_Menu_Mask_Backup.Visible = false;
 
                 // IMV
-                if ((status.m_nChannelSubType & CommonLib.CHANNEL_SUB_TYPE.CHANNEL_SUB_IMV) == CommonLib.CHANNEL_SUB_TYPE.CHANNEL_SUB_IMV)
+                if ((status.m_nChannelSubType & CommonLib.Channels.CHANNEL_SUB_TYPE.CHANNEL_SUB_IMV) == CommonLib.Channels.CHANNEL_SUB_TYPE.CHANNEL_SUB_IMV)
                 {
                     // In the bell screen the IMV items are shown so the layout stays familiar, but
                     // they are all disabled just below.
@@ -297,7 +293,7 @@ namespace XScreenCtrl
                 m_Menu_Mask_Backup.Visible = false;
 
                 // IMV
-                if ((status.m_nChannelSubType & CommonLib.CHANNEL_SUB_TYPE.CHANNEL_SUB_IMV) == CommonLib.CHANNEL_SUB_TYPE.CHANNEL_SUB_IMV)
+                if ((status.m_nChannelSubType & CommonLib.Channels.CHANNEL_SUB_TYPE.CHANNEL_SUB_IMV) == CommonLib.Channels.CHANNEL_SUB_TYPE.CHANNEL_SUB_IMV)
                 {
                     m_Menu_IMV.Visible = true;
                     m_Menu_IMV_PTZ.Visible = true;
@@ -392,11 +388,11 @@ namespace XScreenCtrl
                     // Record                    
                     m_Menu_Record.Enabled = (status.m_nStreamType != STREAM_TYPE.HTTP || (permCap & USER_CAP.CONTROL_ONDEMAND) != USER_CAP.CONTROL_ONDEMAND ? false : true);
                     // Device Record                    
-                    m_Menu_DeviceRecord.Enabled = (status.m_nStreamType != STREAM_TYPE.HTTP || (permCap & USER_CAP.USE_TWOWAY_AUDIO) != USER_CAP.USE_TWOWAY_AUDIO || (status.m_nUnitCapV2 & CommonLib.DEVICE_CAP_V2.HAS_INTERCOM_RECORD) != CommonLib.DEVICE_CAP_V2.HAS_INTERCOM_RECORD ? false : true);
+                    m_Menu_DeviceRecord.Enabled = (status.m_nStreamType != STREAM_TYPE.HTTP || (permCap & USER_CAP.USE_TWOWAY_AUDIO) != USER_CAP.USE_TWOWAY_AUDIO || (status.m_nUnitCapV2 & CommonLib.ENTITY_CAPABILITY.HAS_INTERCOM_RECORD) != CommonLib.ENTITY_CAPABILITY.HAS_INTERCOM_RECORD ? false : true);
                     // Speaker                    
-                    m_Menu_Speaker.Enabled = ((status.m_nPbSpeed != 1 && status.m_nPbSpeed != 0) || (status.m_nUnitCapV2 & CommonLib.DEVICE_CAP_V2.HAS_AUDIOPLAY) != CommonLib.DEVICE_CAP_V2.HAS_AUDIOPLAY ? false : true);
+                    m_Menu_Speaker.Enabled = ((status.m_nPbSpeed != 1 && status.m_nPbSpeed != 0) || (status.m_nUnitCapV2 & CommonLib.ENTITY_CAPABILITY.HAS_AUDIOPLAY) != CommonLib.ENTITY_CAPABILITY.HAS_AUDIOPLAY ? false : true);
                     // Mic                    
-                    m_Menu_Mic.Enabled = (status.m_nStreamType != STREAM_TYPE.HTTP || (status.m_nUnitCapV2 & CommonLib.DEVICE_CAP_V2.HAS_AUDIOIN) != CommonLib.DEVICE_CAP_V2.HAS_AUDIOIN ? false : true);                    
+                    m_Menu_Mic.Enabled = (status.m_nStreamType != STREAM_TYPE.HTTP || (status.m_nUnitCapV2 & CommonLib.ENTITY_CAPABILITY.HAS_AUDIOIN) != CommonLib.ENTITY_CAPABILITY.HAS_AUDIOIN ? false : true);                    
                     // AspectRatio                    
                     m_Menu_AspectRatio.Enabled = (status.m_bMotionGrid ? false : true);
                     // Real Size
@@ -429,7 +425,7 @@ namespace XScreenCtrl
                     m_Menu_DefogAll.Enabled = (status.m_bMediaRecved ? true : false);
                     m_Menu_CamDefog.Enabled = (status.m_bMediaRecved ? true : false);
                     // Bookmark Menu                    
-                    m_Menu_Bookmark.Enabled = (m_nViewerType == CommonLib.MAN_TYPE.MUVI_MON_MBILE || (status.m_nUnitCapV2 & CommonLib.DEVICE_CAP_V2.CAN_UPDATE_USER_BOOKMARK) != CommonLib.DEVICE_CAP_V2.CAN_UPDATE_USER_BOOKMARK ? false : true);
+                    m_Menu_Bookmark.Enabled = (m_nViewerType == CommonLib.MAN_TYPE.MUVI_MON_MBILE || (status.m_nUnitCapV2 & CommonLib.ENTITY_CAPABILITY.CAN_UPDATE_USER_BOOKMARK) != CommonLib.ENTITY_CAPABILITY.CAN_UPDATE_USER_BOOKMARK ? false : true);
                 }
                 else
                 {                    
@@ -460,9 +456,9 @@ namespace XScreenCtrl
                     // OSD
                     m_Menu_OSD.Enabled = true;                    
                     // Instant Playback
-                    m_Menu_InstantPlayer.Enabled = (status.m_nStreamType != STREAM_TYPE.HTTP || bEventTile || (permCap & USER_CAP.SEARCH_VIDEO) != USER_CAP.SEARCH_VIDEO || (status.m_nUnitCapV2 & CommonLib.DEVICE_CAP_V2.SUPPORT_RECORD) != CommonLib.DEVICE_CAP_V2.SUPPORT_RECORD ? false : true);
+                    m_Menu_InstantPlayer.Enabled = (status.m_nStreamType != STREAM_TYPE.HTTP || bEventTile || (permCap & USER_CAP.SEARCH_VIDEO) != USER_CAP.SEARCH_VIDEO || (status.m_nUnitCapV2 & CommonLib.ENTITY_CAPABILITY.SUPPORT_RECORD) != CommonLib.ENTITY_CAPABILITY.SUPPORT_RECORD ? false : true);
                     // Video Profile
-                    m_Menu_Video_Profile.Enabled = (this.m_Params.nViewerType != CommonLib.MAN_TYPE.MUVI_MON || (status.m_nUnitCapV2 & CommonLib.DEVICE_CAP_V2.HAS_VIDEO_PROFILE_MANAGE) != CommonLib.DEVICE_CAP_V2.HAS_VIDEO_PROFILE_MANAGE ? false : true);
+                    m_Menu_Video_Profile.Enabled = (this.m_Params.nViewerType != CommonLib.MAN_TYPE.MUVI_MON || (status.m_nUnitCapV2 & CommonLib.ENTITY_CAPABILITY.HAS_VIDEO_PROFILE_MANAGE) != CommonLib.ENTITY_CAPABILITY.HAS_VIDEO_PROFILE_MANAGE ? false : true);
                 }
                 else
                 {
@@ -475,7 +471,7 @@ namespace XScreenCtrl
                 // Properties
                 m_Menu_Properties.Enabled = (!status.m_bMediaOpen ? false : true);
                 // Device Alarm Reset Enable & Disable
-                m_Menu_DeviceAlarmReset.Enabled = (((status.m_nUnitCapV2 & CommonLib.DEVICE_CAP_V2.SUPPORT_ALARMPANEL) != CommonLib.DEVICE_CAP_V2.SUPPORT_ALARMPANEL) ? false : true);
+                m_Menu_DeviceAlarmReset.Enabled = (((status.m_nUnitCapV2 & CommonLib.ENTITY_CAPABILITY.SUPPORT_ALARMPANEL) != CommonLib.ENTITY_CAPABILITY.SUPPORT_ALARMPANEL) ? false : true);
 
                 #region Extend Radio Play & Aux Menu
                 // The tile-size item returns only in grid layouts. It was removed at the top of
@@ -519,7 +515,7 @@ namespace XScreenCtrl
                 #endregion
 
                 // Camera Defog
-                if ((status.m_nUnitCapV2 & CommonLib.DEVICE_CAP_V2.HAS_VIDEO_DEHAZE) == CommonLib.DEVICE_CAP_V2.HAS_VIDEO_DEHAZE)
+                if ((status.m_nUnitCapV2 & CommonLib.ENTITY_CAPABILITY.HAS_VIDEO_DEHAZE) == CommonLib.ENTITY_CAPABILITY.HAS_VIDEO_DEHAZE)
                 {
                     // A camera with its own dehaze turns off the viewer-side defog items. This
                     // overrides the Enabled values set in the live-frame block above, so it must
@@ -602,7 +598,7 @@ namespace XScreenCtrl
                 {
                     // Play profile is shown only under the lightweight license and only when the
                     // device reports profile play.
-                    if (CommonLib.LicenseHandler.GetLicenseFeatureID() == CommonLib.LICENSE_FEATURE_ID.CASE_LIGHTWEIGHT && (status.m_nUnitCapV2 & DEVICE_CAP_V2.HAS_VIDEO_PROFILE_PLAY) == DEVICE_CAP_V2.HAS_VIDEO_PROFILE_PLAY)
+                    if (CommonLib.LicenseHandler.GetLicenseFeatureID() == CommonLib.LICENSE_FEATURE_ID.CASE_LIGHTWEIGHT && (status.m_nUnitCapV2 & ENTITY_CAPABILITY.HAS_VIDEO_PROFILE_PLAY) == ENTITY_CAPABILITY.HAS_VIDEO_PROFILE_PLAY)
                     {
                         m_Menu_Play_Profile.Visible = true;
                     }
@@ -633,18 +629,18 @@ namespace XScreenCtrl
                         // Advanced Search
                         m_Menu_Advanced_Search.Enabled = true;
                         // Forensic Search
-                        m_Menu_Forensic_Search.Enabled = ((status.m_nUnitCapV2 & CommonLib.DEVICE_CAP_V2.HAS_FORENSIC_SEARCH) == CommonLib.DEVICE_CAP_V2.HAS_FORENSIC_SEARCH);
+                        m_Menu_Forensic_Search.Enabled = ((status.m_nUnitCapV2 & CommonLib.ENTITY_CAPABILITY.HAS_FORENSIC_SEARCH) == CommonLib.ENTITY_CAPABILITY.HAS_FORENSIC_SEARCH);
                         // Mask Backup
                         m_Menu_Mask_Backup.Enabled = ((permCap & USER_CAP.MANAGE_VIDEO) == USER_CAP.MANAGE_VIDEO);
                         // Heatmap Search
-                        m_Menu_Heatmap.Enabled = (status.m_nUnitCapV2 & CommonLib.DEVICE_CAP_V2.HAS_HEATMAP_SEARCH) == CommonLib.DEVICE_CAP_V2.HAS_HEATMAP_SEARCH;
+                        m_Menu_Heatmap.Enabled = (status.m_nUnitCapV2 & CommonLib.ENTITY_CAPABILITY.HAS_HEATMAP_SEARCH) == CommonLib.ENTITY_CAPABILITY.HAS_HEATMAP_SEARCH;
                         // Video Summary Search
                         if (CommonLib.LicenseHandler.GetLicenseFeatureID() == CommonLib.LICENSE_FEATURE_ID.CASE_WEB_EVENT_REVIEW || CommonLib.LicenseHandler.GetLicenseFeatureID() == CommonLib.LICENSE_FEATURE_ID.CASE_LIGHTWEIGHT)
                         {
                             // Outside the two license cases listed above, this item keeps whatever
                             // Enabled value it had before, while the earlier Visible line hides
                             // it.
-                            m_Menu_Video_Summary.Enabled = ((status.m_nUnitCapV2 & CommonLib.DEVICE_CAP_V2.HAS_MOVING_OBJECT_INDEXING) == CommonLib.DEVICE_CAP_V2.HAS_MOVING_OBJECT_INDEXING);
+                            m_Menu_Video_Summary.Enabled = ((status.m_nUnitCapV2 & CommonLib.ENTITY_CAPABILITY.HAS_MOVING_OBJECT_INDEXING) == CommonLib.ENTITY_CAPABILITY.HAS_MOVING_OBJECT_INDEXING);
                         }
                         // Motion Search
                         BaseUnit channel = m_DataCenter.GetChannel(status.m_DeviceUuid);
@@ -693,7 +689,7 @@ namespace XScreenCtrl
                 #endregion
 
                 // IMV View Mode Control
-                if ((m_Params.nScreenType & SCREEN_TYPE.HIDE_VIEW_MODE_MENU) != SCREEN_TYPE.HIDE_VIEW_MODE_MENU && ((status.m_nChannelSubType & CommonLib.CHANNEL_SUB_TYPE.CHANNEL_SUB_IMV) == CommonLib.CHANNEL_SUB_TYPE.CHANNEL_SUB_IMV))
+                if ((m_Params.nScreenType & SCREEN_TYPE.HIDE_VIEW_MODE_MENU) != SCREEN_TYPE.HIDE_VIEW_MODE_MENU && ((status.m_nChannelSubType & CommonLib.Channels.CHANNEL_SUB_TYPE.CHANNEL_SUB_IMV) == CommonLib.Channels.CHANNEL_SUB_TYPE.CHANNEL_SUB_IMV))
                 {
                     // View Mode Flip
                     m_Menu_Flip.Enabled = false;

@@ -4,22 +4,15 @@ using System.Windows.Forms;
 using Microsoft.Win32;
 
 using CommonLib;
-using CommonLib.Mutex;
-using CommonLib.Log;
 using CommonLib.Channels;
 using CommonLib.Control;
-using CommonLib.Security;
-using CommonLib.SelfApp;
-using CommonLib.Notify;
 
 using XTile;
 using LannoRia;
-using DirectXLib;
 
 using CommonMessageForms;
 using CommonCustomControl;
 using CommonCustomControl.LedControl;
-using XScreenCtrl.PopupScreenContextControl;
 
 namespace XScreenCtrl
 {
@@ -30,7 +23,6 @@ namespace XScreenCtrl
     public partial class XScreen : UserControl
     {
         #region Controller values
-        XParams m_Params;
 
         #endregion
 

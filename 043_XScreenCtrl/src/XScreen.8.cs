@@ -6,23 +6,9 @@ using CommonLib.Channels.Entities;
 using CommonLib.Channels;
 using CommonLib.Control;
 using LogLib;
-using XScreenCtrl.Player;
 using System.Windows.Forms;
 using System.Drawing;
-using CommonLib.Channels.Entities.Map;
-using CommonLib.Control.RequestForms;
-using XNodeRectangle;
 using LannoRia;
-using CommonLib.Events_Delegates;
-using CommonLib.Security;
-using XTile.Tag.Render;
-using CommonLib.Control.XNodePage;
-using AudioMessage.Entities;
-using XTile.Tag.XNodePage;
-using LannoRia.Tag.Render;
-using XCommonMessageForms;
-using XNodeLink;
-using XlsxToData;
 
 namespace XScreenCtrl
 {
@@ -619,7 +605,7 @@ namespace XScreenCtrl
                 {
                     // With auto-tracking supported and its key held, a press locks tracking on the
                     // clicked point instead of starting a drag or PTZ.
-                    if ((mouseMgrTile.Status.m_nUnitCapV2 & UNIT_CAPABILITY.AUTO_TRACKING) == UNIT_CAPABILITY.AUTO_TRACKING && bAutoTrackKeyPressed)
+                    if ((mouseMgrTile.Status.m_nUnitCapV2 & ENTITY_CAPABILITY.AUTOTRACKING) == ENTITY_CAPABILITY.AUTOTRACKING && bAutoTrackKeyPressed)
                     {
                         Req_AutoLock((Tile)mouseMgrTile, mousePoint.X, mousePoint.Y);
                     }

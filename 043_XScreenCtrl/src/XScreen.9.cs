@@ -7,12 +7,8 @@ using System.Security.Permissions;
 
 using XTile;
 using LannoRia;
-using XMapCtrl;
-using XMapUIs;
 
 
-using CommonLib.Interface;
-using CommonLib.Timer;
 using System.Windows.Input;
 
 using Image = System.Drawing.Image;
@@ -20,8 +16,8 @@ using Timer = System.Threading.Timer;
 using System.Threading;
 
 using System.Runtime.ExceptionServices;
-using XScreenCtrl.Utility;
 using CommonCustomControlLib.UserControls;
+using SCREEN_TYPE = CommonLib.SCREEN_TYPE;
 
 namespace XScreenCtrl
 {
@@ -89,7 +85,7 @@ namespace XScreenCtrl
                                 // running; it keeps running until a stop is sent here.
                                 if (m_MouseLDownRegion == REGION_TYPE.TOP || m_MouseLDownRegion == REGION_TYPE.BOTTOM || m_MouseLDownRegion == REGION_TYPE.LEFT || m_MouseLDownRegion == REGION_TYPE.RIGHT)
                                 {
-                                    Req_PtzControl((XTile.Tile)selectedCameraTile, CommonLib.PTZ_ACTION.CONTROL_STOP);
+                                    Req_PtzControl((XTile.Tile)selectedCameraTile, CommonLib.Control.PTZ_ACTION.CONTROL_STOP);
                                     ((XTile.Tile)selectedCameraTile).ArrowStatus = XTile.REGION_TYPE.NONE;
                                 }
                                 // A zoom rectangle drawn during the drag is cleared because the
@@ -123,7 +119,7 @@ namespace XScreenCtrl
                         {
                             if (m_MouseLDownRegion == REGION_TYPE.TOP || m_MouseLDownRegion == REGION_TYPE.BOTTOM || m_MouseLDownRegion == REGION_TYPE.LEFT || m_MouseLDownRegion == REGION_TYPE.RIGHT)
                             {
-                                Req_PtzControl((XTile.Tile)selectedCameraTile, CommonLib.PTZ_ACTION.CONTROL_STOP);
+                                Req_PtzControl((XTile.Tile)selectedCameraTile, CommonLib.Control.PTZ_ACTION.CONTROL_STOP);
                                 ((XTile.Tile)selectedCameraTile).ArrowStatus = XTile.REGION_TYPE.NONE;
                             }
                         }
@@ -168,7 +164,7 @@ namespace XScreenCtrl
                         {
                             if (m_MouseLDownRegion == REGION_TYPE.TOP || m_MouseLDownRegion == REGION_TYPE.BOTTOM || m_MouseLDownRegion == REGION_TYPE.LEFT || m_MouseLDownRegion == REGION_TYPE.RIGHT) // arrow를 선택한 상태에서 mouse Up 한 경우 pan/tilt 이동을 중지 
                             {
-                                Req_PtzControl((XTile.Tile)tileSelected, CommonLib.PTZ_ACTION.CONTROL_STOP);
+                                Req_PtzControl((XTile.Tile)tileSelected, CommonLib.Control.PTZ_ACTION.CONTROL_STOP);
                                 ((XTile.Tile)tileSelected).ArrowStatus = XTile.REGION_TYPE.NONE;
                             }
                             else
@@ -254,7 +250,7 @@ namespace XScreenCtrl
                         {
                             if (m_MouseLDownRegion == REGION_TYPE.TOP || m_MouseLDownRegion == REGION_TYPE.BOTTOM || m_MouseLDownRegion == REGION_TYPE.LEFT || m_MouseLDownRegion == REGION_TYPE.RIGHT) // arrow를 선택한 상태에서 mouse Up 한 경우 pan/tilt 이동을 중지 
                             {
-                                Req_PtzControl((XTile.Tile)tileSelected, CommonLib.PTZ_ACTION.CONTROL_STOP);
+                                Req_PtzControl((XTile.Tile)tileSelected, CommonLib.Control.PTZ_ACTION.CONTROL_STOP);
                                 ((XTile.Tile)tileSelected).ArrowStatus = XTile.REGION_TYPE.NONE;
                             }
                             else
@@ -272,7 +268,7 @@ namespace XScreenCtrl
                                     // continuous move, and it needs an explicit stop.
                                     if ((((long)((XTile.Tile)tileSelected).Status.m_nProfileCap & (long)CommonLib.SVR_STATUS_EX.ERSO) == (long)CommonLib.SVR_STATUS_EX.ERSO) && (((XTile.Tile)tileSelected).Status.m_nCameraViewMode == CommonLib.CAMERA_VIEW_MODE.EPTZMODE))
                                     {
-                                        Req_PtzControl((XTile.Tile)tileSelected, CommonLib.PTZ_ACTION.CONTROL_STOP);
+                                        Req_PtzControl((XTile.Tile)tileSelected, CommonLib.Control.PTZ_ACTION.CONTROL_STOP);
                                     }
                                 }
 
@@ -334,7 +330,7 @@ namespace XScreenCtrl
 
                     if (m_MouseLDownRegion == REGION_TYPE.TOP || m_MouseLDownRegion == REGION_TYPE.BOTTOM || m_MouseLDownRegion == REGION_TYPE.LEFT || m_MouseLDownRegion == REGION_TYPE.RIGHT)
                     {
-                        Req_PtzControl((XTile.Tile)tileSelected, CommonLib.PTZ_ACTION.CONTROL_STOP);
+                        Req_PtzControl((XTile.Tile)tileSelected, CommonLib.Control.PTZ_ACTION.CONTROL_STOP);
                         ((XTile.Tile)tileSelected).ArrowStatus = XTile.REGION_TYPE.NONE;
                     }
 
@@ -369,7 +365,7 @@ namespace XScreenCtrl
 
                     if (m_MouseLDownRegion == REGION_TYPE.TOP || m_MouseLDownRegion == REGION_TYPE.BOTTOM || m_MouseLDownRegion == REGION_TYPE.LEFT || m_MouseLDownRegion == REGION_TYPE.RIGHT)
                     {
-                        Req_PtzControl((XTile.Tile)tileSelected, CommonLib.PTZ_ACTION.CONTROL_STOP);
+                        Req_PtzControl((XTile.Tile)tileSelected, CommonLib.Control.PTZ_ACTION.CONTROL_STOP);
                         ((XTile.Tile)tileSelected).ArrowStatus = XTile.REGION_TYPE.NONE;
                     }
 
@@ -464,7 +460,7 @@ namespace XScreenCtrl
                 // started.
                 if (m_MouseLDownRegion == REGION_TYPE.TOP || m_MouseLDownRegion == REGION_TYPE.BOTTOM || m_MouseLDownRegion == REGION_TYPE.LEFT || m_MouseLDownRegion == REGION_TYPE.RIGHT)
                 {
-                    Req_PtzControl((XTile.Tile)tileSelected, CommonLib.PTZ_ACTION.CONTROL_STOP);
+                    Req_PtzControl((XTile.Tile)tileSelected, CommonLib.Control.PTZ_ACTION.CONTROL_STOP);
                     ((XTile.Tile)tileSelected).ArrowStatus = XTile.REGION_TYPE.NONE;
                 }
 

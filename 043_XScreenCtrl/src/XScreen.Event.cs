@@ -18,7 +18,7 @@ namespace XScreenCtrl
         /// the tile. Returns SUCCESS_ALREADY_CLOSED when no media is open; otherwise it returns the
         /// RequestEx result, or 0 on the panorama path.
         /// </summary>
-        private int Req_MediaClose(XTile.Tile tile, bool bFake, bool bVMD_notify = false, bool bFireClose = false, bool bNeedReopen = false)
+        private int Req_MediaClose(XTile.Tile tile, bool bFake = false, bool bVMD_notify = false, bool bFireClose = false, bool bNeedReopen = false)
         {
             LogLib.LogManager.OutputDebugString(LogLib.LOG_LEVEL.ERROR, this, string.Format("[XScreenCtrl / Req_MediaClose()] {0}", new System.Diagnostics.StackTrace().ToString()));
 
@@ -43,7 +43,7 @@ namespace XScreenCtrl
                     if (m_MouseLDownRegion == XTile.REGION_TYPE.eRGTLeft || m_MouseLDownRegion == XTile.REGION_TYPE.eRGTRight ||
                         m_MouseLDownRegion == XTile.REGION_TYPE.eRGTTop || m_MouseLDownRegion == XTile.REGION_TYPE.eRGTBottom)
                     {
-                        Req_PtzControl(tile, CommonLib.PTZ_ACTION.STOP);
+                        Req_PtzControl(tile, CommonLib.Control.PTZ_ACTION.STOP);
                     }
                 }
             }
@@ -100,7 +100,7 @@ namespace XScreenCtrl
 
             // A smart-search screen first gets an explicit STOP at the tile's recorded time and
             // track. bUpdateStatus is true, so the speaker may also be switched off there.
-            if ((m_Params.nScreenType & CommonLib.SCREEN_TYPE_MASK.SMART_SEARCH_MASK) == CommonLib.SCREEN_TYPE_MASK.SMART_SEARCH_MASK)
+            if ((m_Params.nScreenType & CommonLib.SCREEN_TYPE.SMART_SEARCH_MASK) == CommonLib.SCREEN_TYPE.SMART_SEARCH_MASK)
             {
                 Req_MediaControl(tile, CommonLib.MEDIA_CONTROL.STOP, 0, tile.tRecTime, tile.Status.m_nTrackID, null, false, true);
             }
@@ -163,7 +163,7 @@ namespace XScreenCtrl
             // Only a real close hides it.
             if (m_Params.nScreenMode == CommonLib.SCREEN_MODE.SCREEN_MODE_3X3 || m_Params.nScreenMode == CommonLib.SCREEN_MODE.SCREEN_MODE_CCTV)
             {
-                if ((m_Params.nScreenType & CommonLib.SCREEN_TYPE_MASK.FAKE_MASK) != CommonLib.SCREEN_TYPE_MASK.FAKE_MASK)
+                if ((m_Params.nScreenType & CommonLib.SCREEN_TYPE.FAKE_MASK) != CommonLib.SCREEN_TYPE.FAKE_MASK)
                 {
                     tile.bLocated = false;
                     tile.bVisible = false;
@@ -211,7 +211,7 @@ namespace XScreenCtrl
             reqObj.m_nScreenID = m_nScreenID;
             reqObj.m_nResCode = CommonLib.RES_CODE.VMD_CAMERA_RESULT;
 
-            CommonLib.SVM.CameraItem item = new CommonLib.SVM.CameraItem();
+            CommonLib.CameraItem item = new CommonLib.CameraItem();
             item.m_nMonitorIndex = 0;
             item.m_nTileIndex = m_TileCenter.GetTileIdxWithTileID(tile.nTileID);
             item.m_DeviceUuid = tile.nDeviceUID;
@@ -234,7 +234,7 @@ namespace XScreenCtrl
             reqObj.m_nScreenID = m_nScreenID;
             reqObj.m_nResCode = CommonLib.RES_CODE.VMD_CAMERA_RESULT;
 
-            CommonLib.SVM.CameraItem item = new CommonLib.SVM.CameraItem();
+            CommonLib.CameraItem item = new CommonLib.CameraItem();
             item.m_nMonitorIndex = 0;
             item.m_nTileIndex = m_TileCenter.GetTileIdxWithTileID(nTileID);
             item.m_DeviceUuid = nDeviceUID;
@@ -322,7 +322,7 @@ namespace XScreenCtrl
         /// ERR_INVALID_TILEIDX when media is not open or the tile is not connected. A caller may
         /// pass ReqObj to batch several controls into one request.
         /// </summary>
-        private int Req_MediaControl(XTile.Tile tile, CommonLib.MEDIA_CONTROL nControl, int nSpeed, CommonLib.SYSTEM_TIME tStart, int TrackID, CommonLib.RequestObj ReqObj = null, bool bForSyncMode = false, bool bUpdateStatus = true)
+        private int Req_MediaControl(XTile.Tile tile, CommonLib.MEDIA_CONTROL nControl, int nSpeed, CommonLib.SYSTEM_TIME tStart, int TrackID = -1, CommonLib.RequestObj ReqObj = null, bool bForSyncMode = false, bool bUpdateStatus = true)
         {
             int nResCode = 0;
 
@@ -648,16 +648,16 @@ namespace XScreenCtrl
         /// dewarped fisheye views are moved in software, return 0 and send nothing through
         /// RequestEx.
         /// </summary>
-        public int Req_PtzControl(XTile.Tile tile, CommonLib.PTZ_ACTION nAction)
+        public int Req_PtzControl(XTile.Tile tile, CommonLib.Control.PTZ_ACTION nAction)
         {
             CommonLib.RequestObj ReqObj = new CommonLib.RequestObj(CommonLib.REQ_TYPE.REQ_PTZ_CTRL);
             ReqObj.m_nScreenID = m_nScreenID;
 
             CommonLib.Control.PtzCtrl ptzCtrl = new CommonLib.Control.PtzCtrl();
-            ptzCtrl.m_nCommand = CommonLib.PTZ_COMMAND.PTZ_CMD_LIVE_ACTION;
+            ptzCtrl.m_nCommand = CommonLib.Control.PTZ_COMMAND.PTZ_CMD_LIVE_ACTION;
             ptzCtrl.m_nAction = nAction;
             ptzCtrl.Uuid = tile.nCamUID;
-            if (nAction == CommonLib.PTZ_ACTION.ZOOM_IN || nAction == CommonLib.PTZ_ACTION.ZOOM_OUT)
+            if (nAction == CommonLib.Control.PTZ_ACTION.ZOOM_IN || nAction == CommonLib.Control.PTZ_ACTION.ZOOM_OUT)
             {
                 ptzCtrl.m_nSpeed = (int)m_fZoomSpeedVal;
             }
@@ -679,13 +679,13 @@ namespace XScreenCtrl
                 CommonLib.Control.PtzCtrl imvPTZCtrl = (CommonLib.Control.PtzCtrl)ReqObj.m_lstData[0];
                 if (imvPTZCtrl != null)
                 {
-                    if (imvPTZCtrl.m_nCommand == CommonLib.PTZ_COMMAND.PTZ_CMD_LIVE_ACTION)
+                    if (imvPTZCtrl.m_nCommand == CommonLib.Control.PTZ_COMMAND.PTZ_CMD_LIVE_ACTION)
                     {
                         // Movement, focus, snapshot and zoom actions drive the virtual view. Any
                         // other live action, including STOP, stops it.
-                        if (imvPTZCtrl.m_nAction == CommonLib.PTZ_ACTION.MOVE || imvPTZCtrl.m_nAction == CommonLib.PTZ_ACTION.F_FOCUS || imvPTZCtrl.m_nAction == CommonLib.PTZ_ACTION.N_FOCUS || imvPTZCtrl.m_nAction == CommonLib.PTZ_ACTION.PAN_RIGHT ||
-                            imvPTZCtrl.m_nAction == CommonLib.PTZ_ACTION.PAN_LEFT || imvPTZCtrl.m_nAction == CommonLib.PTZ_ACTION.TILT_UP || imvPTZCtrl.m_nAction == CommonLib.PTZ_ACTION.TILT_DOWN || imvPTZCtrl.m_nAction == CommonLib.PTZ_ACTION.SNAP_SHOT ||
-                            imvPTZCtrl.m_nAction == CommonLib.PTZ_ACTION.ZOOM_IN || imvPTZCtrl.m_nAction == CommonLib.PTZ_ACTION.ZOOM_OUT)
+                        if (imvPTZCtrl.m_nAction == CommonLib.Control.PTZ_ACTION.MOVE || imvPTZCtrl.m_nAction == CommonLib.Control.PTZ_ACTION.F_FOCUS || imvPTZCtrl.m_nAction == CommonLib.Control.PTZ_ACTION.N_FOCUS || imvPTZCtrl.m_nAction == CommonLib.Control.PTZ_ACTION.PAN_RIGHT ||
+                            imvPTZCtrl.m_nAction == CommonLib.Control.PTZ_ACTION.PAN_LEFT || imvPTZCtrl.m_nAction == CommonLib.Control.PTZ_ACTION.TILT_UP || imvPTZCtrl.m_nAction == CommonLib.Control.PTZ_ACTION.TILT_DOWN || imvPTZCtrl.m_nAction == CommonLib.Control.PTZ_ACTION.SNAP_SHOT ||
+                            imvPTZCtrl.m_nAction == CommonLib.Control.PTZ_ACTION.ZOOM_IN || imvPTZCtrl.m_nAction == CommonLib.Control.PTZ_ACTION.ZOOM_OUT)
                         {
                             IMVPtzEvent(imvPTZCtrl);
                         }
@@ -694,13 +694,13 @@ namespace XScreenCtrl
                             IMVPtzEventStop(imvPTZCtrl);
                         }
                     }
-                    else if (imvPTZCtrl.m_nCommand == CommonLib.PTZ_COMMAND.PTZ_CMD_PRESET_MOVE)
+                    else if (imvPTZCtrl.m_nCommand == CommonLib.Control.PTZ_COMMAND.PTZ_CMD_PRESET_MOVE)
                     {
-                        if (imvPTZCtrl.m_nAction == CommonLib.PTZ_ACTION.PRESET_GOTO)
+                        if (imvPTZCtrl.m_nAction == CommonLib.Control.PTZ_ACTION.PRESET_GOTO)
                         {
                             SetIMVPreset(imvPTZCtrl);
                         }
-                        else if (imvPTZCtrl.m_nAction == CommonLib.PTZ_ACTION.STOP)
+                        else if (imvPTZCtrl.m_nAction == CommonLib.Control.PTZ_ACTION.STOP)
                         {
                             StopIMVPreset(imvPTZCtrl);
                         }
@@ -721,11 +721,11 @@ namespace XScreenCtrl
                 CommonLib.Control.PtzCtrl fishEyePTZCtrl = (CommonLib.Control.PtzCtrl)ReqObj.m_lstData[0];
                 if (fishEyePTZCtrl != null)
                 {
-                    if (fishEyePTZCtrl.m_nCommand == CommonLib.PTZ_COMMAND.PTZ_CMD_LIVE_ACTION)
+                    if (fishEyePTZCtrl.m_nCommand == CommonLib.Control.PTZ_COMMAND.PTZ_CMD_LIVE_ACTION)
                     {
-                        if (fishEyePTZCtrl.m_nAction == CommonLib.PTZ_ACTION.MOVE || fishEyePTZCtrl.m_nAction == CommonLib.PTZ_ACTION.F_FOCUS || fishEyePTZCtrl.m_nAction == CommonLib.PTZ_ACTION.N_FOCUS || fishEyePTZCtrl.m_nAction == CommonLib.PTZ_ACTION.PAN_RIGHT ||
-                            fishEyePTZCtrl.m_nAction == CommonLib.PTZ_ACTION.PAN_LEFT || fishEyePTZCtrl.m_nAction == CommonLib.PTZ_ACTION.TILT_UP || fishEyePTZCtrl.m_nAction == CommonLib.PTZ_ACTION.TILT_DOWN || fishEyePTZCtrl.m_nAction == CommonLib.PTZ_ACTION.SNAP_SHOT ||
-                            fishEyePTZCtrl.m_nAction == CommonLib.PTZ_ACTION.ZOOM_IN || fishEyePTZCtrl.m_nAction == CommonLib.PTZ_ACTION.ZOOM_OUT)
+                        if (fishEyePTZCtrl.m_nAction == CommonLib.Control.PTZ_ACTION.MOVE || fishEyePTZCtrl.m_nAction == CommonLib.Control.PTZ_ACTION.F_FOCUS || fishEyePTZCtrl.m_nAction == CommonLib.Control.PTZ_ACTION.N_FOCUS || fishEyePTZCtrl.m_nAction == CommonLib.Control.PTZ_ACTION.PAN_RIGHT ||
+                            fishEyePTZCtrl.m_nAction == CommonLib.Control.PTZ_ACTION.PAN_LEFT || fishEyePTZCtrl.m_nAction == CommonLib.Control.PTZ_ACTION.TILT_UP || fishEyePTZCtrl.m_nAction == CommonLib.Control.PTZ_ACTION.TILT_DOWN || fishEyePTZCtrl.m_nAction == CommonLib.Control.PTZ_ACTION.SNAP_SHOT ||
+                            fishEyePTZCtrl.m_nAction == CommonLib.Control.PTZ_ACTION.ZOOM_IN || fishEyePTZCtrl.m_nAction == CommonLib.Control.PTZ_ACTION.ZOOM_OUT)
                         {
                             FisheyePtzEvent(fishEyePTZCtrl);
                         }
@@ -734,13 +734,13 @@ namespace XScreenCtrl
                             FisheyePtzEventStop(fishEyePTZCtrl);
                         }
                     }
-                    else if (fishEyePTZCtrl.m_nCommand == CommonLib.PTZ_COMMAND.PTZ_CMD_PRESET_MOVE)
+                    else if (fishEyePTZCtrl.m_nCommand == CommonLib.Control.PTZ_COMMAND.PTZ_CMD_PRESET_MOVE)
                     {
-                        if (fishEyePTZCtrl.m_nAction == CommonLib.PTZ_ACTION.PRESET_GOTO)
+                        if (fishEyePTZCtrl.m_nAction == CommonLib.Control.PTZ_ACTION.PRESET_GOTO)
                         {
                             SetFisheyePreset(fishEyePTZCtrl);
                         }
-                        else if (fishEyePTZCtrl.m_nAction == CommonLib.PTZ_ACTION.STOP)
+                        else if (fishEyePTZCtrl.m_nAction == CommonLib.Control.PTZ_ACTION.STOP)
                         {
                             StopFisheyePreset(fishEyePTZCtrl);
                         }
@@ -766,8 +766,8 @@ namespace XScreenCtrl
 
             CommonLib.Control.PtzCtrl ptzInfo = new CommonLib.Control.PtzCtrl();
             ptzInfo.Uuid = tile.nCamUID;
-            ptzInfo.m_nAction = CommonLib.PTZ_ACTION.PRESET_LIST;
-            ptzInfo.m_nCommand = CommonLib.PTZ_COMMAND.PTZ_CMD_PRESET;
+            ptzInfo.m_nAction = CommonLib.Control.PTZ_ACTION.PRESET_LIST;
+            ptzInfo.m_nCommand = CommonLib.Control.PTZ_COMMAND.PTZ_CMD_PRESET;
             reqObj.m_nScreenID = m_nScreenID;
             reqObj.m_lstData.Add(ptzInfo);
             reqObj.m_nCommand = CommonLib.REQ_TYPE.REQ_PTZ_CTRL;
@@ -788,7 +788,7 @@ namespace XScreenCtrl
             ReqObj.m_nScreenID = m_nScreenID;
 
             CommonLib.Control.PtzCtrl ptzCtrl = new CommonLib.Control.PtzCtrl();
-            ptzCtrl.m_nCommand = CommonLib.PTZ_COMMAND.PTZ_CMD_AREA_ZOOM;
+            ptzCtrl.m_nCommand = CommonLib.Control.PTZ_COMMAND.PTZ_CMD_AREA_ZOOM;
             ptzCtrl.Uuid = tile.nCamUID;
             ptzCtrl.m_nX1 = nX1;
             ptzCtrl.m_nY1 = nY1;
@@ -812,8 +812,8 @@ namespace XScreenCtrl
             CommonLib.Control.PtzCtrl ptzCtrl = new CommonLib.Control.PtzCtrl();
             ptzCtrl.ParentUuid = tile.nDeviceUID;
             ptzCtrl.Uuid = tile.nCamUID;
-            ptzCtrl.m_nCommand = CommonLib.PTZ_COMMAND.PTZ_CMD_AREA_ZOOM;
-            ptzCtrl.m_nAction = CommonLib.PTZ_ACTION.SELECT_ZOOM;
+            ptzCtrl.m_nCommand = CommonLib.Control.PTZ_COMMAND.PTZ_CMD_AREA_ZOOM;
+            ptzCtrl.m_nAction = CommonLib.Control.PTZ_ACTION.SELECT_ZOOM;
             ptzCtrl.m_nHistory = nHistory;
 
             ReqObj.m_lstData.Add(ptzCtrl);

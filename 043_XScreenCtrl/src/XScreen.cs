@@ -6,11 +6,8 @@ using System.Windows.Forms;
 using System.Runtime.InteropServices;
 using System.Threading;
 
-using DirectXLib;
 using XTile;
 
-using DxLibDirect3D = DirectXLib.DirectXManager.DxLibDirect3D;
-using TileLib = XTile.TileCenter.XTile;
 using CommonControlLib = CommonCustomControlLib.InputText;
 using MessageForms = CommonMessageForms;
 
@@ -46,11 +43,12 @@ namespace XScreenCtrl
         public GetPanoramaLayoutCamUID Dele_GetPanoramaLayoutCamUID;
         public Del_NotifyReceiveMedia del_OnNotifyReceiveMedia;
 
-        private NotifySelectedTile m_delNotifySelectedTile;
-        private NotifyPlaybackTime m_delNotifyPlaybackTime;
-        private NotifyMenuFunction m_delNotifyMenuFunction;
-        private NotifyAlarmInClick m_delNotifyAlarmInClick;
-        private NotifyDecodedVideoFrame m_delNotifyDecodedVideoFrame;
+        // the backing fields of the events in XScreen.15.cs (h..l), named as the callers use them
+        private NotifySelectedTile h;
+        private NotifyPlaybackTime i;
+        private NotifyMenuFunction j;
+        private NotifyAlarmInClick k;
+        private NotifyDecodedVideoFrame l;
 
         #endregion
 
@@ -221,7 +219,7 @@ namespace XScreenCtrl
         public bool m_bPtzKeyDown = false;
 
         private System.Threading.Timer m_timerWheelZoom = null;
-        private CommonLib.PTZ_ACTION m_nWheelAction = CommonLib.PTZ_ACTION.PTZ_ZOOM_STOP;
+        private CommonLib.Control.PTZ_ACTION m_nWheelAction = CommonLib.Control.PTZ_ACTION.PTZ_ZOOM_STOP;
         private bool m_bWheelZoommingNow = false;
 
         private bool m_bAutoTrackKeyPressed = false;

@@ -12,6 +12,7 @@ using CommonLib.Channels.Entities;
 using CommonLib.Control;
 using CommonCustomControlLib;
 using CommonMessageForms;
+using LOG_TYPE = CommonLib.LOG_TYPE;
 
 namespace XScreenCtrl
 {
@@ -24,7 +25,7 @@ namespace XScreenCtrl
         /// automatic, when PTZ is disabled here, when the tile has no camera, or when the camera
         /// has no PTZ capability; otherwise it returns the result of RequestEx.
         /// </summary>
-        private int Req_PTZAuthority(XTile.BaseTile tile, bool GetAutho, bool IsAuto)
+        private int Req_PTZAuthority(XTile.BaseTile tile, bool GetAutho, bool IsAuto = false)
         {
             if (INI_VALUE.PTZ_AUTHOLIZE == false)
             {
@@ -210,7 +211,7 @@ namespace XScreenCtrl
                         {
                             BaseUnit baseunit = m_DataCenter.GetChannel(((Camera)obj).ParentUuid);
                             if (baseunit != null && baseunit.GetType() == typeof(Recorder)
-                                && (((Recorder)baseunit).Status & UNIT_STATUS.ONLINE) == UNIT_STATUS.ONLINE
+                                && (((Recorder)baseunit).Status & ENTITY_STATUS.CONNECT) == ENTITY_STATUS.CONNECT
                                 && ((Recorder)baseunit).Disable == false)
                             {
                                 tile.bConnect = true;
@@ -219,7 +220,7 @@ namespace XScreenCtrl
                         }
                         else
                         {
-                            tile.bConnect = (((Camera)obj).Status & UNIT_STATUS.ONLINE) == UNIT_STATUS.ONLINE;
+                            tile.bConnect = (((Camera)obj).Status & ENTITY_STATUS.CONNECT) == ENTITY_STATUS.CONNECT;
                             tile.bDisable = ((Camera)obj).Disable;
                         }
 
@@ -255,11 +256,11 @@ namespace XScreenCtrl
 
                             // Video loss is only ever set here, never cleared; clearing must come
                             // from some other path.
-                            if ((((Camera)obj).Status & UNIT_STATUS.VIDEO_LOSS) == UNIT_STATUS.VIDEO_LOSS)
+                            if ((((Camera)obj).Status & ENTITY_STATUS.VIDEOLOSS) == ENTITY_STATUS.VIDEOLOSS)
                             {
                                 tile.bVideoLoss = true;
                             }
-                            tile.bDeviceRecord = (((Camera)obj).Status & UNIT_STATUS.DEVICE_RECORD) == UNIT_STATUS.DEVICE_RECORD;
+                            tile.bDeviceRecord = (((Camera)obj).Status & ENTITY_STATUS.DEVS_RECORD) == ENTITY_STATUS.DEVS_RECORD;
 
                             // When the camera drops intercom, any running listen request is closed
                             // on the server so the stream is not left open.

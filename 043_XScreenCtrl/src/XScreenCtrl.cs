@@ -7,9 +7,7 @@ using CommonCustomControlLib;
 using CommonLib;
 using CommonLib.Channels;
 using CommonLib.Control;
-using CommonLib.Device;
 using LogLib;
-using PanoramaViewMediator;
 using LannoRia;
 using XTile;
 
@@ -120,7 +118,7 @@ namespace XScreenCtrl
                                 // camera did not change is left as it is.
                                 if (layout.m_lstCamGUID[index3] != Guid.Empty && (!((Tile)baseTile).bMediaOpen || baseTile.Status.m_bFakeMediaClosed))
                                 {
-                                    num = this.Req_MediaOpen((Tile)baseTile, Guid.Empty, layout.m_lstCamGUID[index3], STREAM_TYPE.SUB, SYSTEM_TIME.Now, (MediaOpenTuneInForm)null, -1, false, layout.m_lstProfileID[index3], 0U);
+                                    num = this.Req_MediaOpen((Tile)baseTile, Guid.Empty, layout.m_lstCamGUID[index3], STREAM_TYPE.SUB, SYSTEM_TIME.Now, (string)null, -1, false, layout.m_lstProfileID[index3], 0U);
                                     ((Tile)baseTile).bSaveProfile = layout.m_lstProfileID[index3] > 0U;
                                 }
                                 // Result 1094 is the code that triggers the memory-full handling.
@@ -197,7 +195,7 @@ namespace XScreenCtrl
                                     int num = 0;
                                     if (layout.m_lstCamGUID[index1] != Guid.Empty)
                                     {
-                                        num = this.Req_MediaOpen((Tile)pTile, Guid.Empty, layout.m_lstCamGUID[index1], STREAM_TYPE.SUB, SYSTEM_TIME.Now, (MediaOpenTuneInForm)null, -1, false, layout.m_lstProfileID[index1], 0U);
+                                        num = this.Req_MediaOpen((Tile)pTile, Guid.Empty, layout.m_lstCamGUID[index1], STREAM_TYPE.SUB, SYSTEM_TIME.Now, (string)null, -1, false, layout.m_lstProfileID[index1], 0U);
                                         ((Tile)pTile).bSaveProfile = layout.m_lstProfileID[index1] > 0U;
                                     }
                                     if (1094 == num)

@@ -8,6 +8,7 @@ using DxLibDirect3D;
 using XTile;
 using LannoRia;
 using System.IO;
+using COMMON_RESULT = CommonLib.COMMON_RESULT;
 
 namespace XScreenCtrl
 {
@@ -129,7 +130,7 @@ namespace XScreenCtrl
                    
                     // No-connect results are dropped before any tile, map or mic/record state is
                     // touched.
-                    if(evtObj.m_nResCode == CommonLib.RCODE.RCODE_RES_NO_CONNECT)
+                    if(evtObj.m_nResCode == CommonLib.RES_CODE.ERR_NOTCONNECT)
                         break;
 
                     // A profile event at this point stops mic, speaker and recording for the
@@ -278,7 +279,7 @@ namespace XScreenCtrl
                     if (baseTile != null &&
                         baseTile.GetType() == typeof(XTile.Tile) &&
                         !((XTile.Tile)baseTile).bReqMediaClose &&
-                        (baseTile.Status.m_nUnitCapV2 & CommonLib.DEVICE_CAPABILITIES_V2.SINGLE_CHANNEL_Vm) == CommonLib.DEVICE_CAPABILITIES_V2.SINGLE_CHANNEL_Vm)
+                        (baseTile.Status.m_nUnitCapV2 & CommonLib.ENTITY_CAPABILITY.SINGLE_CHANNEL_Vm) == CommonLib.ENTITY_CAPABILITY.SINGLE_CHANNEL_Vm)
                     {
                         // M/S 채널 캡처에 대한 응답
                         if (evtObj.m_lstData.Exists(data => data.GetType() == typeof(CommonLib.Control.VideoProfileInfo)))

@@ -54,5 +54,13 @@ namespace LogLib
 
     public enum DEBUG_LEVEL { ERROR }
 
-    public enum DEBUG_LOG_TYPE { CALLTRACKING }
+    public enum DEBUG_LOG_TYPE { CALLTRACKING, BASIC_LOG, EXCEPTION, THREAD_REPORT }
+}
+
+namespace LogLib
+{
+    /// <summary>
+    /// Debug-log categories (043 logs map orders and media play under them).
+    /// </summary>
+    public enum CATEGORY_TYPE : uint { CATEGORY_TEST = 0, CATEGORY_MEDIA_PLAY = 1 }
 }

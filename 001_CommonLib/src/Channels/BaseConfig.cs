@@ -132,6 +132,17 @@ namespace CommonLib.Channels
         {
             return (Layout)MemberwiseClone();
         }
+
+        /// <summary>
+        /// A panorama layout's camera (043 opens it before the free-style cameras); null otherwise.
+        /// </summary>
+        [Serializable]
+        public class PanoramaInfo
+        {
+            public Guid m_nPanoramaCamGUID;
+        }
+
+        public PanoramaInfo m_PanoramaInfo = null;
     }
 
     [Serializable]

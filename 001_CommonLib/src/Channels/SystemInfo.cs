@@ -83,6 +83,7 @@ namespace CommonLib.Channels
         public bool m_bDisplayIVRule;
         public bool m_bDisplayIVResult;
         public bool m_bMediaCloseInSingle;
+        public bool m_bEventSingleScreenAllCamera;
         public bool m_bEventMapLink;
         public int m_nDeblockingChannel;
         public int m_nRecordMinFreeSpace;
