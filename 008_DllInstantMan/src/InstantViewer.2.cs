@@ -9,10 +9,9 @@ using System.Linq;
 using System.Threading;
 using CommonLib.Channels;
 using System.Windows.Forms;
-using CommonLib.Common;
-using CommonLib.Multimedia;
 using CommonLib.IManager;
 using CommonLib.Control;
+using IManager = CommonLib.IManager;
 
 namespace DllInstantMan
 {

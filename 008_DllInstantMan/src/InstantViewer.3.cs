@@ -14,7 +14,6 @@ using CommonCustomControlLib.PrintManager;
 using CommonCustomControlLib.WPFControls.ReceiptControls.View;
 using CommonMessageForms;
 using CommonMenuControlLib;
-using CommonModuleLib;
 using CustomDatePicker;
 using XScreenCtrl;
 namespace DllInstantMan
@@ -582,7 +581,7 @@ namespace DllInstantMan
         /// metadata frame is accepted. In playback mode only frames from the media stream opened
         /// for e-POS are accepted, matched by m_nEposMediaID.
         /// </summary>
-        public override int OnMedia(MediaObj MedObj)
+        public int OnMedia(MediaObj MedObj)
         {
 
             // All three checks are needed before indexing m_lstFrame[0] and reading the metadata

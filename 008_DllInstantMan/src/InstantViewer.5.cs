@@ -12,20 +12,14 @@ using System.Security.Cryptography;
 using CommonLib.Control;
 using CommonLib.Channels;
 using System.Reflection;
-using CommonLib.Monitor;
 using System.Diagnostics;
 using System.Threading;
 using CustomDatePicker;
 using CommonMenuControlLib;
 using System.Runtime.InteropServices;
 using CommonMessageForms;
-using CommonTileControlLib;
 using ReportLib;
-using DllInstantMan.EPos;
 using System.Windows.Forms.Integration;
-using DllInstantMan.LicensePlate;
-using CommonLib.Control.Object;
-using CommonLib.ILogMisc;
 
 namespace DllInstantMan
 {

@@ -5,12 +5,9 @@ using System.Drawing;
 using System.Threading;
 
 using CommonLib;
-using CommonLib.Message;
-using CommonLib.Attribute;
 using CommonLib.Channels;
 using CommonLib.Control;
 using XScreenCtrl;
-using XScreenCtrl.DecodeProc;
 using CommonMenuControlLib;
 using CommonMessageForms;
 using CommonCustomControlLib;
@@ -19,7 +16,6 @@ using CommonCustomControlLib.CustomControls;
 using CommonCustomControlLib.CustomControls.EventControl;
 using CommonCustomControlLib.CustomControls.CustomTimeLine;
 using CommonCustomControlLib.CustomDrawing.Colorable3DPie;
-using CommonModuleLib;
 using CommonCustomControlLib.CustomControls.EventControl.ListView;
 using CustomDatePicker;
 
@@ -107,7 +103,6 @@ namespace DllInstantMan
 
         #endregion
 
-        private System.ComponentModel.IContainer components;
         public CommonCustomControlLib.CustomComboBoxEx m_cbCamera;
         public CommonCustomControlLib.CustomButtonEx ZoomBackToBasicBt;
         public CommonCustomControlLib.CustomButtonEx ZoomOutBt;

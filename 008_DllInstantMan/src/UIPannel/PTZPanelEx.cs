@@ -9,7 +9,6 @@ using CommonLib.Control;
 using CommonLib;
 
 
-using CommonModuleLib;
 
 using XScreenCtrl;
 
