@@ -20,6 +20,7 @@ using System.Runtime.InteropServices;
 using CommonMessageForms;
 using ReportLib;
 using System.Windows.Forms.Integration;
+using LOG_TYPE = CommonLib.LOG_TYPE;
 
 namespace DllInstantMan
 {
