@@ -1336,6 +1336,7 @@ namespace CommonLib
 		IV_WRONG_WAY					= 4015,
 
         AUDIO_DETECTION                 = 4016,
+        AUDIO_DETECT = AUDIO_DETECTION,
 
         CAMERA_CONNECT_FAIL             = 4017,
 

@@ -289,3 +289,16 @@ namespace CommonLib
         WATERMARK_UNMARKING_CAMERA = 0x1,
     }
 }
+
+namespace CommonLib
+{
+    /// <summary>
+    /// The keyword an operator confirms an event log with (008's confirm box, in its order).
+    /// </summary>
+    public enum IP_KEYWORD : uint
+    {
+        FALSE_ALARM = 0,
+        NEGECTING = 1,
+        OTHER = 2,
+    }
+}

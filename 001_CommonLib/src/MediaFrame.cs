@@ -81,5 +81,11 @@ namespace CommonLib
             : base(nMediaType)
         {
         }
+
+        /// <summary>A metadata frame (008 builds POS receipts from them).</summary>
+        public MetaFrame()
+            : base(MEDIA_TYPE.METADATA)
+        {
+        }
     }
 }

@@ -21,7 +21,8 @@ namespace CommonLib
         public RES_CODE m_nResCode;     // (public) result type - SetResCode()
         public uint m_nSessID;          // session the request came in on / goes out on
         public uint m_nScreenID;        // screen (monitor) the request is for
-        public int m_nNodeID;           // tile (node) of the screen the request is for; the reply carries it back
+        public int m_nNodeID;
+        public Guid m_nNodeUuid;        // channel (node) of the request by its uuid (008)           // tile (node) of the screen the request is for; the reply carries it back
         public string m_strFileName;    // file a request reads or writes
         public CommonLib.Control.MetaInfo m_MetaInfo;   // meta data carried with the request
 

@@ -12,11 +12,13 @@ using System.Windows.Forms;
 using CommonLib.IManager;
 using CommonLib.Control;
 using IManager = CommonLib.IManager;
+using EVT_LOG = CommonLib.LOG_TYPE;
 
 namespace DllInstantMan
 {
     public partial class InstantViewer : CommonCustomControlLib.CustomForm
     {
+        private delegate void DeleRequestOverlapTrackID(List<Recorder> selectedDevList);
         private void RequestOverlapTrackID(List<Recorder> selectedDevList)
         {
             // Called from a non-UI thread, this re-invokes itself on the UI thread and returns.
@@ -41,7 +43,7 @@ namespace DllInstantMan
                 return;
             }
 
-            if ((selectedDevList[0].Capability & CAPABILITY.PLAY_OVERCHECK) == CAPABILITY.PLAY_OVERCHECK)
+            if ((selectedDevList[0].Capability & ENTITY_CAPABILITY.SEARCH_OVERLAP_TRACK) == ENTITY_CAPABILITY.SEARCH_OVERLAP_TRACK)
             {
                 Recorder selectedRec = selectedDevList[0];
 

@@ -16,6 +16,7 @@ using CommonMessageForms;
 using CommonMenuControlLib;
 using CustomDatePicker;
 using XScreenCtrl;
+using CommonCustomControlLib.CustomControls.EventControl;
 namespace DllInstantMan
 {
     public partial class InstantViewer : CustomForm

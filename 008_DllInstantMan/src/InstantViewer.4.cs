@@ -227,7 +227,7 @@ namespace DllInstantMan
 		private void ZoomBackToBasicBt_Click(object sender, EventArgs e)
 		{
 			float fDzRatioResult = 0f;
-			m_InsXScreen.SetDigitalZoom_SelectedTile(bDigitalZoom: false, bDisplaynfo: false, ref fDzRatioResult);
+			m_InsXScreen.SetDigitalZoom_SelectedTile(false, false, ref fDzRatioResult);
 			ZoomInBt.ToolTipText = $"[{CommonLanguage.GetText("IDS_CMS_SCREEN_ZOOMIN")}] {CommonLanguage.GetText("IDS_CMS_SCRREN_NOWPECENT")} {1f:0.0}";
 			ZoomOutBt.ToolTipText = $"[{CommonLanguage.GetText("IDS_CMS_SCREEN_ZOOMOUT")}] {CommonLanguage.GetText("IDS_CMS_SCRREN_NOWPECENT")} {1f:0.0}";
 		}
@@ -239,7 +239,7 @@ namespace DllInstantMan
 			if (tileStatus != null)
 			{
 				float num = CommonFunction.GetZoomValue(tileStatus.m_fDzRatio, bIsZoomIn);
-				m_InsXScreen.SetDigitalZoom_SelectedTile(bDigitalZoom: true, bDisplaynfo: false, ref num);
+				m_InsXScreen.SetDigitalZoom_SelectedTile(true, false, ref num);
 				ZoomInBt.ToolTipText = $"[{CommonLanguage.GetText("IDS_CMS_SCREEN_ZOOMIN")}] {CommonLanguage.GetText("IDS_CMS_SCRREN_NOWPECENT")} {num:0.0}";
 				ZoomOutBt.ToolTipText = $"[{CommonLanguage.GetText("IDS_CMS_SCREEN_ZOOMOUT")}] {CommonLanguage.GetText("IDS_CMS_SCRREN_NOWPECENT")} {num:0.0}";
 			}
@@ -329,7 +329,7 @@ namespace DllInstantMan
 				{
 					if (!m_bCreateEPosPanel)
 					{
-						CreatEPOSPanel(bUse: true);
+						CreatEPOSPanel(bEPos: true);
 					}
 					m_bCreateTSEventControl = false;
 					if (m_nInitHeight != 0 && m_nInitWidth != 0)
@@ -354,7 +354,7 @@ namespace DllInstantMan
 					m_lbEvtType.Size = new Size(167, 14);
 					if (m_bCreateEPosPanel)
 					{
-						CreatEPOSPanel(bUse: false);
+						CreatEPOSPanel(bEPos: false);
 					}
 					m_bCreateTSEventControl = false;
 					// The saved size is "width,height". A missing second value or a non-numeric
@@ -392,7 +392,7 @@ namespace DllInstantMan
 				m_lbEvtType.Size = new Size(167, 14);
 				if (m_bCreateEPosPanel)
 				{
-					CreatEPOSPanel(bUse: false);
+					CreatEPOSPanel(bEPos: false);
 				}
 				m_bCreateTSEventControl = false;
 				string initValue2 = UI_INI_CONFIG.GetInitValue("InstantViewer", "InstantViewerSize");
@@ -543,7 +543,7 @@ namespace DllInstantMan
 				BaseUnit baseUnit = null;
 				// A recorder channel is its own source. Any other channel looks up its parent, and
 				// only an exact Recorder supplies a time zone.
-				baseUnit = ((unit.ChannelType != CHANNELTYPE.CHANNEL_RECORDER) ? GetUnit(unit.ParentUuid) : unit);
+				baseUnit = ((unit.ChannelType != CHANNEL_TYPE.CHANNEL_TYPE_RECORDER) ? GetUnit(unit.ParentUuid) : unit);
 				if (baseUnit != null && baseUnit is Recorder recorder && recorder.GetType() == typeof(Recorder))
 				{
 					timeZoneInfo = recorder.m_TimeZone;

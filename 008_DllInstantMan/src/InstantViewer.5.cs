@@ -21,6 +21,7 @@ using CommonMessageForms;
 using ReportLib;
 using System.Windows.Forms.Integration;
 using LOG_TYPE = CommonLib.LOG_TYPE;
+using EventInfo = CommonLib.Control.EventInfo;
 
 namespace DllInstantMan
 {

@@ -286,7 +286,7 @@ namespace DllInstantMan
         /// </summary>
         /// <param name="uid"></param>
         /// <param name="datetime"></param>
-        public void Start(System.Guid uid, string loguid, SYSTEM_TIME datetime)
+        public void Start(System.Guid uid, long loguid, SYSTEM_TIME datetime)
         {
             CommonLib.Channels.Camera cam = FindCameraObj(uid);
             if (cam != null)
@@ -318,7 +318,7 @@ namespace DllInstantMan
         public void DoPlayBack(CommonLib.Channels.Camera cam, SYSTEM_TIME playbacktime)
         {
             // Playback is requested only when bit value 8 is set in the camera's Capability.
-            if (cam != null && (cam.Capability & 8L) == 8L)
+            if (cam != null && ((long)cam.Capability & 8L) == 8L)
             {
                 // The parent UID is stored before the media request is sent.
                 m_CurInsPopUpInfo.m_nParentPlaybackUID = GetParentUID(cam.Uuid);
@@ -344,7 +344,7 @@ namespace DllInstantMan
 
         public void PlayBackWithTrackID(CommonLib.Channels.Camera cam, SYSTEM_TIME playbacktime, int nTrackID)
         {
-            if (cam != null && (cam.Capability & 8L) == 8L)
+            if (cam != null && ((long)cam.Capability & 8L) == 8L)
             {
                 MediaReq mediaInfo = new MediaReq();
                 mediaInfo.m_nScreenID = m_InsXScreen.nScreenID;
@@ -517,39 +517,39 @@ namespace DllInstantMan
                         // One category adds both the pre-alarm and post-alarm record types.
                         case 0:
                             {
-                                recType |= CommonLib.RECORD_TYPE.PRE_ALARM;
-                                recType |= CommonLib.RECORD_TYPE.POST_ALARM;
+                                recType |= CommonLib.Control.RECORD_TYPE.PRE_ALARM;
+                                recType |= CommonLib.Control.RECORD_TYPE.POST_ALARM;
 
                                 continue;
                             }
                         case 1:
                             {
-                                recType |= CommonLib.RECORD_TYPE.IV;
+                                recType |= CommonLib.Control.RECORD_TYPE.IV;
                                 continue;
                             }
                         case 2:
                             {
-                                recType |= CommonLib.RECORD_TYPE.MOTION;
+                                recType |= CommonLib.Control.RECORD_TYPE.MOTION;
                                 continue;
                             }
                         case 3:
                             {
-                                recType |= CommonLib.RECORD_TYPE.TAMPERING;
+                                recType |= CommonLib.Control.RECORD_TYPE.TAMPERING;
                                 continue;
                             }
                         case 4:
                             {
-                                recType |= CommonLib.RECORD_TYPE.CONTINUOUS;
+                                recType |= CommonLib.Control.RECORD_TYPE.CONTINUOUS;
                                 continue;
                             }
                         case 5:
                             {
-                                recType |= CommonLib.RECORD_TYPE.MANUAL;
+                                recType |= CommonLib.Control.RECORD_TYPE.MANUAL;
                                 continue;
                             }
                         case 6:
                             {
-                                recType |= CommonLib.RECORD_TYPE.AUDIO;
+                                recType |= CommonLib.Control.RECORD_TYPE.AUDIO;
                                 continue;
                             }
                         case 7:
@@ -559,7 +559,7 @@ namespace DllInstantMan
                             }
                         case 8:
                             {
-                                recType |= CommonLib.RECORD_TYPE.SHOCK_SENSOR;
+                                recType |= CommonLib.Control.RECORD_TYPE.SHOCK_SENSOR;
                                 continue;
                             }
                     }

@@ -22,7 +22,9 @@ namespace XTile
             BACKUP_MASK_RECT= 6,
             DATETIME,
             FIGURE_CHAR,
-            FIGURE_TYPE_PRIVACY
+            FIGURE_TYPE_PRIVACY,
+            FIG_PRIVACYZONE = FIGURE_TYPE_PRIVACY,
+            FIG_OBJECULATION_AREA
         }
         /// <summary>
         /// Values are distinct single bits, so they can be combined as flags.

@@ -345,7 +345,15 @@ namespace XTile
         REVERSE = 23,
         SLOW = 24,
         OPEN = PLAYBACK_ON,
-        CLOSED = PLAYBACK_OFF
+        CLOSED = PLAYBACK_OFF,
+        // 008's names
+        SLOW_FORWARD = SLOW_F,
+        SLOW_BACKWARD = SLOW_B,
+        NEXT = NEXT_STEP,
+        LIVE = 25,
+        REFRESH = 26,
+        BEGIN = 27,
+        END = 28
     }
     #endregion DEVICE_SCREEN
 

@@ -36,6 +36,55 @@ namespace CommonCustomControlLib.CustomControls.CustomTimeLine
         private Color _RecColor = Color.FromArgb(0, 110, 224);
         private bool _ScreenAssigned = true;
 
+        /// <summary>The event's time (the instant viewer marks it).</summary>
+        public CommonLib.SYSTEM_TIME m_EventTime;
+        private DateTime m_tCurTime;
+
+        /// <summary>The recorded spans of a camera from a time search (SearchTime's records).</summary>
+        public void SetRecData(List<CommonLib.Control.SearchTime.Record> lstRecData, Guid nCamUID)
+        {
+            m_lstRecSpans.Clear();
+            if (lstRecData != null)
+                foreach (CommonLib.Control.SearchTime.Record rec in lstRecData)
+                    m_lstRecSpans.Add(new KeyValuePair<DateTime, DateTime>(rec.m_tStart.ToDateTime(), rec.m_tEnd.ToDateTime()));
+            Invalidate();
+        }
+
+        /// <summary>The play position.</summary>
+        public void SetCurTime(CommonLib.SYSTEM_TIME tCurTime)
+        {
+            m_tCurTime = tCurTime.ToDateTime();
+            Invalidate();
+        }
+
+        /// <summary>The time itself when it is recorded; else the end of the last recorded span before it.</summary>
+        public CommonLib.SYSTEM_TIME GetAvaliableEndRepeatTime(CommonLib.SYSTEM_TIME tEnd)
+        {
+            DateTime t = tEnd.ToDateTime();
+            DateTime? best = null;
+            foreach (var span in m_lstRecSpans)
+            {
+                if (span.Key <= t && t <= span.Value) return tEnd;
+                if (span.Value < t && (best == null || span.Value > best.Value)) best = span.Value;
+            }
+            return best == null ? tEnd : new CommonLib.SYSTEM_TIME(best.Value);
+        }
+
+        /// <summary>The time itself when it is recorded; else the start of the next recorded span, else the end of the last.</summary>
+        public CommonLib.SYSTEM_TIME GetTimeNearRecord(CommonLib.SYSTEM_TIME time)
+        {
+            DateTime t = time.ToDateTime();
+            DateTime? next = null, last = null;
+            foreach (var span in m_lstRecSpans)
+            {
+                if (span.Key <= t && t <= span.Value) return time;
+                if (span.Key > t && (next == null || span.Key < next.Value)) next = span.Key;
+                if (span.Value < t && (last == null || span.Value > last.Value)) last = span.Value;
+            }
+            if (next != null) return new CommonLib.SYSTEM_TIME(next.Value);
+            return last == null ? time : new CommonLib.SYSTEM_TIME(last.Value);
+        }
+
         public bool IsExistRecData() { return m_lstRecSpans.Count > 0; }
         public void ClearRecData() { m_lstRecSpans.Clear(); }
         public void ReDrawControl() { Invalidate(); }
@@ -132,7 +181,30 @@ namespace CommonCustomControlLib
 {
     public static class TimeLineCommonFuction
     {
-        // GetDaylightSavingEndTime(uuid, year) returns CommonLib's SYSTEM_TIME: left out until
-        // CommonLib builds.
+        /// <summary>
+        /// When daylight saving ends in the given year (this machine's time zone; the recorder is
+        /// taken to share it); an empty time where the zone keeps no daylight saving.
+        /// </summary>
+        public static CommonLib.SYSTEM_TIME GetDaylightSavingEndTime(System.Guid nRecorderUID, int nYear)
+        {
+            foreach (System.TimeZoneInfo.AdjustmentRule rule in System.TimeZoneInfo.Local.GetAdjustmentRules())
+            {
+                if (rule.DateStart.Year > nYear || rule.DateEnd.Year < nYear || rule.DaylightDelta == System.TimeSpan.Zero)
+                    continue;
+                System.TimeZoneInfo.TransitionTime tr = rule.DaylightTransitionEnd;
+                System.DateTime day;
+                if (tr.IsFixedDateRule)
+                    day = new System.DateTime(nYear, tr.Month, tr.Day);
+                else
+                {
+                    System.DateTime first = new System.DateTime(nYear, tr.Month, 1);
+                    int offset = ((int)tr.DayOfWeek - (int)first.DayOfWeek + 7) % 7;
+                    day = first.AddDays(offset + (tr.Week - 1) * 7);
+                    if (day.Month != tr.Month) day = day.AddDays(-7);
+                }
+                return new CommonLib.SYSTEM_TIME(day + tr.TimeOfDay.TimeOfDay);
+            }
+            return new CommonLib.SYSTEM_TIME();
+        }
     }
 }

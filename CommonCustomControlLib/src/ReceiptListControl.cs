@@ -31,6 +31,15 @@ namespace CommonCustomControlLib.WPFControls.ReceiptControls.View
             set { _List.Foreground = value; }
         }
 
+        /// <summary>A POS receipt on top of the list: the POS name, then the receipt's text.</summary>
+        public void AddReceipt(string strPosID, string strPosName, CommonLib.MetaFrame metadata)
+        {
+            string text = metadata == null || metadata.m_btFrame == null ? "" : System.Text.Encoding.UTF8.GetString(metadata.m_btFrame);
+            _List.Items.Insert(0, strPosName + System.Environment.NewLine + text);
+            while (_MaxReceiptCount >= 0 && _List.Items.Count > _MaxReceiptCount)
+                _List.Items.RemoveAt(_List.Items.Count - 1);
+        }
+
         /// <summary>Most receipts kept; lowering it drops the oldest.</summary>
         public int MaxReceiptCount
         {

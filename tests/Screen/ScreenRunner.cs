@@ -14,7 +14,7 @@ namespace Tests.ScreenCtrl
     /// </summary>
     internal static class ScreenRunner
     {
-        public static void Run(int nMaxTiles, Action<XScreen> act, int ms = 15000)
+        public static void Run(int nMaxTiles, Action<XScreen> act, SCREEN_TYPE nScreenType = SCREEN_TYPE.eST_Normal, int ms = 15000)
         {
             Exception error = null;
             Form form = null;
@@ -29,7 +29,7 @@ namespace Tests.ScreenCtrl
                     {
                         try
                         {
-                            screen.Initialize(1, 0, Request, nMaxTiles, SCREEN_TYPE.eST_Normal, MAN_TYPE.CMS_LIVE_XHD,
+                            screen.Initialize(1, 0, Request, nMaxTiles, nScreenType, MAN_TYPE.CMS_LIVE_XHD,
                                               (icon, buttons, a, b, c, d, f, scr) => true);
                             act(screen);
                         }
@@ -56,6 +56,11 @@ namespace Tests.ScreenCtrl
         }
 
         private static int Request(ref RequestObj obj) { return 0; }
+
+        public static T Field<T>(XScreen screen, string name)
+        {
+            return (T)typeof(XScreen).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(screen);
+        }
 
         public static TileCenter Tiles(XScreen screen)
         {

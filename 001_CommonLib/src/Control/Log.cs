@@ -20,7 +20,7 @@ namespace CommonLib.Control
 		public string		m_strDescription;	// 설명값
 		public string		m_strLogMsg;	// log message (InsertCustomLog: its time)
 		public string		m_strKeyword;	// result keyword of a confirmed event
-		public int			m_nKeyword;		// result keyword as a number
+		public uint			m_nKeyword;		// result keyword as a number
 		public uint			m_nUID;			// source id
 		public CONFIRM_STATUS	m_nStatus;		// confirm status
 		public object		m_evtExtraInfo;	// extra event data (an MQ_Event)
