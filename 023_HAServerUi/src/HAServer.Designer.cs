@@ -566,7 +566,7 @@ namespace HAServerUi
             // pictureBox1
             // 
             this.pictureBox1.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
-            this.pictureBox1.Image = ((System.Drawing.Image)(resources.GetObject("pictureBox1.Image")));
+            this.pictureBox1.Image = new System.Drawing.Bitmap(1, 1); // the art (HAServer.resx) is missing: a blank placeholder
             this.pictureBox1.ImeMode = System.Windows.Forms.ImeMode.NoControl;
             this.pictureBox1.Location = new System.Drawing.Point(222, 77);
             this.pictureBox1.Name = "pictureBox1";

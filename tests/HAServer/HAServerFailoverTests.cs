@@ -27,9 +27,11 @@ namespace Tests.HAServer
         public void FailoverWhenTheActiveHeartbeatStopsAndFailbackWhenItReturns()
         {
             int port = PrepareHome();
+            // The UI's end of the service's pipe: without it every notice to the UI is retried for seconds.
             SolralixPipe uiPipe = new SolralixPipe(PIPE_NAME.HA_SERVER_UI_PIPE);
             uiPipe.OnReceive += bytes => { };
             object controller = null;
+            HAServerRun.WaitForNoRedisByName();
             try
             {
                 controller = Activator.CreateInstance(typeof(global::HAServerService.HAServerService).Assembly
@@ -81,7 +83,7 @@ namespace Tests.HAServer
             {
                 if (controller != null)
                     StopInProcess(controller);
-                uiPipe.Dispose();
+                HAServerRun.ClosePipe(uiPipe);
             }
         }
 
@@ -99,6 +101,9 @@ namespace Tests.HAServer
                 File.Copy(Path.Combine(bin, "redis-server.exe"), launcher, true);
                 System.Diagnostics.Process.Start("chmod", "+x \"" + launcher + "\"").WaitForExit();
             }
+            // A redis.conf another run left under the MONO_IOMAP name would be the one redis-server
+            // is given: the service writes its own.
+            File.Delete(Path.Combine(home, "redis.conf"));
             int port = HAServerRun.FreePortPair();
             File.Copy(Path.Combine(bin, "HAServer.ini"), Path.Combine(home, "HAServer.ini"), true);
             return Configure(port);
@@ -122,8 +127,7 @@ namespace Tests.HAServer
         {
             controller.GetType().GetMethod("Stop").Invoke(controller, new object[] { true });
             object pipeHandler = controller.GetType().GetField("pipeHandler", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(controller);
-            SolralixPipe pipe = (SolralixPipe)pipeHandler.GetType().GetField("fromUiPipe", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(pipeHandler);
-            pipe.Dispose();
+            HAServerRun.ClosePipe((SolralixPipe)pipeHandler.GetType().GetField("fromUiPipe", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(pipeHandler));
         }
     }
 }

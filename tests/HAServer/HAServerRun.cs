@@ -28,17 +28,19 @@ namespace Tests.HAServer
         private readonly Process service;
         private readonly PipeLibrary.SolralixPipe uiPipe;
 
-        public HAServerRun(int failureDetectionTime = 20000)
+        /// <param name="home">The %HA_HOME_PATH% to use (kept afterwards); a fresh one if null.</param>
+        /// <param name="playUiPipe">Whether this test plays the UI's end of the pipe (quicker notices to the UI).</param>
+        public HAServerRun(string home = null, bool playUiPipe = true, int failureDetectionTime = 20000)
         {
             HAHome.Ensure();
             string bin = Path.GetDirectoryName(new Uri(typeof(HAServerRun).Assembly.CodeBase).LocalPath); // not the shadow copy
             // The service keeps its request files at %HA_HOME_PATH%\..\..\FileMessage: inside root.
-            root = Path.Combine(Path.GetTempPath(), "ha_server_" + Guid.NewGuid().ToString("N"));
-            Home = Path.Combine(root, "HA", "Server");
+            root = home == null ? Path.Combine(Path.GetTempPath(), "ha_server_" + Guid.NewGuid().ToString("N")) : null;
+            Home = home ?? Path.Combine(root, "HA", "Bin", "Config");
             Directory.CreateDirectory(Home);
             RedisPort = FreePortPair();
             string launcher = Path.Combine(Home, "redis-server.exe");
-            File.Copy(Path.Combine(bin, "redis-server.exe"), launcher);
+            File.Copy(Path.Combine(bin, "redis-server.exe"), launcher, true);
             Process.Start("chmod", "+x \"" + launcher + "\"").WaitForExit();
             File.WriteAllText(Path.Combine(Home, "HAServer.ini"), string.Format(
                 "<?xml version=\"1.0\"?><ServerConfigurations>" +
@@ -51,9 +53,13 @@ namespace Tests.HAServer
                 RedisPort, FreePortPair(), failureDetectionTime, EncryptedPassword()));
 
             // The UI's end of the service's pipe: without it every notice to the UI is retried for seconds.
-            uiPipe = new PipeLibrary.SolralixPipe(HAUtility.DataDefinition.PIPE_NAME.HA_SERVER_UI_PIPE);
-            uiPipe.OnReceive += bytes => { };
+            if (playUiPipe)
+            {
+                uiPipe = new PipeLibrary.SolralixPipe(HAUtility.DataDefinition.PIPE_NAME.HA_SERVER_UI_PIPE);
+                uiPipe.OnReceive += bytes => { };
+            }
 
+            WaitForNoRedisByName();
             ProcessStartInfo start = new ProcessStartInfo("mono-service",
                 "--no-daemon -l:\"" + Path.Combine(Home, "service.lock") + "\" -d:\"" + Home + "\" -m:HAServerTest \"" + Path.Combine(bin, "HAServerService.exe") + "\"");
             start.UseShellExecute = false;
@@ -116,6 +122,30 @@ namespace Tests.HAServer
             }
         }
 
+        /// <summary>
+        /// The service starts no Redis while a process named redis-server is found. Under Mono here
+        /// a live one goes by its binary's name (redis-check-rdb); what answers to redis-server is
+        /// an ended one not yet reaped (a killed service's child): waited for here.
+        /// </summary>
+        internal static void WaitForNoRedisByName()
+        {
+            Stopwatch watch = Stopwatch.StartNew();
+            while (Process.GetProcessesByName("redis-server").Length > 0 && watch.ElapsedMilliseconds < 10000)
+                Thread.Sleep(200);
+            Assert.True(Process.GetProcessesByName("redis-server").Length == 0, "a process named redis-server stays: the service would not start its Redis");
+        }
+
+        /// <summary>
+        /// Ends a pipe's receiving loop: Dispose wakes it with one connection; a second one makes
+        /// sure it does not take the next message sent to that name (by a later test).
+        /// </summary>
+        internal static void ClosePipe(PipeLibrary.SolralixPipe pipe)
+        {
+            pipe.Dispose();
+            Thread.Sleep(300);
+            PipeLibrary.SolralixPipe.Send(pipe.Name, new byte[] { 0 });
+        }
+
         private static bool PortOpen(int port)
         {
             try
@@ -162,6 +192,7 @@ namespace Tests.HAServer
                     Stopwatch watch = Stopwatch.StartNew();
                     while (watch.ElapsedMilliseconds < 8000 && !service.HasExited && PortOpen(RedisPort))
                         Thread.Sleep(200);
+                    Thread.Sleep(500); // lets the service reap its redis-server before it is ended
                     if (!service.HasExited)
                         service.Kill();
                 }
@@ -174,8 +205,10 @@ namespace Tests.HAServer
                     redis.GetServer("127.0.0.1", RedisPort).Shutdown(StackExchange.Redis.ShutdownMode.Never);
             }
             catch (Exception) { }
-            uiPipe.Dispose();
-            try { Directory.Delete(root, true); } catch (Exception) { }
+            if (uiPipe != null)
+                ClosePipe(uiPipe);
+            if (root != null)
+                try { Directory.Delete(root, true); } catch (Exception) { }
         }
     }
 }

@@ -7,6 +7,17 @@ namespace Tests.HAServer
     [Collection("HAServer")]
     public class HAServerServiceJobTests
     {
+        private static Dictionary<string, string> Record(HAClientPlayer client, string clientAddress)
+        {
+            Dictionary<string, string> record = null;
+            for (int i = 0; i < 50 && (record == null || !record.ContainsKey("MODE")); i++)
+            {
+                if (i > 0) System.Threading.Thread.Sleep(200);
+                record = client.Redis.GetAllEntriesFromHash(clientAddress);
+            }
+            return record;
+        }
+
         // Job 1: mono-service starts the service; it starts its Redis on the configured port and its
         // password login server on ServerPort + 1. No SM answers the licence poll, so the right
         // password gets "Unauthorized" (the licence check stays in force) and a wrong one "Fail".
@@ -46,8 +57,9 @@ namespace Tests.HAServer
                     Assert.NotNull(standby);
                     Assert.Equal(RESPONSE_TYPE.APPROVAL, standby.MessageResponse.ResponseType);
 
-                    Dictionary<string, string> activeRecord = client.Redis.GetAllEntriesFromHash("127.0.0.2");
-                    Dictionary<string, string> standbyRecord = client.Redis.GetAllEntriesFromHash("127.0.0.3");
+                    // The record is written after the answer is sent.
+                    Dictionary<string, string> activeRecord = Record(client, "127.0.0.2");
+                    Dictionary<string, string> standbyRecord = Record(client, "127.0.0.3");
                     Assert.Equal("Active", activeRecord["MODE"]);
                     Assert.Equal("127.0.0.12", activeRecord["TARGETIP1"]);
                     Assert.Equal("Standby", standbyRecord["MODE"]);
