@@ -98,6 +98,8 @@ namespace Tests.HAServer
             string bin = Path.GetDirectoryName(new Uri(typeof(HAServerFailoverTests).Assembly.CodeBase).LocalPath);
             foreach (string launcher in new[] { Path.Combine(home, "redis-server.exe"), home + "\\redis-server.exe" })
             {
+                if (launcher != Path.Combine(home, "redis-server.exe") && File.Exists(launcher))
+                    continue; // MONO_IOMAP maps the backslash name to the file just made
                 File.Copy(Path.Combine(bin, "redis-server.exe"), launcher, true);
                 System.Diagnostics.Process.Start("chmod", "+x \"" + launcher + "\"").WaitForExit();
             }
