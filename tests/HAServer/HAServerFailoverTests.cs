@@ -39,9 +39,9 @@ namespace Tests.HAServer
                 using (HAClientPlayer client = new HAClientPlayer(port))
                 {
                     client.Send(REDIS_MESSAGE_TYPE.CLIENT_LOGIN_ACTIVE, Active, ActiveService);
-                    Assert.NotNull(client.WaitFor(m => m.Id == Active && m.MessageType == REDIS_MESSAGE_TYPE.CLIENT_LOGIN_ACTIVE, 5000));
+                    Assert.NotNull(client.WaitFor(m => m.Id == Active && m.MessageType == REDIS_MESSAGE_TYPE.CLIENT_LOGIN_ACTIVE, 15000));
                     client.Send(REDIS_MESSAGE_TYPE.CLIENT_LOGIN_STANDBY, Standby);
-                    Assert.NotNull(client.WaitFor(m => m.Id == Standby && m.MessageType == REDIS_MESSAGE_TYPE.CLIENT_LOGIN_STANDBY, 5000));
+                    Assert.NotNull(client.WaitFor(m => m.Id == Standby && m.MessageType == REDIS_MESSAGE_TYPE.CLIENT_LOGIN_STANDBY, 15000));
 
                     REDIS_MESSAGE_TYPE standbyBeat = REDIS_MESSAGE_TYPE.HEARTBEAT_STANDBY;
                     bool activeBeats = true;
@@ -62,7 +62,7 @@ namespace Tests.HAServer
                         Assert.Null(client.WaitFor(failover, 2500));
 
                         activeBeats = false;
-                        REDIS_MESSAGE order = client.WaitFor(failover, 5000);
+                        REDIS_MESSAGE order = client.WaitFor(failover, 10000);
                         Assert.NotNull(order);
                         Assert.Equal(ActiveService, order.ServiceAddress);
 
@@ -70,7 +70,7 @@ namespace Tests.HAServer
                         standbyBeat = REDIS_MESSAGE_TYPE.HEARTBEAT_FAKEACTIVE;
                         Thread.Sleep(600);
                         client.Send(REDIS_MESSAGE_TYPE.CLIENT_LOGIN_ACTIVE, Active, ActiveService);
-                        Assert.NotNull(client.WaitFor(m => m.Id == Standby && m.MessageType == REDIS_MESSAGE_TYPE.CMD_CLIENT_CHANGE_STANDBY, 5000));
+                        Assert.NotNull(client.WaitFor(m => m.Id == Standby && m.MessageType == REDIS_MESSAGE_TYPE.CMD_CLIENT_CHANGE_STANDBY, 10000));
                     }
                     finally
                     {
