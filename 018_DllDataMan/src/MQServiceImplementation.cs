@@ -6,15 +6,12 @@ namespace DllDataMan
     using System.Threading;
     using System.Runtime.InteropServices;
     using LogLib;
+    using LOG_TYPE = CommonLib.LOG_TYPE;
     using CommonLib;
     using CommonLib.Control;
-    using CommonLib.Control.Event;
-    using CommonLib.Thread;
     using CommonLib.Channels;
-    using XmlLib;
     using MQClient;
     using Newtonsoft.Json;
-    using CommonLib.Control.Device;
 
     /// <summary>
     /// Bridges the broker client and DataMan. Broker callbacks only queue messages. One worker
@@ -173,7 +170,6 @@ namespace DllDataMan
         private Thread m_SendEventThread;
         private bool m_bThread;
 
-        private XMLSerializeManager m_XmlSerialize;
 
         private ActiveMQMessageClient m_MQClient;
         /// <summary>
@@ -812,7 +808,7 @@ namespace DllDataMan
                     MQ_Event evt = JsonConvert.DeserializeObject<MQ_Event>(str);
                     CommonLib.Control.Log log = new CommonLib.Control.Log();
                     {
-                        log.m_nLogID = evt.id;
+                        long.TryParse(evt.id, out log.m_nLogID);
                         log.m_nType = (LOG_TYPE)(uint)evt.type;
                         log.Uuid = new Guid(evt.sourceID);
                         log.m_DeviceUuid = new Guid(evt.sourcePID);

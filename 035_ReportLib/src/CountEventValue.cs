@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using CommonLib.Control;
 using CommonLib.Channels;
-using CommonMessageForms.CategorySearchBarForms;
 using System.Windows.Forms;
 using CommonLib;
 using CommonCustomControlLib.CustomControls.Event;
@@ -82,6 +81,10 @@ namespace ReportLib
             strTemp = DataCenter.GetInstance().EvtTable.Get(LOG_TYPE.LOG_TYPE_VIDEO_MOTION_DETECT).m_strName;
             m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strTemp, LOG_TYPE.LOG_TYPE_VIDEO_MOTION_DETECT));
                        
+            // 장치/카메라/감지(오디오)
+            strTemp = DataCenter.GetInstance().EvtTable.Get(LOG_TYPE.LOG_TYPE_AUDIO_LEVEL_DETECT).m_strName;
+            m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strTemp, LOG_TYPE.LOG_TYPE_AUDIO_LEVEL_DETECT));
+                        
             // 장치/카메라/감지(인지) / Video Loss
             List<LOG_TYPE> lst_LogType = new List<LOG_TYPE>();           
             // This bucket matches all five signal detect, restore and not-detect types, so they
@@ -95,10 +98,6 @@ namespace ReportLib
             strTemp = DataCenter.GetInstance().EvtTable.Get(LOG_TYPE.LOG_TYPE_CAMERA_SIGNAL_DETECT).m_strName;            
             m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strTemp, lst_LogType));
 
-            // 장치/카메라/감지(오디오)
-            strTemp = DataCenter.GetInstance().EvtTable.Get(LOG_TYPE.LOG_TYPE_AUDIO_LEVEL_DETECT).m_strName;
-            m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strTemp, LOG_TYPE.LOG_TYPE_AUDIO_LEVEL_DETECT));
-                        
             // 장치/카메라(VA)/passing
             strTemp = DataCenter.GetInstance().EvtTable.Get(LOG_TYPE.LOG_TYPE_VA_PASSING).m_strName;
             m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strTemp, LOG_TYPE.LOG_TYPE_VA_PASSING));
@@ -722,9 +721,8 @@ namespace ReportLib
                 {
                     for (int nCnt = 0; nCnt < m_lstCntEvent.Count; nCnt++)
                     {
-                        // The EPOS fallback looks for LOG_TYPE_EPOS_NORMAL, while the EPOS bucket
-                        // built in Init lists only LOG_TYPE_EPOS.
-                        if (m_lstCntEvent[nCnt].IsLogType(LOG_TYPE.LOG_TYPE_EPOS_NORMAL))
+                        // The EPOS bucket built in Init lists LOG_TYPE_EPOS.
+                        if (m_lstCntEvent[nCnt].IsLogType(LOG_TYPE.LOG_TYPE_EPOS))
                         {
                             nLstPos = nCnt;
                             break;
@@ -758,11 +756,11 @@ namespace ReportLib
             {
                 return;
             }
-            if (logInfo.m_nStatus == CONFIRM_STATUS.ALARM_STATUS_NEW)
+            if (logInfo.m_nStatus == CONFIRM_STATUS.NEW)
             {
                 m_lstCntEvent[nLstPos].m_nNew++;
             }
-            else if (logInfo.m_nStatus == CONFIRM_STATUS.ALARM_STATUS_CONFIRMED)
+            else if (logInfo.m_nStatus == CONFIRM_STATUS.CONFIRMED)
             {
                 // Confirmed is the total of all confirmed logs. Normal, Abnormal and Etc split
                 // that total by keyword, so for a bucket the three always add up to Confirmed. For

@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 
 using CommonLib;
-using DirectXLib;
 
 namespace XTile
 {
@@ -125,7 +124,19 @@ namespace XTile
         EVENT_VA_OCCUPANCY,
         STAT_NO_RIGHT,
         STAT_PANORAMA_ERR,
-        EVENT_FOG_DETECT
+        EVENT_FOG_DETECT,
+        EVENT_AA,
+        EVENT_DI,
+        EVENT_EX_FOG,
+        EVENT_MD,
+        EVENT_VA,
+        EVENT_VA_DFC,
+        EVENT_VA_DWELL,
+        EVENT_VA_INTRUSIVE,
+        EVENT_VA_OCCUPY,
+        EVENT_VL,
+        MINT,
+        WHITE1PX
     };
 
     public enum VERTEX_BUFFER_INDEX
@@ -192,7 +203,23 @@ namespace XTile
         ARROW_DOWN = 64,
         ARROW_LEFT = 68,
         ARROW_RIGHT = 72,
-        VIDEO_STATUS = 76
+        VIDEO_STATUS = 76,
+        SCREEN = VIDEO_PLAIN,
+        PIP_BLACK_BORDER = PIP,
+        COUNT = VIDEO_STATUS,
+        YELLOW_BORDER = 0,
+        WHITE_BORDER = 4,
+        WHITE_BORDER1 = 8,
+        BLACK_BORDER1 = 12,
+        PIP_WHITE_BORDER = 16,
+        PIP_WHITE_BORDER1 = 20,
+        PIP_AZ_WHITE_BORDER = 24,
+        PIP_AZ_WHITE_BORDER1 = 28,
+        PIP_AZ_BLACK_BORDER = 32,
+        PIP_AZ_BLACK_BORDER1 = 36,
+        AZ_BLACK_BORDER = 40,
+        AZ_BLACK_BORDER1 = 44,
+        AZ_WHITE_BORDER = (int)VERTEX_INDEX2.AREA_ZOOM_RECT
     }
 
     public enum VERTEX_INDEX2
@@ -239,6 +266,8 @@ namespace XTile
         
         NO_RIGHT            = 0x00000100,    // 볼 수 있는 카메라가 아닌 경우...
         PANORAMA_ERROR      = 0x00000200,    // 파노라마관련 설정/초기화 오류
+        eTS_None = NONE,
+        CAM_CONTROL = 0x00000400
     }
 
     public enum REGION_TYPE
@@ -254,7 +283,16 @@ namespace XTile
         ARROW_UP            = 0x00000004,   //! stay
         ARROW_DOWN          = 0x00000005,   //! stay
         ARROW_LEFT          = 0x00000006,
-        ARROW_RIGHT         = 0x00000007
+        ARROW_RIGHT         = 0x00000007,
+        REGION_TYPE_NONE = NONE,
+        REGION_TYPE_TILE = TILE,
+        MAP_TILE = MAPTILE,
+        AREA = 8,
+        BOTTOM = 9,
+        IMV_SELECT = 10,
+        LEFT = 11,
+        RIGHT = 12,
+        TOP = 13
     }
 
     public enum PLAYBACK_CONTROL
@@ -275,7 +313,19 @@ namespace XTile
         RESTART             = 10,
         ACTIVE              = 11,
         DEACTIVE            = 12,
-        CLOSE               = 13
+        CLOSE               = 13,
+        X_NONE = NONE,
+        BACKWARD = 14,
+        FAST = 15,
+        FORWARD = 16,
+        PAUSE = 17,
+        PLAYBACK_EXIT = 18,
+        PLAYBACK_OFF = 19,
+        PLAYBACK_ON = 20,
+        REQUEST_SINGLE_PLAY = 21,
+        REQUEST_TILE_CLOSE = 22,
+        REVERSE = 23,
+        SLOW = 24
     }
     #endregion DEVICE_SCREEN
 
@@ -296,6 +346,15 @@ namespace XTile
         SET_EX_POLY                     = 4,        // Exclude Mode
         SET_MASK_RECT                   = 5,        // Mask area mode
         SET_BACKUP_MASK                 = 6,        // Mask area mode
+        eFM_NONE = NONE,
+        NONE_MODE = NONE,
+        SET_RECT = SET_ROI_RECT,
+        SET_POLY = SET_ROI_POLY,
+        SET_LINE = SET_ROI_LINE,
+        SET_POLY_EX = SET_EX_POLY,
+        SET_BACKUP_MASK_RECT = SET_BACKUP_MASK,
+        DRAW_MODE = 7,
+        MODE_IDLE = 8
     };
 
     public enum FIGURE_SCREEN_TYPE
@@ -303,6 +362,7 @@ namespace XTile
         NONE                            = 0,
         SMART_SEARCH                    = 1,
         VIDEO_SUMMURY                   = 2,
+        eFST_VIDEO = 3
     };
     #endregion 벽면보완 추가
 
@@ -395,6 +455,11 @@ namespace XTile
         E_VTYPE_PTZ                 = 0,      //single PTZ
         E_VTYPE_QUAD                = 1,      //single Quad-View
         E_VTYPE_PERI                = 2,      //single Periphery
+        QUAD,
+        VIEW_TYPE_PANNEL,
+        VIEW_TYPE_PANO,
+        VIEW_TYPE_PTZ,
+        eViewType_Dewarped
     };
 
     // color format
@@ -440,7 +505,10 @@ namespace XTile
         /// This interpolates only between stop frames, while E_FILTER_BILINEAR applies the simple
         /// interpolation everywhere.
         /// </summary>
-        E_FILTER_BILINEAR_ONSTOP    = 2         // Bi-linear interpolation between stop frames
+        E_FILTER_BILINEAR_ONSTOP    = 2, // Bi-linear interpolation between stop frames
+        FILTER_TYPE_AA_OFF,
+        FILTER_TYPE_AA_ON,
+        FILTER_TYPE_AA_ON_STOP
     };
     #endregion q2fix Fisheye Object
 

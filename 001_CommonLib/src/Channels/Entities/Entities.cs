@@ -16,6 +16,9 @@ namespace CommonLib.Channels.Entities
         CONTROL_RELAY       = 0x00000020,
         CONTROL_PTZ         = 0x00000040,
         SENSOR              = 0x00000080,
+        // members the callers name
+        BASE = 0x100,
+        LIVE_VIDEO = 0x200,
     }
 
     /// <summary>
@@ -92,7 +95,24 @@ namespace CommonLib.Channels.Entities
         B16  = 0x00001000,
         B32  = 0x00002000,
         B64  = 0x00004000,
-        B128 = 0x00008000
+        B128 = 0x00008000,
+        // members the callers name
+        PLAYBACK_128X = 0x10000,
+        PLAYBACK_128X_BK = 0x20000,
+        PLAYBACK_16X = 0x40000,
+        PLAYBACK_16X_BK = 0x80000,
+        PLAYBACK_1X = 0x100000,
+        PLAYBACK_1X_BK = 0x200000,
+        PLAYBACK_2X = 0x400000,
+        PLAYBACK_2X_BK = 0x800000,
+        PLAYBACK_32X = 0x1000000,
+        PLAYBACK_32X_BK = 0x2000000,
+        PLAYBACK_4X = 0x4000000,
+        PLAYBACK_4X_BK = 0x8000000,
+        PLAYBACK_64X = 0x10000000,
+        PLAYBACK_64X_BK = 0x20000000,
+        PLAYBACK_8X = 0x40000000,
+        PLAYBACK_8X_BK = 0x80000000,
     }
 
     /// <summary>
@@ -131,6 +151,9 @@ namespace CommonLib.Channels.Entities
         SIMPLE_FOCUS = 1<<27, // 2020.07.03, simple focus control
         BRIGHTNESS = 1 << 13, // 2015.07.10, Image Setup
         CONTRAST = 1 << 14, // 2015.07.10, Image Setup
+        PTZ_COORD_ABS = SET_POSITION,
+        PTZ_CAP_ABS_QUERY = GET_POSITION,
+        PTZ_CAP_NONE = 2147483648,
     }
 
     /// <summary>
@@ -142,5 +165,17 @@ namespace CommonLib.Channels.Entities
         WALL = 1,
         CEILING = 2,
         GROUND = 3,
+        // members the callers name
+        INSTALL_SIDE_TYPE,
+        INSTALL_WALL_TYPE = WALL,
+        INSTALL_CEIL_TYPE = CEILING,
+        PTZ_WALL_DEFAULT = WALL,
+        PTZ_WALL_UPSIDEDOWN = 5
+    }
+
+    /// <summary>Capability bits of a camera as the map reads them (PTZ control).</summary>
+    public enum CAMERA_CAP_TYPE : ulong
+    {
+        CAP_PTZ = ENTITY_CAPABILITY.PTZ_CONTROL,
     }
 }
