@@ -83,13 +83,14 @@ namespace Tests.HAServer
         }
 
         /// <summary>
-        /// Sends the UI's request until the login server's port is as asked (within 24 s): the
-        /// service's pipe takes one connection at a time, and a request sent while it sets up the
-        /// next one is not delivered (the UI logs it); repeating a request does no harm.
+        /// Sends the UI's request until the login server's port is as asked (within 45 s): the
+        /// service's pipe takes one connection at a time and its reader waits while the service's
+        /// notices to the UI are retried, so a request can go undelivered (the UI logs it);
+        /// repeating a request does no harm.
         /// </summary>
         private static bool Request(Action request, int loginPort, bool open)
         {
-            for (int i = 0; i < 10; i++)
+            for (int i = 0; i < 18; i++)
             {
                 request();
                 if (WaitPort(loginPort, open, 2400))
