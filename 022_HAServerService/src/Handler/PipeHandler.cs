@@ -262,6 +262,12 @@ namespace HAServerService.Handler
 
             while (true)
             {
+                // Idle waits outside the lock: sleeping inside it starved OnMessage, the pipe's reader (Mono).
+                if (messageQueueFromServerUi == null || messageQueueFromServerUi.Count <= 0)
+                {
+                    Thread.Sleep(100);
+                    continue;
+                }
                 lock (lockMessageQueueFromServerUi)
                 {
                     if(messageQueueFromServerUi.Count <= 0)
