@@ -68,7 +68,7 @@ namespace Tests.HAServer
 
                         // The standby runs as active; the active comes back.
                         standbyBeat = REDIS_MESSAGE_TYPE.HEARTBEAT_FAKEACTIVE;
-                        Thread.Sleep(600);
+                        Thread.Sleep(1500); // its heartbeats as active reach the server before the active's return
                         client.Send(REDIS_MESSAGE_TYPE.CLIENT_LOGIN_ACTIVE, Active, ActiveService);
                         Assert.NotNull(client.WaitFor(m => m.Id == Standby && m.MessageType == REDIS_MESSAGE_TYPE.CMD_CLIENT_CHANGE_STANDBY, 10000));
                     }
