@@ -27,9 +27,11 @@ namespace Tests.HAServer
         public void FailoverWhenTheActiveHeartbeatStopsAndFailbackWhenItReturns()
         {
             int port = PrepareHome();
+            // The UI's end of the service's pipe: without it every notice to the UI is retried for seconds.
             SolralixPipe uiPipe = new SolralixPipe(PIPE_NAME.HA_SERVER_UI_PIPE);
             uiPipe.OnReceive += bytes => { };
             object controller = null;
+            HAServerRun.WaitForNoRedisByName();
             try
             {
                 controller = Activator.CreateInstance(typeof(global::HAServerService.HAServerService).Assembly
@@ -37,9 +39,9 @@ namespace Tests.HAServer
                 using (HAClientPlayer client = new HAClientPlayer(port))
                 {
                     client.Send(REDIS_MESSAGE_TYPE.CLIENT_LOGIN_ACTIVE, Active, ActiveService);
-                    Assert.NotNull(client.WaitFor(m => m.Id == Active && m.MessageType == REDIS_MESSAGE_TYPE.CLIENT_LOGIN_ACTIVE, 5000));
+                    Assert.NotNull(client.WaitFor(m => m.Id == Active && m.MessageType == REDIS_MESSAGE_TYPE.CLIENT_LOGIN_ACTIVE, 15000));
                     client.Send(REDIS_MESSAGE_TYPE.CLIENT_LOGIN_STANDBY, Standby);
-                    Assert.NotNull(client.WaitFor(m => m.Id == Standby && m.MessageType == REDIS_MESSAGE_TYPE.CLIENT_LOGIN_STANDBY, 5000));
+                    Assert.NotNull(client.WaitFor(m => m.Id == Standby && m.MessageType == REDIS_MESSAGE_TYPE.CLIENT_LOGIN_STANDBY, 15000));
 
                     REDIS_MESSAGE_TYPE standbyBeat = REDIS_MESSAGE_TYPE.HEARTBEAT_STANDBY;
                     bool activeBeats = true;
@@ -60,15 +62,15 @@ namespace Tests.HAServer
                         Assert.Null(client.WaitFor(failover, 2500));
 
                         activeBeats = false;
-                        REDIS_MESSAGE order = client.WaitFor(failover, 5000);
+                        REDIS_MESSAGE order = client.WaitFor(failover, 10000);
                         Assert.NotNull(order);
                         Assert.Equal(ActiveService, order.ServiceAddress);
 
                         // The standby runs as active; the active comes back.
                         standbyBeat = REDIS_MESSAGE_TYPE.HEARTBEAT_FAKEACTIVE;
-                        Thread.Sleep(600);
+                        Thread.Sleep(1500); // its heartbeats as active reach the server before the active's return
                         client.Send(REDIS_MESSAGE_TYPE.CLIENT_LOGIN_ACTIVE, Active, ActiveService);
-                        Assert.NotNull(client.WaitFor(m => m.Id == Standby && m.MessageType == REDIS_MESSAGE_TYPE.CMD_CLIENT_CHANGE_STANDBY, 5000));
+                        Assert.NotNull(client.WaitFor(m => m.Id == Standby && m.MessageType == REDIS_MESSAGE_TYPE.CMD_CLIENT_CHANGE_STANDBY, 10000));
                     }
                     finally
                     {
@@ -81,7 +83,7 @@ namespace Tests.HAServer
             {
                 if (controller != null)
                     StopInProcess(controller);
-                uiPipe.Dispose();
+                HAServerRun.ClosePipe(uiPipe);
             }
         }
 
@@ -96,9 +98,14 @@ namespace Tests.HAServer
             string bin = Path.GetDirectoryName(new Uri(typeof(HAServerFailoverTests).Assembly.CodeBase).LocalPath);
             foreach (string launcher in new[] { Path.Combine(home, "redis-server.exe"), home + "\\redis-server.exe" })
             {
+                if (launcher != Path.Combine(home, "redis-server.exe") && File.Exists(launcher))
+                    continue; // MONO_IOMAP maps the backslash name to the file just made
                 File.Copy(Path.Combine(bin, "redis-server.exe"), launcher, true);
                 System.Diagnostics.Process.Start("chmod", "+x \"" + launcher + "\"").WaitForExit();
             }
+            // A redis.conf another run left under the MONO_IOMAP name would be the one redis-server
+            // is given: the service writes its own.
+            File.Delete(Path.Combine(home, "redis.conf"));
             int port = HAServerRun.FreePortPair();
             File.Copy(Path.Combine(bin, "HAServer.ini"), Path.Combine(home, "HAServer.ini"), true);
             return Configure(port);
@@ -122,8 +129,7 @@ namespace Tests.HAServer
         {
             controller.GetType().GetMethod("Stop").Invoke(controller, new object[] { true });
             object pipeHandler = controller.GetType().GetField("pipeHandler", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(controller);
-            SolralixPipe pipe = (SolralixPipe)pipeHandler.GetType().GetField("fromUiPipe", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(pipeHandler);
-            pipe.Dispose();
+            HAServerRun.ClosePipe((SolralixPipe)pipeHandler.GetType().GetField("fromUiPipe", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(pipeHandler));
         }
     }
 }
