@@ -8,7 +8,7 @@ using System.Threading;
 using System.Reflection;
 using HAUtility;
 using HAUtility.Configuration;
-using PipLibrary;
+using PipeLibrary;
 using log4net;
 using HAUtility.DataDefinition;
 
@@ -20,7 +20,7 @@ namespace HARecFileRecoveryService
     /// through enum-keyed dictionaries. It also keeps one scheduler matching the client's active or
     /// standby role.
     /// </summary>
-    class RecFileRecoveryController : HAUtility.IPipeListener, HAUtility.IRedisListener
+    class RecFileRecoveryController : IPipeListener, IRedisListener
     {
 
         private readonly log4net.ILog LOG = log4net.LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
@@ -742,8 +742,8 @@ namespace HARecFileRecoveryService
             msg.SetData(data);
             msg.SetMessage(message);
 
-            PipLibrary.PipeErrCode err_code = this.pipeHandler.Send(msg, reTry);
-            if (err_code != PipeErrCode.OK)
+            PipeLibrary.PipeErrCode err_code = this.pipeHandler.Send(msg, reTry);
+            if (err_code != PipeErrCode.Success)
             {
                 LOG.Error(String.Format("[RecFileRecoveryController][UpdateHAClientUi] Send Fail : {0}({1})"
                     , err_code.ToString()
