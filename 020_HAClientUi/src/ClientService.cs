@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections;
 using HAUtility.DataDefinition;
-using HAUtility.Pipe;
 using log4net;
 using HAClientUi.Handler;
 using System.ServiceProcess;

@@ -13,13 +13,9 @@ using log4net;
 using HAUtility;
 using HAUtility.Configuration;
 using HAUtility.DataDefinition;
-using HAUtility.HAService;
 using HAUtility.Util;
-using HAUtility.Win32Helper;
 using HAClientUi.Handler;
-using System.ServiceModel;
 using HAUtility.LangLib;
-using HAClientUi.Configuration;
 
 namespace HAClientUi
 {
@@ -108,7 +104,7 @@ namespace HAClientUi
             }
 
             _recoveryConfigHandler = RecoveryConfigurationHandler.GetInstance();
-            _recoveryConfigHandler.Load();
+            _recoveryConfigHandler.Load(false);
 
             // The form is filled from the configuration before the service status request, so
             // replies land on populated controls.
@@ -178,7 +174,7 @@ namespace HAClientUi
                         if (haLoginForm == null && _clientConfigHandler.ServerAddress != "" &&_clientConfigHandler.ServerPort !=  0)
                         {
                             serverip = _clientConfigHandler.ServerAddress;
-                            serverport = _clientConfigHandler.ServerPort.Value;
+                            serverport = _clientConfigHandler.ServerPort;
                             // The licence login goes to the port after the configured server port,
                             // so a server port of 5000 logs in on 5001.
                             haLoginForm = new HALogin(serverip, serverport+1, serverPassword);

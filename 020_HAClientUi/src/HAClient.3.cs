@@ -14,7 +14,6 @@ using log4net.Config;
 using log4net;
 
 using HAUtility;
-using HAUtility.Security;
 using HAUtility.Configuration;
 using HAUtility.Network;
 using System.Threading;

@@ -21,7 +21,6 @@ using log4net;
 #endregion
 
 using System.Data;
-using PipLibrary;
 using log4net.Repository.Hierarchy;
 using log4net.Appender;
 using HAClientUi.Handler;

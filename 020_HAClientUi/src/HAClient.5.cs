@@ -14,7 +14,6 @@ using log4net;
 using System.Reflection;
 using System.Net.Sockets;
 using HAClientUi.Handler;
-using HAUtility.Pipe;
 using System.Resources;
 
 namespace HAClientUi

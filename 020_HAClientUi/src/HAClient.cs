@@ -5,26 +5,19 @@ using System.Net.Sockets;
 using System.Windows.Forms;
 
 using HAUtility;
-using HAUtility.Communication;
 using HAUtility.Configuration;
-using HAUtility.DataClass;
-using HAUtility.Log;
 using HAUtility.Redis;
 
 using HAClientUi.Handler;
 
-using ClientIPFilter = HAClientUi.IPAddressFilterCollection.ClientIPFilter;
-using FilterType = HAClientUi.IPAddressFilterCollection.FilterType;
 
-using Pipc_Replication = Cow.PipeMessages.Pipc_Replication;
-using Pipc_TakeoverMode = Cow.PipeMessages.Pipc_TakeoverMode;
 
 namespace HAClientUi
 {
     public partial class HAClient : Form
     {
         private readonly ClientConfigurations _clientConfigHandler = new ClientConfigurations();
-        private readonly RecoveryConfigurationHandler _recoveryConfigHandler = new RecoveryConfigurationHandler();
+        private readonly RecoveryConfigurationHandler _recoveryConfigHandler = RecoveryConfigurationHandler.GetInstance();
         private readonly PipeHandler pipeHandler = PipeHandler.Instance;
 
         /// <summary>

@@ -263,7 +263,7 @@ namespace HAClientUi
             string line;
             string servicePath;
             var recordingServerPath = new DirectoryInfo(HAEnvironment.RECORDINGSERVER_FOLDER);
-            var galdaNorPath = new DirectoryInfo(HAEnvironment.GALDANOR_FOLDER);
+            var galdaNorPath = new DirectoryInfo(HAEnvironment.NETI_WARE_FOLDER);
             // The default list is used when the recording server folder exists or the GALDANOR
             // folder is missing. The SOLRALIX list is used only when only the GALDANOR folder exists.
             if (recordingServerPath.Exists || !galdaNorPath.Exists)

@@ -33,8 +33,14 @@ namespace HAClientUi.Handler
         private readonly IPipeListener pipeListener = null;
         private Thread threadMessageHandler = null;
 
+        /// <summary>
+        /// The handler made last, which the form reaches before it is handed one.
+        /// </summary>
+        public static PipeHandler Instance { get; private set; }
+
         public PipeHandler( IPipeListener pipeListener )
         {
+            Instance = this;
             this.pipeListener = pipeListener;
 
             this.fromServicePipe = new SolralixPipe(
