@@ -14,6 +14,7 @@ using HAClientService.Handler;
 using HAUtility.DataDefinition;
 using HAUtility.LangLib;
 using HAUtility.HAFileInterface;
+using FileMessage = HAUtility.HAFileInterface.FileMessage;
 using HAUtility.Network;
 
 namespace HAClientService.Controller

@@ -1,4 +1,3 @@
-using HAUtility.DNETPipes;
 using HAUtility;
 using log4net;
 

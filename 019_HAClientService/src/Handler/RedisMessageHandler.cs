@@ -4,11 +4,9 @@ using System.Diagnostics;
 using System.ServiceProcess;
 using System.Configuration.Install;
 using HAUtility.Redis;
-using HAUtility.DNETPipes;
 using HAUtility;
 
 using System.Threading;
-using HAUtility.Utility;
 using HAUtility.DataDefinition;
 using log4net.Core;
 
