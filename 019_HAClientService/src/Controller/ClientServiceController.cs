@@ -6,6 +6,7 @@ using System.Reflection;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using System.ServiceProcess;
+using ServiceController = HostServiceControl.ServiceController;
 
 using log4net;
 using HAUtility;
