@@ -808,12 +808,12 @@ namespace HARecFileRecoveryService
         {
             dele_SetStep ret_func = null;
             // TryGetValue leaves null for unmapped keys, and callers treat null as nothing to do.
-            this.stepFunc.TryGetValue(step, out ret_func);
+            stepFunc.TryGetValue(step, out ret_func);
             return ret_func;
         }
         private void createStepFunctionDictionary()
         {
-            this.stepFunc = new Dictionary<SchedulerStep, dele_SetStep>()
+            stepFunc = new Dictionary<SchedulerStep, dele_SetStep>()
             {
                 {SchedulerStep.NONE, this.Step_NONE },
                 {SchedulerStep.IDLE, this.Step_IDLE },
@@ -828,12 +828,12 @@ namespace HARecFileRecoveryService
         public dele_Action GetActionFunc(SchedulerAction action)
         {
             dele_Action ret_func = null;
-            this.actionFunc.TryGetValue(action, out ret_func);
+            actionFunc.TryGetValue(action, out ret_func);
             return ret_func;
         }
         private void createActionFunctionDictionary()
         {
-            this.actionFunc = new Dictionary<SchedulerAction, dele_Action>()
+            actionFunc = new Dictionary<SchedulerAction, dele_Action>()
             {
                 {SchedulerAction.RECOVERY_START, this.Action_RECOVERY_START },
                 {SchedulerAction.RECFILES_INFO_REQ, this.Action_RECFILES_INFO_REQ },
@@ -856,12 +856,12 @@ namespace HARecFileRecoveryService
         public dele_ErrorAction GetErrorActionFunc(SchedulerError error)
         {
             dele_ErrorAction ret_func = null;
-            this.errorActionFunc.TryGetValue(error, out ret_func);
+            errorActionFunc.TryGetValue(error, out ret_func);
             return ret_func;
         }
         private void createErrorActionFunctionDictionary()
         {
-            this.errorActionFunc = new Dictionary<SchedulerError, dele_ErrorAction>()
+            errorActionFunc = new Dictionary<SchedulerError, dele_ErrorAction>()
             {
                 {SchedulerError.ERR_NOTEXIST_FILE, this.ErrorAction_ERR_NOTEXIST_FILE },
                 {SchedulerError.ERR_NOTEXIST_FILES, this.ErrorAction_ERR_NOTEXIST_FILES },

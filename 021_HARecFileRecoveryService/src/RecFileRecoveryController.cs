@@ -375,7 +375,7 @@ namespace HARecFileRecoveryService
         }
         public void Action_RECFILES_INFO_RES(object data, string extra = null)
         {
-            this.UpdateHAClientUi(HAUtility.DataDefinition.RECFILERECOVERY_PIPE_MESSAGE_TYPE.FILES_INFO_RES, data);
+            this.UpdateHAClientUi(HAUtility.DataDefinition.RECFILERECOVERY_PIPE_MESSAGE_TYPE.RECFILES_INFO, data);
         }
 
         public void Action_RECFILE_REQ(object data, string extra = null)
@@ -384,7 +384,7 @@ namespace HARecFileRecoveryService
         public void Action_RECFILE_RES(object data, string extra = null)
         {
             HAUtility.DataDefinition.RecFileInfo recFileInfo = (HAUtility.DataDefinition.RecFileInfo)data;
-            this.UpdateHAClientUi(HAUtility.DataDefinition.RECFILERECOVERY_PIPE_MESSAGE_TYPE.FILE_RES, recFileInfo);
+            this.UpdateHAClientUi(HAUtility.DataDefinition.RECFILERECOVERY_PIPE_MESSAGE_TYPE.RECFILE_INFO, recFileInfo);
         }
 
         public void Action_RECFILE_TRANSLATION_REQ(object data, string extra = null)
@@ -400,7 +400,7 @@ namespace HARecFileRecoveryService
             {
                 HAUtility.DataDefinition.RecFileTranslationData transInfoSend = new HAUtility.DataDefinition.RecFileTranslationData(transInfo);
 
-                this.UpdateHAClientUi(HAUtility.DataDefinition.RECFILERECOVERY_PIPE_MESSAGE_TYPE.FILE_TRANSLATION_RESULT, transInfoSend);
+                this.UpdateHAClientUi(HAUtility.DataDefinition.RECFILERECOVERY_PIPE_MESSAGE_TYPE.RECFILE_PROGRESS, transInfoSend);
             }
         }
 
@@ -409,7 +409,7 @@ namespace HARecFileRecoveryService
         }
         public void Action_RECFILE_SUCCESS_RES(object data, string extra = null)
         {
-            this.UpdateHAClientUi(HAUtility.DataDefinition.RECFILERECOVERY_PIPE_MESSAGE_TYPE.FILE_SUCCESS_RESULT, data);
+            this.UpdateHAClientUi(HAUtility.DataDefinition.RECFILERECOVERY_PIPE_MESSAGE_TYPE.RECFILE_SUCCESS, data);
         }
      
         public void Action_RECOVERY_COMPLETE(object data, string extra = null)
@@ -441,7 +441,7 @@ namespace HARecFileRecoveryService
                 }
             }
 
-            this.UpdateHAClientUi(HAUtility.DataDefinition.RECFILERECOVERY_PIPE_MESSAGE_TYPE.RECOVERY_CLIENT_STOP, data);
+            this.UpdateHAClientUi(HAUtility.DataDefinition.RECFILERECOVERY_PIPE_MESSAGE_TYPE.RECOVERY_STOP, data);
         }
         /// <summary>
         /// Only the STEALTH extra hides the stop message here. DISABLE and FAILOVER are still
@@ -453,7 +453,7 @@ namespace HARecFileRecoveryService
             {
                 return;
             }
-            this.UpdateHAClientUi(HAUtility.DataDefinition.RECFILERECOVERY_PIPE_MESSAGE_TYPE.RECOVERY_CLIENT_STOP, data);
+            this.UpdateHAClientUi(HAUtility.DataDefinition.RECFILERECOVERY_PIPE_MESSAGE_TYPE.RECOVERY_STOP, data);
         }
 
         public void Action_RECOVERY_RESUME(object data, string extra = null)
@@ -483,55 +483,55 @@ namespace HARecFileRecoveryService
 
         private void ErrorAction_ERR_NOTEXIST_FILE(object data, string extra = null)
         {
-            this.UpdateHAClientUi(HAUtility.DataDefinition.RECFILERECOVERY_PIPE_MESSAGE_TYPE.ERR_MESSAGE, 
+            this.UpdateHAClientUi(HAUtility.DataDefinition.RECFILERECOVERY_PIPE_MESSAGE_TYPE.ERROR, 
                 data,
                 HAUtility.DataDefinition.HARecFileRecoveryServiceErrorString.ERR_NOTEXIST_FILE);
         }
         private void ErrorAction_ERR_NOTEXIST_FILES(object data, string extra = null)
         {
-            this.UpdateHAClientUi(HAUtility.DataDefinition.RECFILERECOVERY_PIPE_MESSAGE_TYPE.ERR_MESSAGE, 
+            this.UpdateHAClientUi(HAUtility.DataDefinition.RECFILERECOVERY_PIPE_MESSAGE_TYPE.ERROR, 
                 data,
                 HAUtility.DataDefinition.HARecFileRecoveryServiceErrorString.ERR_NOTEXIST_FILES);
         }
         private void ErrorAction_ERR_FILE_OPEN(object data, string extra = null)
         {
-            this.UpdateHAClientUi(HAUtility.DataDefinition.RECFILERECOVERY_PIPE_MESSAGE_TYPE.ERR_MESSAGE,
+            this.UpdateHAClientUi(HAUtility.DataDefinition.RECFILERECOVERY_PIPE_MESSAGE_TYPE.ERROR,
                 data,
                 HAUtility.DataDefinition.HARecFileRecoveryServiceErrorString.ERR_FILE_OPEN);
         }
         private void ErrorAction_ERR_FILE_DELETE(object data, string extra = null)
         {
-            this.UpdateHAClientUi(HAUtility.DataDefinition.RECFILERECOVERY_PIPE_MESSAGE_TYPE.ERR_MESSAGE,
+            this.UpdateHAClientUi(HAUtility.DataDefinition.RECFILERECOVERY_PIPE_MESSAGE_TYPE.ERROR,
                 data,
                 HAUtility.DataDefinition.HARecFileRecoveryServiceErrorString.ERR_FILE_DELETE);
         }
         private void ErrorAction_ERR_FILE_CREATE(object data, string extra = null)
         {
-            this.UpdateHAClientUi(HAUtility.DataDefinition.RECFILERECOVERY_PIPE_MESSAGE_TYPE.ERR_MESSAGE,
+            this.UpdateHAClientUi(HAUtility.DataDefinition.RECFILERECOVERY_PIPE_MESSAGE_TYPE.ERROR,
                 data,
                 HAUtility.DataDefinition.HARecFileRecoveryServiceErrorString.ERR_FILE_CREATE);
         }
         private void ErrorAction_ERR_DRIVE_SETTINGINFO(object data, string extra = null)
         {
-            this.UpdateHAClientUi(HAUtility.DataDefinition.RECFILERECOVERY_PIPE_MESSAGE_TYPE.ERR_MESSAGE,
+            this.UpdateHAClientUi(HAUtility.DataDefinition.RECFILERECOVERY_PIPE_MESSAGE_TYPE.ERROR,
                 data,
                 HAUtility.DataDefinition.HARecFileRecoveryServiceErrorString.ERR_DRIVE_SETTINGINFO);
         }
         private void ErrorAction_ERR_NOTEXIST_DRIVE(object data, string extra = null)
         {
-            this.UpdateHAClientUi(HAUtility.DataDefinition.RECFILERECOVERY_PIPE_MESSAGE_TYPE.ERR_MESSAGE,
+            this.UpdateHAClientUi(HAUtility.DataDefinition.RECFILERECOVERY_PIPE_MESSAGE_TYPE.ERROR,
                 data,
                 HAUtility.DataDefinition.HARecFileRecoveryServiceErrorString.ERR_NOTEXIST_DRIVE);
         }
         private void ErrorAction_ERR_HDD_FULL(object data, string extra = null)
         {
-            this.UpdateHAClientUi(HAUtility.DataDefinition.RECFILERECOVERY_PIPE_MESSAGE_TYPE.ERR_MESSAGE,
+            this.UpdateHAClientUi(HAUtility.DataDefinition.RECFILERECOVERY_PIPE_MESSAGE_TYPE.ERROR,
                 data,
                 HAUtility.DataDefinition.HARecFileRecoveryServiceErrorString.ERR_HDD_FULL);
         }
         private void ErrorAction_ERR_TRANSLATION_DISCONNECTED(object data, string extra = null)
         {
-            this.UpdateHAClientUi(HAUtility.DataDefinition.RECFILERECOVERY_PIPE_MESSAGE_TYPE.ERR_MESSAGE,
+            this.UpdateHAClientUi(HAUtility.DataDefinition.RECFILERECOVERY_PIPE_MESSAGE_TYPE.ERROR,
                 data,
                 HAUtility.DataDefinition.HARecFileRecoveryServiceErrorString.ERR_TRANSLATION_DISCONNECTED);
         }
@@ -652,9 +652,9 @@ namespace HARecFileRecoveryService
         {
             RecFileRecoveryController.pipeMessageFunc = new System.Collections.Generic.Dictionary<HAUtility.DataDefinition.RECFILERECOVERY_PIPE_MESSAGE_TYPE, dele_PipeMessage>
             {
-                {HAUtility.DataDefinition.RECFILERECOVERY_PIPE_MESSAGE_TYPE.RECOVERY_CLIENT_START,
+                {HAUtility.DataDefinition.RECFILERECOVERY_PIPE_MESSAGE_TYPE.RECOVERY_START,
                     new RecFileRecoveryController.dele_PipeMessage(this.PipeMessage_RECOVERY_START)},
-                {HAUtility.DataDefinition.RECFILERECOVERY_PIPE_MESSAGE_TYPE.RECOVERY_CLIENT_STOP,
+                {HAUtility.DataDefinition.RECFILERECOVERY_PIPE_MESSAGE_TYPE.RECOVERY_STOP,
                     new RecFileRecoveryController.dele_PipeMessage(this.PipeMessage_RECOVERY_STOP)}
             };
         }
@@ -925,7 +925,7 @@ namespace HARecFileRecoveryService
                 return false;
             }
 
-            string recoveryTimes = redisHandler.Get(HAUtility.DataDefinition.REDIS_KEY_DEF.HKEY_RECOVERY_TIME.ToString());
+            string recoveryTimes = redisHandler.Get(HAUtility.DataDefinition.REDIS_KEY_DEF.RECOVERY_TIME.ToString());
             if (string.IsNullOrEmpty(recoveryTimes) == true)
             {
                 return false;
@@ -934,7 +934,7 @@ namespace HARecFileRecoveryService
 
             // This value is read from the FAILURE_TIME key and is passed as the second argument of
             // Add.
-            string fileFullPath = redisHandler.Get(HAUtility.DataDefinition.REDIS_KEY_DEF.HKEY_FAILURE_TIME.ToString());
+            string fileFullPath = redisHandler.Get(HAUtility.DataDefinition.REDIS_KEY_DEF.FAILURE_TIME.ToString());
             if (string.IsNullOrEmpty(fileFullPath) == true)
             {
                 LOG.Debug("[UpdateRedisRecoveryInfo] FAILURE_TIME is Empty");
@@ -943,7 +943,7 @@ namespace HARecFileRecoveryService
             LOG.Debug("[UpdateRedisRecoveryInfo] FAILURE_TIME : " + fileFullPath);
 
 
-            string prevDrvPath = redisHandler.Get(HAUtility.DataDefinition.REDIS_KEY_DEF.HKEY_RECOVERY_REPLACE.ToString());
+            string prevDrvPath = redisHandler.Get(HAUtility.DataDefinition.REDIS_KEY_DEF.REPLACE.ToString());
             if (string.IsNullOrEmpty(prevDrvPath) == true)
             {
                 LOG.Debug("[UpdateRedisRecoveryInfo] REPLACE is Empty");
@@ -968,16 +968,16 @@ namespace HARecFileRecoveryService
         public void UpdateRedisRecoveryTimeInitialize()
         {
             string recoveryTimes = "";
-            redisHandler.Set(HAUtility.DataDefinition.REDIS_KEY_DEF.HKEY_FAILURE_TIME.ToString(), recoveryTimes);
+            redisHandler.Set(HAUtility.DataDefinition.REDIS_KEY_DEF.FAILURE_TIME.ToString(), recoveryTimes);
             System.Threading.Thread.Sleep(500);
-            redisHandler.Set(HAUtility.DataDefinition.REDIS_KEY_DEF.HKEY_RECOVERY_TIME.ToString(), recoveryTimes);
+            redisHandler.Set(HAUtility.DataDefinition.REDIS_KEY_DEF.RECOVERY_TIME.ToString(), recoveryTimes);
         }
 
         public void UpdateRedisRecoveryState(RecoveryScheduler.SchedulerStep step)
         {
             // The step's integer value indexes WebStep, so WebStep needs an entry at every step
             // value.
-            redisHandler.Set(HAUtility.DataDefinition.REDIS_KEY_DEF.HKEY_CLIENT_RECOVERY_STATE.ToString(), RecoveryScheduler.WebStep[(int)step]);
+            redisHandler.Set(HAUtility.DataDefinition.REDIS_KEY_DEF.RECOVERY_STATE.ToString(), RecoveryScheduler.WebStep[(int)step]);
         }
 
         /// <summary>
@@ -987,14 +987,14 @@ namespace HARecFileRecoveryService
         /// </summary>
         public bool IsBusyStandby(string ip)
         {
-            string state = redisHandler.Get(ip, HAUtility.DataDefinition.REDIS_KEY_DEF.HKEY_CLIENT_RUN_STATE.ToString());
+            string state = redisHandler.Get(ip, HAUtility.DataDefinition.REDIS_KEY_DEF.STATE.ToString());
             if (string.Compare(state, RecoveryScheduler.SchedulerState.Standby.ToString(), true) != 0)
             {
                 return true;
             }
             LOG.Debug("[IsBusyStandby] Standby State : " + state);
 
-            string recoveryState = redisHandler.Get(ip, HAUtility.DataDefinition.REDIS_KEY_DEF.HKEY_CLIENT_RECOVERY_STATE.ToString());
+            string recoveryState = redisHandler.Get(ip, HAUtility.DataDefinition.REDIS_KEY_DEF.RECOVERY_STATE.ToString());
             if (string.IsNullOrEmpty(recoveryState) == true)
             {
                 LOG.Debug("[IsBusyStandby] Recovery State : Null" + recoveryState);

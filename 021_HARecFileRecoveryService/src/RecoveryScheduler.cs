@@ -10,7 +10,6 @@ using log4net;
 using HAUtility;
 using HAUtility.DataDefinition;
 using HAUtility.Configuration;
-using HAUtility.MessageDefinition;
 using HARecFileRecoveryService;
 
 namespace HARecFileRecoveryService

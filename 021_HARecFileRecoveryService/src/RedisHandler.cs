@@ -149,8 +149,8 @@ namespace HARecFileRecoveryService
 
             for (int i = 0; i < 10; ++i)
             {
-                if (ModuleStatus.RUNNING == redisConsumer.GetStatus
-                    || ModuleStatus.STARTED == redisConsumer.GetStatus)
+                if (ModuleStatus.Started == redisConsumer.GetStatus
+                    || ModuleStatus.Started == redisConsumer.GetStatus)
                 {
                     break;
                 }
@@ -181,8 +181,8 @@ namespace HARecFileRecoveryService
             {
                 RedisPublisherInit();
             }
-            else if ((ModuleStatus.CONNECTED != redisPublisher.GetStatus)
-                && (ModuleStatus.CONNECTING != redisPublisher.GetStatus))
+            else if ((ModuleStatus.Started != redisPublisher.GetStatus)
+                && (ModuleStatus.Starting != redisPublisher.GetStatus))
             {
                 if (false == RefreshHost())
                 {
@@ -195,7 +195,7 @@ namespace HARecFileRecoveryService
             }
             else
             {
-                if (ModuleStatus.ERROR == redisPublisher.GetStatus)
+                if (ModuleStatus.Error == redisPublisher.GetStatus)
                 {
                     RedisPublisherInit();
                 }

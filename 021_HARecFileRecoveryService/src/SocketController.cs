@@ -9,7 +9,6 @@ using log4net;
 using HAUtility;
 using HAUtility.Configuration;
 using HAUtility.DataDefinition;
-using HAUtility.MessageDefinition;
 
 namespace HARecFileRecoveryService
 {

@@ -16,7 +16,7 @@ namespace HARecFileRecoveryService
     {
         public StandbyClientScheduler()
         {
-            mode = HAClientState.STAND_BY;
+            mode = HAClientState.STANDBY;
             createStepFunctionDictionary();
             createActionFunctionDictionary();
             createErrorActionFunctionDictionary();

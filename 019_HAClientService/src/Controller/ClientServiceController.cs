@@ -188,7 +188,7 @@ namespace HAClientService.Controller
         private ERROR_CODE RequestRegistration(bool doInitializationAction, bool checkServerConnection, bool useTimeout)
         {
             ERROR_CODE network_status;
-            if ((network_status = AllNetworkAvailable()) != ERROR_CODE.NONE)
+            if ((network_status = AllNetworkAvailable()) != ERROR_CODE.ERROR_0000)
             {
                 log.Error("[ClientServiceController] RequestRegistration : RedisMessageHandler Start Timeout - NIC Status Down or Invalid");
                 //notify to client service
@@ -247,7 +247,7 @@ namespace HAClientService.Controller
             FailureRepairTimerStop();
 
             network_status = AllNetworkAvailable();
-            if (network_status != ERROR_CODE.NONE)
+            if (network_status != ERROR_CODE.ERROR_0000)
             {
                 log.Error(string.Format("[ClientServiceController] RequestRegistration : NIC Status is not UP[{0}]", network_status));
                 //notify to client service
@@ -257,8 +257,8 @@ namespace HAClientService.Controller
 
             if (messageHandler != null)
             {
-                if (messageHandler.GetStatus != ModuleStatus.STARTING &&
-                    messageHandler.GetStatus != ModuleStatus.STARTED)
+                if (messageHandler.GetStatus != ModuleStatus.Starting &&
+                    messageHandler.GetStatus != ModuleStatus.Started)
                 {
                     messageHandler.Start(configuration.ClientAddress,
                         configuration.ServerAddress, configuration.ServerPort, configuration.ClientNetworkCardMAC);
@@ -268,11 +268,11 @@ namespace HAClientService.Controller
 
             // Waits in 300 ms steps while the handler reports STARTING. An interrupt or abort
             // during the sleep recreates and restarts the handler instead of leaving the loop.
-            while (messageHandler.GetStatus == ModuleStatus.STARTING)
+            while (messageHandler.GetStatus == ModuleStatus.Starting)
             {
                 // STARTED cannot hold here because the loop condition requires STARTING. This
                 // check never breaks.
-                if (messageHandler.GetStatus == ModuleStatus.STARTED)
+                if (messageHandler.GetStatus == ModuleStatus.Started)
                 {
                     break;
                 }
@@ -294,12 +294,12 @@ namespace HAClientService.Controller
 
             // Any end state other than STARTED, including STARTING_ERROR, is reported as
             // REDIS_CONNECTION_ERROR.
-            if (messageHandler.GetStatus != ModuleStatus.STARTED)
+            if (messageHandler.GetStatus != ModuleStatus.Started)
             {
                 log.Debug("[ClientSerivceController] RequestRegistration : messageHandler can't start.");
                 //notify to client service
-                OnErrorStatus(new ErrorInfo(ERROR_CODE.REDIS_CONNECTION_ERROR));
-                return ERROR_CODE.REDIS_CONNECTION_ERROR;
+                OnErrorStatus(new ErrorInfo(ERROR_CODE.ERROR_0020));
+                return ERROR_CODE.ERROR_0020;
             }
 
             log.Debug("[ClientSerivceController] RequestRegistration : messageHandler Started");
@@ -310,19 +310,19 @@ namespace HAClientService.Controller
             if (configuration.IsActive == true) // in case of Active
             {
                 log.Debug("RequestRegistration : registeration request to Active state");
-                ChangeState(HAClientState.WAITING, HAClientState.ACTIVE_REGISTERED);
+                ChangeState(HAClientState.WAITING, HAClientState.ACTIVE);
                 messageHandler.RequestRegisterActive(configuration.GetAllTargetAddress(), configuration.GetAllTargetSubnet());
             }
             else // in case of Standby
             {
-                ChangeState(HAClientState.WAITING, HAClientState.STANDBY_REGISTERED);
+                ChangeState(HAClientState.WAITING, HAClientState.STANDBY);
                 log.Debug("RequestRegistration : registeration request to Standby state");
                 messageHandler.RequestRegisterStandby();
             }
 
             log.Debug(" RequestRegistration end ");
 
-            return ERROR_CODE.NONE;
+            return ERROR_CODE.ERROR_0000;
         }
         private bool RequestUnregisteration()
         {
@@ -340,7 +340,7 @@ namespace HAClientService.Controller
             if ((clientStatus.State == HAClientState.DISABLE) ||
                 (clientStatus.State == HAClientState.WAITING && clientStatus.OldState == HAClientState.DISABLE))
             {
-                DisableState(HAClientDisableMode.FORCED_TERMINATION, true);
+                DisableState(HAClientDisableMode.DISABLE, true);
                 bRet = false;
             }
             else
@@ -352,7 +352,7 @@ namespace HAClientService.Controller
                 // Only the client NIC is needed to reach the server here. A down target NIC does
                 // not block unregistration.
                 ERROR_CODE network_status = HANetworkAvailable();
-                if (network_status != ERROR_CODE.NONE)
+                if (network_status != ERROR_CODE.ERROR_0000)
                 {
                     log.Error(string.Format("[ClientServiceController] RequestUnregisteration : HA NIC Status is not UP[{0}]", network_status));
                     //notify to client service
@@ -430,7 +430,7 @@ namespace HAClientService.Controller
 
                 // Without approval, only a repair-driven disable proceeds. An unapproved DISABLED
                 // reply from the server deletes the fake-active file and changes nothing else.
-                if (isApproval == true || disableMode == HAClientDisableMode.DISABLE_BY_REPAIRING)
+                if (isApproval == true || disableMode == HAClientDisableMode.FAILURE)
                 {
                     log.Debug("[ClientServiceController] DisableState : FailureRepairTimer Stop");
                     FailureRepairTimerStop();
@@ -442,7 +442,7 @@ namespace HAClientService.Controller
                         if (CheckLogon() == true && string.IsNullOrEmpty(configuration.GetAllTargetAddress()) == false)
                         {
                             NetworkConfigurator.NETWORKCONFIGURATOR_ERROR error = NetworkConfigurator.RemoveIP(configuration.GetAllTargetNetworCard(), configuration.GetAllTargetAddress());
-                            if (error == NetworkConfigurator.NETWORKCONFIGURATOR_ERROR.ERROR_SUCCESS)
+                            if (error == NetworkConfigurator.NETWORKCONFIGURATOR_ERROR.ERROR_NO)
                             {
                                 log.Debug(string.Format("[ClientSerivceController] ClientServiceController : Target IP({0}) Remove Success",
                                     configuration.GetAllTargetAddress()));
@@ -451,8 +451,8 @@ namespace HAClientService.Controller
 
                         // Nodes leaving fake-active or standby reset the command line to its
                         // initial settings.
-                        if (clientStatus.OldState == HAClientState.FAKEACTIVE_REGISTERED ||
-                            clientStatus.OldState == HAClientState.STANDBY_REGISTERED)
+                        if (clientStatus.OldState == HAClientState.FAKEACTIVE ||
+                            clientStatus.OldState == HAClientState.STANDBY)
                         {
                             serviceHandler.InitializationCommandLine();
                         }
@@ -465,7 +465,7 @@ namespace HAClientService.Controller
 
                     // The repair timer starts only after a repair-driven disable whose recorded
                     // error is auto-repairable. A forced termination stays disabled.
-                    if (disableMode == HAClientDisableMode.DISABLE_BY_REPAIRING && IsAutoRepaireCondition() == true)
+                    if (disableMode == HAClientDisableMode.FAILURE && IsAutoRepaireCondition() == true)
                     {
                         log.Debug("[ClientServiceController] DisableState : FailureRepairTimer Start");
                         FailureRepairTimerStart();
@@ -478,7 +478,7 @@ namespace HAClientService.Controller
                     // Only a forced termination removes the completed-registration file. A
                     // repair-driven disable keeps it, so a restart still re-registers per
                     // GetInitialClientState.
-                    if (disableMode == HAClientDisableMode.FORCED_TERMINATION)
+                    if (disableMode == HAClientDisableMode.DISABLE)
                     {
                         CompleteLogout();
                     }
@@ -501,7 +501,7 @@ namespace HAClientService.Controller
                 FailureRepairTimerStop();
 
                 ERROR_CODE network_status;
-                if ((network_status = AllNetworkAvailable()) != ERROR_CODE.NONE)
+                if ((network_status = AllNetworkAvailable()) != ERROR_CODE.ERROR_0000)
                 {
                     log.Error(string.Format("[ClientServiceController] ActiveState : Network is not Available[{0}]", network_status));
                     //notify error status
@@ -514,7 +514,7 @@ namespace HAClientService.Controller
                 if (isApproval == false)
                 {
                     log.Debug("[ClientServiceController] ActiveState : ActiveState Pending... ");
-                    ChangeState(HAClientState.WAITING, HAClientState.ACTIVE_REGISTERED);
+                    ChangeState(HAClientState.WAITING, HAClientState.ACTIVE);
 
                     //Approval Retry Request
                     log.Debug("[ClientServiceController] ActiveState : Retry Request Enable Active");
@@ -526,7 +526,7 @@ namespace HAClientService.Controller
                 {
                     log.Debug("[ClientServiceController] ActiveState : Target IP - " + targetAddress);
 
-                    if (clientStatus.State == HAClientState.ACTIVE_REGISTERED)
+                    if (clientStatus.State == HAClientState.ACTIVE)
                     {
                         log.Debug(string.Format(" ActiveState : Already Active Client Registered [STATE = {0}]",
                             clientStatus.State.ToString()));
@@ -534,16 +534,16 @@ namespace HAClientService.Controller
                         return true; //already activeregistered
                     }
                     else if (clientStatus.State == HAClientState.WAITING &&
-                        clientStatus.WaitingState == HAClientState.ACTIVE_REGISTERED)
+                        clientStatus.WaitingState == HAClientState.ACTIVE)
                     {
                         // State is set to ACTIVE_REGISTERED before StartActiveClient.
                         // StartActiveClient then runs InitializationCommandLine, which it does
                         // only in that state or while waiting for it.
-                        clientStatus.State = HAClientState.ACTIVE_REGISTERED;
+                        clientStatus.State = HAClientState.ACTIVE;
                         bool isStartSuccess = StartActiveClient(targetAddress, targetSubnet);
                         if (isStartSuccess == true)
                         {
-                            ChangeState(HAClientState.ACTIVE_REGISTERED);
+                            ChangeState(HAClientState.ACTIVE);
                             CompleteLogin();
                             return true;
                         }
@@ -552,7 +552,7 @@ namespace HAClientService.Controller
                             // A node that fails to become active is disabled for repair. With a
                             // repairable error recorded, the repair timer then retries
                             // registration.
-                            DisableState(HAClientDisableMode.DISABLE_BY_REPAIRING, true);
+                            DisableState(HAClientDisableMode.FAILURE, true);
 
                             return false;
                         }
@@ -591,7 +591,7 @@ namespace HAClientService.Controller
                     HAClientState oldClientState = clientStatus.State;
 
                     log.Debug("[ClientServiceController] StandbyState : Start ");
-                    if (oldClientState == HAClientState.STANDBY_REGISTERED)
+                    if (oldClientState == HAClientState.STANDBY)
                     {
                         log.Debug(string.Format(" ActiveState : Already Standby Client Registered [STATE = {0}]",
                             oldClientState.ToString()));
@@ -600,9 +600,9 @@ namespace HAClientService.Controller
                     }
 
                     if (clientStatus.State == HAClientState.WAITING &&
-                        clientStatus.WaitingState == HAClientState.STANDBY_REGISTERED)
+                        clientStatus.WaitingState == HAClientState.STANDBY)
                     {
-                        ChangeState(HAClientState.STANDBY_REGISTERED);
+                        ChangeState(HAClientState.STANDBY);
                         StartStandbyClient();
                         log.Debug("[ClientServiceController] StandbyState : End ");
                         CompleteLogin();
@@ -612,12 +612,12 @@ namespace HAClientService.Controller
                     // A standby that had taken over as fake-active tears down the active side
                     // first: target IP, monitoring, heartbeat, services. It then restarts as a
                     // plain standby.
-                    if (clientStatus.State == HAClientState.FAKEACTIVE_REGISTERED) // fake active -> standby
+                    if (clientStatus.State == HAClientState.FAKEACTIVE) // fake active -> standby
                     {
-                        ChangeState(HAClientState.WAITING, HAClientState.STANDBY_REGISTERED);
+                        ChangeState(HAClientState.WAITING, HAClientState.STANDBY);
                         StopActiveClient();
                         StartStandbyClient();
-                        ChangeState(HAClientState.STANDBY_REGISTERED);
+                        ChangeState(HAClientState.STANDBY);
                         CompleteLogin();
                         return true;
                     }
@@ -642,7 +642,7 @@ namespace HAClientService.Controller
             {
                 // Only a registered standby may take over. Any other state just refreshes the
                 // registration marker file.
-                if (clientStatus.State != HAClientState.STANDBY_REGISTERED)
+                if (clientStatus.State != HAClientState.STANDBY)
                 {
                     log.Debug(string.Format("[ClientServiceController] FakeActiveState : incorrect call, now client [state ={0}]", clientStatus.State));
                     CompleteLogin();
@@ -655,7 +655,7 @@ namespace HAClientService.Controller
                 log.Debug("[ClientServiceController] FakeActiveState : FailureRepairTimer Stop");
                 FailureRepairTimerStop();
 
-                ChangeState(HAClientState.WAITING, HAClientState.FAKEACTIVE_REGISTERED);
+                ChangeState(HAClientState.WAITING, HAClientState.FAKEACTIVE);
                 StopStandbyClient();
 
                 // The target address and subnet are saved before starting. A crash mid-takeover
@@ -667,7 +667,7 @@ namespace HAClientService.Controller
                 if (StartActiveClient(targetAddresses, targetSubnet) == true)
                 {
                     log.Debug("[ClientServiceController] FakeActiveState : targetAddresses add SUCCESS 111");
-                    ChangeState(HAClientState.FAKEACTIVE_REGISTERED);
+                    ChangeState(HAClientState.FAKEACTIVE);
                     CompleteLogin();
                 }
                 else
@@ -678,13 +678,13 @@ namespace HAClientService.Controller
                     if (StartActiveClient(targetAddresses, targetSubnet) == true)
                     {
                         log.Debug("[ClientServiceController] FakeActiveState : targetAddresses add SUCCESS 222");
-                        ChangeState(HAClientState.FAKEACTIVE_REGISTERED);
+                        ChangeState(HAClientState.FAKEACTIVE);
                         CompleteLogin();
                     }
                     else
                     {
                         log.Debug("[ClientServiceController] FakeActiveState : targetAddresses add FAIL DISABLE START");
-                        DisableState(HAClientDisableMode.FORCED_TERMINATION, true);
+                        DisableState(HAClientDisableMode.DISABLE, true);
 
                         Thread.Sleep(10000);
                         RequestRegistration(false, true, true);
@@ -710,13 +710,13 @@ namespace HAClientService.Controller
             {
                 OnServiceProgressChanged("Repair Timer|Working..||");
                 
-                if (CheckLogon() == true && AllNetworkAvailable() == ERROR_CODE.NONE)
+                if (CheckLogon() == true && AllNetworkAvailable() == ERROR_CODE.ERROR_0000)
                 {
                     // remove the target IP
                     if (IsTargetIPRemoveCondition() == true && string.IsNullOrEmpty(configuration.GetAllTargetAddress()) == false)
                     {
                         NetworkConfigurator.NETWORKCONFIGURATOR_ERROR error = NetworkConfigurator.RemoveIP(configuration.GetAllTargetNetworCard(), configuration.GetAllTargetAddress());
-                        if (error == NetworkConfigurator.NETWORKCONFIGURATOR_ERROR.ERROR_SUCCESS)
+                        if (error == NetworkConfigurator.NETWORKCONFIGURATOR_ERROR.ERROR_NO)
                         {
                             log.Debug(string.Format("[ClientSerivceController] FailureRepair : Target IP({0}) Remove Success",
                                 configuration.GetAllTargetAddress()));
@@ -732,7 +732,7 @@ namespace HAClientService.Controller
                     // Server-side failures skip stopping the media services. Stopping is left for
                     // errors that point at this node.
                     if ((errorCode == ERROR_CODE.HA_SERVER_CONNECT_FAIL) ||
-                        (errorCode == ERROR_CODE.REDIS_CONNECTION_ERROR))
+                        (errorCode == ERROR_CODE.ERROR_0020))
                     {
                         log.Debug("[ClientServiceConrtoller] StateControl :: server is down, don't start serviceHandler.StopCommandLine###########");
                     }
@@ -751,7 +751,7 @@ namespace HAClientService.Controller
             }
             else
             {
-                if (clientStatus.State != HAClientState.FAKEACTIVE_REGISTERED)
+                if (clientStatus.State != HAClientState.FAKEACTIVE)
                 {
                     RequestRegistration(false, true, true);
                     return;
@@ -792,11 +792,11 @@ namespace HAClientService.Controller
             OnServiceProgressChanged("HeartBeat|Started||");
 
             NetworkConfigurator.NETWORKCONFIGURATOR_ERROR error = NetworkConfigurator.AddIP(configuration.GetAllTargetNetworCard(), targetAddress, targetSubnet);
-            if (error == NetworkConfigurator.NETWORKCONFIGURATOR_ERROR.ERROR_SUCCESS)
+            if (error == NetworkConfigurator.NETWORKCONFIGURATOR_ERROR.ERROR_NO)
             {
                 configuration.SetAllTargetAddress(targetAddress);
                 ERROR_CODE errCode = UpdateConfigFile(true);
-                if (errCode != ERROR_CODE.NONE)
+                if (errCode != ERROR_CODE.ERROR_0000)
                 {
                     OnErrorStatus(new ErrorInfo(errCode));
                     log.Error("[ClientSerivceController] StartActiveClient : configuration UpdateConfiguration Error..");
@@ -813,8 +813,8 @@ namespace HAClientService.Controller
             }
 
             if (messageHandler != null &&
-                messageHandler.GetStatus != ModuleStatus.STARTING &&
-                messageHandler.GetStatus != ModuleStatus.STARTED)
+                messageHandler.GetStatus != ModuleStatus.Starting &&
+                messageHandler.GetStatus != ModuleStatus.Started)
             {
                 messageHandler.Start(configuration.ClientAddress,
                     configuration.ServerAddress, configuration.ServerPort, configuration.ClientNetworkCardMAC);
@@ -823,9 +823,9 @@ namespace HAClientService.Controller
 
             // STARTING_ERROR cannot hold while the loop requires STARTING, so the inner test never
             // fires. The check after the loop catches the failure.
-            while (messageHandler.GetStatus == ModuleStatus.STARTING && messageHandler.GetStatus != ModuleStatus.STARTED)
+            while (messageHandler.GetStatus == ModuleStatus.Starting && messageHandler.GetStatus != ModuleStatus.Started)
             {
-                if (messageHandler.GetStatus == ModuleStatus.STARTING_ERROR)
+                if (messageHandler.GetStatus == ModuleStatus.Error)
                 {
                     log.Error("[ClientSerivceController] StartActiveClient : messageHandler Start Error, StartActiveClient End");
                     return false;
@@ -833,10 +833,10 @@ namespace HAClientService.Controller
                 Thread.Sleep(500);
             }
 
-            if (messageHandler.GetStatus != ModuleStatus.STARTED)
+            if (messageHandler.GetStatus != ModuleStatus.Started)
             {
                 log.Debug("[ClientSerivceController] StartActiveClient : messageHandler can't start.");
-                OnErrorStatus(new ErrorInfo(ERROR_CODE.REDIS_CONNECTION_ERROR));
+                OnErrorStatus(new ErrorInfo(ERROR_CODE.ERROR_0020));
                 return false;
             }
             log.Debug("[ClientSerivceController] StartActiveClient : messageHandler Started");
@@ -851,8 +851,8 @@ namespace HAClientService.Controller
 
             // The command line is initialized only for a true active registration. A fake-active
             // takeover reuses the existing command line.
-            if (clientStatus.State == HAClientState.ACTIVE_REGISTERED ||
-                (clientStatus.State == HAClientState.WAITING && clientStatus.WaitingState == HAClientState.ACTIVE_REGISTERED))
+            if (clientStatus.State == HAClientState.ACTIVE ||
+                (clientStatus.State == HAClientState.WAITING && clientStatus.WaitingState == HAClientState.ACTIVE))
             {
                 serviceHandler.InitializationCommandLine();
             }
@@ -870,7 +870,7 @@ namespace HAClientService.Controller
             if (IsTargetIPRemoveCondition() == true && string.IsNullOrEmpty(configuration.GetAllTargetAddress()) == false)
             {
                 NetworkConfigurator.NETWORKCONFIGURATOR_ERROR error = NetworkConfigurator.RemoveIP(configuration.GetAllTargetNetworCard(), configuration.GetAllTargetAddress());
-                if (error == NetworkConfigurator.NETWORKCONFIGURATOR_ERROR.ERROR_SUCCESS)
+                if (error == NetworkConfigurator.NETWORKCONFIGURATOR_ERROR.ERROR_NO)
                 {
                     log.Debug("[ClientSerivceController] StopActiveClient : Remove Target IP - Success");
                 }
@@ -912,15 +912,15 @@ namespace HAClientService.Controller
             log.Debug("StartStandbyClient : Standby Client Start");
 
             if (messageHandler != null &&
-                messageHandler.GetStatus != ModuleStatus.STARTING &&
-                messageHandler.GetStatus != ModuleStatus.STARTED)
+                messageHandler.GetStatus != ModuleStatus.Starting &&
+                messageHandler.GetStatus != ModuleStatus.Started)
             {
                 messageHandler.Start(configuration.ClientAddress,
                     configuration.ServerAddress, configuration.ServerPort, configuration.ClientNetworkCardMAC);
             }
             log.Debug("[ClientSerivceController] StartStandbyClient : messageHandler Wait Started..");
 
-            while (messageHandler.GetStatus == ModuleStatus.STARTING && messageHandler.GetStatus != ModuleStatus.STARTED)
+            while (messageHandler.GetStatus == ModuleStatus.Starting && messageHandler.GetStatus != ModuleStatus.Started)
             {
                 try
                 {
@@ -937,10 +937,10 @@ namespace HAClientService.Controller
                 }
             }
 
-            if (messageHandler.GetStatus != ModuleStatus.STARTED)
+            if (messageHandler.GetStatus != ModuleStatus.Started)
             {
                 log.Debug("[ClientSerivceController] StartStandbyClient : messageHandler can't start.");
-                OnErrorStatus(new ErrorInfo(ERROR_CODE.REDIS_CONNECTION_ERROR));
+                OnErrorStatus(new ErrorInfo(ERROR_CODE.ERROR_0020));
                 return;
             }
             log.Debug("[ClientSerivceController] StartStandbyClient : messageHandler Started");
@@ -964,7 +964,7 @@ namespace HAClientService.Controller
             if (string.IsNullOrEmpty(configuration.GetAllTargetAddress()) == false)
             {
                 NetworkConfigurator.NETWORKCONFIGURATOR_ERROR error = NetworkConfigurator.RemoveIP(configuration.GetAllTargetNetworCard(), configuration.GetAllTargetAddress());
-                if (error == NetworkConfigurator.NETWORKCONFIGURATOR_ERROR.ERROR_SUCCESS)
+                if (error == NetworkConfigurator.NETWORKCONFIGURATOR_ERROR.ERROR_NO)
                 {
                     configuration.SetAllTargetAddress(null);
                     configuration.SetAllTargetSubnet(null);
@@ -1094,9 +1094,9 @@ namespace HAClientService.Controller
             // The state is read once, so every branch of this tick sees the same value.
             HAClientState state = clientStatus.State;
 
-            if (state != HAClientState.FAKEACTIVE_REGISTERED &&
-               state != HAClientState.ACTIVE_REGISTERED &&
-               state != HAClientState.STANDBY_REGISTERED)
+            if (state != HAClientState.FAKEACTIVE &&
+               state != HAClientState.ACTIVE &&
+               state != HAClientState.STANDBY)
                return;
 
             // timeSendHB records the time of the last tick that actually sent a heartbeat, in
@@ -1106,19 +1106,19 @@ namespace HAClientService.Controller
             // ACTIVE_REGISTERED, or an active one in STANDBY_REGISTERED, sends nothing.
             if (configuration.IsActive == true)
             {
-                if (state == HAClientState.ACTIVE_REGISTERED)
+                if (state == HAClientState.ACTIVE)
                 {
                     messageHandler.ActiveHeartBeat(configuration.GetAllTargetAddress(), configuration.GetAllTargetSubnet());
                 }
             }
             else
             {
-                if (state == HAClientState.STANDBY_REGISTERED)
+                if (state == HAClientState.STANDBY)
                 {
                     messageHandler.StandbyHeartBeat();
                 }
 
-                if (state == HAClientState.FAKEACTIVE_REGISTERED)
+                if (state == HAClientState.FAKEACTIVE)
                 {
                     messageHandler.FakeActiveHeartBeat(configuration.GetAllTargetAddress(), configuration.GetAllTargetSubnet());
                 }
@@ -1196,7 +1196,7 @@ namespace HAClientService.Controller
                 ErrorHandleTimer.Change(0, 300);
 
                 fileInterface = new FileInterface(
-                HA_SERVICE_TYPE.CLIENT_SERVICE,
+                HA_SERVICE_TYPE.CLIENT,
                 new OnFileMessage(OnReceiveFileRequest));
                 
                 pipeHandler = new PipeHandler(this);
@@ -1223,13 +1223,13 @@ namespace HAClientService.Controller
                 // At start, a target IP left in config from a previous run is removed, but only
                 // when the config loaded and the user is logged on. Registration below then begins
                 // with no shared address held.
-                if (errorCode == ERROR_CODE.NONE && CheckLogon())
+                if (errorCode == ERROR_CODE.ERROR_0000 && CheckLogon())
                 {
                     // remove the target IP left from a previous run
                     if (string.IsNullOrEmpty(configuration.GetAllTargetAddress()) == false)
                     {
                         NetworkConfigurator.NETWORKCONFIGURATOR_ERROR error = NetworkConfigurator.RemoveIP(configuration.GetAllTargetNetworCard(), configuration.GetAllTargetAddress());
-                        if (error == NetworkConfigurator.NETWORKCONFIGURATOR_ERROR.ERROR_SUCCESS)
+                        if (error == NetworkConfigurator.NETWORKCONFIGURATOR_ERROR.ERROR_NO)
                         {
                             OnServiceProgressChanged("TARGET_IP|Removed||");
                             log.Debug(string.Format("[ClientSerivceController] ClientServiceController : Target IP({0}) Remove Success", configuration.GetAllTargetAddress()));
@@ -1263,13 +1263,13 @@ namespace HAClientService.Controller
             // again from configuration.IsActive inside it.
             switch (GetInitialClientState())
             {
-                case HAClientState.ACTIVE_REGISTERED:
+                case HAClientState.ACTIVE:
                     {
                         log.Debug("[ClientServiceController] ClientServiceController : CheckFinalRegistrationState() -> ACTIVE");
                         RequestRegistration(false, true, true);
                         break;
                     }
-                case HAClientState.STANDBY_REGISTERED:
+                case HAClientState.STANDBY:
                     {
                         log.Debug("[ClientServiceController] ClientServiceController : CheckFinalRegistrationState() -> STANDBY");
                         RequestRegistration(false, true, true);
@@ -1278,13 +1278,13 @@ namespace HAClientService.Controller
                 case HAClientState.DISABLE:
                     {
                         log.Debug("[ClientServiceController] ClientServiceController : CheckFinalRegistrationState() -> DISABLE");
-                        DisableState(HAClientDisableMode.FORCED_TERMINATION, true);
+                        DisableState(HAClientDisableMode.DISABLE, true);
                         break;
                     }
                 default:
                     {
                         log.Debug("[ClientServiceController] ClientServiceController : incorrect CheckFinalRegistrationState() return value");
-                        DisableState(HAClientDisableMode.FORCED_TERMINATION, true);
+                        DisableState(HAClientDisableMode.DISABLE, true);
                         break;
                     }
             }
@@ -1303,7 +1303,7 @@ namespace HAClientService.Controller
                 catch (Exception e)
                 {
                     log.Error(string.Format("[ClientServiceController] ClientServiceController : StartNICMonitorThread Failed, Exception Message - {0}", e.Message));
-                    OnErrorStatus(new ErrorInfo(ERROR_CODE.CLIENT_SERVICE_FAIL_CONFIG_CHANGED_MONITORING_THREAD, ErrorMessageType.SYSTEM, e.Message));
+                    OnErrorStatus(new ErrorInfo(ERROR_CODE.CLIENT_SERVICE_FAIL_CONFIG_CHANGED_MONITORING_THREAD, ErrorMessageType.STRING, e.Message));
                 }
             }
         }
@@ -1400,7 +1400,7 @@ namespace HAClientService.Controller
 
             // While INIT or DISABLE, a changed config is reloaded without validation and never
             // causes a disable.
-            if (clientStatus.State == HAClientState.INIT || clientStatus.State == HAClientState.DISABLE)
+            if (clientStatus.State == HAClientState.NULL || clientStatus.State == HAClientState.DISABLE)
             {
                 configuration.LoadConfiguration(false);
                 return;
@@ -1411,14 +1411,14 @@ namespace HAClientService.Controller
             if (chageType == WatcherChangeTypes.Deleted || chageType == WatcherChangeTypes.Renamed)
             {
                 log.Error(string.Format("[ClientServiceController] OnConfigFileChanged : Config File Invalied, Change State - {0} -> Disable", clientStatus.State));
-                DisableState(HAClientDisableMode.DISABLE_BY_REPAIRING, true);
+                DisableState(HAClientDisableMode.FAILURE, true);
                 return;
             }
 
-            if (configuration.LoadConfiguration(true) != ERROR_CODE.NONE)
+            if (configuration.LoadConfiguration(true) != ERROR_CODE.ERROR_0000)
             {
                 log.Error(string.Format("[ClientServiceController] OnConfigFileChanged : Config File Invalied, Change State - {0} -> Disable", clientStatus.State));
-                DisableState(HAClientDisableMode.DISABLE_BY_REPAIRING, true);
+                DisableState(HAClientDisableMode.FAILURE, true);
                 return;
             }
 
@@ -1452,13 +1452,13 @@ namespace HAClientService.Controller
             // whether or not it succeeded.
             configuration.SetConfigData(config);
             ERROR_CODE errCode = configuration.UpdateConfiguration(validation);
-            pipeHandler.SendToUi(PIPE_CLIENT_MESSAGE_TYPE.CLIENT_SERVICE_HA_DATA_UPDATED);
+            pipeHandler.SendToUi(PIPE_CLIENT_MESSAGE_TYPE.SERVICE_NOTIFY_CONFIG_UPDATED);
             return errCode;
         }
         private ERROR_CODE UpdateConfigFile(bool validation)
         {
             ERROR_CODE errCode = configuration.UpdateConfiguration(validation);
-            pipeHandler.SendToUi(PIPE_CLIENT_MESSAGE_TYPE.CLIENT_SERVICE_HA_DATA_UPDATED);
+            pipeHandler.SendToUi(PIPE_CLIENT_MESSAGE_TYPE.SERVICE_NOTIFY_CONFIG_UPDATED);
             return errCode;
         }
 
@@ -1470,15 +1470,15 @@ namespace HAClientService.Controller
         private void WakeUp(Object obj)
         {
             HAClientState state = clientStatus.State;
-            if (state != HAClientState.FAKEACTIVE_REGISTERED &&
-                state != HAClientState.ACTIVE_REGISTERED &&
-               state != HAClientState.STANDBY_REGISTERED)
+            if (state != HAClientState.FAKEACTIVE &&
+                state != HAClientState.ACTIVE &&
+               state != HAClientState.STANDBY)
                 return;
             
             long curTimer = System.DateTime.Now.Ticks;
             if (configuration.IsActive == true)
             {
-                if (state == HAClientState.ACTIVE_REGISTERED)
+                if (state == HAClientState.ACTIVE)
                 {
                     messageHandler.ActiveHeartBeat(configuration.GetAllTargetAddress(), configuration.GetAllTargetSubnet());
                     log.Debug(string.Format("[ClientServiceController] WakeUp : HeartBeat [ACTIVE] - {0} {1}", curTimer - timeSendHB, state));
@@ -1486,11 +1486,11 @@ namespace HAClientService.Controller
             }
             else
             {
-                if (state == HAClientState.STANDBY_REGISTERED)
+                if (state == HAClientState.STANDBY)
                 {
                     messageHandler.StandbyHeartBeat();
                 }
-                if (state == HAClientState.FAKEACTIVE_REGISTERED)
+                if (state == HAClientState.FAKEACTIVE)
                 {
                     messageHandler.FakeActiveHeartBeat(configuration.GetAllTargetAddress(), configuration.GetAllTargetSubnet());
                 }
@@ -1510,7 +1510,7 @@ namespace HAClientService.Controller
             {
                 Monitor.Enter(lockRegisteredFileAccess, ref locked);
 
-                if (clientStatus.State == HAClientState.ACTIVE_REGISTERED || clientStatus.State == HAClientState.STANDBY_REGISTERED)
+                if (clientStatus.State == HAClientState.ACTIVE || clientStatus.State == HAClientState.STANDBY)
                 {
                     string folder = HAEnvironment.HA_HOME_PATH;
                     string path = HAEnvironment.CLIENT_COMPLETE_REGISTRATION_FILENAME;
@@ -1561,12 +1561,12 @@ namespace HAClientService.Controller
                         if (configuration.IsActive == true)
                         {
                             log.Debug("[ClientServiceController] GetInitialClientState : decided initial State - ACTIVE_REGISTERED");
-                            return HAClientState.ACTIVE_REGISTERED;
+                            return HAClientState.ACTIVE;
                         }
                         else
                         {
                             log.Debug("[ClientServiceController] GetInitialClientState : decided initial State - STANDBY_REGISTERED");
-                            return HAClientState.STANDBY_REGISTERED;
+                            return HAClientState.STANDBY;
                         }
                     }
                     else
@@ -1647,19 +1647,19 @@ namespace HAClientService.Controller
 
                 HAClientState currentState = clientStatus.State;
 
-                if (nicStatus == NetworkConfigurator.NIC_STATUS.CABLE_DISCONNECTED)
+                if (nicStatus == NetworkConfigurator.NIC_STATUS.Down)
                 {
                     log.Debug("[ClientSerivceController] OnNICStatusChange : NIC Status - Down");
                     log.Debug("[ClientSerivceController] OnNICStatusChange : NotifyServiceStatus to UI - Network Error");
                     OnErrorStatus(new ErrorInfo(ERROR_CODE.CLIENT_SERVICE_NIC_DOWN_STATUS));
                 }
-                else if (nicStatus == NetworkConfigurator.NIC_STATUS.STATUS_UNKNOWN)
+                else if (nicStatus == NetworkConfigurator.NIC_STATUS.Unknown)
                 {
                     log.Debug("[ClientSerivceController] OnNICStatusChange : NIC Status - Invalid");
                     log.Debug("[ClientSerivceController] OnNICStatusChange : NotifyServiceStatus to UI - Network Error");
                     OnErrorStatus(new ErrorInfo(ERROR_CODE.CLIENT_SERVICE_NIC_UNKNOWN_STATUS));
                 }
-                else if (nicStatus == NetworkConfigurator.NIC_STATUS.CABLE_CONNECTED)
+                else if (nicStatus == NetworkConfigurator.NIC_STATUS.Up)
                 {
                     log.Debug("[ClientSerivceController] OnNICStatusChange : NIC Status - Up");
                 }
@@ -1667,7 +1667,7 @@ namespace HAClientService.Controller
             catch (Exception e)
             {
                 log.Error(string.Format("[ClientSerivceController] OnNICStatusChange : Exception - {0}", e.Message));
-                OnErrorStatus(new ErrorInfo(ERROR_CODE.CLIENT_SERVICE_FAIL_CONFIG_CHANGED_MONITORING_THREAD, ErrorMessageType.SYSTEM, e.Message));
+                OnErrorStatus(new ErrorInfo(ERROR_CODE.CLIENT_SERVICE_FAIL_CONFIG_CHANGED_MONITORING_THREAD, ErrorMessageType.STRING, e.Message));
             }
         }
         #endregion
@@ -1695,9 +1695,9 @@ namespace HAClientService.Controller
             // Any recorded error skips the server round trip and disables locally at once.
             if (clientStatus.State == HAClientState.DISABLE ||
                 (clientStatus.ErrInfo != null &&
-                clientStatus.ErrInfo.errorType != ERROR_CODE.NONE))
+                clientStatus.ErrInfo.errorType != ERROR_CODE.ERROR_0000))
             {
-                DisableState(HAClientDisableMode.FORCED_TERMINATION, true);
+                DisableState(HAClientDisableMode.DISABLE, true);
             }
             else
             {
@@ -1715,7 +1715,7 @@ namespace HAClientService.Controller
         {
             log.Debug(" OnStatusReportRequest Start ");
 
-            pipeHandler.SendToUi(PIPE_CLIENT_MESSAGE_TYPE.CLIENT_SERVICE_NOTIFY_STATUS_UPDATED, clientStatus);
+            pipeHandler.SendToUi(PIPE_CLIENT_MESSAGE_TYPE.SERVICE_NOTIFY_STATUS_UPDATED, clientStatus);
 
             log.Debug(" OnStatusReportRequest End ");
         }
@@ -1724,7 +1724,7 @@ namespace HAClientService.Controller
         {
             log.Debug(" OnHADisableRequest Start ");
 
-            DisableState(HAClientDisableMode.FORCED_TERMINATION, true);
+            DisableState(HAClientDisableMode.DISABLE, true);
 
             log.Debug(" OnDisableStateRequest End ");
         }
@@ -1741,7 +1741,7 @@ namespace HAClientService.Controller
             string processRequest = message.ProcessRequest.ToUpper();
             string fileName = requestFileInfo.FileName;
 
-            ERROR_CODE response = ERROR_CODE.NONE;
+            ERROR_CODE response = ERROR_CODE.ERROR_0000;
 
             try
             {
@@ -1749,11 +1749,11 @@ namespace HAClientService.Controller
                 {
                     // A node already registered only sets the enable flag. The request's other
                     // config values are ignored.
-                    if (clientStatus.State == HAClientState.ACTIVE_REGISTERED ||
-                        clientStatus.State == HAClientState.STANDBY_REGISTERED)
+                    if (clientStatus.State == HAClientState.ACTIVE ||
+                        clientStatus.State == HAClientState.STANDBY)
                     {
                         log.Debug("[ClientServiceController] OnReceiveFileRequest : Already Enabled");
-                        response = ERROR_CODE.NONE;
+                        response = ERROR_CODE.ERROR_0000;
 
                         configuration.IsHAEnable = true;
                         UpdateConfigFile(false);
@@ -1770,7 +1770,7 @@ namespace HAClientService.Controller
                         // the server answers.
                         response = RequestRegistration(true, true, false);
 
-                        if (response == ERROR_CODE.NONE)
+                        if (response == ERROR_CODE.ERROR_0000)
                         {
                             log.Debug("[ClientServiceController] OnReceiveFileRequest : Request Registeration - Wait Response ");
                             // The wait is never shorter than HA_START_TIMEOUT seconds. A larger
@@ -1789,11 +1789,11 @@ namespace HAClientService.Controller
                             // or on a registered state. Past that, timeCount bounds the wait to
                             // waitTime+1 one-second sleeps.
                             while (clientStatus.ErrInfo == null ||
-                                (clientStatus.ErrInfo.errorType == ERROR_CODE.NONE &&
-                                (clientStatus.State != HAClientState.ACTIVE_REGISTERED || clientStatus.State != HAClientState.STANDBY_REGISTERED)))
+                                (clientStatus.ErrInfo.errorType == ERROR_CODE.ERROR_0000 &&
+                                (clientStatus.State != HAClientState.ACTIVE || clientStatus.State != HAClientState.STANDBY)))
                             {
-                                if ((clientStatus.ErrInfo != null && clientStatus.ErrInfo.errorType != ERROR_CODE.NONE) ||
-                                    (clientStatus.State == HAClientState.ACTIVE_REGISTERED || clientStatus.State == HAClientState.STANDBY_REGISTERED))
+                                if ((clientStatus.ErrInfo != null && clientStatus.ErrInfo.errorType != ERROR_CODE.ERROR_0000) ||
+                                    (clientStatus.State == HAClientState.ACTIVE || clientStatus.State == HAClientState.STANDBY))
                                 {
                                     break;
                                 }
@@ -1808,18 +1808,18 @@ namespace HAClientService.Controller
                                 }
                             }
 
-                            if (clientStatus.State == HAClientState.ACTIVE_REGISTERED || clientStatus.State == HAClientState.STANDBY_REGISTERED)
+                            if (clientStatus.State == HAClientState.ACTIVE || clientStatus.State == HAClientState.STANDBY)
                             {
                                 log.Debug("[ClientServiceController] OnReceiveFileRequest : Request Registeration - Success ");
                                 // Registration is judged by state alone: ACTIVE_REGISTERED or
                                 // STANDBY_REGISTERED gives NONE. Otherwise the recorded error is
                                 // returned, or CONFIRM_FAILED_FILE_NOT_COMPLETE if no error was
                                 // recorded.
-                                response = ERROR_CODE.NONE;
+                                response = ERROR_CODE.ERROR_0000;
                             }
                             else
                             {
-                                if (clientStatus.ErrInfo != null && clientStatus.ErrInfo.errorType != ERROR_CODE.NONE)
+                                if (clientStatus.ErrInfo != null && clientStatus.ErrInfo.errorType != ERROR_CODE.ERROR_0000)
                                 {
                                     response = clientStatus.ErrInfo.errorType;
                                 }
@@ -1837,7 +1837,7 @@ namespace HAClientService.Controller
                     if (clientStatus.State == HAClientState.DISABLE)
                     {
                         log.Debug("[ClientServiceController] OnReceiveFileRequest : Already Disabled");
-                        response = ERROR_CODE.NONE;
+                        response = ERROR_CODE.ERROR_0000;
 
                         configuration.IsHAEnable = false;
                         UpdateConfigFile(false);
@@ -1854,11 +1854,11 @@ namespace HAClientService.Controller
                         bool result = RequestUnregisteration();
                         if (result == false)
                         {
-                            DisableState(HAClientDisableMode.FORCED_TERMINATION, true);
+                            DisableState(HAClientDisableMode.DISABLE, true);
                         }
 
                         log.Debug("[ClientServiceController] OnReceiveFileRequest : Disabled");
-                        response = ERROR_CODE.NONE;
+                        response = ERROR_CODE.ERROR_0000;
                     }
                 }
                 else if (processRequest == "SAVE")
@@ -1897,7 +1897,7 @@ namespace HAClientService.Controller
                 RESPONSE_TYPE responseType = resp.ResponseType;
                 bool isApproval = false;
 
-                if (responseType == RESPONSE_TYPE.SERVER_RESULT)
+                if (responseType == RESPONSE_TYPE.OK)
                 {
                     OnErrorStatus((ErrorInfo)resp.ResponseMessage);
                 }
@@ -1905,17 +1905,17 @@ namespace HAClientService.Controller
                 {
                     // SERVER_WAIT sleeps 3 s on the receiving thread, then handles the message
                     // with isApproval still false.
-                    if (responseType == RESPONSE_TYPE.SERVER_WAIT)
+                    if (responseType == RESPONSE_TYPE.WAIT)
                     {
                         log.Debug(string.Format("[RedisMessageHandler] OnMessage : Server Command Wait.. -> {0}", message.MessageType));
                         System.Threading.Thread.Sleep(3000);
                     }
-                    else if (responseType == RESPONSE_TYPE.SERVER_APPROVAL)
+                    else if (responseType == RESPONSE_TYPE.APPROVAL)
                     {
                         isApproval = (bool)message.MessageResponse.ResponseMessage;
                         log.Debug(string.Format("[RedisMessageHandler] OnMessage : Server Approval -> {0}({1})", message.MessageType, isApproval));
                     }
-                    else if (responseType == RESPONSE_TYPE.NONE)
+                    else if (responseType == RESPONSE_TYPE.NO)
                     {
                         // Only unsolicited messages (NONE) are acknowledged, before the state
                         // change runs.
@@ -1924,24 +1924,24 @@ namespace HAClientService.Controller
 
                     switch (message.MessageType)
                     {
-                        case REDIS_MESSAGE_TYPE.ACTIVE:
+                        case REDIS_MESSAGE_TYPE.CLIENT_LOGIN_ACTIVE:
                             log.Debug(string.Format("[RedisMessageHandler] OnMessage : Server Approval -> {0}({1})",
                                 message.ServiceAddress, message.ServiceSubnet));
                             ActiveState(message.ServiceAddress, message.ServiceSubnet, isApproval);
                             break;
-                        case REDIS_MESSAGE_TYPE.STANDBY:
+                        case REDIS_MESSAGE_TYPE.CLIENT_LOGIN_STANDBY:
                             StandbyState(isApproval);
                             break;
-                        case REDIS_MESSAGE_TYPE.DISABLED:
-                            DisableState(HAClientDisableMode.FORCED_TERMINATION, isApproval);
+                        case REDIS_MESSAGE_TYPE.CLIENT_LOGOUT:
+                            DisableState(HAClientDisableMode.DISABLE, isApproval);
                             break;
                         // FAKE_ACTIVE ignores approval; the state check lies in FakeActiveState.
-                        case REDIS_MESSAGE_TYPE.FAKE_ACTIVE:
+                        case REDIS_MESSAGE_TYPE.CMD_CLIENT_CHANGE_ACTIVE:
                             FakeActiveState(message.ServiceAddress, message.ServiceSubnet);
                             break;
                         // ALIVE is treated as approved standby, since another node already holds
                         // the active role.
-                        case REDIS_MESSAGE_TYPE.ALIVE:
+                        case REDIS_MESSAGE_TYPE.CMD_CLIENT_CHANGE_STANDBY:
                             // another client is alive : change directly to standby
                             StandbyState(true);
                             break;
@@ -2055,7 +2055,7 @@ namespace HAClientService.Controller
                 {
                     // if the network is available, the server connection failed
                     ERROR_CODE network_status = AllNetworkAvailable();
-                    if (network_status == ERROR_CODE.NONE)
+                    if (network_status == ERROR_CODE.ERROR_0000)
                     {
                         // reset error code
                         errorInfo.errorType = ERROR_CODE.HA_SERVER_CONNECT_FAIL;
@@ -2065,7 +2065,7 @@ namespace HAClientService.Controller
                     errorInfo.errorType == ERROR_CODE.FAILURE_ADD_IP)
                 {
                     ERROR_CODE network_status = AllNetworkAvailable();
-                    if (network_status != ERROR_CODE.NONE)
+                    if (network_status != ERROR_CODE.ERROR_0000)
                     {
                         // reset error code
                         errorInfo.errorType = network_status;
@@ -2089,7 +2089,7 @@ namespace HAClientService.Controller
                     // A clone is stored, so later changes to the queued instance do not affect the
                     // status sent to the UI.
                     clientStatus.ErrInfo = (ErrorInfo)errorInfo.Clone();
-                    pipeHandler.SendToUi(PIPE_CLIENT_MESSAGE_TYPE.CLIENT_SERVICE_NOTIFY_STATUS_UPDATED, clientStatus);
+                    pipeHandler.SendToUi(PIPE_CLIENT_MESSAGE_TYPE.SERVICE_NOTIFY_STATUS_UPDATED, clientStatus);
                     log.Debug(string.Format("[ClientSerivceController] OnErrorStatus : SendToUi[SERVICE_NOTIFY_STATUS_UPDATED, {0}]", clientStatus.ErrInfo.errorType));
                     log.Error(string.Format("[ClientSerivceController] OnErrorStatus :{0}", lastest_e));
 
@@ -2098,7 +2098,7 @@ namespace HAClientService.Controller
                     switch (errorInfo.errorType)
                     {
                         case ERROR_CODE.CLIENT_FILE_NOT_FOUND:
-                        case ERROR_CODE.REDIS_CONNECTION_ERROR:
+                        case ERROR_CODE.ERROR_0020:
                         case ERROR_CODE.TARGET_SERVICE_RUN_ERROR:
                         case ERROR_CODE.TARGET_SERVICE_STOP_ERROR:
                         case ERROR_CODE.CLIENT_SERVICE_RESPONSECODE_DUPLICATE_REGISTERED:
@@ -2109,7 +2109,7 @@ namespace HAClientService.Controller
                         case ERROR_CODE.CLIENT_SERVICE_NIC_UNKNOWN_STATUS:
                         case ERROR_CODE.CLIENT_SERVICE_NIC_CABLE_DISCONNECTED:
                             {
-                                DisableState(HAClientDisableMode.DISABLE_BY_REPAIRING, true);
+                                DisableState(HAClientDisableMode.FAILURE, true);
                                 break;
                             }
                     }
@@ -2129,20 +2129,20 @@ namespace HAClientService.Controller
         {
             // Each name may list several NICs. One that is not connected fails the whole check,
             // and a status other than disconnected is treated as unknown.
-            ERROR_CODE error = ERROR_CODE.NONE;
+            ERROR_CODE error = ERROR_CODE.ERROR_0000;
             Dictionary<string, NetworkConfigurator.NIC_STATUS> statuses;
             if (string.IsNullOrEmpty(configuration.ClientNetworkCard) == false)
             {
                 NetworkConfigurator.GetNICStatus(configuration.ClientNetworkCard, out statuses);
                 foreach (KeyValuePair<string, NetworkConfigurator.NIC_STATUS> pair in statuses)
                 {
-                    if (pair.Value != NetworkConfigurator.NIC_STATUS.CABLE_CONNECTED)
+                    if (pair.Value != NetworkConfigurator.NIC_STATUS.Up)
                     {
-                        if (pair.Value == NetworkConfigurator.NIC_STATUS.CABLE_DISCONNECTED)
+                        if (pair.Value == NetworkConfigurator.NIC_STATUS.Down)
                         {
                             error = ERROR_CODE.CLIENT_SERVICE_NIC_DOWN_STATUS;
                         }
-                        else if (pair.Value == NetworkConfigurator.NIC_STATUS.STATUS_UNKNOWN)
+                        else if (pair.Value == NetworkConfigurator.NIC_STATUS.Unknown)
                         {
                             error = ERROR_CODE.CLIENT_SERVICE_NIC_UNKNOWN_STATUS;
                         }
@@ -2160,20 +2160,20 @@ namespace HAClientService.Controller
 
         private ERROR_CODE TargetNetworkAvailable()
         {
-            ERROR_CODE error = ERROR_CODE.NONE;
+            ERROR_CODE error = ERROR_CODE.ERROR_0000;
             Dictionary<string, NetworkConfigurator.NIC_STATUS> statuses;
             if (string.IsNullOrEmpty(configuration.TargetNetworkCard1) == false)
             {
                 NetworkConfigurator.GetNICStatus(configuration.TargetNetworkCard1, out statuses);
                 foreach(KeyValuePair<string,NetworkConfigurator.NIC_STATUS> pair in statuses)
                 {
-                    if (pair.Value != NetworkConfigurator.NIC_STATUS.CABLE_CONNECTED)
+                    if (pair.Value != NetworkConfigurator.NIC_STATUS.Up)
                     {
-                        if (pair.Value == NetworkConfigurator.NIC_STATUS.CABLE_DISCONNECTED)
+                        if (pair.Value == NetworkConfigurator.NIC_STATUS.Down)
                         {
                             error = ERROR_CODE.CLIENT_SERVICE_NIC_DOWN_STATUS;
                         }
-                        else if (pair.Value == NetworkConfigurator.NIC_STATUS.STATUS_UNKNOWN)
+                        else if (pair.Value == NetworkConfigurator.NIC_STATUS.Unknown)
                         {
                             error = ERROR_CODE.CLIENT_SERVICE_NIC_UNKNOWN_STATUS;
                         }
@@ -2195,7 +2195,7 @@ namespace HAClientService.Controller
         /// </summary>
         private ERROR_CODE AllNetworkAvailable()
         {
-            ERROR_CODE error = ERROR_CODE.NONE;
+            ERROR_CODE error = ERROR_CODE.ERROR_0000;
             Dictionary<string, NetworkConfigurator.NIC_STATUS> statuses1, statuses2;
             try
             {
@@ -2204,13 +2204,13 @@ namespace HAClientService.Controller
                     NetworkConfigurator.GetNICStatus(configuration.ClientNetworkCard, out statuses1);
                     foreach (KeyValuePair<string, NetworkConfigurator.NIC_STATUS> pair in statuses1)
                     {
-                        if (pair.Value != NetworkConfigurator.NIC_STATUS.CABLE_CONNECTED)
+                        if (pair.Value != NetworkConfigurator.NIC_STATUS.Up)
                         {
-                            if (pair.Value == NetworkConfigurator.NIC_STATUS.CABLE_DISCONNECTED)
+                            if (pair.Value == NetworkConfigurator.NIC_STATUS.Down)
                             {
                                 error = ERROR_CODE.CLIENT_SERVICE_NIC_DOWN_STATUS;
                             }
-                            else if (pair.Value == NetworkConfigurator.NIC_STATUS.STATUS_UNKNOWN)
+                            else if (pair.Value == NetworkConfigurator.NIC_STATUS.Unknown)
                             {
                                 error = ERROR_CODE.CLIENT_SERVICE_NIC_UNKNOWN_STATUS;
                             }
@@ -2239,13 +2239,13 @@ namespace HAClientService.Controller
                     NetworkConfigurator.GetNICStatus(configuration.TargetNetworkCard1, out statuses2);
                     foreach (KeyValuePair<string, NetworkConfigurator.NIC_STATUS> pair in statuses2)
                     {
-                        if (pair.Value != NetworkConfigurator.NIC_STATUS.CABLE_CONNECTED)
+                        if (pair.Value != NetworkConfigurator.NIC_STATUS.Up)
                         {
-                            if (pair.Value == NetworkConfigurator.NIC_STATUS.CABLE_DISCONNECTED)
+                            if (pair.Value == NetworkConfigurator.NIC_STATUS.Down)
                             {
                                 error = ERROR_CODE.CLIENT_SERVICE_NIC_DOWN_STATUS;
                             }
-                            else if (pair.Value == NetworkConfigurator.NIC_STATUS.STATUS_UNKNOWN)
+                            else if (pair.Value == NetworkConfigurator.NIC_STATUS.Unknown)
                             {
                                 error = ERROR_CODE.CLIENT_SERVICE_NIC_UNKNOWN_STATUS;
                             }
@@ -2283,7 +2283,7 @@ namespace HAClientService.Controller
 
             // Target-service config is synced to the server only while this node serves the
             // address, as active or fake-active. In other states the change is ignored.
-            if (state == HAClientState.ACTIVE_REGISTERED || state == HAClientState.FAKEACTIVE_REGISTERED)
+            if (state == HAClientState.ACTIVE || state == HAClientState.FAKEACTIVE)
             {
                 try
                 {
@@ -2316,7 +2316,7 @@ namespace HAClientService.Controller
         /// <remarks></remarks>
         public void OnTargetServiceFileListChanged(string fileLst)
         {
-            pipeHandler.SendToUi(PIPE_CLIENT_MESSAGE_TYPE.CLIENT_SERVICE_TARGET_FILES_LIST_CHANGED, fileLst);
+            pipeHandler.SendToUi(PIPE_CLIENT_MESSAGE_TYPE.SERVICE_NOTIFY_FILEINFO_UPDATED, fileLst);
         }
         #endregion
 
@@ -2325,7 +2325,7 @@ namespace HAClientService.Controller
         {
             try
             {
-                pipeHandler.SendToUi(PIPE_CLIENT_MESSAGE_TYPE.CLIENT_SERVICE_PROGRESS, srvProgress);
+                pipeHandler.SendToUi(PIPE_CLIENT_MESSAGE_TYPE.SERVICE_NOTIFY_PROGRESS_UPDATED, srvProgress);
             }
             catch(Exception e)
             {
@@ -2395,9 +2395,9 @@ namespace HAClientService.Controller
             {
                 clientStatus.SetWaitingState(waitingState);
                 if (clientStatus.ErrInfo == null ||
-                    clientStatus.ErrInfo.errorType == ERROR_CODE.NONE)
+                    clientStatus.ErrInfo.errorType == ERROR_CODE.ERROR_0000)
                 {
-                    pipeHandler.SendToUi(PIPE_CLIENT_MESSAGE_TYPE.CLIENT_SERVICE_NOTIFY_STATUS_UPDATED, clientStatus);
+                    pipeHandler.SendToUi(PIPE_CLIENT_MESSAGE_TYPE.SERVICE_NOTIFY_STATUS_UPDATED, clientStatus);
                 }
             }
             else
@@ -2412,7 +2412,7 @@ namespace HAClientService.Controller
             try
             {
                 clientStatus.State = newState;
-                pipeHandler.SendToUi(PIPE_CLIENT_MESSAGE_TYPE.CLIENT_SERVICE_NOTIFY_STATUS_UPDATED, clientStatus);
+                pipeHandler.SendToUi(PIPE_CLIENT_MESSAGE_TYPE.SERVICE_NOTIFY_STATUS_UPDATED, clientStatus);
             }
             catch(Exception e)
             {
@@ -2429,11 +2429,11 @@ namespace HAClientService.Controller
         /// </summary>
         private bool IsTargetIPRemoveCondition()
         {
-            if (clientStatus.ErrInfo != null && clientStatus.ErrInfo.errorType != ERROR_CODE.NONE)
+            if (clientStatus.ErrInfo != null && clientStatus.ErrInfo.errorType != ERROR_CODE.ERROR_0000)
             {
                 switch (clientStatus.ErrInfo.errorType)
                 {
-                    case ERROR_CODE.REDIS_CONNECTION_ERROR:
+                    case ERROR_CODE.ERROR_0020:
                     case ERROR_CODE.CLIENT_SERVICE_RESPONSECODE_DUPLICATE_REGISTERED:
                     case ERROR_CODE.HA_SERVER_CONNECT_FAIL:
                         return false;
@@ -2458,7 +2458,7 @@ namespace HAClientService.Controller
         /// </summary>
         private bool IsAutoRepaireCondition()
         {
-            if (clientStatus.ErrInfo != null && clientStatus.ErrInfo.errorType != ERROR_CODE.NONE)
+            if (clientStatus.ErrInfo != null && clientStatus.ErrInfo.errorType != ERROR_CODE.ERROR_0000)
             {
                 return IsAutoRepaireCondition(clientStatus.ErrInfo.errorType);
             }
@@ -2474,7 +2474,7 @@ namespace HAClientService.Controller
             switch (errorType)
             {
                 case ERROR_CODE.CLIENT_FILE_NOT_FOUND:
-                case ERROR_CODE.REDIS_CONNECTION_ERROR:
+                case ERROR_CODE.ERROR_0020:
                 case ERROR_CODE.CLIENT_SERVICE_RESPONSECODE_DUPLICATE_REGISTERED:
                 case ERROR_CODE.HA_SERVER_DOWN:
                 case ERROR_CODE.HA_SERVER_DISABLE:

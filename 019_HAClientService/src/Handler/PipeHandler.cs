@@ -163,7 +163,7 @@ namespace HAClientService.Handler
               var buffer = messageQueueToClientUi.Dequeue();
               try
               {
-                var err = PipeErrCode.SUCCESS;
+                var err = PipeErrCode.Success;
                 var cnt = 0;
                 while (true)
                 {
@@ -177,9 +177,9 @@ namespace HAClientService.Handler
                     log.Error(string.Format("[PipeHandler] SendToUi (*Late Guys) : Exception - {0}", e.Message));
                     continue;
                   }
-                  if ((err == PipeErrCode.SUCCESS) || ((cnt++) >= 50))
+                  if ((err == PipeErrCode.Success) || ((cnt++) >= 50))
                   {
-                    if (err == PipeErrCode.SUCCESS) break;
+                    if (err == PipeErrCode.Success) break;
                     log.Error(string.Format("[PipeHandler] SendToUi (*Late Guys) : Error - {0} (Left:{1})", err.ToString(), messageQueueToClientUi.Count));
                     break;
                   }
@@ -224,10 +224,10 @@ namespace HAClientService.Handler
                 log.Debug(String.Format("[PipeHandler] threadProcMessageHandler : Message type - {0}", Convert.ToString(message.Type)));
                 switch (message.Type)
                 {
-                  case PIPE_CLIENT_MESSAGE_TYPE.UI_HANDSHAKE:
+                  case PIPE_CLIENT_MESSAGE_TYPE.UI_REQUEST_REGISTRATION:
                     pipeMessageListener.OnRegistrationRequest();
                     break;
-                  case PIPE_CLIENT_MESSAGE_TYPE.UI_CLOSE:
+                  case PIPE_CLIENT_MESSAGE_TYPE.UI_REQUEST_UNREGISTRATION:
                     pipeMessageListener.OnUnregistrationRequest();
                     break;
                   case PIPE_CLIENT_MESSAGE_TYPE.UI_REQUEST_SERVICE_STATUS:
@@ -236,7 +236,7 @@ namespace HAClientService.Handler
                   case PIPE_CLIENT_MESSAGE_TYPE.UI_REQUEST_HA_TARGET_SERVICE_LIST:
                     log.Debug("[PipeHandler] threadProcMessageHandler : Received UI_REQUEST_HA_TARGET_SERVICE_LIST - TODO !!!");
                     break;
-                  case PIPE_CLIENT_MESSAGE_TYPE.UI_REQUEST_HA_SWITCHOFF:
+                  case PIPE_CLIENT_MESSAGE_TYPE.UI_REQUEST_HA_DISABLE:
                     pipeMessageListener.OnHADisableRequest();
                     break;
                   default:

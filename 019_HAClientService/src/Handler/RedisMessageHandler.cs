@@ -255,7 +255,7 @@ namespace HAClientService.Handler
                     int checkCount = 0;
                     // The loop assigns IsServerAliveStatus on each probe, so the field reflects
                     // the latest attempt even after a timeout break.
-                    while (!(IsServerAliveStatus = redisPublisher.IsServerAlive(REDIS_CHANNEL.CLIENT_TO_SERVER, new REDIS_MESSAGE(clientAddress, null, null, REDIS_MESSAGE_TYPE.IS_SERVER_ALIVE, clientAddress, redisAddress, clientNetworkCardMAC))))
+                    while (!(IsServerAliveStatus = redisPublisher.IsServerAlive(REDIS_CHANNEL.CLIENT_TO_SERVER, new REDIS_MESSAGE(clientAddress, null, null, REDIS_MESSAGE_TYPE.CHECK_CONNECTION, clientAddress, redisAddress, clientNetworkCardMAC))))
                     {
                         checkCount++;
                         log.Debug($"[RedisMessageHandler] CanStart : Check Server Connection...Retry Count({checkCount})");
@@ -271,7 +271,7 @@ namespace HAClientService.Handler
                 }
                 else
                 {
-                    IsServerAliveStatus = redisPublisher.IsServerAlive(REDIS_CHANNEL.CLIENT_TO_SERVER, new REDIS_MESSAGE(clientAddress, null, null, REDIS_MESSAGE_TYPE.IS_SERVER_ALIVE, clientAddress, redisAddress, clientNetworkCardMAC));
+                    IsServerAliveStatus = redisPublisher.IsServerAlive(REDIS_CHANNEL.CLIENT_TO_SERVER, new REDIS_MESSAGE(clientAddress, null, null, REDIS_MESSAGE_TYPE.CHECK_CONNECTION, clientAddress, redisAddress, clientNetworkCardMAC));
                 }
             }
             catch (Exception ex)
@@ -527,9 +527,9 @@ namespace HAClientService.Handler
                         log.Debug($"[RedisMessageHandler] CheckModulesStatus : Modules Status Changed Timeout");
                         log.Debug($"[RedisMessageHandler] CheckModulesStatus : {statusText}");
                         if(statusWanted == ModuleStatus.Started)
-                            OnErrorStatus(new ErrorInfo(ERROR_CODE.REDIS_MESSAGE_STANDBY_STARTING_TIMEOUT, ErrorMessageType.ERROR, statusText));
+                            OnErrorStatus(new ErrorInfo(ERROR_CODE.REDIS_MESSAGE_STANDBY_STARTING_TIMEOUT, ErrorMessageType.STRING, statusText));
                         else
-                            OnErrorStatus(new ErrorInfo(ERROR_CODE.REDIS_MESSAGE_STANDBY_STOPPING_TIMEOUT, ErrorMessageType.ERROR, statusText));
+                            OnErrorStatus(new ErrorInfo(ERROR_CODE.REDIS_MESSAGE_STANDBY_STOPPING_TIMEOUT, ErrorMessageType.STRING, statusText));
 
                         CheckModulesStatusTimer.Change(-1, -1);
                     }
@@ -561,7 +561,7 @@ namespace HAClientService.Handler
                     new REDIS_MESSAGE(clientAddress,
                     targetAddress, 
                     targetSubnet,
-                    REDIS_MESSAGE_TYPE.REGISTER_ACTIVE, clientAddress, redisAddress, clientNetworkCardMAC),
+                    REDIS_MESSAGE_TYPE.CLIENT_LOGIN_ACTIVE, clientAddress, redisAddress, clientNetworkCardMAC),
                     false);
             }
         }
@@ -581,7 +581,7 @@ namespace HAClientService.Handler
                     new REDIS_MESSAGE(clientAddress,
                     null, 
                     null,
-                    REDIS_MESSAGE_TYPE.REGISTER_PASSIVE, clientAddress, redisAddress, clientNetworkCardMAC),
+                    REDIS_MESSAGE_TYPE.CLIENT_LOGIN_STANDBY, clientAddress, redisAddress, clientNetworkCardMAC),
                     false);
             }
         }
@@ -596,12 +596,12 @@ namespace HAClientService.Handler
                     OnErrorStatus(new ErrorInfo(ERROR_CODE.REDIS_MESSAGE_HANDLER_NOT_STARTED));
                     return;
                 }
-                log.Debug($"[RedisMessageHandler] RequestUnregistration : redisPublisher.Publish( REDIS_CHANNEL.CLIENT_TO_SERVER, new REDIS_MESSAGE ({clientAddress}, null, REDIS_MESSAGE_TYPE.UNREGISTER))");
+                log.Debug($"[RedisMessageHandler] RequestUnregistration : redisPublisher.Publish( REDIS_CHANNEL.CLIENT_TO_SERVER, new REDIS_MESSAGE ({clientAddress}, null, REDIS_MESSAGE_TYPE.CLIENT_LOGOUT))");
                 redisPublishManager.Publish(REDIS_CHANNEL.CLIENT_TO_SERVER,
                     new REDIS_MESSAGE(clientAddress,
                     null,
                     null,
-                    REDIS_MESSAGE_TYPE.UNREGISTER, clientAddress, redisAddress, clientNetworkCardMAC),
+                    REDIS_MESSAGE_TYPE.CLIENT_LOGOUT, clientAddress, redisAddress, clientNetworkCardMAC),
                     false);
             }
         }
@@ -620,7 +620,7 @@ namespace HAClientService.Handler
                     new REDIS_MESSAGE(clientAddress, 
                     targetAddress, 
                     targetSubnet,
-                    REDIS_MESSAGE_TYPE.ACTIVE_HEART_BEAT, clientAddress, redisAddress, clientNetworkCardMAC),
+                    REDIS_MESSAGE_TYPE.HEARTBEAT_ACTIVE, clientAddress, redisAddress, clientNetworkCardMAC),
                     false);
             }
         }
@@ -639,7 +639,7 @@ namespace HAClientService.Handler
                     new REDIS_MESSAGE(clientAddress, 
                     null, 
                     null,
-                    REDIS_MESSAGE_TYPE.STANDBY_HEART_BEAT, clientAddress, redisAddress, clientNetworkCardMAC),
+                    REDIS_MESSAGE_TYPE.HEARTBEAT_STANDBY, clientAddress, redisAddress, clientNetworkCardMAC),
                     false);
             }
         }
@@ -658,7 +658,7 @@ namespace HAClientService.Handler
                     new REDIS_MESSAGE(clientAddress, 
                     targetAddress, 
                     targetSubnet,
-                    REDIS_MESSAGE_TYPE.FAKEACTIVE_HEART_BEAT, clientAddress, redisAddress, clientNetworkCardMAC),
+                    REDIS_MESSAGE_TYPE.HEARTBEAT_FAKEACTIVE, clientAddress, redisAddress, clientNetworkCardMAC),
                     false);
             }
         }
