@@ -96,7 +96,7 @@ namespace HAClientUi
             // A failed load is shown in the status but construction goes on with whatever values
             // the handler holds.
             ERROR_CODE loadingResult = configurationHandler.LoadConfiguration();
-            if (loadingResult != ERROR_CODE.NO_ERROR)
+            if (loadingResult != ERROR_CODE.ERROR_0000)
             {
                 log.Debug("[HAClient] HAClient : LoadConfiguration Not OK..  - " + loadingResult);
                 //loadConfiguration failed
@@ -178,7 +178,7 @@ namespace HAClientUi
                             // The licence login goes to the port after the configured server port,
                             // so a server port of 5000 logs in on 5001.
                             haLoginForm = new HALogin(serverip, serverport+1, serverPassword);
-                            haLoginForm.Login();
+                            ((HALogin)haLoginForm).Login();
 
                             haLoginForm.Dispose();
                             haLoginForm = null;
@@ -432,10 +432,10 @@ namespace HAClientUi
             string updateResultText = string.Format("{0}", LangManager.TransLanguage((int)updateResult));
             log.Debug(string.Format("[HAClient] Apply : updateResult - {0}", updateResultText));
 
-            if (updateResult == ERROR_CODE.NO_ERROR)
+            if (updateResult == ERROR_CODE.ERROR_0000)
             {
                 log.Debug("Apply End ");
-                return ERROR_CODE.NO_ERROR;
+                return ERROR_CODE.ERROR_0000;
             }
 
             if (enableMessagebox)

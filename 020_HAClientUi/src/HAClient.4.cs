@@ -145,7 +145,7 @@ namespace HAClientUi
             //입력값 Enable
             var errorCode = this.Apply(true, false);
 
-            if (errorCode == ERROR_CODE.SUCCESS)
+            if (errorCode == ERROR_CODE.ERROR_0000)
             {
                 if (haLoginForm == null)
                 {
@@ -855,7 +855,7 @@ namespace HAClientUi
                     while (publisher.IsServerAlive(REDIS_CHANNEL.CLIENT_TO_SERVER
                                                 , new REDIS_MESSAGE(clientAddress
                                                                     , null, null
-                                                                    , REDIS_MESSAGE_TYPE.CLIENT_TO_SERVER_IS_ALIVE
+                                                                    , REDIS_MESSAGE_TYPE.CHECK_CONNECTION
                                                                     , clientAddress
                                                                     , redisAddress
                                                                     , clientNetworkCardMAC)) == false)
@@ -880,7 +880,7 @@ namespace HAClientUi
                 {
                     return publisher.IsServerAlive(REDIS_CHANNEL.CLIENT_TO_SERVER
                                                 , new REDIS_MESSAGE(clientAddress, null, null
-                                                                  , REDIS_MESSAGE_TYPE.CLIENT_TO_SERVER_IS_ALIVE
+                                                                  , REDIS_MESSAGE_TYPE.CHECK_CONNECTION
                                                                   , clientAddress
                                                                   , redisAddress
                                                                   , clientNetworkCardMAC));
@@ -924,19 +924,19 @@ namespace HAClientUi
             // Clicks during STARTING or while the wait cursor is shown do not change the state.
             // After 10 seconds without progress since lastRequestTime, the operator is offered a
             // forced reset instead.
-            if (!(buttonStatus.Cursor == Cursors.WaitCursor || this.clientStatus.State == HAClientState.STARTING))
+            if (!(buttonStatus.Cursor == Cursors.WaitCursor || this.clientStatus.State == HAClientState.NULL))
             {
-                if (this.clientStatus.State == HAClientState.WAITING_CONNECTION ||
-                    this.clientStatus.State == HAClientState.RUNNING ||
-                    this.clientStatus.State == HAClientState.ERROR)
+                if (this.clientStatus.State == HAClientState.WAITING ||
+                    this.clientStatus.State == HAClientState.ACTIVE || this.clientStatus.State == HAClientState.STANDBY || this.clientStatus.State == HAClientState.FAKEACTIVE ||
+                    this.clientStatus.State == HAClientState.FAILURE)
                 {
                     buttonUnregister_Click(sender, e);
                 }
-                else if (this.clientStatus.State == HAClientState.ENABLE && isLicenseCheckRetry)
+                else if (this.clientStatus.State == HAClientState.DISABLE && isLicenseCheckRetry)
                 {
                     buttonUnregister_Click(sender, e);
                 }
-                else if (this.clientStatus.State == HAClientState.ENABLE)
+                else if (this.clientStatus.State == HAClientState.DISABLE)
                 {
                     buttonRegister_Click(sender, e);
                 }
@@ -963,11 +963,11 @@ namespace HAClientUi
         {
             // The hover text mirrors the actions in buttonStatus_Click. Keep both state checks in
             // the same order.
-            if (!(buttonStatus.Cursor == Cursors.WaitCursor || this.clientStatus.State == HAClientState.STARTING))
+            if (!(buttonStatus.Cursor == Cursors.WaitCursor || this.clientStatus.State == HAClientState.NULL))
             {
-                if (this.clientStatus.State == HAClientState.WAITING_CONNECTION ||
-                    this.clientStatus.State == HAClientState.RUNNING ||
-                    this.clientStatus.State == HAClientState.ERROR)
+                if (this.clientStatus.State == HAClientState.WAITING ||
+                    this.clientStatus.State == HAClientState.ACTIVE || this.clientStatus.State == HAClientState.STANDBY || this.clientStatus.State == HAClientState.FAKEACTIVE ||
+                    this.clientStatus.State == HAClientState.FAILURE)
                 {
                     /* click disable */
                     buttonStatus.Text = "Click to DISABLE";
@@ -975,7 +975,7 @@ namespace HAClientUi
                     labelForStart.Text = "Click to disable to stop SR Agent";
                     labelForStart.ForeColor = Color.Red;
                 }
-                else if (this.clientStatus.State == HAClientState.ENABLE && isLicenseCheckRetry)
+                else if (this.clientStatus.State == HAClientState.DISABLE && isLicenseCheckRetry)
                 {
                     /* click disable */
                     buttonStatus.Text = "Click to Liscense Check Stop";
@@ -983,7 +983,7 @@ namespace HAClientUi
                     labelForStart.Text = "Click to Stop License Check and Disable";
                     labelForStart.ForeColor = Color.Red;
                 }
-                else if (this.clientStatus.State == HAClientState.ENABLE)
+                else if (this.clientStatus.State == HAClientState.DISABLE)
                 {
                     /* click on enable */
                     buttonStatus.Text = "Click to ENABLE";

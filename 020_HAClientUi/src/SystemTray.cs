@@ -81,17 +81,17 @@ namespace HAClientUi
             iconMap = new Dictionary<HAClientState, Icon>();
             // The icon paths are relative, so Icon resolves them against the process's current
             // directory. A missing file throws here and the tray never starts.
-            iconMap.Add(HAClientState.HA_CLIENT_UI_DISABLE, new Icon("icon\\Disable.ico"));
-            iconMap.Add(HAClientState.HA_CLIENT_ACTIVE, new Icon("icon\\Active.ico"));
-            iconMap.Add(HAClientState.HA_CLIENT_STANDBY, new Icon("icon\\Standby.ico"));
-            iconMap.Add(HAClientState.HA_CLIENT_FAKE_ACTIVE, new Icon("icon\\FakeActive.ico"));
+            iconMap.Add(HAClientState.DISABLE, new Icon("icon\\Disable.ico"));
+            iconMap.Add(HAClientState.ACTIVE, new Icon("icon\\Active.ico"));
+            iconMap.Add(HAClientState.STANDBY, new Icon("icon\\Standby.ico"));
+            iconMap.Add(HAClientState.FAKEACTIVE, new Icon("icon\\FakeActive.ico"));
             // A Windows Forms timer, so each tick runs on the UI thread and may set the tray icon
             // directly.
             this.timerCheckServiceStatus.Interval = 1000; // 1second
             this.timerCheckServiceStatus.Start();
 
             // Shows the disabled icon until the first status arrives over the pipe.
-            this.trayIcon.Icon = iconMap[HAClientState.HA_CLIENT_UI_DISABLE];
+            this.trayIcon.Icon = iconMap[HAClientState.DISABLE];
 
             this.configuration = ClientConfigurations.GetInstance();
             this.configuration.OnFileChanged += this.OnConfigFileChangedToUI;
@@ -168,11 +168,11 @@ namespace HAClientUi
                     // icon is driven solely by OnUpdateServiceStatus.
                     if (ServiceControllerStatus.Running != sc.Status)
                     {
-                        this.trayIcon.Icon = iconMap[HAClientState.HA_CLIENT_UI_DISABLE];
+                        this.trayIcon.Icon = iconMap[HAClientState.DISABLE];
 
-                        this.clientStatus.State = HAClientState.HA_CLIENT_UI_DISABLE;
+                        this.clientStatus.State = HAClientState.DISABLE;
                         this.clientStatus.ErrInfo =
-                            new ErrorInfo(ERROR_CODE.SERVICE_STATUS_FAILED, ErrorMessageType.MESSAGE, sc.Status.ToString());
+                            new ErrorInfo(ERROR_CODE.SERVICE_STATUS_FAILED, ErrorMessageType.STRING, sc.Status.ToString());
                         if (null != this.menu)
                         {
                             this.menu.UpdateUIFromClientStatus();
@@ -221,7 +221,7 @@ namespace HAClientUi
                 // iconMap holds only the four states added in the constructor. STARTING and UNKOWN
                 // keep the current icon, and indexing any other unmapped state throws
                 // KeyNotFoundException.
-                if (this.clientStatus.State != HAClientState.HA_CLIENT_STARTING && this.clientStatus.State != HAClientState.UNKOWN)
+                if (this.clientStatus.State != HAClientState.WAITING && this.clientStatus.State != HAClientState.NULL)
                 {
                     this.trayIcon.Icon = iconMap[this.clientStatus.State];
                 }

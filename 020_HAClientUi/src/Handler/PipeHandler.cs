@@ -74,26 +74,26 @@ namespace HAClientUi.Handler
 
         public void RequestRegistration()
         {
-            SendToService( PIPE_CLIENT_MESSAGE_TYPE.CLIENT_TO_SERVER_REGIST );
+            SendToService( PIPE_CLIENT_MESSAGE_TYPE.UI_REQUEST_REGISTRATION );
         }
 
         public void RequestUnregistration()
         {
-            SendToService( PIPE_CLIENT_MESSAGE_TYPE.CLIENT_TO_SERVER_UNREGIST );
+            SendToService( PIPE_CLIENT_MESSAGE_TYPE.UI_REQUEST_UNREGISTRATION );
         }
 
         public void RequestServiceStatus()
         {
-            SendToService( PIPE_CLIENT_MESSAGE_TYPE.CLIENT_TO_SERVER_DEMAND_STATUS );
+            SendToService( PIPE_CLIENT_MESSAGE_TYPE.UI_REQUEST_SERVICE_STATUS );
         }
 
         public void RequestHADisable()
         {
-            SendToService( PIPE_CLIENT_MESSAGE_TYPE.CLIENT_TO_SERVER_HA_DISABLE );
+            SendToService( PIPE_CLIENT_MESSAGE_TYPE.UI_REQUEST_HA_DISABLE );
         }
         public void RequestHATargetServiceList()
         {
-            SendToService( PIPE_CLIENT_MESSAGE_TYPE.CLIENT_TO_SERVER_DEMAND_TARGET_LIST );
+            SendToService( PIPE_CLIENT_MESSAGE_TYPE.UI_REQUEST_HA_TARGET_SERVICE_LIST );
         }
 
         private static void threadProcMessageHandler(object obj)
@@ -124,8 +124,8 @@ namespace HAClientUi.Handler
                             memoryStreamDeserialize = new MemoryStream( message );
                             PIPE_CLIENT_MESSAGE pipeMessage = ( PIPE_CLIENT_MESSAGE )formatter.Deserialize( memoryStreamDeserialize );
 
-                            if ( pipeMessage.Type != PIPE_CLIENT_MESSAGE_TYPE.CLIENT_TO_SERVER_TARGET_FILE_INFO &&
-                                 pipeMessage.Type != PIPE_CLIENT_MESSAGE_TYPE.CLIENT_TO_SERVER_SERVICE_PROGRESS )
+                            if ( pipeMessage.Type != PIPE_CLIENT_MESSAGE_TYPE.SERVICE_NOTIFY_FILEINFO_UPDATED &&
+                                 pipeMessage.Type != PIPE_CLIENT_MESSAGE_TYPE.SERVICE_NOTIFY_PROGRESS_UPDATED )
                             {
                                 log.Debug( string.Format( "[PipeHandler] OnServiceMessage : Message from service - {0}",
                                                           pipeMessage.Type ) );
@@ -133,7 +133,7 @@ namespace HAClientUi.Handler
 
                             switch ( pipeMessage.Type )
                             {
-                                case PIPE_CLIENT_MESSAGE_TYPE.CLIENT_TO_SERVER_TARGET_FILE_INFO:
+                                case PIPE_CLIENT_MESSAGE_TYPE.SERVICE_NOTIFY_FILEINFO_UPDATED:
                                     if ( null != pipeMessage.Data )
                                     {
                                         pipeListener.OnUpdateTargetFileInfo( ( string )pipeMessage.Data );
@@ -141,7 +141,7 @@ namespace HAClientUi.Handler
 
                                     break;
 
-                                case PIPE_CLIENT_MESSAGE_TYPE.CLIENT_TO_SERVER_SERVICE_PROGRESS:
+                                case PIPE_CLIENT_MESSAGE_TYPE.SERVICE_NOTIFY_PROGRESS_UPDATED:
                                     if ( null != pipeMessage.Data )
                                     {
                                         pipeListener.OnUpdateServiceProgress( ( string )pipeMessage.Data );
@@ -149,7 +149,7 @@ namespace HAClientUi.Handler
 
                                     break;
 
-                                case PIPE_CLIENT_MESSAGE_TYPE.CLIENT_TO_SERVER_DATA_STATUS:
+                                case PIPE_CLIENT_MESSAGE_TYPE.SERVICE_NOTIFY_STATUS_UPDATED:
                                     if ( pipeMessage.Data != null )
                                     {
                                         pipeListener.OnUpdateServiceStatus( ( HAClientStatus )pipeMessage.Data );
@@ -157,7 +157,7 @@ namespace HAClientUi.Handler
 
                                     break;
 
-                                case PIPE_CLIENT_MESSAGE_TYPE.CLIENT_TO_SERVER_DATA_TARGET_LIST:
+                                case PIPE_CLIENT_MESSAGE_TYPE.SERVICE_NOTIFY_CONFIG_UPDATED:
                                     pipeListener.OnUpdateConfigFile();
                                     break;
                             }
@@ -219,7 +219,7 @@ namespace HAClientUi.Handler
                                           type ) );
 
                 PipeErrCode errCode = SolralixPipe.Send( PIPE_NAME.HA_SERVICE_PIPE, memoryStreamSerialize.ToArray() );
-                if ( errCode != PipeErrCode.OK )
+                if ( errCode != PipeErrCode.Success )
                 {
                     log.Error( string.Format( "SendToService : Error - {0}", errCode.ToString() ) );
                 }
@@ -238,13 +238,13 @@ namespace HAClientUi.Handler
         public void RequestRecFileRecoveryTranslationCancel()
         {
             object requestData = null;
-            SendToRecFileRecovery( RECFILERECOVERY_PIPE_MESSAGE_TYPE.CANCEL_TRANSLATION, requestData );
+            SendToRecFileRecovery( RECFILERECOVERY_PIPE_MESSAGE_TYPE.RECOVERY_STOP, requestData );
         }
 
         public void RequestRecFileRecoveryTranslationRetry()
         {
             object requestData = null;
-            SendToRecFileRecovery( RECFILERECOVERY_PIPE_MESSAGE_TYPE.RETRY_TRANSLATION, requestData );
+            SendToRecFileRecovery( RECFILERECOVERY_PIPE_MESSAGE_TYPE.RECOVERY_START, requestData );
         }
 
         private void SendToRecFileRecovery(RECFILERECOVERY_PIPE_MESSAGE_TYPE type, object data)
