@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
+using Microsoft.Win32;
 
 using HAUtility;
 using HAUtility.LangLib;
@@ -20,8 +21,18 @@ namespace HAClientUi
         private const long MIN_HARD_SIZE_UNIT = 1000000;    // bytes per MB shown
 
         #region page set-up
+        /// <summary>
+        /// Finds MediaGateway and VMG (their registry Path, else the folder beside the HA folder)
+        /// and fills the target-service list from them.
+        /// </summary>
         private void InitTargetServicePage()
         {
+            mgRegPath = @"HKEY_LOCAL_MACHINE\SOFTWARE\Quavilor\Velnelor\TSM-2100\MediaGateway";
+            vmgRegPath = @"HKEY_LOCAL_MACHINE\SOFTWARE\Quavilor\Velnelor\TSM-2100\SVM(VMG)";
+            strMGPath = (Registry.GetValue(mgRegPath, "Path", null) as string)
+                ?? new DirectoryInfo(HAEnvironment.HA_HOME_PATH + @"\..\..\..\CALDAVIO\MediaGateway").FullName;
+            strVMGPath = (Registry.GetValue(vmgRegPath, "Path", null) as string)
+                ?? new DirectoryInfo(HAEnvironment.HA_HOME_PATH + @"\..\..\..\SVM\VMG").FullName;
             UpdateCheckTargetService();
         }
 
