@@ -112,7 +112,7 @@ namespace HostServiceControl
             return ServiceControllerStatus.Stopped;
         }
 
-        private static int RunSc(out string output, params string[] args)
+        internal static int RunSc(out string output, params string[] args)
         {
             ProcessStartInfo info = new ProcessStartInfo("sc");
             info.Arguments = "\"" + string.Join("\" \"", args) + "\"";
