@@ -1,0 +1,98 @@
+using System.IO;
+using System.Threading;
+using HAClientService.Controller;
+using HAUtility;
+using HAUtility.DataDefinition;
+using Xunit;
+
+namespace Tests.HAClient
+{
+    [Collection("HAClient")]
+    public class ClientServiceTests
+    {
+        private readonly HAClientHost host;
+
+        public ClientServiceTests(HAClientHost host)
+        {
+            this.host = host;
+        }
+
+        [Fact]
+        public void ActiveClientRegistersAndSendsAHeartbeatEverySecond()
+        {
+            string nic = HAClientHost.ClientNic();
+            host.WriteClientConfig(true, nic, "127.0.0.2");
+            using (UiPipe ui = new UiPipe())
+            using (FakeHAServer server = new FakeHAServer(host.RedisPort))
+            {
+                ClientServiceController controller = new ClientServiceController();
+                try
+                {
+                    Assert.True(HAClientHost.WaitUntil(() => HAClientStatus.GetInstance().State == HAClientState.ACTIVE, 10000),
+                        "state " + HAClientStatus.GetInstance().State);
+                    Assert.Equal(1, server.Count(REDIS_MESSAGE_TYPE.CLIENT_LOGIN_ACTIVE));
+
+                    int before = server.Count(REDIS_MESSAGE_TYPE.HEARTBEAT_ACTIVE);
+                    Thread.Sleep(3200);
+                    int beats = server.Count(REDIS_MESSAGE_TYPE.HEARTBEAT_ACTIVE) - before;
+                    Assert.InRange(beats, 3, 4);
+                    Assert.Contains("127.0.0.2", host.HeldAddresses());
+                    Assert.True(HAClientHost.WaitUntil(() => ui.LastState() == HAClientState.ACTIVE, 2000));
+                }
+                finally
+                {
+                    controller.Stop();
+                }
+            }
+        }
+    
+        [Fact]
+        public void StandbyTakesOverOnFailoverAndGivesBackOnFailback()
+        {
+            string nic = HAClientHost.ClientNic();
+            host.WriteClientConfig(false, nic);
+            host.InstallService("RSRecord", "demand", "RSRecord Service");
+            File.WriteAllText(HAEnvironment.CLIENT_TARGETSERVICE_PATH, "");
+            File.WriteAllText(HAEnvironment.SERVICE_LIST_CONFIGURATION_PATH, "[Service Start]\r\nRSRecord\r\n[Service Stop]\r\nRSRecord\r\n");
+            try
+            {
+                using (UiPipe ui = new UiPipe())
+                using (FakeHAServer server = new FakeHAServer(host.RedisPort))
+                {
+                    ClientServiceController controller = new ClientServiceController();
+                    try
+                    {
+                        Assert.True(HAClientHost.WaitUntil(() => HAClientStatus.GetInstance().State == HAClientState.STANDBY, 10000),
+                            "state " + HAClientStatus.GetInstance().State);
+                        Assert.Equal(1, server.Count(REDIS_MESSAGE_TYPE.CLIENT_LOGIN_STANDBY));
+
+                        // failover: the server hands the active's service address to the standby
+                        server.Order(REDIS_MESSAGE_TYPE.CMD_CLIENT_CHANGE_ACTIVE, "127.0.0.1", "127.0.0.3", "255.255.255.0");
+                        Assert.True(HAClientHost.WaitUntil(() => HAClientStatus.GetInstance().State == HAClientState.FAKEACTIVE, 10000),
+                            "state " + HAClientStatus.GetInstance().State);
+                        Assert.Contains("127.0.0.3 255.255.255.0", host.HeldAddresses());
+                        Assert.True(HAClientHost.WaitUntil(() => host.ServiceState("RSRecord") == "RUNNING", 3000));
+                        Assert.True(HAClientHost.WaitUntil(() => server.Count(REDIS_MESSAGE_TYPE.HEARTBEAT_FAKEACTIVE) >= 2, 3000));
+
+                        // failback: the active is back, the standby gives the address and services up
+                        server.Order(REDIS_MESSAGE_TYPE.CMD_CLIENT_CHANGE_STANDBY, "127.0.0.1", null, null);
+                        Assert.True(HAClientHost.WaitUntil(() => HAClientStatus.GetInstance().State == HAClientState.STANDBY, 10000),
+                            "state " + HAClientStatus.GetInstance().State);
+                        Assert.DoesNotContain("127.0.0.3", host.HeldAddresses());
+                        Assert.True(HAClientHost.WaitUntil(() => host.ServiceState("RSRecord") == "STOPPED", 3000));
+                        Assert.True(HAClientHost.WaitUntil(() => ui.LastState() == HAClientState.STANDBY, 2000));
+                    }
+                    finally
+                    {
+                        controller.Stop();
+                    }
+                }
+            }
+            finally
+            {
+                File.Delete(HAEnvironment.SERVICE_LIST_CONFIGURATION_PATH);
+                File.Delete(HAEnvironment.CLIENT_TARGETSERVICE_PATH);
+            }
+        }
+    }
+}
