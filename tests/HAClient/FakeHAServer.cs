@@ -30,6 +30,7 @@ namespace Tests.HAClient
         private void OnMessage(REDIS_MESSAGE message)
         {
             Received.Enqueue(message);
+            publisher.PublishMessageClearOne(message);
             bool login = message.MessageType == REDIS_MESSAGE_TYPE.CLIENT_LOGIN_ACTIVE || message.MessageType == REDIS_MESSAGE_TYPE.CLIENT_LOGIN_STANDBY;
             if (login && message.MessageResponse.ResponseType == RESPONSE_TYPE.NO)
                 publisher.Respond(message, new MESSAGE_RESPONSE(RESPONSE_TYPE.APPROVAL, true));

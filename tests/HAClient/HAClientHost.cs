@@ -35,10 +35,12 @@ namespace Tests.HAClient
             scratch = Path.Combine(Path.GetTempPath(), "hac-tests-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(scratch);
 
+            // The installed layout: the HA home three folders below the product root, Backup two up.
             if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("HA_HOME_PATH")))
-                Environment.SetEnvironmentVariable("HA_HOME_PATH", Path.Combine(scratch, "home"));
+                Environment.SetEnvironmentVariable("HA_HOME_PATH", Path.Combine(scratch, "root", "HA", "Bin", "Config"));
             Home = Environment.GetEnvironmentVariable("HA_HOME_PATH");
             Directory.CreateDirectory(Home);
+            Directory.CreateDirectory(Path.GetFullPath(Path.Combine(Home, "..", "..", "Backup")));
 
             RepoRoot = AppDomain.CurrentDomain.BaseDirectory;
             while (!Directory.Exists(Path.Combine(RepoRoot, "stubs", "WindowsHost")))
