@@ -67,7 +67,7 @@ namespace Tests.HAClient
                         Assert.Equal(1, server.Count(REDIS_MESSAGE_TYPE.CLIENT_LOGIN_STANDBY));
 
                         // failover: the server hands the active's service address to the standby
-                        server.Order(REDIS_MESSAGE_TYPE.CMD_CLIENT_CHANGE_ACTIVE, "127.0.0.1", "127.0.0.3", "255.255.255.0");
+                        server.Order(REDIS_MESSAGE_TYPE.CMD_CLIENT_CHANGE_ACTIVE, HAClientHost.ClientAddress, "127.0.0.3", "255.255.255.0");
                         Assert.True(HAClientHost.WaitUntil(() => HAClientStatus.GetInstance().State == HAClientState.FAKEACTIVE, 10000),
                             "state " + HAClientStatus.GetInstance().State);
                         Assert.Contains("127.0.0.3 255.255.255.0", host.HeldAddresses());
@@ -75,7 +75,7 @@ namespace Tests.HAClient
                         Assert.True(HAClientHost.WaitUntil(() => server.Count(REDIS_MESSAGE_TYPE.HEARTBEAT_FAKEACTIVE) >= 2, 3000));
 
                         // failback: the active is back, the standby gives the address and services up
-                        server.Order(REDIS_MESSAGE_TYPE.CMD_CLIENT_CHANGE_STANDBY, "127.0.0.1", null, null);
+                        server.Order(REDIS_MESSAGE_TYPE.CMD_CLIENT_CHANGE_STANDBY, HAClientHost.ClientAddress, null, null);
                         Assert.True(HAClientHost.WaitUntil(() => HAClientStatus.GetInstance().State == HAClientState.STANDBY, 10000),
                             "state " + HAClientStatus.GetInstance().State);
                         Assert.DoesNotContain("127.0.0.3", host.HeldAddresses());

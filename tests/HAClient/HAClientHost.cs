@@ -22,6 +22,8 @@ namespace Tests.HAClient
     /// </summary>
     public sealed class HAClientHost : IDisposable
     {
+        /// <summary>The client's own (control) address: on one machine it must differ from the server's 127.0.0.1.</summary>
+        public const string ClientAddress = "127.0.0.5";
         public readonly string Home;
         public readonly string HostDir;
         public readonly string RepoRoot;
@@ -86,7 +88,7 @@ $@"<?xml version=""1.0""?>
   <IsActive>{(isActive ? "true" : "false")}</IsActive>
   <ServerAddress>127.0.0.1</ServerAddress>
   <ServerPort>{RedisPort}</ServerPort>
-  <ClientAddress>127.0.0.1</ClientAddress>
+  <ClientAddress>{ClientAddress}</ClientAddress>
   <ClientNetworkCard>{nic}</ClientNetworkCard>
   <TargetAddress1>{targetAddress}</TargetAddress1>
   <TargetSubnet1>{targetSubnet}</TargetSubnet1>

@@ -158,10 +158,11 @@ namespace HAUtility.Configuration
         }
 
         // The two targets are joined with HAEnvironment.DELIMITER, the form NetworkConfigurator
-        // splits: "ip1@@ip2", or "ip1" when the second is empty.
-        private static string JoinTargets(string first, string second)
+        // splits: "ip1@@ip2", or "ip1" while the second target has no address, so the address,
+        // subnet and card lists always have the same length.
+        private string JoinTargets(string first, string second)
         {
-            if (string.IsNullOrEmpty(second))
+            if (string.IsNullOrEmpty(TargetAddress2))
                 return first;
             return first + HAEnvironment.DELIMITER + second;
         }
