@@ -8,6 +8,7 @@ using System.Reflection;
 using System.Diagnostics.CodeAnalysis;
 using System.Security;
 using System.ServiceProcess;
+using ServiceController = HostServiceControl.ServiceController;
 
 
 using log4net.Config;

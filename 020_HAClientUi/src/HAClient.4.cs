@@ -8,6 +8,7 @@ using System.IO;
 using System.Net.NetworkInformation;
 using System.Reflection;
 using System.ServiceProcess;
+using ServiceController = HostServiceControl.ServiceController;
 using System.Threading;
 using System.Windows.Forms;
 using HAUtility;

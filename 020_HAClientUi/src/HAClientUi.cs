@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Forms;
 using System.ServiceProcess;
+using ServiceController = HostServiceControl.ServiceController;
 using System.Net.Sockets;
 using System.Diagnostics;
 using System.Linq;

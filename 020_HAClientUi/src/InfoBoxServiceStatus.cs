@@ -6,6 +6,7 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.ServiceProcess;
+using ServiceController = HostServiceControl.ServiceController;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.ServiceProcess;
+using ServiceController = HostServiceControl.ServiceController;
 using System.Windows.Forms;
 using HAClientUi.Handler;
 using HAUtility;

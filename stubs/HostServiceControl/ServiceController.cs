@@ -62,6 +62,11 @@ namespace HostServiceControl
                 throw new InvalidOperationException("Cannot stop service " + name + ": " + output.Trim());
         }
 
+        public ServiceType ServiceType
+        {
+            get { return ServiceType.Win32OwnProcess; }
+        }
+
         public void Refresh()
         {
         }
