@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Reflection;
 using HAUtility;
@@ -13,7 +14,8 @@ namespace HARecFileRecoveryService
     /// The recording files on this node's recovery drives: which files the standby recorded during
     /// an outage, where the active saves each one, and the drive and completion settings shared
     /// with the recording server (RecordConfig.ini, RecoveryCompleted.dat).
-    /// Files lie under "drive\RECVERY_FOLDER_NAME\..." (RSData); a drive is a letter or a mount path.
+    /// Files lie under "drive\RECVERY_FOLDER_NAME\..." (RSData); a drive is a letter or a mount path,
+    /// and an absolute RECVERY_FOLDER_NAME stands on its own.
     /// </summary>
     public class RecFileManager
     {
@@ -24,9 +26,10 @@ namespace HARecFileRecoveryService
         private const string SECTION_RECOVERIED_FILES = "RecoveriedFiles";
 
         /// <summary>
-        /// The drive the failed node recorded to, as the server keeps it in Redis (REPLACE).
+        /// The node that took over while this one was down, as the server keeps it in Redis
+        /// (REPLACE).
         /// </summary>
-        public string ReplaceDrive { get; private set; }
+        public string ReplaceAddress { get; private set; }
 
         private static RecoveryConfigurationHandler Config
         {
@@ -71,15 +74,28 @@ namespace HARecFileRecoveryService
         }
 
         /// <summary>
+        /// A time as the server writes it in Redis (UTC, "yyyyMMddHHmmssfff"), or any other form
+        /// DateTime reads; null when it reads neither.
+        /// </summary>
+        private static DateTime? ParseTime(string text)
+        {
+            DateTime time;
+            if (DateTime.TryParseExact(text, "yyyyMMddHHmmssfff", CultureInfo.InvariantCulture, DateTimeStyles.AssumeUniversal | DateTimeStyles.AdjustToUniversal, out time))
+                return time;
+            if (DateTime.TryParse(text, CultureInfo.InvariantCulture, DateTimeStyles.AdjustToUniversal, out time))
+                return time;
+            return null;
+        }
+
+        /// <summary>
         /// The recording files (RECFILE_EXTENSION) under every recovery drive written between the
-        /// outage's start and end; a date that does not parse leaves that side open.
+        /// outage's start and end; a time that does not parse leaves that side open.
         /// </summary>
         public RecFileInfoList GetRecFiles(RecoveryInfo info)
         {
             RecFileInfoList list = new RecFileInfoList();
-            DateTime from, to;
-            if (!DateTime.TryParse(info.sDate, out from)) from = DateTime.MinValue;
-            if (!DateTime.TryParse(info.eDate, out to)) to = DateTime.MaxValue;
+            DateTime from = ParseTime(info.sDate) ?? DateTime.MinValue;
+            DateTime to = ParseTime(info.eDate) ?? DateTime.MaxValue;
 
             string[] extensions = Config.RECFILE_EXTENSION.Split(',');
             string drives = GetRSDataRootDirvers();
@@ -99,7 +115,7 @@ namespace HARecFileRecoveryService
                         continue;
 
                     FileInfo fileInfo = new FileInfo(file);
-                    if (fileInfo.LastWriteTime < from || fileInfo.LastWriteTime > to)
+                    if (fileInfo.LastWriteTimeUtc < from || fileInfo.LastWriteTimeUtc > to)
                         continue;
 
                     list.Add(new RecFileInfo(file, fileInfo.Length));
@@ -114,7 +130,7 @@ namespace HARecFileRecoveryService
         /// </summary>
         public string GetSavingFullName(string standbyName)
         {
-            string folderName = Config.RECVERY_FOLDER_NAME;
+            string folderName = Path.GetFileName(Config.RECVERY_FOLDER_NAME.TrimEnd('\\', '/'));
             string normalized = standbyName.Replace('/', '\\');
             int at = normalized.IndexOf("\\" + folderName + "\\", StringComparison.OrdinalIgnoreCase);
             string relative = at >= 0 ? normalized.Substring(at + folderName.Length + 2) : Path.GetFileName(normalized);
@@ -187,7 +203,7 @@ namespace HARecFileRecoveryService
         }
 
         /// <summary>
-        /// Reads from the server's Redis the drive the failed node (target address) recorded to.
+        /// Reads from the server's Redis which node took over the given address (REPLACE).
         /// </summary>
         public void GetRedisMSInfo(string serverAddress, int serverPort, string targetAddress)
         {
@@ -195,8 +211,8 @@ namespace HARecFileRecoveryService
             try
             {
                 visitor = new RedisVisitor(serverAddress, serverPort);
-                ReplaceDrive = visitor.Get(targetAddress, REDIS_KEY_DEF.REPLACE.ToString());
-                LOG.Debug(string.Format("[RecFileManager][GetRedisMSInfo] {0} REPLACE : {1}", targetAddress, ReplaceDrive));
+                ReplaceAddress = visitor.Get(targetAddress, REDIS_KEY_DEF.REPLACE.ToString());
+                LOG.Debug(string.Format("[RecFileManager][GetRedisMSInfo] {0} REPLACE : {1}", targetAddress, ReplaceAddress));
             }
             catch (Exception ex)
             {

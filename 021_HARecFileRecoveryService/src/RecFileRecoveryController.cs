@@ -60,16 +60,16 @@ namespace HARecFileRecoveryService
         /// The dictionaries are static but hold delegates bound to the instance that built them.
         /// Each construction replaces them.
         /// </summary>
-        private static System.Collections.Generic.Dictionary<RecoveryScheduler.SchedulerAction, RecFileRecoveryController.dele_Action> actionFunc = null;
+        private static System.Collections.Generic.Dictionary<RecoveryScheduler.SchedulerAction, RecFileRecoveryController.dele_Action> actionFunc;
 
         public delegate void dele_ErrorAction(object data = null, string extra = null);
-        private static System.Collections.Generic.Dictionary<RecoveryScheduler.SchedulerError, RecFileRecoveryController.dele_ErrorAction> errorActionFunc = null;
+        private static System.Collections.Generic.Dictionary<RecoveryScheduler.SchedulerError, RecFileRecoveryController.dele_ErrorAction> errorActionFunc;
 
         public delegate void dele_PipeMessage(object data);
-        private static System.Collections.Generic.Dictionary<HAUtility.DataDefinition.RECFILERECOVERY_PIPE_MESSAGE_TYPE, RecFileRecoveryController.dele_PipeMessage> pipeMessageFunc = null;
+        private static System.Collections.Generic.Dictionary<HAUtility.DataDefinition.RECFILERECOVERY_PIPE_MESSAGE_TYPE, RecFileRecoveryController.dele_PipeMessage> pipeMessageFunc;
 
         public delegate void dele_RedisMessage(object data);
-        private static System.Collections.Generic.Dictionary<HAUtility.DataDefinition.REDIS_MESSAGE_TYPE, RecFileRecoveryController.dele_RedisMessage> redisMessageFunc = null;
+        private static System.Collections.Generic.Dictionary<HAUtility.DataDefinition.REDIS_MESSAGE_TYPE, RecFileRecoveryController.dele_RedisMessage> redisMessageFunc;
 
 
         /**

@@ -80,15 +80,20 @@ namespace Tests.HAClient
         /// </summary>
         public void WriteClientConfig(bool isActive, string targetNic, string targetAddress = "", string targetSubnet = "255.255.255.0")
         {
+            WriteClientConfig(Home, ClientAddress, isActive, targetNic, targetAddress, targetSubnet);
+        }
+
+        public void WriteClientConfig(string home, string clientAddress, bool isActive, string targetNic, string targetAddress = "", string targetSubnet = "255.255.255.0")
+        {
             string nic = ClientNic();
-            File.WriteAllText(Path.Combine(Home, "HAClient.ini"),
+            File.WriteAllText(Path.Combine(home, "HAClient.ini"),
 $@"<?xml version=""1.0""?>
 <ClientConfigurations xmlns:xsi=""http://www.w3.org/2001/XMLSchema-instance"" xmlns:xsd=""http://www.w3.org/2001/XMLSchema"">
   <IsHAEnable>true</IsHAEnable>
   <IsActive>{(isActive ? "true" : "false")}</IsActive>
   <ServerAddress>127.0.0.1</ServerAddress>
   <ServerPort>{RedisPort}</ServerPort>
-  <ClientAddress>{ClientAddress}</ClientAddress>
+  <ClientAddress>{clientAddress}</ClientAddress>
   <ClientNetworkCard>{nic}</ClientNetworkCard>
   <TargetAddress1>{targetAddress}</TargetAddress1>
   <TargetSubnet1>{targetSubnet}</TargetSubnet1>
@@ -100,9 +105,12 @@ $@"<?xml version=""1.0""?>
   <Language>English</Language>
 </ClientConfigurations>");
             // HAEnvironment.LOGIN_STATUS_FILE_PATH is HA_HOME_PATH + @"\LOGON"
-            File.WriteAllText(Home + @"\LOGON", "");
-            File.WriteAllText(Path.Combine(Home, "REGISTERED"), "");
+            File.WriteAllText(home + @"\LOGON", "");
+            File.WriteAllText(Path.Combine(home, "REGISTERED"), "");
         }
+
+        /// <summary>A folder for the test's own files, removed with the fixture.</summary>
+        public string Scratch { get { return scratch; } }
 
         /// <summary>The key (name(MAC)) of a network card that is up.</summary>
         public static string ClientNic()
