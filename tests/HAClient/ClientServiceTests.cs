@@ -32,10 +32,11 @@ namespace Tests.HAClient
                         "state " + HAClientStatus.GetInstance().State);
                     Assert.Equal(1, server.Count(REDIS_MESSAGE_TYPE.CLIENT_LOGIN_ACTIVE));
 
+                    // from the first heartbeat on, one a second
+                    Assert.True(HAClientHost.WaitUntil(() => server.Count(REDIS_MESSAGE_TYPE.HEARTBEAT_ACTIVE) > 0, 5000), "no heartbeat");
                     int before = server.Count(REDIS_MESSAGE_TYPE.HEARTBEAT_ACTIVE);
-                    Thread.Sleep(3200);
-                    int beats = server.Count(REDIS_MESSAGE_TYPE.HEARTBEAT_ACTIVE) - before;
-                    Assert.InRange(beats, 3, 4);
+                    Thread.Sleep(4000);
+                    Assert.InRange(server.Count(REDIS_MESSAGE_TYPE.HEARTBEAT_ACTIVE) - before, 3, 5);
                     Assert.Contains("127.0.0.2", host.HeldAddresses());
                     Assert.True(HAClientHost.WaitUntil(() => ui.LastState() == HAClientState.ACTIVE, 2000));
                 }

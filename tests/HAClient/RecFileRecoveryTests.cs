@@ -16,8 +16,6 @@ namespace Tests.HAClient
     /// </summary>
     public sealed class RecoveryNode : MarshalByRefObject
     {
-        private AppDomain domain;
-
         public static RecoveryNode Create(string name, string home)
         {
             string before = Environment.GetEnvironmentVariable("HA_HOME_PATH");
@@ -27,7 +25,6 @@ namespace Tests.HAClient
                 AppDomain domain = AppDomain.CreateDomain(name, null, AppDomain.CurrentDomain.SetupInformation);
                 RecoveryNode node = (RecoveryNode)domain.CreateInstanceAndUnwrap(typeof(RecoveryNode).Assembly.FullName, typeof(RecoveryNode).FullName);
                 node.Start();
-                node.domain = domain;
                 return node;
             }
             finally
@@ -46,12 +43,14 @@ namespace Tests.HAClient
             RecFileRecoveryController.Inst.Dispose();
         }
 
-        public static void Unload(RecoveryNode node)
+        /// <summary>
+        /// Stops the node's recovery service. Its domain stays loaded: Mono's unload of a domain
+        /// with threads still in sockets and pipes can bring the whole process down.
+        /// </summary>
+        public static void Stop(RecoveryNode node)
         {
-            if (node == null)
-                return;
-            node.Stop();
-            try { AppDomain.Unload(node.domain); } catch (Exception) { }
+            if (node != null)
+                node.Stop();
         }
     }
 
@@ -146,8 +145,8 @@ $@"<?xml version=""1.0""?>
             }
             finally
             {
-                RecoveryNode.Unload(active);
-                RecoveryNode.Unload(standby);
+                RecoveryNode.Stop(active);
+                RecoveryNode.Stop(standby);
                 uiPipe.Dispose();
             }
         }
