@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Threading;
 using HAClientService.Controller;
@@ -7,6 +8,42 @@ using Xunit;
 
 namespace Tests.HAClient
 {
+    /// <summary>
+    /// One client service (ClientServiceController) in an application domain of its own, so each
+    /// test's service has fresh singletons (status, configuration, pipe queues).
+    /// </summary>
+    public sealed class ClientServiceNode : MarshalByRefObject
+    {
+        private ClientServiceController controller;
+
+        public static ClientServiceNode Start()
+        {
+            AppDomain domain = AppDomain.CreateDomain("client service " + Guid.NewGuid().ToString("N"), null, AppDomain.CurrentDomain.SetupInformation);
+            ClientServiceNode node = (ClientServiceNode)domain.CreateInstanceAndUnwrap(typeof(ClientServiceNode).Assembly.FullName, typeof(ClientServiceNode).FullName);
+            node.Run();
+            return node;
+        }
+
+        public void Run()
+        {
+            controller = new ClientServiceController();
+        }
+
+        public HAClientState State
+        {
+            get { return HAClientStatus.GetInstance().State; }
+        }
+
+        /// <summary>
+        /// Stops the service; its domain stays loaded (Mono's unload of a domain with threads in
+        /// pipes and sockets can bring the process down).
+        /// </summary>
+        public void Stop()
+        {
+            controller.Stop();
+        }
+    }
+
     [Collection("HAClient")]
     public class ClientServiceTests
     {
@@ -25,11 +62,10 @@ namespace Tests.HAClient
             using (UiPipe ui = new UiPipe())
             using (FakeHAServer server = new FakeHAServer(host.RedisPort))
             {
-                ClientServiceController controller = new ClientServiceController();
+                ClientServiceNode service = ClientServiceNode.Start();
                 try
                 {
-                    Assert.True(HAClientHost.WaitUntil(() => HAClientStatus.GetInstance().State == HAClientState.ACTIVE, 10000),
-                        "state " + HAClientStatus.GetInstance().State);
+                    Assert.True(HAClientHost.WaitUntil(() => service.State == HAClientState.ACTIVE, 10000), "state " + service.State);
                     Assert.Equal(1, server.Count(REDIS_MESSAGE_TYPE.CLIENT_LOGIN_ACTIVE));
 
                     // from the first heartbeat on, one a second
@@ -42,7 +78,7 @@ namespace Tests.HAClient
                 }
                 finally
                 {
-                    controller.Stop();
+                    service.Stop();
                 }
             }
         }
@@ -60,32 +96,29 @@ namespace Tests.HAClient
                 using (UiPipe ui = new UiPipe())
                 using (FakeHAServer server = new FakeHAServer(host.RedisPort))
                 {
-                    ClientServiceController controller = new ClientServiceController();
+                    ClientServiceNode service = ClientServiceNode.Start();
                     try
                     {
-                        Assert.True(HAClientHost.WaitUntil(() => HAClientStatus.GetInstance().State == HAClientState.STANDBY, 10000),
-                            "state " + HAClientStatus.GetInstance().State);
+                        Assert.True(HAClientHost.WaitUntil(() => service.State == HAClientState.STANDBY, 10000), "state " + service.State);
                         Assert.Equal(1, server.Count(REDIS_MESSAGE_TYPE.CLIENT_LOGIN_STANDBY));
 
                         // failover: the server hands the active's service address to the standby
                         server.Order(REDIS_MESSAGE_TYPE.CMD_CLIENT_CHANGE_ACTIVE, HAClientHost.ClientAddress, "127.0.0.3", "255.255.255.0");
-                        Assert.True(HAClientHost.WaitUntil(() => HAClientStatus.GetInstance().State == HAClientState.FAKEACTIVE, 10000),
-                            "state " + HAClientStatus.GetInstance().State);
+                        Assert.True(HAClientHost.WaitUntil(() => service.State == HAClientState.FAKEACTIVE, 10000), "state " + service.State);
                         Assert.Contains("127.0.0.3 255.255.255.0", host.HeldAddresses());
                         Assert.True(HAClientHost.WaitUntil(() => host.ServiceState("RSRecord") == "RUNNING", 3000));
                         Assert.True(HAClientHost.WaitUntil(() => server.Count(REDIS_MESSAGE_TYPE.HEARTBEAT_FAKEACTIVE) >= 2, 3000));
 
                         // failback: the active is back, the standby gives the address and services up
                         server.Order(REDIS_MESSAGE_TYPE.CMD_CLIENT_CHANGE_STANDBY, HAClientHost.ClientAddress, null, null);
-                        Assert.True(HAClientHost.WaitUntil(() => HAClientStatus.GetInstance().State == HAClientState.STANDBY, 10000),
-                            "state " + HAClientStatus.GetInstance().State);
+                        Assert.True(HAClientHost.WaitUntil(() => service.State == HAClientState.STANDBY, 10000), "state " + service.State);
                         Assert.DoesNotContain("127.0.0.3", host.HeldAddresses());
                         Assert.True(HAClientHost.WaitUntil(() => host.ServiceState("RSRecord") == "STOPPED", 3000));
                         Assert.True(HAClientHost.WaitUntil(() => ui.LastState() == HAClientState.STANDBY, 2000));
                     }
                     finally
                     {
-                        controller.Stop();
+                        service.Stop();
                     }
                 }
             }

@@ -53,6 +53,8 @@ namespace Tests.HAClient
             HostDir = Path.Combine(scratch, "host");
             Directory.CreateDirectory(Path.Combine(HostDir, "services"));
             Environment.SetEnvironmentVariable("HA_HOST_DIR", HostDir);
+            // installed with the client service, which restarts it when it is not running
+            InstallService("HA Rec File Recovery Service", "auto", "HA Rec File Recovery Service");
 
             string log = Environment.GetEnvironmentVariable("HA_TEST_LOG");
             if (!string.IsNullOrEmpty(log))

@@ -148,6 +148,8 @@ $@"<?xml version=""1.0""?>
                 RecoveryNode.Stop(active);
                 RecoveryNode.Stop(standby);
                 uiPipe.Dispose();
+                // the client service watches the recovery service only beside a recording server
+                Directory.Delete(Path.GetFullPath(Path.Combine(host.Home, "..", "..", "..", "Recording Server")), true);
             }
         }
     }
