@@ -93,6 +93,7 @@ namespace Tests.HAClient
         public void TheSharedInstanceReportsChangesToTheFile()
         {
             Valid().UpdateConfiguration(false);
+            ClientConfigurations.GetInstance().Dispose();   // a fresh shared instance, no earlier listeners
             ClientConfigurations shared = ClientConfigurations.GetInstance();
             try
             {

@@ -26,6 +26,7 @@ namespace Tests.HAClient
 
         public void Run()
         {
+            HAClientHost.ConfigureLog();
             controller = new ClientServiceController();
         }
 

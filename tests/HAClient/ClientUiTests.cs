@@ -11,6 +11,7 @@ using System.Threading;
 using System.Windows.Forms;
 using HAClientUi;
 using HAUtility;
+using HAUtility.Configuration;
 using HAUtility.DataDefinition;
 using HAUtility.LangLib;
 using PipeLibrary;
@@ -183,6 +184,7 @@ namespace Tests.HAClient
                         Field<HAClientUi.HAClient>(tray, "menu").Invoke((MethodInvoker)Application.ExitThread);
                     }
                     ui.Join(5000);
+                    ClientConfigurations.GetInstance().Dispose();   // the tray's shared settings and their watcher
                     File.Delete(HAEnvironment.HA_HOME_PATH + "\\HATargetServiceList.ini");
                 }
             }

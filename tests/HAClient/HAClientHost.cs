@@ -34,6 +34,11 @@ namespace Tests.HAClient
 
         public HAClientHost()
         {
+            // Every pipe listener of the programs waits on a pool thread for good; with several
+            // services started in one test process the pool must not run short (Redis replies
+            // complete on it).
+            ThreadPool.SetMinThreads(100, 100);
+
             scratch = Path.Combine(Path.GetTempPath(), "hac-tests-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(scratch);
 
@@ -56,13 +61,7 @@ namespace Tests.HAClient
             // installed with the client service, which restarts it when it is not running
             InstallService("HA Rec File Recovery Service", "auto", "HA Rec File Recovery Service");
 
-            string log = Environment.GetEnvironmentVariable("HA_TEST_LOG");
-            if (!string.IsNullOrEmpty(log))
-            {
-                log4net.Appender.FileAppender appender = new log4net.Appender.FileAppender { File = log, Layout = new log4net.Layout.PatternLayout("%date [%thread] %-5level %logger - %message%newline") };
-                appender.ActivateOptions();
-                log4net.Config.BasicConfigurator.Configure(appender);
-            }
+            ConfigureLog();
 
             RedisPort = FreePort();
             redis = Process.Start(new ProcessStartInfo("redis-server",
@@ -74,6 +73,24 @@ namespace Tests.HAClient
             File.Copy("/bin/sleep", ui);
             Process.Start("chmod", "+x " + ui).WaitForExit();
             fakeUi = Process.Start(new ProcessStartInfo(ui, "3600") { UseShellExecute = false });
+        }
+
+        /// <summary>
+        /// With %HA_TEST_LOG% set, the programs' log4net output goes to that file (per domain).
+        /// </summary>
+        public static void ConfigureLog()
+        {
+            string log = Environment.GetEnvironmentVariable("HA_TEST_LOG");
+            if (string.IsNullOrEmpty(log))
+                return;
+            log4net.Appender.FileAppender appender = new log4net.Appender.FileAppender
+            {
+                File = log,
+                LockingModel = new log4net.Appender.FileAppender.MinimalLock(),
+                Layout = new log4net.Layout.PatternLayout("%date [" + AppDomain.CurrentDomain.FriendlyName + "] [%thread] %-5level %logger - %message%newline")
+            };
+            appender.ActivateOptions();
+            log4net.Config.BasicConfigurator.Configure(appender);
         }
 
         /// <summary>

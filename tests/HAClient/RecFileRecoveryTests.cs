@@ -35,6 +35,7 @@ namespace Tests.HAClient
 
         public void Start()
         {
+            HAClientHost.ConfigureLog();
             RecFileRecoveryController.Inst.Start();
         }
 

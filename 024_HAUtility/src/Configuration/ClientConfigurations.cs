@@ -222,7 +222,8 @@ namespace HAUtility.Configuration
                 using (MemoryStream memoryStream = new MemoryStream())
                 {
                     new XmlSerializer(typeof(ClientConfigurations)).Serialize(memoryStream, serializedData);
-                    File.WriteAllBytes(HAEnvironment.CLIENT_CONFIGURATION_PATH, memoryStream.ToArray());
+                    using (FileStream fileStream = new FileStream(HAEnvironment.CLIENT_CONFIGURATION_PATH, FileMode.Create, FileAccess.Write, FileShare.None))
+                        memoryStream.WriteTo(fileStream);
                 }
             }
             catch (Exception ex)
@@ -249,11 +250,7 @@ namespace HAUtility.Configuration
             ERROR_CODE retErrorCode = ERROR_CODE.ERROR_0000;
             try
             {
-                ClientConfigurations serializedData;
-                using (FileStream fileStream = new FileStream(HAEnvironment.CLIENT_CONFIGURATION_PATH, FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite))
-                {
-                    serializedData = (ClientConfigurations)new XmlSerializer(typeof(ClientConfigurations)).Deserialize(fileStream);
-                }
+                ClientConfigurations serializedData = Read();
 
                 if (serializedData != null)
                 {
@@ -277,6 +274,31 @@ namespace HAUtility.Configuration
                 retErrorCode = ERROR_CODE.ERROR_0026;
             }
             return retErrorCode;
+        }
+
+        /// <summary>
+        /// The UI and the service both write the file and reload it on every change, so a read
+        /// can meet a write in progress (locked, or still empty): it is tried again for up to half
+        /// a second before the failure counts.
+        /// </summary>
+        private static ClientConfigurations Read()
+        {
+            for (int attempt = 1; ; attempt++)
+            {
+                try
+                {
+                    using (FileStream fileStream = new FileStream(HAEnvironment.CLIENT_CONFIGURATION_PATH, FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite))
+                    {
+                        return (ClientConfigurations)new XmlSerializer(typeof(ClientConfigurations)).Deserialize(fileStream);
+                    }
+                }
+                catch (Exception ex)
+                {
+                    if (attempt >= 10 || !(ex is IOException || ex is InvalidOperationException))
+                        throw;
+                    System.Threading.Thread.Sleep(50);
+                }
+            }
         }
 
         /// <summary>
