@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Reflection;
+using PipeLibrary;
 using System.Threading;
 using HAClientService.Controller;
 using HAUtility;
@@ -42,6 +44,14 @@ namespace Tests.HAClient
         public void Stop()
         {
             controller.Stop();
+            // Stop leaves the service's pipe listener waiting; it would take the next test's UI
+            // requests
+            object pipes = typeof(ClientServiceController).GetField("pipeHandler", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(controller);
+            foreach (FieldInfo pipe in pipes.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic))
+            {
+                if (pipe.FieldType == typeof(SolralixPipe))
+                    ((SolralixPipe)pipe.GetValue(pipes)).Dispose();
+            }
         }
     }
 

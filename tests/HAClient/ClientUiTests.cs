@@ -67,20 +67,28 @@ namespace Tests.HAClient
             }
         }
 
-        /// <summary>The client service's pipe: what the UI asks of the service.</summary>
+        /// <summary>
+        /// The client service's pipe: what the UI asks of the service. The UI sends each request
+        /// once, so two listeners keep one waiting while the other takes a message; it is ready
+        /// once a probe gets through.
+        /// </summary>
         private sealed class ServicePipe : IDisposable
         {
-            private readonly SolralixPipe pipe;
+            private readonly SolralixPipe[] pipes = new SolralixPipe[2];
             public readonly ConcurrentQueue<PIPE_CLIENT_MESSAGE_TYPE> Received = new ConcurrentQueue<PIPE_CLIENT_MESSAGE_TYPE>();
 
             public ServicePipe()
             {
-                pipe = new SolralixPipe(PIPE_NAME.HA_SERVICE_PIPE, true, 10);
-                pipe.OnReceive += bytes =>
+                for (int i = 0; i < pipes.Length; i++)
                 {
-                    try { Received.Enqueue(((PIPE_CLIENT_MESSAGE)new BinaryFormatter().Deserialize(new MemoryStream(bytes))).Type); }
-                    catch (Exception) { }
-                };
+                    pipes[i] = new SolralixPipe(PIPE_NAME.HA_SERVICE_PIPE, true, 10);
+                    pipes[i].OnReceive += bytes =>
+                    {
+                        try { Received.Enqueue(((PIPE_CLIENT_MESSAGE)new BinaryFormatter().Deserialize(new MemoryStream(bytes))).Type); }
+                        catch (Exception) { }
+                    };
+                }
+                Assert.True(HAClientHost.WaitUntil(() => SolralixPipe.Send(PIPE_NAME.HA_SERVICE_PIPE, new byte[] { 0 }) == PipeErrCode.Success, 5000));
             }
 
             /// <summary>Reports a state to the UI the way 019's PipeHandler does.</summary>
@@ -97,8 +105,19 @@ namespace Tests.HAClient
 
             public void Dispose()
             {
-                pipe.Dispose();
+                foreach (SolralixPipe pipe in pipes)
+                    pipe.Dispose();
             }
+        }
+
+        /// <summary>HAClient.ini holds the text once the UI's writes settle.</summary>
+        private static bool SettingsSay(string text)
+        {
+            return HAClientHost.WaitUntil(() =>
+            {
+                try { return File.ReadAllText(HAEnvironment.CLIENT_CONFIGURATION_PATH).Contains(text); }
+                catch (IOException) { return false; }
+            }, 3000);
         }
 
         private static T Field<T>(object owner, string name)
@@ -145,7 +164,7 @@ namespace Tests.HAClient
                     Func<string, string> text = name => (string)form.Invoke((Func<string>)(() => form.Controls.Find(name, true)[0].Text));
 
                     // the UI asks the service for its state and shows what the service reports
-                    Assert.True(HAClientHost.WaitUntil(() => service.Received.Contains(PIPE_CLIENT_MESSAGE_TYPE.UI_REQUEST_SERVICE_STATUS), 5000));
+                    Assert.True(HAClientHost.WaitUntil(() => service.Received.Contains(PIPE_CLIENT_MESSAGE_TYPE.UI_REQUEST_SERVICE_STATUS), 5000), "status not asked");
                     ServicePipe.ReportState(HAClientState.STANDBY);
                     // (the standby and disable texts, language ids 26 and 30)
                     Assert.True(HAClientHost.WaitUntil(() => text("labelStatus") == LangManager.TransLanguage(26), 5000), text("labelStatus"));
@@ -160,18 +179,18 @@ namespace Tests.HAClient
                         Call(form, "buttonRegister_Click");
                     }));
                     Assert.Equal(new[] { "pw" }, login.Passwords.ToArray());
-                    Assert.True(File.Exists(HAEnvironment.LOGIN_STATUS_FILE_PATH));
+                    Assert.True(File.Exists(HAEnvironment.LOGIN_STATUS_FILE_PATH), "not logged on");
                     Assert.False(HALogin.IsLicenseAuthorized());
-                    Assert.Contains("<IsHAEnable>true</IsHAEnable>", File.ReadAllText(HAEnvironment.CLIENT_CONFIGURATION_PATH));
+                    Assert.True(SettingsSay("<IsHAEnable>true</IsHAEnable>"), "not enabled");
                     Assert.Contains("Waiting License", (string)form.Invoke((Func<string>)(() => string.Join("\n",
                         ((ListBox)form.Controls.Find("listBoxStatus", true)[0]).Items.Cast<object>()))));
                     Assert.DoesNotContain(PIPE_CLIENT_MESSAGE_TYPE.UI_REQUEST_REGISTRATION, service.Received);
 
                     // Unregister: settings applied and the service told over the pipe
                     form.Invoke((MethodInvoker)(() => Call(form, "buttonUnregister_Click")));
-                    Assert.True(HAClientHost.WaitUntil(() => service.Received.Contains(PIPE_CLIENT_MESSAGE_TYPE.UI_REQUEST_UNREGISTRATION), 5000));
+                    Assert.True(HAClientHost.WaitUntil(() => service.Received.Contains(PIPE_CLIENT_MESSAGE_TYPE.UI_REQUEST_UNREGISTRATION), 5000), "unregistration not asked");
                     Assert.False(File.Exists(HAEnvironment.LOGIN_STATUS_FILE_PATH));
-                    Assert.Contains("<IsHAEnable>false</IsHAEnable>", File.ReadAllText(HAEnvironment.CLIENT_CONFIGURATION_PATH));
+                    Assert.True(SettingsSay("<IsHAEnable>false</IsHAEnable>"), "not disabled");
                 }
                 finally
                 {

@@ -129,6 +129,8 @@ $@"<?xml version=""1.0""?>
             ConcurrentQueue<RECFILERECOVERY_PIPE_MESSAGE_TYPE> toUi = new ConcurrentQueue<RECFILERECOVERY_PIPE_MESSAGE_TYPE>();
             SolralixPipe uiPipe = new SolralixPipe(PIPE_NAME.HA_REC_FILE_RECOVERY_SERVICE_TO_UI_PIPE, false, 10);
             uiPipe.OnReceive += bytes => toUi.Enqueue(RECFILERECOVERY_MESSAGE.Deserialize(bytes).GetMessageType());
+            SolralixPipe uiPipe2 = new SolralixPipe(PIPE_NAME.HA_REC_FILE_RECOVERY_SERVICE_TO_UI_PIPE, false, 10);
+            uiPipe2.OnReceive += bytes => toUi.Enqueue(RECFILERECOVERY_MESSAGE.Deserialize(bytes).GetMessageType());
 
             RecoveryNode standby = null, active = null;
             try
@@ -141,14 +143,17 @@ $@"<?xml version=""1.0""?>
                 Assert.Equal(content, File.ReadAllBytes(restored));
                 Assert.True(File.Exists(older));
                 Assert.False(File.Exists(Path.Combine(activeRecordings, "cam1", "rec000.nmd")));
+                // the UI hears of the file being taken and of its end (chunk progress goes every
+                // hundredth chunk)
                 Assert.True(HAClientHost.WaitUntil(() => toUi.Contains(RECFILERECOVERY_PIPE_MESSAGE_TYPE.RECFILE_SUCCESS), 5000));
-                Assert.Contains(RECFILERECOVERY_PIPE_MESSAGE_TYPE.RECFILE_PROGRESS, toUi);
+                Assert.Contains(RECFILERECOVERY_PIPE_MESSAGE_TYPE.RECFILE_INFO, toUi);
             }
             finally
             {
                 RecoveryNode.Stop(active);
                 RecoveryNode.Stop(standby);
                 uiPipe.Dispose();
+                uiPipe2.Dispose();
                 // the client service watches the recovery service only beside a recording server
                 Directory.Delete(Path.GetFullPath(Path.Combine(host.Home, "..", "..", "..", "Recording Server")), true);
             }

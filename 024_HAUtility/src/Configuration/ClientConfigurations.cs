@@ -222,8 +222,22 @@ namespace HAUtility.Configuration
                 using (MemoryStream memoryStream = new MemoryStream())
                 {
                     new XmlSerializer(typeof(ClientConfigurations)).Serialize(memoryStream, serializedData);
-                    using (FileStream fileStream = new FileStream(HAEnvironment.CLIENT_CONFIGURATION_PATH, FileMode.Create, FileAccess.Write, FileShare.None))
-                        memoryStream.WriteTo(fileStream);
+                    // Readers (the other side, reloading on every change) may hold the file open.
+                    for (int attempt = 1; ; attempt++)
+                    {
+                        try
+                        {
+                            using (FileStream fileStream = new FileStream(HAEnvironment.CLIENT_CONFIGURATION_PATH, FileMode.Create, FileAccess.Write, FileShare.ReadWrite))
+                                memoryStream.WriteTo(fileStream);
+                            break;
+                        }
+                        catch (IOException)
+                        {
+                            if (attempt >= 10)
+                                throw;
+                            System.Threading.Thread.Sleep(50);
+                        }
+                    }
                 }
             }
             catch (Exception ex)
