@@ -6,10 +6,8 @@ using XTile;
 using CommonLib;
 using LogLib;
 using CommonLib.Channels;
-using CommonLib.Config;
 using CommonLib.Control;
 using System.Drawing;
-using CommonLib.SCI.Headers;
 #endregion Using
 
 namespace LannoRia
@@ -323,14 +321,14 @@ namespace LannoRia
                                     MapObject.Position_Y = EntryInfo.m_fY;
                                     MapObject.m_fDegree = EntryInfo.m_fAngle;
                                     MapObject.SizeRatio = EntryInfo.m_fSize;
-                                    MapObject.Longitude = EntryInfo.m_fLongitude;
-                                    MapObject.Latitude = EntryInfo.m_fLatitude;
+                                    MapObject.Longitude = (float)EntryInfo.m_fLongitude;
+                                    MapObject.Latitude = (float)EntryInfo.m_fLatitude;
                                 }
                                 else if (EntryInfo.m_nEntryType == MAP_OBJECT_TYPE.WALL)
                                 {
                                     // Wall entries store the end point in the latitude and
                                     // longitude fields, as written in SaveLayoutInfo.
-                                    MapPlane.Set3DWallList(EntryInfo.m_fX, EntryInfo.m_fY, EntryInfo.m_fLatitude, EntryInfo.m_fLongitude);
+                                    MapPlane.Set3DWallList(EntryInfo.m_fX, EntryInfo.m_fY, (float)EntryInfo.m_fLatitude, (float)EntryInfo.m_fLongitude);
                                 }
                                 else
                                 {
@@ -386,7 +384,7 @@ namespace LannoRia
                                             // flag set, and only outside setup mode.
                                             if (MapObject.m_ObjectKind == MAP_OBJECT_TYPE.DO
                                                 && MapUnit.GetType() == typeof(Relay)
-                                    			&& ( (long)((MapUnit as Relay).Status ) & ( (long) ENTITY_STATUS.RELAY_STATUS_OP_ON ) 
+                                    			&& ( ( (long)((MapUnit as Relay).Status ) & ( (long) ENTITY_STATUS.RELAY_STATUS_OP_ON ) )
                                     					== ( (long) ENTITY_STATUS.RELAY_STATUS_OP_ON ) )
                                                 && !m_Parent.bSetupMode
                                                 )

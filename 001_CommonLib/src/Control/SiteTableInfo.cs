@@ -14,6 +14,10 @@ namespace CommonLib.Control
             ADD = 0,
             REMOVE,
             UPDATE_ASSIGN,
+            UPDATE = UPDATE_ASSIGN,
+            // members the data managers (014, 018) name
+            OPERATION_ADD = ADD,
+            OPERATION_DEL = REMOVE,
         }
 
         public class ChannelAssignInfo
