@@ -5,7 +5,7 @@ using HAUtility.Configuration;
 using HAUtility.DataDefinition;
 using Xunit;
 
-namespace Tests.HAClient
+namespace Tests.HAClientSide
 {
     [Collection("HAClient")]
     public class ClientConfigurationsTests

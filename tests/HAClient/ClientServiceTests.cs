@@ -8,7 +8,7 @@ using HAUtility;
 using HAUtility.DataDefinition;
 using Xunit;
 
-namespace Tests.HAClient
+namespace Tests.HAClientSide
 {
     /// <summary>
     /// One client service (ClientServiceController) in an application domain of its own, so each

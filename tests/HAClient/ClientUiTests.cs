@@ -17,7 +17,7 @@ using HAUtility.LangLib;
 using PipeLibrary;
 using Xunit;
 
-namespace Tests.HAClient
+namespace Tests.HAClientSide
 {
     [Collection("HAClient")]
     public class ClientUiTests

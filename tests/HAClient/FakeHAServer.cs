@@ -4,7 +4,7 @@ using System.Linq;
 using HAUtility.DataDefinition;
 using HAUtility.Redis;
 
-namespace Tests.HAClient
+namespace Tests.HAClientSide
 {
     /// <summary>
     /// Plays the HA server's side of the Redis channels the way 022's RedisMessageHandler does:

@@ -3,7 +3,7 @@ using HAClientService.Handler;
 using HAUtility;
 using Xunit;
 
-namespace Tests.HAClient
+namespace Tests.HAClientSide
 {
     [Collection("HAClient")]
     public class FileReplicationTests

@@ -7,7 +7,7 @@ using System.Net.Sockets;
 using System.Threading;
 using Xunit;
 
-namespace Tests.HAClient
+namespace Tests.HAClientSide
 {
     [CollectionDefinition("HAClient")]
     public class HAClientCollection : ICollectionFixture<HAClientHost>

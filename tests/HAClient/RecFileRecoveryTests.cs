@@ -8,7 +8,7 @@ using PipeLibrary;
 using ServiceStack.Redis;
 using Xunit;
 
-namespace Tests.HAClient
+namespace Tests.HAClientSide
 {
     /// <summary>
     /// One node's recovery service, in an application domain of its own: each node has its own

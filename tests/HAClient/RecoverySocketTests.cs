@@ -4,7 +4,7 @@ using System.Threading;
 using HARecFileRecoveryService;
 using Xunit;
 
-namespace Tests.HAClient
+namespace Tests.HAClientSide
 {
     public class RecoverySocketTests
     {

@@ -6,7 +6,7 @@ using System.Runtime.Serialization.Formatters.Binary;
 using HAUtility.DataDefinition;
 using PipeLibrary;
 
-namespace Tests.HAClient
+namespace Tests.HAClientSide
 {
     /// <summary>
     /// Listens on the client UI's pipe the way 020's PipeHandler does and keeps what the service
