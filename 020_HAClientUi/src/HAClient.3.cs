@@ -8,13 +8,13 @@ using System.Reflection;
 using System.Diagnostics.CodeAnalysis;
 using System.Security;
 using System.ServiceProcess;
+using ServiceController = HostServiceControl.ServiceController;
 
 
 using log4net.Config;
 using log4net;
 
 using HAUtility;
-using HAUtility.Security;
 using HAUtility.Configuration;
 using HAUtility.Network;
 using System.Threading;

@@ -8,6 +8,7 @@ using System.IO;
 using System.Net.NetworkInformation;
 using System.Reflection;
 using System.ServiceProcess;
+using ServiceController = HostServiceControl.ServiceController;
 using System.Threading;
 using System.Windows.Forms;
 using HAUtility;
@@ -21,7 +22,6 @@ using log4net;
 #endregion
 
 using System.Data;
-using PipLibrary;
 using log4net.Repository.Hierarchy;
 using log4net.Appender;
 using HAClientUi.Handler;
@@ -146,7 +146,7 @@ namespace HAClientUi
             //입력값 Enable
             var errorCode = this.Apply(true, false);
 
-            if (errorCode == ERROR_CODE.SUCCESS)
+            if (errorCode == ERROR_CODE.ERROR_0000)
             {
                 if (haLoginForm == null)
                 {
@@ -856,7 +856,7 @@ namespace HAClientUi
                     while (publisher.IsServerAlive(REDIS_CHANNEL.CLIENT_TO_SERVER
                                                 , new REDIS_MESSAGE(clientAddress
                                                                     , null, null
-                                                                    , REDIS_MESSAGE_TYPE.CLIENT_TO_SERVER_IS_ALIVE
+                                                                    , REDIS_MESSAGE_TYPE.CHECK_CONNECTION
                                                                     , clientAddress
                                                                     , redisAddress
                                                                     , clientNetworkCardMAC)) == false)
@@ -881,7 +881,7 @@ namespace HAClientUi
                 {
                     return publisher.IsServerAlive(REDIS_CHANNEL.CLIENT_TO_SERVER
                                                 , new REDIS_MESSAGE(clientAddress, null, null
-                                                                  , REDIS_MESSAGE_TYPE.CLIENT_TO_SERVER_IS_ALIVE
+                                                                  , REDIS_MESSAGE_TYPE.CHECK_CONNECTION
                                                                   , clientAddress
                                                                   , redisAddress
                                                                   , clientNetworkCardMAC));
@@ -925,19 +925,19 @@ namespace HAClientUi
             // Clicks during STARTING or while the wait cursor is shown do not change the state.
             // After 10 seconds without progress since lastRequestTime, the operator is offered a
             // forced reset instead.
-            if (!(buttonStatus.Cursor == Cursors.WaitCursor || this.clientStatus.State == HAClientState.STARTING))
+            if (!(buttonStatus.Cursor == Cursors.WaitCursor || this.clientStatus.State == HAClientState.NULL))
             {
-                if (this.clientStatus.State == HAClientState.WAITING_CONNECTION ||
-                    this.clientStatus.State == HAClientState.RUNNING ||
-                    this.clientStatus.State == HAClientState.ERROR)
+                if (this.clientStatus.State == HAClientState.WAITING ||
+                    this.clientStatus.State == HAClientState.ACTIVE || this.clientStatus.State == HAClientState.STANDBY || this.clientStatus.State == HAClientState.FAKEACTIVE ||
+                    this.clientStatus.State == HAClientState.FAILURE)
                 {
                     buttonUnregister_Click(sender, e);
                 }
-                else if (this.clientStatus.State == HAClientState.ENABLE && isLicenseCheckRetry)
+                else if (this.clientStatus.State == HAClientState.DISABLE && isLicenseCheckRetry)
                 {
                     buttonUnregister_Click(sender, e);
                 }
-                else if (this.clientStatus.State == HAClientState.ENABLE)
+                else if (this.clientStatus.State == HAClientState.DISABLE)
                 {
                     buttonRegister_Click(sender, e);
                 }
@@ -964,11 +964,11 @@ namespace HAClientUi
         {
             // The hover text mirrors the actions in buttonStatus_Click. Keep both state checks in
             // the same order.
-            if (!(buttonStatus.Cursor == Cursors.WaitCursor || this.clientStatus.State == HAClientState.STARTING))
+            if (!(buttonStatus.Cursor == Cursors.WaitCursor || this.clientStatus.State == HAClientState.NULL))
             {
-                if (this.clientStatus.State == HAClientState.WAITING_CONNECTION ||
-                    this.clientStatus.State == HAClientState.RUNNING ||
-                    this.clientStatus.State == HAClientState.ERROR)
+                if (this.clientStatus.State == HAClientState.WAITING ||
+                    this.clientStatus.State == HAClientState.ACTIVE || this.clientStatus.State == HAClientState.STANDBY || this.clientStatus.State == HAClientState.FAKEACTIVE ||
+                    this.clientStatus.State == HAClientState.FAILURE)
                 {
                     /* click disable */
                     buttonStatus.Text = "Click to DISABLE";
@@ -976,7 +976,7 @@ namespace HAClientUi
                     labelForStart.Text = "Click to disable to stop SR Agent";
                     labelForStart.ForeColor = Color.Red;
                 }
-                else if (this.clientStatus.State == HAClientState.ENABLE && isLicenseCheckRetry)
+                else if (this.clientStatus.State == HAClientState.DISABLE && isLicenseCheckRetry)
                 {
                     /* click disable */
                     buttonStatus.Text = "Click to Liscense Check Stop";
@@ -984,7 +984,7 @@ namespace HAClientUi
                     labelForStart.Text = "Click to Stop License Check and Disable";
                     labelForStart.ForeColor = Color.Red;
                 }
-                else if (this.clientStatus.State == HAClientState.ENABLE)
+                else if (this.clientStatus.State == HAClientState.DISABLE)
                 {
                     /* click on enable */
                     buttonStatus.Text = "Click to ENABLE";

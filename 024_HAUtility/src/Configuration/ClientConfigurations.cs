@@ -158,10 +158,11 @@ namespace HAUtility.Configuration
         }
 
         // The two targets are joined with HAEnvironment.DELIMITER, the form NetworkConfigurator
-        // splits: "ip1@@ip2", or "ip1" when the second is empty.
-        private static string JoinTargets(string first, string second)
+        // splits: "ip1@@ip2", or "ip1" while the second target has no address, so the address,
+        // subnet and card lists always have the same length.
+        private string JoinTargets(string first, string second)
         {
-            if (string.IsNullOrEmpty(second))
+            if (string.IsNullOrEmpty(TargetAddress2))
                 return first;
             return first + HAEnvironment.DELIMITER + second;
         }
@@ -221,7 +222,22 @@ namespace HAUtility.Configuration
                 using (MemoryStream memoryStream = new MemoryStream())
                 {
                     new XmlSerializer(typeof(ClientConfigurations)).Serialize(memoryStream, serializedData);
-                    File.WriteAllBytes(HAEnvironment.CLIENT_CONFIGURATION_PATH, memoryStream.ToArray());
+                    // Readers (the other side, reloading on every change) may hold the file open.
+                    for (int attempt = 1; ; attempt++)
+                    {
+                        try
+                        {
+                            using (FileStream fileStream = new FileStream(HAEnvironment.CLIENT_CONFIGURATION_PATH, FileMode.Create, FileAccess.Write, FileShare.ReadWrite))
+                                memoryStream.WriteTo(fileStream);
+                            break;
+                        }
+                        catch (IOException)
+                        {
+                            if (attempt >= 10)
+                                throw;
+                            System.Threading.Thread.Sleep(50);
+                        }
+                    }
                 }
             }
             catch (Exception ex)
@@ -248,11 +264,7 @@ namespace HAUtility.Configuration
             ERROR_CODE retErrorCode = ERROR_CODE.ERROR_0000;
             try
             {
-                ClientConfigurations serializedData;
-                using (FileStream fileStream = new FileStream(HAEnvironment.CLIENT_CONFIGURATION_PATH, FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite))
-                {
-                    serializedData = (ClientConfigurations)new XmlSerializer(typeof(ClientConfigurations)).Deserialize(fileStream);
-                }
+                ClientConfigurations serializedData = Read();
 
                 if (serializedData != null)
                 {
@@ -276,6 +288,31 @@ namespace HAUtility.Configuration
                 retErrorCode = ERROR_CODE.ERROR_0026;
             }
             return retErrorCode;
+        }
+
+        /// <summary>
+        /// The UI and the service both write the file and reload it on every change, so a read
+        /// can meet a write in progress (locked, or still empty): it is tried again for up to half
+        /// a second before the failure counts.
+        /// </summary>
+        private static ClientConfigurations Read()
+        {
+            for (int attempt = 1; ; attempt++)
+            {
+                try
+                {
+                    using (FileStream fileStream = new FileStream(HAEnvironment.CLIENT_CONFIGURATION_PATH, FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite))
+                    {
+                        return (ClientConfigurations)new XmlSerializer(typeof(ClientConfigurations)).Deserialize(fileStream);
+                    }
+                }
+                catch (Exception ex)
+                {
+                    if (attempt >= 10 || !(ex is IOException || ex is InvalidOperationException))
+                        throw;
+                    System.Threading.Thread.Sleep(50);
+                }
+            }
         }
 
         /// <summary>

@@ -1,0 +1,143 @@
+using System;
+using System.IO;
+using System.Reflection;
+using PipeLibrary;
+using System.Threading;
+using HAClientService.Controller;
+using HAUtility;
+using HAUtility.DataDefinition;
+using Xunit;
+
+namespace Tests.HAClientSide
+{
+    /// <summary>
+    /// One client service (ClientServiceController) in an application domain of its own, so each
+    /// test's service has fresh singletons (status, configuration, pipe queues).
+    /// </summary>
+    public sealed class ClientServiceNode : MarshalByRefObject
+    {
+        private ClientServiceController controller;
+
+        public static ClientServiceNode Start()
+        {
+            AppDomain domain = AppDomain.CreateDomain("client service " + Guid.NewGuid().ToString("N"), null, AppDomain.CurrentDomain.SetupInformation);
+            ClientServiceNode node = (ClientServiceNode)domain.CreateInstanceAndUnwrap(typeof(ClientServiceNode).Assembly.FullName, typeof(ClientServiceNode).FullName);
+            node.Run();
+            return node;
+        }
+
+        public void Run()
+        {
+            HAClientHost.ConfigureLog();
+            controller = new ClientServiceController();
+        }
+
+        public HAClientState State
+        {
+            get { return HAClientStatus.GetInstance().State; }
+        }
+
+        /// <summary>
+        /// Stops the service; its domain stays loaded (Mono's unload of a domain with threads in
+        /// pipes and sockets can bring the process down).
+        /// </summary>
+        public void Stop()
+        {
+            controller.Stop();
+            // Stop leaves the service's pipe listener waiting; it would take the next test's UI
+            // requests
+            object pipes = typeof(ClientServiceController).GetField("pipeHandler", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(controller);
+            foreach (FieldInfo pipe in pipes.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic))
+            {
+                if (pipe.FieldType == typeof(SolralixPipe))
+                    ((SolralixPipe)pipe.GetValue(pipes)).Dispose();
+            }
+        }
+    }
+
+    [Collection("HAClient")]
+    public class ClientServiceTests
+    {
+        private readonly HAClientHost host;
+
+        public ClientServiceTests(HAClientHost host)
+        {
+            this.host = host;
+        }
+
+        [Fact]
+        public void ActiveClientRegistersAndSendsAHeartbeatEverySecond()
+        {
+            string nic = HAClientHost.ClientNic();
+            host.WriteClientConfig(true, nic, "127.0.0.2");
+            using (UiPipe ui = new UiPipe())
+            using (FakeHAServer server = new FakeHAServer(host.RedisPort))
+            {
+                ClientServiceNode service = ClientServiceNode.Start();
+                try
+                {
+                    Assert.True(HAClientHost.WaitUntil(() => service.State == HAClientState.ACTIVE, 10000), "state " + service.State);
+                    Assert.Equal(1, server.Count(REDIS_MESSAGE_TYPE.CLIENT_LOGIN_ACTIVE));
+
+                    // from the first heartbeat on, one a second
+                    Assert.True(HAClientHost.WaitUntil(() => server.Count(REDIS_MESSAGE_TYPE.HEARTBEAT_ACTIVE) > 0, 5000), "no heartbeat");
+                    int before = server.Count(REDIS_MESSAGE_TYPE.HEARTBEAT_ACTIVE);
+                    Thread.Sleep(4000);
+                    Assert.InRange(server.Count(REDIS_MESSAGE_TYPE.HEARTBEAT_ACTIVE) - before, 3, 5);
+                    Assert.Contains("127.0.0.2", host.HeldAddresses());
+                    Assert.True(HAClientHost.WaitUntil(() => ui.LastState() == HAClientState.ACTIVE, 2000));
+                }
+                finally
+                {
+                    service.Stop();
+                }
+            }
+        }
+    
+        [Fact]
+        public void StandbyTakesOverOnFailoverAndGivesBackOnFailback()
+        {
+            string nic = HAClientHost.ClientNic();
+            host.WriteClientConfig(false, nic);
+            host.InstallService("RSRecord", "demand", "RSRecord Service");
+            File.WriteAllText(HAEnvironment.CLIENT_TARGETSERVICE_PATH, "");
+            File.WriteAllText(HAEnvironment.SERVICE_LIST_CONFIGURATION_PATH, "[Service Start]\r\nRSRecord\r\n[Service Stop]\r\nRSRecord\r\n");
+            try
+            {
+                using (UiPipe ui = new UiPipe())
+                using (FakeHAServer server = new FakeHAServer(host.RedisPort))
+                {
+                    ClientServiceNode service = ClientServiceNode.Start();
+                    try
+                    {
+                        Assert.True(HAClientHost.WaitUntil(() => service.State == HAClientState.STANDBY, 10000), "state " + service.State);
+                        Assert.Equal(1, server.Count(REDIS_MESSAGE_TYPE.CLIENT_LOGIN_STANDBY));
+
+                        // failover: the server hands the active's service address to the standby
+                        server.Order(REDIS_MESSAGE_TYPE.CMD_CLIENT_CHANGE_ACTIVE, HAClientHost.ClientAddress, "127.0.0.3", "255.255.255.0");
+                        Assert.True(HAClientHost.WaitUntil(() => service.State == HAClientState.FAKEACTIVE, 10000), "state " + service.State);
+                        Assert.Contains("127.0.0.3 255.255.255.0", host.HeldAddresses());
+                        Assert.True(HAClientHost.WaitUntil(() => host.ServiceState("RSRecord") == "RUNNING", 3000));
+                        Assert.True(HAClientHost.WaitUntil(() => server.Count(REDIS_MESSAGE_TYPE.HEARTBEAT_FAKEACTIVE) >= 2, 3000));
+
+                        // failback: the active is back, the standby gives the address and services up
+                        server.Order(REDIS_MESSAGE_TYPE.CMD_CLIENT_CHANGE_STANDBY, HAClientHost.ClientAddress, null, null);
+                        Assert.True(HAClientHost.WaitUntil(() => service.State == HAClientState.STANDBY, 10000), "state " + service.State);
+                        Assert.DoesNotContain("127.0.0.3", host.HeldAddresses());
+                        Assert.True(HAClientHost.WaitUntil(() => host.ServiceState("RSRecord") == "STOPPED", 3000));
+                        Assert.True(HAClientHost.WaitUntil(() => ui.LastState() == HAClientState.STANDBY, 2000));
+                    }
+                    finally
+                    {
+                        service.Stop();
+                    }
+                }
+            }
+            finally
+            {
+                File.Delete(HAEnvironment.SERVICE_LIST_CONFIGURATION_PATH);
+                File.Delete(HAEnvironment.CLIENT_TARGETSERVICE_PATH);
+            }
+        }
+    }
+}
