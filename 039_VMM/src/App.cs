@@ -1,5 +1,6 @@
 using CommonLib;
-using Microsoft.Practices.Unity;
+using Unity;
+using Unity.Lifetime;
 using System;
 using VMM.Model;
 

@@ -10,7 +10,7 @@ using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Diagnostics;
 using CommonLib;
-using Microsoft.Practices.Unity;
+using Unity;
 using VMM.Infrastructure;
 using VMM.Model;
 using CommonLib.Channels;
@@ -315,7 +315,7 @@ namespace VMM
 
         private void RefreshComboBox()
         {
-            List<CommonLib.Channels.BaseUnit> resources = dataCenter.SelectItemList(CHANNEL_TYPE.WALL, "list") as List<CommonLib.Channels.BaseUnit>;
+            List<CommonLib.BaseUnit> resources = dataCenter.SelectItemList(CHANNEL_TYPE.WALL, "list") as List<CommonLib.BaseUnit>;
             WallComboItemCollection.Clear();
             if (resources != null)
             {

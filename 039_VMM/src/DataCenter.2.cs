@@ -214,48 +214,48 @@ namespace VMM
         /// a caller makes is a change to the store. VMS entries use Copy(), while decoders and
         /// video walls use DeepCopy().
         /// </summary>
-        public CommonLib.BaseObj SelectItem(CommonLib.Channels.CHANNEL_TYPE ChannelType, System.Guid Uuid)
+        public CommonLib.BaseObj SelectItem(CommonLib.CHANNEL_TYPE ChannelType, System.Guid Uuid)
         {
             switch (ChannelType)
             {
-                case CommonLib.Channels.CHANNEL_TYPE.CHANNEL_TYPE_SITE:
+                case CommonLib.CHANNEL_TYPE.CHANNEL_TYPE_SITE:
                     {
                         CommonLib.Channels.Site result = this.m_dicSite.ContainsKey(Uuid) ? this.m_dicSite[Uuid] : null;
                         return result;
                     }
-                case CommonLib.Channels.CHANNEL_TYPE.CHANNEL_TYPE_VMS:
+                case CommonLib.CHANNEL_TYPE.CHANNEL_TYPE_VMS:
                     {
                         // This uses Copy() rather than DeepCopy(), unlike the decoder and wall
                         // cases below.
                         CommonLib.Channels.Vmg result = this.m_dicVmg.ContainsKey(Uuid) ? this.m_dicVmg[Uuid].Copy() : null;
                         return result;
                     }
-                case CommonLib.Channels.CHANNEL_TYPE.CHANNEL_TYPE_DECODER:
+                case CommonLib.CHANNEL_TYPE.CHANNEL_TYPE_DECODER:
                     {
                         CommonLib.Channels.DecoderServer result = this.m_dicDecoder.ContainsKey(Uuid) ? this.m_dicDecoder[Uuid].DeepCopy() : null;
                         return result;
                     }
-                case CommonLib.Channels.CHANNEL_TYPE.CHANNEL_TYPE_VIDEO_WALL:
+                case CommonLib.CHANNEL_TYPE.CHANNEL_TYPE_VIDEO_WALL:
                     {
                         CommonLib.Channels.VideoWall result = this.m_dicWallDevice.ContainsKey(Uuid) ? this.m_dicWallDevice[Uuid].DeepCopy() : null;
                         return result;
                     }
-                case CommonLib.Channels.CHANNEL_TYPE.CHANNEL_TYPE_DEVICE:
+                case CommonLib.CHANNEL_TYPE.CHANNEL_TYPE_DEVICE:
                     {
                         CommonLib.Channels.Recorder result = this.m_dicDevice.ContainsKey(Uuid) ? this.m_dicDevice[Uuid] : null;
                         return result;
                     }
-                case CommonLib.Channels.CHANNEL_TYPE.CHANNELTYPE_CAMERA:
+                case CommonLib.CHANNEL_TYPE.CHANNELTYPE_CAMERA:
                     {
                         CommonLib.Channels.Camera result = this.m_dicCamera.ContainsKey(Uuid) ? this.m_dicCamera[Uuid] : null;
                         return result;
                     }
-                case CommonLib.Channels.CHANNEL_TYPE.CHANNELTYPE_ALARM_IN:
+                case CommonLib.CHANNEL_TYPE.CHANNELTYPE_ALARM_IN:
                     {
                         CommonLib.Channels.Sensor result = this.m_dicAlarmIn.ContainsKey(Uuid) ? this.m_dicAlarmIn[Uuid] : null;
                         return result;
                     }
-                case CommonLib.Channels.CHANNEL_TYPE.CHANNELTYPE_ALARM_OUT:
+                case CommonLib.CHANNEL_TYPE.CHANNELTYPE_ALARM_OUT:
                     {
                         CommonLib.Channels.Relay result = this.m_dicAlarmOut.ContainsKey(Uuid) ? this.m_dicAlarmOut[Uuid] : null;
                         return result;
@@ -437,7 +437,7 @@ namespace VMM
                 {
                     // Both enum values are compared as ints because m_nChannelType is cast before
                     // the comparison.
-                    if ((int)item.m_nChannelType == (int)CommonLib.Channels.CHANNEL_TYPE.CHANNELTYPE_CAMERA)
+                    if ((int)item.m_nChannelType == (int)CommonLib.CHANNEL_TYPE.CHANNELTYPE_CAMERA)
                     {
                         if (this.m_dicCamera.ContainsKey(item.m_Uuid))
                         {
@@ -454,7 +454,7 @@ namespace VMM
         /// <summary>
         /// VmgUuid에 해당하는 비디오월 아이템 얻기
         /// </summary>
-        public CommonLib.Channels.BaseUnit SelectWallDeviceFromVMGUID(Guid VmgUuid)
+        public CommonLib.BaseUnit SelectWallDeviceFromVMGUID(Guid VmgUuid)
         {
             // Returns null when the VMG is unknown or has no wall. When several walls share this
             // parent, the first one in dictionary enumeration order is returned, as a deep copy.

@@ -7,9 +7,6 @@ using System.Threading;
 using VMM.Model;
 using CommonLib;
 using DllDataMan;
-using DllDataMan.Channels;
-using DllDataMan.Events;
-using CommonLib.Events;
 
 namespace VMM
 {

@@ -3,19 +3,14 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using CommonLib.Channels;
-using CommonLib.Resource;
 
 using CommonLib.Control;
 using VMM.Model;
 
-using CommonLib.Tool;
 using LogLib;
 
 
-using CommonLib.Query;
 using System.Windows;
-using CommonLib.Client;
-using CommonLib.RDAT;
 
 
 namespace VMM

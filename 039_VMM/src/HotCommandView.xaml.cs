@@ -6,7 +6,7 @@ namespace VMM
     using System.Windows.Documents;
     using System.Windows.Ink;
     using System.Windows.Media.Animation;
-    using Microsoft.Practices.Unity;
+    using Unity;
     using CommonLib;
     using CommonLib.Channels;
     using VMM.Model;

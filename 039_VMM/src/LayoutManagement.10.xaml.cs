@@ -10,11 +10,8 @@ using System.Windows.Threading;
 
 #region Custom library.
 using CommonLib;
-using DllSvmsProxy;
 using CommonLib.Channels;
 using VMM.Infrastructure;
-using VMM.ViewModel.PopUpNotification;
-using VMM.EventModel;
 using System.Runtime.InteropServices;
 #endregion
 using System.Windows.Controls.Primitives;

@@ -18,7 +18,6 @@ using System.Runtime.InteropServices;
 using CommonLib;
 using CommonLib.Channels;
 
-using LoginManData;
 
 using VMM.Model;
 using VMM.Infrastructure;

@@ -3,14 +3,9 @@
 using System.Windows;
 using System.Windows.Controls;
 
-using VMM.Domain.Service;
 using VMM.Infrastructure;
-using VMM.Infrastructure.CustomEventArgs;
 using CommonLib;
 using CommonLib.Channels;
-using VMM.Composite.Presentation;
-using System.ComponentModel.Composition;
-using VMM.Domain.Model;
 
 using System.Windows.Forms.Integration;
 using System.Windows.Forms;
@@ -18,9 +13,7 @@ using VMM.View;
 using System.Timers;
 using System.Windows.Controls.Primitives;
 using System.Security.Cryptography;
-using VMM.Infrastructure.Constants;
 using System.Windows.Threading;
-using DllSvmsProxy;
 
 #endregion
 

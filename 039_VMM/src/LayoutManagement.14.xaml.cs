@@ -16,7 +16,6 @@ using FarPoint.Win.Spread.Model;
 
 using CommonLib;
 using VMM.Model;
-using CommonLib.CustomControl;
 using CommonLib.Channels;
 using VMM.Infrastructure;
 using Microsoft.Win32;

@@ -10,31 +10,21 @@ using System.Diagnostics;
 using VMM.Infrastructure;
 using CommonLib;
 using FarPoint.Win.Spread.Model;
-using VMM.ServiceDeviceControl;
-using VMMController;
 using System.Windows.Threading;
 using FarPoint.Win.Spread;
 using FarPoint.Win.Spread.CellType;
 using System.ComponentModel;
 using System.Windows.Input;
 using System.Windows.Interop;
-using WindowsFormsControlLibrary1;
 using FarPoint.Win;
-using VMM.Monitoring;
-using CommonLib.Objects;
 using CommonLib.Channels;
-using CommonLib.Channels.Alert.AlertObject;
 using LogLib;
 using VMM.Model;
 using System.Windows.Threading;
-using Microsoft.Practices.Unity;
+using Unity;
 using Microsoft.Win32;
-using VMM.TelChat;
 using System.Diagnostics;
-using OpenChannelsDll;
-using DllSvmsProxy;
 using System.Collections;
-using VMM.Model.MapObject;
 
 namespace VMM
 {

@@ -7,7 +7,6 @@ using System.Windows.Media.Animation;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Collections.Generic;
-using Microsoft.Windows.Controls;
 using System.Diagnostics;
 
 using CommonLib;
@@ -222,7 +221,7 @@ namespace VMM
                 Debug.WriteLine(exc.StackTrace);
             }
 
-            VideoWall ComponentWall = dataCenter.SelectItem(CommonLib.Channels.CHANNEL_TYPE.COM, wall.Uuid) as VideoWall;
+            VideoWall ComponentWall = dataCenter.SelectItem(CommonLib.CHANNEL_TYPE.COM, wall.Uuid) as VideoWall;
 
             // The pattern goes to the wall's parent, addressed by the wall's uuid.
             systemManager.SVMC_SetWallPattern(wall.ParentUuid, wall.Uuid, wlnew.m_strWallPattern);

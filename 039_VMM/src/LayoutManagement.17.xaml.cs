@@ -5,23 +5,13 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using System.Windows.Media.Animation;
-using CALLETOR.WpfHelper;
 using WinFormBasedCustomControl;
 using CommonCustomControlLib.Controls;
 using VMM.Common;
 using VMM.Infrastructure;
-using CustomControls = WPF_Explorer_Tree.Controls;
 using System.Windows.Forms.Integration;
 using System.Collections.ObjectModel;
 using VMM.Model;
-using WPF_Explorer_Tree.TreeElement;
-using CommonLib.Channels.DeviceCamera;
-using CommonLib.Channels.TileSpot;
-using CommonLib.Channels.MonitorSpot;
-using CommonLib.Channels.DecoderSpot;
-using CommonLib.Channels.MonitorSequence;
-using VMM.ViewMain;
-using WPF_Explorer_Tree.Model;
 using VMM;
 
 namespace VMM

@@ -6,8 +6,6 @@ using System.Windows.Controls.Primitives;
 
 using CommonLib;
 using CommonLib.Channels;
-using CommonLib.Channels.LayoutTable;
-using CommonLib.Channels.WallLayout;
 
 using VMM.Infrastructure;
 using VMM.Model;

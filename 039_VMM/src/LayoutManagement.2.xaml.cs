@@ -2,14 +2,13 @@ namespace VMM
 {
     using CommonLib;
     using CommonLib.Channels;
-    using DllSvmsProxy;
     using FarPoint.Win.Spread;
     using FarPoint.Win.Spread.CellType;
     using FarPoint.Win.Spread.Model;
     using FarPoint.Win.Spread.UI;
     using Infrastructure;
     using LogLib;
-    using Microsoft.Practices.Unity;
+    using Unity;
     using Model;
     using System;
     using System.Collections.Generic;
@@ -27,7 +26,6 @@ namespace VMM
     using System.Windows.Threading;
     using VMM.Common;
     using VMM.Model;
-    using VMM.Module;
     using WinFormBasedCustomControl;
 
     public partial class LayoutManagement : UserControl, IComponentConnector

@@ -14,7 +14,6 @@ using CommonLib;
 using CommonLib.Channels;
 using VMM.Model;
 using VMM.ViewModel;
-using VMM.Utility;
 
 namespace VMM
 {

@@ -10,7 +10,6 @@ using System.Diagnostics;
 using System.Xml.Serialization;
 using System.Windows.Markup;
 using System.Windows.Forms.Integration;
-using VMM.Utility;
 using LogLib;
 using VMM.Model;
 

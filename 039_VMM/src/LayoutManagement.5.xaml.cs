@@ -8,10 +8,7 @@ using CommonLib.Channels;
 using LogLib;
 using VMM.Infrastructure;
 using VMM.Model;
-using VMM.Resource;
 using System.Collections.ObjectModel;
-using CommonLib.Channels.LayoutTable;
-using VMM.Model.Factories;
 
 namespace VMM
 {

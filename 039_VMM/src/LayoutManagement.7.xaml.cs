@@ -3,7 +3,7 @@ namespace VMM
     using CommonLib;
     using CommonLib.Channels;
     using LogLib;
-    using Microsoft.Practices.Unity;
+    using Unity;
     using System;
     using System.Collections.Generic;
     using System.ComponentModel;
@@ -15,9 +15,6 @@ namespace VMM
     using System.Windows.Input;
     using VMM.Infrastructure;
     using VMM.Model;
-    using VMM.Model.Enums;
-    using VMM.Util;
-    using VMM.UserControl;
 
     public partial class LayoutManagement : System.Windows.Controls.UserControl
     {

@@ -47,7 +47,7 @@ namespace VMM
 				pSave.WindowStartupLocation = System.Windows.WindowStartupLocation.CenterScreen;
 			}
 
-			CommonLib.Channels.VideoWall wallDevice = this.dataCenter.SelectItem(CommonLib.Channels.CHANNEL_TYPE.VIDEOWALL, this.ucSelectedWallDevice.Uuid) as CommonLib.Channels.VideoWall;
+			CommonLib.Channels.VideoWall wallDevice = this.dataCenter.SelectItem(CommonLib.CHANNEL_TYPE.VIDEOWALL, this.ucSelectedWallDevice.Uuid) as CommonLib.Channels.VideoWall;
 			if (wallDevice == null)
 				return;
 
@@ -76,7 +76,7 @@ namespace VMM
 			if (DeepCopyWall == null)
 				return;
 
-			CommonLib.Channels.VideoWall wallDePen = dataCenter.SelectItem(CommonLib.Channels.CHANNEL_TYPE.VIDEOWALL, DeepCopyWall.Uuid) as CommonLib.Channels.VideoWall;
+			CommonLib.Channels.VideoWall wallDePen = dataCenter.SelectItem(CommonLib.CHANNEL_TYPE.VIDEOWALL, DeepCopyWall.Uuid) as CommonLib.Channels.VideoWall;
 
 			CommonLib.Channels.WallLayout NewWallLayout = new CommonLib.Channels.WallLayout();
 

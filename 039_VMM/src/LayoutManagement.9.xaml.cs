@@ -5,18 +5,12 @@ using System.Windows;
 using System.Windows.Controls;
 using CommonLib;
 using CommonLib.Channels;
-using DllDataManager;
-using DllSvmsProxy;
 using LogLib;
 using System.Diagnostics;
 using System.Windows.Input;
-using VMM.Framework;
 using VMM.Infrastructure;
-using VMM.Infrastructure.Domain;
 using VMM.Model;
-using VMM.ViewRepository;
-using Microsoft.Practices.Unity;
-using WPF_ExpressTree;
+using Unity;
 using CommonCustomControlLib.UCPager;
 
 namespace VMM

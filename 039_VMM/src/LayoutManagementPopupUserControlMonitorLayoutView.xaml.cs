@@ -9,7 +9,7 @@ using CommonLib;
 using CommonLib.Channels;
 using System.Windows.Media;
 using VMM.Model;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace VMM
 {

@@ -7,16 +7,13 @@ using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.ComponentModel;
 
-using Microsoft.Practices.Unity;
+using Unity;
 
-using VMM.Util;
 using VMM.Model;
 using VMM.Common;
 using VMM.ViewModel;
-using VMM.PopupView;
 using CommonLib;
 using DllDataMan;
-using VMM.UiUtil;
 
 namespace VMM
 {

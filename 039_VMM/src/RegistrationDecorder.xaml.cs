@@ -19,9 +19,9 @@ using System.Windows.Threading;
 using System.Threading;
 using LogLib;
 using System.Windows.Forms.Integration;
-using Microsoft.Practices.Unity;
-using DeleOnEvent = CommonLib.DeleOnEvent;
-using DeleOnResponse = CommonLib.DeleOnResponse;
+using Unity;
+using DeleOnEvent = CommonLib.IManager.DeleOnEvent;
+using DeleOnResponse = CommonLib.IManager.DeleOnResponse;
 
 namespace VMM
 {

@@ -8,18 +8,14 @@ using System.Windows.Input;
 using System.Windows.Media.Animation;
 
 using CommonLib.Channels;
-using Microsoft.Practices.Unity;
+using Unity;
 using VMM.Model;
 
 using FarPoint.Win.Spread.CellType;
 using VMM.Infrastructure;
-using VMM.Infrastructure.Util;
-using System.Windows.Interactivity;
-using VMM.Customize.Behaviors;
 using System.Collections.Generic;
 using FarPoint.Win.Spread.Model;
 using System.Diagnostics;
-using DLL_SVMProxy;
 using System.Collections.ObjectModel;
 using System.Collections.Concurrent;
 using System.Timers;
@@ -29,7 +25,6 @@ using CommonLib.Channels.Entities;
 using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows.Threading;
-using VMM.Definition;
 
 namespace VMM
 {
@@ -492,7 +487,7 @@ namespace VMM
                     strWallPattern = strWallHeader + "," + zoomArea + "@" + strWallPattern + "@" + strWallLayout;
                 }
 
-                VideoWall ChangeWallInfo = dataCenter.SelectItem(CommonLib.Channels.CHANNEL_TYPE.WALL, wallDevice.Uuid) as VideoWall;
+                VideoWall ChangeWallInfo = dataCenter.SelectItem(CommonLib.CHANNEL_TYPE.WALL, wallDevice.Uuid) as VideoWall;
                 if (ChangeWallInfo != null)
                 {
                     string[] strPatternParts = ChangeWallInfo.m_strWallPattern.Split('@');
@@ -505,7 +500,7 @@ namespace VMM
                         wallDevice.m_strWallPattern = strWallPattern;
                     }
 
-                    CheckUpdate(wallDevice, CommonLib.Channels.CHANNEL_TYPE.WALL, wallDevice, true);
+                    CheckUpdate(wallDevice, CommonLib.CHANNEL_TYPE.WALL, wallDevice, true);
                 }
             }
         }
@@ -531,7 +526,7 @@ namespace VMM
         /// <returns></returns>
         private bool DeleteWallAssignedItems(Guid nWallUID)
         {
-            VideoWall ChangeWallInfo = dataCenter.SelectItem(CommonLib.Channels.CHANNEL_TYPE.WALL, nWallUID) as VideoWall;
+            VideoWall ChangeWallInfo = dataCenter.SelectItem(CommonLib.CHANNEL_TYPE.WALL, nWallUID) as VideoWall;
             if (ChangeWallInfo == null)
             {
                 return false;

@@ -7,9 +7,8 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using VMM.Model;
 using LogLib;
-using DllSvmsProxy;
 using DllDataMan;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace VMM
 {

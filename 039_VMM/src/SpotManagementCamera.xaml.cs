@@ -11,7 +11,7 @@ using System.Windows.Input;
 using System.Windows.Threading;
 
 using LogLib;
-using Microsoft.Practices.Unity;
+using Unity;
 
 using VMM.Model;
 using CommonLib;
@@ -177,7 +177,7 @@ namespace VMM
 
             // Cameras with the IS_ALARM capability never appear as inputs. RefreshCameraList and
             // RefreshCameraCheckBoxTree skip them the same way.
-            units.RemoveAll(x => x.ChannelType == CommonLib.Channels.CHANNEL_TYPE.CAMERA && (((CommonLib.Channels.Camera)x).Capability & CommonLib.Channels.CAMERA_CAPABILITY.IS_ALARM) == CommonLib.Channels.CAMERA_CAPABILITY.IS_ALARM);
+            units.RemoveAll(x => x.ChannelType == CommonLib.CHANNEL_TYPE.CAMERA && (((CommonLib.Channels.Camera)x).Capability & CommonLib.Channels.CAMERA_CAPABILITY.IS_ALARM) == CommonLib.Channels.CAMERA_CAPABILITY.IS_ALARM);
 
             // The clear must come first. SortUnitListAsUnitModel adds the recorders straight into
             // ExternalDevices and returns that same collection, so without it every refresh would
@@ -296,7 +296,7 @@ namespace VMM
                 // dataCenter stops the whole build with a null result.
                 if (pair.Value.UnitType == typeof(CommonLib.Channels.Relay))
                 {
-                    CommonLib.Channels.Relay relay = dataCenter.SelectItem(CommonLib.Channels.CHANNEL_TYPE.RELAY, pair.Key) as CommonLib.Channels.Relay;
+                    CommonLib.Channels.Relay relay = dataCenter.SelectItem(CommonLib.CHANNEL_TYPE.RELAY, pair.Key) as CommonLib.Channels.Relay;
                     if (relay == null)
                     {
                         return null;
@@ -473,8 +473,8 @@ namespace VMM
                 CommonLib.Channels.UserGroup userGroup = ugList[0] as CommonLib.Channels.UserGroup;
                 CommonLib.Channels.SiteTable siteTable = dataCenter.GetSiteTable(userGroup.Uuid);
 
-                List<CommonLib.Channels.BaseUnit> cameraList = dataCenter.SelectItemList(CommonLib.Channels.CHANNEL_TYPE.CAMERA, "list")
-                    as List<CommonLib.Channels.BaseUnit>;
+                List<CommonLib.BaseUnit> cameraList = dataCenter.SelectItemList(CommonLib.CHANNEL_TYPE.CAMERA, "list")
+                    as List<CommonLib.BaseUnit>;
                 if (cameraList != null)
                 {
                     foreach (CommonLib.Channels.Camera camera in cameraList)
@@ -488,7 +488,7 @@ namespace VMM
                         {
                             continue;
                         }
-                        CommonLib.Channels.Recorder recorder = dataCenter.SelectItem(CommonLib.Channels.CHANNEL_TYPE.RECORDER, camera.ParentUuid)
+                        CommonLib.Channels.Recorder recorder = dataCenter.SelectItem(CommonLib.CHANNEL_TYPE.RECORDER, camera.ParentUuid)
                             as CommonLib.Channels.Recorder;
                         // App.GetUseDeviceName switches every label from Name to Name2. An unknown
                         // recorder gives an empty recorder name.
@@ -526,11 +526,11 @@ namespace VMM
                             recorder.RecorderType != CommonLib.Channels.RECORDER_TYPE.VIRTUAL_EMAP &&
                             recorder.RecorderType != CommonLib.Channels.RECORDER_TYPE.VIRTUAL_RS)
                         {
-                            List<CommonLib.Channels.BaseUnit> sensorList = dataCenter.SelectItemList(CommonLib.Channels.CHANNEL_TYPE.SENSOR, "list")
-                                as List<CommonLib.Channels.BaseUnit>;
+                            List<CommonLib.BaseUnit> sensorList = dataCenter.SelectItemList(CommonLib.CHANNEL_TYPE.SENSOR, "list")
+                                as List<CommonLib.BaseUnit>;
                             if (sensorList != null)
                             {
-                                foreach (CommonLib.Channels.BaseUnit sensor in sensorList)
+                                foreach (CommonLib.BaseUnit sensor in sensorList)
                                 {
                                     if (recorder.Uuid == sensor.ParentUuid)
                                     {
@@ -1168,7 +1168,7 @@ namespace VMM
             TileSpotNodeItem treeViewItem = (TileSpotNodeItem)TileSpotTree.SelectedItem;
             if (m_selectedWall != null && treeViewItem != null)
             {
-                CommonLib.Channels.VideoWall vw = dataCenter.SelectItem(CommonLib.Channels.CHANNEL_TYPE.VIDEO_WALL,
+                CommonLib.Channels.VideoWall vw = dataCenter.SelectItem(CommonLib.CHANNEL_TYPE.VIDEO_WALL,
                                                   treeViewItem.TSpotInfo.m_WallUuid) as CommonLib.Channels.VideoWall;
                 if (vw != null)
                 {
@@ -1296,10 +1296,10 @@ namespace VMM
                     }
                     if (findDevice != null)
                     {
-                        CommonLib.Channels.Camera camera = dataCenter.SelectItem(CommonLib.Channels.CHANNEL_TYPE.CAMERA, SpotEvent.m_CameraUuid) as CommonLib.Channels.Camera;
+                        CommonLib.Channels.Camera camera = dataCenter.SelectItem(CommonLib.CHANNEL_TYPE.CAMERA, SpotEvent.m_CameraUuid) as CommonLib.Channels.Camera;
                         if (camera != null)
                         {
-                            CommonLib.Channels.Recorder recorder = dataCenter.SelectItem(CommonLib.Channels.CHANNEL_TYPE.RECORDER, camera.ParentUuid) as CommonLib.Channels.Recorder;
+                            CommonLib.Channels.Recorder recorder = dataCenter.SelectItem(CommonLib.CHANNEL_TYPE.RECORDER, camera.ParentUuid) as CommonLib.Channels.Recorder;
                             if (recorder != null)
                             {
                                 string devicename = !App.GetUseDeviceName() ? recorder.Name ?? "" : recorder.Name2 ?? "";
@@ -1434,22 +1434,22 @@ namespace VMM
         private void CheckEventSenderExist()
         {
             List<CommonLib.BaseObj> SoruceList = new List<CommonLib.BaseObj>();
-            List<CommonLib.Channels.BaseUnit> RecList = dataCenter.SelectItemList(CommonLib.Channels.CHANNEL_TYPE.RECORDER, "list") as List<CommonLib.Channels.BaseUnit>;
+            List<CommonLib.BaseUnit> RecList = dataCenter.SelectItemList(CommonLib.CHANNEL_TYPE.RECORDER, "list") as List<CommonLib.BaseUnit>;
             if (RecList != null)
             {
                 SoruceList.AddRange(RecList);
             }
-            List<CommonLib.Channels.BaseUnit> CamList = dataCenter.SelectItemList(CommonLib.Channels.CHANNEL_TYPE.CAMERA, "list") as List<CommonLib.Channels.BaseUnit>;
+            List<CommonLib.BaseUnit> CamList = dataCenter.SelectItemList(CommonLib.CHANNEL_TYPE.CAMERA, "list") as List<CommonLib.BaseUnit>;
             if (CamList != null)
             {
                 SoruceList.AddRange(CamList);
             }
-            List<CommonLib.Channels.BaseUnit> SenList = dataCenter.SelectItemList(CommonLib.Channels.CHANNEL_TYPE.SENSOR, "list") as List<CommonLib.Channels.BaseUnit>;
+            List<CommonLib.BaseUnit> SenList = dataCenter.SelectItemList(CommonLib.CHANNEL_TYPE.SENSOR, "list") as List<CommonLib.BaseUnit>;
             if (SenList != null)
             {
                 SoruceList.AddRange(SenList);
             }
-            List<CommonLib.Channels.BaseUnit> RelList = dataCenter.SelectItemList(CommonLib.Channels.CHANNEL_TYPE.RELAY, "list") as List<CommonLib.Channels.BaseUnit>;
+            List<CommonLib.BaseUnit> RelList = dataCenter.SelectItemList(CommonLib.CHANNEL_TYPE.RELAY, "list") as List<CommonLib.BaseUnit>;
             if (RelList != null)
             {
                 SoruceList.AddRange(RelList);
@@ -1487,10 +1487,10 @@ namespace VMM
                     {
                         if (item.CamUID.Equals(CamUID))
                         {
-                            CommonLib.Channels.Camera camera = (CommonLib.Channels.Camera)dataCenter.SelectItem(CommonLib.Channels.CHANNEL_TYPE.CAMERA, item.CamUID);
+                            CommonLib.Channels.Camera camera = (CommonLib.Channels.Camera)dataCenter.SelectItem(CommonLib.CHANNEL_TYPE.CAMERA, item.CamUID);
                             if (camera != null)
                             {
-                                CommonLib.Channels.Recorder recorder = dataCenter.SelectItem(CommonLib.Channels.CHANNEL_TYPE.RECORDER, camera.ParentUuid) as CommonLib.Channels.Recorder;
+                                CommonLib.Channels.Recorder recorder = dataCenter.SelectItem(CommonLib.CHANNEL_TYPE.RECORDER, camera.ParentUuid) as CommonLib.Channels.Recorder;
                                 if (recorder.RecorderType == CommonLib.Channels.RECORDER_TYPE.VIRTUAL_VMS ||
                                     recorder.RecorderType == CommonLib.Channels.RECORDER_TYPE.VIRTUAL_EMAP ||
                                     recorder.RecorderType == CommonLib.Channels.RECORDER_TYPE.VIRTUAL_RS)
@@ -1532,12 +1532,12 @@ namespace VMM
                     {
                         if (item.CamUID.Equals(CamUID))
                         {
-                            CommonLib.Channels.Camera camera = (CommonLib.Channels.Camera)dataCenter.SelectItem(CommonLib.Channels.CHANNEL_TYPE.CAMERA, item.CamUID);
+                            CommonLib.Channels.Camera camera = (CommonLib.Channels.Camera)dataCenter.SelectItem(CommonLib.CHANNEL_TYPE.CAMERA, item.CamUID);
                             if (camera == null)
                             {
                                 return;
                             }
-                            CommonLib.Channels.Recorder recorder = dataCenter.SelectItem(CommonLib.Channels.CHANNEL_TYPE.RECORDER, camera.ParentUuid) as CommonLib.Channels.Recorder;
+                            CommonLib.Channels.Recorder recorder = dataCenter.SelectItem(CommonLib.CHANNEL_TYPE.RECORDER, camera.ParentUuid) as CommonLib.Channels.Recorder;
                             if (recorder.RecorderType == CommonLib.Channels.RECORDER_TYPE.VIRTUAL_VMS ||
                                     recorder.RecorderType == CommonLib.Channels.RECORDER_TYPE.VIRTUAL_EMAP ||
                                     recorder.RecorderType == CommonLib.Channels.RECORDER_TYPE.VIRTUAL_RS)
@@ -1671,7 +1671,7 @@ namespace VMM
             TileSpotNodeItem selectedSpotItem = (TileSpotNodeItem)TileSpotTree.SelectedItem;
             if (m_selectedWall != null && selectedSpotItem != null)
             {
-                CommonLib.Channels.VideoWall vw = dataCenter.SelectItem(CommonLib.Channels.CHANNEL_TYPE.VIDEO_WALL,
+                CommonLib.Channels.VideoWall vw = dataCenter.SelectItem(CommonLib.CHANNEL_TYPE.VIDEO_WALL,
                                                   selectedSpotItem.TSpotInfo.m_WallUuid) as CommonLib.Channels.VideoWall;
                 if (vw != null)
                 {
@@ -2065,7 +2065,7 @@ namespace VMM
                 CommonLib.Channels.Camera camera = selectedUnitModel.Unit as CommonLib.Channels.Camera;
                 if (camera != null)
                 {
-                    CommonLib.Channels.Recorder recorder = dataCenter.SelectItem(CommonLib.Channels.CHANNEL_TYPE.RECORDER, camera.ParentUuid)
+                    CommonLib.Channels.Recorder recorder = dataCenter.SelectItem(CommonLib.CHANNEL_TYPE.RECORDER, camera.ParentUuid)
                         as CommonLib.Channels.Recorder;
                     List<CommonLib.Control.EventInfo> templist = eveTable.GetList(UNIT_TYPE.EVENTNODE_CAMERA);
                     foreach (CommonLib.Control.EventInfo evtInfo in templist)
@@ -2175,8 +2175,8 @@ namespace VMM
             }
             CameraCheckBoxTreeItemCollection.Clear();
 
-            List<CommonLib.Channels.BaseUnit> cameraList = dataCenter.SelectItemList(CommonLib.Channels.CHANNEL_TYPE.CAMERA, "list")
-                as List<CommonLib.Channels.BaseUnit>;
+            List<CommonLib.BaseUnit> cameraList = dataCenter.SelectItemList(CommonLib.CHANNEL_TYPE.CAMERA, "list")
+                as List<CommonLib.BaseUnit>;
             if (cameraList == null)
             {
                 return;
@@ -2196,7 +2196,7 @@ namespace VMM
                 {
                     continue;
                 }
-                CommonLib.Channels.Recorder recorder = dataCenter.SelectItem(CommonLib.Channels.CHANNEL_TYPE.RECORDER, camera.ParentUuid)
+                CommonLib.Channels.Recorder recorder = dataCenter.SelectItem(CommonLib.CHANNEL_TYPE.RECORDER, camera.ParentUuid)
                     as CommonLib.Channels.Recorder;
                 string recorderName = recorder == null ? "" : recorder.Name;
                 string recorderName2 = recorder == null ? "" : recorder.Name2;
@@ -2264,10 +2264,10 @@ namespace VMM
                     }
                     
 
-                    CommonLib.Channels.Camera camera = dataCenter.SelectItem(CommonLib.Channels.CHANNEL_TYPE.CAMERA, nCameraUID) as CommonLib.Channels.Camera;
+                    CommonLib.Channels.Camera camera = dataCenter.SelectItem(CommonLib.CHANNEL_TYPE.CAMERA, nCameraUID) as CommonLib.Channels.Camera;
                     if (camera != null)
                     {
-                        CommonLib.Channels.Recorder recorder = dataCenter.SelectItem(CommonLib.Channels.CHANNEL_TYPE.RECORDER, camera.ParentUuid) as CommonLib.Channels.Recorder;
+                        CommonLib.Channels.Recorder recorder = dataCenter.SelectItem(CommonLib.CHANNEL_TYPE.RECORDER, camera.ParentUuid) as CommonLib.Channels.Recorder;
                         if (recorder != null)
                         {
                             string devicename = !App.GetUseDeviceName() ? recorder.Name ?? "" : recorder.Name2 ?? "";

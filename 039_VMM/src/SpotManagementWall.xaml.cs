@@ -11,12 +11,10 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Media;
-using VMM.Controls;
 using VMM.Infrastructure;
 using VMM.Model;
-using VMM.Model.Type;
 using VMM.Common;
-using Microsoft.Practices.Unity;
+using Unity;
 using EventInfo = CommonLib.Control.EventInfo;
 using WallSpotEvent = CommonLib.Channels.WallSpot.WallSpotEvent;
 namespace VMM

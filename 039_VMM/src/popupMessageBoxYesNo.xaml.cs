@@ -4,7 +4,6 @@ using CommonLib;
 using System.Windows.Threading;
 using System.Windows.Controls;
 
-using Utils = CommonLib.Utils;
 using System.Windows.Media;
 
 namespace VMM

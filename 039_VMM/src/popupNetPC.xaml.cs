@@ -4,7 +4,7 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.ComponentModel;
-using Microsoft.Practices.Unity;
+using Unity;
 using VMM.Model;
 
 

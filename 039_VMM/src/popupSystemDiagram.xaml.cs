@@ -5,7 +5,7 @@ using System.Windows.Input;
 
 
 using CommonLib;
-using Microsoft.Practices.Unity;
+using Unity;
 using VMM.Model;
 
 namespace VMM

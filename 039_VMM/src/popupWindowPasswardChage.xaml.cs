@@ -4,7 +4,7 @@ using System.Windows.Input;
 
 using CommonLib;
 using CommonLib.Control;
-using Microsoft.Practices.Unity;
+using Unity;
 using VMM.Model;
 
 namespace VMM

@@ -4,7 +4,7 @@ using System.Windows.Input;
 using System.Threading;
 
 using System.ComponentModel;
-using Microsoft.Practices.Unity;
+using Unity;
 using VMM.Model;
 using CommonLib.Channels;
 using FarPoint.Win.Spread.Model;

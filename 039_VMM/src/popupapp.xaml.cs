@@ -10,7 +10,7 @@ using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Windows.Media.Effects;
 
-using Microsoft.Practices.Unity;
+using Unity;
 using VMM.Model;
 using CommonLib;
 

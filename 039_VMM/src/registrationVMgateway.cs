@@ -13,7 +13,7 @@ namespace VMM
 	using CommonLib.Channels;
 	using CommonLib.Control;
 
-	using Microsoft.Practices.Unity;
+	using Unity;
 
 	using VMM.Model;
 	using VMM.Infrastructure;

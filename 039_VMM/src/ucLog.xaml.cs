@@ -9,7 +9,6 @@ using CommonLib;
 using CommonLib.Control;
 using CommonLib.Channels;
 using System.Net.Sockets;
-using CommonLib.View;
 using System.Threading;
 
 

@@ -12,10 +12,9 @@ using System.Windows.Media.Animation;
 using System.Windows.Threading;
 using System.Threading;
 using VMM.Model;
-using Microsoft.Practices.Unity;
+using Unity;
 using CommonLib;
 using CommonLib.Channels;
-using VMM.Util;
 
 namespace VMM
 {

@@ -7,7 +7,7 @@ using System.Collections.Generic;
 using System.Windows;
 using CommonLib.Channels;
 using System.Diagnostics;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace VMM
 {
@@ -114,7 +114,7 @@ namespace VMM
 
             if ((this.dataCenter != null))
             {
-                List<BaseUnit> wallList = this.dataCenter.SelectItemList(CommonLib.Channels.CHANNEL_TYPE.DEV_VIDEOWALL, "list") as List<BaseUnit>;
+                List<BaseUnit> wallList = this.dataCenter.SelectItemList(CommonLib.CHANNEL_TYPE.DEV_VIDEOWALL, "list") as List<BaseUnit>;
 
                 // The collection is static, so this refill also replaces the items shown by every
                 // other instance of this control.

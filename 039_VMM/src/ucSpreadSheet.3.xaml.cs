@@ -15,7 +15,7 @@ using FarPoint.Win.Spread.CellType;
 using System.Windows.Ink;
 using FarPoint.Win.Spread.Model;
 using CommonLib.Channels;
-using Microsoft.Practices.Unity;
+using Unity;
 using System.Windows.Media.Effects;
 using System.Windows.Interop;
 using System.Runtime.InteropServices;
@@ -309,7 +309,7 @@ namespace VMM
             {
                 // The cap comes from the decoder whose Uuid matches the tile. If none matches,
                 // m_nMonitorPatternCap keeps the value an earlier call left in it.
-                List<CommonLib.Channels.BaseUnit> lst = dataCenter.SelectItemList(CommonLib.Channels.CHANNEL_TYPE.ECHN_UNIT_DECODER, "list") as List<CommonLib.Channels.BaseUnit>;
+                List<CommonLib.BaseUnit> lst = dataCenter.SelectItemList(CommonLib.CHANNEL_TYPE.ECHN_UNIT_DECODER, "list") as List<CommonLib.BaseUnit>;
                 if (lst != null)
                 {
                     foreach (DecoderServer ds in lst)

@@ -10,10 +10,6 @@ using System.Windows.Shapes;
 using System.Windows.Controls;
 using CommonLib;
 using CommonLib.Channels;
-using CommonLib.NmSpace;
-using DllDecoderMan;
-using DllEncoderMan;
-using VMM.SpreadSheet;
 using FarPoint.Win.Spread;
 using FarPoint.Win.Spread.Model;
 using Image = System.Windows.Controls.Image;
@@ -27,15 +23,10 @@ using VerticalAlignment = FarPoint.Win.VerticalAlignment;
 using HorizontalAlignment = FarPoint.Win.HorizontalAlignment;
 using FarPoint.Win.Spread.CellType;
 using FarPoint.Win;
-using CommonLib.MessageManagers.Layout;
-using CommonLib.MessageManagers.OutputChannel;
-using DllSvmsProxy.NvasDbSource;
 using CommonCustomControlLib;
 using System.Windows.Threading;
-using WpfExplorer;
 using System.Windows.Media.Animation;
 using System.Windows.Input;
-using ProductRegistration;
 using LogLib;
 
 namespace VMM

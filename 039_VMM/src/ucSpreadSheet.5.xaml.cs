@@ -1,14 +1,12 @@
 using CommonLib;
 using CommonLib.Channels;
 using DllDataMan;
-using DllSvmsProxy;
 using FarPoint.Win.Spread;
 using FarPoint.Win.Spread.Model;
 using LogLib;
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using WPF_Explorer_Tree;
 
 
 namespace VMM

@@ -13,19 +13,12 @@ using FarPoint.Win;
 using FarPoint.Win.Spread.Model;
 using System.Windows.Forms.Integration;
 using System.Diagnostics;
-using Event;
 using CommonLib.Channels;
 using VMM;
 using System.Xml.Serialization;
 using CommonLib;
-using VMM.BasicManagement;
-using ServerManager;
 using System.Drawing;
 using System.Threading;
-using VMM.Util;
-using VMM.CommMGR;
-using VMM.PopupCustomCtrl;
-using VMM.Class;
 namespace VMM
 {
     /// <summary>

@@ -15,7 +15,7 @@ using VMM.Model;
 using CommonLib;
 using CommonLib.Channels;
 using System.Diagnostics;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace VMM {
 	/// <summary>

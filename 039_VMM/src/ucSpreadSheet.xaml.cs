@@ -9,23 +9,19 @@ using System.Windows.Interop;
 
 using System.Windows.Media;
 
-using VMM.Includes.VideoRenderer;
 
 
 using System.Diagnostics;
 
 
-using DllSvmsProxy;
 using LogLib;
 
 using System.Runtime.InteropServices;
 using System.Windows.Forms.Integration;
-using System.Windows.Interactivity;
 using FarPoint.Win.Spread;
 using FarPoint.Win.Spread.CellType;
 
 using VMM.Model;
-using SvmsSdkHandleDataMgr;
 using CommonLib;
 using CommonLib.Channels;
 namespace VMM

@@ -7,7 +7,7 @@ using System.Windows.Interop;
 using System.Runtime.InteropServices;
 using System.Windows;
 using VMM.Model;
-using Microsoft.Practices.Unity;
+using Unity;
 using CommonLib;
 using CommonLib.Channels;
 

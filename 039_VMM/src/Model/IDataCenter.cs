@@ -2,7 +2,7 @@ using CommonLib;
 using CommonLib.Channels;
 using CommonLib.Control;
 using LogLib;
-using Microsoft.Practices.Unity;
+using Unity;
 using System;
 using System.Collections.Generic;
 
@@ -14,7 +14,7 @@ namespace VMM.Model
 		/// The overload is chosen by the enum type of the first argument, CHANNEL_TYPE or
 		/// CONFIGURATION_TYPE.
 		/// </summary>
-		BaseObj SelectItem(CommonLib.Channels.CHANNEL_TYPE channelType, Guid Uuid);
+		BaseObj SelectItem(CommonLib.CHANNEL_TYPE channelType, Guid Uuid);
 		BaseObj SelectItem(CommonLib.Channels.CONFIGURATION_TYPE configType, Guid Uuid);
 		object SelectItemsListByParentUID(UNIT_TYPE UnitType, uint ParentUID);
 		/// <summary>
@@ -22,7 +22,7 @@ namespace VMM.Model
 		/// callers are rebuilt.
 		/// </summary>
 		object SelectItemList(CommonLib.Channels.CONFIGURATION_TYPE configlType, string type="list");
-		object SelectItemList(CommonLib.Channels.CHANNEL_TYPE channelType, string type = "list");
+		object SelectItemList(CommonLib.CHANNEL_TYPE channelType, string type = "list");
 		List<BaseObj> SelectAllItems();
 		List<BaseObj> SelectAllItemsOfVMG(Guid VmgUID);
 		List<BaseObj> SelectAllItemsOfWall(Guid WallUuid);

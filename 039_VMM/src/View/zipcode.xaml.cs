@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows;
 using CommonLib.Channels;
-using Microsoft.Practices.Unity;
+using Unity;
 using System.Windows.Controls;
 using CommonLib;
 using VMM.Model;

@@ -4,19 +4,14 @@ using System.Linq;
 using System.ComponentModel;
 using System.Windows.Input;
 using System.Collections.ObjectModel;
-using Microsoft.Practices.Unity;
+using Unity;
 using DllDataMan;
-using DllSvmsProxy;
 using VMM.Model;
 using VMM.Common;
 using CommonLib.Channels;
 using CommonLib;
-using CommonLib.Security;
-using CommonLib.Process;
 using System.Threading;
-using SVM;
 using CommonCustomControlLib;
-using CommonLib.Res;
 using LogLib;
 
 namespace VMM.ViewModel

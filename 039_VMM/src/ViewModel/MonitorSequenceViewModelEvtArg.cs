@@ -1,10 +1,9 @@
 using CommonLib;
-using Microsoft.Practices.Unity;
+using Unity;
 
 using VMM.Common;
 using VMM.Model;
 using VMM.View;
-using VMM.PopupView;
 
 namespace VMM.ViewModel
 {

@@ -1,0 +1,282 @@
+using System;
+using System.Collections.Generic;
+using CommonLib;
+using CommonLib.Channels;
+using CommonLib.Control;
+using CommonLib.IManager;
+using CommonLib.NetworkSVM;
+
+namespace VMM.Model
+{
+	/// <summary>
+	/// A command for a wall's VMD that the SM forwards (wall mode, layout shown, OSD, import, ...):
+	/// sent to DataMan as an update of the wall (Uuid the wall, ParentUuid its VMG).
+	/// </summary>
+	[Serializable()]
+	public class SvmCommand : BaseObj
+	{
+		public string m_strCommand;
+		public List<object> m_lstArgs = new List<object>();
+
+		public SvmCommand(string strCommand, Guid wallUuid, Guid vmgUuid, params object[] args)
+		{
+			m_strCommand = strCommand;
+			Uuid = wallUuid;
+			ParentUuid = vmgUuid;
+			m_lstArgs.AddRange(args);
+		}
+	}
+
+	/// <summary>
+	/// The VMM's layer over DataMan: each SVMC_/SVMS_ call becomes a RequestObj handed to DataMan
+	/// through its input (as SystemMan hands requests on); DataMan's answers and events come back
+	/// through the same input and are raised on EvtOnResponse / EvtOnEvent. A call returns whether
+	/// DataMan took the request (false when no DataMan is set or it refused it).
+	/// </summary>
+	internal class SystemManager : ISystemManager
+	{
+		public delegate void OnRequestEventHandler(object sender, RequestObj ResObj);
+		public delegate void OnEventEventHandler(object sender, EventObj EvtObj);
+
+		public event OnRequestEventHandler EvtOnResponse;
+		public event OnEventEventHandler EvtOnEvent;
+		public event DeleClose OnClose;
+
+		/// <summary>DataMan's side of the link, as SystemMan's input to it.</summary>
+		private class DataManInput : IManInput
+		{
+			private readonly SystemManager m_Owner;
+			public DataManInput(SystemManager owner)
+			{
+				m_Owner = owner;
+				m_nManType = MAN_TYPE.MAN_SYSTEM;
+				m_nDestManType = MAN_TYPE.MAN_DATA;
+			}
+			public override int OnResponse(RequestObj ResObj) { return m_Owner.OnResponse(ResObj); }
+			public override int OnEvent(EventObj EvtObj) { return m_Owner.OnEvent(EvtObj); }
+		}
+
+		private DllDataMan.DataMan m_DataMan;
+		private DataManInput m_Input;
+		private User m_User = new User();
+		private UserGroup m_UserGroup;
+		private readonly Dictionary<Guid, KeyValuePair<WALLMODE, Guid>> m_dicWallMode = new Dictionary<Guid, KeyValuePair<WALLMODE, Guid>>();
+
+		public User m_UserInfo { get { return m_User; } }
+
+		public void SetDataManObject(DllDataMan.DataMan dataMan)
+		{
+			m_DataMan = dataMan;
+			m_Input = new DataManInput(this);
+			m_DataMan.AcceptInput(m_Input);
+			m_DataMan.StartService();
+		}
+
+		public void ReleaseDataMan()
+		{
+			if (m_DataMan != null)
+			{
+				m_DataMan.StopService();
+				m_DataMan.Release();
+			}
+			m_DataMan = null;
+			m_Input = null;
+		}
+
+		public void SVM_Release()
+		{
+			ReleaseDataMan();
+			OnClose?.Invoke();
+		}
+
+		private int OnResponse(RequestObj ResObj)
+		{
+			if (ResObj.m_nCommand == REQ_TYPE.LOGIN && ResObj.m_nResCode == RES_CODE.SUCCESS)
+			{
+				foreach (BaseObj obj in ResObj.m_lstData)
+				{
+					if (obj is User) m_User = (User)obj;
+					else if (obj is UserGroup) m_UserGroup = (UserGroup)obj;
+				}
+			}
+			EvtOnResponse?.Invoke(this, ResObj);
+			return 0;
+		}
+
+		private int OnEvent(EventObj EvtObj)
+		{
+			EvtOnEvent?.Invoke(this, EvtObj);
+			return 0;
+		}
+
+		/// <summary>Hands the request to DataMan as SystemMan.RequestEx does: requestor pushed, through the input.</summary>
+		private bool Send(REQ_TYPE nCommand, SUB_REQ_TYPE nSubCommand, params BaseObj[] data)
+		{
+			if (m_Input == null || m_Input.Request == null)
+				return false;
+			RequestObj req = new RequestObj(nCommand, nSubCommand);
+			req.m_lstData.AddRange(data);
+			req.PushRequestor(m_Input.ManType);
+			return m_Input.Request(ref req) == 0;
+		}
+
+		private static T Unit<T>(Guid uuid, Guid parentUuid) where T : BaseObj
+		{
+			T unit = (T)Activator.CreateInstance(typeof(T), true);
+			unit.Uuid = uuid;
+			unit.ParentUuid = parentUuid;
+			return unit;
+		}
+
+		private bool Command(string strCommand, Guid vmgUuid, Guid wallUuid, params object[] args)
+		{
+			return Send(REQ_TYPE.UPDATE, SUB_REQ_TYPE.NONE, new SvmCommand(strCommand, wallUuid, vmgUuid, args));
+		}
+
+		#region Session
+		public bool SVMC_ServerLogIn(LogInInfo loginInfo) { return Send(REQ_TYPE.LOGIN, SUB_REQ_TYPE.NONE, loginInfo); }
+		public bool SVMC_ServerLogout() { return Send(REQ_TYPE.LOGOUT, SUB_REQ_TYPE.NONE); }
+		public bool SVMC_GetServerSession() { return Send(REQ_TYPE.GET_LIST, SUB_REQ_TYPE.NONE, new ManagementServer()); }
+		public bool SVMC_GetSystemInfo() { return Send(REQ_TYPE.GET_LIST, SUB_REQ_TYPE.NONE, new SystemInfo()); }
+		public bool SVMC_GetAllObject()
+		{
+			bool bRet = SVMC_GetVMGList();
+			bRet &= Send(REQ_TYPE.GET_LIST, SUB_REQ_TYPE.NONE, Unit<VideoWall>(Guid.Empty, Guid.Empty));
+			bRet &= Send(REQ_TYPE.GET_LIST, SUB_REQ_TYPE.NONE, Unit<DecoderServer>(Guid.Empty, Guid.Empty));
+			bRet &= Send(REQ_TYPE.GET_LIST, SUB_REQ_TYPE.NONE, Unit<WallLayout>(Guid.Empty, Guid.Empty));
+			bRet &= Send(REQ_TYPE.GET_LIST, SUB_REQ_TYPE.NONE, Unit<Layout>(Guid.Empty, Guid.Empty));
+			return bRet;
+		}
+		public Guid SVMC_GetUserGroupUID() { return m_UserGroup != null ? m_UserGroup.Uuid : m_User.ParentUuid; }
+		public bool SVMC_ChangePassword(PasswordChangeInfo info) { return Send(REQ_TYPE.UPDATE, SUB_REQ_TYPE.NONE, info); }
+		public bool SVMC_PreResisterSlaveConsole() { return Command("PreRegisterSlaveConsole", Guid.Empty, Guid.Empty); }
+		#endregion
+
+		#region VMG / VMD / decoders
+		public bool SVMC_AutoScanVMG(CHANNEL_TYPE channelType) { return Command("AutoScanVMG", Guid.Empty, Guid.Empty, channelType); }
+		public bool SVMC_AutoScanVMD(Guid vmgUuid) { return Command("AutoScanVMD", vmgUuid, Guid.Empty); }
+		public bool SVMC_AutoScanZalnoroDecoder(Guid vmgUuid) { return Command("AutoScanDecoder", vmgUuid, Guid.Empty); }
+		public bool SVMC_AutoSearchDevice(Guid vmgUuid) { return Command("AutoSearchDevice", vmgUuid, Guid.Empty); }
+		public bool SVMC_RegisterVmg(CHANNEL_TYPE channelType, string strAddress, uint nPort, string strID, string strPassword,
+			string strServerAddress, uint nServerPort, string strSession, string strName, string strDescription, Guid userGroupUuid)
+		{
+			return Command("RegisterVmg", Guid.Empty, Guid.Empty, channelType, strAddress, nPort, strID, strPassword,
+				strServerAddress, nServerPort, strSession, strName, strDescription, userGroupUuid);
+		}
+		public bool SVMC_AddVMG(Vmg vmg) { return Send(REQ_TYPE.ADD, SUB_REQ_TYPE.NONE, vmg); }
+		public bool SVMC_SetVMGInfo(Vmg vmg) { return Send(REQ_TYPE.UPDATE, SUB_REQ_TYPE.NONE, vmg); }
+		public bool SVMC_DeleteVMG(Guid vmgUuid) { return Send(REQ_TYPE.DELETE, SUB_REQ_TYPE.DELETE_SUB_VMG, Unit<Vmg>(vmgUuid, Guid.Empty)); }
+		public bool SVMC_GetVMGList() { return Send(REQ_TYPE.GET_LIST, SUB_REQ_TYPE.NONE, Unit<Vmg>(Guid.Empty, Guid.Empty)); }
+		public bool SVMC_GetDeviceStatus(Guid uuid) { return Command("GetDeviceStatus", Guid.Empty, uuid); }
+		public bool SVMC_SetVMDOption(Guid vmgUuid, VmdOption option) { return Command("SetVMDOption", vmgUuid, Guid.Empty, option); }
+		public bool SVMS_RegisterDecoder(Guid vmgUuid, object decoderType, string strAddress, ushort nPort, string strID, string strPassword,
+			ushort nWebPort, string strName, string strDescription, Guid parentUuid)
+		{
+			return Command("RegisterDecoder", vmgUuid, Guid.Empty, decoderType, strAddress, nPort, strID, strPassword, nWebPort, strName, strDescription, parentUuid);
+		}
+		public bool SVMS_RegisterIPWallDecoder(Guid vmgUuid, Guid wallUuid, string strDecoderPath) { return Command("RegisterIPWallDecoder", vmgUuid, wallUuid, strDecoderPath); }
+		public bool SVMC_SetSVMDecoder(DecoderServer decoder) { return Send(REQ_TYPE.UPDATE, SUB_REQ_TYPE.CONFIG_SUB_DECODER, decoder); }
+		public bool SVMC_DeleteSVMDecoder(Guid decoderUuid) { return Send(REQ_TYPE.DELETE, SUB_REQ_TYPE.NONE, Unit<DecoderServer>(decoderUuid, Guid.Empty)); }
+		#endregion
+
+		#region Walls
+		public bool SVMC_AddWallInfo(Guid vmgUuid, VideoWall wall) { wall.ParentUuid = vmgUuid; return Send(REQ_TYPE.ADD, SUB_REQ_TYPE.REGISTER_SUB_WALL, wall); }
+		public bool SVMC_SetWallInfo(VideoWall wall, bool bOsdOnly) { return Send(REQ_TYPE.UPDATE, SUB_REQ_TYPE.CONFIG_SUB_WALL, wall); }
+		public bool SVMC_DeleteWallInfo(Guid wallUuid) { return Send(REQ_TYPE.DELETE, SUB_REQ_TYPE.DELETE_SUB_WALL, Unit<VideoWall>(wallUuid, Guid.Empty)); }
+		public bool SVMC_GetWallList(Guid vmgUuid) { return Send(REQ_TYPE.GET_LIST, SUB_REQ_TYPE.NONE, Unit<VideoWall>(Guid.Empty, vmgUuid)); }
+		/// <summary>The mode is remembered per wall once DataMan took it, for SVMC_GetWallMode.</summary>
+		public bool SVMC_SetWallMode(Guid vmgUuid, Guid wallUuid, WALLMODE wallMode, Guid itemUuid)
+		{
+			if (!Command("SetWallMode", vmgUuid, wallUuid, wallMode, itemUuid))
+				return false;
+			m_dicWallMode[wallUuid] = new KeyValuePair<WALLMODE, Guid>(wallMode, itemUuid);
+			return true;
+		}
+		public WALLMODE SVMC_GetWallMode(Guid wallUuid, ref Guid lastWallModeUuid)
+		{
+			KeyValuePair<WALLMODE, Guid> mode;
+			if (!m_dicWallMode.TryGetValue(wallUuid, out mode))
+				return WALLMODE.NONE;
+			lastWallModeUuid = mode.Value;
+			return mode.Key;
+		}
+		public bool SVMC_GetLastWallMode(Guid vmgUuid, Guid wallUuid) { return Command("GetLastWallMode", vmgUuid, wallUuid); }
+		public bool SVMC_SetWallPattern(Guid vmgUuid, Guid wallUuid, string strWallPattern) { return Command("SetWallPattern", vmgUuid, wallUuid, strWallPattern); }
+		public bool SVMC_SetOSD(Guid vmgUuid, Guid wallUuid, Guid itemUuid, string strWhich, uint nTextSize, uint nIconSize, uint nMapTileSize)
+		{
+			return Command("SetOSD", vmgUuid, wallUuid, itemUuid, strWhich, nTextSize, nIconSize, nMapTileSize);
+		}
+		public bool SVMC_PowerSaving(Guid vmgUuid, Guid wallUuid, int nWallMonitorIndex, int nType) { return Command("PowerSaving", vmgUuid, wallUuid, nWallMonitorIndex, nType); }
+		public bool SVMC_SyncIPWall(Guid vmgUuid, Guid wallUuid) { return Command("SyncIPWall", vmgUuid, wallUuid); }
+		public bool SVMC_WallImport(Guid vmgUuid, Guid wallUuid) { return Command("WallImport", vmgUuid, wallUuid); }
+		public bool SVMC_MonitorImport(Guid vmgUuid, Guid wallUuid, uint nWallMonitorIndex) { return Command("MonitorImport", vmgUuid, wallUuid, nWallMonitorIndex); }
+		public bool SVMC_GetIPWallDirInfo(Guid vmgUuid, Guid wallUuid, string strPath) { return Command("GetIPWallDirInfo", vmgUuid, wallUuid, strPath); }
+		public bool SVMC_SetVmdFullScreen(Guid vmgUuid, Guid wallUuid, uint nWallMonitorIndex, uint nCellIndex, Guid camUuid, bool bFull, bool bPopup)
+		{
+			return Command("SetVmdFullScreen", vmgUuid, wallUuid, nWallMonitorIndex, nCellIndex, camUuid, bFull, bPopup);
+		}
+		#endregion
+
+		#region Layouts
+		public bool SVMC_AddWallLayout(WallLayout wallLayout) { return Send(REQ_TYPE.ADD, SUB_REQ_TYPE.WALLLAYOUT, wallLayout); }
+		public bool SVMC_SetWallLayout(WallLayout wallLayout) { return Send(REQ_TYPE.UPDATE, SUB_REQ_TYPE.WALLLAYOUT, wallLayout); }
+		public bool SVMC_DeleteWallLayout(Guid wallUuid, Guid wallLayoutUuid) { return Send(REQ_TYPE.DELETE, SUB_REQ_TYPE.DELETE_SUB_WALL_LAYOUT, Unit<WallLayout>(wallLayoutUuid, wallUuid)); }
+		public bool SVMC_GetWallLayoutList(Guid parentUuid) { return Send(REQ_TYPE.GET_LIST, SUB_REQ_TYPE.WALLLAYOUT, Unit<WallLayout>(Guid.Empty, parentUuid)); }
+		public bool SVMC_ShowWallLayout(Guid vmgUuid, Guid wallUuid, Guid wallLayoutUuid) { return Command("ShowWallLayout", vmgUuid, wallUuid, wallLayoutUuid); }
+		public bool SVMC_WallLayoutEventClear(Guid vmgUuid, Guid wallUuid, Guid wallLayoutUuid) { return Command("WallLayoutEventClear", vmgUuid, wallUuid, wallLayoutUuid); }
+		public bool SVMC_AddMonitorLayout(Layout layout) { return Send(REQ_TYPE.ADD, SUB_REQ_TYPE.LAYOUT, layout); }
+		public bool SVMC_SetMonitorLayout(Layout layout) { return Send(REQ_TYPE.UPDATE, SUB_REQ_TYPE.LAYOUT, layout); }
+		public bool SVMC_DeleteMonitorLayout(Guid layoutUuid) { return Send(REQ_TYPE.DELETE, SUB_REQ_TYPE.DELETE_SUB_MONITOR_LAYOUT, Unit<Layout>(layoutUuid, Guid.Empty)); }
+		public bool SVMC_ShowMonitorLayout(Guid vmgUuid, Guid wallUuid, Guid wallLayoutUuid, object monitorLayout) { return Command("ShowMonitorLayout", vmgUuid, wallUuid, wallLayoutUuid, monitorLayout); }
+		public bool SVMC_MonitorLayoutEventClear(Guid vmgUuid, Guid wallUuid, Guid wallLayoutUuid, uint nWallMonitorIndex, Guid layoutItemUuid)
+		{
+			return Command("MonitorLayoutEventClear", vmgUuid, wallUuid, wallLayoutUuid, nWallMonitorIndex, layoutItemUuid);
+		}
+		public bool SVMC_TileEventClear(Guid vmgUuid, Guid wallUuid, Guid wallLayoutUuid, uint nWallMonitorIndex, Guid layoutItemUuid, uint nCellIndex, Guid videoWallUuid, Guid camUuid)
+		{
+			return Command("TileEventClear", vmgUuid, wallUuid, wallLayoutUuid, nWallMonitorIndex, layoutItemUuid, nCellIndex, videoWallUuid, camUuid);
+		}
+		#endregion
+
+		#region Sequences
+		public bool SVMC_AddWallLayoutSeq(WallSequence seq) { return Send(REQ_TYPE.ADD, SUB_REQ_TYPE.REQ_WALL_LAYOUT_SEQ, seq); }
+		public bool SVMC_SetWallLayoutSeq(WallSequence seq) { return Send(REQ_TYPE.UPDATE, SUB_REQ_TYPE.REQ_WALL_LAYOUT_SEQ, seq); }
+		public bool SVMC_DeleteWallLayoutSeq(Guid wallUuid, Guid seqUuid) { return Send(REQ_TYPE.DELETE, SUB_REQ_TYPE.DELETE_SUB_WALL_SEQUENCE, Unit<WallSequence>(seqUuid, wallUuid)); }
+		public bool SVMC_AddMonitorSeq(Guid wallUuid, string strName, string strDescription)
+		{
+			MonitorSequence seq = Unit<MonitorSequence>(Guid.Empty, wallUuid);
+			seq.Name = strName;
+			return Send(REQ_TYPE.ADD, SUB_REQ_TYPE.SVMS_SUB_REQ_CONFIGURATION_MANAGER_MONITORSEQUENCE_ADD, seq);
+		}
+		public bool SVMC_SetMonitorSeq(BaseObj seq) { return Send(REQ_TYPE.UPDATE, SUB_REQ_TYPE.SVMS_SUB_REQ_CONFIGURATION_MANAGER_MONITORSEQUENCE, seq); }
+		public bool SVMC_DeleteMonitorSeq(Guid seqUuid) { return Send(REQ_TYPE.DELETE, SUB_REQ_TYPE.DELETE_SUB_MONITOR_SEQUENCE, Unit<MonitorSequence>(seqUuid, Guid.Empty)); }
+		public bool SVMC_DeleteMonitorSeqence(BaseObj seq) { return Send(REQ_TYPE.DELETE, SUB_REQ_TYPE.DELETE_SUB_MONITOR_SEQUENCE, seq); }
+		public bool SVMC_GetMonitorSeq(Guid wallUuid, Guid seqUuid) { return Send(REQ_TYPE.GET_OBJECT, SUB_REQ_TYPE.NONE, Unit<MonitorSequence>(seqUuid, wallUuid)); }
+		public bool SVMC_GetMonitorSeqList(Guid userGroupUuid) { return Send(REQ_TYPE.GET_LIST, SUB_REQ_TYPE.NONE, Unit<MonitorSequence>(Guid.Empty, userGroupUuid)); }
+		#endregion
+
+		#region Spots
+		public bool SVMC_AddWallSpot(WallSpot spot) { return Send(REQ_TYPE.ADD, SUB_REQ_TYPE.ADD_SVM_WALLSPOT, spot); }
+		public bool SVMC_SetWallSpot(WallSpot spot) { return Send(REQ_TYPE.UPDATE, SUB_REQ_TYPE.NONE, spot); }
+		public bool SVMC_DeleteWallSpot(Guid wallUuid, Guid spotUuid) { return Send(REQ_TYPE.DELETE, SUB_REQ_TYPE.DELETE_SUB_WALL_SPOT, Unit<WallSpot>(spotUuid, wallUuid)); }
+		public bool SVMC_GetWallSpot(Guid wallUuid, Guid spotUuid) { return Send(REQ_TYPE.GET_OBJECT, SUB_REQ_TYPE.NONE, Unit<WallSpot>(spotUuid, wallUuid)); }
+		public bool SVMC_WallSpotReset(Guid vmgUuid, Guid wallUuid, Guid lastWallModeUuid) { return Command("WallSpotReset", vmgUuid, wallUuid, lastWallModeUuid); }
+		public bool SVMC_AddMonitorSpot(Guid wallUuid, string strName, string strDescription)
+		{
+			MonitorSpot spot = Unit<MonitorSpot>(Guid.Empty, wallUuid);
+			spot.Name = strName;
+			return Send(REQ_TYPE.ADD, SUB_REQ_TYPE.MONITOR_SPOT, spot);
+		}
+		public bool SVMC_SetMonitorSpot(MonitorSpot spot) { return Send(REQ_TYPE.UPDATE, SUB_REQ_TYPE.MONITOR_SPOT, spot); }
+		public bool SVMC_DeleteMonitorSpot(Guid wallUuid, Guid spotUuid) { return Send(REQ_TYPE.DELETE, SUB_REQ_TYPE.DELETE_SUB_MONITOR_SPOT, Unit<MonitorSpot>(spotUuid, wallUuid)); }
+		public bool SVMC_AddTileSpot(Guid wallUuid, string strName, string strDescription)
+		{
+			TileSpot spot = Unit<TileSpot>(Guid.Empty, wallUuid);
+			spot.Name = strName;
+			return Send(REQ_TYPE.ADD, SUB_REQ_TYPE.TILESPOT, spot);
+		}
+		public bool SVMC_SetTileSpot(TileSpot spot) { return Send(REQ_TYPE.UPDATE, SUB_REQ_TYPE.TILESPOT, spot); }
+		public bool SVMC_DeleteTileSpot(Guid spotUuid) { return Send(REQ_TYPE.DELETE, SUB_REQ_TYPE.DELETE_SUB_TILE_SPOT, Unit<TileSpot>(spotUuid, Guid.Empty)); }
+		#endregion
+	}
+}
