@@ -24,21 +24,6 @@ namespace VMM
     /// Combo entry wrapping a wall. ToString supplies the text shown in comboboxWall, so wallDevice
     /// must be non-null.
     /// </summary>
-    public class WallComboItem
-    {
-        public WallComboItem(VideoWall device)
-        {
-            wallDevice = device;
-        }
-
-        public VideoWall wallDevice;
-
-        public override string ToString()
-        {
-            return wallDevice.Name;
-        }
-    }
-
     /// <summary>
     /// Assignment.xaml에 대한 상호 작용 논리
     /// </summary>

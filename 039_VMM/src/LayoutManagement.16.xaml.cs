@@ -755,7 +755,6 @@ namespace VMM
         }
 
         #region - NetPCTreeSelectEvent -
-        public delegate void NetPCButtonEventHandler();
         public event NetPCButtonEventHandler MouseButtonClicked;
         #endregion - NetPCTreeSelectEvent -
 

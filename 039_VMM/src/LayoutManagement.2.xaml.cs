@@ -5,7 +5,6 @@ namespace VMM
     using FarPoint.Win.Spread;
     using FarPoint.Win.Spread.CellType;
     using FarPoint.Win.Spread.Model;
-    using FarPoint.Win.Spread.UI;
     using Infrastructure;
     using LogLib;
     using Unity;

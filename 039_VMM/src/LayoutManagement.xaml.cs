@@ -72,17 +72,6 @@ namespace VMM
         private WallLayout walllayoutFocus;
 
 
-        // 월월 레이아웃 정책을 결정하기 위한 Selected Tree Item
-        enum SELECTED_TREEITEM
-        {
-            LAYOUT,
-            CAMERA_DEVICE,
-            SEQUENCE,
-            HOTSPOT,
-            NETPC,
-            TILE_SPOT,
-            APP, 
-        }
         private SELECTED_TREEITEM gSelectedTreeItem;
 
         #endregion

@@ -43,6 +43,11 @@ namespace VMM
                 this.Text = _wallDevice.Name;
             }
         }
+
+        public override string ToString()
+        {
+            return wallDevice.Name;
+        }
     }
 
     /// <summary>

@@ -10,7 +10,6 @@ using System.Diagnostics;
 using System.Runtime.InteropServices;
 using FarPoint.Win.Spread;
 using FarPoint.Win.Spread.CellType;
-using FarPoint.Win.Spread.UndoRedo;
 using CommonLib.Channels;
 using CommonLib.Control;
 using CommonLib;

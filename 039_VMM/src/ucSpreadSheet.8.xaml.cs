@@ -23,45 +23,6 @@ namespace VMM
 {
   public partial class ucSpreadSheet : UserControl
   {
-    CommonLib.Channels.VideoWall    pWallDevice = new CommonLib.Channels.VideoWall();
-    
-
-    private int           nSelectedRow;
-    private int           nSelectedColumn;
-    
-    private readonly IDataCenter dataCenter;
-
-    public FpSpread m_fpSpreadWall;
-    private SheetView m_fpSpreadWall_Sheet1;
-    /// <summary>
-    /// Row and column bounds used by SetMonitorLayoutInfoText.
-    /// </summary>
-    public int g_nMLRow = 0;
-    public int g_nMLCol = 0;
-
-    /// <summary>
-    /// Keyed by monitor source index. SetCellLock mirrors the lock state into these tiles.
-    /// </summary>
-    public Dictionary<uint, MonitorTile> dicSourceMTile = new Dictionary<uint, MonitorTile>();
-    public int ColumnCount
-    {
-      get
-      {
-        return m_fpSpreadWall_Sheet1.ColumnCount;
-      }
-
-    }
-
-    public int RowCount
-    {
-      get
-      {
-        return m_fpSpreadWall_Sheet1.RowCount;
-      }
-
-    }
-
-
     /// <summary>
     /// Reassigns cameras for a pattern whose first cameras go to cells (0,0) and (0,2) and whose
     /// rest go to rows from 2, starting at tile nStartTileNo. Values other than 1 or 2 leave the

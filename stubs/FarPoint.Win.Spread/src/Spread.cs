@@ -381,3 +381,22 @@ namespace FarPoint.Win.Spread
         }
     }
 }
+
+namespace FarPoint.Win
+{
+    public enum AutoSearch { None, SingleCharacter, MultipleCharacter }
+}
+
+namespace FarPoint.Win.Spread.CellType
+{
+    /// <summary>A drop-down list cell: the items shown and the data behind each.</summary>
+    public class ComboBoxCellType : BaseCellType
+    {
+        public string[] Items { get; set; } = new string[0];
+        public string[] ItemData { get; set; } = new string[0];
+        public int MaxDrop { get; set; } = 8;
+        public bool Editable { get; set; }
+        public FarPoint.Win.AutoSearch AutoSearch { get; set; }
+        public System.Windows.Forms.AutoCompleteMode AutoCompleteMode { get; set; }
+    }
+}

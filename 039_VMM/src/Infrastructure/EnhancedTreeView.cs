@@ -1,0 +1,74 @@
+using System.Collections.ObjectModel;
+using System.Windows;
+using System.Windows.Controls;
+using VMM.Common;
+
+namespace VMM.Infrastructure
+{
+    /// <summary>A tree node bound to an EnhancedTreeView: its children, parent, selection and expansion.</summary>
+    public class EnhancedTreeViewItem : ViewModelBase
+    {
+        /// <summary>The states a node's header icon is drawn in.</summary>
+        public enum TREE_VIEW_ITEM_STATUS { NORMAL, MOUSE_OVER, MOUSE_DOWN, DIM }
+
+        private bool m_bIsSelected, m_bIsExpanded, m_bIsEnabled = true;
+        private EnhancedTreeViewItem m_Parent;
+
+        public ObservableCollection<EnhancedTreeViewItem> Children { get; } = new ObservableCollection<EnhancedTreeViewItem>();
+
+        public EnhancedTreeViewItem Parent
+        {
+            get { return m_Parent; }
+            set { m_Parent = value; RaisePropertyChanged("Parent"); }
+        }
+
+        public bool IsSelected
+        {
+            get { return m_bIsSelected; }
+            set { if (m_bIsSelected != value) { m_bIsSelected = value; RaisePropertyChanged("IsSelected"); } }
+        }
+
+        public bool IsExpanded
+        {
+            get { return m_bIsExpanded; }
+            set { if (m_bIsExpanded != value) { m_bIsExpanded = value; RaisePropertyChanged("IsExpanded"); } }
+        }
+
+        public bool IsEnabled
+        {
+            get { return m_bIsEnabled; }
+            set { if (m_bIsEnabled != value) { m_bIsEnabled = value; RaisePropertyChanged("IsEnabled"); } }
+        }
+
+        /// <summary>Adds a child and makes this its parent.</summary>
+        public void AddChild(EnhancedTreeViewItem child)
+        {
+            child.Parent = this;
+            Children.Add(child);
+        }
+    }
+
+    /// <summary>A TreeView whose SelectedItem can be bound both ways.</summary>
+    public class EnhancedTreeView : TreeView
+    {
+        public static readonly DependencyProperty SelectedItemExProperty = DependencyProperty.Register(
+            "SelectedItemEx", typeof(object), typeof(EnhancedTreeView), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
+
+        public object SelectedItemEx
+        {
+            get { return GetValue(SelectedItemExProperty); }
+            set { SetValue(SelectedItemExProperty, value); }
+        }
+
+        /// <summary>The items selected with Ctrl-click (the SelectedItem first).</summary>
+        public System.Collections.Generic.List<object> SelectedItems { get; } = new System.Collections.Generic.List<object>();
+
+        protected override void OnSelectedItemChanged(RoutedPropertyChangedEventArgs<object> e)
+        {
+            base.OnSelectedItemChanged(e);
+            SelectedItemEx = e.NewValue;
+            if ((System.Windows.Input.Keyboard.Modifiers & System.Windows.Input.ModifierKeys.Control) == 0) SelectedItems.Clear();
+            if (e.NewValue != null && !SelectedItems.Contains(e.NewValue)) SelectedItems.Add(e.NewValue);
+        }
+    }
+}
