@@ -57,5 +57,12 @@ namespace CommonLib
         {
             return (BaseObj)MemberwiseClone();
         }
+
+        /// <summary>The name of a named object (config, unit, role); empty for the others.</summary>
+        public virtual String Name
+        {
+            get { return ""; }
+            set { }
+        }
     }
 }

@@ -56,7 +56,7 @@ namespace CommonLib
         }
 
         [MessageDistributor(MessageType.Attribute)]
-        public String Name
+        public override String Name
         {
             get { return m_strName; }
             set { m_strName = value; }

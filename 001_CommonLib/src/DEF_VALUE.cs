@@ -109,6 +109,13 @@ namespace CommonLib
         public static readonly String DDNS_URL = "ddns.elmebex-security.com";
 
         #endregion
+        // The "list" form of the data center's item lists (IDataCenter.SelectItemList).
+        public const string SELECT = "list";
+        // Uuids of sessions and a camera-group layout that exist before their own Uuid is known.
+        public static readonly Guid TEMPORARY_SESSION_VMG_GUID = new Guid("00000000-0000-0000-0000-00000000fffe");
+        public static readonly Guid TEMPORARY_SESSION_VMD_GUID = new Guid("00000000-0000-0000-0000-00000000fffd");
+        public static readonly Guid TEMPORARY_SESSION_HWDECODER_GUID = new Guid("00000000-0000-0000-0000-00000000fffc");
+        public static readonly Guid TEMPORARY_CAMERAGROUP_LAYOUT_GUID = new Guid("00000000-0000-0000-0000-00000000fffb");
     }
 
 }

@@ -214,6 +214,40 @@ namespace CommonLib
             }
             return true;
         }
+        /// <summary>The culture name (e.g. "en-US") of the language set; English when none is.</summary>
+        public string GetCulture()
+        {
+            switch (m_nLangType)
+            {
+                case LANGUAGE_TYPE.KOREAN: case LANGUAGE_TYPE.KOR: return "ko-KR";
+                case LANGUAGE_TYPE.BULGARIAN: return "bg-BG";
+                case LANGUAGE_TYPE.CHINESE: case LANGUAGE_TYPE.CHI: return "zh-CN";
+                case LANGUAGE_TYPE.CROATIAN: return "hr-HR";
+                case LANGUAGE_TYPE.CZECH: return "cs-CZ";
+                case LANGUAGE_TYPE.DANISH: return "da-DK";
+                case LANGUAGE_TYPE.DUTCH: return "nl-NL";
+                case LANGUAGE_TYPE.FINNISH: return "fi-FI";
+                case LANGUAGE_TYPE.FRENCH: case LANGUAGE_TYPE.FRA: return "fr-FR";
+                case LANGUAGE_TYPE.GERMAN: case LANGUAGE_TYPE.GER: return "de-DE";
+                case LANGUAGE_TYPE.GREEK: return "el-GR";
+                case LANGUAGE_TYPE.HUNGARIAN: return "hu-HU";
+                case LANGUAGE_TYPE.ITALIAN: case LANGUAGE_TYPE.ITA: return "it-IT";
+                case LANGUAGE_TYPE.JAPANESE: case LANGUAGE_TYPE.JAP: return "ja-JP";
+                case LANGUAGE_TYPE.NORWEGIAN: return "nb-NO";
+                case LANGUAGE_TYPE.POLISH: return "pl-PL";
+                case LANGUAGE_TYPE.PORTUGUESE: return "pt-PT";
+                case LANGUAGE_TYPE.ROMANIAN: return "ro-RO";
+                case LANGUAGE_TYPE.RUSSIAN: case LANGUAGE_TYPE.RUS: return "ru-RU";
+                case LANGUAGE_TYPE.SERBIAN: return "sr-Latn-RS";
+                case LANGUAGE_TYPE.SPANISH: case LANGUAGE_TYPE.SPA: return "es-ES";
+                case LANGUAGE_TYPE.SWEDISH: return "sv-SE";
+                case LANGUAGE_TYPE.TAIWANESE: return "zh-TW";
+                case LANGUAGE_TYPE.THAI: return "th-TH";
+                case LANGUAGE_TYPE.TURKISH: case LANGUAGE_TYPE.TUR: return "tr-TR";
+                default: return "en-US";
+            }
+        }
+
 
         public string GetText(string strID)
         {

@@ -674,7 +674,7 @@ namespace VMM
                     // The uint and int operands are both widened to long before comparing.
                     if ((uint)selectedWallComboItem.wallDevice.m_nLicenseChannel < assignedLicenseChannel)
                     {
-                        popupAlert.Instance().ShowDialog((MESSAGEBOX_TITLE)MESSAGEBOX_TITLE.tlt_WARNING, Language.GetInstance().GetText("IDS_SVM_LICENSE_CHANNEL_FULL"), this);
+                        popupAlert.Instance().ShowDialog((MESSAGEBOX_TITLE)MESSAGEBOX_TITLE.tlt_WARNING, CommonLib.Language.GetInstance().GetText("IDS_SVM_LICENSE_CHANNEL_FULL"), this);
                         return;
                     }
 
@@ -1019,7 +1019,7 @@ namespace VMM
             // No saves nothing.
             if (selectedWallComboItem.wallDevice.m_LastWallModeType != WALLMODE.WALL_NONE_MODE)
             {
-                Language lang = Language.GetInstance();
+                Language lang = CommonLib.Language.GetInstance();
                 MessageBoxResult result = new popupMessageBoxYesNo().ShowDialog(MESSAGEBOX_TITLE.tlt_NOTICE,
                     lang.GetText("IDS_SVM_MSG_SET_OBJECT_ON_WALLMODE"), this);
                 if (result == MessageBoxResult.Yes)
@@ -1196,7 +1196,7 @@ namespace VMM
         #endregion
         private void UpdateLanguage()
         {
-            Language lang = Language.GetInstance();
+            Language lang = CommonLib.Language.GetInstance();
             textblockWallMonitorassignment.Text = lang.GetText("IDS_SVM_WALLMONITOR_ASSIGNMENT");
             textblockWallName.Text = lang.GetText("IDS_SVM_NAME");
             textblockWallDesc.Text = lang.GetText("IDS_SVM_DESCRIPTION");

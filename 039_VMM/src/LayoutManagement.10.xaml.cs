@@ -177,7 +177,7 @@ namespace VMM
                                         // cleared on any layout delete while the view is visible.
                                         if ((mt != null && mt.LayoutItemUuid == ObjUuid) || AddedLayoutUuid == ObjUuid)
                                         {
-                                            Language lang = Language.GetInstance();
+                                            Language lang = CommonLib.Language.GetInstance();
                                             this.MonitorLayoutView.ucspread_MonitorLayout.MakeMonitorLayoutSpreadTable(null);
                                         }
 
@@ -211,7 +211,7 @@ namespace VMM
                                     if (selectedWallLayoutNodeItem.wallLayout.Uuid == ObjUuid || selectedWallLayoutNodeItem.wallLayout.Uuid == ObjUuid)
                                     {
                                         SetWallLayoutComboIndex(selectedWallLayoutNodeItem.wallLayout);
-                                        Language lang = Language.GetInstance();
+                                        Language lang = CommonLib.Language.GetInstance();
                                         popupAlert.Instance().ShowDialog(MESSAGEBOX_TITLE.INFORMATION, lang.GetText("IDS_SVM_MSG_SUCCESS_TO_DELETE_WALLLAYOUT"), this);//요청이 성공적으로 완료되었습니다.
                                     }
                                     else
@@ -403,7 +403,7 @@ namespace VMM
 
         private void UpdateLanguage()
         {
-            Language lang = Language.GetInstance();
+            Language lang = CommonLib.Language.GetInstance();
 
             this.chMonitorLayout.Content = lang.GetText("IDS_SVM_MONITOR_LAYOUT");
 
@@ -502,7 +502,7 @@ namespace VMM
         /// </summary>
         private void UpdateComboBoxLanguage(System.Windows.Controls.ComboBox combobox)
         {
-            Language lang = Language.GetInstance();
+            Language lang = CommonLib.Language.GetInstance();
 
             int i = 0;
             foreach (ComboBoxItem item in combobox.Items)

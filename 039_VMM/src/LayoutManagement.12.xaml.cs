@@ -32,7 +32,7 @@ namespace VMM
 		{
 			// Null means nothing to assign: no focused item, no tree active, or the selection was
 			// refused.
-			Language gLanguage = Language.GetInstance();
+			Language gLanguage = CommonLib.Language.GetInstance();
 
 			VMM.Model.UnitModel unitModel      = null;
 			VMM.Model.UnitModel tempUnitModel = null;

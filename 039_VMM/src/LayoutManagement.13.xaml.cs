@@ -7,6 +7,8 @@ using System.Linq;
 using System.Windows;
 using CommonLib;
 using CommonLib.Channels;
+using Channels = CommonLib.Channels;
+using Control = CommonLib.Control;
 using FarPoint.Win.Spread;
 
 namespace VMM

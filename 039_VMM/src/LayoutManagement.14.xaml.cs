@@ -30,8 +30,8 @@ namespace VMM
 
         public event PopupSelectionPatternEventHandler PopupSelectionPattern
         {
-            add { nf += value; }
-            remove { nf -= value; }
+            add { popupSelectionPatternHandler += value; }
+            remove { popupSelectionPatternHandler -= value; }
         }
 
         private void buttonUnassign_Click(object sender, RoutedEventArgs e)
@@ -223,7 +223,7 @@ namespace VMM
                 // the operator sees the import-failure message.
                 if (importLastWallStatus == null)
                 {
-                    Language lang = Language.GetInstance();
+                    Language lang = CommonLib.Language.GetInstance();
                     popupAlert.Instance().ShowDialog(MESSAGEBOX_TITLE._INFO, lang.GetText("IDS_SVM_MSG_FAIL_TO_IMPORT_WALL"), this);
                 }
                 else
@@ -424,7 +424,7 @@ namespace VMM
                         wallLayoutItem.IsSelected = true;
                     }
                 }
-                ne(selectedWallLayoutNodeItem);
+                wallLayoutSelectChangedHandler(selectedWallLayoutNodeItem);
             }
         }
 

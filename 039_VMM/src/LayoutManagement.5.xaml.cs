@@ -170,7 +170,7 @@ namespace VMM
                         // nothing is sent to the decoder.
                         if (databyByteCount < mltTag.nCellIndex)
                         {
-                            popupAlert.Instance().ShowDialog(MESSAGEBOX_TITLE.Info, Language.GetInstance().GetText("IDS_SVM_MSG_PATTERN_WRONG"), this);
+                            popupAlert.Instance().ShowDialog(MESSAGEBOX_TITLE.Info, CommonLib.Language.GetInstance().GetText("IDS_SVM_MSG_PATTERN_WRONG"), this);
                             return;
                         }
                         # endregion

@@ -1586,7 +1586,7 @@ namespace VMM
             string subitem = "";
             String wallname = "";
 
-            Language language = Language.GetInstance();
+            Language language = CommonLib.Language.GetInstance();
             if (EvtObj.m_nCommand == EVENT_TYPE.EVT_NOTIFY_SPOT_EVENT)
             {
                 if (EvtObj.m_lstData[0].GetType() == typeof(CommonLib.Control.Log))
@@ -2894,32 +2894,32 @@ namespace VMM
 
                             if (ResObj.m_nResCode == RES_CODE.CS_CHECK_FAIL_RESULT_NOT_EXIST_ACCOUNT || ResObj.m_nResCode == RES_CODE.LOGIN_FAIL_ID_FAIL_FROM_NDS)
                             {
-                                lang = Language.GetInstance();
+                                lang = CommonLib.Language.GetInstance();
                                 var result = popupAlert.Instance().ShowDialog(MESSAGEBOX_TITLE.ERROR, lang.GetText(LANG_SVM.IDS_CMS_POP_WRONG_ID));
                             }
                             else if (ResObj.m_nResCode == RES_CODE.CS_CHECK_FAIL_RESULT_FALSE_PASSWORD || ResObj.m_nResCode == RES_CODE.LOGIN_FAIL_PW_FAIL_FROM_NDS)
                             {
-                                lang = Language.GetInstance();
+                                lang = CommonLib.Language.GetInstance();
                                 var result = popupAlert.Instance().ShowDialog(MESSAGEBOX_TITLE.ERROR, lang.GetText(LANG_SVM.IDS_CMS_POP_NOTMATCH_PW));
                             }
                             else if (ResObj.m_nResCode == RES_CODE.CS_CHECK_FAIL_RESULT_ALREADY_CONNECTED)
                             {
-                                lang = Language.GetInstance();
+                                lang = CommonLib.Language.GetInstance();
                                 var result = popupAlert.Instance().ShowDialog(MESSAGEBOX_TITLE.ERROR, lang.GetText(LANG_SVM.IDS_CMS_LOGIN_USER_FULL));
                             }
                             else if (ResObj.m_nResCode == RES_CODE.CS_CHECK_FAIL_RESULT_ALREADY_LOGINED_ID || ResObj.m_nResCode == RES_CODE.LOGIN_FAIL_ALREADY_ACCESSED_FROM_NDS_OR_UAC)
                             {
-                                lang = Language.GetInstance();
+                                lang = CommonLib.Language.GetInstance();
                                 var result = popupAlert.Instance().ShowDialog(MESSAGEBOX_TITLE.ERROR, lang.GetText(LANG_SVM.IDS_CMS_POP_USER_CONFLICT));
                             }
                             else if (ResObj.m_nResCode == RES_CODE.CS_CHECK_FAIL_RESULT_LOCK_IP || ResObj.m_nResCode == RES_CODE.LOGIN_FAIL_LOCK_IP_FROM_NDS || ResObj.m_nResCode == RES_CODE.LOGIN_FAIL_LOCK_ACCOUNT_FROM_NDS)
                             {
-                                lang = Language.GetInstance();
+                                lang = CommonLib.Language.GetInstance();
                                 var result = popupAlert.Instance().ShowDialog(MESSAGEBOX_TITLE.ERROR, String.Format(lang.GetText(LANG_SVM.IDS_CMS_LOGIN_FAIL_NUM), logininfo.m_nLogInFailCnt) + " (" + String.Format(lang.GetText(LANG_SVM.IDS_CMS_LOGIN_TRY_AGAIN), logininfo.m_nLockTime) + ")");
                             }
 							else if (ResObj.m_nResCode == RES_CODE.RESULT_WALL_PERMISSION)
 							{
-								lang = Language.GetInstance();
+								lang = CommonLib.Language.GetInstance();
 								var result = popupAlert.Instance().ShowDialog(MESSAGEBOX_TITLE.ERROR, lang.GetText(LANG_SVM.IDS_SVM_MSG_ERROR_NOAUTHORITY_VIDEOWALL));
 							}
                             // forced changed password on first login
@@ -2932,12 +2932,12 @@ namespace VMM
                             // sm, uac timeout
                             else if (ResObj.m_nResCode == RES_CODE.RESULT_LOGIN_NDSERVER_NO_RESPONSE)
                             {
-                                lang = Language.GetInstance();
+                                lang = CommonLib.Language.GetInstance();
                                 var result = popupAlert.Instance().ShowDialog(MESSAGEBOX_TITLE.ERROR, lang.GetText(LANG_SVM.IDS_CMS_MSG_FAIL_CONNECTION) + "\n(No response from the server)");
                             }
                             else
                             {
-                                lang = Language.GetInstance();
+                                lang = CommonLib.Language.GetInstance();
                                 var result = popupAlert.Instance().ShowDialog(MESSAGEBOX_TITLE.ERROR, lang.GetText(LANG_SVM.IDS_CMS_MSG_FAIL_CONNECTION) + "\nError Code (" + ResObj.m_nResCode + ")");
                             }
                             // Every failure path reopens the login dialog.

@@ -287,8 +287,8 @@ layout.m_nScreenMode == SCREEN_MODE.SCREEN_MODE_MAP_FIT)
                                         // same monitor are skipped later in this drop.
                                         uiSouceList.Add(mTile.nSourceIndex);
 
-                                        if (SizeTileToTileSelectionChanged != null)
-                                            SizeTileToTileSelectionChanged(row, column, false);
+                                        if (WallLayout_MonitorItemAssign != null)
+                                            WallLayout_MonitorItemAssign(row, column, false);
 
                                         // Copies the assignment to every cell with the same source
                                         // index. mTile takes that cell's wall monitor index, row
@@ -348,8 +348,8 @@ layout.m_nScreenMode == SCREEN_MODE.SCREEN_MODE_MAP_FIT)
                             column = 0;
                         }
 
-                        if (WindowVisibility != null)
-                            WindowVisibility();
+                        if (WallLayout_MonitorItemListToWLDragDrop != null)
+                            WallLayout_MonitorItemListToWLDragDrop();
                     }
                 }
             }
@@ -549,8 +549,8 @@ layout.m_nScreenMode == SCREEN_MODE.SCREEN_MODE_MAP_FIT)
                                             SetCellText(SPREAD_TYPE.WALLLAYOUT_SPREAD, row, column, mTile.nWallMonitorIndex.ToString(), mTile.strMLName);
                                             SetMonitorTileTag(row, column, mTile.Copy());
                                             
-                                            if (SizeTileToTileSelectionChanged != null)
-                                                SizeTileToTileSelectionChanged(row, column, false);
+                                            if (WallLayout_MonitorItemAssign != null)
+                                                WallLayout_MonitorItemAssign(row, column, false);
                                             //생성된 전체 타일에  WallMonitorIndex 부여 (SourceIndex)
                                             for (int i = 0; i < this.pWalllayout.m_nRow; i++)
                                             {
@@ -605,8 +605,8 @@ layout.m_nScreenMode == SCREEN_MODE.SCREEN_MODE_MAP_FIT)
                             column = 0;
                         }
 
-                        if (WindowVisibility != null)
-                            WindowVisibility();
+                        if (WallLayout_MonitorItemListToWLDragDrop != null)
+                            WallLayout_MonitorItemListToWLDragDrop();
                     }
                 }
             }
@@ -674,8 +674,8 @@ layout.m_nScreenMode == SCREEN_MODE.SCREEN_MODE_MAP_FIT)
                                             SetCellText(SPREAD_TYPE.WALLLAYOUT_SPREAD, row, column, mTile.nWallMonitorIndex.ToString(), mTile.strMLName);
                                             SetMonitorTileTag(row, column, mTile.Copy());
                                  
-                                            if (SizeTileToTileSelectionChanged != null)
-                                                SizeTileToTileSelectionChanged(row, column, false);
+                                            if (WallLayout_MonitorItemAssign != null)
+                                                WallLayout_MonitorItemAssign(row, column, false);
 
                                             //생성된 전체 타일에  WallMonitorIndex 부여 (SourceIndex)
                                             for (int i = 0; i < this.pWalllayout.m_nRow; i++)
@@ -731,8 +731,8 @@ layout.m_nScreenMode == SCREEN_MODE.SCREEN_MODE_MAP_FIT)
                             column = 0;
                         }
 
-                        if (WindowVisibility != null)
-                            WindowVisibility();
+                        if (WallLayout_MonitorItemListToWLDragDrop != null)
+                            WallLayout_MonitorItemListToWLDragDrop();
                     }
                 }
             }
@@ -809,8 +809,8 @@ layout.m_nScreenMode == SCREEN_MODE.SCREEN_MODE_MAP_FIT)
                                         SetCellText(SPREAD_TYPE.WALLLAYOUT_SPREAD, row, column, mTile.nWallMonitorIndex.ToString(), mTile.strMLName);
                                         SetMonitorTileTag(row, column, mTile.Copy());
                                         
-                                        if (SizeTileToTileSelectionChanged != null)
-                                            SizeTileToTileSelectionChanged(row, column, false);
+                                        if (WallLayout_MonitorItemAssign != null)
+                                            WallLayout_MonitorItemAssign(row, column, false);
 
                                         //생성된 전체 타일에  WallMonitorIndex 부여 (SourceIndex)
                                         for (int i = 0; i < this.pWalllayout.m_nRow; i++)
@@ -857,8 +857,8 @@ layout.m_nScreenMode == SCREEN_MODE.SCREEN_MODE_MAP_FIT)
                             column = 0;
                         }
 
-                        if (WindowVisibility != null)
-                            WindowVisibility();
+                        if (WallLayout_MonitorItemListToWLDragDrop != null)
+                            WallLayout_MonitorItemListToWLDragDrop();
                     }
                 }
             }            

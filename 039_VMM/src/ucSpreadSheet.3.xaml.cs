@@ -278,11 +278,11 @@ namespace VMM
                                     }
                                 }
                                 #region event fire..
-                                // mk is raised once per anchor tile assigned, with its row, its
+                                // WallLayout_MonitorItemAssign is raised once per anchor tile assigned, with its row, its
                                 // column and true.
-                                if (mk != null)
+                                if (WallLayout_MonitorItemAssign != null)
                                 {
-                                    mk(r, c, true);
+                                    WallLayout_MonitorItemAssign(r, c, true);
                                 }
                                 #endregion
 
@@ -490,14 +490,14 @@ namespace VMM
                             // again.
                             bLock = false;
 
-                            // Renumbered after the swap because wall indices follow cell order. ml
+                            // Renumbered after the swap because wall indices follow cell order. WallLayoutCellExchanged
                             // then gets the target row and column, followed by the start row and
                             // column.
                             InitWMonitorindex(SPREAD_TYPE.WALLLAYOUT_SPREAD, pWalllayout.m_nRow, pWalllayout.m_nCol);
                             m_fpSpreadWall.ActiveSheet.AddSelection(row, column, 1, 1);
-                            if (ml != null)
+                            if (WallLayoutCellExchanged != null)
                             {
-                                ml(row, column, cellTurned.Row, cellTurned.Column);
+                                WallLayoutCellExchanged(row, column, cellTurned.Row, cellTurned.Column);
                             }
                         }
                     }
@@ -577,12 +577,12 @@ namespace VMM
                                 SetMonitorTileTag(cellTurned.Row, cellTurned.Column, sprMonitorTile_temp);
                                 SetCellText(spreadType, cellTurned.Row, cellTurned.Column, sprMonitorTile_temp.nWallMonitorIndex.ToString(), sprMonitorTile_temp.strMLName);
                                 // Renumbering runs after the span exists, so the cells are
-                                // numbered in their new shape. mj then gets the anchor.
+                                // numbered in their new shape. WallLayoutCellMerged then gets the anchor.
                                 InitWMonitorindex(spreadType, pWalllayout.m_nRow, pWalllayout.m_nCol);
                                 System.Diagnostics.Debug.WriteLine("spreadtype = " + spreadType + " row = " + cellTurned.Row + " col = " + cellTurned.Column + " no = " + sprMonitorTile_temp.nWallMonitorIndex.ToString() + " name = "+ sprMonitorTile_temp.strMLName);
-                                if (mj != null)
+                                if (WallLayoutCellMerged != null)
                                 {
-                                    mj(cellTurned.Row, cellTurned.Column);
+                                    WallLayoutCellMerged(cellTurned.Row, cellTurned.Column);
                                 }
                             }
                             else

@@ -494,7 +494,7 @@ namespace VMM
 
         public void MakeImportWallSpreadTable(SPREAD_TYPE Spread_Type, CommonLib.Channels.VideoWall wallDevice, CommonLib.WallInfoEx2 walllinfoex2)
         {
-            Language hand = Language.GetInstance();
+            Language hand = CommonLib.Language.GetInstance();
             // Merges are cleared before the pattern check, so an empty pattern leaves the grid
             // unmerged after the alert.
             m_fpSpreadWall_Sheet1.ClearSpanCells();

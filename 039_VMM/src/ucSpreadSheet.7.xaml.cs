@@ -108,7 +108,7 @@ namespace VMM
         /// <summary>
         /// Splits the span at the anchor of the first selected range. Each covered cell is restored
         /// from glistbeforeTile or rebuilt from the wall device's pattern. Afterwards it renumbers
-        /// the monitors and calls mi and then mk once per touched cell.
+        /// the monitors and calls WallLayoutCellUnmerged and then WallLayout_MonitorItemAssign once per touched cell.
         /// </summary>
         public void SetUnmerge(VideoWall wallDevice, WallLayout walllayout)
         {
@@ -246,18 +246,18 @@ namespace VMM
 
                 wallchangedmode = true;
 
-                if (mi != null)
+                if (WallLayoutCellUnmerged != null)
                 {
-                    mi();
+                    WallLayoutCellUnmerged();
                 }
-                // Blocks the calling thread for 100 ms between the mi callback and the mk
+                // Blocks the calling thread for 100 ms between the WallLayoutCellUnmerged callback and the WallLayout_MonitorItemAssign
                 // callbacks.
                 Thread.Sleep(100);
-                if (mk != null)
+                if (WallLayout_MonitorItemAssign != null)
                 {
                     foreach (System.Windows.Point item in pointList)
                     {
-                        mk((int)item.X, (int)item.Y, false);
+                        WallLayout_MonitorItemAssign((int)item.X, (int)item.Y, false);
                     }
                 }
             }
@@ -548,19 +548,19 @@ namespace VMM
             this.InitWMonitorindex(SPREAD_TYPE.WALLLAYOUT_SPREAD, walllayout.m_nRow, walllayout.m_nCol);
 
             wallchangedmode = true;
-            if (mi != null)
+            if (WallLayoutCellUnmerged != null)
             {
-                mi();
+                WallLayoutCellUnmerged();
             }
-            // Blocks the calling thread for 100 ms between the mi callback and the mk callbacks.
+            // Blocks the calling thread for 100 ms between the WallLayoutCellUnmerged callback and the WallLayout_MonitorItemAssign callbacks.
             Thread.Sleep(100);
-            if (mk != null)
+            if (WallLayout_MonitorItemAssign != null)
             {
                 // Point.X carries the row and Point.Y the column. Both hold whole numbers, so the
                 // int casts are exact.
                 foreach (System.Windows.Point item in pointList)
                 {
-                    mk((int)item.X, (int)item.Y, false);
+                    WallLayout_MonitorItemAssign((int)item.X, (int)item.Y, false);
                 }
             }
         }
@@ -721,7 +721,7 @@ namespace VMM
                                         {
                                             Layout configeml = new Layout();
                                             // A tile within that search area with the same source
-                                            // index shares its layout item. Otherwise mr produces
+                                            // index shares its layout item. Otherwise AddCameraGroupMonitorLayout produces
                                             // a new one.
                                             MonitorTile assignedMLTile = AssignedCamGrpMonitorLayout(nrow, ncol);
                                             if (assignedMLTile != null)
@@ -743,7 +743,7 @@ namespace VMM
                                                 configeml.Name = configeml.Name + "_" + (nItemCount + 1);
                                                 configeml.m_nScreenMode = SCREEN_MODE.SPLIT_SCREEN;
 
-                                                cellType.LayoutItemUuid = mr(configeml, nItemCount + 1);
+                                                cellType.LayoutItemUuid = AddCameraGroupMonitorLayout(configeml, (uint)(nItemCount + 1));
                                                 cellType.nItemType = MONITOR_ITEM_TYPE.CUSTOM;
                                             }
                                         }

@@ -13,6 +13,14 @@ namespace VMM
 		public delegate bool CheckCellLockEventHandler();
 		public delegate void PopupSelectionPatternEventHandler();
 		public delegate void InitSpreadEventHandler();
+		public delegate System.Guid AddCameraGroupMonitorLayoutEventHandler(CommonLib.Channels.Layout layout, uint MonitorIndex);
+
+		/// <summary>Asks the owner for the layout item of a camera group placed on monitor MonitorIndex.</summary>
+		public event AddCameraGroupMonitorLayoutEventHandler AddCameraGroupMonitorLayout;
+
+		// backing fields of WallLayoutCellClick / MonitorLayoutCellClick (ucSpreadSheet.3)
+		private WallLayoutCellClickEventHandler mp;
+		private MonitorLayoutCellClickEventHandler mq;
 
 		/// <summary>Raised once the sheet is hosted and sized: the views build their tables here.</summary>
 		public event InitSpreadEventHandler InitSpread;

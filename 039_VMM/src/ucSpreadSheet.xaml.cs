@@ -49,14 +49,14 @@ namespace VMM
                 {
                     bMonitorChangeMode = false;
 
-                    // An MLTile tag invokes mg here, before the MonitorTile cast below; any
+                    // An MLTile tag invokes CellDoubleClick here, before the MonitorTile cast below; any
                     // exception in this handler lands in the catch and is logged.
                     if (m_fpSpreadWall_Sheet1.Cells[nSelectedRow, nSelectedColumn].Tag.GetType() != typeof(MonitorTile))
                     {
                         if (m_fpSpreadWall_Sheet1.Cells[nSelectedRow, nSelectedColumn].Tag.GetType() == typeof(MLTile))
                         {
-                            if (mg != null)
-                                mg();
+                            if (CellDoubleClick != null)
+                                CellDoubleClick();
                         }
                     }
 
@@ -134,7 +134,7 @@ namespace VMM
                     }
 
 
-                    // With no schedule node list, the click flags are left as they are and mg is
+                    // With no schedule node list, the click flags are left as they are and CellDoubleClick is
                     // not called.
                     List<BaseUnit> DVRList = dataCenter.SelectItemList(CHANNEL_TYPE.SCHEDULE_NODE, "list") as List<BaseUnit>;
                     if (DVRList == null)
@@ -144,7 +144,7 @@ namespace VMM
                     isDoubleClick = false;
                     milliseconds = 0;
 
-                    mg();
+                    CellDoubleClick();
 
                 }
 

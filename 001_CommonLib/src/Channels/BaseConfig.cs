@@ -36,7 +36,7 @@ namespace CommonLib.Channels
         }
 
         [MessageDistributor(MessageType.Attribute)]
-        public String Name
+        public override String Name
         {
             get { return m_strName; }
             set { m_strName = value; }
@@ -132,6 +132,8 @@ namespace CommonLib.Channels
         {
             return (Layout)MemberwiseClone();
         }
+        /// <summary>A copy that shares no array, list or map with this layout.</summary>
+        public Layout DeepCopy() { return DeepCloner.Clone(this); }
     }
 
     [Serializable]

@@ -163,5 +163,7 @@ namespace CommonLib.Channels
                 m_parentUuid = parentGuid;
             }
         }
+        /// <summary>A copy of the whole tree.</summary>
+        public LayoutTable DeepCopy() { return DeepCloner.Clone(this); }
     }
 }

@@ -11,7 +11,7 @@ namespace CommonLib.Channels
     public class Role : BaseObj
     {
         [MessageDistributor(MessageType.Configuration)]
-        public string Name
+        public override string Name
         {
             get { return m_strName; }
             set { m_strName = value; }

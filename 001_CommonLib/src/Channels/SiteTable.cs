@@ -216,5 +216,7 @@ namespace CommonLib.Channels
                 m_LParentUuid = parentGuid;
             }
         }
+        /// <summary>A copy of the whole tree.</summary>
+        public SiteTable DeepCopy() { return DeepCloner.Clone(this); }
     }
 }

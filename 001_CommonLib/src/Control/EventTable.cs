@@ -1342,5 +1342,7 @@ namespace CommonLib.Control
 
             return true;
         }
+        /// <summary>A copy of the whole table.</summary>
+        public EventTable DeepCopy() { return DeepCloner.Clone(this); }
     }
 }

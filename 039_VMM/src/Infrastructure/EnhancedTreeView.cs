@@ -14,7 +14,24 @@ namespace VMM.Infrastructure
         private bool m_bIsSelected, m_bIsExpanded, m_bIsEnabled = true;
         private EnhancedTreeViewItem m_Parent;
 
-        public ObservableCollection<EnhancedTreeViewItem> Children { get; } = new ObservableCollection<EnhancedTreeViewItem>();
+        private ObservableCollection<EnhancedTreeViewItem> m_Children = new ObservableCollection<EnhancedTreeViewItem>();
+        private bool m_bIsBold;
+
+        public ObservableCollection<EnhancedTreeViewItem> Children
+        {
+            get { return m_Children; }
+            set { m_Children = value; RaisePropertyChanged("Children"); }
+        }
+
+        /// <summary>The unit the node stands for (none for a plain node).</summary>
+        public virtual System.Guid Uuid { get { return System.Guid.Empty; } }
+        public virtual System.Guid ParentUuid { get { return System.Guid.Empty; } set { } }
+        public System.Guid UID { get { return Uuid; } }
+        public bool IsBold { get { return m_bIsBold; } set { m_bIsBold = value; RaisePropertyChanged("IsBold"); } }
+        /// <summary>The display order among its siblings.</summary>
+        public int OrderingNumber { get; set; }
+        /// <summary>When the node was made: the tree can be sorted by it.</summary>
+        public System.DateTime CreateTime { get; set; } = System.DateTime.Now;
 
         public EnhancedTreeViewItem Parent
         {
@@ -62,6 +79,14 @@ namespace VMM.Infrastructure
 
         /// <summary>The items selected with Ctrl-click (the SelectedItem first).</summary>
         public System.Collections.Generic.List<object> SelectedItems { get; } = new System.Collections.Generic.List<object>();
+
+        /// <summary>Unselects the selected node, so that selecting it again raises a change.</summary>
+        public void OnClearBeforeSelectedItem()
+        {
+            EnhancedTreeViewItem item = SelectedItem as EnhancedTreeViewItem;
+            if (item != null) item.IsSelected = false;
+            SelectedItems.Clear();
+        }
 
         protected override void OnSelectedItemChanged(RoutedPropertyChangedEventArgs<object> e)
         {

@@ -13,7 +13,8 @@ namespace VMM.Model
     public class UnitModel : EnhancedTreeViewItem
     {
         private BaseObj m_Unit;
-        private bool m_bIsChecked, m_bIsCheckBoxEnabled = true, m_bSearchFiltered, m_bIsBold;
+        private bool m_bIsChecked, m_bIsCheckBoxEnabled = true, m_bSearchFiltered;
+        private string m_strName;
         private string m_strNormalImage = "", m_strMouseOverImage = "", m_strMouseDownImage = "", m_strDimImage = "";
         private readonly List<UnitModel> m_lstObjectData = new List<UnitModel>();
 
@@ -22,16 +23,27 @@ namespace VMM.Model
         public UnitModel(BaseObj unit)
         {
             m_Unit = unit;
+            m_strName = UnitName();
         }
 
         public BaseObj Unit { get { return m_Unit; } set { m_Unit = value; UpdateName(); } }
-        public Guid Uuid { get { return m_Unit != null ? m_Unit.Uuid : Guid.Empty; } }
-        public Guid ParentUuid { get { return m_Unit != null ? m_Unit.ParentUuid : Guid.Empty; } }
+        public override Guid Uuid { get { return m_Unit != null ? m_Unit.Uuid : Guid.Empty; } }
+        public override Guid ParentUuid
+        {
+            get { return m_Unit != null ? m_Unit.ParentUuid : Guid.Empty; }
+            set { if (m_Unit != null) m_Unit.ParentUuid = value; }
+        }
         public Type UnitType { get { return m_Unit != null ? m_Unit.GetType() : null; } }
 
+        /// <summary>The shown name: the unit's (or its second name when the option says so) until set.</summary>
         public string Name
         {
-            get
+            get { return m_strName ?? UnitName(); }
+            set { m_strName = value; RaisePropertyChanged("Name"); }
+        }
+
+        private string UnitName()
+        {
             {
                 if (m_Unit == null) return "";
                 if (App.GetUseDeviceName() && m_Unit is BaseUnit && !string.IsNullOrEmpty(((BaseUnit)m_Unit).Name2))
@@ -51,12 +63,13 @@ namespace VMM.Model
             }
         }
 
-        public void UpdateName() { RaisePropertyChanged("Name"); }
+        public void UpdateName() { m_strName = UnitName(); RaisePropertyChanged("Name"); }
 
         public bool IsChecked { get { return m_bIsChecked; } set { if (m_bIsChecked != value) { m_bIsChecked = value; RaisePropertyChanged("IsChecked"); } } }
         public bool IsCheckBoxEnabled { get { return m_bIsCheckBoxEnabled; } set { m_bIsCheckBoxEnabled = value; RaisePropertyChanged("IsCheckBoxEnabled"); } }
         public bool SearchFiltered { get { return m_bSearchFiltered; } set { m_bSearchFiltered = value; RaisePropertyChanged("SearchFiltered"); } }
-        public bool IsBold { get { return m_bIsBold; } set { m_bIsBold = value; RaisePropertyChanged("IsBold"); } }
+        /// <summary>Set on a node picked together with others (Ctrl-click).</summary>
+        public bool MultiSelected { get; set; }
         public bool IsExpand { get { return IsExpanded; } set { IsExpanded = value; } }
 
         public string NormalImageString { get { return m_strNormalImage; } set { m_strNormalImage = value; RaisePropertyChanged("NormalImageString"); } }
@@ -91,7 +104,7 @@ namespace VMM.Model
         }
 
         /// <summary>The units carried with this one (a multi-selection dragged together).</summary>
-        public List<UnitModel> ObjectData { get { return m_lstObjectData; } }
+        public List<UnitModel> GetObjectData() { return m_lstObjectData; }
         public void AddObjectData(UnitModel unit) { if (!m_lstObjectData.Contains(unit)) m_lstObjectData.Add(unit); }
         public void ClearList() { m_lstObjectData.Clear(); }
 

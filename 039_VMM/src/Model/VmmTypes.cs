@@ -120,7 +120,7 @@ namespace VMM
             SubType = subType;
         }
 
-        public string Text { get { return Language.GetInstance().GetText(LogType.ToString()); } }
+        public string Text { get { return CommonLib.Language.GetInstance().GetText(LogType.ToString()); } }
 
         /// <summary>Checking or unchecking raises eventTypeTreeItemChecked.</summary>
         public bool IsChecked

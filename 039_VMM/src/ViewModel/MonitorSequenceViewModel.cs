@@ -194,7 +194,7 @@ namespace VMM.ViewModel
                     if (ResObj.m_nSubCommand == SUB_REQ_TYPE.SVMS_SUB_REQ_CONFIGURATION_MANAGER_MONITORSEQUENCE)
                     {
                         MonitorSequence cfg = ResObj.m_lstData[0] as MonitorSequence;
-                        Language lang = Language.GetInstance();
+                        Language lang = CommonLib.Language.GetInstance();
                         if(cfg!=null)
                         {
                             VideoWall wall = dataCenter.SelectItem(CHANNEL_TYPE.VIDEO_WALL, cfg.m_WallUuid) as VideoWall;
@@ -210,7 +210,7 @@ namespace VMM.ViewModel
                     if (ResObj.m_nSubCommand == SUB_REQ_TYPE.SVMS_SUB_REQ_CONFIGURATION_MANAGER_MONITORSEQUENCE)
                     {
                         MonitorSequence cfg = ResObj.m_lstData[0] as MonitorSequence;
-                        Language lang = Language.GetInstance();
+                        Language lang = CommonLib.Language.GetInstance();
                         if (cfg != null)
                         {
                             VideoWall wall = dataCenter.SelectItem(CHANNEL_TYPE.VIDEO_WALL, cfg.m_WallUuid) as VideoWall;
@@ -237,7 +237,7 @@ namespace VMM.ViewModel
             try
             {
                 DateTime currentDateTime = DateTime.Now;
-                Language lang = Language.GetInstance();
+                Language lang = CommonLib.Language.GetInstance();
 
                 string info = lang.GetCulture();
                 System.Globalization.CultureInfo ci = new System.Globalization.CultureInfo(info);
@@ -303,7 +303,7 @@ namespace VMM.ViewModel
         /// </summary>
         private void OnDeleteMonitorSeq(Guid uid)
         {
-            Language lang = Language.GetInstance();
+            Language lang = CommonLib.Language.GetInstance();
             if (MonitorLayoutSequences.Any(f => f.UID == uid))
             {
                 var monitorLayoutSequence = MonitorLayoutSequences.Where(f => f.UID == uid).FirstOrDefault();
@@ -474,7 +474,7 @@ namespace VMM.ViewModel
             CommUtil.GetRegValue("SVM(VMM)\\MaxMonitorSeqCnt", ref s_nMaximumMonitorLayoutOfList, s_nMaximumMonitorLayoutOfList);
             if (iMaximumMonitorLayoutOfList >= s_nMaximumMonitorLayoutOfList)
             {
-                Language lang = Language.GetInstance();
+                Language lang = CommonLib.Language.GetInstance();
                 popupAlert.Instance().ShowDialog(MESSAGEBOX_TITLE.INFORMATION, lang.GetText("IDS_SVM_MSG_MAXMSEQ_COUNT_REACHED"));
                 return;
             }
@@ -508,7 +508,7 @@ namespace VMM.ViewModel
         {
             if (SelectedSequence == null)
             {
-                Language lang = Language.GetInstance();
+                Language lang = CommonLib.Language.GetInstance();
                 popupAlert.Instance().ShowDialog(MESSAGEBOX_TITLE.INFORMATION, lang.GetText("IDS_SVM_MSG_PLEASE_SELECT_MONITORSEQ"));
                 return;
             }
@@ -524,7 +524,7 @@ namespace VMM.ViewModel
                     {
                         if (item.m_MonitorItemUuid == SelectedSequence.UID)
                         {
-                            Language lang = Language.GetInstance();
+                            Language lang = CommonLib.Language.GetInstance();
                             popupMessageBoxYesNo Popup = new popupMessageBoxYesNo();
                             MonitorSequenceControl monitorSequence = new MonitorSequenceControl();
                             if (new popupMessageBoxYesNo().ShowDialog(MESSAGEBOX_TITLE.INFORMATION, lang.GetText("IDS_SVM_MSG_SET_OBJECT_ON_WALLMODE"), monitorSequence) == System.Windows.MessageBoxResult.Yes)
@@ -587,7 +587,7 @@ namespace VMM.ViewModel
         /// </summary>
         private void OnApplyCommand()
         {
-            Language lang = Language.GetInstance();
+            Language lang = CommonLib.Language.GetInstance();
             if (SelectedSequence != null)
             {
                 // Warn if the current wall mode contains this sequence

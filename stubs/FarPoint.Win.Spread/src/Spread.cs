@@ -10,7 +10,7 @@ namespace FarPoint.Win
 {
     public enum HorizontalAlignment { General, Left, Center, Right }
     public enum VerticalAlignment { General, Top, Center, Bottom }
-    public enum ButtonTextAlign { TextBottomPictTop, TextTopPictBottom, TextLeftPictRight, TextRightPictLeft }
+    public enum ButtonTextAlign { TextBottomPictTop, TextTopPictBottom, TextLeftPictRight, TextRightPictLeft, Bottom }
     public enum RenderStyle { Normal, Stretch, Tile, StretchAndScale }
     public enum BevelBorderType { Lowered, Raised }
 
@@ -102,6 +102,22 @@ namespace FarPoint.Win.Spread
 {
     using FarPoint.Win.Spread.Model;
 
+    public enum CellHorizontalAlignment { General, Left, Center, Right }
+    public enum CellVerticalAlignment { General, Top, Center, Bottom }
+    public enum OperationMode { Normal, ReadOnly, RowMode, SingleSelect, MultiSelect, ExtendedSelect }
+    public enum ReferenceStyle { A1, R1C1 }
+
+    /// <summary>How the tip text is drawn.</summary>
+    public class TipAppearance
+    {
+        public Color BackColor { get; set; } = SystemColors.Info;
+        public Color ForeColor { get; set; } = SystemColors.InfoText;
+        public Font Font { get; set; }
+    }
+
+    /// <summary>A sheet's row or column header.</summary>
+    public class SheetHeader { public bool Visible { get; set; } = true; }
+
     public enum CursorType { Normal, ColumnHeader, RowHeader, ColumnResize, RowResize, DragDropArea, DragFill, LockedCell, RangeSelection }
     public enum SelectionStyles { None, SelectionColors, SelectionRenderer, Both }
 
@@ -117,8 +133,8 @@ namespace FarPoint.Win.Spread
         public Color ForeColor { get; set; } = Color.Empty;
         public bool Locked { get; set; }
         public FarPoint.Win.Spread.CellType.ICellType CellType { get; set; }
-        public FarPoint.Win.HorizontalAlignment HorizontalAlignment { get; set; }
-        public FarPoint.Win.VerticalAlignment VerticalAlignment { get; set; }
+        public CellHorizontalAlignment HorizontalAlignment { get; set; }
+        public CellVerticalAlignment VerticalAlignment { get; set; }
         public FarPoint.Win.Border Border { get; set; }
         public Row Row { get { return Sheet.Rows[m_nRow]; } }
         public Column Column { get { return Sheet.Columns[m_nColumn]; } }
@@ -132,6 +148,7 @@ namespace FarPoint.Win.Spread
         private readonly SheetView m_Sheet;
         internal Cells(SheetView sheet) { m_Sheet = sheet; }
         public Cell this[int row, int column] { get { return m_Sheet.GetCell(row, column); } }
+        public Cell Get(int row, int column) { return m_Sheet.GetCell(row, column); }
     }
     public class Rows
     {
@@ -171,6 +188,26 @@ namespace FarPoint.Win.Spread
         public Rows Rows { get; private set; }
         public Columns Columns { get; private set; }
         public SheetModels Models { get; } = new SheetModels();
+        public OperationMode OperationMode { get; set; }
+        public ReferenceStyle ReferenceStyle { get; set; }
+        public SheetHeader RowHeader { get; } = new SheetHeader();
+        public SheetHeader ColumnHeader { get; } = new SheetHeader();
+        public int ActiveRowIndex { get; private set; }
+        public int ActiveColumnIndex { get; private set; }
+
+        public void SetActiveCell(int row, int column) { ActiveRowIndex = row; ActiveColumnIndex = column; }
+        public void ClearSpanCells() { Models.Span.Clear(); }
+
+        /// <summary>Clears the values (and, unless dataOnly, tags, colours and types) of a block of cells.</summary>
+        public void ClearRange(int row, int column, int rowCount, int columnCount, bool dataOnly)
+        {
+            foreach (long key in new List<long>(m_dicCell.Keys))
+            {
+                int r = (int)(key >> 32), c = (int)(key & 0xFFFFFFFF);
+                if (r < row || r >= row + rowCount || c < column || c >= column + columnCount) continue;
+                if (dataOnly) m_dicCell[key].Value = null; else m_dicCell.Remove(key);
+            }
+        }
 
         internal Cell GetCell(int row, int column)
         {
@@ -269,16 +306,21 @@ namespace FarPoint.Win.Spread
         private readonly FpSpread m_Owner;
         internal SpreadView(FpSpread owner) { m_Owner = owner; }
         public SheetView Sheet { get { return m_Owner.ActiveSheet; } }
+        public TipAppearance TextTipAppearance { get; } = new TipAppearance();
     }
 
-    public class SpreadSkin { public void Apply(FpSpread spread) { } }
+    public class SpreadSkin
+    {
+        public EnhancedInterfaceRenderer InterfaceRenderer { get; set; }
+        public void Apply(FpSpread spread) { }
+    }
     public interface IFocusIndicatorRenderer { }
     public class DefaultFocusIndicatorRenderer : IFocusIndicatorRenderer
     {
         public int Thickness { get; private set; }
         public DefaultFocusIndicatorRenderer(int thickness) { Thickness = thickness; }
     }
-    public class EnhancedInterfaceRenderer { }
+    public class EnhancedInterfaceRenderer { public Color GrayAreaColor { get; set; } = SystemColors.AppWorkspace; }
 
     /// <summary>The spread control: draws the active sheet as a grid of equal cells.</summary>
     public class FpSpread : Control
