@@ -745,6 +745,7 @@ namespace CommonLib
         WALLLAYOUT = 12153,
         WALL_CONNECT = 12154,
         WALL_LAYOUT = 12155,
+        ADD_SVM_WALLSPOT = 12156,
     }
 
     public enum SVM_DEVICE_TYPE

@@ -13,6 +13,8 @@ using Unity;
 using System.Windows.Interop;
 using System.Runtime.InteropServices;
 
+using EM_UNIT_SUB_TYPE = CommonLib.Channels.CHANNEL_SUB_TYPE;
+
 namespace VMM.Infrastructure
 {
     /// <summary>
