@@ -144,5 +144,8 @@ namespace CommonLib
             set { m_nOrder = value; }
         }
         #endregion
+        /// <summary>The unit this one belongs to (ParentUuid).</summary>
+        public Guid Parent { get { return ParentUuid; } }
+        public Guid Owner { get { return ParentUuid; } }
     }
 }

@@ -27,7 +27,7 @@ namespace CommonLib
 		public uint m_nSourceIndex;
 		public string m_strSourceName = "";
 		public Guid[] m_MonitorItemUuid = new Guid[0];
-		public List<VmgMonitorLayoutInfoEx> m_lstMonitorLayoutInfoEx = new List<VmgMonitorLayoutInfoEx>();
+		public List<MonitorLayoutInfoEx> m_lstMonitorLayoutInfoEx = new List<MonitorLayoutInfoEx>();
 	}
 
 	/// <summary>The monitor layout a VMD shows on one wall monitor.</summary>
@@ -35,6 +35,6 @@ namespace CommonLib
 	public class VmgMonitorLayoutInfoEx : BaseObj
 	{
 		public uint m_nWallMonitorIndex;
-		public CommonLib.Channels.Layout m_MonitorLayoutInfoEx = new CommonLib.Channels.Layout();
+		public MonitorLayoutInfoEx m_MonitorLayoutInfoEx = new MonitorLayoutInfoEx();
 	}
 }

@@ -610,7 +610,7 @@ namespace VMM
                                 UInt32.TryParse(this.decimalupdownLowResolution.Text, out option.m_nLowResolutionCount) == true &&
                                 UInt32.TryParse(this.decimalupdownVideoBuffer.Text.Replace(",", ""), out option.m_nBufferingDuration) == true &&
                                 Boolean.TryParse(this.checkboxCudaOption.IsChecked.ToString(), out option.m_bUseCudaDecoder) == true &&
-                                UInt32.TryParse(this.decimalupdownCudaOption.Text, out option.m_nCudaDecoderCount) == true &&
+                                UInt32.TryParse(this.decimalupdownCudaOption.Text, out option.m_nCudaDecoderChannel) == true &&
                                 UInt32.TryParse(this.comboboxTotalMonitor.SelectedValue.ToString(), out option.m_nVmdMonitorCount) == true)
                             {
                                 // The server copy is only touched when some value differs; the
@@ -620,7 +620,7 @@ namespace VMM
                                     server.m_nUseLowResolution != option.m_nLowResolutionCount ||
                                     server.m_nVideoBuffer != option.m_nBufferingDuration ||
                                     server.m_bUseCudaDecoder != option.m_bUseCudaDecoder ||
-                                    server.m_nCudaDecoderChannel != option.m_nCudaDecoderCount ||
+                                    server.m_nCudaDecoderChannel != option.m_nCudaDecoderChannel ||
                                     server.m_nActiveMonitorCnt != option.m_nVmdMonitorCount)
                                 {
                                     server.m_nUseIFrame = (int)option.m_nIFrameCount;
@@ -628,7 +628,7 @@ namespace VMM
                                     server.m_nActiveMonitorCnt = (int)option.m_nVmdMonitorCount;
                                     server.m_nVideoBuffer = (int)option.m_nBufferingDuration;
                                     server.m_bUseCudaDecoder = option.m_bUseCudaDecoder;
-                                    server.m_nCudaDecoderChannel = (int)option.m_nCudaDecoderCount;
+                                    server.m_nCudaDecoderChannel = (int)option.m_nCudaDecoderChannel;
                                 }
                             }
                         }

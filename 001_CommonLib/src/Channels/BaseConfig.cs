@@ -48,6 +48,8 @@ namespace CommonLib.Channels
             get { return m_strDescription; }
             set { m_strDescription = value; }
         }
+        /// <summary>When this object was made here: lists are sorted by it.</summary>
+        public DateTime CreateTime { get; set; } = DateTime.Now;
     }
 
     /// <summary>

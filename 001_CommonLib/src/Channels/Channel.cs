@@ -181,6 +181,7 @@ namespace CommonLib.Channels
         {
             return (DecoderMonitor)this.MemberwiseClone();
         }
+        public UInt32 nMonitorIndex { get { return m_nDecoderMonitorIndex; } }
     }
 
     /// <summary>
@@ -310,6 +311,10 @@ namespace CommonLib.Channels
         {
             return (WallMonitor)this.MemberwiseClone();
         }
+        /// <summary>The decoder that drives this monitor.</summary>
+        public new Guid Parent { get { return m_DecoderUuid; } }
+        public Guid m_DecoderId { get { return m_DecoderUuid; } }
+        public UInt32 nWallMonitorIndex { get { return m_nWallMonitorIndex; } }
     }
 
     public class WallLayout : BaseConfig
@@ -355,6 +360,9 @@ namespace CommonLib.Channels
 
             return cpy;
         }
+        /// <summary>The wall this item belongs to (m_WallUuid).</summary>
+        public Guid Owner { get { return m_WallUuid; } }
+        public Guid m_VideoWallUuid { get { return m_WallUuid; } }
     }
 
     /// <summary>
@@ -377,6 +385,8 @@ namespace CommonLib.Channels
             {
                 return (WallSequenceItem)this.MemberwiseClone();
             }
+            public Guid m_WallLayoutId { get { return m_WallLayoutUuid; } }
+            public Guid Uuid { get { return m_WallLayoutUuid; } }
         }
 
         public WallSequence(Guid uuid, Guid parent_uuid):
@@ -399,6 +409,9 @@ namespace CommonLib.Channels
 
             return cpy;
         }
+        /// <summary>The wall this item belongs to (m_WallUuid).</summary>
+        public Guid Owner { get { return m_WallUuid; } }
+        public Guid m_VideoWallUuid { get { return m_WallUuid; } }
     }
 
     public class WallSpot : BaseConfig
@@ -420,6 +433,11 @@ namespace CommonLib.Channels
             {
                 return (WallSpotEvent)this.MemberwiseClone();
             }
+            public Guid m_WallLayoutId { get { return m_nWallLayoutUuid; } }
+            public Guid m_MonitorLayoutId { get { return m_MonitorLayoutUuid; } }
+            /// <summary>The camera (event sender) the event comes from.</summary>
+            public Guid m_CameraId { get { return m_EventSenderUuid; } }
+            public Guid Uuid { get { return m_EventSenderUuid; } }
         }
 
         public WallSpot(Guid uuid, Guid parent_uuid):
@@ -443,6 +461,9 @@ namespace CommonLib.Channels
 
             return cpy;
         }
+        /// <summary>The wall this item belongs to (m_WallUuid).</summary>
+        public Guid Owner { get { return m_WallUuid; } }
+        public Guid m_VideoWallUuid { get { return m_WallUuid; } }
     }
 
     public class MonitorSequence : BaseConfig
@@ -483,6 +504,9 @@ namespace CommonLib.Channels
 
             return cpy;
         }
+        /// <summary>The wall this item belongs to (m_WallUuid).</summary>
+        public Guid Owner { get { return m_WallUuid; } }
+        public Guid m_VideoWallUuid { get { return m_WallUuid; } }
     }
 
     public class MonitorSpot : BaseConfig
@@ -503,6 +527,10 @@ namespace CommonLib.Channels
             {
                 return (MonitorSpotEvent)this.MemberwiseClone();
             }
+            public Guid m_MonitorLayoutId { get { return m_MonitorLayoutUuid; } }
+            /// <summary>The camera (event sender) the event comes from.</summary>
+            public Guid m_CameraId { get { return m_EventSenderUuid; } }
+            public Guid Uuid { get { return m_EventSenderUuid; } }
         }
 
         public MonitorSpot(Guid uuid, Guid parent_uuid) :
@@ -526,6 +554,9 @@ namespace CommonLib.Channels
 
             return cpy;
         }
+        /// <summary>The wall this item belongs to (m_WallUuid).</summary>
+        public Guid Owner { get { return m_WallUuid; } }
+        public Guid m_VideoWallUuid { get { return m_WallUuid; } }
     }
 
     public class TileSpot : BaseConfig
@@ -547,6 +578,12 @@ namespace CommonLib.Channels
             {
                 return (TileSpotEvent)this.MemberwiseClone();
             }
+            /// <summary>The camera shown on the tile.</summary>
+            public Guid m_CameraId { get { return m_CameraUuid; } }
+            public Guid EvtData { get { return m_CameraUuid; } }
+            /// <summary>The unit (event sender) the event comes from.</summary>
+            public Guid m_CameraId2 { get { return m_EventSenderUuid; } }
+            public Guid Uuid { get { return m_EventSenderUuid; } }
         }
 
         public class TileSpotItem
@@ -559,6 +596,7 @@ namespace CommonLib.Channels
             {
                 return (TileSpotItem)this.MemberwiseClone();
             }
+            public UInt32 m_nWallLayout_Index { get { return m_nMonitorNumber; } }
         }
 
         public TileSpot(Guid uuid, Guid parent_uuid) :
@@ -588,6 +626,9 @@ namespace CommonLib.Channels
 
             return cpy;
         }
+        /// <summary>The wall this item belongs to (m_WallUuid).</summary>
+        public Guid Owner { get { return m_WallUuid; } }
+        public Guid m_VideoWallUuid { get { return m_WallUuid; } }
     }
 
     /// <summary>

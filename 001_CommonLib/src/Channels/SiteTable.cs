@@ -215,6 +215,9 @@ namespace CommonLib.Channels
                 m_Uuid = guid;
                 m_LParentUuid = parentGuid;
             }
+            public Guid m_ParentUuid { get { return m_LParentUuid; } }
+            public Guid Id { get { return m_Uuid; } }
+            public CHANNEL_TYPE Type { get { return m_nChannelType; } }
         }
         /// <summary>A copy of the whole tree.</summary>
         public SiteTable DeepCopy() { return DeepCloner.Clone(this); }

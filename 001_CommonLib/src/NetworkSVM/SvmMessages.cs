@@ -57,6 +57,15 @@ namespace CommonLib
                 m_arrCamUuid = (Guid[])arrCamUuid.Clone();
             m_bIsSequence = bIsSequence;
         }
+        /// <summary>A monitor layout that is not part of a sequence.</summary>
+        public MonitorLayoutInfoEx(uint nMonitorIndex, MONITOR_ITEM_TYPE nItemType, Guid itemUuid, string strName, Guid wallLayoutUuid,
+            LAYOUT_PATTERN nPattern, Guid[] arrCamUuid)
+            : this(nMonitorIndex, nItemType, itemUuid, strName, wallLayoutUuid, nPattern, arrCamUuid, false)
+        {
+        }
+        
+        /// <summary>The item (monitor layout, sequence, ...) shown: m_nMonitorLayoutUUID.</summary>
+        public Guid m_MonitorItemUuid { get { return m_nMonitorLayoutUUID; } set { m_nMonitorLayoutUUID = value; } }
     }
 
     /// <summary>How one monitor is merged with its neighbours (structVmdMergeInfo).</summary>
