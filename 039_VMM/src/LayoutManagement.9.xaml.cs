@@ -160,9 +160,9 @@ namespace VMM
                                             // CAP_TRANSACTION is set. The stored camera's old flag
                                             // is compared with the incoming one, and the tree
                                             // changes only when the flag flips.
-                                            if ((cam.Capability & (int)CAP_CAMERA.CAP_TRANSACTION) == (int)CAP_CAMERA.CAP_TRANSACTION)
+                                            if (((long)cam.Capability & (int)CAP_CAMERA.CAP_TRANSACTION) == (int)CAP_CAMERA.CAP_TRANSACTION)
                                             {
-                                                if ((camera.Capability & (int)CAP_CAMERA.CAP_TRANSACTION) != (int)CAP_CAMERA.CAP_TRANSACTION)
+                                                if (((long)camera.Capability & (int)CAP_CAMERA.CAP_TRANSACTION) != (int)CAP_CAMERA.CAP_TRANSACTION)
                                                 {
                                                     // The camera has stopped being a transaction camera,
                                                     // so it goes back under its recorder node. The
@@ -183,7 +183,7 @@ namespace VMM
                                                     }
                                                 }
                                             }
-                                            else if ((camera.Capability & (int)CAP_CAMERA.CAP_TRANSACTION) == (int)CAP_CAMERA.CAP_TRANSACTION) // 트랜잭션 속성 카메라임
+                                            else if (((long)camera.Capability & (int)CAP_CAMERA.CAP_TRANSACTION) == (int)CAP_CAMERA.CAP_TRANSACTION) // 트랜잭션 속성 카메라임
                                             {
                                                 // The camera has become a transaction camera, so it
                                                 // is taken off its recorder node and out of every
@@ -316,7 +316,7 @@ namespace VMM
                                                                 newCamera.Parent = device;
                                                                 // Transaction cameras are tracked in both maps but
                                                                 // never added under the recorder node.
-                                                                if ((item as Camera) != null && ((item as Camera).Capability & (int)CAP_CAMERA.CAP_TRANSACTION) != (int)CAP_CAMERA.CAP_TRANSACTION)
+                                                                if ((item as Camera) != null && ((long)(item as Camera).Capability & (int)CAP_CAMERA.CAP_TRANSACTION) != (int)CAP_CAMERA.CAP_TRANSACTION)
                                                                 {
                                                                     device.AddChild(newCamera, false);
                                                                 }

@@ -17,6 +17,7 @@ using VMM.Model;
 using CommonLib;
 using VMM.Common;
 
+using LOG_TYPE = CommonLib.LOG_TYPE;
 namespace VMM
 {
     public partial class SpotManagementCamera : UserControl

@@ -17,6 +17,7 @@ using VMM.Common;
 using Unity;
 using EventInfo = CommonLib.Control.EventInfo;
 using WallSpotEvent = CommonLib.Channels.WallSpot.WallSpotEvent;
+using LOG_TYPE = CommonLib.LOG_TYPE;
 namespace VMM
 {
     public partial class SpotManagementWall : UserControl
@@ -613,7 +614,7 @@ namespace VMM
             // SortedUnitList refers to the same List object, so cameras removed here, those whose
             // Capability has its lowest bit set, are also missing from the tree.
             lstUnit.RemoveAll(x => (x.ChannelType == CHANNEL_TYPE.CAMERA) && 
-            							((x as CommonLib.Channels.Camera).Capability & 1) == 1);
+            							((long)(x as CommonLib.Channels.Camera).Capability & 1) == 1);
 
             // SortName
             ExternalDevices.Clear();
@@ -710,7 +711,7 @@ namespace VMM
 
                     // Only CHANNEL_SW relays are offered as input devices. Other relays are
                     // skipped.
-                    if (relay.ChannelSubType != (ulong)RELAY_TYPE.CHANNEL_SW)
+                    if ((ulong)relay.ChannelSubType != (ulong)RELAY_TYPE.CHANNEL_SW)
                         continue;
                 }
 
@@ -1562,7 +1563,7 @@ namespace VMM
             if (selectedDeviceModel.UnitType == typeof(Sensor))
             {
                 var sensor = (CommonLib.Channels.Sensor)selectedDeviceModel.Unit;
-                if (sensor.ChannelSubType == (ulong)SENSOR_TYPE.EXTERNALSENSOR)
+                if ((ulong)sensor.ChannelSubType == (ulong)SENSOR_TYPE.EXTERNALSENSOR)
                 {
                     var inputeventList = eventTable.GetList(UNIT_TYPE.EVENT_SENSOR);
                     foreach (EventInfo item in inputeventList)
@@ -1579,7 +1580,7 @@ namespace VMM
                     }
                 }
 
-                else if (sensor.ChannelSubType == (ulong)SENSOR_TYPE.AUDIOSENSOR)
+                else if ((ulong)sensor.ChannelSubType == (ulong)SENSOR_TYPE.AUDIOSENSOR)
                 {
                     var inputeventList = eventTable.GetList(UNIT_TYPE.EVENT_AUDIO);
                     foreach (EventInfo item in inputeventList)
@@ -1594,7 +1595,7 @@ namespace VMM
 
                 }
 
-                else if (sensor.ChannelSubType == (ulong)SENSOR_TYPE.SOFTEVENT)
+                else if ((ulong)sensor.ChannelSubType == (ulong)SENSOR_TYPE.SOFTEVENT)
                 {
                     var inputeventList = eventTable.GetList(UNIT_TYPE.EVENT_SOFTEVENT);
                     foreach (EventInfo item in inputeventList)
@@ -1630,7 +1631,7 @@ namespace VMM
             else if (selectedDeviceModel.UnitType == typeof(Relay))
             {
                 var relay = (Relay)selectedDeviceModel.Unit;
-                if (relay.ChannelSubType == (ulong)RELAY_TYPE.CHANNEL_SW)
+                if ((ulong)relay.ChannelSubType == (ulong)RELAY_TYPE.CHANNEL_SW)
                 {
                     var inputeventList = eventTable.GetList(UNIT_TYPE.EVENT_SMARTCAM);
 

@@ -58,12 +58,10 @@ namespace VMM
         }
 
         /// <summary>An empty sheet of the given size with the combo and button columns set.</summary>
-        public void MakeWallGrid(int rows, int columns)
+        public new void MakeWallGrid(int rows, int columns)
         {
+            base.MakeWallGrid(rows, Math.Max(columns, COL_DELETE + 1));
             SheetView sheet = m_fpSpreadWall.ActiveSheet;
-            if (sheet == null) { sheet = new SheetView(); m_fpSpreadWall.Sheets.Add(sheet); }
-            sheet.RowCount = rows;
-            sheet.ColumnCount = Math.Max(columns, COL_DELETE + 1);
             for (int r = 0; r < rows; r++)
             {
                 sheet.Cells[r, COL_COMMAND].CellType = ComboBox_Command;

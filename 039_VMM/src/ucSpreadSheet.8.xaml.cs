@@ -263,7 +263,7 @@ namespace VMM
               {
                 // True when the camera lacks the CAM_CAPA_MULTIMON bit. The mask test needs every
                 // bit of the flag to be set, so a capability of 0 also gives true.
-                bool _carmonitr = (!((_currCam.Capability & (long)CAM_CAPA.CAM_CAPA_MULTIMON) == (long)CAM_CAPA.CAM_CAPA_MULTIMON));
+                bool _carmonitr = (!(((long)_currCam.Capability & (long)CAM_CAPA.CAM_CAPA_MULTIMON) == (long)CAM_CAPA.CAM_CAPA_MULTIMON));
                 bool isMonitrUser = false;
 
                 if (_carmonitr)

@@ -193,6 +193,7 @@ namespace CommonLib.Channels
             : base(uuid, parent_uuid, CONFIGURATION_TYPE.USER)
         {
         }
+        public User() : this(Guid.Empty, Guid.Empty) { }
     }
 
     /// <summary>

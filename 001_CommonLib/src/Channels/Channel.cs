@@ -363,6 +363,7 @@ namespace CommonLib.Channels
         /// <summary>The wall this item belongs to (m_WallUuid).</summary>
         public Guid Owner { get { return m_WallUuid; } }
         public Guid m_VideoWallUuid { get { return m_WallUuid; } }
+        public WallLayout() : this(Guid.Empty, Guid.Empty) { }
     }
 
     /// <summary>
@@ -412,6 +413,7 @@ namespace CommonLib.Channels
         /// <summary>The wall this item belongs to (m_WallUuid).</summary>
         public Guid Owner { get { return m_WallUuid; } }
         public Guid m_VideoWallUuid { get { return m_WallUuid; } }
+        public WallSequence() : this(Guid.Empty, Guid.Empty) { }
     }
 
     public class WallSpot : BaseConfig
@@ -464,6 +466,7 @@ namespace CommonLib.Channels
         /// <summary>The wall this item belongs to (m_WallUuid).</summary>
         public Guid Owner { get { return m_WallUuid; } }
         public Guid m_VideoWallUuid { get { return m_WallUuid; } }
+        public WallSpot() : this(Guid.Empty, Guid.Empty) { }
     }
 
     public class MonitorSequence : BaseConfig
@@ -557,6 +560,7 @@ namespace CommonLib.Channels
         /// <summary>The wall this item belongs to (m_WallUuid).</summary>
         public Guid Owner { get { return m_WallUuid; } }
         public Guid m_VideoWallUuid { get { return m_WallUuid; } }
+        public MonitorSpot() : this(Guid.Empty, Guid.Empty) { }
     }
 
     public class TileSpot : BaseConfig
@@ -629,6 +633,7 @@ namespace CommonLib.Channels
         /// <summary>The wall this item belongs to (m_WallUuid).</summary>
         public Guid Owner { get { return m_WallUuid; } }
         public Guid m_VideoWallUuid { get { return m_WallUuid; } }
+        public TileSpot() : this(Guid.Empty, Guid.Empty) { }
     }
 
     /// <summary>

@@ -27,6 +27,7 @@ namespace CommonLib.Channels
 		public uint m_nExpirePasswordDay = 30;
 		[Newtonsoft.Json.JsonProperty("CertFileName")]
 		public string m_strCertFileName = "";
+	    public ManagementServer() : this(Guid.Empty, Guid.Empty) { }
 	}
 
 

@@ -137,7 +137,7 @@ namespace VMM.Infrastructure
                     {
                         // When bit 0x80 of Capability is set, the PTZ camera set is used;
                         // otherwise the plain camera set is used.
-                        if (((model.Unit as Camera).Capability & 0x00000080) == 0x00000080)
+                        if (((long)(model.Unit as Camera).Capability & 0x00000080) == 0x00000080)
                         {
                             image_source = ((status == EnhancedTreeViewItem.TREE_VIEW_ITEM_STATUS.NORMAL) ? "/VMM;component\\Icon\\manager_tree_ptz_camera_normal.png" :
                                 ((status == EnhancedTreeViewItem.TREE_VIEW_ITEM_STATUS.MOUSE_OVER) ? "/VMM;component\\Icon\\manager_tree_ptz_camera_over.png" :

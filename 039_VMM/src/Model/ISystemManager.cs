@@ -55,6 +55,7 @@ namespace VMM.Model
 		bool SVMC_GetWallList(Guid vmgUuid);
 		bool SVMC_SetWallMode(Guid vmgUuid, Guid wallUuid, WALLMODE wallMode, Guid itemUuid);
 		WALLMODE SVMC_GetWallMode(Guid wallUuid, ref Guid lastWallModeUuid);
+		WALLMODE SVMC_GetWallMode(Guid wallUuid);
 		bool SVMC_GetLastWallMode(Guid vmgUuid, Guid wallUuid);
 		bool SVMC_SetWallPattern(Guid vmgUuid, Guid wallUuid, string strWallPattern);
 		bool SVMC_SetOSD(Guid vmgUuid, Guid wallUuid, Guid itemUuid, string strWhich, uint nTextSize, uint nIconSize, uint nMapTileSize);
@@ -75,6 +76,7 @@ namespace VMM.Model
 		bool SVMC_SetMonitorLayout(Layout layout);
 		bool SVMC_DeleteMonitorLayout(Guid layoutUuid);
 		bool SVMC_ShowMonitorLayout(Guid vmgUuid, Guid wallUuid, Guid wallLayoutUuid, object monitorLayout);
+		bool SVMC_ShowMonitorLayout(Guid vmgUuid, Guid wallUuid, uint nWallMonitorIndex, MONITOR_ITEM_TYPE nItemType, Guid itemUuid);
 		bool SVMC_MonitorLayoutEventClear(Guid vmgUuid, Guid wallUuid, Guid wallLayoutUuid, uint nWallMonitorIndex, Guid layoutItemUuid);
 		bool SVMC_TileEventClear(Guid vmgUuid, Guid wallUuid, Guid wallLayoutUuid, uint nWallMonitorIndex, Guid layoutItemUuid, uint nCellIndex, Guid videoWallUuid, Guid camUuid);
 
@@ -89,6 +91,7 @@ namespace VMM.Model
 		bool SVMC_GetMonitorSeqList(Guid userGroupUuid);
 
 		bool SVMC_AddWallSpot(WallSpot spot);
+		bool SVMC_AddWallSpot(Guid wallUuid, string strName, string strDescription);
 		bool SVMC_SetWallSpot(WallSpot spot);
 		bool SVMC_DeleteWallSpot(Guid wallUuid, Guid spotUuid);
 		bool SVMC_GetWallSpot(Guid wallUuid, Guid spotUuid);

@@ -200,6 +200,7 @@ namespace VMM.Model
 			lastWallModeUuid = mode.Value;
 			return mode.Key;
 		}
+		public WALLMODE SVMC_GetWallMode(Guid wallUuid) { Guid last = Guid.Empty; return SVMC_GetWallMode(wallUuid, ref last); }
 		public bool SVMC_GetLastWallMode(Guid vmgUuid, Guid wallUuid) { return Command("GetLastWallMode", vmgUuid, wallUuid); }
 		public bool SVMC_SetWallPattern(Guid vmgUuid, Guid wallUuid, string strWallPattern) { return Command("SetWallPattern", vmgUuid, wallUuid, strWallPattern); }
 		public bool SVMC_SetOSD(Guid vmgUuid, Guid wallUuid, Guid itemUuid, string strWhich, uint nTextSize, uint nIconSize, uint nMapTileSize)
@@ -228,6 +229,11 @@ namespace VMM.Model
 		public bool SVMC_SetMonitorLayout(Layout layout) { return Send(REQ_TYPE.UPDATE, SUB_REQ_TYPE.LAYOUT, layout); }
 		public bool SVMC_DeleteMonitorLayout(Guid layoutUuid) { return Send(REQ_TYPE.DELETE, SUB_REQ_TYPE.DELETE_SUB_MONITOR_LAYOUT, Unit<Layout>(layoutUuid, Guid.Empty)); }
 		public bool SVMC_ShowMonitorLayout(Guid vmgUuid, Guid wallUuid, Guid wallLayoutUuid, object monitorLayout) { return Command("ShowMonitorLayout", vmgUuid, wallUuid, wallLayoutUuid, monitorLayout); }
+		/// <summary>Shows one item (monitor layout, sequence, spot) on one monitor of the wall.</summary>
+		public bool SVMC_ShowMonitorLayout(Guid vmgUuid, Guid wallUuid, uint nWallMonitorIndex, MONITOR_ITEM_TYPE nItemType, Guid itemUuid)
+		{
+			return Command("ShowMonitorLayout", vmgUuid, wallUuid, nWallMonitorIndex, nItemType, itemUuid);
+		}
 		public bool SVMC_MonitorLayoutEventClear(Guid vmgUuid, Guid wallUuid, Guid wallLayoutUuid, uint nWallMonitorIndex, Guid layoutItemUuid)
 		{
 			return Command("MonitorLayoutEventClear", vmgUuid, wallUuid, wallLayoutUuid, nWallMonitorIndex, layoutItemUuid);
@@ -257,6 +263,14 @@ namespace VMM.Model
 
 		#region Spots
 		public bool SVMC_AddWallSpot(WallSpot spot) { return Send(REQ_TYPE.ADD, SUB_REQ_TYPE.ADD_SVM_WALLSPOT, spot); }
+		public bool SVMC_AddWallSpot(Guid wallUuid, string strName, string strDescription)
+		{
+			WallSpot spot = Unit<WallSpot>(Guid.Empty, wallUuid);
+			spot.m_WallUuid = wallUuid;
+			spot.Name = strName;
+			spot.Description = strDescription;
+			return SVMC_AddWallSpot(spot);
+		}
 		public bool SVMC_SetWallSpot(WallSpot spot) { return Send(REQ_TYPE.UPDATE, SUB_REQ_TYPE.NONE, spot); }
 		public bool SVMC_DeleteWallSpot(Guid wallUuid, Guid spotUuid) { return Send(REQ_TYPE.DELETE, SUB_REQ_TYPE.DELETE_SUB_WALL_SPOT, Unit<WallSpot>(spotUuid, wallUuid)); }
 		public bool SVMC_GetWallSpot(Guid wallUuid, Guid spotUuid) { return Send(REQ_TYPE.GET_OBJECT, SUB_REQ_TYPE.NONE, Unit<WallSpot>(spotUuid, wallUuid)); }

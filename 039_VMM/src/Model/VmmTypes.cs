@@ -42,8 +42,8 @@ namespace VMM
     [Serializable()]
     public class DeviceStatus : BaseObj
     {
-        public SVM_DEVICE_TYPE m_nDeviceType;
-        public int m_nConnected;
+        public CHANNEL_TYPE m_nDeviceType;
+        public ENTITY_STATUS m_nConnected;
     }
 
     /// <summary>A wall layout with the monitor layouts its monitors show.</summary>
