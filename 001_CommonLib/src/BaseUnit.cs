@@ -147,5 +147,8 @@ namespace CommonLib
         /// <summary>The unit this one belongs to (ParentUuid).</summary>
         public Guid Parent { get { return ParentUuid; } }
         public Guid Owner { get { return ParentUuid; } }
+        /// <summary>A member-wise copy typed as a unit.</summary>
+        public new BaseUnit Copy() { return (BaseUnit)MemberwiseClone(); }
+        public Guid Id { get { return Uuid; } }
     }
 }

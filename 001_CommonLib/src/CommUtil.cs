@@ -2423,5 +2423,44 @@ namespace CommonLib
 
 
 
+        /// <summary>The registry root of the SVM programs: "SVM(VMM)\\..." names.</summary>
+        public static readonly string m_strSVMRoot = "SVM";
+        
+        /// <summary>The version text with the given version in front of the build date.</summary>
+        public static string GetVersion(string strVersion)
+        {
+            string strFull = GetVersion();
+            int idx = strFull.IndexOf('_');
+            return idx >= 0 ? strVersion + strFull.Substring(idx) : strVersion;
+        }
+        
+        /// <summary>The value, or strDefault when it cannot be read.</summary>
+        public static bool GetRegValue(string strName, ref string strValue, string strDefault)
+        {
+            if (GetRegValue(strName, ref strValue))
+                return true;
+            strValue = strDefault;
+            return false;
+        }
+        
+        /// <summary>The text of a failed request's result code (language file), else the code's name.</summary>
+        public static string GetFailMessagefromResCode(RES_CODE nResCode)
+        {
+            string strText = Language.GetInstance().GetTextByErrorCode(((int)nResCode).ToString());
+            return string.IsNullOrEmpty(strText) || strText == ((int)nResCode).ToString() ? nResCode.ToString() : strText;
+        }
+        
+        /// <summary>Whether two camera lists hold the same cameras in the same slots (missing slots count as empty).</summary>
+        public static bool CompareCameraUuid(Guid[] arrLeft, Guid[] arrRight)
+        {
+            int n = Math.Max(arrLeft == null ? 0 : arrLeft.Length, arrRight == null ? 0 : arrRight.Length);
+            for (int i = 0; i < n; i++)
+            {
+                Guid l = arrLeft != null && i < arrLeft.Length ? arrLeft[i] : Guid.Empty;
+                Guid r = arrRight != null && i < arrRight.Length ? arrRight[i] : Guid.Empty;
+                if (l != r) return false;
+            }
+            return true;
+        }
     } // end of class CommUtil
 } // end of namespace CommonLib

@@ -1125,6 +1125,7 @@ namespace CommonLib
         CAP_SUB_STREAM = VIDEO_MULTI_PROFILE,
         CAP_DISCONTINUOUS = 1152921504606846977,
         CAP_LIVE_VIDEO = 1152921504606846978,
+        IS_ALARM = 0x2000000000000000,	// a camera that is an alarm input (VMM leaves it out of camera lists)
     }
     /// <summary>
     /// NONE and DISCONNECT share the value 0, so converting 0 to a name may return either one.

@@ -380,9 +380,9 @@ namespace VMM
                     Guid[] ptUUID = new Guid[CommonLib.DEF_VALUE.MAX_SCREEN_TILE_NUM];
                     int camIndex = 0;
 
-                    var cList = dataCenter.SelectItemList(CHANNEL_TYPE.CAMERA, "list") as List<Channels.BaseUnit>;
+                    var cList = dataCenter.SelectItemList(CHANNEL_TYPE.CAMERA, "list") as List<CommonLib.BaseUnit>;
 
-                    var listCam = new List<Channels.BaseUnit>();
+                    var listCam = new List<CommonLib.BaseUnit>();
 
                     for (int i = 0; i < selectedDevice.listDeviceUID.Count; i++)
                     {
@@ -838,14 +838,14 @@ namespace VMM
                     Guid[] camList = new Guid[CommonLib.DEF_VALUE.MAX_SCREEN_TILE_NUM];
                     int camIndex = 0;
 
-                    var cList = dataCenter.SelectItemList(CHANNEL_TYPE.CAMERA, "list") as List<Channels.BaseUnit>;
+                    var cList = dataCenter.SelectItemList(CHANNEL_TYPE.CAMERA, "list") as List<CommonLib.BaseUnit>;
 
                     // With no camera list, return before anything changes.
                     if (cList == null) return;
 
                     // Only cameras under selectedItems.Uuid are used here, unlike the wall branch,
                     // which walks every selected recorder.
-                    List<Channels.BaseUnit> listCam = cList.FindAll(x => x.ParentUuid.Equals(selectedItems.Uuid));
+                    List<CommonLib.BaseUnit> listCam = cList.FindAll(x => x.ParentUuid.Equals(selectedItems.Uuid));
 
                     for (int j = 0; j < listCam.Count && camIndex < CommonLib.DEF_VALUE.MAX_SCREEN_TILE_NUM; j++)
                     {

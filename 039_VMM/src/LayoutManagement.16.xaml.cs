@@ -620,7 +620,7 @@ namespace VMM
                 WallLayoutNodeItem nodeItem = WallLayoutTree.SelectedItem as WallLayoutNodeItem;
                 // The collection is cleared before the wall check, so with no wall selected the
                 // tree stays empty.
-                this.WallLayoutNodeCollection.Clear();
+                WallLayoutNodeCollection.Clear();
                 if (this.ucSelectedWallDevice == null) return;
                 VideoWall wall = this.ucSelectedWallDevice.DeepCopy();
 
@@ -633,7 +633,7 @@ namespace VMM
                     {
                         if (wall.Uuid == wallLayout.m_WallUuid)
                         {
-                            this.WallLayoutNodeCollection.Add(new WallLayoutNodeItem(wallLayout, false));
+                            WallLayoutNodeCollection.Add(new WallLayoutNodeItem(wallLayout, false));
                         }
                     }
                 }

@@ -421,7 +421,7 @@ namespace VMM
                         {
                             if (obj.GetType() == typeof(Layout))
                             {
-                                LayoutNode node = layoutAssignTable.GetNode(obj.Uuid);
+                                LayoutTable.LayoutNode node = layoutAssignTable.GetNode(obj.Uuid);
                                 if (node != null)
                                 {
                                     obj.ParentUuid = node.m_parentUuid;

@@ -299,7 +299,7 @@ namespace VMM
                 }
             }
 
-            return this.DeviceTreeItemCollection;
+            return DeviceTreeItemCollection;
         }
 
         private void LayoutRoot_IsVisibleChanged(object sender, DependencyPropertyChangedEventArgs e)
@@ -414,7 +414,7 @@ namespace VMM
                 foreach (var node in source)
                 {
                     var tempNode = new UnitModel(node);
-                    tempNode.Parent = this.rootTileSpotItem;
+                    tempNode.Parent = rootTileSpotItem;
                     tempNode.UpdateTreeViewItemHeaderImageStrings();
                     // With no selected wall, this returns with the list empty and SearchTileSpot
                     // not run.
@@ -761,7 +761,7 @@ namespace VMM
                 foreach (var node in source)
                 {
                     var tempNode = new UnitModel(node);
-                    tempNode.Parent = this.rootMonitorSpotItem;
+                    tempNode.Parent = rootMonitorSpotItem;
                     tempNode.UpdateTreeViewItemHeaderImageStrings();
                     // With no selected wall, this returns with the list empty and
                     // SearchMonitorSpot not run.

@@ -268,7 +268,7 @@ namespace VMM
                                                 foreach (var channelNode in site.List)
                                                 {
                                                     // 새로 들어온 데이터의 UUID가 카메라가 아니거나, 기존에 갖고 있던 카메라 UUID인 경우 추가하지 않음
-                                                    if (!_allCameraDictionary.ContainsKey(channelNode.m_Uuid) && channelNode.m_nChannelType == (ushort)CHANNEL_TYPE.CT_CAMERA)
+                                                    if (!_allCameraDictionary.ContainsKey(channelNode.m_Uuid) && channelNode.m_nChannelType == CHANNEL_TYPE.CT_CAMERA)
                                                     {
                                                         var item = dataCenter.SelectItem(CHANNEL_TYPE.CT_CAMERA, channelNode.m_Uuid);
 
@@ -644,7 +644,7 @@ namespace VMM
             List<Guid> camList = new List<Guid>();
             foreach (var node in site.List)
             {
-                if (node.m_nChannelType == (ushort)CHANNEL_TYPE.CT_CAMERA)
+                if (node.m_nChannelType == CHANNEL_TYPE.CT_CAMERA)
                 {
                     camList.Add(node.m_Uuid);
                 }

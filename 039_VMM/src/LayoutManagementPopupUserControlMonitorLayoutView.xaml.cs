@@ -436,7 +436,7 @@ namespace VMM
                 buttonPattern.IsEnabled = true;
             }
         }
-        public void ChangeAllButtonStatus(bool bIsEnabled, MonitorTile monitorTile)
+        public void ChangeAllButtonStatus(bool bIsEnabled, MonitorTile monitorTile = null)
         {
             buttonMonitorLayoutDisplay.IsEnabled = bIsEnabled;
             buttonCellEventClearOne.IsEnabled = bIsEnabled;

@@ -501,7 +501,7 @@ namespace VMM
                                     if (inDataCenterObj != null)
                                     {
                                         string sConnectedState = language.GetText(LANG_SVM.IDS_SVM_MSG_CONNECTED);
-                                        if (status.m_nConnected == CommonLib.Channels.Entities.ENTITY_STATUS.DISCONNECTED)
+                                        if (status.m_nConnected == CommonLib.ENTITY_STATUS.DISCONNECTED)
                                         {
                                             sConnectedState = language.GetText(LANG_SVM.IDS_SVM_MSG_DISCONNECTED);
                                         }
@@ -593,7 +593,7 @@ namespace VMM
                                 DecoderServer decoder = ResObj.m_lstData[0] as DecoderServer;
                                 string strIP = "";
                                 UInt16 nPort = 0;
-                                decoder.NetInfo.GetAddress(ADDRESS_TYPE.IP, ref strIP, ref nPort);
+                                decoder.NetInfo.GetAddress(ADDRESS_TYPE.IP, out strIP, out nPort);
 
                                 if (decoder != null)
                                 {

@@ -18,6 +18,7 @@ using CommonLib;
 using VMM.Common;
 
 using LOG_TYPE = CommonLib.LOG_TYPE;
+using System.Windows.Controls.Primitives;
 namespace VMM
 {
     public partial class SpotManagementCamera : UserControl

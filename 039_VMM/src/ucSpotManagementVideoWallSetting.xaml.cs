@@ -9,6 +9,7 @@ using CommonLib.Channels;
 using System.Diagnostics;
 using Unity;
 
+using CommonLib;
 namespace VMM
 {
 

@@ -1,3 +1,4 @@
+using CursorType = FarPoint.Win.Spread.CursorType;
 namespace VMM
 {
     using System;

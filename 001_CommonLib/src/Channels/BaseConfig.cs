@@ -49,7 +49,7 @@ namespace CommonLib.Channels
             set { m_strDescription = value; }
         }
         /// <summary>When this object was made here: lists are sorted by it.</summary>
-        public DateTime CreateTime { get; set; } = DateTime.Now;
+        public long CreateTime { get; set; } = DateTime.Now.Ticks;
     }
 
     /// <summary>
@@ -202,15 +202,22 @@ namespace CommonLib.Channels
     [Serializable]
     public class Site : BaseConfig
     {
-        public List<Guid> m_lstOrdering = new List<Guid>();
+        public List<Ordering> m_lstOrdering = new List<Ordering>();
         public CHANNEL_TYPE ChannelType { get; set; }
-        public long CreateTime { get; set; }
+        public new long CreateTime { get; set; }
         public bool IsTopSite { get; set; }
         public Guid SystemGuid { get; set; }
 
         public Site(Guid uuid, Guid parent_uuid)
             : base(uuid, parent_uuid, CONFIGURATION_TYPE.NONE)
         {
+        }
+        /// <summary>The display order of one member of the site.</summary>
+        [Serializable]
+        public class Ordering
+        {
+            public Guid m_nDeviceID;
+            public int m_nOrderingNumber;
         }
     }
 

@@ -28,6 +28,7 @@ namespace CommonLib.Channels
 		[Newtonsoft.Json.JsonProperty("CertFileName")]
 		public string m_strCertFileName = "";
 	    public ManagementServer() : this(Guid.Empty, Guid.Empty) { }
+	    public new ManagementServer Copy() { return (ManagementServer)MemberwiseClone(); }
 	}
 
 

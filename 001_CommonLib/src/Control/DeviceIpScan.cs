@@ -87,5 +87,7 @@ namespace CommonLib.Control
         [JsonProperty("Gateway")]
         [MessageDistributor(MessageType.Command)]
         public string m_strGateway = "";
+        /// <summary>The device's hardware id: its MAC address.</summary>
+        public string m_btOID { get { return m_strMACAddress; } }
     }
 }

@@ -78,7 +78,7 @@ namespace VMM.Infrastructure
         }
 
         /// <summary>The items selected with Ctrl-click (the SelectedItem first).</summary>
-        public System.Collections.Generic.List<object> SelectedItems { get; } = new System.Collections.Generic.List<object>();
+        public ObservableCollection<object> SelectedItems { get; } = new ObservableCollection<object>();
 
         /// <summary>Unselects the selected node, so that selecting it again raises a change.</summary>
         public void OnClearBeforeSelectedItem()

@@ -59,7 +59,7 @@ namespace VMM.Model
 		bool SVMC_GetLastWallMode(Guid vmgUuid, Guid wallUuid);
 		bool SVMC_SetWallPattern(Guid vmgUuid, Guid wallUuid, string strWallPattern);
 		bool SVMC_SetOSD(Guid vmgUuid, Guid wallUuid, Guid itemUuid, string strWhich, uint nTextSize, uint nIconSize, uint nMapTileSize);
-		bool SVMC_PowerSaving(Guid vmgUuid, Guid wallUuid, int nWallMonitorIndex, int nType);
+		bool SVMC_PowerSaving(Guid vmgUuid, Guid wallUuid, uint nWallMonitorIndex, uint nType);
 		bool SVMC_SyncIPWall(Guid vmgUuid, Guid wallUuid);
 		bool SVMC_WallImport(Guid vmgUuid, Guid wallUuid);
 		bool SVMC_MonitorImport(Guid vmgUuid, Guid wallUuid, uint nWallMonitorIndex);
@@ -71,6 +71,8 @@ namespace VMM.Model
 		bool SVMC_DeleteWallLayout(Guid wallUuid, Guid wallLayoutUuid);
 		bool SVMC_GetWallLayoutList(Guid parentUuid);
 		bool SVMC_ShowWallLayout(Guid vmgUuid, Guid wallUuid, Guid wallLayoutUuid);
+		bool SVMC_ShowWallLayout(Guid vmgUuid, Guid wallUuid, WallInfoEx2 wallInfo);
+		bool SVMC_ShowWallLayout(Guid vmgUuid, Guid wallUuid, WallLayout wallLayout);
 		bool SVMC_WallLayoutEventClear(Guid vmgUuid, Guid wallUuid, Guid wallLayoutUuid);
 		bool SVMC_AddMonitorLayout(Layout layout);
 		bool SVMC_SetMonitorLayout(Layout layout);

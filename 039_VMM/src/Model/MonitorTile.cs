@@ -17,6 +17,7 @@ namespace VMM
         public Guid DecoderUuid = Guid.Empty;
         public string strMLName = "";
         public string strItemInfo = "";
+        public string strSourceName = "";
         public MONITOR_ITEM_TYPE nItemType;
         public SVM_DEVICE_TYPE nDeviceType;
         public DECODER_TYPE nDecoderType;

@@ -207,7 +207,7 @@ namespace VMM.Model
 		{
 			return Command("SetOSD", vmgUuid, wallUuid, itemUuid, strWhich, nTextSize, nIconSize, nMapTileSize);
 		}
-		public bool SVMC_PowerSaving(Guid vmgUuid, Guid wallUuid, int nWallMonitorIndex, int nType) { return Command("PowerSaving", vmgUuid, wallUuid, nWallMonitorIndex, nType); }
+		public bool SVMC_PowerSaving(Guid vmgUuid, Guid wallUuid, uint nWallMonitorIndex, uint nType) { return Command("PowerSaving", vmgUuid, wallUuid, nWallMonitorIndex, nType); }
 		public bool SVMC_SyncIPWall(Guid vmgUuid, Guid wallUuid) { return Command("SyncIPWall", vmgUuid, wallUuid); }
 		public bool SVMC_WallImport(Guid vmgUuid, Guid wallUuid) { return Command("WallImport", vmgUuid, wallUuid); }
 		public bool SVMC_MonitorImport(Guid vmgUuid, Guid wallUuid, uint nWallMonitorIndex) { return Command("MonitorImport", vmgUuid, wallUuid, nWallMonitorIndex); }
@@ -224,6 +224,9 @@ namespace VMM.Model
 		public bool SVMC_DeleteWallLayout(Guid wallUuid, Guid wallLayoutUuid) { return Send(REQ_TYPE.DELETE, SUB_REQ_TYPE.DELETE_SUB_WALL_LAYOUT, Unit<WallLayout>(wallLayoutUuid, wallUuid)); }
 		public bool SVMC_GetWallLayoutList(Guid parentUuid) { return Send(REQ_TYPE.GET_LIST, SUB_REQ_TYPE.WALLLAYOUT, Unit<WallLayout>(Guid.Empty, parentUuid)); }
 		public bool SVMC_ShowWallLayout(Guid vmgUuid, Guid wallUuid, Guid wallLayoutUuid) { return Command("ShowWallLayout", vmgUuid, wallUuid, wallLayoutUuid); }
+		/// <summary>Shows a wall layout as the VMD should lay it out (pattern and the item of each monitor).</summary>
+		public bool SVMC_ShowWallLayout(Guid vmgUuid, Guid wallUuid, WallInfoEx2 wallInfo) { return Command("ShowWallLayout", vmgUuid, wallUuid, wallInfo); }
+		public bool SVMC_ShowWallLayout(Guid vmgUuid, Guid wallUuid, WallLayout wallLayout) { return Command("ShowWallLayout", vmgUuid, wallUuid, wallLayout); }
 		public bool SVMC_WallLayoutEventClear(Guid vmgUuid, Guid wallUuid, Guid wallLayoutUuid) { return Command("WallLayoutEventClear", vmgUuid, wallUuid, wallLayoutUuid); }
 		public bool SVMC_AddMonitorLayout(Layout layout) { return Send(REQ_TYPE.ADD, SUB_REQ_TYPE.LAYOUT, layout); }
 		public bool SVMC_SetMonitorLayout(Layout layout) { return Send(REQ_TYPE.UPDATE, SUB_REQ_TYPE.LAYOUT, layout); }

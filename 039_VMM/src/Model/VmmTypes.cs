@@ -84,8 +84,12 @@ namespace VMM
     }
 
     /// <summary>A wall's last mode and the item it ran.</summary>
-    public class WallInfo
+    [Serializable()]
+    public class WallInfo : BaseObj
     {
+        public WallInfo() { }
+        public WallInfo(Guid wallUuid, WALLMODE nWallMode, Guid wallItemUuid) { m_WallUuid = wallUuid; m_nWallMode = nWallMode; m_WallItemUuid = wallItemUuid; }
+
         public Guid m_WallUuid = Guid.Empty;
         public Guid m_WallItemUuid = Guid.Empty;
         public WALLMODE m_nWallMode;
@@ -107,10 +111,10 @@ namespace VMM
     /// <summary>A check-box tree node for one event type (log type) a spot reacts to.</summary>
     public class EventTypeTreeItemModel : EnhancedTreeViewItem
     {
-        public delegate void EventTypeTreeItemCheckedEventHandler(EventTypeTreeItemModel item);
-        public event EventTypeTreeItemCheckedEventHandler eventTypeTreeItemChecked;
+        public delegate void EventTypeTreeItemModelEventHandler(EventTypeTreeItemModel item);
+        public event EventTypeTreeItemModelEventHandler eventTypeTreeItemChecked;
 
-        private bool m_bIsChecked;
+        private bool m_bIsChecked, m_bIsCheckBoxEnabled = true;
         public LOG_TYPE LogType { get; private set; }
         public int SubType { get; private set; }
 
@@ -149,8 +153,9 @@ namespace VMM.Model
         public MonitorLayoutSequenceModel(MonitorSequence unit) { Unit = unit; }
 
         public Guid UID { get { return Unit != null ? Unit.Uuid : Guid.Empty; } }
-        public string Name { get { return Unit != null ? Unit.Name : ""; } }
-        public string Description { get { return Unit != null ? Unit.Description : ""; } }
+        public string Name { get { return Unit != null ? Unit.Name : ""; } set { if (Unit != null) Unit.Name = value; OnPropertyChanged("Name"); } }
+        public string Description { get { return Unit != null ? Unit.Description : ""; } set { if (Unit != null) Unit.Description = value; OnPropertyChanged("Description"); } }
+        public long CreateTime { get { return Unit != null ? Unit.CreateTime : 0; } }
         public string EditName { get { return m_strEditName; } set { m_strEditName = value; OnPropertyChanged("EditName"); } }
         public string EditDescription { get { return m_strEditDescription; } set { m_strEditDescription = value; OnPropertyChanged("EditDescription"); } }
         public bool IsSelected { get { return m_bIsSelected; } set { m_bIsSelected = value; OnPropertyChanged("IsSelected"); } }
