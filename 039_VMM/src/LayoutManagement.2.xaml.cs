@@ -385,6 +385,23 @@ namespace VMM
 
         private void SetWindowStatus(TARGETSOURCEINFO targetSourceInfo, WIN_UNIT_TYPE nWinUnitType, TARGET_ACTION_TYPE nTargetActionType, DRAG_TYPE nDraggedTreeItemType, uint[] nlstCamera)
         {
+            // a window change that carries no item of its own (move, resize, close, ...)
+            SetWindowStatus(targetSourceInfo, nWinUnitType, nTargetActionType, MONITOR_ITEM_TYPE.NONE, (Guid[])null);
+        }
+
+        private void SetWindowStatus(TARGETSOURCEINFO targetSourceInfo, WIN_UNIT_TYPE nWinUnitType, TARGET_ACTION_TYPE nTargetActionType, MONITOR_ITEM_TYPE nDraggedTreeItemType, Guid[] nlstCamera)
+        {
+            // The window's place is sent in the wall's own resolution, as the VMD reports it back.
+            if (ucSelectedWallDevice == null || targetSourceInfo == null) return;
+            VmgIPWallItemInfo info = new VmgIPWallItemInfo();
+            info.m_TargetWinUnit = (WINUNIT)targetSourceInfo.WinUnit.Copy();
+            info.m_TargetWinUnit.nWinUnitType = nWinUnitType;
+            info.m_TargetWinUnit.nX = (int)ConvertSizeX_UItoOriginal(targetSourceInfo.WinUnit.nX);
+            info.m_TargetWinUnit.nY = (int)ConvertSizeY_UItoOriginal(targetSourceInfo.WinUnit.nY);
+            info.m_TargetWinUnit.nWidth = (uint)ConvertSizeX_UItoOriginal((int)targetSourceInfo.WinUnit.nWidth);
+            info.m_TargetWinUnit.nHeight = (uint)ConvertSizeY_UItoOriginal((int)targetSourceInfo.WinUnit.nHeight);
+            info.m_nTargetActionType = nTargetActionType;
+            systemManager.SVMC_SetIPWallWindow(ucSelectedWallDevice.ParentUuid, ucSelectedWallDevice.Uuid, info, nDraggedTreeItemType, nlstCamera);
         }
 
         /// <summary>

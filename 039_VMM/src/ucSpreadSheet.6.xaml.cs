@@ -1,4 +1,3 @@
-using CursorType = FarPoint.Win.Spread.CursorType;
 namespace VMM
 {
     using System;
@@ -21,6 +20,7 @@ namespace VMM
     using LogLib;
     using CommonLib.Channels;
     using Image = System.Drawing.Image;
+    using CursorType = FarPoint.Win.Spread.CursorType;
 
     public partial class ucSpreadSheet : System.Windows.Controls.UserControl
     {

@@ -200,7 +200,7 @@ namespace CommonLib.Channels
     /// A site of the site tree; m_lstOrdering keeps the order of its members.
     /// </summary>
     [Serializable]
-    public class Site : BaseConfig
+    public class Site : BaseUnit
     {
         public List<Ordering> m_lstOrdering = new List<Ordering>();
         public CHANNEL_TYPE ChannelType { get; set; }
@@ -209,7 +209,7 @@ namespace CommonLib.Channels
         public Guid SystemGuid { get; set; }
 
         public Site(Guid uuid, Guid parent_uuid)
-            : base(uuid, parent_uuid, CONFIGURATION_TYPE.NONE)
+            : base(uuid, parent_uuid, CHANNEL_TYPE.SITE)
         {
         }
         /// <summary>The display order of one member of the site.</summary>

@@ -64,6 +64,7 @@ namespace VMM.Model
 		bool SVMC_WallImport(Guid vmgUuid, Guid wallUuid);
 		bool SVMC_MonitorImport(Guid vmgUuid, Guid wallUuid, uint nWallMonitorIndex);
 		bool SVMC_GetIPWallDirInfo(Guid vmgUuid, Guid wallUuid, string strPath);
+		bool SVMC_SetIPWallWindow(Guid vmgUuid, Guid wallUuid, VmgIPWallItemInfo windowInfo, MONITOR_ITEM_TYPE nItemType, Guid[] arrCamUuid);
 		bool SVMC_SetVmdFullScreen(Guid vmgUuid, Guid wallUuid, uint nWallMonitorIndex, uint nCellIndex, Guid camUuid, bool bFull, bool bPopup);
 
 		bool SVMC_AddWallLayout(WallLayout wallLayout);

@@ -212,6 +212,11 @@ namespace VMM.Model
 		public bool SVMC_WallImport(Guid vmgUuid, Guid wallUuid) { return Command("WallImport", vmgUuid, wallUuid); }
 		public bool SVMC_MonitorImport(Guid vmgUuid, Guid wallUuid, uint nWallMonitorIndex) { return Command("MonitorImport", vmgUuid, wallUuid, nWallMonitorIndex); }
 		public bool SVMC_GetIPWallDirInfo(Guid vmgUuid, Guid wallUuid, string strPath) { return Command("GetIPWallDirInfo", vmgUuid, wallUuid, strPath); }
+		/// <summary>A window of an IP wall was moved, resized, minimised, closed or brought up.</summary>
+		public bool SVMC_SetIPWallWindow(Guid vmgUuid, Guid wallUuid, VmgIPWallItemInfo windowInfo, MONITOR_ITEM_TYPE nItemType, Guid[] arrCamUuid)
+		{
+			return Command("SetIPWallWindow", vmgUuid, wallUuid, windowInfo, nItemType, arrCamUuid);
+		}
 		public bool SVMC_SetVmdFullScreen(Guid vmgUuid, Guid wallUuid, uint nWallMonitorIndex, uint nCellIndex, Guid camUuid, bool bFull, bool bPopup)
 		{
 			return Command("SetVmdFullScreen", vmgUuid, wallUuid, nWallMonitorIndex, nCellIndex, camUuid, bFull, bPopup);

@@ -126,6 +126,11 @@ namespace VMM
 
         public string Text { get { return CommonLib.Language.GetInstance().GetText(LogType.ToString()); } }
 
+        public bool IsCheckBoxEnabled { get { return m_bIsCheckBoxEnabled; } set { m_bIsCheckBoxEnabled = value; RaisePropertyChanged("IsCheckBoxEnabled"); } }
+
+        /// <summary>Shows the text again in the language now set.</summary>
+        public void SetLanguage() { RaisePropertyChanged("Text"); }
+
         /// <summary>Checking or unchecking raises eventTypeTreeItemChecked.</summary>
         public bool IsChecked
         {
@@ -150,12 +155,12 @@ namespace VMM.Model
         private string m_strEditName = "", m_strEditDescription = "";
 
         public MonitorSequence Unit { get; set; }
-        public MonitorLayoutSequenceModel(MonitorSequence unit) { Unit = unit; }
+        public MonitorLayoutSequenceModel(MonitorSequence unit) { Unit = unit; CreateTime = unit != null ? unit.CreateTime : 0; }
 
         public Guid UID { get { return Unit != null ? Unit.Uuid : Guid.Empty; } }
         public string Name { get { return Unit != null ? Unit.Name : ""; } set { if (Unit != null) Unit.Name = value; OnPropertyChanged("Name"); } }
         public string Description { get { return Unit != null ? Unit.Description : ""; } set { if (Unit != null) Unit.Description = value; OnPropertyChanged("Description"); } }
-        public long CreateTime { get { return Unit != null ? Unit.CreateTime : 0; } }
+        public long CreateTime { get; set; }
         public string EditName { get { return m_strEditName; } set { m_strEditName = value; OnPropertyChanged("EditName"); } }
         public string EditDescription { get { return m_strEditDescription; } set { m_strEditDescription = value; OnPropertyChanged("EditDescription"); } }
         public bool IsSelected { get { return m_bIsSelected; } set { m_bIsSelected = value; OnPropertyChanged("IsSelected"); } }
@@ -170,5 +175,49 @@ namespace VMM.Model
         public int Index { get; set; }
         public MonitorLayoutItemModel SelectedLayout { get { return m_SelectedLayout; } set { m_SelectedLayout = value; OnPropertyChanged("SelectedLayout"); } }
         public int? Time { get { return m_nTime; } set { m_nTime = value; OnPropertyChanged("Time"); } }
+    }
+}
+
+namespace VMM
+{
+    /// <summary>An IP wall's windows as its VMD reports them (import).</summary>
+    [Serializable()]
+    public class IPWallInfoEx2 : BaseObj
+    {
+        public List<TARGETSOURCEINFO> m_lstTargetSourceInfo = new List<TARGETSOURCEINFO>();
+    }
+
+    /// <summary>A window change on an IP wall as its VMD reports it: the window and what was done to it.</summary>
+    [Serializable()]
+    public class VmgIPWallItemInfo : BaseObj
+    {
+        public WINUNIT m_TargetWinUnit = new WINUNIT();
+        public TARGET_ACTION_TYPE m_nTargetActionType;
+    }
+
+    /// <summary>The answer to a matrix (video wall) registration: the address it was registered at.</summary>
+    [Serializable()]
+    public class MatrixRegist : BaseObj
+    {
+        public string m_strName = "";
+        public string m_strAddress = "";
+        public int m_nPort;
+    }
+
+    /// <summary>One merged area of a wall pattern ("Z,row,col,rows,cols,source").</summary>
+    public class LAYOUT_RANGE_AREA
+    {
+        public string strZoomArea = "";
+
+        /// <summary>Matches a pattern string equal to this area's.</summary>
+        public bool findItem(string item) { return item == strZoomArea; }
+    }
+
+    /// <summary>A user group's assignment of a unit (developer's test view).</summary>
+    public class USERGROUPASSIGN
+    {
+        public int Type;
+        public uint UID;
+        public uint UserGroupUID;
     }
 }
