@@ -726,14 +726,14 @@ namespace CommonLib
         COMMAND = 0x05,
         ROLE = 0x06,
         // members the callers name
-        CONFIG = 0x7,
-        CONFIG_TYPE = 0x8,
-        DATA_TYPE_COMPONENT = 0x9,
-        DATA_TYPE_CONFIG = 0xa,
-        DEVICE_CHANNEL = 0xb,
-        DEVICE_COMPONENT = 0xc,
-        DEVICE_TYPE = 0xd,
-        UNIT_TYPE = 0xe,
+        CONFIG = CONFIGURATION,
+        CONFIG_TYPE = CONFIGURATION,
+        DATA_TYPE_COMPONENT = COMPONENT,
+        DATA_TYPE_CONFIG = CONFIGURATION,
+        DEVICE_CHANNEL = CHANNEL,
+        DEVICE_COMPONENT = COMPONENT,
+        DEVICE_TYPE = COMPONENT,
+        UNIT_TYPE = CHANNEL,
     }
     public enum DATE_FORMAT_TYPE
     {
