@@ -5,6 +5,7 @@ using CommonLib.Channels;
 using CommonLib.Control;
 using CommonLib.IManager;
 using CommonLib.NetworkSVM;
+using Unity;
 
 namespace VMM.Model
 {
@@ -57,6 +58,7 @@ namespace VMM.Model
 		}
 
 		private DllDataMan.DataMan m_DataMan;
+		private IDataCenter m_DataCenter;
 		private DataManInput m_Input;
 		private User m_User = new User();
 		private UserGroup m_UserGroup;
@@ -64,9 +66,16 @@ namespace VMM.Model
 
 		public User m_UserInfo { get { return m_User; } }
 
+		public SystemManager() { }
+
+		/// <summary>dataCenter: the cache the answers are written into (else the one App registers).</summary>
+		public SystemManager(IDataCenter dataCenter) { m_DataCenter = dataCenter; }
+
 		public void SetDataManObject(DllDataMan.DataMan dataMan)
 		{
 			m_DataMan = dataMan;
+			if (m_DataCenter == null && App.UnityContainer.IsRegistered<IDataCenter>())
+				m_DataCenter = App.UnityContainer.Resolve<IDataCenter>();
 			m_Input = new DataManInput(this);
 			m_DataMan.AcceptInput(m_Input);
 			m_DataMan.StartService();
@@ -89,9 +98,16 @@ namespace VMM.Model
 			OnClose?.Invoke();
 		}
 
+		/// <summary>
+		/// DataMan answers on the request it was given: the answer is handed to the views under the
+		/// response command they switch on, and units read, added or changed go into the data
+		/// center's cache (deleted ones out of it).
+		/// </summary>
 		private int OnResponse(RequestObj ResObj)
 		{
-			if (ResObj.m_nCommand == REQ_TYPE.LOGIN && ResObj.m_nResCode == RES_CODE.SUCCESS)
+			REQ_TYPE nRequest = ResObj.m_nCommand;
+			bool bSuccess = ResObj.m_nResCode == RES_CODE.SUCCESS;
+			if (nRequest == REQ_TYPE.LOGIN && bSuccess)
 			{
 				foreach (BaseObj obj in ResObj.m_lstData)
 				{
@@ -99,8 +115,40 @@ namespace VMM.Model
 					else if (obj is UserGroup) m_UserGroup = (UserGroup)obj;
 				}
 			}
+
+			if (bSuccess && m_DataCenter != null && ResObj.m_lstData.Count > 0)
+			{
+				REQ_TYPE nCache = REQ_TYPE.NONE;
+				if (nRequest == REQ_TYPE.GET_LIST || nRequest == REQ_TYPE.GET_OBJECT || nRequest == REQ_TYPE.ADD || nRequest == REQ_TYPE.UPDATE)
+					nCache = REQ_TYPE.RES_GET_CHANGED_DATA_ALL;
+				else if (nRequest == REQ_TYPE.DELETE)
+					nCache = REQ_TYPE.RES_REMOVE_CHANGED_DATA;
+				if (nCache != REQ_TYPE.NONE && !(ResObj.m_lstData[0] is SvmCommand))
+				{
+					RequestObj cache = new RequestObj(nCache, ResObj.m_nSubCommand);
+					cache.m_nResCode = ResObj.m_nResCode;
+					cache.m_lstData.AddRange(ResObj.m_lstData);
+					m_DataCenter.UpdateDataCenter(cache);
+				}
+			}
+
+			ResObj.m_nCommand = ResponseOf(nRequest);
 			EvtOnResponse?.Invoke(this, ResObj);
 			return 0;
+		}
+
+		/// <summary>The response command the views switch on for a request DataMan answered.</summary>
+		internal static REQ_TYPE ResponseOf(REQ_TYPE nRequest)
+		{
+			switch (nRequest)
+			{
+				case REQ_TYPE.LOGIN: return REQ_TYPE.REQ_LOGIN_RESPONSE;
+				case REQ_TYPE.LOGOUT: return REQ_TYPE.REQ_LOGOUT_RESPONSE;
+				case REQ_TYPE.ADD: return REQ_TYPE.REQ_REGISTER_OBJECT_RESPONSE;
+				case REQ_TYPE.UPDATE: return REQ_TYPE.REQ_SAVE_CONFIG_RESPONSE;
+				case REQ_TYPE.DELETE: return REQ_TYPE.REQ_DELETE_OBJECT_RESPONSE;
+				default: return nRequest;
+			}
 		}
 
 		private int OnEvent(EventObj EvtObj)
