@@ -74,11 +74,18 @@ namespace VMM.Model
 		public void SetDataManObject(DllDataMan.DataMan dataMan)
 		{
 			m_DataMan = dataMan;
-			if (m_DataCenter == null && App.UnityContainer.IsRegistered<IDataCenter>())
-				m_DataCenter = App.UnityContainer.Resolve<IDataCenter>();
+			if (m_DataCenter == null)
+				m_DataCenter = RegisteredDataCenter();
 			m_Input = new DataManInput(this);
 			m_DataMan.AcceptInput(m_Input);
 			m_DataMan.StartService();
+		}
+
+		/// <summary>The data center App registered in its container (none outside the program).</summary>
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		private static IDataCenter RegisteredDataCenter()
+		{
+			return App.UnityContainer.IsRegistered<IDataCenter>() ? App.UnityContainer.Resolve<IDataCenter>() : null;
 		}
 
 		public void ReleaseDataMan()

@@ -1,0 +1,159 @@
+using System;
+using System.Collections.Concurrent;
+using CommonLib;
+using CommonLib.Channels;
+using CommonLib.Control;
+using Tests.DataMan;
+using Xunit;
+
+namespace Tests.VMM
+{
+    /// <summary>The VMM's cache of the SM's configuration (DataCenter).</summary>
+    public class DataCenterTests
+    {
+        [Fact]
+        public void LoadedConfigIsServedAsACopyAndRemovedOnDelete()
+        {
+            global::VMM.DataCenter dataCenter = new global::VMM.DataCenter();
+            WallLayout layout = new WallLayout(Guid.NewGuid(), Guid.Empty);
+            layout.Name = "Night";
+            layout.m_WallUuid = Guid.NewGuid();
+
+            RequestObj load = new RequestObj(REQ_TYPE.RES_GET_INITIAL_DATA_ALL);
+            load.m_lstData.Add(layout);
+            dataCenter.UpdateDataCenter(load);
+
+            WallLayout read = Assert.IsType<WallLayout>(dataCenter.SelectItem(CONFIGURATION_TYPE.CONFIG_CHANNELTYPE_WALLLAYOUT, layout.Uuid));
+            Assert.NotSame(layout, read);
+            Assert.Equal("Night", read.Name);
+            read.Name = "changed by a view";
+            Assert.Equal("Night", ((WallLayout)dataCenter.SelectItem(CONFIGURATION_TYPE.CONFIG_CHANNELTYPE_WALLLAYOUT, layout.Uuid)).Name);
+
+            RequestObj remove = new RequestObj(REQ_TYPE.RES_REMOVE_CHANGED_DATA);
+            remove.m_nResCode = RES_CODE.SUCCESS;
+            remove.m_lstData.Add(new WallLayout(layout.Uuid, Guid.Empty));
+            dataCenter.UpdateDataCenter(remove);
+            Assert.Null(dataCenter.SelectItem(CONFIGURATION_TYPE.CONFIG_CHANNELTYPE_WALLLAYOUT, layout.Uuid));
+        }
+    }
+
+    /// <summary>SystemManager: the VMM's calls handed to DataMan, the answers handed back to the views.</summary>
+    [Collection("Broker")]
+    public class SystemManagerTests
+    {
+        private readonly BrokerFixture m_broker;
+
+        public SystemManagerTests(BrokerFixture broker)
+        {
+            m_broker = broker;
+        }
+
+        private static global::VMM.Model.SystemManager Connect(global::VMM.DataCenter dataCenter, DllDataMan.DataMan dataMan, BlockingCollection<RequestObj> replies)
+        {
+            global::VMM.Model.SystemManager systemManager = new global::VMM.Model.SystemManager(dataCenter);
+            systemManager.EvtOnResponse += (sender, res) => replies.Add(res);
+            systemManager.SetDataManObject(dataMan);
+            return systemManager;
+        }
+
+        [Fact]
+        public void LoginGoesThroughDataManAndComesBackAsTheLoginResponse()
+        {
+            Assert.True(m_broker.StartError == null, "broker not started: " + m_broker.StartError);
+            Guid user = Guid.NewGuid(), group = Guid.NewGuid(), sm = Guid.NewGuid();
+            using (SmRestServer rest = new SmRestServer(req =>
+            {
+                if (req.PathAndQuery == "/V1/report/status") return Tuple.Create(200, "true");
+                if (req.PathAndQuery == "/V1/Session" && req.Method == "POST")
+                    return Tuple.Create(200, "{\"Result\":0,\"SessionId\":\"S-7\",\"UserUID\":\"" + user + "\",\"UserGroupUID\":\"" + group + "\",\"SiteUID\":\"\"}");
+                if (req.PathAndQuery == "/V1/Domain/User/" + user)
+                    return Tuple.Create(200, "{\"UID\":\"" + user + "\",\"ParentUID\":\"" + group + "\",\"Name\":\"op\"}");
+                if (req.PathAndQuery == "/V1/Domain/UserGroup/" + group)
+                    return Tuple.Create(200, "{\"UID\":\"" + group + "\",\"Name\":\"Operators\"}");
+                if (req.PathAndQuery == "/V1/Management/Server")
+                    return Tuple.Create(200, "{\"UID\":\"" + sm + "\",\"Name\":\"SM\"}");
+                return Tuple.Create(404, "");
+            }))
+            {
+                DllDataMan.DataMan dataMan = new DllDataMan.DataMan(MAN_TYPE.MAN_SVM_CONTROLLER);
+                BlockingCollection<RequestObj> replies = new BlockingCollection<RequestObj>();
+                global::VMM.Model.SystemManager systemManager = Connect(new global::VMM.DataCenter(), dataMan, replies);
+                try
+                {
+                    LogInInfo login = new LogInInfo();
+                    login.m_strAddress = "127.0.0.1";
+                    login.m_nPort = (uint)rest.Port;
+                    login.m_strID = "op";
+                    login.m_strPassword = "pw";
+
+                    Assert.True(systemManager.SVMC_ServerLogIn(login));
+
+                    RequestObj res;
+                    Assert.True(replies.TryTake(out res, 5000));
+                    Assert.Equal(REQ_TYPE.REQ_LOGIN_RESPONSE, res.m_nCommand);
+                    Assert.Equal(RES_CODE.SUCCESS, res.m_nResCode);
+                    Assert.Equal(user, systemManager.m_UserInfo.Uuid);
+                    Assert.Equal(group, systemManager.SVMC_GetUserGroupUID());
+                    Assert.Contains(rest.Requests, r => r.PathAndQuery == "/V1/Session" && r.Method == "POST");
+                }
+                finally
+                {
+                    systemManager.ReleaseDataMan();
+                }
+            }
+        }
+
+        /// <summary>
+        /// A monitor layout saved from the layout editor is posted to the SM and, once the SM takes
+        /// it, lands in the data center under the Uuid the SM gave it. A wall layout is handed to
+        /// DataMan the same way; DataMan's REST layer has no wall-layout call, so its refusal comes
+        /// back to the views and nothing is cached.
+        /// </summary>
+        [Fact]
+        public void LayoutSavesGoThroughDataManAndTheAnswerReachesViewsAndCache()
+        {
+            Guid given = Guid.NewGuid();
+            using (SmRestServer rest = new SmRestServer(req =>
+                req.Method == "POST" && req.PathAndQuery == "/V1/Management/Preference/Layout"
+                    ? Tuple.Create(200, "{\"UID\":[\"" + given + "\"]}")
+                    : Tuple.Create(404, "")))
+            {
+                DllDataMan.DataMan dataMan = new DllDataMan.DataMan(MAN_TYPE.MAN_SVM_CONTROLLER);
+                dataMan.WebService.SetWebServerInfo("127.0.0.1", rest.Port);
+                dataMan.WebService.SetLogInInfo(Guid.Empty, Guid.Empty, "op", "pw");
+                dataMan.WebService.SetSessionInfo("", "S-1");
+                global::VMM.DataCenter dataCenter = new global::VMM.DataCenter();
+                BlockingCollection<RequestObj> replies = new BlockingCollection<RequestObj>();
+                global::VMM.Model.SystemManager systemManager = Connect(dataCenter, dataMan, replies);
+                try
+                {
+                    Layout monitorLayout = new Layout();
+                    monitorLayout.Name = "Gate 2x2";
+                    monitorLayout.m_nPattern = LAYOUT_PATTERN.SQURE_2X2;
+                    Assert.True(systemManager.SVMC_AddMonitorLayout(monitorLayout));
+
+                    RequestObj res;
+                    Assert.True(replies.TryTake(out res, 2000));
+                    Assert.Equal(REQ_TYPE.REQ_REGISTER_OBJECT_RESPONSE, res.m_nCommand);
+                    Assert.Equal(RES_CODE.SUCCESS, res.m_nResCode);
+                    Assert.Equal(given, monitorLayout.Uuid);
+                    Layout cached = Assert.IsType<Layout>(dataCenter.SelectItem(CONFIGURATION_TYPE.CONFIGURATION_TYPE_MONITOR_LAYOUT, given));
+                    Assert.Equal("Gate 2x2", cached.Name);
+
+                    WallLayout wallLayout = new WallLayout(Guid.NewGuid(), Guid.Empty);
+                    Assert.False(systemManager.SVMC_AddWallLayout(wallLayout));
+                    Assert.True(replies.TryTake(out res, 2000));
+                    Assert.Equal(REQ_TYPE.REQ_REGISTER_OBJECT_RESPONSE, res.m_nCommand);
+                    Assert.Equal(SUB_REQ_TYPE.WALLLAYOUT, res.m_nSubCommand);
+                    Assert.Same(wallLayout, Assert.Single(res.m_lstData));
+                    Assert.NotEqual(RES_CODE.SUCCESS, res.m_nResCode);
+                    Assert.Null(dataCenter.SelectItem(CONFIGURATION_TYPE.CONFIG_CHANNELTYPE_WALLLAYOUT, wallLayout.Uuid));
+                }
+                finally
+                {
+                    systemManager.ReleaseDataMan();
+                }
+            }
+        }
+    }
+}
