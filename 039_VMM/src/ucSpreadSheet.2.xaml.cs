@@ -402,7 +402,7 @@ layout.m_nScreenMode == SCREEN_MODE.SCREEN_MODE_MAP_FIT)
                         return;
 
                     // i is the number of cameras copied, capped at MAX_SCREEN_TILE_NUM.
-                    this.DragCameraEvent(i);
+                    this.CameratoWallLayoutDrop(i);
 
                     this.nSelectedRow = hitTestInfo.ViewportInfo.Row;
                     this.nSelectedColumn = hitTestInfo.ViewportInfo.Column;
@@ -456,13 +456,13 @@ layout.m_nScreenMode == SCREEN_MODE.SCREEN_MODE_MAP_FIT)
 
                     // The first handler works as a gate: nothing is applied unless it is
                     // subscribed and returns true.
-                    if (this.DragMLMassCameraEvent != null)
+                    if (this.CheckCellLock != null)
                     {
-                        bool flag = DragMLMassCameraEvent();
+                        bool flag = CheckCellLock();
                         if (flag == false)
                             return;
 
-                        if (this.DragMLMassCameraEvent2 != null)
+                        if (this.CameratoMonitorLayoutDrop != null)
                         {
                             uint cellIdx = mItemTag.nCellIndex;
                             // A temporary Layout carries the cameras together with the current
@@ -475,7 +475,7 @@ layout.m_nScreenMode == SCREEN_MODE.SCREEN_MODE_MAP_FIT)
                             SetCamerastoMonitorLayout(tempLayout.m_nPattern, tempLayout, cellIdx);
 
                             bMonitorChangeMode = true;
-                            DragMLMassCameraEvent2();
+                            CameratoMonitorLayoutDrop();
                         }
                     }
                 }

@@ -11,17 +11,6 @@ namespace VMM
 	/// <summary>The monitor-layout sheet: pattern geometry, camera labels, reading back and saving.</summary>
 	public partial class ucSpreadSheet
 	{
-		public delegate void DragCameraEventHandler(int nCameraCount);
-		public delegate bool DragMLMassCameraEventHandler();
-		public delegate void DragMLMassCameraEvent2Handler();
-
-		/// <summary>Cameras were dropped on the wall sheet (their count).</summary>
-		public event DragCameraEventHandler DragCameraEvent = delegate { };
-		/// <summary>Asked before cameras dropped on a monitor-layout cell are applied: false refuses them.</summary>
-		public event DragMLMassCameraEventHandler DragMLMassCameraEvent;
-		/// <summary>Cameras dropped on a monitor-layout cell were applied.</summary>
-		public event DragMLMassCameraEvent2Handler DragMLMassCameraEvent2;
-
 		/// <summary>
 		/// Rows and columns of a monitor-layout pattern, and for a custom pattern its one large
 		/// (merged) tile: top-left row and column (1-based) and span. Square patterns have no merge.

@@ -33,7 +33,7 @@ namespace VMM {
 		public event fpSpreadCellMergedEventHandler WallLayoutCellMerged;
 		public event fpSpreadCellAssignedEventHandler WallLayout_MonitorItemAssign;
 		public event fpSpreadCellExchangeEventHandler WallLayoutCellExchanged;
-		public event CameratoWallLayouEventHandler CameratoWallLayoutDrop;
+		public event CameratoWallLayouEventHandler CameratoWallLayoutDrop = delegate { };
 		public event CameratoMonitorLayouEventHandler CameratoMonitorLayoutDrop;
 
 		/// <summary>

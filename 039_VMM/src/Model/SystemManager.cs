@@ -61,6 +61,7 @@ namespace VMM.Model
 		private IDataCenter m_DataCenter;
 		private DataManInput m_Input;
 		private User m_User = new User();
+		private LogInInfo m_LastLogIn;
 		private UserGroup m_UserGroup;
 		private readonly Dictionary<Guid, KeyValuePair<WALLMODE, Guid>> m_dicWallMode = new Dictionary<Guid, KeyValuePair<WALLMODE, Guid>>();
 
@@ -99,10 +100,12 @@ namespace VMM.Model
 			m_Input = null;
 		}
 
+		/// <summary>Ends the signed-in session's state here (user, wall modes); DataMan stays linked for the next login.</summary>
 		public void SVM_Release()
 		{
-			ReleaseDataMan();
-			OnClose?.Invoke();
+			m_User = new User();
+			m_UserGroup = null;
+			m_dicWallMode.Clear();
 		}
 
 		/// <summary>
@@ -189,10 +192,23 @@ namespace VMM.Model
 		}
 
 		#region Session
-		public bool SVMC_ServerLogIn(LogInInfo loginInfo) { return Send(REQ_TYPE.LOGIN, SUB_REQ_TYPE.NONE, loginInfo); }
+		public bool SVMC_ServerLogIn(LogInInfo loginInfo)
+		{
+			m_LastLogIn = loginInfo.Copy();
+			return Send(REQ_TYPE.LOGIN, SUB_REQ_TYPE.NONE, loginInfo);
+		}
 		public bool SVMC_ServerLogout() { return Send(REQ_TYPE.LOGOUT, SUB_REQ_TYPE.NONE); }
 		public bool SVMC_GetServerSession() { return Send(REQ_TYPE.GET_LIST, SUB_REQ_TYPE.NONE, new ManagementServer()); }
-		public bool SVMC_GetSystemInfo() { return Send(REQ_TYPE.GET_LIST, SUB_REQ_TYPE.NONE, new SystemInfo()); }
+		/// <summary>The client's settings: answered here (REQ_OPTION_RESPONSE) with the last login's LogInInfo, which prefills the next login.</summary>
+		public bool SVMC_GetSystemInfo()
+		{
+			RequestObj res = new RequestObj(REQ_TYPE.REQ_OPTION_RESPONSE, SUB_REQ_TYPE.SUB_REQ_OPTION_GETSETTING);
+			res.m_nResCode = RES_CODE.SUCCESS;
+			if (m_LastLogIn != null)
+				res.m_lstData.Add(m_LastLogIn.Copy());
+			EvtOnResponse?.Invoke(this, res);
+			return true;
+		}
 		public bool SVMC_GetAllObject()
 		{
 			bool bRet = SVMC_GetVMGList();
