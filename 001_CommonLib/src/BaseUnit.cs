@@ -56,7 +56,7 @@ namespace CommonLib
         }
 
         [MessageDistributor(MessageType.Attribute)]
-        public String Name
+        public override String Name
         {
             get { return m_strName; }
             set { m_strName = value; }
@@ -144,5 +144,11 @@ namespace CommonLib
             set { m_nOrder = value; }
         }
         #endregion
+        /// <summary>The unit this one belongs to (ParentUuid).</summary>
+        public Guid Parent { get { return ParentUuid; } }
+        public Guid Owner { get { return ParentUuid; } }
+        /// <summary>A member-wise copy typed as a unit.</summary>
+        public new BaseUnit Copy() { return (BaseUnit)MemberwiseClone(); }
+        public Guid Id { get { return Uuid; } }
     }
 }

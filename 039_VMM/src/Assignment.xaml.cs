@@ -10,7 +10,7 @@ using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Diagnostics;
 using CommonLib;
-using Microsoft.Practices.Unity;
+using Unity;
 using VMM.Infrastructure;
 using VMM.Model;
 using CommonLib.Channels;
@@ -24,21 +24,6 @@ namespace VMM
     /// Combo entry wrapping a wall. ToString supplies the text shown in comboboxWall, so wallDevice
     /// must be non-null.
     /// </summary>
-    public class WallComboItem
-    {
-        public WallComboItem(VideoWall device)
-        {
-            wallDevice = device;
-        }
-
-        public VideoWall wallDevice;
-
-        public override string ToString()
-        {
-            return wallDevice.Name;
-        }
-    }
-
     /// <summary>
     /// Assignment.xaml에 대한 상호 작용 논리
     /// </summary>
@@ -315,7 +300,7 @@ namespace VMM
 
         private void RefreshComboBox()
         {
-            List<CommonLib.Channels.BaseUnit> resources = dataCenter.SelectItemList(CHANNEL_TYPE.WALL, "list") as List<CommonLib.Channels.BaseUnit>;
+            List<CommonLib.BaseUnit> resources = dataCenter.SelectItemList(CHANNEL_TYPE.WALL, "list") as List<CommonLib.BaseUnit>;
             WallComboItemCollection.Clear();
             if (resources != null)
             {
@@ -689,7 +674,7 @@ namespace VMM
                     // The uint and int operands are both widened to long before comparing.
                     if ((uint)selectedWallComboItem.wallDevice.m_nLicenseChannel < assignedLicenseChannel)
                     {
-                        popupAlert.Instance().ShowDialog((MESSAGEBOX_TITLE)MESSAGEBOX_TITLE.tlt_WARNING, Language.GetInstance().GetText("IDS_SVM_LICENSE_CHANNEL_FULL"), this);
+                        popupAlert.Instance().ShowDialog((MESSAGEBOX_TITLE)MESSAGEBOX_TITLE.tlt_WARNING, CommonLib.Language.GetInstance().GetText("IDS_SVM_LICENSE_CHANNEL_FULL"), this);
                         return;
                     }
 
@@ -1034,7 +1019,7 @@ namespace VMM
             // No saves nothing.
             if (selectedWallComboItem.wallDevice.m_LastWallModeType != WALLMODE.WALL_NONE_MODE)
             {
-                Language lang = Language.GetInstance();
+                Language lang = CommonLib.Language.GetInstance();
                 MessageBoxResult result = new popupMessageBoxYesNo().ShowDialog(MESSAGEBOX_TITLE.tlt_NOTICE,
                     lang.GetText("IDS_SVM_MSG_SET_OBJECT_ON_WALLMODE"), this);
                 if (result == MessageBoxResult.Yes)
@@ -1211,7 +1196,7 @@ namespace VMM
         #endregion
         private void UpdateLanguage()
         {
-            Language lang = Language.GetInstance();
+            Language lang = CommonLib.Language.GetInstance();
             textblockWallMonitorassignment.Text = lang.GetText("IDS_SVM_WALLMONITOR_ASSIGNMENT");
             textblockWallName.Text = lang.GetText("IDS_SVM_NAME");
             textblockWallDesc.Text = lang.GetText("IDS_SVM_DESCRIPTION");

@@ -7,7 +7,6 @@ using System.Windows.Media.Animation;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Collections.Generic;
-using Microsoft.Windows.Controls;
 using System.Diagnostics;
 
 using CommonLib;
@@ -222,7 +221,7 @@ namespace VMM
                 Debug.WriteLine(exc.StackTrace);
             }
 
-            VideoWall ComponentWall = dataCenter.SelectItem(CommonLib.Channels.CHANNEL_TYPE.COM, wall.Uuid) as VideoWall;
+            VideoWall ComponentWall = dataCenter.SelectItem(CommonLib.CHANNEL_TYPE.COM, wall.Uuid) as VideoWall;
 
             // The pattern goes to the wall's parent, addressed by the wall's uuid.
             systemManager.SVMC_SetWallPattern(wall.ParentUuid, wall.Uuid, wlnew.m_strWallPattern);
@@ -621,7 +620,7 @@ namespace VMM
                 WallLayoutNodeItem nodeItem = WallLayoutTree.SelectedItem as WallLayoutNodeItem;
                 // The collection is cleared before the wall check, so with no wall selected the
                 // tree stays empty.
-                this.WallLayoutNodeCollection.Clear();
+                WallLayoutNodeCollection.Clear();
                 if (this.ucSelectedWallDevice == null) return;
                 VideoWall wall = this.ucSelectedWallDevice.DeepCopy();
 
@@ -634,7 +633,7 @@ namespace VMM
                     {
                         if (wall.Uuid == wallLayout.m_WallUuid)
                         {
-                            this.WallLayoutNodeCollection.Add(new WallLayoutNodeItem(wallLayout, false));
+                            WallLayoutNodeCollection.Add(new WallLayoutNodeItem(wallLayout, false));
                         }
                     }
                 }
@@ -756,7 +755,6 @@ namespace VMM
         }
 
         #region - NetPCTreeSelectEvent -
-        public delegate void NetPCButtonEventHandler();
         public event NetPCButtonEventHandler MouseButtonClicked;
         #endregion - NetPCTreeSelectEvent -
 

@@ -8,10 +8,7 @@ using CommonLib.Channels;
 using LogLib;
 using VMM.Infrastructure;
 using VMM.Model;
-using VMM.Resource;
 using System.Collections.ObjectModel;
-using CommonLib.Channels.LayoutTable;
-using VMM.Model.Factories;
 
 namespace VMM
 {
@@ -173,7 +170,7 @@ namespace VMM
                         // nothing is sent to the decoder.
                         if (databyByteCount < mltTag.nCellIndex)
                         {
-                            popupAlert.Instance().ShowDialog(MESSAGEBOX_TITLE.Info, Language.GetInstance().GetText("IDS_SVM_MSG_PATTERN_WRONG"), this);
+                            popupAlert.Instance().ShowDialog(MESSAGEBOX_TITLE.Info, CommonLib.Language.GetInstance().GetText("IDS_SVM_MSG_PATTERN_WRONG"), this);
                             return;
                         }
                         # endregion
@@ -424,7 +421,7 @@ namespace VMM
                         {
                             if (obj.GetType() == typeof(Layout))
                             {
-                                LayoutNode node = layoutAssignTable.GetNode(obj.Uuid);
+                                LayoutTable.LayoutNode node = layoutAssignTable.GetNode(obj.Uuid);
                                 if (node != null)
                                 {
                                     obj.ParentUuid = node.m_parentUuid;

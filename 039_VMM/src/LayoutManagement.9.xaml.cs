@@ -5,18 +5,12 @@ using System.Windows;
 using System.Windows.Controls;
 using CommonLib;
 using CommonLib.Channels;
-using DllDataManager;
-using DllSvmsProxy;
 using LogLib;
 using System.Diagnostics;
 using System.Windows.Input;
-using VMM.Framework;
 using VMM.Infrastructure;
-using VMM.Infrastructure.Domain;
 using VMM.Model;
-using VMM.ViewRepository;
-using Microsoft.Practices.Unity;
-using WPF_ExpressTree;
+using Unity;
 using CommonCustomControlLib.UCPager;
 
 namespace VMM
@@ -166,9 +160,9 @@ namespace VMM
                                             // CAP_TRANSACTION is set. The stored camera's old flag
                                             // is compared with the incoming one, and the tree
                                             // changes only when the flag flips.
-                                            if ((cam.Capability & (int)CAP_CAMERA.CAP_TRANSACTION) == (int)CAP_CAMERA.CAP_TRANSACTION)
+                                            if (((long)cam.Capability & (int)CAP_CAMERA.CAP_TRANSACTION) == (int)CAP_CAMERA.CAP_TRANSACTION)
                                             {
-                                                if ((camera.Capability & (int)CAP_CAMERA.CAP_TRANSACTION) != (int)CAP_CAMERA.CAP_TRANSACTION)
+                                                if (((long)camera.Capability & (int)CAP_CAMERA.CAP_TRANSACTION) != (int)CAP_CAMERA.CAP_TRANSACTION)
                                                 {
                                                     // The camera has stopped being a transaction camera,
                                                     // so it goes back under its recorder node. The
@@ -189,7 +183,7 @@ namespace VMM
                                                     }
                                                 }
                                             }
-                                            else if ((camera.Capability & (int)CAP_CAMERA.CAP_TRANSACTION) == (int)CAP_CAMERA.CAP_TRANSACTION) // 트랜잭션 속성 카메라임
+                                            else if (((long)camera.Capability & (int)CAP_CAMERA.CAP_TRANSACTION) == (int)CAP_CAMERA.CAP_TRANSACTION) // 트랜잭션 속성 카메라임
                                             {
                                                 // The camera has become a transaction camera, so it
                                                 // is taken off its recorder node and out of every
@@ -274,7 +268,7 @@ namespace VMM
                                                 foreach (var channelNode in site.List)
                                                 {
                                                     // 새로 들어온 데이터의 UUID가 카메라가 아니거나, 기존에 갖고 있던 카메라 UUID인 경우 추가하지 않음
-                                                    if (!_allCameraDictionary.ContainsKey(channelNode.m_Uuid) && channelNode.m_nChannelType == (ushort)CHANNEL_TYPE.CT_CAMERA)
+                                                    if (!_allCameraDictionary.ContainsKey(channelNode.m_Uuid) && channelNode.m_nChannelType == CHANNEL_TYPE.CT_CAMERA)
                                                     {
                                                         var item = dataCenter.SelectItem(CHANNEL_TYPE.CT_CAMERA, channelNode.m_Uuid);
 
@@ -322,7 +316,7 @@ namespace VMM
                                                                 newCamera.Parent = device;
                                                                 // Transaction cameras are tracked in both maps but
                                                                 // never added under the recorder node.
-                                                                if ((item as Camera) != null && ((item as Camera).Capability & (int)CAP_CAMERA.CAP_TRANSACTION) != (int)CAP_CAMERA.CAP_TRANSACTION)
+                                                                if ((item as Camera) != null && ((long)(item as Camera).Capability & (int)CAP_CAMERA.CAP_TRANSACTION) != (int)CAP_CAMERA.CAP_TRANSACTION)
                                                                 {
                                                                     device.AddChild(newCamera, false);
                                                                 }
@@ -650,7 +644,7 @@ namespace VMM
             List<Guid> camList = new List<Guid>();
             foreach (var node in site.List)
             {
-                if (node.m_nChannelType == (ushort)CHANNEL_TYPE.CT_CAMERA)
+                if (node.m_nChannelType == CHANNEL_TYPE.CT_CAMERA)
                 {
                     camList.Add(node.m_Uuid);
                 }

@@ -9,7 +9,7 @@ using CommonLib;
 using CommonLib.Channels;
 using System.Windows.Media;
 using VMM.Model;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace VMM
 {
@@ -436,7 +436,7 @@ namespace VMM
                 buttonPattern.IsEnabled = true;
             }
         }
-        public void ChangeAllButtonStatus(bool bIsEnabled, MonitorTile monitorTile)
+        public void ChangeAllButtonStatus(bool bIsEnabled, MonitorTile monitorTile = null)
         {
             buttonMonitorLayoutDisplay.IsEnabled = bIsEnabled;
             buttonCellEventClearOne.IsEnabled = bIsEnabled;

@@ -7,8 +7,9 @@ using System.Collections.Generic;
 using System.Windows;
 using CommonLib.Channels;
 using System.Diagnostics;
-using Microsoft.Practices.Unity;
+using Unity;
 
+using CommonLib;
 namespace VMM
 {
 
@@ -42,6 +43,11 @@ namespace VMM
             {
                 this.Text = _wallDevice.Name;
             }
+        }
+
+        public override string ToString()
+        {
+            return wallDevice.Name;
         }
     }
 
@@ -114,7 +120,7 @@ namespace VMM
 
             if ((this.dataCenter != null))
             {
-                List<BaseUnit> wallList = this.dataCenter.SelectItemList(CommonLib.Channels.CHANNEL_TYPE.DEV_VIDEOWALL, "list") as List<BaseUnit>;
+                List<BaseUnit> wallList = this.dataCenter.SelectItemList(CommonLib.CHANNEL_TYPE.DEV_VIDEOWALL, "list") as List<BaseUnit>;
 
                 // The collection is static, so this refill also replaces the items shown by every
                 // other instance of this control.

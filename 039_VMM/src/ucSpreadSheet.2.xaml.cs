@@ -10,7 +10,6 @@ using System.Diagnostics;
 using System.Runtime.InteropServices;
 using FarPoint.Win.Spread;
 using FarPoint.Win.Spread.CellType;
-using FarPoint.Win.Spread.UndoRedo;
 using CommonLib.Channels;
 using CommonLib.Control;
 using CommonLib;
@@ -288,8 +287,8 @@ layout.m_nScreenMode == SCREEN_MODE.SCREEN_MODE_MAP_FIT)
                                         // same monitor are skipped later in this drop.
                                         uiSouceList.Add(mTile.nSourceIndex);
 
-                                        if (SizeTileToTileSelectionChanged != null)
-                                            SizeTileToTileSelectionChanged(row, column, false);
+                                        if (WallLayout_MonitorItemAssign != null)
+                                            WallLayout_MonitorItemAssign(row, column, false);
 
                                         // Copies the assignment to every cell with the same source
                                         // index. mTile takes that cell's wall monitor index, row
@@ -349,8 +348,8 @@ layout.m_nScreenMode == SCREEN_MODE.SCREEN_MODE_MAP_FIT)
                             column = 0;
                         }
 
-                        if (WindowVisibility != null)
-                            WindowVisibility();
+                        if (WallLayout_MonitorItemListToWLDragDrop != null)
+                            WallLayout_MonitorItemListToWLDragDrop();
                     }
                 }
             }
@@ -403,7 +402,7 @@ layout.m_nScreenMode == SCREEN_MODE.SCREEN_MODE_MAP_FIT)
                         return;
 
                     // i is the number of cameras copied, capped at MAX_SCREEN_TILE_NUM.
-                    this.DragCameraEvent(i);
+                    this.CameratoWallLayoutDrop(i);
 
                     this.nSelectedRow = hitTestInfo.ViewportInfo.Row;
                     this.nSelectedColumn = hitTestInfo.ViewportInfo.Column;
@@ -457,13 +456,13 @@ layout.m_nScreenMode == SCREEN_MODE.SCREEN_MODE_MAP_FIT)
 
                     // The first handler works as a gate: nothing is applied unless it is
                     // subscribed and returns true.
-                    if (this.DragMLMassCameraEvent != null)
+                    if (this.CheckCellLock != null)
                     {
-                        bool flag = DragMLMassCameraEvent();
+                        bool flag = CheckCellLock();
                         if (flag == false)
                             return;
 
-                        if (this.DragMLMassCameraEvent2 != null)
+                        if (this.CameratoMonitorLayoutDrop != null)
                         {
                             uint cellIdx = mItemTag.nCellIndex;
                             // A temporary Layout carries the cameras together with the current
@@ -476,7 +475,7 @@ layout.m_nScreenMode == SCREEN_MODE.SCREEN_MODE_MAP_FIT)
                             SetCamerastoMonitorLayout(tempLayout.m_nPattern, tempLayout, cellIdx);
 
                             bMonitorChangeMode = true;
-                            DragMLMassCameraEvent2();
+                            CameratoMonitorLayoutDrop();
                         }
                     }
                 }
@@ -550,8 +549,8 @@ layout.m_nScreenMode == SCREEN_MODE.SCREEN_MODE_MAP_FIT)
                                             SetCellText(SPREAD_TYPE.WALLLAYOUT_SPREAD, row, column, mTile.nWallMonitorIndex.ToString(), mTile.strMLName);
                                             SetMonitorTileTag(row, column, mTile.Copy());
                                             
-                                            if (SizeTileToTileSelectionChanged != null)
-                                                SizeTileToTileSelectionChanged(row, column, false);
+                                            if (WallLayout_MonitorItemAssign != null)
+                                                WallLayout_MonitorItemAssign(row, column, false);
                                             //생성된 전체 타일에  WallMonitorIndex 부여 (SourceIndex)
                                             for (int i = 0; i < this.pWalllayout.m_nRow; i++)
                                             {
@@ -606,8 +605,8 @@ layout.m_nScreenMode == SCREEN_MODE.SCREEN_MODE_MAP_FIT)
                             column = 0;
                         }
 
-                        if (WindowVisibility != null)
-                            WindowVisibility();
+                        if (WallLayout_MonitorItemListToWLDragDrop != null)
+                            WallLayout_MonitorItemListToWLDragDrop();
                     }
                 }
             }
@@ -675,8 +674,8 @@ layout.m_nScreenMode == SCREEN_MODE.SCREEN_MODE_MAP_FIT)
                                             SetCellText(SPREAD_TYPE.WALLLAYOUT_SPREAD, row, column, mTile.nWallMonitorIndex.ToString(), mTile.strMLName);
                                             SetMonitorTileTag(row, column, mTile.Copy());
                                  
-                                            if (SizeTileToTileSelectionChanged != null)
-                                                SizeTileToTileSelectionChanged(row, column, false);
+                                            if (WallLayout_MonitorItemAssign != null)
+                                                WallLayout_MonitorItemAssign(row, column, false);
 
                                             //생성된 전체 타일에  WallMonitorIndex 부여 (SourceIndex)
                                             for (int i = 0; i < this.pWalllayout.m_nRow; i++)
@@ -732,8 +731,8 @@ layout.m_nScreenMode == SCREEN_MODE.SCREEN_MODE_MAP_FIT)
                             column = 0;
                         }
 
-                        if (WindowVisibility != null)
-                            WindowVisibility();
+                        if (WallLayout_MonitorItemListToWLDragDrop != null)
+                            WallLayout_MonitorItemListToWLDragDrop();
                     }
                 }
             }
@@ -810,8 +809,8 @@ layout.m_nScreenMode == SCREEN_MODE.SCREEN_MODE_MAP_FIT)
                                         SetCellText(SPREAD_TYPE.WALLLAYOUT_SPREAD, row, column, mTile.nWallMonitorIndex.ToString(), mTile.strMLName);
                                         SetMonitorTileTag(row, column, mTile.Copy());
                                         
-                                        if (SizeTileToTileSelectionChanged != null)
-                                            SizeTileToTileSelectionChanged(row, column, false);
+                                        if (WallLayout_MonitorItemAssign != null)
+                                            WallLayout_MonitorItemAssign(row, column, false);
 
                                         //생성된 전체 타일에  WallMonitorIndex 부여 (SourceIndex)
                                         for (int i = 0; i < this.pWalllayout.m_nRow; i++)
@@ -858,8 +857,8 @@ layout.m_nScreenMode == SCREEN_MODE.SCREEN_MODE_MAP_FIT)
                             column = 0;
                         }
 
-                        if (WindowVisibility != null)
-                            WindowVisibility();
+                        if (WallLayout_MonitorItemListToWLDragDrop != null)
+                            WallLayout_MonitorItemListToWLDragDrop();
                     }
                 }
             }            

@@ -20,6 +20,7 @@ namespace VMM
     using LogLib;
     using CommonLib.Channels;
     using Image = System.Drawing.Image;
+    using CursorType = FarPoint.Win.Spread.CursorType;
 
     public partial class ucSpreadSheet : System.Windows.Controls.UserControl
     {
@@ -494,7 +495,7 @@ namespace VMM
 
         public void MakeImportWallSpreadTable(SPREAD_TYPE Spread_Type, CommonLib.Channels.VideoWall wallDevice, CommonLib.WallInfoEx2 walllinfoex2)
         {
-            Language hand = Language.GetInstance();
+            Language hand = CommonLib.Language.GetInstance();
             // Merges are cleared before the pattern check, so an empty pattern leaves the grid
             // unmerged after the alert.
             m_fpSpreadWall_Sheet1.ClearSpanCells();

@@ -7,7 +7,7 @@ using System.Windows.Interop;
 using System.Runtime.InteropServices;
 using System.Windows;
 using VMM.Model;
-using Microsoft.Practices.Unity;
+using Unity;
 using CommonLib;
 using CommonLib.Channels;
 
@@ -33,7 +33,7 @@ namespace VMM {
 		public event fpSpreadCellMergedEventHandler WallLayoutCellMerged;
 		public event fpSpreadCellAssignedEventHandler WallLayout_MonitorItemAssign;
 		public event fpSpreadCellExchangeEventHandler WallLayoutCellExchanged;
-		public event CameratoWallLayouEventHandler CameratoWallLayoutDrop;
+		public event CameratoWallLayouEventHandler CameratoWallLayoutDrop = delegate { };
 		public event CameratoMonitorLayouEventHandler CameratoMonitorLayoutDrop;
 
 		/// <summary>

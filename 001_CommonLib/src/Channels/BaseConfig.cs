@@ -36,7 +36,7 @@ namespace CommonLib.Channels
         }
 
         [MessageDistributor(MessageType.Attribute)]
-        public String Name
+        public override String Name
         {
             get { return m_strName; }
             set { m_strName = value; }
@@ -48,6 +48,8 @@ namespace CommonLib.Channels
             get { return m_strDescription; }
             set { m_strDescription = value; }
         }
+        /// <summary>When this object was made here: lists are sorted by it.</summary>
+        public long CreateTime { get; set; } = DateTime.Now.Ticks;
     }
 
     /// <summary>
@@ -143,6 +145,8 @@ namespace CommonLib.Channels
         }
 
         public PanoramaInfo m_PanoramaInfo = null;
+        /// <summary>A copy that shares no array, list or map with this layout.</summary>
+        public Layout DeepCopy() { return DeepCloner.Clone(this); }
     }
 
     [Serializable]
@@ -200,23 +204,31 @@ namespace CommonLib.Channels
             : base(uuid, parent_uuid, CONFIGURATION_TYPE.USER)
         {
         }
+        public User() : this(Guid.Empty, Guid.Empty) { }
     }
 
     /// <summary>
     /// A site of the site tree; m_lstOrdering keeps the order of its members.
     /// </summary>
     [Serializable]
-    public class Site : BaseConfig
+    public class Site : BaseUnit
     {
-        public List<Guid> m_lstOrdering = new List<Guid>();
+        public List<Ordering> m_lstOrdering = new List<Ordering>();
         public CHANNEL_TYPE ChannelType { get; set; }
-        public long CreateTime { get; set; }
+        public new long CreateTime { get; set; }
         public bool IsTopSite { get; set; }
         public Guid SystemGuid { get; set; }
 
         public Site(Guid uuid, Guid parent_uuid)
-            : base(uuid, parent_uuid, CONFIGURATION_TYPE.NONE)
+            : base(uuid, parent_uuid, CHANNEL_TYPE.SITE)
         {
+        }
+        /// <summary>The display order of one member of the site.</summary>
+        [Serializable]
+        public class Ordering
+        {
+            public Guid m_nDeviceID;
+            public int m_nOrderingNumber;
         }
     }
 

@@ -9,10 +9,11 @@ using VMM.ViewModel;
 using VMM.Model;
 using VMM.View;
 using CommonLib.Channels;
-using Microsoft.Practices.Unity;
+using Unity;
 using System.Windows.Interop;
 using System.Runtime.InteropServices;
-using VMM.UserControls;
+
+using EM_UNIT_SUB_TYPE = CommonLib.Channels.CHANNEL_SUB_TYPE;
 
 namespace VMM.Infrastructure
 {
@@ -136,7 +137,7 @@ namespace VMM.Infrastructure
                     {
                         // When bit 0x80 of Capability is set, the PTZ camera set is used;
                         // otherwise the plain camera set is used.
-                        if (((model.Unit as Camera).Capability & 0x00000080) == 0x00000080)
+                        if (((long)(model.Unit as Camera).Capability & 0x00000080) == 0x00000080)
                         {
                             image_source = ((status == EnhancedTreeViewItem.TREE_VIEW_ITEM_STATUS.NORMAL) ? "/VMM;component\\Icon\\manager_tree_ptz_camera_normal.png" :
                                 ((status == EnhancedTreeViewItem.TREE_VIEW_ITEM_STATUS.MOUSE_OVER) ? "/VMM;component\\Icon\\manager_tree_ptz_camera_over.png" :
@@ -348,8 +349,8 @@ namespace VMM.Infrastructure
             // Objects that are not BaseUnit are removed first, because the cast in the name sort
             // would otherwise throw InvalidCastException.
             List<CommonLib.BaseObj> list = units.ToList();
-            list.RemoveAll(item => !(item is CommonLib.Channels.BaseUnit));
-            units = list.OrderBy(item => ((CommonLib.Channels.BaseUnit)item).Name);
+            list.RemoveAll(item => !(item is CommonLib.BaseUnit));
+            units = list.OrderBy(item => ((CommonLib.BaseUnit)item).Name);
 
             // OrderBy is stable, so ranking by type after the name sort keeps name order within
             // each rank. Example: servers "B" and "A" and VMG "V" become A, B, V after the name
@@ -455,8 +456,8 @@ namespace VMM.Infrastructure
             rootItem.Children.Clear();
 
             List<CommonLib.BaseObj> list = units.ToList();
-            list.RemoveAll(item => !(item is CommonLib.Channels.BaseUnit));
-            units = list.OrderBy(item => ((CommonLib.Channels.BaseUnit)item).Name);
+            list.RemoveAll(item => !(item is CommonLib.BaseUnit));
+            units = list.OrderBy(item => ((CommonLib.BaseUnit)item).Name);
 
             IEnumerable<UnitModel> res = from e in units.OrderBy(e => e.GetType() == typeof(Vmg) ? 0 : e.GetType() == typeof(VideoWall) ? 1 : 2)
                                          where e.GetType() == typeof(Vmg) || e.GetType() == typeof(VideoWall)
@@ -544,8 +545,8 @@ namespace VMM.Infrastructure
             rootItem.Children.Clear();
 
             List<CommonLib.BaseObj> list = units.ToList();
-            list.RemoveAll(item => !(item is CommonLib.Channels.BaseUnit));
-            units = list.OrderBy(item => ((CommonLib.Channels.BaseUnit)item).Name);
+            list.RemoveAll(item => !(item is CommonLib.BaseUnit));
+            units = list.OrderBy(item => ((CommonLib.BaseUnit)item).Name);
 
             IEnumerable<UnitModel> res = from e in units.OrderBy(e => e.GetType() == typeof(Vmg) ? 0 : e.GetType() == typeof(DecoderServer) ? 1 : 2)
                                          where e.GetType() == typeof(Vmg) || e.GetType() == typeof(DecoderServer)
