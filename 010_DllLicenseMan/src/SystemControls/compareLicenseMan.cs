@@ -42,7 +42,7 @@ namespace DllLicenseMan.SystemControls
             MAN_TYPE ManType = Input.ManType;
             if(ManType == MAN_TYPE.MAN_SYSTEM)
             {
-                m_lstInputSink.Add((IManInputSink)_ISysManSink);
+                AddInputSink((IManInputSink)_ISysManSink);
                 _ISysManSink.AcceptInput(Input);
             }
             else
@@ -52,11 +52,11 @@ namespace DllLicenseMan.SystemControls
 
             return 0;
         }
-        public override int ContinueService()
+        public int ContinueService()
         {
             return 0;
         }
-        public override int PauseService()
+        public int PauseService()
         {
             return 0;
         }
@@ -73,10 +73,12 @@ namespace DllLicenseMan.SystemControls
 
             return 0;
         }
-        public override int Request( CommonLib.RequestObj reqObj )
+        public override int Request(ref CommonLib.RequestObj reqObj )
         {
             return (int)_sysCtrl.Request( ref reqObj);
         }
+        public override int OnResponse(CommonLib.RequestObj ResObj) { return 0; }
+        public override int OnEvent(CommonLib.EventObj EvtObj) { return 0; }
     }
 
     public class LicenseManInputSink : IManInputSink
@@ -89,9 +91,9 @@ namespace DllLicenseMan.SystemControls
             _deleRequest = deleRequest;
         }
 
-        public override int Request(CommonLib.RequestObj reqObj)
+        public override int Request(ref CommonLib.RequestObj reqObj)
         {
-            return _deleRequest(reqObj);
+            return _deleRequest(ref reqObj);
         }
     }
 
