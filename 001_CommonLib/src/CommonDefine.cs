@@ -62,6 +62,7 @@ namespace CommonLib
         STANDALONE = 4126,
         VIEWER = 4127,
         VMD = 4128,
+        MODEL_VMD = SVM_VMD,
     };
 
     #endregion

@@ -14,6 +14,6 @@ namespace DllSystemMan
     /// <summary>
     /// Delegate that builds a view manager for the given MAN_TYPE.
     /// </summary>
-    public delegate IManager.BaseFormMan Dele_CreateViewMan(CommonLib.MAN_TYPE nManType);
+    public delegate CommonLib.IManager.BaseFormMan Dele_CreateViewMan(CommonLib.MAN_TYPE nManType);
     public delegate void Dele_updateMousetick();
 }

@@ -1,6 +1,5 @@
 using CommonLib;
 using CommonLib.IManager;
-using LogMan;
 
 using CommonLib.Channels;
 
@@ -33,7 +32,7 @@ namespace DllSystemMan
                 if (((SystemMan)m_BaseMan).InvokeRequired)
                 {
                     ((SystemMan)m_BaseMan).PushMessage(ResObj);
-                    return ERROR_CODE.ERR_NONE;
+                    return (int)ERROR_CODE.ERR_NONE;
                 }
                 return m_BaseMan.OnResponse(ResObj);
             }

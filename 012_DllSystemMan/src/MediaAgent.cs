@@ -271,7 +271,7 @@ namespace DllSystemMan
                                 // viewer is answered later through the queued original in
                                 // Res_MediaOpen.
                                 RequestObj reqobj_agent = reqobj.Copy();
-                                reqobj_agent.m_stkReqMan.Clear();
+                                reqobj_agent.m_Requestor.Clear();
                                 lock (m_ReqQueue)
                                 {
                                     // Any requests still queued from an earlier open are dropped
@@ -374,7 +374,7 @@ namespace DllSystemMan
                             if (nReqMan != MAN_TYPE.TAG_UNKNOWN)
                             {
                                 Res_MediaOpen(reqobj);
-                                reqobj.m_stkReqMan.Clear();
+                                reqobj.m_Requestor.Clear();
                             }
                             m_ISysMan.RequestEx(ref reqobj, MAN_TYPE.TAG_MEDIA);
                         }
@@ -532,7 +532,7 @@ namespace DllSystemMan
                     if (m_nCameraType == CHANNEL_SUB_TYPE.INDEVICE_AUDIO)
                         return 0;
                     RequestObj reqobj_agent = reqobj.Copy();
-                    reqobj_agent.m_stkReqMan.Clear();
+                    reqobj_agent.m_Requestor.Clear();
 
                     return m_ISysMan.RequestEx(ref reqobj_agent, MAN_TYPE.TAG_MEDIA);
                 }

@@ -9,6 +9,7 @@ using CommonLib.Channels.Entities;
 using CommonLib.IManager;
 using CommonLib.Control;
 using LogLib;
+using LOG_TYPE = LogLib.LOG_TYPE;
 
 namespace DllSystemMan
 {
@@ -1123,7 +1124,7 @@ namespace DllSystemMan
 
             CommonLib.Control.Log log = (CommonLib.Control.Log)EvtObj.m_lstData[0];
 
-            if (log.m_nType == LOG_TYPE.EVENT_LOG_VA_LINE)
+            if (log.m_nType == CommonLib.LOG_TYPE.EVENT_LOG_VA_LINE)
             {
                 MAN_TYPE mnttype = 0;
                 IManInputSink sink = null;

@@ -6,15 +6,14 @@ using System.Diagnostics;
 
 using LogLib;
 using CommonLib;
-using CommonLib.BRM;
 using CommonLib.IManager;
 using CommonLib.SVM;
 using CommonLib.Control;
 
 using Log = CommonLib.Control.Log;
-using Message = CommonLib.Control.Message;
 
 using ReqPacket = CommonLib.RequestObj;
+using LOG_TYPE = LogLib.LOG_TYPE;
 using EvtPacket = CommonLib.EventObj;
 
 namespace DllSystemMan
@@ -227,9 +226,9 @@ namespace DllSystemMan
                                     return 0;
                                 }
                                 RequestEx(ref logoutRequest, MAN_TYPE.MAN_SVM);
-                                if (m != null)
+                                if (m_deleClose != null)
                                 {
-                                    this.m.Invoke();
+                                    this.m_deleClose.Invoke();
                                 }
                                 return 0;
                             }
@@ -365,9 +364,9 @@ namespace DllSystemMan
                     }
                     return 0;
                 case EVENT_TYPE.EVT_UPDATE_MOUSETICK:
-                    // Callback p runs before the mouse tick is broadcast. It is not null-checked,
-                    // unlike m above.
-                    p.Invoke();
+                    // Callback m_deleUpdateMousetick runs before the mouse tick is broadcast. It is not null-checked,
+                    // unlike m_deleClose above.
+                    m_deleUpdateMousetick.Invoke();
                     return OnEventEx(EvtObj, new List<MAN_TYPE>
                                                 {
                                                     MAN_TYPE.MAN_CAMERA,

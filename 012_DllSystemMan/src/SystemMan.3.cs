@@ -4,11 +4,11 @@ using System.Linq;
 using System.Xml.XPath;
 using System.Threading;
 using LogLib;
+using LOG_TYPE = LogLib.LOG_TYPE;
 using CommonMessageForms;
 using CommonLib;
 using CommonLib.IManager;
 using CommonLib.Channels;
-using CommonLib.Media;
 using CommonLib.Control;
 
 namespace DllSystemMan
@@ -207,7 +207,7 @@ namespace DllSystemMan
                 if (strLog.Length > 0)
                 {
                     CommonLib.Control.Log log = new CommonLib.Control.Log();
-                    log.m_nType = LOG_TYPE.USER_OPERATION;
+                    log.m_nType = CommonLib.LOG_TYPE.USER_OPERATION;
                     // Drops the trailing ", ": "Up, ZoomIn, " becomes "Up, ZoomIn".
                     log.m_strLogMsg = strLog.Remove(strLog.Length - 2);
                     // The agent's own and parent UUIDs tie the entry to the camera whose commands
@@ -545,7 +545,7 @@ namespace DllSystemMan
         }
 
         //해당 타입을 제외한 나머지 Manager들에게 Event notify
-        private int NotifyEventWithoutOwner(EventObj EvtObj, MAN_TYPE nOwnerMan, MAN_TYPE nOwnerMan2)
+        private int NotifyEventWithoutOwner(EventObj EvtObj, MAN_TYPE nOwnerMan, MAN_TYPE nOwnerMan2 = MAN_TYPE.NONE)
         {
             IManInputSink[] lstIManInput = base.GetInputSinkList();
 

@@ -2,7 +2,6 @@
 
 using System;
 using System.Collections.Generic;
-using CabLib;
 
 using System.Windows.Forms;
 
@@ -211,7 +210,7 @@ namespace DllSystemMan
 						OnResponseEx(ResObj);
 						break;
 					default:
-						m.Invoke();
+						m_deleClose.Invoke();
 						break;
 				}
 				return (int)ResObj.m_nResCode;

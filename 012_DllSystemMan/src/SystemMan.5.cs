@@ -12,7 +12,6 @@ using CommonLib.Control;
 using CommonLib.Channels.Entities;
 using Log = CommonLib.Control.Log;
 using CommonMessageForms;
-using CabLib;
 
 namespace DllSystemMan
 {
@@ -99,10 +98,10 @@ namespace DllSystemMan
                                 // SLAVE_STATUS event and handles showing itself.
                                 if (pShowViewer.m_nManType == (MAN_TYPE)MAN_TYPE.MG_CONTROLLER)
                                 {
-                                    EventObj pEvtObj1 = new EventObj((EVENT_TYPE)EVENT_TYPE.SLAVE_STATUS);
-                                    pEvtObj1.m_lstData.Add(pShowViewer);
+                                    EventObj pEvtObj2 = new EventObj((EVENT_TYPE)EVENT_TYPE.SLAVE_STATUS);
+                                    pEvtObj2.m_lstData.Add(pShowViewer);
 
-                                    OnEventEx(pEvtObj1, new List<MAN_TYPE>() { (MAN_TYPE)MAN_TYPE.MG_CONTROLLER });
+                                    OnEventEx(pEvtObj2, new List<MAN_TYPE>() { (MAN_TYPE)MAN_TYPE.MG_CONTROLLER });
                                 }
                                 else if (pFormMan != null)
                                 {
@@ -173,10 +172,10 @@ namespace DllSystemMan
                                 }
 
                                 // SearchMan에게 Main Window를 Disable 시키도록 한다.
-                                EventObj pEvtObj1 = new EventObj((EVENT_TYPE)EVENT_TYPE.SLAVE_STATUS);
-                                pEvtObj1.m_lstData.Add(pShowViewer);
+                                EventObj pEvtObj2 = new EventObj((EVENT_TYPE)EVENT_TYPE.SLAVE_STATUS);
+                                pEvtObj2.m_lstData.Add(pShowViewer);
 
-                                OnEventEx(pEvtObj1, new List<MAN_TYPE>() { (MAN_TYPE)MAN_TYPE.MG_MASTERSEARCHMAN });
+                                OnEventEx(pEvtObj2, new List<MAN_TYPE>() { (MAN_TYPE)MAN_TYPE.MG_MASTERSEARCHMAN });
                             }
                             else
                             {
@@ -263,7 +262,7 @@ namespace DllSystemMan
 
                                     // Runs only after the last main viewer was stopped, its sink
                                     // deleted and the multi-monitor count reset to zero.
-                                    m();
+                                    m_deleClose();
                                 }
                                 else
                                 {

@@ -1,4 +1,5 @@
 using System;
+using LogLib;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
@@ -6,9 +7,7 @@ using System.Runtime.InteropServices;
 using System.Security.AccessControl;
 
 using CommonLib;
-using CommonLib.Op;
 using CommonLib.Channels;
-using CommonLib.Interfaces;
 using CommonLib.IManager;
 using CommonLib.Control;
 
@@ -52,7 +51,7 @@ namespace DllSystemMan
                                  // taken as the default when its management server came earlier in
                                  // the same list and set MgmtUuid first. If the site comes first,
                                  // it is compared against the previous MgmtUuid.
-                                 if (unit is CommonLib.Site && unit.ParentUuid == m_DataCenter.MgmtUuid)
+                                 if (unit is CommonLib.Channels.Site && unit.ParentUuid == m_DataCenter.MgmtUuid)
                                      m_DataCenter.DefaultSiteUuid = unit.Uuid;
                                  //======================================================================================================
                              }
@@ -180,8 +179,8 @@ namespace DllSystemMan
                              OnEventEx(evt2, new List<MAN_TYPE> { MAN_TYPE.VLIST_MAN });
 
                              //Notify Recorder Information
-                             RequestObj ReqObj2 = new RequestObj(REQ_TYPE.REQ_REQUEST);
-                             ReqObj2.m_nSeqID = base.GetNextSeqID();
+                             RequestObj ReqObj3 = new RequestObj(REQ_TYPE.REQ_REQUEST);
+                             ReqObj3.m_nSeqID = base.GetNextSeqID();
 
                              List<BaseUnit> channel1 = m_DataCenter.GetChannelList(CHANNEL_TYPE.MANAGEMENT_SERVER_CHANNEL);
                              // Only the first management server is added to the request, ahead of
@@ -189,7 +188,7 @@ namespace DllSystemMan
                              // the list.
                              foreach (BaseUnit ulist in channel1)
                              {
-                                 ReqObj2.m_lstData.Add(ulist);
+                                 ReqObj3.m_lstData.Add(ulist);
                                  break;
                              }
 
@@ -197,10 +196,10 @@ namespace DllSystemMan
                              if (lstRecorder != null)
                              {
                                  foreach (BaseUnit unit in lstRecorder)
-                                     ReqObj2.m_lstData.Add(unit);
+                                     ReqObj3.m_lstData.Add(unit);
                              }
 
-                             RequestEx(ref ReqObj2, MAN_TYPE.ARCHIVER_PLAYER);
+                             RequestEx(ref ReqObj3, MAN_TYPE.ARCHIVER_PLAYER);
 
                          }
                          else //DR LOGIN PROCESS
@@ -692,7 +691,7 @@ namespace DllSystemMan
         {
             if (ResObj.m_nResCode == RES_CODE.SUCCESS)
             {
-                CommonLib.Site site = (CommonLib.Site)ResObj.m_lstData[0];
+                CommonLib.Channels.Site site = (CommonLib.Channels.Site)ResObj.m_lstData[0];
                 
                 lock (m_DataCenter)
                 {
@@ -718,7 +717,7 @@ namespace DllSystemMan
         {
             if (ResObj.m_nResCode == RES_CODE.SUCCESS)
             {
-                CommonLib.Site site = (CommonLib.Site)ResObj.m_lstData[0];
+                CommonLib.Channels.Site site = (CommonLib.Channels.Site)ResObj.m_lstData[0];
                 
                 lock (m_DataCenter)
                 {

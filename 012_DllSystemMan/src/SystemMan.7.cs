@@ -8,14 +8,9 @@ using System.Reflection;
 
 using CommonLib;
 using CommonLib.IManager;
-using CommonLib.Property;
-using CommonLib.Log;
-using LogMan;
 
 using CommonLib.Channels;
 
-using CommonLib.Message;
-using CabLib;
 
 using Control = CommonLib.Control;
 
@@ -97,7 +92,7 @@ namespace DllSystemMan
                         BaseUnit Obj = m_DataCenter.GetChannel(EvtObj.m_Uuid);
                         if (Obj == null)
                         {
-                            return ERROR_CODE.ERR_PARAM;
+                            return (int)ERROR_CODE.ERR_PARAM;
                         }
                         List<BaseUnit> lstObjUnit = new List<BaseUnit>();
                         {
@@ -246,7 +241,7 @@ namespace DllSystemMan
             BaseUnit Obj = m_DataCenter.GetChannel(EvtObj.m_Uuid);
             if (Obj == null)
             {
-                return ERROR_CODE.ERR_PARAM;
+                return (int)ERROR_CODE.ERR_PARAM;
             }
 
             if (EvtObj.m_nCommand == EVENT_TYPE.EVENT_RECORD_START)
@@ -272,7 +267,7 @@ namespace DllSystemMan
             BaseUnit Obj = m_DataCenter.GetChannel(EvtObj.m_Uuid);
             if (Obj == null)
             {
-                return ERROR_CODE.ERR_PARAM;
+                return (int)ERROR_CODE.ERR_PARAM;
             }
 
             // Commands other than loss or recovery leave the status unchanged but are still
@@ -308,7 +303,7 @@ namespace DllSystemMan
             // is returned and nothing is forwarded.
             if (EvtObj.m_lstData.Count == 0 || EvtObj.m_lstData[0].GetType() != typeof(Control.EventTable))
             {
-                return ERROR_CODE.ERR_EXTRA_PARAM;
+                return (int)ERROR_CODE.ERR_EXTRA_PARAM;
             }
 
             Control.EventTable newEvtTable  = (Control.EventTable)EvtObj.m_lstData[0];
@@ -472,7 +467,7 @@ namespace DllSystemMan
                         Control.MediaReq mediaReq = (Control.MediaReq)ReqObj.m_lstData[0];
                         if (mediaReq.m_nStreamType != STREAM_TYPE.STREAM_BACKUP)
                         {
-                            return ERROR_CODE.ERR_INVALID_REQUEST;
+                            return (int)ERROR_CODE.ERR_INVALID_REQUEST;
                         }
 
                         nLogType = LOG_TYPE.DEVICE_BACKUP_START;
@@ -493,7 +488,7 @@ namespace DllSystemMan
                         Control.MediaReq mediaReq = (Control.MediaReq)ReqObj.m_lstData[0];
                         if (mediaReq.m_nStreamType != STREAM_TYPE.STREAM_BACKUP)
                         {
-                            return ERROR_CODE.ERR_INVALID_REQUEST;
+                            return (int)ERROR_CODE.ERR_INVALID_REQUEST;
                         }
 
                         nLogType = LOG_TYPE.DEVICE_BACKUP_STOP;
@@ -525,7 +520,7 @@ namespace DllSystemMan
                     break;
 
                 default:
-                    return ERROR_CODE.ERR_INVALID_REQUEST;
+                    return (int)ERROR_CODE.ERR_INVALID_REQUEST;
             }
 
             logObj.m_nType = nLogType;
@@ -591,26 +586,24 @@ namespace DllSystemMan
 
         private delegate int del_Req_UIlock(RequestObj ReqObj);
         private delegate int del_Req_LogOut(RequestObj ReqObj);
-        private delegate void del_MessageBoxEx(string strTitle, string strMessage);
-        private delegate void del_LicenseMessageBoxEx(string strTitle, string strMessage);
 
         //Fire Handler
         public event Dele_Close Fire_Close
         {
-            add { m += value; }
-            remove { m -= value; }
+            add { m_deleClose += value; }
+            remove { m_deleClose -= value; }
         }
 
         public event Dele_CreateViewMan  Fire_CreateViewMan
         {
-            add { o += value; }
-            remove { o -= value; }
+            add { m_deleCreateViewMan += value; }
+            remove { m_deleCreateViewMan -= value; }
         }
 
         public event Dele_updateMousetick  Fire_UpdateMouseTick
         {
-            add { p += value; }
-            remove { p -= value; }
+            add { m_deleUpdateMousetick += value; }
+            remove { m_deleUpdateMousetick -= value; }
         }
     }
 }

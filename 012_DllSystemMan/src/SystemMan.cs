@@ -1,6 +1,7 @@
 using System;
 using System.Threading;
 using System.Windows.Forms;
+using WeifenLuo.WinFormsUI.Docking;
 using CommonLib.IManager;
 using CommonLib;
 using CommonCustomControlLib;
@@ -97,6 +98,14 @@ namespace DllSystemMan
                 AddInput(new ISystemInput(this, MAN_TYPE.WIN_CONTROL_MANAGER));     //Control Manager
                 AddInput(new ISystemInput(this, MAN_TYPE.START_WIN_LOG_MANAGER));     //로그 관리자
 
+            }
+            else if (CommUtil.GetModelType() == MODEL_TYPE.MODEL_VMD)
+            {
+                // the display agent's managers (VmdForm joins them by these types)
+                AddInput(new ISystemInput(this, MAN_TYPE.MAN_MEDIA));
+                AddInput(new ISystemInput(this, MAN_TYPE.MAN_DATA));
+                AddInput(new ISystemInput(this, MAN_TYPE.MAN_TS));
+                AddInput(new ISystemInput(this, MAN_TYPE.MAN_VMD_AGENT));
             }
 
             ///alarmLog Read...

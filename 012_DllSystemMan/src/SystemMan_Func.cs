@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.Runtime.InteropServices;
 
 using CommonLib.IManager;
-using CommonLib.Message;
 using CommonLib;
 using CommonLib.Channels;
 using CommonLib.Control;
@@ -240,7 +239,7 @@ namespace DllSystemMan
                 return (data is Camera && (((Camera)data).Status & ENTITY_STATUS.STATUS_CONNECT) == ENTITY_STATUS.STATUS_CONNECT);
             });
                  
-            m_MedProvider.ChangeMediaStatus(cams, CommonLib.Message.EVENT_TYPE.DISCONNECT_CAMERA);
+            m_MedProvider.ChangeMediaStatus(cams, EVENT_TYPE.DISCONNECT_CAMERA);
 
             //2009/5/7 encoder내에서 Epos에 의한 모든 MediaCtrl 상태변경
             List<BaseObj> posobjects = ResObj.m_lstData.FindAll(delegate(BaseObj data)
@@ -248,7 +247,7 @@ namespace DllSystemMan
                 return (data is Epos && (((Epos)data).Status & ENTITY_STATUS.STATUS_CONNECT) == ENTITY_STATUS.STATUS_CONNECT);
             });
      
-            m_MedProvider.ChangeMediaStatus(posobjects, CommonLib.Message.EVENT_TYPE.DISCONNECT_CAMERA);
+            m_MedProvider.ChangeMediaStatus(posobjects, EVENT_TYPE.DISCONNECT_CAMERA);
 		 
             
             return nRet;
@@ -316,7 +315,7 @@ namespace DllSystemMan
                     return (data is Camera);
                 });
 
-                m_MedProvider.ChangeMediaStatus(cams, CommonLib.Message.EVENT_TYPE.DISCONNECT_CAMERA);
+                m_MedProvider.ChangeMediaStatus(cams, EVENT_TYPE.DISCONNECT_CAMERA);
 
                 //2009/5/7 encoder내에서 Epos에 의한 모든 MediaCtrl 상태변경
                 List<BaseObj> posobjects = EvtObj.m_lstData.FindAll(delegate(BaseObj data)
@@ -324,7 +323,7 @@ namespace DllSystemMan
                     return (data is Epos);
                 });
 
-                m_MedProvider.ChangeMediaStatus(posobjects, CommonLib.Message.EVENT_TYPE.DISCONNECT_CAMERA);
+                m_MedProvider.ChangeMediaStatus(posobjects, EVENT_TYPE.DISCONNECT_CAMERA);
 
                 return OnEventEx(EvtObj, null);
             }

@@ -13,6 +13,9 @@ namespace CommonLib.Control
         {
             ADD = 0,
             REMOVE,
+            // members SystemMan (012) names
+            Assign = ADD,
+            Delete = REMOVE,
         }
 
         public class LayoutAssignInfo

@@ -24,6 +24,7 @@ namespace CommonLib.Control
             LINE,
             ALARM_IN,
             MASK,
+            VA_LINE_UNKNOWN,
         };
 
         /// <summary>

@@ -18,6 +18,10 @@ namespace CommonLib.Control
             // members the data managers (014, 018) name
             OPERATION_ADD = ADD,
             OPERATION_DEL = REMOVE,
+            // members SystemMan (012) names
+            Assign = ADD,
+            Delete = REMOVE,
+            AddSiteAndAssignChannel = 3,
         }
 
         public class ChannelAssignInfo

@@ -28,7 +28,7 @@ namespace CommonLib.Channels.Entities
     }
 
     [Serializable]
-    public class LiveVideoEntity : BaseEntity
+    public class LiveVideoEntity : BaseVideoEntity
     {
         public ENTITY_CAPABILITY Capability { get; set; }
         public CODEC_TYPE m_nVideoCodecCap;
@@ -41,7 +41,7 @@ namespace CommonLib.Channels.Entities
     }
 
     [Serializable]
-    public class PlaybackVideoEntity : BaseEntity
+    public class PlaybackVideoEntity : BaseVideoEntity
     {
         public CODEC_TYPE m_nVideoCodecCap;
         public CODEC_TYPE m_nAudioCodecCap;
@@ -51,6 +51,16 @@ namespace CommonLib.Channels.Entities
 
         public PlaybackVideoEntity(Guid uuid)
             : base(uuid, ENTITY_TYPE.MEDIA_VIDEO_PLAYBACK)
+        {
+        }
+    }
+
+    /// <summary>A video entity, live or playback (what a MediaAgent caches for its viewers).</summary>
+    [Serializable]
+    public class BaseVideoEntity : BaseEntity
+    {
+        public BaseVideoEntity(Guid uuid, ENTITY_TYPE type)
+            : base(uuid, type)
         {
         }
     }
