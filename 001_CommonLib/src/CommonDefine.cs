@@ -53,7 +53,7 @@ namespace CommonLib
         MODEL_TYPE_CONSOLE = 4117,
         MODEL_TYPE_VMC = 4118,
         MODEL_VC_CONSOLE = 4119,
-        MODEL_VMD = 4120,
+        MODEL_VMD = SVM_VMD,
         MODEL_VMM = 4121,
         POLICE_CMS = 4122,
         RST = 4123,
@@ -62,7 +62,6 @@ namespace CommonLib
         STANDALONE = 4126,
         VIEWER = 4127,
         VMD = 4128,
-        MODEL_VMD = SVM_VMD,
     };
 
     #endregion
