@@ -6,7 +6,7 @@ using System.Collections;
 
 namespace DllVmdViewMan
 {
-  class IPWallInfo
+  public class IPWallInfo
   {		/// <summary>
 		/// Unmanaged 함수 획득
 		/// </summary>

@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 using CommonLib.IManager;
-using CommonLib.Config;
 
 namespace DllVmdViewMan
 {

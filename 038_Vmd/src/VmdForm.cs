@@ -141,7 +141,7 @@ namespace Vmd
             {
 				if(bIsLogin == false)
 				{
-                    ArrayList alRegistedPorts = Vmd.Util.IPWallInfo.GetRegistredPorts();
+                    ArrayList alRegistedPorts = IPWallInfo.GetRegistredPorts();
 
                     // A port already recorded as registered is not registered with the server
                     // again, so restarts on the same port do not add duplicates.
@@ -154,7 +154,7 @@ namespace Vmd
 							strServerIP, iServerPort, Vmd.Util.NetworkInfo.GetFirstIPv4(), iTcpPort, iVmgUuid, iUserGroupUuid,
 							m_DataMan);
                         
-                        Vmd.Util.IPWallInfo.AddRegistredPort(iTcpPort);
+                        IPWallInfo.AddRegistredPort(iTcpPort);
 					}
 
 					m_VmdViewMan.SetLoginRequestInfo(

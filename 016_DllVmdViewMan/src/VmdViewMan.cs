@@ -1,0 +1,220 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Threading;
+using System.Windows.Forms;
+
+using CommonLib;
+using CommonLib.Channels;
+using CommonLib.Control;
+using CommonLib.IManager;
+using DllDataMan;
+
+namespace DllVmdViewMan
+{
+    /// <summary>
+    /// The display agent's view manager: a form joined to the system manager that opens one
+    /// VmdViewForm (an XScreen of tiles) over each monitor of the wall, up to four, and logs the
+    /// VMD in to the management server (SM).
+    /// </summary>
+    public class VmdViewMan : BaseFormMan
+    {
+        public const int MaxMonitorCount = 4;
+        public const int MaxTileCount = 16;
+        /// <summary>Pause between two login attempts.</summary>
+        public static int LoginRetryMilliseconds = 10000;
+
+        private readonly MonitorCalculator m_MonitorCalculator = new MonitorCalculator();
+        private readonly List<VmdViewForm> m_lstViewForm = new List<VmdViewForm>();
+
+        private Thread m_LoginThread = null;
+        private volatile bool m_bRunLogin = false;
+        private volatile bool m_bLogin = false;
+
+        private string m_strServerIP = "";
+        private int m_nServerPort = 0;
+        private string m_strOwnIP = "";
+        private int m_nTcpPort = 0;
+        private Guid m_VmgUuid = Guid.Empty;
+        private Guid m_UserGroupUuid = Guid.Empty;
+
+        public VmdViewMan()
+        {
+            m_nManType = MAN_TYPE.MAN_VMD_VIEW;
+            m_nStatus = SERVICE_STATUS.SERVICE_DOWN;
+
+            Text = "VMD";
+            ShowInTaskbar = false;
+
+            // the input the host hands to the system manager (VmdForm asks for it by this type)
+            AddInput(new IVmdInput(this, MAN_TYPE.MAN_INSTANT_EVENT));
+        }
+
+        public List<VmdViewForm> ViewForms
+        {
+            get { return m_lstViewForm; }
+        }
+
+        public bool IsLogin
+        {
+            get { return m_bLogin; }
+        }
+
+        protected override void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
+
+            int nMonitorCount = Math.Min(Screen.AllScreens.Length, MaxMonitorCount);
+            for (int i = 0; i < nMonitorCount; i++)
+            {
+                VmdViewForm viewForm = new VmdViewForm((uint)i, new DeleRequest(RequestToSystem), MaxTileCount);
+                viewForm.Location = Screen.AllScreens[i].Bounds.Location;
+                viewForm.Size = m_MonitorCalculator.GetResolution(i);
+                viewForm.Show();
+                m_lstViewForm.Add(viewForm);
+            }
+        }
+
+        protected override void OnFormClosed(FormClosedEventArgs e)
+        {
+            foreach (VmdViewForm viewForm in m_lstViewForm)
+                viewForm.Close();
+            m_lstViewForm.Clear();
+
+            base.OnFormClosed(e);
+        }
+
+        public override int StartService()
+        {
+            StartMsgThread();
+            m_nStatus = SERVICE_STATUS.SERVICE_IDLE;
+            return 0;
+        }
+
+        public override int StopService()
+        {
+            m_bRunLogin = false;
+            if (m_LoginThread != null)
+            {
+                m_LoginThread.Join(2000);
+                m_LoginThread = null;
+            }
+
+            StopMsgThread();
+            m_nStatus = SERVICE_STATUS.SERVICE_DOWN;
+            return 0;
+        }
+
+        /// <summary>A request of this manager or its tiles, handed to the system manager.</summary>
+        private int RequestToSystem(ref RequestObj ReqObj)
+        {
+            IManInput input = GetInput(MAN_TYPE.MAN_INSTANT_EVENT);
+            if (input == null || input.Request == null)
+                return (int)RESULT.NOT_EXIST_MAN;
+
+            if (ReqObj.m_nSeqID == 0)
+                ReqObj.m_nSeqID = GetNextSeqID();
+            return input.Request(ref ReqObj);
+        }
+
+        public override int OnResponse(RequestObj ResObj)
+        {
+            if (ResObj.m_nCommand == REQ_TYPE.REQ_LOGIN
+                && (ResObj.m_nResCode == RES_CODE.SUCCESS || ResObj.m_nResCode == RES_CODE.ALREADY_LOGIN))
+            {
+                m_bLogin = true;
+            }
+            return 0;
+        }
+
+        public override int OnEvent(EventObj EvtObj)
+        {
+            if (EvtObj.m_nCommand == EVENT_TYPE.EVT_LOGOUT)
+                m_bLogin = false;
+            return 0;
+        }
+
+        /// <summary>
+        /// Registers this VMD with the SM at serverIP:serverPort as an IP decoder of the wall:
+        /// its address and agent port, the VMG it belongs to and the user group it serves.
+        /// </summary>
+        public int RegisterOwnVMDToSystemManager(string serverIP, int serverPort, string ownIP, int tcpPort,
+            Guid vmgUuid, Guid userGroupUuid, DataMan dataMan)
+        {
+            m_strServerIP = serverIP;
+            m_nServerPort = serverPort;
+
+            DecoderServer decoder = new DecoderServer(Guid.NewGuid(), vmgUuid);
+            decoder.m_UserGroupUuid = userGroupUuid;
+            decoder.m_nDecoderType = DECODER_TYPE.IP_DECODER;
+            decoder.m_nMaxMonitorCnt = Math.Min(Screen.AllScreens.Length, MaxMonitorCount);
+            decoder.NetInfo.SetAddress(ADDRESS_TYPE.LOCAL, ownIP, (ushort)tcpPort);
+
+            try
+            {
+                dataMan.WebService.SetWebServerInfo(serverIP, serverPort);
+                return dataMan.WebService.PreRegisterDecoder(decoder);
+            }
+            catch (Exception ex)
+            {
+                System.Diagnostics.Trace.WriteLine("[ERROR] VmdViewMan.RegisterOwnVMDToSystemManager : " + ex.Message);
+                return (int)RES_CODE.RES_FAIL;
+            }
+        }
+
+        /// <summary>Who this VMD logs in as: its address and agent port, its VMG and user group.</summary>
+        public void SetLoginRequestInfo(string ownIP, int tcpPort, Guid vmgUuid, Guid userGroupUuid, bool isLogin)
+        {
+            m_strOwnIP = ownIP;
+            m_nTcpPort = tcpPort;
+            m_VmgUuid = vmgUuid;
+            m_UserGroupUuid = userGroupUuid;
+            m_bLogin = isLogin;
+        }
+
+        /// <summary>Starts the thread that asks the system manager to log in until a login is answered.</summary>
+        public void StartLoinThread()
+        {
+            if (m_LoginThread != null && m_LoginThread.IsAlive)
+                return;
+
+            m_bRunLogin = true;
+            m_LoginThread = new Thread(LoginThread);
+            m_LoginThread.IsBackground = true;
+            m_LoginThread.Name = "VmdViewMan.Login";
+            m_LoginThread.Start();
+        }
+
+        private void LoginThread()
+        {
+            while (m_bRunLogin && !m_bLogin)
+            {
+                RequestObj ReqObj = new RequestObj(REQ_TYPE.REQ_LOGIN);
+
+                LogInInfo logInInfo = new LogInInfo();
+                logInInfo.m_strAddress = m_strServerIP;
+                logInInfo.m_nPort = (uint)m_nServerPort;
+                ReqObj.m_lstData.Add(logInInfo);
+
+                VmdLogInInfo vmdLogInInfo = new VmdLogInInfo();
+                vmdLogInInfo.m_strHostName = m_strOwnIP;
+                vmdLogInInfo.Uuid = m_VmgUuid;
+                vmdLogInInfo.ParentUuid = m_UserGroupUuid;
+                ReqObj.m_nParam = m_nTcpPort;
+                ReqObj.m_lstData.Add(vmdLogInInfo);
+
+                try
+                {
+                    RequestToSystem(ref ReqObj);
+                }
+                catch (Exception ex)
+                {
+                    System.Diagnostics.Trace.WriteLine("[ERROR] VmdViewMan.LoginThread : " + ex.Message);
+                }
+
+                for (int i = 0; i < LoginRetryMilliseconds / 100 && m_bRunLogin && !m_bLogin; i++)
+                    Thread.Sleep(100);
+            }
+        }
+    }
+}
