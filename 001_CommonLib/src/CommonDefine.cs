@@ -234,7 +234,7 @@ namespace CommonLib
         SURVEILLANCE = 162,
         SVR_SERVER_NONE = 163,
         SYSCONFIG = 164,
-        SYSTEM = 165,
+        SYSTEM = MAN_SYSTEM,
         SystemMan = 166,
         TAG_MEDIA = 167,
         TAG_SYSTEM = 168,

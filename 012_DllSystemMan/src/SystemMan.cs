@@ -77,12 +77,16 @@ namespace DllSystemMan
             m_CtrlHistory = new ControlHistory();
 
             //input 처리가능 block
+            // the display agent has no CAB/DB manager to join: its own managers are added below
+            if (CommUtil.GetModelType() != MODEL_TYPE.MODEL_VMD)
+            {
             AddInput(new ISystemInput(this, MAN_TYPE.WIN_CAB_MANAGER));     //CAB Manager
             AddInput(new ISystemInput(this, MAN_TYPE.WIN_DB_MANAGER));      //Database Manager
+            }
 
             // Which helper managers get registered depends on the product model. MEDIA adds
             // network, log and stat. VIEWER adds log only. CONTROL adds control and log. CAB and
-            // DB are registered for every model.
+            // DB are registered for every model but the VMD, which has its own four.
             if(CommUtil.GetModelType() == MODEL_TYPE.MEDIA)
             {
                 AddInput(new ISystemInput(this, MAN_TYPE.CSS_NETWORK));         //Comunication Manager

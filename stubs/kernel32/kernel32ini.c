@@ -133,3 +133,40 @@ unsigned int GetTickCount(void)
     clock_gettime(CLOCK_MONOTONIC, &ts);
     return (unsigned int)((unsigned long long)ts.tv_sec * 1000ULL + (unsigned long long)ts.tv_nsec / 1000000ULL);
 }
+
+/* GetNativeSystemInfo: the SYSTEM_INFO of this machine (CommonLib.CommUtil.GetPlatform, read by
+ * INI_VALUE.ReadIniConfig when SystemMan starts): processor architecture from uname with
+ * Windows' PROCESSOR_ARCHITECTURE_* numbers, page size and processor count from sysconf. */
+#include <stdint.h>
+#include <sys/utsname.h>
+#include <unistd.h>
+typedef struct {
+    unsigned short wProcessorArchitecture;
+    unsigned short wReserved;
+    unsigned int dwPageSize;
+    void *lpMinimumApplicationAddress;
+    void *lpMaximumApplicationAddress;
+    uintptr_t dwActiveProcessorMask;
+    unsigned int dwNumberOfProcessors;
+    unsigned int dwProcessorType;
+    unsigned int dwAllocationGranularity;
+    unsigned short wProcessorLevel;
+    unsigned short wProcessorRevision;
+} SYSTEM_INFO;
+
+void GetNativeSystemInfo(SYSTEM_INFO *si)
+{
+    struct utsname u;
+    long n = sysconf(_SC_NPROCESSORS_ONLN);
+    memset(si, 0, sizeof(*si));
+    si->wProcessorArchitecture = 0xFFFF;
+    if (uname(&u) == 0) {
+        if (strcmp(u.machine, "x86_64") == 0) si->wProcessorArchitecture = 9;
+        else if (strcmp(u.machine, "aarch64") == 0) si->wProcessorArchitecture = 12;
+        else if (u.machine[0] == 'i' && strstr(u.machine, "86")) si->wProcessorArchitecture = 0;
+    }
+    si->dwPageSize = (unsigned int)sysconf(_SC_PAGESIZE);
+    si->dwAllocationGranularity = 65536;
+    si->dwNumberOfProcessors = n > 0 ? (unsigned int)n : 1;
+    si->dwActiveProcessorMask = si->dwNumberOfProcessors >= sizeof(uintptr_t) * 8 ? ~(uintptr_t)0 : (((uintptr_t)1 << si->dwNumberOfProcessors) - 1);
+}

@@ -47,7 +47,7 @@ namespace CommonLib.Channels
         /// instances can still be made with their own tables.
         /// </summary>
         protected static DataCenter m_Instance = new DataCenter();
-        protected SystemInfo m_SystemInfo;
+        protected SystemInfo m_SystemInfo = new SystemInfo();     // until the local DB gives one (the VMD has none)
         protected CommonLib.Control.EventTable m_EventTable = null;
 
         public static DataCenter GetInstance()
