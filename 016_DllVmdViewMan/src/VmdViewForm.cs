@@ -46,8 +46,6 @@ namespace DllVmdViewMan
         {
             base.OnLoad(e);
 
-            // the wall starts as a 4x4 grid of the monitor's tiles
-            m_xScreen.nInitLayoutPattern = LAYOUT_PATTERN.SQURE_4X4;
             m_xScreen.Initialize(m_nMonitorIndex, (int)m_nMonitorIndex, m_Request, m_nMaxTileCount,
                 SCREEN_TYPE.VIDEO_WALL, MAN_TYPE.MAN_VMD_VIEW, ShowMessage);
             SetXScreenPositionSize(0, 0, (uint)ClientSize.Width, (uint)ClientSize.Height);
