@@ -1,7 +1,10 @@
-/* Stand-in for the two multimedia-timer functions of Windows' winmm.dll that the HA client calls
- * through DllImport("Winmm.dll") (timeSetEvent, timeKillEvent), for running under Mono on Linux.
- * Mono finds it as libWinmm.so on the library path (`make install`). Each timer is a thread that
- * calls the callback every uDelay milliseconds (once for TIME_ONESHOT) until timeKillEvent. */
+/* Stand-in for Windows' winmm.dll under Mono: the multimedia-timer calls the code makes through
+ * DllImport ("Winmm.dll" in the HA client, "winmm.dll" in the tile engine and the screen control):
+ * timeSetEvent/timeKillEvent (each timer is a thread that calls the callback every uDelay
+ * milliseconds, once for TIME_ONESHOT, until timeKillEvent), timeGetTime (milliseconds since the
+ * system started, wrapping at 2^32), timeBeginPeriod/timeEndPeriod (Linux sleeps are already
+ * fine-grained: accepted, nothing to change; 0 is TIMERR_NOERROR). `make install` puts it on the
+ * library path under both spellings Mono looks for (libWinmm.so, libwinmm.so). */
 #include <pthread.h>
 #include <stdlib.h>
 #include <time.h>
@@ -78,3 +81,14 @@ unsigned timeKillEvent(unsigned uTimerID)
     pthread_mutex_unlock(&lock);
     return 97;
 }
+
+unsigned int timeGetTime(void)
+{
+    struct timespec ts;
+    clock_gettime(CLOCK_MONOTONIC, &ts);
+    return (unsigned int)((unsigned long long)ts.tv_sec * 1000ULL + (unsigned long long)ts.tv_nsec / 1000000ULL);
+}
+
+unsigned int timeBeginPeriod(unsigned int uPeriod) { (void)uPeriod; return 0; }
+
+unsigned int timeEndPeriod(unsigned int uPeriod) { (void)uPeriod; return 0; }
