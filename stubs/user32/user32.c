@@ -3,7 +3,8 @@
  * RemoteServerSetForm (003) calls on its borderless window when shown, and ReleaseCapture, which
  * the dialogs' title bar (BaseForm) calls before it asks the window manager to drag the window.
  * Mono's window has no native caption to set and no capture to give back, so both do nothing
- * and report success. `make install` maps these names
+ * and report success; and FindWindow, which the Service Manager's update asks whether the
+ * installer's window is open: no program here has a native top-level window, so none is found. `make install` maps these names
  * to this library in the user dllmap (~/.mono/config), and keeps the user32 calls Mono itself
  * serves (libMonoSupportW: SetWindowPos, SendMessage, GetWindowLong, FindWindowEx) mapped there. */
 int SetWindowText(void *hWnd, const void *lpString)
@@ -16,4 +17,11 @@ int SetWindowText(void *hWnd, const void *lpString)
 int ReleaseCapture(void)
 {
     return 1;
+}
+
+int FindWindow(const char *lpClassName, const char *lpWindowName)
+{
+    (void)lpClassName;
+    (void)lpWindowName;
+    return 0;
 }
