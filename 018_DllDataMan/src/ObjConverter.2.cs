@@ -440,7 +440,7 @@ namespace DllDataMan
         /// Fills the fields shared by every component from the stub. Null ids become Guid.Empty and
         /// null strings become "". Malformed guid strings still throw FormatException.
         /// </summary>
-        private static void ConvertBaseUnitData(ref Vmg baseunit, ComponentStubModel component)
+        private static void ConvertBaseUnitData(BaseUnit baseunit, ComponentStubModel component)
         {
             baseunit.Uuid               = component.guid != null ? new Guid(component.guid) : Guid.Empty;
             baseunit.ParentUuid         = component.parentGuid != null ? new Guid(component.parentGuid) : Guid.Empty;

@@ -115,19 +115,8 @@ namespace DllDataMan
         {
             Recorder recorder = new Recorder(Guid.Empty, Guid.Empty, (RECORDER_TYPE)component.subType);
 
-            recorder.Uuid = component.guid != null ? new Guid(component.guid) : Guid.Empty;
-            recorder.ParentUuid = component.parentGuid != null ? new Guid(component.parentGuid) : Guid.Empty;
+            ConvertBaseUnitData(recorder, component);
             recorder.SystemUuid = component.systemGuid != null ? new Guid(component.systemGuid) : Guid.Empty;
-            recorder.ChannelType = (CHANNEL_TYPE)(uint)component.type;
-            recorder.Name = component.name != null ? component.name : "";
-            recorder.Name2 = component.name2 != null ? component.name2 : "";
-            recorder.Description = component.description != null ? component.description : "";
-            recorder.Order = (ulong)component.ordering;
-            recorder.PeerAddress = component.peerAddress != null ? component.peerAddress : "";
-            recorder.Disable = component.disable;
-            recorder.Extension = component.extension;
-            recorder.ExtUuid = component.externalId != null ? component.externalId : "";
-            recorder.Capability = (ENTITY_CAPABILITY)component.capability;
             recorder.CreateTime = component.createTime;
 
             if (component.networkInfo != null)
