@@ -119,12 +119,12 @@ namespace CommonLib
         ERR_SYSTEM_MEMORY_FULL,
         ERR_EXTRA_PARAM = 5,
         ERR_INVALID_REQUEST = 6,
-        ERR_NONE = 7,
+        ERR_NONE = XMAN_ERR_OK,
         ERR_PARAM = 8,
-        ERR_SUCCESS = 9,
+        ERR_SUCCESS = XMAN_ERR_OK,
         MGMT_ERR_CANCEL_APP = 11,
         MGMT_ERR_FAIL_CONN = 12,
-        OK = 13,
+        OK = XMAN_ERR_OK,
     }
 
     /// <summary>
