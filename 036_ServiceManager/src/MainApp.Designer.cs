@@ -801,6 +801,7 @@ namespace ServiceManager
             this.MinimizeBox = false;
             this.MinimumSize = new System.Drawing.Size(480, 360);
             this.Name = "MainApp";
+            this.ShowInTaskbar = false;
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "VM Service Manager";
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.MainApp_FormClosing);

@@ -952,12 +952,12 @@ namespace ServiceManager
             if (this.WindowState == FormWindowState.Minimized)
             {
                 m_NotifyIcon.Visible = true;
-                this.ShowInTaskbar = false;
+                if (this.Created) this.ShowInTaskbar = false;
             }
             else if (this.WindowState == FormWindowState.Normal)
             {
                 m_NotifyIcon.Visible = false;
-                this.ShowInTaskbar = true;
+                if (this.Created) this.ShowInTaskbar = true;
 
                 if (m_bIsVMGInstalled == true)
                 {
