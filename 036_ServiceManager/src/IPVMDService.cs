@@ -203,7 +203,7 @@ namespace ServiceManager
             {
                 try
                 {
-                    Process.Start(setupPath + "\\VMD.exe", "/serverip " + IP + " /serverport " + serverPort + " /port " + port.ToString());
+                    Process.Start(System.IO.Path.Combine(setupPath, "VMD.exe"), "/serverip " + IP + " /serverport " + serverPort + " /port " + port.ToString());
                 }
                 catch (Exception e)
                 {

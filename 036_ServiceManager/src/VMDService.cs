@@ -203,7 +203,7 @@ namespace ServiceManager
             // throw.
             if (vmdSetupFolder != null)
             {
-                Process.Start(vmdSetupFolder + @"\VMD.exe");
+                Process.Start(System.IO.Path.Combine(vmdSetupFolder, "VMD.exe"));
 
                 VMDServiceEvtArg evt = new VMDServiceEvtArg("Event", "Turn on VMD");
                 eventOccured(this, evt);

@@ -193,7 +193,7 @@ namespace ServiceManager
             string setupPath = GetVMGSetupFolder();
             if (setupPath != null)
             {
-                Process.Start(setupPath + "\\VMG.exe");
+                Process.Start(System.IO.Path.Combine(setupPath, "VMG.exe"));
                 return true;
             }
             return false;

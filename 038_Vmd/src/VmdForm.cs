@@ -139,6 +139,8 @@ namespace Vmd
             }
             else
             {
+                // The Service Manager's IP-wall watchdog finds this agent by its port in the title.
+                Text = "VMDPORT(" + iTcpPort + ")";
 				if(bIsLogin == false)
 				{
                     ArrayList alRegistedPorts = IPWallInfo.GetRegistredPorts();
