@@ -49,7 +49,8 @@ namespace Tests.ServiceManager
 
         public static void SetReg(string key, string name, object value)
         {
-            using (RegistryKey k = Registry.LocalMachine.CreateSubKey(key)) k.SetValue(name, value);
+            // Flushed at once: Mono writes a key's file a few seconds later, and the programs started next read the file.
+            using (RegistryKey k = Registry.LocalMachine.CreateSubKey(key)) { k.SetValue(name, value); k.Flush(); }
         }
         public static object GetReg(string key, string name)
         {
@@ -81,6 +82,54 @@ namespace Tests.ServiceManager
                 }
                 throw new FileNotFoundException("stubs/VMG has not been built");
             }
+        }
+
+        /// <summary>
+        /// The keys the installer writes under SVM(VMD), as the README's install step does: the setup
+        /// folder (this test's), the SM address and port, the NIC, and the alive check.
+        /// </summary>
+        public void InstallKeys(string duration = "10")
+        {
+            SetReg(VmdKey, "Path", Dir);
+            SetReg(VmdKey, "SMAddress", "127.0.0.2");
+            SetReg(VmdKey, "SMPort", 4510);
+            SetReg(VmdKey, "VMDNIC", "Any Address");
+            SetReg(VmdKey, "useVMDAliveCheck", "on");
+            SetReg(VmdKey, "durationVMDAliveCheck", duration);
+        }
+
+        /// <summary>
+        /// 038's VMD laid out as the README's install step lays it: its libraries in the setup folder
+        /// and VMD.exe made a native program by mkbundle (Mono names a managed process "mono-sgen").
+        /// </summary>
+        public void InstallVmd()
+        {
+            string build = null;
+            for (DirectoryInfo d = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory); d != null && build == null; d = d.Parent)
+            {
+                string bin = Path.Combine(d.FullName, "038_Vmd", "bin");
+                if (Directory.Exists(bin))
+                    foreach (string f in Directory.GetFiles(bin, "VMD.exe", SearchOption.AllDirectories)) { build = Path.GetDirectoryName(f); break; }
+            }
+            if (build == null) throw new FileNotFoundException("038_Vmd has not been built");
+            foreach (string f in Directory.GetFiles(build))
+                if (Path.GetFileName(f) != "VMD.exe") File.Copy(f, Path.Combine(Dir, Path.GetFileName(f)), true);
+            ProcessStartInfo bundle = new ProcessStartInfo("mkbundle", "--simple --nodeps --no-machine-config --no-config -o \"" + Path.Combine(Dir, "VMD.exe") + "\" \"" + Path.Combine(build, "VMD.exe") + "\"")
+            { UseShellExecute = false, RedirectStandardOutput = true };
+            using (Process p = Process.Start(bundle)) { p.StandardOutput.ReadToEnd(); p.WaitForExit(); Assert.Equal(0, p.ExitCode); }
+        }
+
+        /// <summary>The running VMDs started from this test's folder, with their command lines.</summary>
+        public Dictionary<int, string> Vmds()
+        {
+            Dictionary<int, string> vmds = new Dictionary<int, string>();
+            foreach (Process p in Process.GetProcessesByName("VMD"))
+            {
+                string cmd;
+                try { cmd = File.ReadAllText("/proc/" + p.Id + "/cmdline").Replace('\0', ' ').Trim(); } catch (Exception) { continue; }
+                if (cmd.StartsWith(Path.Combine(Dir, "VMD.exe"))) { vmds[p.Id] = cmd; started.Add(p.Id); }
+            }
+            return vmds;
         }
 
         /// <summary>Copies the stand-in into the setup folder under the given name.</summary>

@@ -30,32 +30,53 @@ namespace Tests.ServiceManager
             }
         }
 
+        /// <summary>One pass of a service's check, as its timer runs it (the check re-arms the timer; Stop ends it).</summary>
+        private static void Check(object service, string check)
+        {
+            Svm.Call(service, "Start");
+            try { Svm.Call(service, check, null, null); }
+            finally { Svm.Call(service, "Stop"); }
+        }
+
         [Fact]
-        public void VmdWithAHeartbeatOlderThan30sIsEndedAndStartedAgainFromItsSetupFolder()
+        public void VmdWatchdogStartsOneVmdAndBringsItBackWhenKilledOrWhenItsHeartbeatGoesStale()
         {
             using (Svm svm = new Svm())
             {
-                svm.Install("VMD.exe");
-                Svm.SetReg(Svm.VmdKey, "Path", svm.Dir);
-                Svm.SetReg(Svm.VmdKey, "useVMDAliveCheck", "on");
-                Process hung = svm.Start("VMD.exe");
-                Assert.True(Svm.Until(() => Svm.Beat(Svm.VmdKey, "LastCheckTicks") > 0));
-                Svm.Freeze(hung.Id);
-                Svm.SetReg(Svm.VmdKey, "LastCheckTicks", (DateTime.Now.Ticks - 31 * Second).ToString());
-
-                object service = VmdServiceAfterGrace();
-                string told = null;
+                svm.InstallVmd();
+                svm.InstallKeys();
+                object service = Svm.New("VMDService");
+                // The Service Manager's form listens to the service's events (raising one with no listener throws).
                 Type handler = service.GetType().GetNestedType("VMDServiceEvtArgHandler");
-                EventHandler<EventArgs> record = (s, e) => told = (string)e.GetType().GetField("Detail").GetValue(e);
-                service.GetType().GetEvent("eventOccured").AddEventHandler(service, Delegate.CreateDelegate(handler, record.Target, record.Method));
-                long before = DateTime.Now.Ticks;
-                RunCheck(service, "vmdCheckTimer_Elapsed");
-                svm.Track("VMD");
+                EventHandler<EventArgs> ignore = (s, e) => { };
+                service.GetType().GetEvent("eventOccured").AddEventHandler(service, Delegate.CreateDelegate(handler, ignore.Target, ignore.Method));
+                try
+                {
+                    long before = DateTime.Now.Ticks;
+                    Check(service, "vmdCheckTimer_Elapsed");
+                    int first = Assert.Single(svm.Vmds()).Key;
+                    Assert.True(Svm.Until(() => Svm.Beat(Svm.VmdKey, "LastCheckTicks") > before, 20000), "038's VMD writes its heartbeat");
 
-                Assert.True(Svm.Exited(hung.Id));
-                Assert.Equal("Turn on VMD", told);
-                Assert.Contains(Process.GetProcessesByName("VMD"), p => p.Id != hung.Id);
-                Assert.True(Svm.Until(() => Svm.Beat(Svm.VmdKey, "LastCheckTicks") > before), "the new VMD writes its heartbeat");
+                    Check(service, "vmdCheckTimer_Elapsed");
+                    Assert.Equal(first, Assert.Single(svm.Vmds()).Key);
+
+                    Process.GetProcessById(first).Kill();
+                    Assert.True(Svm.Until(() => Svm.Exited(first)));
+                    Check(service, "vmdCheckTimer_Elapsed");
+                    int second = Assert.Single(svm.Vmds()).Key;
+                    Assert.NotEqual(first, second);
+
+                    // After the first minute the heartbeat decides: a VMD that stopped writing it is ended and started again.
+                    Svm.Freeze(second);
+                    Svm.SetReg(Svm.VmdKey, "LastCheckTicks", (DateTime.Now.Ticks - 31 * Second).ToString());
+                    Svm.SetField(service, "m_ProcessStartTime", DateTime.Now.Ticks - 61 * Second);
+                    before = DateTime.Now.Ticks;
+                    Check(service, "vmdCheckTimer_Elapsed");
+                    Assert.True(Svm.Exited(second));
+                    Assert.NotEqual(second, Assert.Single(svm.Vmds()).Key);
+                    Assert.True(Svm.Until(() => Svm.Beat(Svm.VmdKey, "LastCheckTicks") > before, 20000), "the new VMD writes its heartbeat");
+                }
+                finally { Svm.Call(Svm.Field<object>(service, "m_ProcessWatcher"), "Stop"); }
             }
         }
 
@@ -64,18 +85,17 @@ namespace Tests.ServiceManager
         {
             using (Svm svm = new Svm())
             {
-                svm.Install("VMD.exe");
-                Svm.SetReg(Svm.VmdKey, "Path", svm.Dir);
-                Svm.SetReg(Svm.VmdKey, "useVMDAliveCheck", "on");
+                svm.InstallVmd();
+                svm.InstallKeys();
                 Process running = svm.Start("VMD.exe");
-                Assert.True(Svm.Until(() => Svm.Beat(Svm.VmdKey, "LastCheckTicks") > 0));
+                Assert.True(Svm.Until(() => Svm.Beat(Svm.VmdKey, "LastCheckTicks") > 0, 20000));
                 Svm.Freeze(running.Id);
                 Svm.SetReg(Svm.VmdKey, "LastCheckTicks", (DateTime.Now.Ticks - 31 * Second).ToString());
 
                 RunCheck(Svm.New("VMDService"), "vmdCheckTimer_Elapsed");
 
                 Assert.False(Svm.Exited(running.Id));
-                Assert.Single(Process.GetProcessesByName("VMD"));
+                Assert.Equal(running.Id, Assert.Single(svm.Vmds()).Key);
             }
         }
 
@@ -105,24 +125,32 @@ namespace Tests.ServiceManager
         }
 
         [Fact]
-        public void IpWallStartsOneVmdPerPortListedInIPWallInfoAtTheConfiguredServer()
+        public void IpWallStartsOneVmdPerRegisteredPortUpToTheFirstGapAtTheConfiguredServer()
         {
             using (Svm svm = new Svm())
             {
-                svm.Install("VMD.exe");
-                Svm.SetReg(Svm.VmdKey, "Path", svm.Dir);
-                Svm.SetReg(Svm.VmdKey, "useVMDAliveCheck", "on");
-                File.WriteAllText(Path.Combine(svm.Dir, "IPWallInfo.ini"), "[0]\r\nport=5001\r\n[1]\r\nport=5002\r\n");
+                svm.InstallVmd();
+                svm.InstallKeys();
+                // The VMD keeps its IPWallInfo.ini in its current folder, the watchdog reads the one in the
+                // setup folder: the Service Manager is started from the setup folder, where the installer puts both.
+                File.WriteAllText(Path.Combine(svm.Dir, "IPWallInfo.ini"), "[0]\r\nport=22201\r\n[1]\r\nport=22202\r\n[3]\r\nport=22204\r\n");
+                string cwd = Environment.CurrentDirectory;
+                Environment.CurrentDirectory = svm.Dir;
+                try { RunCheck(Svm.New("IPVMDService"), "ipvmdCheckTimer_Elapsed"); }
+                finally { Environment.CurrentDirectory = cwd; }
 
-                RunCheck(Svm.New("IPVMDService"), "ipvmdCheckTimer_Elapsed");
-                svm.Track("VMD");
-
-                Process[] vmds = Process.GetProcessesByName("VMD");
-                Assert.Equal(2, vmds.Length);
-                string[] commandLines = vmds.Select(p => File.ReadAllText("/proc/" + p.Id + "/cmdline").Replace('\0', ' ')).ToArray();
-                Assert.Contains(commandLines, c => c.Contains("/serverip 127.0.0.1 /serverport 9999 /port 5001"));
-                Assert.Contains(commandLines, c => c.Contains("/serverip 127.0.0.1 /serverport 9999 /port 5002"));
-                Assert.True(Svm.Until(() => Svm.Beat(Svm.VmdKey, "LastCheckTicks:5001") > 0 && Svm.Beat(Svm.VmdKey, "LastCheckTicks:5002") > 0));
+                string[] commandLines = svm.Vmds().Values.OrderBy(c => c).ToArray();
+                Assert.Equal(new[] { Path.Combine(svm.Dir, "VMD.exe") + " /serverip 127.0.0.1 /serverport 9999 /port 22201",
+                                     Path.Combine(svm.Dir, "VMD.exe") + " /serverip 127.0.0.1 /serverport 9999 /port 22202" }, commandLines);
+                // Each writes its port's heartbeat. Mono keeps a key in one file that each process rewrites whole,
+                // so one agent's value can be overwritten by the other's next write: each is seen at least once.
+                bool beat1 = false, beat2 = false;
+                Assert.True(Svm.Until(() => (beat1 |= Svm.Beat(Svm.VmdKey, "LastCheckTicks:22201") > 0) & (beat2 |= Svm.Beat(Svm.VmdKey, "LastCheckTicks:22202") > 0), 25000));
+                // Each found its port among the registered ones and registered nothing more.
+                Assert.Equal("22202", svm.Ini("IPWallInfo.ini", "1", "port"));
+                Assert.Null(svm.Ini("IPWallInfo.ini", "2", "port"));
+                // The next pass would look the agents up by the VMDPORT(N) title of their main window, which
+                // Mono's Process does not give (MainWindowHandle is 0 for every process here): the README says so.
             }
         }
 
