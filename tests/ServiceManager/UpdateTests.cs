@@ -12,45 +12,39 @@ using Xunit;
 namespace Tests.ServiceManager
 {
     /// <summary>
-    /// A small update server on loopback: the model folder that MSInfo.ini's [Update] names
-    /// (NetI/VM/SVM/Service/Manager) with its history file and the installer.
+    /// The update server, as the README serves one: Debian's python3 serving a folder over HTTP on
+    /// loopback, with the model folder that MSInfo.ini's [Update] names (NetI/VM/SVM/Service/Manager)
+    /// holding the history file and the installer.
     /// </summary>
     sealed class UpdateServer : IDisposable
     {
         public const string Folder = "/NetI/VM/SVM/Service/Manager/";
         public readonly int Port;
-        public string History = "";
-        public byte[] Installer = new byte[0];
-        private readonly HttpListener listener = new HttpListener();
+        private readonly string root = Path.Combine(Path.GetTempPath(), "svmupd_" + Guid.NewGuid().ToString("N"));
+        private readonly Process server;
+
+        public string History { set { File.WriteAllText(Path.Combine(root + Folder, "UpdateInfo.txt"), value); } }
+        public byte[] Installer { set { File.WriteAllBytes(Path.Combine(root + Folder, "setup.exe"), value); } }
 
         public UpdateServer()
         {
+            Directory.CreateDirectory(root + Folder);
             TcpListener free = new TcpListener(IPAddress.Loopback, 0);
             free.Start();
             Port = ((IPEndPoint)free.LocalEndpoint).Port;
             free.Stop();
-            listener.Prefixes.Add("http://127.0.0.1:" + Port + "/");
-            listener.Start();
-            new Thread(Serve) { IsBackground = true }.Start();
+            server = Process.Start(new ProcessStartInfo("python3", "-m http.server " + Port + " --bind 127.0.0.1 --directory \"" + root + "\"")
+            { UseShellExecute = false, RedirectStandardError = true, RedirectStandardOutput = true });
+            server.BeginErrorReadLine();
+            server.BeginOutputReadLine();
+            Svm.Until(() => { try { using (TcpClient c = new TcpClient("127.0.0.1", Port)) return true; } catch (SocketException) { return false; } });
         }
 
-        private void Serve()
+        public void Dispose()
         {
-            while (listener.IsListening)
-            {
-                HttpListenerContext c;
-                try { c = listener.GetContext(); } catch (Exception) { return; }
-                string path = c.Request.Url.AbsolutePath;
-                byte[] body = path == "/" ? Encoding.ASCII.GetBytes("update server")
-                            : path == Folder + "UpdateInfo.txt" ? Encoding.ASCII.GetBytes(History)
-                            : path == Folder + "setup.exe" ? Installer : null;
-                c.Response.StatusCode = body == null ? 404 : 200;
-                if (body != null) c.Response.OutputStream.Write(body, 0, body.Length);
-                c.Response.Close();
-            }
+            try { server.Kill(); server.WaitForExit(3000); } catch (Exception) { }
+            try { Directory.Delete(root, true); } catch (Exception) { }
         }
-
-        public void Dispose() { listener.Close(); }
     }
 
     [Collection("SVM")]
@@ -111,7 +105,7 @@ namespace Tests.ServiceManager
                 Assert.Equal(0, RunUpdate(svm));
 
                 string download = Path.Combine(svm.Dir, "Download");
-                Assert.Equal(server.Installer, File.ReadAllBytes(Path.Combine(download, "setup.exe")));
+                Assert.Equal(File.ReadAllBytes(installer), File.ReadAllBytes(Path.Combine(download, "setup.exe")));
                 Assert.True(Svm.Until(() => File.Exists(Path.Combine(download, "args.txt"))));
                 Thread.Sleep(200);
                 Assert.Equal("/z AutoUpdate", File.ReadAllText(Path.Combine(download, "args.txt")));
