@@ -68,10 +68,7 @@ namespace CommonUtil
             }
             else
             {
-                // Wrapped counter: the span is (MaxValue - nPre) + nCur, e.g. nPre = 4294967290,
-                // nCur = 5 gives 5 + 5 = 10; this is one less than the true tick count across the
-                // wrap.
-                return uint.MaxValue - nPre + nCur;
+                return uint.MaxValue - nPre + nCur + 1;
             }
         }
 

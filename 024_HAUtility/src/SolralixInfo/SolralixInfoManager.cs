@@ -41,16 +41,17 @@ namespace HAUtility.SolralixInfo
 
         /// <summary>
         /// Runs once per process, before the first use of any member. Example: an assembly at
-        /// "C:\App\bin\service\ElvoVio.dll" gives Path "c:\app\" (lowercased) and SystemPath
+        /// "C:\App\bin\service\ElvoVio.dll" gives Path "C:\App\" and SystemPath
         /// "C:\App\bin\service\".
         /// </summary>
         static SolralixInfoManager()
         {
             string executingFilePath = System.Reflection.Assembly.GetExecutingAssembly().Location.ToLower();
-            // Path keeps its trailing backslash, which ConfigPath and the file paths below rely
+            // Path keeps its trailing separator, which ConfigPath and the file paths below rely
             // on. If the assembly sits in none of the three folders, Path is the full lowercased
             // file path.
-            Path = executingFilePath.Replace(@"bin\service\elvovio.dll", "").Replace(@"bin\setup\elvovio.dll", "").Replace(@"bin\updater\elvovio.dll", "");
+            System.Text.RegularExpressions.Match root = System.Text.RegularExpressions.Regex.Match(System.Reflection.Assembly.GetExecutingAssembly().Location, @"^(.*[\\/])bin[\\/](service|setup|updater)[\\/][^\\/]*$", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+            Path = root.Success ? root.Groups[1].Value : executingFilePath;
             // This is not lowercased and Replace is case-sensitive, so only the exact spelling
             // "ElvoVio.dll" is stripped.
             SystemPath = System.Reflection.Assembly.GetExecutingAssembly().Location.Replace("ElvoVio.dll", "");
