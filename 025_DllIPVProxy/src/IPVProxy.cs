@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 using NetworkLib;
 using CommonLib;
@@ -39,6 +40,28 @@ namespace DllIPVProxy
         /// </summary>
         private Dictionary<uint,RequestObj> m_dicRequestConnection=new Dictionary<uint, RequestObj>();
         private object m_dicRequestConnectionLock = new object();
+
+        /// <summary>
+        /// The control commands this proxy takes and the control session's names for them; the
+        /// session answers under those names (a login, server-info or unit-list request under its
+        /// DATA_ACK_* name), which the second table turns back.
+        /// </summary>
+        private static readonly Dictionary<REQ_TYPE, REQ_TYPE> m_dicToSession = new Dictionary<REQ_TYPE, REQ_TYPE>
+        {
+            { REQ_TYPE.REQ_CONTROL_LOGIN, REQ_TYPE.DATA_REQ_LOGIN }, { REQ_TYPE.REQ_CONTROL_GetServerInfo, REQ_TYPE.DATA_REQ_SERVER_INFO },
+            { REQ_TYPE.REQ_CONTROL_WinCreate, REQ_TYPE.DATA_REQ_WIN_CREATE }, { REQ_TYPE.REQ_CONTROL_WinClose, REQ_TYPE.DATA_REQ_WIN_CLOSE },
+            { REQ_TYPE.REQ_CONTROL_WinMaximize, REQ_TYPE.DATA_REQ_WIN_MAXIMIZE }, { REQ_TYPE.REQ_CONTROL_WinMinimize, REQ_TYPE.DATA_REQ_WIN_MINIMIZE },
+            { REQ_TYPE.REQ_CONTROL_WinRestore, REQ_TYPE.DATA_REQ_WIN_RESTORE }, { REQ_TYPE.REQ_CONTROL_WinTop, REQ_TYPE.DATA_REQ_WIN_TOP },
+            { REQ_TYPE.REQ_CONTROL_LYT_REQ_UNIT_LIST, REQ_TYPE.DATA_REQ_UNIT_LIST }, { REQ_TYPE.REQ_CONTROL_WinMove, REQ_TYPE.DATA_REQ_WIN_MOVE },
+            { REQ_TYPE.REQ_CONTROL_Clear, REQ_TYPE.DATA_REQ_WIN_CLEAR }, { REQ_TYPE.REQ_CONTROL_NetPcListDelete, REQ_TYPE.DATA_REQ_NETPC_DELETE },
+            { REQ_TYPE.REQ_CONTROL_NetPcListAdd, REQ_TYPE.DATA_REQ_NETPC_ADD }, { REQ_TYPE.REQ_CONTROL_NetPcListModify, REQ_TYPE.DATA_REQ_NETPC_MODIFY },
+            { REQ_TYPE.REQ_CONTROL_NetPcCreate, REQ_TYPE.DATA_REQ_NETPC_CREATE }, { REQ_TYPE.REQ_CONTROL_GetDirInfo, REQ_TYPE.DATA_REQ_DIR_INFO },
+        };
+        private static readonly Dictionary<REQ_TYPE, REQ_TYPE> m_dicFromSession = m_dicToSession.Concat(new Dictionary<REQ_TYPE, REQ_TYPE>
+        {
+            { REQ_TYPE.REQ_CONTROL_LOGIN, REQ_TYPE.DATA_ACK_LOGIN }, { REQ_TYPE.REQ_CONTROL_GetServerInfo, REQ_TYPE.DATA_ACK_SERVER_INFO },
+            { REQ_TYPE.REQ_CONTROL_LYT_REQ_UNIT_LIST, REQ_TYPE.DATA_ACK_UNIT_LIST },
+        }).ToDictionary(p => p.Value, p => p.Key);
 
         private SessionCenter m_SessCenter = null;
 
@@ -150,8 +173,11 @@ namespace DllIPVProxy
                 case REQ_TYPE.REQ_CONTROL_NetPcListModify:
                 case REQ_TYPE.REQ_CONTROL_NetPcCreate:
                 case REQ_TYPE.REQ_CONTROL_GetDirInfo:
-                    // All control commands are forwarded unchanged; the cast holds because of the
-                    // type check above.
+                    // All control commands are forwarded under the session's names for them; the
+                    // cast holds because of the type check above.
+                    REQ_TYPE nSessCommand;
+                    if (m_dicToSession.TryGetValue(ReqObj.m_nCommand, out nSessCommand))
+                        ReqObj.m_nCommand = nSessCommand;
                     return ((ControlSession)session).Request(ReqObj);
                 default:
                     break;
@@ -161,6 +187,9 @@ namespace DllIPVProxy
         //override
         public override int OnResponse(RequestObj ResObj)
         {
+            REQ_TYPE nCommand;
+            if (m_dicFromSession.TryGetValue(ResObj.m_nCommand, out nCommand))
+                ResObj.m_nCommand = nCommand;
             switch (ResObj.m_nCommand)
             {
                 case REQ_TYPE.REQ_CONTROL_LOGIN:
@@ -219,15 +248,13 @@ namespace DllIPVProxy
         {
             if (EvtObj.m_nCommand == EVENT_TYPE.EVT_STATE_CHANGED)
             {
-                // Reads only the pending entry under key 0, not the UID of the session that raised
-                // the event.
-                if (m_dicRequestConnection.ContainsKey(0))
+                if (m_dicRequestConnection.ContainsKey(EvtObj.m_nSessID))
                 {
                     // A successful state change triggers the login with the wall's stored
                     // credentials; the login result replaces the event's result code.
                     if (EvtObj.m_nResCode == RES_CODE.NEOE_OK)
                     {
-                        RequestObj ro = m_dicRequestConnection[0];
+                        RequestObj ro = m_dicRequestConnection[EvtObj.m_nSessID];
                         if (ro.m_lstData.Count > 0)
                         {
                             IPVideoWall ivw = ro.m_lstData[0] as IPVideoWall;
@@ -247,8 +274,8 @@ namespace DllIPVProxy
                     {
                         // A failed connection answers the pending connect with the failure code
                         // and is not passed on as an event.
-                        RequestObj ro = m_dicRequestConnection[0];
-                        m_dicRequestConnection.Remove(0);
+                        RequestObj ro = m_dicRequestConnection[EvtObj.m_nSessID];
+                        m_dicRequestConnection.Remove(EvtObj.m_nSessID);
                         ro.m_nResCode = EvtObj.m_nResCode;
                         ro.m_nSessID = EvtObj.m_nSessID;
                         return _OnResponse.Invoke(ro);

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Windows.Forms;
 using global::LicenseManager;
 using global::LicenseManager.Page;
+using LicenseServer;
 using LMLangLib;
 using Xunit;
 
