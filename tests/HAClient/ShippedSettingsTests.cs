@@ -28,7 +28,7 @@ namespace Tests.HAClientSide
             foreach (string file in new[] { "HAServiceConfig.ini", "HATargetServiceList.ini" })
                 File.Copy(Path.Combine(bin, file), Path.Combine(host.Home, file), true);
             host.WriteClientConfig(false, HAClientHost.ClientNic());
-            host.InstallService("RSRecordService", "demand", "RSRecordService");
+            host.InstallService("RSRecord", "demand", "RSRecord Service");
             try
             {
                 using (UiPipe ui = new UiPipe())
@@ -38,11 +38,11 @@ namespace Tests.HAClientSide
                     try
                     {
                         Assert.True(HAClientHost.WaitUntil(() => service.State == HAClientState.STANDBY, 10000), "state " + service.State);
-                        Assert.Equal("STOPPED", host.ServiceState("RSRecordService"));
+                        Assert.Equal("STOPPED", host.ServiceState("RSRecord"));
 
                         server.Order(REDIS_MESSAGE_TYPE.CMD_CLIENT_CHANGE_ACTIVE, HAClientHost.ClientAddress, "127.0.0.3", "255.255.255.0");
                         Assert.True(HAClientHost.WaitUntil(() => service.State == HAClientState.FAKEACTIVE, 10000), "state " + service.State);
-                        Assert.True(HAClientHost.WaitUntil(() => host.ServiceState("RSRecordService") == "RUNNING", 3000));
+                        Assert.True(HAClientHost.WaitUntil(() => host.ServiceState("RSRecord") == "RUNNING", 3000));
                     }
                     finally
                     {
@@ -54,7 +54,7 @@ namespace Tests.HAClientSide
             {
                 File.Delete(HAEnvironment.SERVICE_LIST_CONFIGURATION_PATH);
                 File.Delete(HAEnvironment.CLIENT_TARGETSERVICE_PATH);
-                File.Delete(Path.Combine(host.HostDir, "services", "RSRecordService"));
+                File.Delete(Path.Combine(host.HostDir, "services", "RSRecord"));
             }
         }
     }
