@@ -30,7 +30,7 @@ namespace XScreenCtrl
         RENDER_RUN,
         RENDER_HOLD_REQ,
         RENDER_LESS,
-        RENDER_SCENE,
+        RENDER_SCENE = RENDER_RUN,
     }
 
     // FIGURE_SCREEN_TYPE and FIGURE_MODE: XTile's (044) fuller versions are the ones built
