@@ -147,12 +147,19 @@ namespace XTile
                                           ref DxTexture[] lstFigureTexture, ref DxTexture[] lstIVIDTexture)
         {
             base.InitDirect3D(dxDevice, dxSprite, dxLine, dxFont, lstTexture, ref lstVideoTexture, ref lstIVTexture, ref lstMetaTexture, ref lstFigureTexture, ref lstIVIDTexture);
+            bool bRebuild = m_VideoRender != null;
             if (m_VideoRender != null)
                 m_VideoRender.Dispose();
             m_VideoRender = new VideoRender(m_Status, dxDevice, dxSprite, dxLine, dxFont, m_PixFormat, lstTexture,
                                             ref lstVideoTexture, ref lstIVTexture, ref lstMetaTexture, ref lstFigureTexture, ref lstIVIDTexture);
             for (int i = 0; i < m_VideoRender.m_lstVideoOutBuf.Length; i++)
                 m_VideoRender.m_lstVideoOutBuf[i] = new VideoOutBuffer();
+            // a rebuilt render (device reset) keeps the tile's settings and place
+            if (bRebuild)
+            {
+                m_VideoRender.SetXParams(m_Params);
+                m_VideoRender.SetTileRect(m_TileRect, m_DxDeviceSize, m_TileRect);
+            }
         }
 
         public override void Dispose()
