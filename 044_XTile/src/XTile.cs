@@ -375,7 +375,7 @@ namespace XTile
         SET_POLY_EX = SET_EX_POLY,
         SET_BACKUP_MASK_RECT = SET_BACKUP_MASK,
         DRAW_MODE = 7,
-        MODE_IDLE = 8
+        MODE_IDLE = NONE
     };
 
     public enum FIGURE_SCREEN_TYPE
