@@ -675,6 +675,8 @@ namespace DllMediaMan
             {
                 case MAN_TYPE.SYSTEM:
                     m_ISystemSink = new ISystemInputSink(this);
+                    // the system manager keeps addressing this input by the type it made it for
+                    m_ISystemSink.ManType = Input.DestManType;
                     AddInputSink(m_ISystemSink);
                     m_ISystemSink.AcceptInput(Input);
                     break;

@@ -194,6 +194,9 @@ namespace DllSystemMan
 				m_MedProvider.DeleteMediaAgentAll();
 			}
 
+			// the VMD logs in at the SM through its data manager
+			if (CommUtil.GetModelType() == MODEL_TYPE.MODEL_VMD)
+				return RequestEx(ref ReqObj, MAN_TYPE.MAN_DATA);
 			return RequestEx(ref ReqObj, MAN_TYPE.STORE);
 		}
 
@@ -207,6 +210,7 @@ namespace DllSystemMan
 					case MODEL_TYPE.POLICE_CMS:
 					case MODEL_TYPE.APPLIANCE_EVENTOVER_V1:
 					case MODEL_TYPE.APPLIANCE_EVENTOVER_NHP:
+					case MODEL_TYPE.MODEL_VMD:      // the view manager retries the login
 						OnResponseEx(ResObj);
 						break;
 					default:
@@ -266,6 +270,31 @@ namespace DllSystemMan
 			{
 				//메인화면 띄우기
 				OnResponseEx(ResObj);
+			}
+
+			// The VMD: the units read from the SM join the data center, the media manager takes its
+			// gateways, and the agent starts with the SM's and the VMG's records (their SSL settings).
+			if (CommUtil.GetModelType() == MODEL_TYPE.MODEL_VMD)
+			{
+				RequestObj GatewayReq = new RequestObj(REQ_TYPE.ADD_OBJECT, SUB_REQ_TYPE.MG_ALL);
+				foreach (BaseObj bobj in ResObj.m_lstData)
+				{
+					BaseUnit unit = bobj as BaseUnit;
+					if (unit == null)
+						continue;
+					m_DataCenter.AddChannel(ref unit);
+					if (unit is MediaGateway)
+						GatewayReq.m_lstData.Add(unit);
+				}
+				GatewayReq.m_nSeqID = GetNextSeqID();
+				RequestEx(ref GatewayReq, MAN_TYPE.MAN_MEDIA);
+
+				RequestObj StartReq = new RequestObj(REQ_TYPE.REQ_START_SERVER);
+				StartReq.m_nResCode = ResObj.m_nResCode;
+				StartReq.m_lstData.AddRange(ResObj.m_lstData.FindAll(obj => obj is ManagementServer || obj is Vmg));
+				StartReq.m_nSeqID = GetNextSeqID();
+				RequestEx(ref StartReq, MAN_TYPE.MAN_VMD_AGENT);
+				return 0;
 			}
 
 			// 해당 로그인 유저 그룹에 대하여 각 Manager 의 환경 설정 및 이벤트 설정 정보를 Storesman 으로부터 로드 함

@@ -64,7 +64,7 @@ namespace DllSystemMan
         public void Init(DataCenter center)
         {
             // Before StartService runs, the service stays SERVICE_DOWN.
-            m_nManType = MAN_TYPE.WIN_SYSTEM;
+            m_nManType = MAN_TYPE.MAN_SYSTEM;
             m_nStatus = SERVICE_STATUS.SERVICE_DOWN;
 
             //환경설정 값 로드
@@ -287,6 +287,9 @@ namespace DllSystemMan
                     return Req_LogIn(ReqObj);
                 case REQ_TYPE.REQ_LOGOUT:
                     return Req_LogOut(ReqObj);
+                case REQ_TYPE.REQ_SVM_VMD_LOGIN:
+                    // the view manager's answer to the wall controller's login, sent by the agent
+                    return RequestEx(ref ReqObj, MAN_TYPE.MAN_VMD_AGENT);
 
                 case REQ_TYPE.REQ_UI_LOCK:
                     return Req_UILock(ReqObj);

@@ -206,6 +206,8 @@ namespace DllVmdAgentMan
                 case MAN_TYPE.MAN_SYSTEM:
                     // Each MAN_SYSTEM input adds another sink, and the field holds the latest one.
                     m_ISystemSink = new ISystemInputSink(this);
+                    // the system manager keeps addressing this input by the type it made it for
+                    m_ISystemSink.ManType = Input.DestManType;
                     AddInputSink(m_ISystemSink);
                     m_ISystemSink.AcceptInput(Input);
                     break;
@@ -584,6 +586,8 @@ namespace DllVmdAgentMan
                     logininfo.m_bUseSSL = m_bUseSSL;
                     logininfo.m_nSSLPort = m_nSSLPort;
                     logininfo.m_strHostName = m_strSSLHostName;
+                    // the session answers it under the controller's own command
+                    ReqObj.m_nCommand = REQ_TYPE.VMD_LOGIN;
                     ((ControlSession)session).OnResponse(ReqObj);
                     break;
                 }

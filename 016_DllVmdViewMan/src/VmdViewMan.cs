@@ -37,6 +37,7 @@ namespace DllVmdViewMan
         private int m_nTcpPort = 0;
         private Guid m_VmgUuid = Guid.Empty;
         private Guid m_UserGroupUuid = Guid.Empty;
+        private Guid m_VmdUuid = Guid.Empty;
 
         public VmdViewMan()
         {
@@ -108,12 +109,14 @@ namespace DllVmdViewMan
         /// <summary>A request of this manager or its tiles, handed to the system manager.</summary>
         private int RequestToSystem(ref RequestObj ReqObj)
         {
-            IManInput input = GetInput(MAN_TYPE.MAN_INSTANT_EVENT);
+            // joined, the input is addressed to the system manager, whose answers come back by the input's own type
+            IManInput input = GetInput(MAN_TYPE.MAN_SYSTEM);
             if (input == null || input.Request == null)
                 return (int)RESULT.NOT_EXIST_MAN;
 
             if (ReqObj.m_nSeqID == 0)
                 ReqObj.m_nSeqID = GetNextSeqID();
+            ReqObj.PushRequestor(input.ManType);
             return input.Request(ref ReqObj);
         }
 
@@ -122,6 +125,10 @@ namespace DllVmdViewMan
             if (ResObj.m_nCommand == REQ_TYPE.REQ_LOGIN
                 && (ResObj.m_nResCode == RES_CODE.SUCCESS || ResObj.m_nResCode == RES_CODE.ALREADY_LOGIN))
             {
+                // the SM's answer names this VMD's Uuid (the decoder it knows by its OID)
+                DecoderServer decoder = ResObj.m_lstData.Find(obj => obj is DecoderServer) as DecoderServer;
+                if (decoder != null)
+                    m_VmdUuid = decoder.Uuid;
                 m_bLogin = true;
             }
             return 0;
@@ -131,6 +138,8 @@ namespace DllVmdViewMan
         {
             if (EvtObj.m_nCommand == EVENT_TYPE.EVT_LOGOUT)
                 m_bLogin = false;
+            else if (EvtObj.m_nCommand == EVENT_TYPE.EVT_SM_STATUS && EvtObj.m_nSubCommand == SUB_EVENT_TYPE.SUB_EVT_VMD_LOGIN)
+                return Evt_ControllerLogIn(EvtObj);
             return 0;
         }
 
@@ -144,11 +153,7 @@ namespace DllVmdViewMan
             m_strServerIP = serverIP;
             m_nServerPort = serverPort;
 
-            DecoderServer decoder = new DecoderServer(Guid.NewGuid(), vmgUuid);
-            decoder.m_UserGroupUuid = userGroupUuid;
-            decoder.m_nDecoderType = DECODER_TYPE.IP_DECODER;
-            decoder.m_nMaxMonitorCnt = Math.Min(Screen.AllScreens.Length, MaxMonitorCount);
-            decoder.NetInfo.SetAddress(ADDRESS_TYPE.LOCAL, ownIP, (ushort)tcpPort);
+            DecoderServer decoder = CreateOwnDecoder(Guid.NewGuid(), ownIP, tcpPort, vmgUuid, userGroupUuid);
 
             try
             {
@@ -160,6 +165,30 @@ namespace DllVmdViewMan
                 System.Diagnostics.Trace.WriteLine("[ERROR] VmdViewMan.RegisterOwnVMDToSystemManager : " + ex.Message);
                 return (int)RES_CODE.RES_FAIL;
             }
+        }
+
+        /// <summary>
+        /// This VMD as the SM knows it: an IP decoder at its address and agent port, under its VMG,
+        /// serving its user group, with the MAC its OID is made of (the one the agent's discovery
+        /// answers with: SVM(VMD)\MACAddress, else the first adapter's).
+        /// </summary>
+        private DecoderServer CreateOwnDecoder(Guid uuid, string ownIP, int tcpPort, Guid vmgUuid, Guid userGroupUuid)
+        {
+            DecoderServer decoder = new DecoderServer(uuid, vmgUuid);
+            decoder.m_UserGroupUuid = userGroupUuid;
+            decoder.m_nDecoderType = DECODER_TYPE.IP_DECODER;
+            decoder.m_nMaxMonitorCnt = Math.Min(Screen.AllScreens.Length, MaxMonitorCount);
+            decoder.NetInfo.SetAddress(ADDRESS_TYPE.LOCAL, ownIP, (ushort)tcpPort);
+
+            string strMacAddress = "";
+            if (!CommUtil.GetRegValue("SVM(VMD)\\MACAddress", ref strMacAddress) || strMacAddress.Length == 0)
+            {
+                List<string> lstMacAddress = CommUtil.GetMacAddressList();
+                if (lstMacAddress.Count > 0)
+                    strMacAddress = lstMacAddress[0];
+            }
+            decoder.NetInfo.m_strMacAddress = strMacAddress;
+            return decoder;
         }
 
         /// <summary>Who this VMD logs in as: its address and agent port, its VMG and user group.</summary>
@@ -203,6 +232,9 @@ namespace DllVmdViewMan
                 ReqObj.m_nParam = m_nTcpPort;
                 ReqObj.m_lstData.Add(vmdLogInInfo);
 
+                // the decoder it registered, which the SM checks by its OID (DataMan's device login)
+                ReqObj.m_lstData.Add(CreateOwnDecoder(Guid.Empty, m_strOwnIP, m_nTcpPort, m_VmgUuid, m_UserGroupUuid));
+
                 try
                 {
                     RequestToSystem(ref ReqObj);
@@ -215,6 +247,20 @@ namespace DllVmdViewMan
                 for (int i = 0; i < LoginRetryMilliseconds / 100 && m_bRunLogin && !m_bLogin; i++)
                     Thread.Sleep(100);
             }
+        }
+
+        /// <summary>
+        /// The wall controller's VMD_LOGIN (EVT_SM_STATUS / SUB_EVT_VMD_LOGIN from the agent): the
+        /// agent answers it with this VMD's Uuid on the controller's session (REQ_SVM_VMD_LOGIN).
+        /// </summary>
+        private int Evt_ControllerLogIn(EventObj EvtObj)
+        {
+            RequestObj ReqObj = new RequestObj(REQ_TYPE.REQ_SVM_VMD_LOGIN);
+            VmdLogInInfo logInInfo = new VmdLogInInfo();
+            logInInfo.Uuid = m_VmdUuid;
+            ReqObj.m_lstData.Add(logInInfo);
+            ReqObj.m_nSessID = EvtObj.m_nSessID;
+            return RequestToSystem(ref ReqObj);
         }
     }
 }

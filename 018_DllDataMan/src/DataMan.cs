@@ -121,6 +121,9 @@ namespace DllDataMan
                     case REQ_TYPE.LOGOUT:
                         nRet = Req_LogOut(ReqObj);
                         break;
+                    case REQ_TYPE.REQ_LOGIN:
+                        nRet = Req_DeviceLogIn(ReqObj);
+                        break;
                     case REQ_TYPE.GET_OBJECT:
                         nRet = Req_GetObject(ReqObj);
                         break;
@@ -197,6 +200,49 @@ namespace DllDataMan
             ReqObj.m_lstData.Add(m_LoginFunc.m_LogInUser);
             if (m_LoginFunc.m_LogInUserGroup != null)
                 ReqObj.m_lstData.Add(m_LoginFunc.m_LogInUserGroup);
+            return 0;
+        }
+
+        /// <summary>
+        /// The VMD's own login (REQ_LOGIN of its view manager through the system manager):
+        /// m_lstData holds the LogInInfo (the SM's address and port) and the DecoderServer the VMD
+        /// registered. The SM knows the decoder by its OID (WebServiceImplementation.DeviceLogin);
+        /// then the broker consumers of the decoder start, as after an operator's login, and
+        /// m_lstData becomes the decoder (with the Uuid the SM holds), the SM's server record, the
+        /// VMD's VMG and the media gateways with their recorders and cameras.
+        /// </summary>
+        private int Req_DeviceLogIn(RequestObj ReqObj)
+        {
+            LogInInfo logInInfo = ReqObj.m_lstData.Find(obj => obj is LogInInfo) as LogInInfo;
+            DecoderServer decoder = ReqObj.m_lstData.Find(obj => obj is DecoderServer) as DecoderServer;
+            if (logInInfo == null || decoder == null)
+                return (int)(RES_CODE.INVALID_PARAMETER);
+
+            WebServiceImplementation webService = WebService;
+            webService.SetWebServerInfo(logInInfo.m_strAddress, (int)logInInfo.m_nPort);
+            Guid userGroupUuid = decoder.m_UserGroupUuid;
+            int nRet = webService.DeviceLogin(decoder, ref userGroupUuid);
+            if (nRet != 0)
+                return nRet;
+
+            string strClientIp = "";
+            uint nErrStatus = 0;
+            if (m_MQManager.InitMOMStub(LoginFunc.DefaultGuid, logInInfo.m_strAddress, 61616, ref strClientIp, ref nErrStatus))
+            {
+                m_MQManager.SetSessionID(LoginFunc.DefaultGuid, strClientIp, webService.GetSeesionID(), decoder.Uuid, userGroupUuid);
+                m_MQManager.PostLogin(LoginFunc.DefaultGuid, decoder.Uuid, userGroupUuid, "");
+            }
+            m_nStatus = SERVICE_STATUS.SS_CONNECTED;
+
+            ManagementServer mgmtServer = null;
+            ClientConfig clientConfig = null;
+            GISServerInfo gisServerInfo = null;
+            webService.SelectMgmt(ref mgmtServer, ref clientConfig, ref gisServerInfo);
+
+            ReqObj.m_lstData.Clear();
+            ReqObj.m_lstData.Add(decoder);
+            ReqObj.m_lstData.Add(mgmtServer);
+            ReqObj.m_lstData.AddRange(webService.SelectVmdUnits(decoder.ParentUuid));
             return 0;
         }
 

@@ -167,6 +167,16 @@ namespace DllDataMan
             return component;
         }
 
+        /// <summary>The VMG a decoder belongs to, as the SM answers it (its network settings, SSL among them).</summary>
+        public static Vmg ConvertVmg(ComponentStubModel component)
+        {
+            Vmg vmg = new Vmg();
+            ConvertBaseUnitData(vmg, component);
+            if (component.networkInfo != null)
+                vmg.NetInfo = ConvertNetworkInfo(component.networkInfo);
+            return vmg;
+        }
+
         #endregion
 
         #region Layouts

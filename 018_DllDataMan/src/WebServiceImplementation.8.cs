@@ -144,6 +144,46 @@ namespace DllDataMan
             return (int)RES_CODE.RES_OK;
         }
 
+        /// <summary>
+        /// What the VMD's managers take from the SM after its login: its VMG (GET
+        /// /v2/components/{uid}) and the media gateways (GET /v2/servers) with the recorders under
+        /// each (GET /v2/servers/{uid}/components) and their cameras (SelectDeviceListInfo).
+        /// </summary>
+        public List<BaseObj> SelectVmdUnits(Guid nVmgUID)
+        {
+            List<BaseObj> lstUnit = new List<BaseObj>();
+            ComponentStubModel vmgModel = null;
+            if (nVmgUID != Guid.Empty && m_WebServiceStub.GET_COMPONENT(nVmgUID, ref vmgModel) == HTTP_STATUS_CODE.HTTP_OK && vmgModel != null)
+            {
+                lstUnit.Add(ObjConverter.ConvertVmg(vmgModel));
+            }
+
+            List<ComponentStubModel> lstServer = new List<ComponentStubModel>();
+            if (m_WebServiceStub.GET_SERVER_LIST(ref lstServer) != HTTP_STATUS_CODE.HTTP_OK || lstServer == null)
+            {
+                return lstUnit;
+            }
+            foreach (ComponentStubModel server in lstServer)
+            {
+                if (server.type != (long)CHANNEL_TYPE.MEDIA_GATEWAY)
+                {
+                    continue;
+                }
+                MediaGateway gateway = ObjConverter.convert(server);
+                lstUnit.Add(gateway);
+
+                List<ComponentStubModel> lstComponent = new List<ComponentStubModel>();
+                if (m_WebServiceStub.GET_COMPONENTV2_LIST(gateway.Uuid.ToString(), ref lstComponent) == HTTP_STATUS_CODE.HTTP_OK && lstComponent != null)
+                {
+                    foreach (ComponentStubModel component in lstComponent)
+                    {
+                        lstUnit.AddRange(SelectDeviceListInfo(new Guid(component.guid)));
+                    }
+                }
+            }
+            return lstUnit;
+        }
+
         #region Schedules, recording schedules, LDAP servers
 
         /// <summary>POST (bUpdate false) or PUT the body; the new unit's Uuid is read from the answer's UID list.</summary>

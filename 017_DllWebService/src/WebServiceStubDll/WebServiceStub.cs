@@ -283,6 +283,9 @@ namespace WebServiceStubDll
                 if (ex != null && ex.Response != null)
                 {
                     iReturnCode = (int)((HttpWebResponse)ex.Response).StatusCode;
+                    // a refusal's body tells why (POST_SESSION reads the failed-login count from it)
+                    using (StreamReader er = new StreamReader(ex.Response.GetResponseStream()))
+                        strResBuffer = er.ReadToEnd();
                     Console.WriteLine("[V2 EXCEPTION] POST URL(" + strURL + ") " + ex.Message);
                 }
             }
