@@ -168,13 +168,14 @@ namespace DllVmdViewMan
         }
 
         /// <summary>
-        /// This VMD as the SM knows it: an IP decoder at its address and agent port, under its VMG,
+        /// This VMD as the SM knows it: an IP decoder named after its host, at its address and agent port, under its VMG,
         /// serving its user group, with the MAC its OID is made of (the one the agent's discovery
         /// answers with: SVM(VMD)\MACAddress, else the first adapter's).
         /// </summary>
         private DecoderServer CreateOwnDecoder(Guid uuid, string ownIP, int tcpPort, Guid vmgUuid, Guid userGroupUuid)
         {
             DecoderServer decoder = new DecoderServer(uuid, vmgUuid);
+            decoder.Name = Environment.MachineName;
             decoder.m_UserGroupUuid = userGroupUuid;
             decoder.m_nDecoderType = DECODER_TYPE.IP_DECODER;
             decoder.m_nMaxMonitorCnt = Math.Min(Screen.AllScreens.Length, MaxMonitorCount);

@@ -73,7 +73,7 @@ namespace SM
         }
     }
 
-    public class SmServer : IDisposable
+    public partial class SmServer : IDisposable
     {
         /// <summary>A login id, its password and the user unit it is.</summary>
         public class Account
@@ -150,6 +150,7 @@ namespace SM
             Address = strAddress;
             Port = nPort;
             ServerUid = Guid.NewGuid();
+            AddDeviceRoutes();
             m_documents["/V1/Management/Server"] = new JObject { { "UID", ServerUid.ToString() }, { "Name", "SM" } };
         }
 
