@@ -158,6 +158,10 @@ namespace DllVmdViewMan
             try
             {
                 dataMan.WebService.SetWebServerInfo(serverIP, serverPort);
+                // before any session the VMD signs its requests as itself: its Uuid and its OID
+                string strOID = "";
+                CommUtil.ConvertbyteOIDTostrOID(ref strOID, CommUtil.GetOIDFromBaseUnit(decoder));
+                dataMan.WebService.SetVMDWebServiceStubInfo(null, null, decoder.Uuid.ToString(), strOID, null);
                 return dataMan.WebService.PreRegisterDecoder(decoder);
             }
             catch (Exception ex)
