@@ -287,6 +287,9 @@ namespace DllSystemMan
                     return Req_LogIn(ReqObj);
                 case REQ_TYPE.REQ_LOGOUT:
                     return Req_LogOut(ReqObj);
+                case REQ_TYPE.DEVICE_REG:
+                    // a standalone VMD registers at the SM its controller names
+                    return RequestEx(ref ReqObj, MAN_TYPE.MAN_DATA);
                 case REQ_TYPE.REQ_SVM_VMD_LOGIN:
                     // the view manager's answer to the wall controller's login, sent by the agent
                     return RequestEx(ref ReqObj, MAN_TYPE.MAN_VMD_AGENT);

@@ -289,7 +289,9 @@ namespace DllVmdAgentMan
 
         public override int OnEvent(EventObj EvtObj)
         {
+            // (the controller's DEVICE_REG is what lets a standalone VMD log in and run)
             if (m_nStatus != SERVICE_STATUS.SS_RUNNING &&
+                EvtObj.m_nCommand != EVENT_TYPE.EVENT_DEVICE_STATUS &&
                 EvtObj.m_nCommand != EVENT_TYPE.EVT_SVM_VIDEO_METADATA &&
                 EvtObj.m_nCommand != EVENT_TYPE.EVT_VMD_TASKLIST_ADD)
             {

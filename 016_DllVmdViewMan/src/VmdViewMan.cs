@@ -140,6 +140,8 @@ namespace DllVmdViewMan
                 m_bLogin = false;
             else if (EvtObj.m_nCommand == EVENT_TYPE.EVT_SM_STATUS && EvtObj.m_nSubCommand == SUB_EVENT_TYPE.SUB_EVT_VMD_LOGIN)
                 return Evt_ControllerLogIn(EvtObj);
+            else if (EvtObj.m_nCommand == EVENT_TYPE.EVENT_DEVICE_STATUS && EvtObj.m_nSubCommand == SUB_EVENT_TYPE.SUB_EVT_REGISTER_DEVICE)
+                return Evt_RegisterToSM(EvtObj);
             return 0;
         }
 
@@ -157,12 +159,7 @@ namespace DllVmdViewMan
 
             try
             {
-                dataMan.WebService.SetWebServerInfo(serverIP, serverPort);
-                // before any session the VMD signs its requests as itself: its Uuid and its OID
-                string strOID = "";
-                CommUtil.ConvertbyteOIDTostrOID(ref strOID, CommUtil.GetOIDFromBaseUnit(decoder));
-                dataMan.WebService.SetVMDWebServiceStubInfo(null, null, decoder.Uuid.ToString(), strOID, null);
-                return dataMan.WebService.PreRegisterDecoder(decoder);
+                return dataMan.RegisterDecoder(serverIP, serverPort, decoder);
             }
             catch (Exception ex)
             {
@@ -266,6 +263,34 @@ namespace DllVmdViewMan
             ReqObj.m_lstData.Add(logInInfo);
             ReqObj.m_nSessID = EvtObj.m_nSessID;
             return RequestToSystem(ref ReqObj);
+        }
+            /// <summary>
+        /// The controller's DEVICE_REG (EVENT_DEVICE_STATUS / SUB_EVT_REGISTER_DEVICE from the agent):
+        /// the SM it names is where this VMD registers (its address and agent port as the controller
+        /// found them, its Uuid, VMG and user group); the login thread then logs in there.
+        /// </summary>
+        private int Evt_RegisterToSM(EventObj EvtObj)
+        {
+            RegisterToSM regData = EvtObj.m_lstData.Find(obj => obj is RegisterToSM) as RegisterToSM;
+            if (regData == null)
+                return (int)RES_CODE.ERR_WRONG_PARAM;
+
+            m_strServerIP = regData.m_strSMIPAddr;
+            m_nServerPort = (int)regData.m_nSMPort;
+            m_strOwnIP = regData.m_strIPAddr;
+            m_nTcpPort = (int)regData.m_nPort;
+            m_VmgUuid = regData.ParentUuid;
+            m_UserGroupUuid = regData.m_UserGroupUuid;
+
+            RequestObj ReqObj = new RequestObj(REQ_TYPE.DEVICE_REG);
+            LogInInfo logInInfo = new LogInInfo();
+            logInInfo.m_strAddress = m_strServerIP;
+            logInInfo.m_nPort = (uint)m_nServerPort;
+            ReqObj.m_lstData.Add(logInInfo);
+            ReqObj.m_lstData.Add(CreateOwnDecoder(regData.Uuid, m_strOwnIP, m_nTcpPort, m_VmgUuid, m_UserGroupUuid));
+            int nRet = RequestToSystem(ref ReqObj);
+            StartLoinThread();
+            return nRet;
         }
     }
 }

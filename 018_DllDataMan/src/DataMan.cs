@@ -124,6 +124,9 @@ namespace DllDataMan
                     case REQ_TYPE.REQ_LOGIN:
                         nRet = Req_DeviceLogIn(ReqObj);
                         break;
+                    case REQ_TYPE.DEVICE_REG:
+                        nRet = Req_RegisterDevice(ReqObj);
+                        break;
                     case REQ_TYPE.GET_OBJECT:
                         nRet = Req_GetObject(ReqObj);
                         break;
@@ -201,6 +204,30 @@ namespace DllDataMan
             if (m_LoginFunc.m_LogInUserGroup != null)
                 ReqObj.m_lstData.Add(m_LoginFunc.m_LogInUserGroup);
             return 0;
+        }
+
+        /// <summary>
+        /// Registers the VMD's decoder at the SM at strAddress:nPort (POST /v2/components?server=none);
+        /// before any session the VMD signs its requests as itself: its Uuid and its OID. On success
+        /// the decoder takes the Uuid the SM gives it.
+        /// </summary>
+        public int RegisterDecoder(string strAddress, int nPort, DecoderServer decoder)
+        {
+            WebService.SetWebServerInfo(strAddress, nPort);
+            string strOID = "";
+            CommUtil.ConvertbyteOIDTostrOID(ref strOID, CommUtil.GetOIDFromBaseUnit(decoder));
+            WebService.SetVMDWebServiceStubInfo(null, null, decoder.Uuid.ToString(), strOID, null);
+            return WebService.PreRegisterDecoder(decoder);
+        }
+
+        /// <summary>DEVICE_REG of a standalone VMD: m_lstData holds the LogInInfo (the SM's address and port) and the decoder.</summary>
+        private int Req_RegisterDevice(RequestObj ReqObj)
+        {
+            LogInInfo logInInfo = ReqObj.m_lstData.Find(obj => obj is LogInInfo) as LogInInfo;
+            DecoderServer decoder = ReqObj.m_lstData.Find(obj => obj is DecoderServer) as DecoderServer;
+            if (logInInfo == null || decoder == null)
+                return (int)(RES_CODE.INVALID_PARAMETER);
+            return RegisterDecoder(logInInfo.m_strAddress, (int)logInInfo.m_nPort, decoder);
         }
 
         /// <summary>
