@@ -293,6 +293,9 @@ namespace DllSystemMan
                 case REQ_TYPE.REQ_SVM_VMD_LOGIN:
                     // the view manager's answer to the wall controller's login, sent by the agent
                     return RequestEx(ref ReqObj, MAN_TYPE.MAN_VMD_AGENT);
+                case REQ_TYPE.REQ_SVM_VMD_CHG_CAM_RESULT:
+                    // the view manager's result of a wall command, answered by the agent
+                    return RequestEx(ref ReqObj, MAN_TYPE.MAN_VMD_AGENT);
 
                 case REQ_TYPE.REQ_UI_LOCK:
                     return Req_UILock(ReqObj);

@@ -609,7 +609,7 @@ namespace DllVmdAgentMan
             List<BaseSession> sessionList = m_ServerMan.GetSessionListWithType(typeof(ControlSession));
 
             // A camera result is matched to its pending request by camera UUID and monitor index,
-            // a layout result by m_nParam. Only the first connected session is searched; if it
+            // a layout or multi-screen step result by m_nParam. Only the first connected session is searched; if it
             // holds no match, no other session is tried.
             if (ReqObj.m_lstData[0].GetType() == typeof(CameraItem))
             {
@@ -632,7 +632,8 @@ namespace DllVmdAgentMan
                 }
             }
             else if (ReqObj.m_lstData[0].GetType() == typeof(MonitorLayoutInfo) ||
-                ReqObj.m_lstData[0].GetType() == typeof(MonitorLayoutInfoEx))
+                ReqObj.m_lstData[0].GetType() == typeof(MonitorLayoutInfoEx) ||
+                ReqObj.m_lstData[0].GetType() == typeof(CSvmPattern))
             {
                 foreach (BaseSession session in sessionList)
                 {

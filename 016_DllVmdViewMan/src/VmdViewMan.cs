@@ -17,7 +17,7 @@ namespace DllVmdViewMan
     /// VmdViewForm (an XScreen of tiles) over each monitor of the wall, up to four, and logs the
     /// VMD in to the management server (SM).
     /// </summary>
-    public class VmdViewMan : BaseFormMan
+    public partial class VmdViewMan : BaseFormMan
     {
         public const int MaxMonitorCount = 4;
         public const int MaxTileCount = 16;
@@ -142,7 +142,8 @@ namespace DllVmdViewMan
                 return Evt_ControllerLogIn(EvtObj);
             else if (EvtObj.m_nCommand == EVENT_TYPE.EVENT_DEVICE_STATUS && EvtObj.m_nSubCommand == SUB_EVENT_TYPE.SUB_EVT_REGISTER_DEVICE)
                 return Evt_RegisterToSM(EvtObj);
-            return 0;
+            // the controller's wall commands, applied to the monitors' screens (VmdViewMan.Events.cs)
+            return ApplyViewerEvent(EvtObj);
         }
 
         /// <summary>
