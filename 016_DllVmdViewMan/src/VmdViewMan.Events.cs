@@ -75,9 +75,10 @@ namespace DllVmdViewMan
             return 0;
         }
 
+        /// <summary>The controller counts the monitors from 1 (0 is no monitor); the forms from 0.</summary>
         private VmdViewForm GetViewForm(uint nMonitorIndex)
         {
-            return m_lstViewForm.Find(form => form.MonitorIndex == nMonitorIndex);
+            return m_lstViewForm.Find(form => form.MonitorIndex + 1 == nMonitorIndex);
         }
 
         /// <summary>The controller's layout commands (VIEWER_MONITOR), each answered once.</summary>
