@@ -201,6 +201,41 @@ namespace Tests.Vmd
         }
 
         [Fact]
+        public void RightClickOnATileShowingACamera_OpensItsMenu()
+        {
+            using (TcpClient controller = Controller())
+            {
+                SC_SHOW_CAMERA_VMD_PACKET show = new SC_SHOW_CAMERA_VMD_PACKET();
+                show.m_nMonitorIndex = 1;
+                show.m_nTileIndex = 0;
+                show.m_DeviceUuid = m_Vmd.Device;
+                show.m_CameraUuid = m_Vmd.Camera;
+                Send(controller, REQ_TYPE.VMD_SHOW_CAMERA, 0, show);
+                Answer(controller);
+            }
+
+            // the press and release of the right button over the tile, as the window hands them on
+            ContextMenuStrip menu = OnUi(() =>
+            {
+                XScreen screen = m_Vmd.Monitor1.m_xScreen;
+                Rectangle rect = m_Vmd.Tiles.GetTileByTileIndex(0).TileRect;
+                MouseEventArgs click = new MouseEventArgs(MouseButtons.Right, 1, rect.X + rect.Width / 2, rect.Y + rect.Height / 3, 0);
+                foreach (string name in new[] { "OnMouseDown", "OnMouseUp" })
+                    typeof(Control).GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(screen, new object[] { click });
+                return Tests.ScreenCtrl.ScreenRunner.Field<ContextMenuStrip>(screen, "m_TileMenu");
+            });
+            try
+            {
+                Assert.True(OnUi(() => menu.Visible));
+                Assert.True(OnUi(() => Tests.ScreenCtrl.ScreenRunner.Field<ToolStripMenuItem>(m_Vmd.Monitor1.m_xScreen, "m_Menu_MediaClose").Enabled));
+            }
+            finally
+            {
+                OnUi(() => { menu.Close(); return 0; });
+            }
+        }
+
+        [Fact]
         public void OsdAndOptionChanges_ReachTheScreen()
         {
             using (TcpClient controller = Controller())
