@@ -1,8 +1,10 @@
 using System;
 using System.Drawing;
+using System.IO;
 using System.Windows.Forms;
 
 using CommonLib;
+using CommonLib.Channels;
 using CommonLib.IManager;
 using XScreenCtrl;
 
@@ -34,6 +36,7 @@ namespace DllVmdViewMan
             BackColor = Color.Black;
 
             m_xScreen = new XScreen();
+            m_xScreen.OnNotifyMenuFunction += new NotifyMenuFunction(XScreen_OnNotifyMenuFunction);
             Controls.Add(m_xScreen);
         }
 
@@ -58,6 +61,32 @@ namespace DllVmdViewMan
             m_xScreen.SetBounds((int)x, (int)y, (int)width, (int)height);
             m_xScreen.SetFullRect(new Rectangle((int)x, (int)y, (int)width, (int)height));
             m_xScreen.SetDispRect(new Rectangle(0, 0, m_xScreen.Width, m_xScreen.Height));
+        }
+
+        /// <summary>
+        /// The tile menu's capture: the selected tile's picture saved as a bitmap named after its
+        /// camera and time, in the system's capture folder (else Capture beside the program).
+        /// </summary>
+        private void XScreen_OnNotifyMenuFunction(object sender, MenuEventArgs args)
+        {
+            if (!args.m_bCapture)
+                return;
+
+            int nWidth = 0, nHeight = 0;
+            byte[] btFrame = null;
+            SYSTEM_TIME tRecTime = new SYSTEM_TIME();
+            m_xScreen.GetSelectedTileCaptureImage(ref nWidth, ref nHeight, ref btFrame, ref tRecTime);
+            if (btFrame == null || nWidth <= 0 || nHeight <= 0)
+                return;
+
+            SystemInfo sysInfo = DataCenter.GetInstance().SysInfo;
+            string strFolder = (sysInfo != null && !string.IsNullOrEmpty(sysInfo.m_strCapturePath)) ? sysInfo.m_strCapturePath
+                : Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Capture");
+            Directory.CreateDirectory(strFolder);
+            string strFile = string.Format("{0}_{1:D4}{2:D2}{3:D2}_{4:D2}{5:D2}{6:D2}.bmp", args.m_nCamUID,
+                tRecTime.wYear, tRecTime.wMonth, tRecTime.wDay, tRecTime.wHour, tRecTime.wMinute, tRecTime.wSecond);
+            using (Bitmap bmp = CustomImageConveter.CopyDataToBitmap(nWidth, nHeight, btFrame))
+                bmp.Save(Path.Combine(strFolder, strFile));
         }
 
         /// <summary>The wall shows no dialogs: a tile's message is written to the trace and not confirmed.</summary>
