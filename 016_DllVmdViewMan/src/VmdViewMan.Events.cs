@@ -18,9 +18,19 @@ namespace DllVmdViewMan
     /// </summary>
     public partial class VmdViewMan
     {
+        /// <summary>The events of the controller's commands (015 ControlSession).</summary>
+        private static readonly EVENT_TYPE[] s_arrViewerEvent =
+        {
+            EVENT_TYPE.CONTROL_CAMERAS, EVENT_TYPE.CONTROL_TRIPWIRE, EVENT_TYPE.VIEWER_MONITOR, EVENT_TYPE.VIEWER_LAYOUT,
+            EVENT_TYPE.VIEWER_VMD_MONITOR, EVENT_TYPE.VIEWER_VMD_OPTION, EVENT_TYPE.VIEWER_VMD_SUB_TILE, EVENT_TYPE.VIEWER_VMD_MERGE,
+            EVENT_TYPE.VIEWER_PLAYBACK, EVENT_TYPE.VIEWER_VMD_PALYBACK_DISPLAY, EVENT_TYPE.VIEWER_VMD_PLAYBACK_CONTROL
+        };
+
         /// <summary>Applies a viewer event on the form's thread; other events are left alone.</summary>
         private int ApplyViewerEvent(EventObj EvtObj)
         {
+            if (Array.IndexOf(s_arrViewerEvent, EvtObj.m_nCommand) < 0)
+                return 0;
             if (InvokeRequired)
                 return (int)Invoke(new Func<EventObj, int>(ApplyViewerEvent), EvtObj);
 
