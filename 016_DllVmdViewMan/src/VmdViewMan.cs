@@ -152,8 +152,7 @@ namespace DllVmdViewMan
         public int RegisterOwnVMDToSystemManager(string serverIP, int serverPort, string ownIP, int tcpPort,
             Guid vmgUuid, Guid userGroupUuid, DataMan dataMan)
         {
-            m_strServerIP = serverIP;
-            m_nServerPort = serverPort;
+            SetServerInfo(serverIP, serverPort);
 
             DecoderServer decoder = CreateOwnDecoder(Guid.NewGuid(), ownIP, tcpPort, vmgUuid, userGroupUuid);
 
@@ -180,7 +179,7 @@ namespace DllVmdViewMan
             decoder.m_UserGroupUuid = userGroupUuid;
             decoder.m_nDecoderType = DECODER_TYPE.IP_DECODER;
             decoder.m_nMaxMonitorCnt = Math.Min(Screen.AllScreens.Length, MaxMonitorCount);
-            decoder.NetInfo.SetAddress(ADDRESS_TYPE.LOCAL, ownIP, (ushort)tcpPort);
+            decoder.NetInfo.SetAddress(ADDRESS_TYPE.TCP, ownIP, (ushort)tcpPort);     // the address the SM keeps (networkInfo.addressList.tcp)
 
             string strMacAddress = "";
             if (!CommUtil.GetRegValue("SVM(VMD)\\MACAddress", ref strMacAddress) || strMacAddress.Length == 0)
@@ -191,6 +190,13 @@ namespace DllVmdViewMan
             }
             decoder.NetInfo.m_strMacAddress = strMacAddress;
             return decoder;
+        }
+
+        /// <summary>The SM this VMD registers and logs in at.</summary>
+        public void SetServerInfo(string serverIP, int serverPort)
+        {
+            m_strServerIP = serverIP;
+            m_nServerPort = serverPort;
         }
 
         /// <summary>Who this VMD logs in as: its address and agent port, its VMG and user group.</summary>

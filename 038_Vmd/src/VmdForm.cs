@@ -139,6 +139,8 @@ namespace Vmd
             }
             else
             {
+				// the SM it logs in at, also when its port is registered there already
+				m_VmdViewMan.SetServerInfo(strServerIP, iServerPort);
 				if(bIsLogin == false)
 				{
                     ArrayList alRegistedPorts = IPWallInfo.GetRegistredPorts();

@@ -31,6 +31,17 @@ namespace Tests.Vmd
         Exception m_Error;
 
         public VmdRun()
+            : this(-1, false)
+        {
+        }
+
+        /// <summary>
+        /// smPort: the SM the VMD registers and logs in at (-1: a closed port; 0: none, the
+        /// standalone start "VMD.exe" with no arguments, its agent on the registry's VMDPort = N + 1).
+        /// registered: this agent port is recorded as registered already (IPWallInfo.ini), so the
+        /// VMD does not register again.
+        /// </summary>
+        internal VmdRun(int smPort, bool registered)
         {
             m_PrevModel = global::CommonLib.CommUtil.GetModelType();
             m_PrevDirectory = Environment.CurrentDirectory;
@@ -41,7 +52,7 @@ namespace Tests.Vmd
             {
                 k.SetValue("Path", AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/'));
                 foreach (string name in k.GetValueNames())
-                    if (name.StartsWith("LastCheckTicks") || name == "MACAddress" || name == "VMDNIC")
+                    if (name.StartsWith("LastCheckTicks") || name == "MACAddress" || name == "VMDNIC" || name == "VMDPort")
                         k.DeleteValue(name, false);
             }
 
@@ -54,10 +65,17 @@ namespace Tests.Vmd
                 if (HeldPort < 65535 && Free(HeldPort + 1)) break;
                 m_Held.Stop();
             }
-            int closedPort = FreePort();
+            int serverPort = smPort < 0 ? FreePort() : smPort;
 
             Environment.CurrentDirectory = Folder;
-            string[] args = { "/serverip", "127.0.0.1", "/serverport", closedPort.ToString(), "/port", HeldPort.ToString() };
+            if (registered)
+                global::DllVmdViewMan.IPWallInfo.AddRegistredPort(HeldPort + 1);
+            string[] args = { "/serverip", "127.0.0.1", "/serverport", serverPort.ToString(), "/port", HeldPort.ToString() };
+            if (smPort == 0)
+            {
+                args = new string[0];
+                WriteReg("VMDPort", HeldPort + 1);
+            }
             m_Ui = new Thread(() =>
             {
                 try
@@ -70,7 +88,7 @@ namespace Tests.Vmd
             m_Ui.SetApartmentState(ApartmentState.STA);
             m_Ui.Start();
 
-            if (!Until(() => m_Error != null || (Form != null && Form.IsHandleCreated && File.Exists(IniFile) && OnUi(() => Field<Form>("m_VmdViewMan").Visible)), 30000))
+            if (!Until(() => m_Error != null || (Form != null && Form.IsHandleCreated && (smPort == 0 || File.Exists(IniFile)) && OnUi(() => Field<Form>("m_VmdViewMan").Visible)), 30000))
                 throw new TimeoutException("VMD did not come up");
             if (m_Error != null)
                 throw new Exception("VMD failed to start", m_Error);
