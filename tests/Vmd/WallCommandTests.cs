@@ -23,29 +23,32 @@ using Xunit;
 namespace Tests.Vmd
 {
     /// <summary>
-    /// VMD.exe's wall (VmdRun), logged in as the program is once the SM has answered its login:
-    /// the login answer (the SM's record, the VMG's, a camera) goes to the system manager, which
-    /// starts the agent. A wall controller then plays its commands over the agent's TCP port.
+    /// VMD.exe's wall as the IP wall's watchdog starts it, registered and logged in at the SM
+    /// stand-in (IpWallAtSm), so its agent runs. A wall controller then plays its commands over
+    /// the agent's TCP port.
     /// </summary>
     public sealed class LoggedInVmd : IDisposable
     {
-        public readonly VmdRun Run = new VmdRun();
+        readonly IpWallAtSm m_At = new IpWallAtSm();
         public readonly Guid Camera = Guid.NewGuid(), Device = Guid.NewGuid();
 
         public LoggedInVmd()
         {
-            RequestObj answer = new RequestObj(REQ_TYPE.REQ_LOGIN);
-            answer.m_nResCode = RES_CODE.SUCCESS;
-            answer.m_lstData.Add(new ManagementServer());
-            answer.m_lstData.Add(new Vmg());
-            answer.m_lstData.Add(new Camera(Camera, Device) { Name = "Lobby" });
-            SystemMan sysMan = Run.Field<SystemMan>("m_SysMan");
-            Run.OnUi(() => sysMan.OnResponse(answer));
+            if (!VmdRun.Until(() => m_At.Run.Field<global::DllVmdAgentMan.VmdAgentMan>("m_VmdAgentMan").Status == SERVICE_STATUS.SS_RUNNING, 20000))
+            {
+                m_At.Dispose();
+                throw new TimeoutException("the VMD did not log in: " + string.Join(" | ", m_At.Served));
+            }
+        }
+
+        public VmdRun Run
+        {
+            get { return m_At.Run; }
         }
 
         public VmdViewForm Monitor1
         {
-            get { return Run.Field<VmdViewMan>("m_VmdViewMan").ViewForms[0]; }
+            get { return m_At.ViewMan.ViewForms[0]; }
         }
 
         public TileCenter Tiles
@@ -55,7 +58,7 @@ namespace Tests.Vmd
 
         public void Dispose()
         {
-            Run.Dispose();
+            m_At.Dispose();
         }
     }
 
