@@ -206,6 +206,8 @@ namespace DllVmdAgentMan
                 case MAN_TYPE.MAN_SYSTEM:
                     // Each MAN_SYSTEM input adds another sink, and the field holds the latest one.
                     m_ISystemSink = new ISystemInputSink(this);
+                    // the system manager keeps addressing this input by the type it made it for
+                    m_ISystemSink.ManType = Input.DestManType;
                     AddInputSink(m_ISystemSink);
                     m_ISystemSink.AcceptInput(Input);
                     break;
@@ -287,7 +289,9 @@ namespace DllVmdAgentMan
 
         public override int OnEvent(EventObj EvtObj)
         {
+            // (the controller's DEVICE_REG is what lets a standalone VMD log in and run)
             if (m_nStatus != SERVICE_STATUS.SS_RUNNING &&
+                EvtObj.m_nCommand != EVENT_TYPE.EVENT_DEVICE_STATUS &&
                 EvtObj.m_nCommand != EVENT_TYPE.EVT_SVM_VIDEO_METADATA &&
                 EvtObj.m_nCommand != EVENT_TYPE.EVT_VMD_TASKLIST_ADD)
             {
@@ -584,6 +588,8 @@ namespace DllVmdAgentMan
                     logininfo.m_bUseSSL = m_bUseSSL;
                     logininfo.m_nSSLPort = m_nSSLPort;
                     logininfo.m_strHostName = m_strSSLHostName;
+                    // the session answers it under the controller's own command
+                    ReqObj.m_nCommand = REQ_TYPE.VMD_LOGIN;
                     ((ControlSession)session).OnResponse(ReqObj);
                     break;
                 }
@@ -603,7 +609,7 @@ namespace DllVmdAgentMan
             List<BaseSession> sessionList = m_ServerMan.GetSessionListWithType(typeof(ControlSession));
 
             // A camera result is matched to its pending request by camera UUID and monitor index,
-            // a layout result by m_nParam. Only the first connected session is searched; if it
+            // a layout or multi-screen step result by m_nParam. Only the first connected session is searched; if it
             // holds no match, no other session is tried.
             if (ReqObj.m_lstData[0].GetType() == typeof(CameraItem))
             {
@@ -626,7 +632,8 @@ namespace DllVmdAgentMan
                 }
             }
             else if (ReqObj.m_lstData[0].GetType() == typeof(MonitorLayoutInfo) ||
-                ReqObj.m_lstData[0].GetType() == typeof(MonitorLayoutInfoEx))
+                ReqObj.m_lstData[0].GetType() == typeof(MonitorLayoutInfoEx) ||
+                ReqObj.m_lstData[0].GetType() == typeof(CSvmPattern))
             {
                 foreach (BaseSession session in sessionList)
                 {

@@ -141,6 +141,8 @@ namespace Vmd
             {
                 // The Service Manager's IP-wall watchdog finds this agent by its port in the title.
                 Text = "VMDPORT(" + iTcpPort + ")";
+				// the SM it logs in at, also when its port is registered there already
+				m_VmdViewMan.SetServerInfo(strServerIP, iServerPort);
 				if(bIsLogin == false)
 				{
                     ArrayList alRegistedPorts = IPWallInfo.GetRegistredPorts();

@@ -125,18 +125,11 @@ namespace XTile
         STAT_NO_RIGHT,
         STAT_PANORAMA_ERR,
         EVENT_FOG_DETECT,
-        EVENT_AA,
-        EVENT_DI,
-        EVENT_EX_FOG,
-        EVENT_MD,
-        EVENT_VA,
-        EVENT_VA_DFC,
-        EVENT_VA_DWELL,
-        EVENT_VA_INTRUSIVE,
-        EVENT_VA_OCCUPY,
-        EVENT_VL,
-        MINT,
-        WHITE1PX,
+        // the tile's render passes' names for the same slots
+        EVENT_AA = EVENT_AUDIO_DETECT, EVENT_DI = EVENT1, EVENT_EX_FOG = EVENT_FOG_DETECT, EVENT_MD = EVENT2,
+        EVENT_VA = EVENT4, EVENT_VA_DFC = EVENT4, EVENT_VA_DWELL = EVENT_VA_DWELLTIME,
+        EVENT_VA_INTRUSIVE = EVENT_INTRUSION_DETECT, EVENT_VA_OCCUPY = EVENT_VA_OCCUPANCY, EVENT_VL = EVENT3,
+        MINT = SELECT_LINE, WHITE1PX = WHITE,
         // 043's DXGraphics names for the same slots (its texture array holds the first 42)
         NORMAL = BLACK, NOSIGNAL = WHITE, NOSIGNALBACK = BACKGROUND,
         EVENT_DEVICE_SENSOR = EVENT1, EVENT_CAMERA_MOTION_DETECTION = EVENT2, EVENT_CAMERA_VIDEO_LOSS = EVENT3,
@@ -382,7 +375,7 @@ namespace XTile
         SET_POLY_EX = SET_EX_POLY,
         SET_BACKUP_MASK_RECT = SET_BACKUP_MASK,
         DRAW_MODE = 7,
-        MODE_IDLE = 8
+        MODE_IDLE = NONE
     };
 
     public enum FIGURE_SCREEN_TYPE
