@@ -435,6 +435,192 @@ namespace DllDataMan
         }
         #endregion
 
+        #region 클라이언트Class를 WebServiceStubModel로 변환 (the reverse of the converters above)
+        private static AdditionalInfoStubModel AdditionalInfo(string strKey, string strValue)
+        {
+            AdditionalInfoStubModel info = new AdditionalInfoStubModel();
+            info.Key = strKey;
+            info.Value = strValue;
+            return info;
+        }
+
+        /// <summary>Read back by ConvertStubModelToWallLayout: the item's target goes in the field its type reads.</summary>
+        public static WallLayoutStubModel convert(WallLayout wallLayout)
+        {
+            WallLayoutStubModel model = new WallLayoutStubModel();
+            model.UID = wallLayout.Uuid.ToString();
+            model.ParentUID = wallLayout.ParentUuid.ToString();
+            model.Name = wallLayout.Name;
+            model.Description = wallLayout.Description;
+            model.LayoutType = (long)wallLayout.m_nWallLayoutType;
+            model.Pattern = wallLayout.m_strWallPattern;
+            model.AdditionalInfoList = new System.Collections.Generic.List<AdditionalInfoStubModel>();
+            model.AdditionalInfoList.Add(AdditionalInfo("usergroup_id", wallLayout.m_UserGroupUuid.ToString()));
+            model.AdditionalInfoList.Add(AdditionalInfo("row", wallLayout.m_nRow.ToString()));
+            model.AdditionalInfoList.Add(AdditionalInfo("column", wallLayout.m_nCol.ToString()));
+            model.LayoutItemList = new System.Collections.Generic.List<WallLayoutItemStubModel>();
+            foreach (WallLayout.WallLayoutItem item in wallLayout.m_lstWallLayoutItem)
+            {
+                WallLayoutItemStubModel itemModel = new WallLayoutItemStubModel();
+                itemModel.ItemType = (long)item.m_nMonitorItemType;
+                itemModel.ItemIndex = item.m_nWallMonitorIndex;
+                if (item.m_nMonitorItemType == MONITOR_ITEM_TYPE.LIVE)
+                    itemModel.MonitorLayoutID = item.m_MonitorItemUuid.ToString();
+                else if (item.m_nMonitorItemType == MONITOR_ITEM_TYPE.SEQUENCE)
+                    itemModel.SequenceID = item.m_MonitorItemUuid.ToString();
+                else if (item.m_nMonitorItemType == MONITOR_ITEM_TYPE.TILED || item.m_nMonitorItemType == MONITOR_ITEM_TYPE.MONITOR_SPOT)
+                    itemModel.SpotID = item.m_MonitorItemUuid.ToString();
+                model.LayoutItemList.Add(itemModel);
+            }
+            return model;
+        }
+
+        /// <summary>Read back by ConvertStubModelToWallSequence.</summary>
+        public static SequenceStubModel convert(WallSequence wallSequence)
+        {
+            SequenceStubModel model = new SequenceStubModel();
+            model.UID = wallSequence.Uuid.ToString();
+            model.ParentUID = wallSequence.ParentUuid.ToString();
+            model.Name = wallSequence.Name;
+            model.Description = wallSequence.Description;
+            model.AdditionalInfoList = new System.Collections.Generic.List<AdditionalInfoStubModel>();
+            model.AdditionalInfoList.Add(AdditionalInfo("usergroup_id", wallSequence.m_UserGroupUuid.ToString()));
+            model.SequenceItemList = new System.Collections.Generic.List<SequenceItemStubModel>();
+            foreach (WallSequence.WallSequenceItem item in wallSequence.m_lstWallSequenceItem)
+            {
+                SequenceItemStubModel itemModel = new SequenceItemStubModel();
+                itemModel.WallLayoutID = item.m_WallLayoutUuid.ToString();
+                itemModel.Duration = item.m_nDuration;
+                itemModel.Order = item.m_nOrder;
+                model.SequenceItemList.Add(itemModel);
+            }
+            return model;
+        }
+
+        /// <summary>Read back by ConvertStubModelToMonitorSequence.</summary>
+        public static SequenceStubModel convert(MonitorSequence monitorSequence)
+        {
+            SequenceStubModel model = new SequenceStubModel();
+            model.UID = monitorSequence.Uuid.ToString();
+            model.ParentUID = monitorSequence.ParentUuid.ToString();
+            model.Name = monitorSequence.Name;
+            model.Description = monitorSequence.Description;
+            model.AdditionalInfoList = new System.Collections.Generic.List<AdditionalInfoStubModel>();
+            model.AdditionalInfoList.Add(AdditionalInfo("usergroup_id", monitorSequence.m_UserGroupUuid.ToString()));
+            model.SequenceItemList = new System.Collections.Generic.List<SequenceItemStubModel>();
+            foreach (MonitorSequence.MonitorSequenceItem item in monitorSequence.m_lstMonitorSequenceItem)
+            {
+                SequenceItemStubModel itemModel = new SequenceItemStubModel();
+                itemModel.MonitorLayoutID = item.m_MonitorLayoutUuid.ToString();
+                itemModel.Duration = item.m_nDuration;
+                itemModel.Order = item.m_nOrder;
+                model.SequenceItemList.Add(itemModel);
+            }
+            return model;
+        }
+
+        private static SpotStubModel ConvertSpotBase(BaseConfig spot, Guid userGroupUuid)
+        {
+            SpotStubModel model = new SpotStubModel();
+            model.UID = spot.Uuid.ToString();
+            model.ParentUID = spot.ParentUuid.ToString();
+            model.Name = spot.Name;
+            model.Description = spot.Description;
+            model.AdditionalInfoList = new System.Collections.Generic.List<AdditionalInfoStubModel>();
+            model.AdditionalInfoList.Add(AdditionalInfo("usergroup_id", userGroupUuid.ToString()));
+            model.SpotEventList = new System.Collections.Generic.List<SpotEventStubModel>();
+            return model;
+        }
+
+        /// <summary>Read back by ConvertStubModelToWallSpot (TargetID: the monitor layout).</summary>
+        public static SpotStubModel convert(WallSpot wallSpot)
+        {
+            SpotStubModel model = ConvertSpotBase(wallSpot, wallSpot.m_UserGroupUuid);
+            model.AdditionalInfoList.Add(AdditionalInfo("reset_time", wallSpot.m_nResetTime.ToString()));
+            foreach (WallSpot.WallSpotEvent spotEvent in wallSpot.m_lstWallSpotEvent)
+            {
+                SpotEventStubModel eventModel = new SpotEventStubModel();
+                eventModel.WallLayoutID = spotEvent.m_nWallLayoutUuid.ToString();
+                eventModel.TargetID = spotEvent.m_MonitorLayoutUuid.ToString();
+                eventModel.SenderID = spotEvent.m_EventSenderUuid.ToString();
+                eventModel.SenderType = (long)spotEvent.m_nEventSenderType;
+                eventModel.EventFlag = spotEvent.m_nEventFlag.ToString();
+                model.SpotEventList.Add(eventModel);
+            }
+            return model;
+        }
+
+        /// <summary>Read back by ConvertStubModelToMonitorSpot (MonitorLayoutID).</summary>
+        public static SpotStubModel convert(MonitorSpot monitorSpot)
+        {
+            SpotStubModel model = ConvertSpotBase(monitorSpot, monitorSpot.m_UserGroupUuid);
+            foreach (MonitorSpot.MonitorSpotEvent spotEvent in monitorSpot.m_lstMonitorSpotEvent)
+            {
+                SpotEventStubModel eventModel = new SpotEventStubModel();
+                eventModel.MonitorLayoutID = spotEvent.m_MonitorLayoutUuid.ToString();
+                eventModel.SenderID = spotEvent.m_EventSenderUuid.ToString();
+                eventModel.SenderType = (long)spotEvent.m_nEventSenderType;
+                eventModel.EventFlag = spotEvent.m_nEventFlag.ToString();
+                model.SpotEventList.Add(eventModel);
+            }
+            return model;
+        }
+
+        /// <summary>Read back by ConvertStubModelToTileSpot (TargetID: the camera).</summary>
+        public static SpotStubModel convert(TileSpot tileSpot)
+        {
+            SpotStubModel model = ConvertSpotBase(tileSpot, tileSpot.m_UserGroupUuid);
+            model.AdditionalInfoList.Add(AdditionalInfo("tile_pattern_id", ((uint)tileSpot.m_nLayoutPattern).ToString()));
+            foreach (TileSpot.TileSpotEvent spotEvent in tileSpot.m_lstTileSpotEvent)
+            {
+                SpotEventStubModel eventModel = new SpotEventStubModel();
+                eventModel.TargetID = spotEvent.m_CameraUuid.ToString();
+                eventModel.SenderID = spotEvent.m_EventSenderUuid.ToString();
+                eventModel.SenderType = (long)spotEvent.m_nEventSenderType;
+                eventModel.EventFlag = spotEvent.m_nEventFlag.ToString();
+                model.SpotEventList.Add(eventModel);
+            }
+            model.SpotItemList = new System.Collections.Generic.List<SpotItemStubModel>();
+            foreach (TileSpot.TileSpotItem item in tileSpot.m_lstTileSpotItem)
+            {
+                SpotItemStubModel itemModel = new SpotItemStubModel();
+                itemModel.MonitorNum = item.m_nMonitorNumber;
+                itemModel.PatternID = item.m_nTilePatternID;
+                itemModel.Order = item.m_nOrder;
+                model.SpotItemList.Add(itemModel);
+            }
+            return model;
+        }
+
+        /// <summary>A VMG (video-wall gateway) as the SM registers it; ConvertVmg reads it back.</summary>
+        public static ComponentStubModel convert(Vmg vmg)
+        {
+            ComponentStubModel component = new ComponentStubModel();
+            ConvertBaseUnit(ref component, vmg);
+            component.networkInfo = ConvertNetworkInfo(vmg.NetInfo);
+            component.svmComponent = new VmComponentStubModel();
+            component.svmComponent.userGroupGuid = vmg.m_UserGroupUuid.ToString();
+            component.svmComponent.licenseChannel = vmg.m_nLicenseChannel;
+            component.svmComponent.pcSpec = vmg.m_strPCSpec;
+            return component;
+        }
+
+        public static Vmg ConvertVmg(ComponentStubModel component)
+        {
+            Vmg vmg = new Vmg(Guid.Empty, Guid.Empty);
+            ConvertBaseUnitData(vmg, component);
+            if (component.networkInfo != null)
+                vmg.NetInfo = ConvertNetworkInfo(component.networkInfo);
+            if (component.svmComponent != null)
+            {
+                vmg.m_UserGroupUuid = component.svmComponent.userGroupGuid != null ? new Guid(component.svmComponent.userGroupGuid) : Guid.Empty;
+                vmg.m_nLicenseChannel = (uint)component.svmComponent.licenseChannel;
+                vmg.m_strPCSpec = component.svmComponent.pcSpec != null ? component.svmComponent.pcSpec : "";
+            }
+            return vmg;
+        }
+        #endregion
+
         #region 공통
         /// <summary>
         /// Fills the fields shared by every component from the stub. Null ids become Guid.Empty and

@@ -185,7 +185,7 @@ namespace DllDataMan
         /// <summary>
         /// Dispatches an insert to the method for the object's runtime type. Order matters for
         /// subclasses, because the first matching `is` test wins. Unmatched types return
-        /// DBA_QUERY_FAIRLURE.
+        /// DBA_QUERY_FAIRLURE. The layout and video-wall inserts pass their own result back.
         /// </summary>
         public int InsertUnit(BaseObj Obj, ref Guid nUID)
         {
@@ -199,7 +199,7 @@ namespace DllDataMan
             }
             else if (Obj is Layout)
             {
-                InsertLayout(Obj, ref nUID);
+                return InsertLayout(Obj, ref nUID);
             }
             else if (Obj is Email)
             {
@@ -211,9 +211,15 @@ namespace DllDataMan
             }
             else if (Obj is MediaGateway)
             {
-                // Only the MediaGateway insert passes its own result back; every other matched
-                // type returns success whatever its insert method reported.
                 return InsertMediaGateway(Obj, ref nUID);
+            }
+            else if (Obj is Vmg || Obj is VideoWall)
+            {
+                return InsertVideoWallComponent(Obj, ref nUID);
+            }
+            else if (Obj is WallLayout || Obj is WallSequence || Obj is MonitorSequence || Obj is WallSpot || Obj is MonitorSpot || Obj is TileSpot)
+            {
+                return InsertVideoWallConfig(Obj, ref nUID);
             }
             else if (Obj is EventActionTable)
             {
@@ -422,6 +428,15 @@ namespace DllDataMan
 
                 return com;
             }
+            else if (typeof(WallSpot) == tID || typeof(MonitorSpot) == tID || typeof(TileSpot) == tID || typeof(MonitorSequence) == tID)
+            {
+                // The unit is read by its own id under any wall (the empty Guid names none).
+                List<BaseObj> read = typeof(WallSpot) == tID ? GetWallSpotList("single", Guid.Empty, nUID)
+                    : typeof(MonitorSpot) == tID ? GetMonitorSpotList("single", Guid.Empty, nUID)
+                    : typeof(TileSpot) == tID ? GetTileSpotList("single", Guid.Empty, nUID)
+                    : GetMonitorSeqList("single", Guid.Empty, nUID);
+                return read != null && read.Count > 0 ? read[0] : null;
+            }
 
             return null;
            
@@ -543,6 +558,38 @@ namespace DllDataMan
             {
                 return SelectEmailList();
             }
+            else if (typeof(Layout) == tID)
+            {
+                return SelectLayoutList(Guid.Empty);
+            }
+            else if (typeof(Vmg) == tID || typeof(VideoWall) == tID || typeof(DecoderServer) == tID)
+            {
+                return SelectVideoWallComponentList(tID);
+            }
+            else if (typeof(WallLayout) == tID)
+            {
+                return SelectWallLayoutList(Guid.Empty);
+            }
+            else if (typeof(WallSequence) == tID)
+            {
+                return SelectWallSequenceList(Guid.Empty);
+            }
+            else if (typeof(MonitorSequence) == tID)
+            {
+                return GetMonitorSeqList("list", Guid.Empty, Guid.Empty);
+            }
+            else if (typeof(WallSpot) == tID)
+            {
+                return GetWallSpotList("list", Guid.Empty, Guid.Empty);
+            }
+            else if (typeof(MonitorSpot) == tID)
+            {
+                return GetMonitorSpotList("list", Guid.Empty, Guid.Empty);
+            }
+            else if (typeof(TileSpot) == tID)
+            {
+                return GetTileSpotList("list", Guid.Empty, Guid.Empty);
+            }
             return null;
 
         }
@@ -650,8 +697,8 @@ namespace DllDataMan
 
         #region Update
         /// <summary>
-        /// Returns the result of the matching update method. Unmatched types return 0, which
-        /// callers cannot tell apart from success.
+        /// Returns the result of the matching update method. Unmatched types (the VMM's commands
+        /// for a wall's VMD among them) are refused: nothing is sent.
         /// </summary>
         public int UpdateUnit(BaseObj Obj)
         {
@@ -703,6 +750,27 @@ namespace DllDataMan
             else if (Obj is VideoWall)
             {
                 nRet = UpdateVideoWall(Obj);
+            }
+            else if (Obj is Vmg)
+            {
+                nRet = UpdateVmg(Obj);
+            }
+            else if (Obj is WallLayout || Obj is WallSequence || Obj is MonitorSequence || Obj is WallSpot || Obj is MonitorSpot || Obj is TileSpot)
+            {
+                nRet = UpdateVideoWallConfig(Obj);
+            }
+            else if (Obj is Epos)
+            {
+                nRet = UpdateEpos(Obj);
+            }
+            else if (Obj is PasswordChangeInfo)
+            {
+                PasswordChangeInfo info = (PasswordChangeInfo)Obj;
+                nRet = PasswordChange(info.m_strUserID, info.m_strOldPassword, info.m_strNewPassword, info.m_strNewPassword);
+            }
+            else
+            {
+                nRet = (int)CM_ERROR.DBA_QUERY_FAIRLURE;
             }
             return nRet;
         }

@@ -58,10 +58,15 @@ namespace DllDataMan
             {
                 strResourcePath = m_strHttp + m_WebServerURL + ":" + m_nV1Port + "/V1/Management/Preference/Layout/" + strUuid;
             }
-            else if (typeof(Recorder) == type || typeof(DecoderServer) == type)
+            else if (typeof(Recorder) == type || typeof(DecoderServer) == type || typeof(Vmg) == type || typeof(VideoWall) == type)
             {
-                // Recorders and decoder servers are both deleted as components by their own id.
+                // Recorders, decoder servers, gateways and walls are all deleted as components by their own id.
                 strResourcePath = m_strHttp + m_WebServerURL + ":" + m_nV1Port + "/v3/components/" + strUuid;
+            }
+            else if (typeof(WallLayout) == type || typeof(WallSequence) == type || typeof(MonitorSequence) == type
+                || typeof(WallSpot) == type || typeof(MonitorSpot) == type || typeof(TileSpot) == type)
+            {
+                return DeleteVideoWallConfig(Obj);
             }
             else if (typeof(ScheduleInfo) == type)
             {

@@ -376,6 +376,191 @@ namespace DllDataMan
         {
 			return (int)m_WebServiceStub.GET_SPOT_LIST(device_id, spot_type, usergroup, depth, ref spotList);
         }
+
+        // 비디오월 구성: VMG와 월(컴포넌트), 월 레이아웃, 시퀀스, 스팟을 SM에 추가/변경/삭제/조회한다.
+
+        /// <summary>The wall a wall layout, sequence or spot belongs to: its parent, else its m_WallUuid.</summary>
+        private static Guid WallOf(BaseObj Obj)
+        {
+            if (Obj.ParentUuid != Guid.Empty) return Obj.ParentUuid;
+            if (Obj is WallLayout) return ((WallLayout)Obj).m_WallUuid;
+            if (Obj is WallSequence) return ((WallSequence)Obj).m_WallUuid;
+            if (Obj is MonitorSequence) return ((MonitorSequence)Obj).m_WallUuid;
+            if (Obj is WallSpot) return ((WallSpot)Obj).m_WallUuid;
+            if (Obj is MonitorSpot) return ((MonitorSpot)Obj).m_WallUuid;
+            if (Obj is TileSpot) return ((TileSpot)Obj).m_WallUuid;
+            return Guid.Empty;
+        }
+
+        private static string SequenceType(BaseObj Obj) { return Obj is WallSequence ? "wall" : "monitor"; }
+
+        private static string SpotType(BaseObj Obj) { return Obj is WallSpot ? "wall" : (Obj is MonitorSpot ? "monitor" : "tile"); }
+
+        private static SequenceStubModel ConvertSequence(BaseObj Obj)
+        {
+            return Obj is WallSequence ? ObjConverter.convert((WallSequence)Obj) : ObjConverter.convert((MonitorSequence)Obj);
+        }
+
+        private static SpotStubModel ConvertSpot(BaseObj Obj)
+        {
+            if (Obj is WallSpot) return ObjConverter.convert((WallSpot)Obj);
+            if (Obj is MonitorSpot) return ObjConverter.convert((MonitorSpot)Obj);
+            return ObjConverter.convert((TileSpot)Obj);
+        }
+
+        // VMG 또는 월 추가
+        public int InsertVideoWallComponent(BaseObj Obj, ref Guid nUID)
+        {
+            ComponentStubModel component = Obj is Vmg ? ObjConverter.convert((Vmg)Obj) : ObjConverter.convert((VideoWall)Obj);
+            RegisterResStubModel register = new RegisterResStubModel();
+            HTTP_STATUS_CODE ret = m_WebServiceStub.POST_COMPONENT(component, ref register);
+            if (ret != HTTP_STATUS_CODE.HTTP_OK || register == null || register.guid == null)
+            {
+                return (int)ExceptionCode.EX_FAIL;
+            }
+            nUID = new Guid(register.guid);
+            return (int)ExceptionCode.EX_SUCCESS;
+        }
+
+        // VMG 업데이트
+        public int UpdateVmg(BaseObj Obj)
+        {
+            HTTP_STATUS_CODE ret = m_WebServiceStub.PUT_COMPONENT(Obj.Uuid, ObjConverter.convert((Vmg)Obj));
+            return ret == HTTP_STATUS_CODE.HTTP_OK ? (int)RES_CODE.RES_OK : (int)RES_CODE.RES_FAIL;
+        }
+
+        // 월 레이아웃, 시퀀스, 스팟 추가: 월(device) 아래에 등록한다.
+        public int InsertVideoWallConfig(BaseObj Obj, ref Guid nUID)
+        {
+            string strWall = WallOf(Obj).ToString();
+            RegisterResStubModel register = new RegisterResStubModel();
+            HTTP_STATUS_CODE ret;
+            if (Obj is WallLayout)
+            {
+                WallLayoutStubModel model = ObjConverter.convert((WallLayout)Obj);
+                model.ParentUID = strWall;
+                ret = m_WebServiceStub.POST_WALL_LAYOUT(strWall, model, ref register);
+            }
+            else if (Obj is WallSequence || Obj is MonitorSequence)
+            {
+                SequenceStubModel model = ConvertSequence(Obj);
+                model.ParentUID = strWall;
+                ret = m_WebServiceStub.POST_SEQUENCE(strWall, SequenceType(Obj), model, ref register);
+            }
+            else
+            {
+                SpotStubModel model = ConvertSpot(Obj);
+                model.ParentUID = strWall;
+                ret = m_WebServiceStub.POST_SPOT(strWall, SpotType(Obj), model, ref register);
+            }
+
+            if (ret != HTTP_STATUS_CODE.HTTP_OK || register == null || (register.UID ?? register.guid) == null)
+            {
+                return (int)ExceptionCode.EX_FAIL;
+            }
+            nUID = new Guid(register.UID ?? register.guid);
+            return (int)ExceptionCode.EX_SUCCESS;
+        }
+
+        public int UpdateVideoWallConfig(BaseObj Obj)
+        {
+            string strWall = WallOf(Obj).ToString();
+            string strUuid = Obj.Uuid.ToString();
+            HTTP_STATUS_CODE ret;
+            if (Obj is WallLayout)
+            {
+                WallLayoutStubModel model = ObjConverter.convert((WallLayout)Obj);
+                model.ParentUID = strWall;
+                ret = m_WebServiceStub.PUT_WALL_LAYOUT(strWall, strUuid, model);
+            }
+            else if (Obj is WallSequence || Obj is MonitorSequence)
+            {
+                SequenceStubModel model = ConvertSequence(Obj);
+                model.ParentUID = strWall;
+                ret = m_WebServiceStub.PUT_SEQUENCE(strWall, strUuid, model);
+            }
+            else
+            {
+                SpotStubModel model = ConvertSpot(Obj);
+                model.ParentUID = strWall;
+                ret = m_WebServiceStub.PUT_SPOT(strWall, strUuid, model);
+            }
+            return ret == HTTP_STATUS_CODE.HTTP_OK ? (int)RES_CODE.RES_OK : (int)RES_CODE.RES_FAIL;
+        }
+
+        public int DeleteVideoWallConfig(BaseObj Obj)
+        {
+            string strWall = WallOf(Obj).ToString();
+            string strUuid = Obj.Uuid.ToString();
+            HTTP_STATUS_CODE ret;
+            if (Obj is WallLayout)
+                ret = m_WebServiceStub.DELETE_WALL_LAYOUT(strWall, strUuid);
+            else if (Obj is WallSequence || Obj is MonitorSequence)
+                ret = m_WebServiceStub.DELETE_SEQUENCE(strWall, strUuid);
+            else
+                ret = m_WebServiceStub.DELETE_SPOT(strWall, strUuid);
+            return ret == HTTP_STATUS_CODE.HTTP_OK ? (int)ExceptionCode.EX_SUCCESS : (int)ExceptionCode.EX_FAIL;
+        }
+
+        // VMG, 월, 디코더 서버 목록
+        public List<BaseObj> SelectVideoWallComponentList(Type tID)
+        {
+            CHANNEL_TYPE nType = typeof(Vmg) == tID ? CHANNEL_TYPE.VM_GATEWAY : (typeof(VideoWall) == tID ? CHANNEL_TYPE.VIDEO_WALL : CHANNEL_TYPE.DECODER_SERVER);
+            List<ComponentStubModel> components = new List<ComponentStubModel>();
+            if (m_WebServiceStub.GET_COMPONENT_TYPE_LIST((long)nType, ref components) != HTTP_STATUS_CODE.HTTP_OK)
+            {
+                return null;
+            }
+            List<BaseObj> list = new List<BaseObj>();
+            foreach (ComponentStubModel component in components ?? new List<ComponentStubModel>())
+            {
+                if (nType == CHANNEL_TYPE.VM_GATEWAY)
+                    list.Add(ObjConverter.ConvertVmg(component));
+                else if (nType == CHANNEL_TYPE.VIDEO_WALL)
+                    list.Add(ObjConverter.ConvertStubModelToVideoWall(component));
+                else
+                    list.Add(ObjConverter.ConvertDecoderServer(component));
+            }
+            return list;
+        }
+
+        // 월 레이아웃 목록 (wallUuid: Guid.Empty는 모든 월)
+        public List<BaseObj> SelectWallLayoutList(Guid wallUuid)
+        {
+            WallLayoutListStubModel layoutList = new WallLayoutListStubModel();
+            if (GET_WALL_LAYOUT_LIST(wallUuid.ToString(), "", "deep", ref layoutList) != (int)HTTP_STATUS_CODE.HTTP_OK)
+            {
+                return null;
+            }
+            List<BaseObj> list = new List<BaseObj>();
+            if (layoutList != null && layoutList.LayoutList != null)
+            {
+                foreach (WallLayoutStubModel model in layoutList.LayoutList)
+                {
+                    list.Add(ObjConverter.ConvertStubModelToWallLayout(model));
+                }
+            }
+            return list;
+        }
+
+        // 월 시퀀스 목록 (wallUuid: Guid.Empty는 모든 월)
+        public List<BaseObj> SelectWallSequenceList(Guid wallUuid)
+        {
+            SequenceListStubModel sequenceList = new SequenceListStubModel();
+            if (GET_SEQUENCE_LIST(wallUuid.ToString(), "wall", "", "deep", ref sequenceList) != (int)HTTP_STATUS_CODE.HTTP_OK)
+            {
+                return null;
+            }
+            List<BaseObj> list = new List<BaseObj>();
+            if (sequenceList != null && sequenceList.LayoutList != null)
+            {
+                foreach (SequenceStubModel model in sequenceList.LayoutList)
+                {
+                    list.Add(ObjConverter.ConvertStubModelToWallSequence(model));
+                }
+            }
+            return list;
+        }
 		
 		// Sequence Diff Update
 		public int WebServerUpdateLayoutRequest(string strURL, ref string strResponseBuffer, byte[] strContent)

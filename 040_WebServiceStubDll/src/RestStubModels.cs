@@ -792,6 +792,7 @@ namespace WebServiceStubDll
 
     public partial class WallLayoutListStubModel
     {
+        public List<WallLayoutStubModel> LayoutList { get; set; }
     }
 
     public partial class WallLayoutStubModel

@@ -189,6 +189,12 @@ namespace WebServiceStubDll
             return GetJson(Query("/v2/components", "guids", GuidList(lstGuid)), ref componentList);
         }
 
+        /// <summary>The components of one type (CHANNEL_TYPE: gateways, decoder servers, walls).</summary>
+        public HTTP_STATUS_CODE GET_COMPONENT_TYPE_LIST(long type, ref List<ComponentStubModel> componentList)
+        {
+            return GetJson(Query("/v2/components", "type", type.ToString()), ref componentList);
+        }
+
         public HTTP_STATUS_CODE POST_COMPONENT_WITHOUT_SERVER(ComponentStubModel component, ref RegisterResStubModel registerRes)
         {
             return SendJson("POST", "/v2/components?server=none", component, ref registerRes);
@@ -322,6 +328,55 @@ namespace WebServiceStubDll
         public HTTP_STATUS_CODE GET_SPOT_LIST(string device_id, string spot_type, string usergroup, string depth, ref SpotListStubModel spotList)
         {
             return GetJson(Query("/v2/devices/spots", "device", device_id, "spot_type", spot_type, "usergroup", usergroup, "depth", depth), ref spotList);
+        }
+
+        // Adds, changes and deletes of the calls above (POST_LAYOUT, POST_SEQUENCE, POST_SPOT, ...
+        // with numeric ids), under the wall (device) that holds them; a sequence or spot is posted
+        // with the type its list is read by.
+
+        public HTTP_STATUS_CODE POST_WALL_LAYOUT(string device_id, WallLayoutStubModel layout, ref RegisterResStubModel registerRes)
+        {
+            return SendJson("POST", "/v2/devices/" + device_id + "/layouts", layout, ref registerRes);
+        }
+
+        public HTTP_STATUS_CODE PUT_WALL_LAYOUT(string device_id, string layout_id, WallLayoutStubModel layout)
+        {
+            return SendJson("PUT", "/v2/devices/" + device_id + "/layouts/" + layout_id, layout);
+        }
+
+        public HTTP_STATUS_CODE DELETE_WALL_LAYOUT(string device_id, string layout_id)
+        {
+            return DELETE(Url("/v2/devices/" + device_id + "/layouts/" + layout_id), m_bUser, true);
+        }
+
+        public HTTP_STATUS_CODE POST_SEQUENCE(string device_id, string sequence_type, SequenceStubModel sequence, ref RegisterResStubModel registerRes)
+        {
+            return SendJson("POST", Query("/v2/devices/" + device_id + "/sequences", "sequence_type", sequence_type), sequence, ref registerRes);
+        }
+
+        public HTTP_STATUS_CODE PUT_SEQUENCE(string device_id, string sequence_id, SequenceStubModel sequence)
+        {
+            return SendJson("PUT", "/v2/devices/" + device_id + "/sequences/" + sequence_id, sequence);
+        }
+
+        public HTTP_STATUS_CODE DELETE_SEQUENCE(string device_id, string sequence_id)
+        {
+            return DELETE(Url("/v2/devices/" + device_id + "/sequences/" + sequence_id), m_bUser, true);
+        }
+
+        public HTTP_STATUS_CODE POST_SPOT(string device_id, string spot_type, SpotStubModel spot, ref RegisterResStubModel registerRes)
+        {
+            return SendJson("POST", Query("/v2/devices/" + device_id + "/spots", "spot_type", spot_type), spot, ref registerRes);
+        }
+
+        public HTTP_STATUS_CODE PUT_SPOT(string device_id, string spot_id, SpotStubModel spot)
+        {
+            return SendJson("PUT", "/v2/devices/" + device_id + "/spots/" + spot_id, spot);
+        }
+
+        public HTTP_STATUS_CODE DELETE_SPOT(string device_id, string spot_id)
+        {
+            return DELETE(Url("/v2/devices/" + device_id + "/spots/" + spot_id), m_bUser, true);
         }
 
         #endregion

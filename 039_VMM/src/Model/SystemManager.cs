@@ -180,10 +180,7 @@ namespace VMM.Model
 
 		private static T Unit<T>(Guid uuid, Guid parentUuid) where T : BaseObj
 		{
-			T unit = (T)Activator.CreateInstance(typeof(T), true);
-			unit.Uuid = uuid;
-			unit.ParentUuid = parentUuid;
-			return unit;
+			return (T)Activator.CreateInstance(typeof(T), uuid, parentUuid);
 		}
 
 		private bool Command(string strCommand, Guid vmgUuid, Guid wallUuid, params object[] args)

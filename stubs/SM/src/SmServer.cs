@@ -8,14 +8,18 @@
 //  - GET of a collection lists it (in the list member the V1 callers posted under, or the one
 //    their list models read), GET of collection/id answers the unit; /a/b lists every /a/{x}/b,
 //    and the query filters on the kept query, the unit's own members or the parent x (?device=x);
-//    ?guids=a,b picks units by id. PUT changes (replaces; ?patch=true or PATCH merges), a PUT of a
+//    ?guids=a,b picks units by id. A unit whose id and name lie in a member object of their own
+//    ({"LAYOUT":{"UID":..,"Name":..},"MAP":[..]}) is known by that member. PUT changes (replaces; ?patch=true or PATCH merges), a PUT of a
 //    list form changes each unit by its UID, DELETE removes. An unknown unit is 404.
 //  - Sessions: POST /V1/Session logs a user in (id and AES password checked against the users it
 //    holds: 401 when wrong), PUT refreshes, DELETE ends it; every other request needs a live
 //    session (Session_ID cookie, or the "TSM base64(session:signature)" Authorization header), as
 //    the callers send it; POST /V1/Domain/User/PasswordChange checks the old password.
+//  - /v1/x, /v2/x and /v3/x are one resource x in its API versions (a component posted to
+//    /v2/components is deleted as /v3/components/id); an empty Guid as the parent (/a/{empty}/b/id)
+//    names none: the unit is found under any parent.
 //  - Refusals the callers imply: a unit with no name (users, groups, sites, layouts, components,
-//    wall layouts, sequences, spots) is 400.
+//    wall layouts, sequences, spots) and a gateway or decoder with no address are 400.
 // Routes of their own (device registration, device login, ...) can be added with Route().
 using System;
 using System.Collections.Generic;
@@ -104,6 +108,7 @@ namespace SM
         // The list members the callers' list models read, for lists nothing was posted to in that form.
         private static readonly Dictionary<string, string> s_listMembers = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase)
         {
+            // (looked up by Key(path))
             { "/V1/Domain/User", "USER" },                      // UserListStubModel
             { "/V1/Domain/UserGroup", "USERGROUP" },            // UserGroupListStubModel
             { "/V1/Domain/Site", "SITE" },                      // SiteListStubModel
@@ -117,6 +122,9 @@ namespace SM
             { "/v2/channels", null },
         };
 
+        // Component types (CommonLib's CHANNEL_TYPE) the SM reaches at an address: DECODER_SERVER, VM_GATEWAY.
+        private static readonly HashSet<long> s_addressedTypes = new HashSet<long> { 0x1002, 0x1003 };
+
         // The units the callers name (kinds of unit that carry a name): a nameless one is refused.
         private static readonly HashSet<string> s_namedUnits = new HashSet<string>(StringComparer.OrdinalIgnoreCase)
         {
@@ -124,6 +132,12 @@ namespace SM
         };
 
         // Query names that shape an answer and never filter or describe a unit.
+        // Collections whose callers read one unit in the list form too (GET_LAYOUT, GET_SITE).
+        private static readonly HashSet<string> s_itemInList = new HashSet<string>(StringComparer.OrdinalIgnoreCase)
+        {
+            "/v/Management/Preference/Layout", "/v/Domain/Site"
+        };
+
         private static readonly HashSet<string> s_viewParams = new HashSet<string>(StringComparer.OrdinalIgnoreCase)
         {
             "depth", "page", "page_count", "patch", "force", "guids"
@@ -150,7 +164,7 @@ namespace SM
             Address = strAddress;
             Port = nPort;
             ServerUid = Guid.NewGuid();
-            m_documents["/V1/Management/Server"] = new JObject { { "UID", ServerUid.ToString() }, { "Name", "SM" } };
+            m_documents[Key("/V1/Management/Server")] = new JObject { { "UID", ServerUid.ToString() }, { "Name", "SM" } };
         }
 
         public void Start()
@@ -178,10 +192,10 @@ namespace SM
         {
             lock (m_lock)
             {
-                Collection groups = GetCollection(USERGROUP_PATH, true);
+                Collection groups = GetCollection(Key(USERGROUP_PATH), true);
                 JObject group = groups.Order.Select(id => groups.Items[id]).FirstOrDefault(g => string.Equals((string)g["Name"], strGroup, StringComparison.OrdinalIgnoreCase));
-                string strGroupUid = group != null ? IdOf(group) : Store(USERGROUP_PATH, new JObject { { "Name", strGroup }, { "ParentUID", Guid.Empty.ToString() } }, null);
-                string strUserUid = Store(USER_PATH, new JObject { { "Name", strId }, { "UserName", strId }, { "ParentUID", strGroupUid } }, null);
+                string strGroupUid = group != null ? IdOf(group) : Store(Key(USERGROUP_PATH), new JObject { { "Name", strGroup }, { "ParentUID", Guid.Empty.ToString() } }, null);
+                string strUserUid = Store(Key(USER_PATH), new JObject { { "Name", strId }, { "UserName", strId }, { "ParentUID", strGroupUid } }, null);
                 m_accounts[strId] = new Account { Id = strId, Password = strPassword, UserUid = strUserUid, GroupUid = strGroupUid };
                 return strUserUid;
             }
@@ -214,7 +228,7 @@ namespace SM
         {
             lock (m_lock)
             {
-                Collection c = GetCollection(strCollection, false);
+                Collection c = GetCollection(Key(strCollection), false);
                 JObject obj;
                 return c != null && c.Items.TryGetValue(strId, out obj) ? obj : null;
             }
@@ -225,7 +239,7 @@ namespace SM
         {
             lock (m_lock)
             {
-                Collection c = GetCollection(strCollection, false);
+                Collection c = GetCollection(Key(strCollection), false);
                 return c == null ? new List<JObject>() : c.Order.Select(id => c.Items[id]).ToList();
             }
         }
@@ -234,7 +248,7 @@ namespace SM
         public string Add(string strCollection, JObject obj)
         {
             lock (m_lock)
-                return Store(strCollection, obj, null);
+                return Store(Key(strCollection), obj, null);
         }
 
         #endregion
@@ -360,6 +374,7 @@ namespace SM
             if (req.Method == "POST" && string.Equals(path, USER_PATH + "/PasswordChange", StringComparison.OrdinalIgnoreCase))
                 return PasswordChange(req);
 
+            path = Key(path);
             lock (m_lock)
             {
                 switch (req.Method)
@@ -458,14 +473,18 @@ namespace SM
                 return SmAnswer.Json(200, document.ToString(Formatting.None));
 
             Collection c = GetCollection(path, false);
-            if (c != null || s_listMembers.ContainsKey(path))
+            if (c != null || ListMember(path) != null || s_listMembers.Keys.Any(k => Key(k) == path))
                 return ListAnswer(path, c, Filter(c, query));
 
             string parent, id;
             if (SplitItem(path, out parent, out id))
             {
-                JObject item = Find(parent, id);
-                return item != null ? SmAnswer.Json(200, item.ToString(Formatting.None)) : SmAnswer.Refuse(404, 404, "no unit " + id);
+                Collection owner = Owner(ref parent, id);
+                if (owner == null)
+                    return SmAnswer.Refuse(404, 404, "no unit " + id);
+                if (s_itemInList.Contains(parent))
+                    return ListAnswer(parent, owner, new List<JObject> { owner.Items[id] });
+                return SmAnswer.Json(200, owner.Items[id].ToString(Formatting.None));
             }
 
             // /a/b: every /a/{x}/b, x as the query's "a" less its plural s (?device=x).
@@ -494,7 +513,7 @@ namespace SM
 
         private SmAnswer ListAnswer(string path, Collection c, List<JObject> items)
         {
-            string wrapper = c != null && c.Wrapper != null ? c.Wrapper : (s_listMembers.ContainsKey(path) ? s_listMembers[path] : null);
+            string wrapper = c != null && c.Wrapper != null ? c.Wrapper : ListMember(path);
             JArray list = new JArray(items.Select(i => (JToken)i.DeepClone()));
             return SmAnswer.Json(200, wrapper == null ? list.ToString(Formatting.None) : new JObject { { wrapper, list } }.ToString(Formatting.None));
         }
@@ -522,7 +541,7 @@ namespace SM
                     string have = attrs[name];
                     if (have == null)
                     {
-                        JProperty prop = item.Properties().FirstOrDefault(p => string.Equals(p.Name, name, StringComparison.OrdinalIgnoreCase));
+                        JProperty prop = Core(item).Properties().FirstOrDefault(p => string.Equals(p.Name, name, StringComparison.OrdinalIgnoreCase));
                         if (prop != null && prop.Value.Type != JTokenType.Object && prop.Value.Type != JTokenType.Array)
                             have = prop.Value.ToString();
                     }
@@ -588,7 +607,7 @@ namespace SM
                 JObject unit = body as JObject ?? new JObject();
                 if (body != null && Check(parent, new List<JObject> { unit }) != null && !bMerge)
                     return SmAnswer.Refuse(400, 400, Check(parent, new List<JObject> { unit }));
-                Collection c = GetCollection(parent, true);
+                Collection c = Owner(ref parent, id) ?? GetCollection(parent, true);
                 if (!c.Items.ContainsKey(id))
                 {
                     SetId(unit, id);
@@ -613,8 +632,8 @@ namespace SM
             string parent, id;
             if (!SplitItem(path, out parent, out id))
                 return SmAnswer.Refuse(404, 404, "nothing at " + path);
-            Collection c = GetCollection(parent, false);
-            if (c == null || !c.Items.ContainsKey(id))
+            Collection c = Owner(ref parent, id);
+            if (c == null)
             {
                 if (m_documents.Remove(path))
                     return SmAnswer.Json(200, new JObject { { "Result", 0 } });
@@ -624,7 +643,7 @@ namespace SM
             c.Attrs.Remove(id);
             c.Order.Remove(id);
             // What lay below the unit goes with it.
-            foreach (string below in m_collections.Keys.Where(k => k.StartsWith(path + "/", StringComparison.OrdinalIgnoreCase)).ToList())
+            foreach (string below in m_collections.Keys.Where(k => k.StartsWith(parent + "/" + id + "/", StringComparison.OrdinalIgnoreCase)).ToList())
                 m_collections.Remove(below);
             return SmAnswer.Json(200, new JObject { { "Result", 0 } });
         }
@@ -659,7 +678,13 @@ namespace SM
                 return null;
             foreach (JObject unit in units)
             {
-                JProperty name = unit.Properties().FirstOrDefault(p => string.Equals(p.Name, "Name", StringComparison.OrdinalIgnoreCase));
+                if (seg[seg.Length - 1] == "components" && unit["type"] != null && unit["type"].Type == JTokenType.Integer && s_addressedTypes.Contains((long)unit["type"]))
+                {
+                    JObject addresses = unit["networkInfo"] != null ? unit["networkInfo"]["addressList"] as JObject : null;
+                    if (addresses == null || addresses.Properties().All(p => p.Value.Type != JTokenType.String || ((string)p.Value).Trim().Length == 0))
+                        return "a gateway or decoder needs an address";
+                }
+                JProperty name = Core(unit).Properties().FirstOrDefault(p => string.Equals(p.Name, "Name", StringComparison.OrdinalIgnoreCase));
                 if (name == null || name.Value.Type == JTokenType.Null || ((string)name.Value).Trim().Length == 0)
                     return "a unit needs a name";
             }
@@ -719,7 +744,7 @@ namespace SM
             if (pw == null)
                 return;
             pw.Remove();
-            if (path == null || !string.Equals(path, USER_PATH, StringComparison.OrdinalIgnoreCase))
+            if (path == null || !string.Equals(path, Key(USER_PATH), StringComparison.OrdinalIgnoreCase))
                 return;
             string strPassword = DecryptPassword((string)pw.Value) ?? (string)pw.Value;
             string strId = (string)(unit["ID"] ?? unit["UserID"] ?? unit["UserName"] ?? unit["Name"]);
@@ -735,8 +760,23 @@ namespace SM
             return string.IsNullOrEmpty(id) || id == Guid.Empty.ToString() || id == "0" ? null : id;
         }
 
+        /// <summary>Where a unit keeps its id and name: itself, or its one member object that holds them ({"LAYOUT":{...}}).</summary>
+        private static JObject Core(JObject unit)
+        {
+            if (HasIdentity(unit))
+                return unit;
+            return unit.Properties().Select(p => p.Value as JObject).FirstOrDefault(o => o != null && HasIdentity(o)) ?? unit;
+        }
+
+        private static bool HasIdentity(JObject o)
+        {
+            return o.Properties().Any(p => string.Equals(p.Name, "UID", StringComparison.OrdinalIgnoreCase)
+                || string.Equals(p.Name, "guid", StringComparison.OrdinalIgnoreCase) || string.Equals(p.Name, "Name", StringComparison.OrdinalIgnoreCase));
+        }
+
         private static JProperty IdProperty(JObject unit)
         {
+            unit = Core(unit);
             return unit.Properties().FirstOrDefault(p => string.Equals(p.Name, "guid", StringComparison.OrdinalIgnoreCase))
                 ?? unit.Properties().FirstOrDefault(p => string.Equals(p.Name, "UID", StringComparison.OrdinalIgnoreCase));
         }
@@ -747,7 +787,48 @@ namespace SM
             if (p != null)
                 p.Value = id;
             else
-                unit["UID"] = id;
+                Core(unit)["UID"] = id;
+        }
+
+        /// <summary>The one resource a path names in every API version: /v1/x, /v2/x, /v3/x are /v/x.</summary>
+        public static string Key(string path)
+        {
+            return System.Text.RegularExpressions.Regex.Replace(path, "^/[vV][0-9]+/", "/v/");
+        }
+
+        private static string ListMember(string path)
+        {
+            foreach (KeyValuePair<string, string> kv in s_listMembers)
+                if (Key(kv.Key) == path)
+                    return kv.Value;
+            return null;
+        }
+
+        /// <summary>
+        /// The collection holding unit id under parent; an empty Guid in the parent path names no
+        /// parent, and the unit is looked up under any (parent then becomes the one it is under).
+        /// </summary>
+        private Collection Owner(ref string parent, string id)
+        {
+            Collection c = GetCollection(parent, false);
+            if (c != null && c.Items.ContainsKey(id))
+                return c;
+            string empty = "/" + Guid.Empty + "/";
+            int at = parent.IndexOf(empty, StringComparison.OrdinalIgnoreCase);
+            if (at < 0)
+                return null;
+            string head = parent.Substring(0, at + 1), tail = parent.Substring(at + empty.Length - 1);
+            foreach (KeyValuePair<string, Collection> kv in m_collections)
+            {
+                if (kv.Key.StartsWith(head, StringComparison.OrdinalIgnoreCase) && kv.Key.EndsWith(tail, StringComparison.OrdinalIgnoreCase)
+                    && kv.Key.Length > head.Length + tail.Length && !kv.Key.Substring(head.Length, kv.Key.Length - head.Length - tail.Length).Contains("/")
+                    && kv.Value.Items.ContainsKey(id))
+                {
+                    parent = kv.Key;
+                    return kv.Value;
+                }
+            }
+            return null;
         }
 
         private static bool SplitItem(string path, out string parent, out string id)
