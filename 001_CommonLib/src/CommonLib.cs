@@ -385,11 +385,11 @@ namespace CommonLib
         USER_VMG = 0x304a,
         VIDEOWALL = 0x304b,
         VIDEOWALLSCREEN = 0x304c,
-        VIDEO_MANAGEMENT_GATEWAY = 0x304d,
+        VIDEO_MANAGEMENT_GATEWAY = VM_GATEWAY,
         VMG = 0x304e,
         VMMPORT = 0x304f,
         VUMS_DEVICE = 0x3050,
-        WALL = 0x3051,
+        WALL = VIDEO_WALL,
         WALL_DEVICE = 0x3052,
     }
     /// <summary>

@@ -148,7 +148,10 @@ namespace DllDataMan
             ConvertBaseUnit(ref component, decoder);
             component.serverGuid = decoder.ParentUuid.ToString();
             component.networkInfo = ConvertNetworkInfo(decoder.NetInfo);
-            CommUtil.ConvertbyteOIDTostrOID(ref component.oid, CommUtil.GetOIDFromBaseUnit(decoder));
+            // The OID is made from the MAC (GetOIDFromBaseUnit); a decoder the VMM changes without
+            // one keeps the OID the SM registered.
+            if (!string.IsNullOrEmpty(decoder.NetInfo.m_strMacAddress))
+                CommUtil.ConvertbyteOIDTostrOID(ref component.oid, CommUtil.GetOIDFromBaseUnit(decoder));
 
             component.svmComponent = new VmComponentStubModel();
             component.svmComponent.activeMonitorCnt = decoder.m_nActiveMonitorCnt;

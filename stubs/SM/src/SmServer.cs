@@ -14,7 +14,8 @@
 //  - Sessions: POST /V1/Session logs a user in (id and AES password checked against the users it
 //    holds: 401 when wrong), PUT refreshes, DELETE ends it; every other request needs a live
 //    session (Session_ID cookie, or the "TSM base64(session:signature)" Authorization header), as
-//    the callers send it; POST /V1/Domain/User/PasswordChange checks the old password.
+//    the callers send it; /V1/Domain/User/PasswordChange (POST or PUT, no session needed) checks
+//    the old password.
 //  - /v1/x, /v2/x and /v3/x are one resource x in its API versions (a component posted to
 //    /v2/components is deleted as /v3/components/id); an empty Guid as the parent (/a/{empty}/b/id)
 //    names none: the unit is found under any parent.
@@ -365,14 +366,16 @@ namespace SM
             if (string.Equals(path, "/V1/Session", StringComparison.OrdinalIgnoreCase))
                 return Session(req);
 
+            // DataMan sends the change with no session (it clears it first) and PUT: the old password vouches for it.
+            if ((req.Method == "POST" || req.Method == "PUT") && string.Equals(path, USER_PATH + "/PasswordChange", StringComparison.OrdinalIgnoreCase))
+                return PasswordChange(req);
+
             // The callers post these without a session (017's POST: a component registering itself, reports).
             bool bOpen = (req.Method == "POST" && string.Equals(path, "/v2/components", StringComparison.OrdinalIgnoreCase))
                 || path.StartsWith("/V1/report", StringComparison.OrdinalIgnoreCase);
             if (!bOpen && !IsSession(req.SessionId))
                 return SmAnswer.Refuse(401, 401, "no session");
 
-            if (req.Method == "POST" && string.Equals(path, USER_PATH + "/PasswordChange", StringComparison.OrdinalIgnoreCase))
-                return PasswordChange(req);
 
             path = Key(path);
             lock (m_lock)
@@ -473,18 +476,19 @@ namespace SM
                 return SmAnswer.Json(200, document.ToString(Formatting.None));
 
             Collection c = GetCollection(path, false);
-            if (c != null || ListMember(path) != null || s_listMembers.Keys.Any(k => Key(k) == path))
+            if (c != null)
                 return ListAnswer(path, c, Filter(c, query));
 
             string parent, id;
             if (SplitItem(path, out parent, out id))
             {
                 Collection owner = Owner(ref parent, id);
-                if (owner == null)
-                    return SmAnswer.Refuse(404, 404, "no unit " + id);
-                if (s_itemInList.Contains(parent))
+                if (owner != null && s_itemInList.Contains(parent))
                     return ListAnswer(parent, owner, new List<JObject> { owner.Items[id] });
-                return SmAnswer.Json(200, owner.Items[id].ToString(Formatting.None));
+                if (owner != null)
+                    return SmAnswer.Json(200, owner.Items[id].ToString(Formatting.None));
+                if (IsId(id) || GetCollection(parent, false) != null)
+                    return SmAnswer.Refuse(404, 404, "no unit " + id);
             }
 
             // /a/b: every /a/{x}/b, x as the query's "a" less its plural s (?device=x).
@@ -508,6 +512,9 @@ namespace SM
                 if (bAny)
                     return ListAnswer(path, null, all);
             }
+            // A list the callers read that holds nothing yet.
+            if (s_listMembers.Keys.Any(k => Key(k) == path))
+                return ListAnswer(path, null, new List<JObject>());
             return SmAnswer.Refuse(404, 404, "nothing at " + path);
         }
 
@@ -681,7 +688,8 @@ namespace SM
                 if (seg[seg.Length - 1] == "components" && unit["type"] != null && unit["type"].Type == JTokenType.Integer && s_addressedTypes.Contains((long)unit["type"]))
                 {
                     JObject addresses = unit["networkInfo"] != null ? unit["networkInfo"]["addressList"] as JObject : null;
-                    if (addresses == null || addresses.Properties().All(p => p.Value.Type != JTokenType.String || ((string)p.Value).Trim().Length == 0))
+                    // "0.0.0.0" is what the callers' NetworkInfo gives for an address never set.
+                    if (addresses == null || addresses.Properties().All(p => p.Value.Type != JTokenType.String || ((string)p.Value).Trim().Length == 0 || (string)p.Value == "0.0.0.0"))
                         return "a gateway or decoder needs an address";
                 }
                 JProperty name = Core(unit).Properties().FirstOrDefault(p => string.Equals(p.Name, "Name", StringComparison.OrdinalIgnoreCase));
