@@ -106,8 +106,8 @@ namespace Tests.VMM
         /// <summary>
         /// A monitor layout saved from the layout editor is posted to the SM and, once the SM takes
         /// it, lands in the data center under the Uuid the SM gave it. A wall layout is handed to
-        /// DataMan the same way; DataMan's REST layer has no wall-layout call, so its refusal comes
-        /// back to the views and nothing is cached.
+        /// DataMan the same way; this SM refuses it (404), so the refusal comes back to the views
+        /// and nothing is cached.
         /// </summary>
         [Fact]
         public void LayoutSavesGoThroughDataManAndTheAnswerReachesViewsAndCache()
