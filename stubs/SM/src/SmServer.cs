@@ -202,7 +202,11 @@ namespace SM
             }
         }
 
-        /// <summary>Adds a route of its own: method and path (a path ending in "/*" takes what lies below it); tried before the store.</summary>
+        /// <summary>
+        /// Adds a route of its own: method and path (a path ending in "/*" takes what lies below it);
+        /// tried before everything else. A handler that answers null leaves the request to the rest
+        /// (a device login route can leave a user's login to /V1/Session's own).
+        /// </summary>
         public void Route(string strMethod, string strPath, Func<SmRequest, SmAnswer> handler)
         {
             lock (m_lock)
@@ -358,7 +362,11 @@ namespace SM
                 }
             }
             if (route != null)
-                return route(req);
+            {
+                SmAnswer answer = route(req);
+                if (answer != null)
+                    return answer;
+            }
 
             if (string.Equals(path, "/V1/report/status", StringComparison.OrdinalIgnoreCase))
                 return new SmAnswer(200, "true");
