@@ -8,7 +8,7 @@
 //  - POST /V1/Session with the id of a registered component logs that device in: the password
 //    (AES, as 017's EncryptPassword sends it) must be its OID; the answer carries the session and,
 //    as InstanceID, the user group the device serves. A wrong one is 401 with the device's
-//    failed-login count. Any other id is a user's login (the sessions of SmServer).
+//    failed-login count. Any other id is a user's login (left to SmServer's own sessions).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -58,7 +58,7 @@ namespace SM
             string strId = login == null ? null : (string)login["id"];
             JObject component = string.IsNullOrEmpty(strId) ? null : Find(COMPONENT_PATH, strId);
             if (component == null)
-                return Session(req);
+                return null;    // a user's login: the built-in sessions
 
             string strOid = DecryptPassword((string)login["password"]);
             uint nFail;
