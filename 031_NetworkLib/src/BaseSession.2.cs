@@ -21,7 +21,8 @@ namespace NetworkLib
         SERVER_SSL = TCP_SSL,
         PROTOCOL_TCP_SERVER = TCP_SSL,
         WEBSOCKET = 5,
-        CIG_TCP = 6,
-        CIG_SSL = 7,
+        // The media gateway's control session names its plain and TLS transports so (MediaMan); its reconnect goes on as TCP.
+        CIG_TCP = TCP,
+        CIG_SSL = TCP_SSL,
     }
 }

@@ -153,7 +153,7 @@ namespace MediaGateway
                     new Thread(() =>
                     {
                         try { serve(conn); }
-                        catch (Exception) { }
+                        catch (Exception ex) { Log("connection ended: " + ex.Message); }
                         lock (m_lstConn) m_lstConn.Remove(conn);
                         client.Close();
                     }) { IsBackground = true }.Start();
