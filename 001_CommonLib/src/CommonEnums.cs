@@ -667,7 +667,7 @@ namespace CommonLib
         MG_LNK_CAM = 12075,
         MONITOR_SPOT = 12076,
         MULTIPLEX_SERIAL_NUMBER = 12077,
-        NULL = 12078,
+        NULL = NONE,
         OCCUPY_PTZ = 12079,
         OUTLINE_FILE = 12080,
         OUTLINE_FILE_PROTECT = 12081,

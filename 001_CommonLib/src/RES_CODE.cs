@@ -274,7 +274,7 @@ namespace CommonLib
         NEOE_PARAMS_ERR = 0x10049,
         NEOE_STREAM_NOT_OPENED = 0x1004a,
         NG = 0x1004b,
-        NONE = 0x1004c,
+        NONE = NOERR,
         NOT_FOUND_EVENT_TABLE = 0x1004d,
         NOT_FOUND_GROUP = 0x1004e,
         NOT_NEED_PROCESSING = 0x1004f,
