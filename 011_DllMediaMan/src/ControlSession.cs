@@ -629,6 +629,7 @@ namespace DllMediaMan
                             RequestObj reqObj = new RequestObj(ReqObj.m_nCommand, ReqObj.m_nSubCommand);
 
                             reqObj.m_nSeqID = ReqObj.m_nSeqID;
+                            reqObj.m_nSessID = ReqObj.m_nSessID;
                             Control.MediaReq reqMedia = mediaReq.Copy();
                             // The wire copy swaps IDs. The local media ID is replaced by the
                             // agent's ID, or 0 on OPEN. The agent ID field is kept only for MEDIA
