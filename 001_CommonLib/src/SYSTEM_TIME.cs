@@ -6,18 +6,25 @@ namespace CommonLib
     /// <summary>
     /// A wall-clock time as the devices send it: year, month, day, hour, minute, second and the
     /// daylight-saving flag (bDST = 1 means the time is in summer time). CommUtil and
-    /// TimeZoneInfo2 convert it to and from time_t.
+    /// TimeZoneInfo2 convert it to and from time_t. Its fields go into every JSON message that carries it.
     /// </summary>
     [Serializable]
     [StructLayout(LayoutKind.Sequential, Pack = 1)]
     public struct SYSTEM_TIME
     {
+        [Json.MessageDistributor(Json.MessageType.All)]
         public short wYear;
+        [Json.MessageDistributor(Json.MessageType.All)]
         public byte wMonth;
+        [Json.MessageDistributor(Json.MessageType.All)]
         public byte wDay;
+        [Json.MessageDistributor(Json.MessageType.All)]
         public byte wHour;
+        [Json.MessageDistributor(Json.MessageType.All)]
         public byte wMinute;
+        [Json.MessageDistributor(Json.MessageType.All)]
         public byte wSecond;
+        [Json.MessageDistributor(Json.MessageType.All)]
         public byte bDST;
 
         public SYSTEM_TIME(int nYear, int nMonth, int nDay, int nHour, int nMinute, int nSecond, int nDST)
