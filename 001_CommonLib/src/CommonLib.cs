@@ -376,7 +376,7 @@ namespace CommonLib
         STORAGE_SERVER = 0x3041,
         STREAMING_DECODER = 0x3042,
         SVS_VIDEO_WALL = 0x3043,
-        TS = 0x3044,
+        TS = TRANSACTION_SERVER,
         TYPE_MEDIA_GATEWAY = 0x3045,
         TYPE_MULTICAST = 0x3046,
         TYPE_SS = 0x3047,
