@@ -343,10 +343,12 @@ namespace DllSystemMan
                 case REQ_TYPE.REQ_DEVICE_SEARCH_HEARTBEAT:
                     return RequestEx(ref ReqObj, MAN_TYPE.WIN_DB_MANAGER);
 
+                case REQ_TYPE.REQ_MEDIA_OPEN:
                 case REQ_TYPE.REQ_MEDIA_OPEN_PLAYBACK:
                 case REQ_TYPE.REQ_MEDIA_OPEN_AUDIO:
                     return Req_MediaOpen(ref ReqObj);
 
+                case REQ_TYPE.OUT_CHANNEL_MEDIA_CLOSE:
                 case REQ_TYPE.REQ_MEDIA_CLOSE_PLAYBACK:
                 case REQ_TYPE.REQ_MEDIA_CLOSE_AUDIO:
                     return Req_MediaClose(ReqObj);
@@ -651,6 +653,7 @@ namespace DllSystemMan
                     ret = Res_UpdateCameraMask(ResObj);
                     break;
                     
+                case REQ_TYPE.REQ_MEDIA_OPEN:
                 case REQ_TYPE.REQ_MEDIA_OPEN_PLAYBACK:
                 case REQ_TYPE.REQ_MEDIA_OPEN_AUDIO:
                     // Media replies are passed to the MediaProvider that created the matching
@@ -658,6 +661,7 @@ namespace DllSystemMan
                     ret = m_MedProvider.Res_MediaOpen(ResObj);
                     break;
 
+                case REQ_TYPE.OUT_CHANNEL_MEDIA_CLOSE:
                 case REQ_TYPE.REQ_MEDIA_CLOSE_PLAYBACK:
                 case REQ_TYPE.REQ_MEDIA_CLOSE_AUDIO:
                     ret = m_MedProvider.Res_MediaClose(ResObj);
