@@ -276,6 +276,7 @@ namespace DllSystemMan
 			// gateways, and the agent starts with the SM's and the VMG's records (their SSL settings).
 			if (CommUtil.GetModelType() == MODEL_TYPE.MODEL_VMD)
 			{
+				AddVmdSiteTable(ResObj);
 				RequestObj GatewayReq = new RequestObj(REQ_TYPE.ADD_OBJECT, SUB_REQ_TYPE.MG_ALL);
 				foreach (BaseObj bobj in ResObj.m_lstData)
 				{

@@ -270,6 +270,7 @@ namespace DllDataMan
             ReqObj.m_lstData.Add(decoder);
             ReqObj.m_lstData.Add(mgmtServer);
             ReqObj.m_lstData.AddRange(webService.SelectVmdUnits(decoder.ParentUuid));
+            ReqObj.m_lstData.AddRange(webService.SelectVmdAssignment(userGroupUuid, ReqObj.m_lstData));
             return 0;
         }
 
