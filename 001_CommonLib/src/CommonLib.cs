@@ -48,11 +48,11 @@ namespace CommonLib
         GCLIENT = 0xc,
         IP = 0xd,
         LIVE = 0xe,
-        LOCAL = 0xf,
+        LOCAL = TCP,
         NETWORK_ADDRESS = 0x10,
         OUTER_IP = 0x11,
         OUTER_TCP = 0x12,
-        PUBLIC = 0x13,
+        PUBLIC = WAN,
     }
     public enum ALARMIN_SUBTYPE
     {
