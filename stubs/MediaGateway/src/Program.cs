@@ -6,9 +6,11 @@
 // MEDIA_OPEN for one of its cameras streams the frames of an H.264 clip (made by make-clip.sh) on
 // the media session of that control session until MEDIA_CLOSE; a playback open serves the same
 // clip from the asked time. PTZ and talk are answered and recorded. Every request is written to
-// the log (stdout, and --log FILE).
+// the log (stdout, and --log FILE). GET_OBJECT MG_LNK_CAM (what MediaMan asks after the login and
+// on a heartbeat) is answered with the gateway, its recorder (--recorder, as the SM holds it) and its
+// cameras under it, connected and in use, with live video.
 //
-//   MediaGateway.exe --port P --id ID --password PW --camera UUID [--camera UUID ...] [--clip FILE] [--log FILE]
+//   MediaGateway.exe --port P --id ID --password PW [--recorder UUID] --camera UUID [--camera UUID ...] [--clip FILE] [--log FILE]
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -42,6 +44,7 @@ namespace MediaGateway
                     case "--id": gw.ID = args[i + 1]; break;
                     case "--password": gw.Password = args[i + 1]; break;
                     case "--camera": gw.Cameras.Add(new Guid(args[i + 1])); break;
+                    case "--recorder": gw.Recorder = new Guid(args[i + 1]); break;
                     case "--clip": clip = args[i + 1]; break;
                     case "--log": gw.LogFile = args[i + 1]; break;
                 }
@@ -77,6 +80,7 @@ namespace MediaGateway
         public string ID = "";
         public string Password = "";
         public List<Guid> Cameras = new List<Guid>();
+        public Guid Recorder = Guid.NewGuid();
         public string LogFile;
 
         // The clip's picture size and rate, as make-clip.sh makes it.
@@ -303,6 +307,23 @@ namespace MediaGateway
                             Reply(conn, header, RES_CODE.NOERR, data);
                         }
                         break;
+
+                    case REQ_TYPE.GET_OBJECT:
+                        if ((SUB_REQ_TYPE)header.nSubCommand == SUB_REQ_TYPE.MG_LNK_CAM && first != null)
+                        {
+                            List<BaseObj> linked = new List<BaseObj> { first, new CommonLib.Channels.Recorder(Recorder, first.Uuid, CommonLib.Channels.RECORDER_TYPE.NONE) };
+                            foreach (Guid cam in Cameras)
+                            {
+                                CommonLib.Channels.Camera camera = new CommonLib.Channels.Camera(cam, Recorder);
+                                camera.Status = ENTITY_STATUS.CONNECT | ENTITY_STATUS.STATUS_INUSE;
+                                camera.Capability = ENTITY_CAPABILITY.CAP_LIVE_VIDEO;
+                                linked.Add(camera);
+                            }
+                            Log(string.Format("GET_OBJECT MG_LNK_CAM: recorder {0}, {1} cameras", Recorder, Cameras.Count));
+                            Reply(conn, header, RES_CODE.NOERR, linked);
+                            break;
+                        }
+                        goto default;
 
                     default:
                         Log(string.Format("{0}/{1}: not served", cmd, (SUB_REQ_TYPE)header.nSubCommand));
