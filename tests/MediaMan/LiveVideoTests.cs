@@ -8,7 +8,7 @@ using global::CommonLib.NetworkSVM;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
-namespace Tests.Vmd
+namespace Tests.MediaMan
 {
     /// <summary>
     /// The README's live-video start: the SM stand-in holding a media gateway (its recorder, a
@@ -45,17 +45,17 @@ namespace Tests.Vmd
                 {
                     try
                     {
-                        using (VmdRun run = new VmdRun(smPort, false))
+                        using (Tests.Vmd.VmdRun run = new Tests.Vmd.VmdRun(smPort, false))
                         {
-                            Assert.True(VmdRun.Until(() => ReadLog(log).Contains("GET_OBJECT MG_LNK_CAM"), 30000), ReadLog(log));
+                            Assert.True(Tests.Vmd.VmdRun.Until(() => ReadLog(log).Contains("GET_OBJECT MG_LNK_CAM"), 30000), ReadLog(log));
 
-                            Show(run.AgentPort, rec, cam);
-                            Assert.True(VmdRun.Until(() => ReadLog(log).Contains("MEDIA_OPEN camera " + cam), 15000), ReadLog(log));
+                            Assert.Equal(0, Show(run.AgentPort, rec, cam));
+                            Assert.True(Tests.Vmd.VmdRun.Until(() => ReadLog(log).Contains("MEDIA_OPEN camera " + cam), 15000), ReadLog(log));
                             global::DllVmdViewMan.VmdViewForm form = run.Field<global::DllVmdViewMan.VmdViewMan>("m_VmdViewMan").ViewForms[0];
-                            Assert.True(VmdRun.Until(() => Tests.ScreenCtrl.ScreenRunner.Tiles(form.m_xScreen).GetTileByTileIndex(0) is global::XTile.Tile && ((global::XTile.Tile)Tests.ScreenCtrl.ScreenRunner.Tiles(form.m_xScreen).GetTileByTileIndex(0)).bConnect, 15000));
+                            Assert.True(Tests.Vmd.VmdRun.Until(() => Tests.ScreenCtrl.ScreenRunner.Tiles(form.m_xScreen).GetTileByTileIndex(0) is global::XTile.Tile && ((global::XTile.Tile)Tests.ScreenCtrl.ScreenRunner.Tiles(form.m_xScreen).GetTileByTileIndex(0)).bConnect, 15000));
 
                             Show(run.AgentPort, rec, Guid.NewGuid());
-                            Assert.True(VmdRun.Until(() => ReadLog(log).Contains("MEDIA_CLOSE camera " + cam), 15000), ReadLog(log));
+                            Assert.True(Tests.Vmd.VmdRun.Until(() => ReadLog(log).Contains("MEDIA_CLOSE camera " + cam), 15000), ReadLog(log));
                         }
                     }
                     finally
@@ -66,20 +66,22 @@ namespace Tests.Vmd
             }
         }
 
-        static void Show(int port, Guid device, Guid camera)
+        static ushort Show(int port, Guid device, Guid camera)
         {
-            using (NetworkStream stream = Controller.Connect(port))
+            using (NetworkStream stream = Tests.Vmd.Controller.Connect(port))
             {
                 SC_SHOW_CAMERA_VMD_PACKET show = new SC_SHOW_CAMERA_VMD_PACKET();
                 show.m_nMonitorIndex = 1;
                 show.m_DeviceUuid = device;
                 show.m_CameraUuid = camera;
-                Controller.Send(stream, REQ_TYPE.VMD_SHOW_CAMERA, show);
+                Tests.Vmd.Controller.Send(stream, REQ_TYPE.VMD_SHOW_CAMERA, show);
                 // the answer is a header of the command
                 byte[] header = new byte[System.Runtime.InteropServices.Marshal.SizeOf(typeof(SC_HEADER_PACKET))];
                 for (int nRead = 0, n; nRead < header.Length; nRead += n)
                     Assert.True((n = stream.Read(header, nRead, header.Length - nRead)) > 0);
-                Assert.Equal((ushort)REQ_TYPE.VMD_SHOW_CAMERA, SC_HEADER_PACKET.Read_BytesToHeader(header).nCommand);
+                SC_HEADER_PACKET answer = SC_HEADER_PACKET.Read_BytesToHeader(header);
+                Assert.Equal((ushort)REQ_TYPE.VMD_SHOW_CAMERA, answer.nCommand);
+                return answer.nResCode;
             }
         }
 
