@@ -328,6 +328,15 @@ namespace DllSystemMan
 
                 case EVENT_TYPE.EVT_CHANGE_MEDIA_GATEWAY:
                     return Evt_ChangeMediaGateway(EvtObj);
+                case EVENT_TYPE.UPDATE_OBJECT:
+                    // A unit the SM changed, as DataMan read it again, replaces the one the data
+                    // center (the media manager's) holds; the view managers hear of it.
+                    foreach (BaseObj obj in EvtObj.m_lstData)
+                    {
+                        if (obj is BaseUnit)
+                            m_DataCenter.UpdateChannel((BaseUnit)obj);
+                    }
+                    return OnEventEx(EvtObj);
                 case EVENT_TYPE.EVT_UPDATE_DEVICEACC:
                     return OnEventEx(EvtObj, new List<MAN_TYPE>
                                                 {

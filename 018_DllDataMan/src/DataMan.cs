@@ -394,7 +394,15 @@ namespace DllDataMan
         /// <summary>A unit of the SM's database changed (DBUpdateMsg).</summary>
         public void NotifySMDBUpdate(Guid nSMKey, ALREDOR_CMS_DB_UPDATE data)
         {
-            Notify(EVENT_TYPE.UPDATE_OBJECT, SUB_EVENT_TYPE.NONE, data);
+            // A camera changed at the SM is read again: the event carries it as the SM holds it now.
+            Camera camera = null;
+            if (data.uid_type == (int)UNIT_TYPE.CAMERA && data.operation == (int)JH_CMS_DB_UPDATE_OPERATION_TYPE.JH_CMS_DB_UPDATE)
+            {
+                camera = (Camera)WebService.SelectUnit(new Guid(data.uid), typeof(Camera));
+                if (!string.IsNullOrEmpty(data.parent_uid))
+                    camera.ParentUuid = new Guid(data.parent_uid);
+            }
+            Notify(EVENT_TYPE.UPDATE_OBJECT, SUB_EVENT_TYPE.NONE, data, camera);
         }
 
         /// <summary>Channels changed (DBUpdateMsgList).</summary>

@@ -419,6 +419,13 @@ namespace DllDataMan
 
                 return emailData;
             }
+            else if (typeof(Camera) == tID)
+            {
+                ChannelStubModel channel = new ChannelStubModel();
+                m_WebServiceStub.GET_CHANNEL(nUID, ref channel);
+
+                return ObjConverter.convertCamera(channel);
+            }
             else if (typeof(Epos) == tID)
             {
                 ChannelStubModel channel = new ChannelStubModel();

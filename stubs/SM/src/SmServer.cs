@@ -387,18 +387,23 @@ namespace SM
 
 
             path = Key(path);
+            SmAnswer stored;
+            JObject deleted = req.Method == "DELETE" ? Unit(path) : null;
             lock (m_lock)
             {
                 switch (req.Method)
                 {
                     case "GET": return Get(path, req.Query);
-                    case "POST": return Post(path, req);
-                    case "PUT": return Put(path, req, req.Query["patch"] == "true");
-                    case "PATCH": return Put(path, req, true);
-                    case "DELETE": return Delete(path);
+                    case "POST": stored = Post(path, req); break;
+                    case "PUT": stored = Put(path, req, req.Query["patch"] == "true"); break;
+                    case "PATCH": stored = Put(path, req, true); break;
+                    case "DELETE": stored = Delete(path); break;
+                    default: return SmAnswer.Refuse(405, 405, req.Method + " not served");
                 }
             }
-            return SmAnswer.Refuse(405, 405, req.Method + " not served");
+            if (stored.Status == 200)
+                PublishDbUpdates(req.Method, path, stored, deleted);
+            return stored;
         }
 
         private SmAnswer Session(SmRequest req)
@@ -487,6 +492,10 @@ namespace SM
             Collection c = GetCollection(path, false);
             if (c != null)
                 return ListAnswer(path, c, Filter(c, query));
+
+            // A channel read by its id alone (017's GET_CHANNEL) is found under whichever device holds it.
+            if (path.StartsWith("/v/channels/", StringComparison.OrdinalIgnoreCase))
+                path = "/v/components/" + Guid.Empty + path.Substring(2);
 
             string parent, id;
             if (SplitItem(path, out parent, out id))
