@@ -29,6 +29,7 @@ namespace Tests.Vmd
             Sm = new global::SM.SmServer("127.0.0.1", port);
             Sm.Served += line => Served.Enqueue(line);
             Sm.Start();
+            Seed();
 
             VmdViewMan.LoginRetryMilliseconds = 500;
             try
@@ -40,6 +41,11 @@ namespace Tests.Vmd
                 Sm.Dispose();
                 throw;
             }
+        }
+
+        /// <summary>What the SM holds before the VMD starts (added as its REST API keeps it).</summary>
+        protected virtual void Seed()
+        {
         }
 
         public int SmPort { get { return Sm.Port; } }
