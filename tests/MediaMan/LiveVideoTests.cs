@@ -3,6 +3,8 @@ using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
+using System.Windows.Forms;
 using global::CommonLib;
 using global::CommonLib.NetworkSVM;
 using Newtonsoft.Json.Linq;
@@ -16,53 +18,124 @@ namespace Tests.MediaMan
     /// stand-in under that id, then VMD.exe registered and logged in at the SM; a controller shows
     /// the camera on a tile.
     /// </summary>
-    public class LiveVideoTests
+    public sealed class LiveVmd : IDisposable
     {
-        [Fact]
-        public void ShowCamera_StreamsFromTheGatewayToTheTile_AndAnotherCameraClosesItAtTheGateway()
+        public const int MgPort = 22060;
+        public readonly Guid Site = Guid.NewGuid(), MgmtId = Guid.NewGuid(), Gw = Guid.NewGuid(), Rec = Guid.NewGuid(), Cam = Guid.NewGuid();
+        public readonly string Log = Path.Combine(Path.GetTempPath(), "mediagateway-" + Guid.NewGuid().ToString("N") + ".log");
+        public readonly global::SM.SmServer Sm;
+        public readonly Process Gateway;
+        public readonly Tests.Vmd.VmdRun Run;
+
+        public LiveVmd()
         {
-            Guid site = Guid.NewGuid(), mgmtId = Guid.NewGuid(), gw = Guid.NewGuid(), rec = Guid.NewGuid(), cam = Guid.NewGuid();
-            const int MgPort = 22060;
             TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
             int smPort = ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
 
-            using (global::SM.SmServer sm = new global::SM.SmServer("127.0.0.1", smPort))
+            Sm = new global::SM.SmServer("127.0.0.1", smPort);
+            Sm.Add("/v2/servers", new JObject { { "guid", Gw.ToString() }, { "name", "Gateway" }, { "type", 4097 }, { "currentDomainGuid", Sm.ServerUid.ToString() }, { "systemGuid", Site.ToString() },
+                { "networkInfo", new JObject { { "addressList", new JObject { { "tcp", "127.0.0.1" }, { "wan", "127.0.0.1" } } }, { "portList", new JObject { { "tcpPort", MgPort }, { "wanPort", MgPort } } } } } });
+            JObject recorder = new JObject { { "guid", Rec.ToString() }, { "name", "Recorder" }, { "parentGuid", Gw.ToString() }, { "systemGuid", Site.ToString() } };
+            Sm.Add("/v2/servers/" + Gw + "/components", (JObject)recorder.DeepClone());
+            Sm.Add("/v2/components", recorder);
+            Sm.Add("/v2/components/" + Rec + "/channels", new JObject { { "guid", Cam.ToString() }, { "name", "Camera 1" }, { "type", 8 }, { "EntityList", new JArray() }, { "parentGuid", Rec.ToString() } });
+            Sm.Add("/v2/federation/sites", new JObject { { "guid", Site.ToString() }, { "parentguid", Guid.Empty.ToString() }, { "ip", "127.0.0.1" }, { "port", smPort.ToString() }, { "siteName", "local" }, { "domainGuid", MgmtId.ToString() } });
+            Sm.Start();
+
+            Gateway = Process.Start(new ProcessStartInfo("mono", string.Format("\"{0}\" --port {1} --id {2} --password \"\" --recorder {3} --camera {4} --log \"{5}\"",
+                Tests.MediaMan.GatewayFixture.StandIn, MgPort, MgmtId, Rec, Cam, Log)) { UseShellExecute = false });
+            try
             {
-                sm.Add("/v2/servers", new JObject { { "guid", gw.ToString() }, { "name", "Gateway" }, { "type", 4097 }, { "currentDomainGuid", sm.ServerUid.ToString() }, { "systemGuid", site.ToString() },
-                    { "networkInfo", new JObject { { "addressList", new JObject { { "tcp", "127.0.0.1" }, { "wan", "127.0.0.1" } } }, { "portList", new JObject { { "tcpPort", MgPort }, { "wanPort", MgPort } } } } } });
-                JObject recorder = new JObject { { "guid", rec.ToString() }, { "name", "Recorder" }, { "parentGuid", gw.ToString() }, { "systemGuid", site.ToString() } };
-                sm.Add("/v2/servers/" + gw + "/components", (JObject)recorder.DeepClone());
-                sm.Add("/v2/components", recorder);
-                sm.Add("/v2/components/" + rec + "/channels", new JObject { { "guid", cam.ToString() }, { "name", "Camera 1" }, { "type", 8 }, { "EntityList", new JArray() }, { "parentGuid", rec.ToString() } });
-                sm.Add("/v2/federation/sites", new JObject { { "guid", site.ToString() }, { "parentguid", Guid.Empty.ToString() }, { "ip", "127.0.0.1" }, { "port", smPort.ToString() }, { "siteName", "local" }, { "domainGuid", mgmtId.ToString() } });
-                sm.Start();
+                Run = new Tests.Vmd.VmdRun(smPort, false);
+            }
+            catch (Exception)
+            {
+                Dispose();
+                throw;
+            }
+        }
 
-                string log = Path.Combine(Path.GetTempPath(), "mediagateway-" + Guid.NewGuid().ToString("N") + ".log");
-                using (Process gateway = Process.Start(new ProcessStartInfo("mono", string.Format("\"{0}\" --port {1} --id {2} --password \"\" --recorder {3} --camera {4} --log \"{5}\"",
-                    Tests.MediaMan.GatewayFixture.StandIn, MgPort, mgmtId, rec, cam, log)) { UseShellExecute = false }))
-                {
-                    try
-                    {
-                        using (Tests.Vmd.VmdRun run = new Tests.Vmd.VmdRun(smPort, false))
-                        {
-                            Assert.True(Tests.Vmd.VmdRun.Until(() => ReadLog(log).Contains("GET_OBJECT MG_LNK_CAM"), 30000), ReadLog(log));
+        public global::DllVmdViewMan.VmdViewForm Monitor1
+        {
+            get { return Run.Field<global::DllVmdViewMan.VmdViewMan>("m_VmdViewMan").ViewForms[0]; }
+        }
 
-                            Assert.Equal(0, Show(run.AgentPort, rec, cam));
-                            Assert.True(Tests.Vmd.VmdRun.Until(() => ReadLog(log).Contains("MEDIA_OPEN camera " + cam), 15000), ReadLog(log));
-                            global::DllVmdViewMan.VmdViewForm form = run.Field<global::DllVmdViewMan.VmdViewMan>("m_VmdViewMan").ViewForms[0];
-                            Assert.True(Tests.Vmd.VmdRun.Until(() => Tests.ScreenCtrl.ScreenRunner.Tiles(form.m_xScreen).GetTileByTileIndex(0) is global::XTile.Tile && ((global::XTile.Tile)Tests.ScreenCtrl.ScreenRunner.Tiles(form.m_xScreen).GetTileByTileIndex(0)).bConnect, 15000));
+        public global::XTile.Tile Tile0
+        {
+            get { return Tests.ScreenCtrl.ScreenRunner.Tiles(Monitor1.m_xScreen).GetTileByTileIndex(0) as global::XTile.Tile; }
+        }
 
-                            Show(run.AgentPort, rec, Guid.NewGuid());
-                            Assert.True(Tests.Vmd.VmdRun.Until(() => ReadLog(log).Contains("MEDIA_CLOSE camera " + cam), 15000), ReadLog(log));
-                        }
-                    }
-                    finally
-                    {
-                        try { gateway.Kill(); } catch (Exception) { }
-                    }
-                }
+        public string ReadLog()
+        {
+            if (!File.Exists(Log)) return "";
+            using (FileStream fs = new FileStream(Log, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+                return new StreamReader(fs).ReadToEnd();
+        }
+
+        public void Dispose()
+        {
+            if (Run != null) Run.Dispose();
+            try { Gateway.Kill(); } catch (Exception) { }
+            Gateway.Dispose();
+            Sm.Dispose();
+        }
+    }
+
+    public class LiveVideoTests : IClassFixture<LiveVmd>
+    {
+        readonly LiveVmd m_Vmd;
+
+        public LiveVideoTests(LiveVmd vmd)
+        {
+            m_Vmd = vmd;
+        }
+
+        [Fact]
+        public void ShowCamera_StreamsFromTheGatewayToTheTile_AndAnotherCameraClosesItAtTheGateway()
+        {
+            Assert.True(Tests.Vmd.VmdRun.Until(() => m_Vmd.ReadLog().Contains("GET_OBJECT MG_LNK_CAM"), 30000), m_Vmd.ReadLog());
+
+            Assert.Equal(0, Show(m_Vmd.Run.AgentPort, m_Vmd.Rec, m_Vmd.Cam));
+            Assert.True(Tests.Vmd.VmdRun.Until(() => m_Vmd.ReadLog().Contains("MEDIA_OPEN camera " + m_Vmd.Cam), 15000), m_Vmd.ReadLog());
+            Assert.True(Tests.Vmd.VmdRun.Until(() => m_Vmd.Tile0 != null && m_Vmd.Tile0.bConnect, 15000));
+
+            Show(m_Vmd.Run.AgentPort, m_Vmd.Rec, Guid.NewGuid());
+            Assert.True(Tests.Vmd.VmdRun.Until(() => m_Vmd.ReadLog().Contains("MEDIA_CLOSE camera " + m_Vmd.Cam), 15000), m_Vmd.ReadLog());
+        }
+
+        [Fact]
+        public void ATileShowingACamera_TitledByIt_CapturesToAFile()
+        {
+            Assert.True(Tests.Vmd.VmdRun.Until(() => m_Vmd.ReadLog().Contains("GET_OBJECT MG_LNK_CAM"), 30000), m_Vmd.ReadLog());
+            Assert.Equal(0, Show(m_Vmd.Run.AgentPort, m_Vmd.Rec, m_Vmd.Cam));
+            Assert.True(Tests.Vmd.VmdRun.Until(() => m_Vmd.Run.OnUi(() => m_Vmd.Tile0.Status.m_bMediaRecved && m_Vmd.Tile0.Status.m_strCamName == "Camera 1"), 15000),
+                "title '" + m_Vmd.Tile0.Status.m_strCamName + "', pictures " + m_Vmd.Tile0.Status.m_bMediaRecved);
+
+            // the right button over the tile, then the menu's Capture
+            string folder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Capture");
+            string pattern = m_Vmd.Cam + "_*.bmp";
+            bool enabled = m_Vmd.Run.OnUi(() =>
+            {
+                XScreenCtrl.XScreen screen = m_Vmd.Monitor1.m_xScreen;
+                System.Drawing.Rectangle rect = m_Vmd.Tile0.TileRect;
+                MouseEventArgs click = new MouseEventArgs(MouseButtons.Right, 1, rect.X + rect.Width / 2, rect.Y + rect.Height / 3, 0);
+                foreach (string name in new[] { "OnMouseDown", "OnMouseUp" })
+                    typeof(Control).GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(screen, new object[] { click });
+                ToolStripMenuItem capture = Tests.ScreenCtrl.ScreenRunner.Field<ToolStripMenuItem>(screen, "m_Menu_Capture");
+                bool bEnabled = capture.Enabled;
+                capture.PerformClick();
+                Tests.ScreenCtrl.ScreenRunner.Field<ContextMenuStrip>(screen, "m_TileMenu").Close();
+                return bEnabled;
+            });
+            Assert.True(enabled);
+            Assert.True(Tests.Vmd.VmdRun.Until(() => Directory.Exists(folder) && Directory.GetFiles(folder, pattern).Length > 0, 5000));
+            foreach (string file in Directory.GetFiles(folder, pattern))
+            {
+                using (System.Drawing.Bitmap bmp = new System.Drawing.Bitmap(file))
+                    Assert.Equal(m_Vmd.Tile0.Status.m_nImgWidth, bmp.Width);
+                File.Delete(file);
             }
         }
 
@@ -83,13 +156,6 @@ namespace Tests.MediaMan
                 Assert.Equal((ushort)REQ_TYPE.VMD_SHOW_CAMERA, answer.nCommand);
                 return answer.nResCode;
             }
-        }
-
-        static string ReadLog(string log)
-        {
-            if (!File.Exists(log)) return "";
-            using (FileStream fs = new FileStream(log, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
-                return new StreamReader(fs).ReadToEnd();
         }
     }
 }
