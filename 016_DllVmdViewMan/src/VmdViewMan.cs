@@ -131,6 +131,10 @@ namespace DllVmdViewMan
                     m_VmdUuid = decoder.Uuid;
                 m_bLogin = true;
             }
+            // the answers to a screen's own requests (a tile's media open: its camera and the user group's rights) to that screen
+            foreach (VmdViewForm form in m_lstViewForm)
+                if (form.MonitorIndex == ResObj.m_nScreenID)
+                    form.BeginInvoke(new Func<RequestObj, int>(form.m_xScreen.OnResponse), ResObj);
             return 0;
         }
 
