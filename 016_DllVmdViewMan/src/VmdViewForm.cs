@@ -37,6 +37,8 @@ namespace DllVmdViewMan
 
             m_xScreen = new XScreen();
             m_xScreen.OnNotifyMenuFunction += new NotifyMenuFunction(XScreen_OnNotifyMenuFunction);
+            // a tile's rights (its menu's capture, print ...) are those of the user group the camera is seen by
+            m_xScreen.DeleGetUserCap = new XScreen.GetUserCapDelegate(DataCenter.GetInstance().FindParentUserPermission);
             Controls.Add(m_xScreen);
         }
 
