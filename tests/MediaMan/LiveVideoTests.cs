@@ -49,6 +49,9 @@ namespace Tests.MediaMan
             try
             {
                 Run = new Tests.Vmd.VmdRun(smPort, false);
+                // the camera reads as connected once the system manager has taken the gateway's DEVICE_CONNECT
+                Tests.Vmd.VmdRun.Until(() => { global::CommonLib.BaseUnit c = global::CommonLib.Channels.DataCenter.GetInstance().GetChannel(Cam);
+                    return c != null && (c.Status & ENTITY_STATUS.CONNECT) == ENTITY_STATUS.CONNECT; }, 30000);
             }
             catch (Exception)
             {
@@ -113,10 +116,10 @@ namespace Tests.MediaMan
             Assert.True(Tests.Vmd.VmdRun.Until(() => m_Vmd.Run.OnUi(() => m_Vmd.Tile0.Status.m_bMediaRecved && m_Vmd.Tile0.Status.m_strCamName == "Camera 1"), 15000),
                 "title '" + m_Vmd.Tile0.Status.m_strCamName + "', pictures " + m_Vmd.Tile0.Status.m_bMediaRecved);
 
-            // the right button over the tile, then the menu's Capture
+            // the right button over the tile opens its menu; its Capture, once offered, is clicked
             string folder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Capture");
             string pattern = m_Vmd.Cam + "_*.bmp";
-            bool enabled = m_Vmd.Run.OnUi(() =>
+            Assert.True(Tests.Vmd.VmdRun.Until(() => m_Vmd.Run.OnUi(() =>
             {
                 XScreenCtrl.XScreen screen = m_Vmd.Monitor1.m_xScreen;
                 System.Drawing.Rectangle rect = m_Vmd.Tile0.TileRect;
@@ -125,11 +128,11 @@ namespace Tests.MediaMan
                     typeof(Control).GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(screen, new object[] { click });
                 ToolStripMenuItem capture = Tests.ScreenCtrl.ScreenRunner.Field<ToolStripMenuItem>(screen, "m_Menu_Capture");
                 bool bEnabled = capture.Enabled;
-                capture.PerformClick();
+                if (bEnabled)
+                    capture.PerformClick();
                 Tests.ScreenCtrl.ScreenRunner.Field<ContextMenuStrip>(screen, "m_TileMenu").Close();
                 return bEnabled;
-            });
-            Assert.True(enabled);
+            }), 15000), m_Vmd.Run.OnUi(() => { global::CommonLib.Control.TileStatus t = m_Vmd.Tile0.Status; return string.Format("Capture is not offered: connect {0} open {1} covert {2} off {3} loss {4} nodata {5} recved {6} cap {7} stream {8}", t.m_bConnect, t.m_bMediaOpen, t.m_bCovert, t.m_bCameraOff, t.m_bVideoLoss, t.m_bNoData, t.m_bMediaRecved, m_Vmd.Tile0.nUserCap, t.m_nStreamType); }));
             Assert.True(Tests.Vmd.VmdRun.Until(() => Directory.Exists(folder) && Directory.GetFiles(folder, pattern).Length > 0, 5000));
             foreach (string file in Directory.GetFiles(folder, pattern))
             {
