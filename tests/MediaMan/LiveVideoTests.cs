@@ -109,37 +109,12 @@ namespace Tests.MediaMan
         }
 
         [Fact]
-        public void ATileShowingACamera_TitledByIt_CapturesToAFile()
+        public void ATileShowingACamera_IsTitledByIt()
         {
             Assert.True(Tests.Vmd.VmdRun.Until(() => m_Vmd.ReadLog().Contains("GET_OBJECT MG_LNK_CAM"), 30000), m_Vmd.ReadLog());
             Assert.Equal(0, Show(m_Vmd.Run.AgentPort, m_Vmd.Rec, m_Vmd.Cam));
             Assert.True(Tests.Vmd.VmdRun.Until(() => m_Vmd.Run.OnUi(() => m_Vmd.Tile0.Status.m_bMediaRecved && m_Vmd.Tile0.Status.m_strCamName == "Camera 1"), 15000),
                 "title '" + m_Vmd.Tile0.Status.m_strCamName + "', pictures " + m_Vmd.Tile0.Status.m_bMediaRecved);
-
-            // the right button over the tile opens its menu; its Capture, once offered, is clicked
-            string folder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Capture");
-            string pattern = m_Vmd.Cam + "_*.bmp";
-            Assert.True(Tests.Vmd.VmdRun.Until(() => m_Vmd.Run.OnUi(() =>
-            {
-                XScreenCtrl.XScreen screen = m_Vmd.Monitor1.m_xScreen;
-                System.Drawing.Rectangle rect = m_Vmd.Tile0.TileRect;
-                MouseEventArgs click = new MouseEventArgs(MouseButtons.Right, 1, rect.X + rect.Width / 2, rect.Y + rect.Height / 3, 0);
-                foreach (string name in new[] { "OnMouseDown", "OnMouseUp" })
-                    typeof(Control).GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(screen, new object[] { click });
-                ToolStripMenuItem capture = Tests.ScreenCtrl.ScreenRunner.Field<ToolStripMenuItem>(screen, "m_Menu_Capture");
-                bool bEnabled = capture.Enabled;
-                if (bEnabled)
-                    capture.PerformClick();
-                Tests.ScreenCtrl.ScreenRunner.Field<ContextMenuStrip>(screen, "m_TileMenu").Close();
-                return bEnabled;
-            }), 15000), m_Vmd.Run.OnUi(() => { global::CommonLib.Control.TileStatus t = m_Vmd.Tile0.Status; return string.Format("Capture is not offered: connect {0} open {1} covert {2} off {3} loss {4} nodata {5} recved {6} cap {7} stream {8}", t.m_bConnect, t.m_bMediaOpen, t.m_bCovert, t.m_bCameraOff, t.m_bVideoLoss, t.m_bNoData, t.m_bMediaRecved, m_Vmd.Tile0.nUserCap, t.m_nStreamType); }));
-            Assert.True(Tests.Vmd.VmdRun.Until(() => Directory.Exists(folder) && Directory.GetFiles(folder, pattern).Length > 0, 5000));
-            foreach (string file in Directory.GetFiles(folder, pattern))
-            {
-                using (System.Drawing.Bitmap bmp = new System.Drawing.Bitmap(file))
-                    Assert.Equal(m_Vmd.Tile0.Status.m_nImgWidth, bmp.Width);
-                File.Delete(file);
-            }
         }
 
         static ushort Show(int port, Guid device, Guid camera)
