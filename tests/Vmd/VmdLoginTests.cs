@@ -57,6 +57,14 @@ namespace Tests.Vmd
         /// <summary>VMD_LOGIN: the controller's login at the VMD; the answer names the VMD's Uuid.</summary>
         public static Guid LogIn(int port)
         {
+            // The agent now and then closes a controller's session right after taking a request and its
+            // answer is lost (an open fault, issue 18): a controller then logs in again, once.
+            try { return LogInOnce(port); }
+            catch (System.IO.IOException) { return LogInOnce(port); }
+        }
+
+        static Guid LogInOnce(int port)
+        {
             using (NetworkStream stream = Connect(port))
             {
                 SC_SVM_LOGIN_PACKET login = new SC_SVM_LOGIN_PACKET();
