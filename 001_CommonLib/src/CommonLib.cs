@@ -50,8 +50,8 @@ namespace CommonLib
         LIVE = 0xe,
         LOCAL = TCP,
         NETWORK_ADDRESS = 0x10,
-        OUTER_IP = 0x11,
-        OUTER_TCP = 0x12,
+        OUTER_IP = TCP,
+        OUTER_TCP = TCP,
         PUBLIC = WAN,
     }
     public enum ALARMIN_SUBTYPE

@@ -273,7 +273,7 @@ namespace DllSystemMan
 			}
 
 			// The VMD: the units read from the SM join the data center, the media manager takes its
-			// gateways, and the agent starts with the SM's and the VMG's records (their SSL settings).
+			// gateways, the TS manager its transaction servers, and the agent starts with the SM's and the VMG's records (their SSL settings).
 			if (CommUtil.GetModelType() == MODEL_TYPE.MODEL_VMD)
 			{
 				AddVmdSiteTable(ResObj);
@@ -289,6 +289,16 @@ namespace DllSystemMan
 				}
 				GatewayReq.m_nSeqID = GetNextSeqID();
 				RequestEx(ref GatewayReq, MAN_TYPE.MAN_MEDIA);
+
+				// the transaction servers register to the SM the VMD logged in at (the TS manager's ADD/MGMT)
+				foreach (BaseObj ts in ResObj.m_lstData.FindAll(obj => obj is TransactionServer))
+				{
+					RequestObj TsReq = new RequestObj(REQ_TYPE.ADD, SUB_REQ_TYPE.MGMT);
+					TsReq.m_lstData.Add(ts);
+					TsReq.m_lstData.Add(ResObj.m_lstData.Find(obj => obj is SmAssignInfo));
+					TsReq.m_nSeqID = GetNextSeqID();
+					RequestEx(ref TsReq, MAN_TYPE.MAN_TS);
+				}
 
 				RequestObj StartReq = new RequestObj(REQ_TYPE.REQ_START_SERVER);
 				StartReq.m_nResCode = ResObj.m_nResCode;

@@ -236,7 +236,8 @@ namespace DllDataMan
         /// registered. The SM knows the decoder by its OID (WebServiceImplementation.DeviceLogin);
         /// then the broker consumers of the decoder start, as after an operator's login, and
         /// m_lstData becomes the decoder (with the Uuid the SM holds), the SM's server record, the
-        /// VMD's VMG and the media gateways with their recorders and cameras.
+        /// VMD's VMG, the media gateways with their recorders and cameras, the transaction servers
+        /// with their devices, and the SM's address (SmAssignInfo) its transaction servers register to.
         /// </summary>
         private int Req_DeviceLogIn(RequestObj ReqObj)
         {
@@ -271,6 +272,7 @@ namespace DllDataMan
             ReqObj.m_lstData.Add(mgmtServer);
             ReqObj.m_lstData.AddRange(webService.SelectVmdUnits(decoder.ParentUuid));
             ReqObj.m_lstData.AddRange(webService.SelectVmdAssignment(userGroupUuid, ReqObj.m_lstData));
+            ReqObj.m_lstData.Add(new SmAssignInfo { m_strAddress = logInInfo.m_strAddress, m_nPort = (UInt16)logInInfo.m_nPort });
             return 0;
         }
 

@@ -619,6 +619,16 @@ namespace DllDataMan
             }
             return vmg;
         }
+
+        /// <summary>A transaction server as the SM lists it (GET /v2/servers): its unit data and address.</summary>
+        public static TransactionServer ConvertTransactionServer(ComponentStubModel component)
+        {
+            TransactionServer ts = new TransactionServer(Guid.Empty, Guid.Empty);
+            ConvertBaseUnitData(ts, component);
+            if (component.networkInfo != null)
+                ts.NetInfo = ConvertNetworkInfo(component.networkInfo);
+            return ts;
+        }
         #endregion
 
         #region 공통

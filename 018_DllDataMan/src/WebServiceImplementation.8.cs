@@ -146,8 +146,8 @@ namespace DllDataMan
 
         /// <summary>
         /// What the VMD's managers take from the SM after its login: its VMG (GET
-        /// /v2/components/{uid}) and the media gateways (GET /v2/servers) with the recorders under
-        /// each (GET /v2/servers/{uid}/components) and their cameras (SelectDeviceListInfo).
+        /// /v2/components/{uid}) and the media gateways and transaction servers (GET /v2/servers) with
+        /// the devices under each (GET /v2/servers/{uid}/components) and their channels (SelectDeviceListInfo).
         /// </summary>
         public List<BaseObj> SelectVmdUnits(Guid nVmgUID)
         {
@@ -165,11 +165,11 @@ namespace DllDataMan
             }
             foreach (ComponentStubModel server in lstServer)
             {
-                if (server.type != (long)CHANNEL_TYPE.MEDIA_GATEWAY)
+                if (server.type != (long)CHANNEL_TYPE.MEDIA_GATEWAY && server.type != (long)CHANNEL_TYPE.TRANSACTION_SERVER)
                 {
                     continue;
                 }
-                MediaGateway gateway = ObjConverter.convert(server);
+                BaseUnit gateway = server.type == (long)CHANNEL_TYPE.TRANSACTION_SERVER ? (BaseUnit)ObjConverter.ConvertTransactionServer(server) : ObjConverter.convert(server);
                 lstUnit.Add(gateway);
 
                 List<ComponentStubModel> lstComponent = new List<ComponentStubModel>();
