@@ -82,6 +82,8 @@ namespace DllTSMan
                 // Each SYSTEM input builds and registers a new sink and replaces m_ISystemSink;
                 // responses and events go only to the latest one.
                 m_ISystemSink = new ISystemInputSink(this);
+                // the system manager keeps addressing this input by the type it made it for
+                m_ISystemSink.ManType = Input.DestManType;
                 AddInputSink(m_ISystemSink);
                 m_ISystemSink.AcceptInput(Input);
             }

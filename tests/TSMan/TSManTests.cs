@@ -20,7 +20,7 @@ namespace Tests.TSMan
     {
         const int Port = 22020;
 
-        static string StandIn
+        internal static string StandIn
         {
             get
             {
@@ -34,7 +34,7 @@ namespace Tests.TSMan
             }
         }
 
-        static string WaitForLog(string log, string text)
+        internal static string WaitForLog(string log, string text)
         {
             for (int i = 0; i < 200; i++, Thread.Sleep(50))
             {
