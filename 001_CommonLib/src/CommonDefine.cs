@@ -218,7 +218,7 @@ namespace CommonLib
         PLAYBACK_MANAGER = 146,
         PLAYER = 147,
         POPUP_VMS = 148,
-        PTZ = 149,
+        PTZ = MAN_MEDIA,
         RECEPTIONIST = 150,
         RECORD = 151,
         RECORDERAGENT = 152,

@@ -357,6 +357,7 @@ namespace DllSystemMan
                 case REQ_TYPE.REQ_MEDIA_CONTROL_BW:
                     return Req_MediaControl(ReqObj);
 
+                case REQ_TYPE.OUT_CHANNEL_MEDIA_TALK:
                 case REQ_TYPE.REQ_MEDIA_AUDIO_TALK_E:
                     return Req_MediaTalk(ReqObj);
 
@@ -417,6 +418,9 @@ namespace DllSystemMan
 
                 case REQ_TYPE.REQ_PTZ_CONTROL:
                     return Req_PtzControl(ref ReqObj);
+                case REQ_TYPE.REQ_PTZ_CTRL:
+                    // the screen's PTZ goes to the device-control manager, as the media provider's talk does
+                    return RequestEx(ref ReqObj, MAN_TYPE.PTZ);
 
 
                 case REQ_TYPE.REQ_ALARM_OUT_CONTROL:
@@ -672,6 +676,7 @@ namespace DllSystemMan
                     ret = m_MedProvider.Res_MediaControl(ResObj);
                     break;
 
+                case REQ_TYPE.OUT_CHANNEL_MEDIA_TALK:
                 case REQ_TYPE.REQ_MEDIA_AUDIO_TALK_E:
                     ret = m_MedProvider.Res_MediaTalk(ResObj);
                     break;

@@ -117,6 +117,22 @@ namespace Tests.MediaMan
                 "title '" + m_Vmd.Tile0.Status.m_strCamName + "', pictures " + m_Vmd.Tile0.Status.m_bMediaRecved);
         }
 
+        [Fact]
+        public void PtzOnTheTile_AndTheMenusMic_ReachTheGateway()
+        {
+            Assert.True(Tests.Vmd.VmdRun.Until(() => m_Vmd.ReadLog().Contains("GET_OBJECT MG_LNK_CAM"), 30000), m_Vmd.ReadLog());
+            Assert.Equal(0, Show(m_Vmd.Run.AgentPort, m_Vmd.Rec, m_Vmd.Cam));
+            Assert.True(Tests.Vmd.VmdRun.Until(() => m_Vmd.Run.OnUi(() => m_Vmd.Tile0.Status.m_bMediaRecved), 15000));
+
+            global::XScreenCtrl.XScreen screen = m_Vmd.Monitor1.m_xScreen;
+            // the tile's zoom (the wheel's and the arrows' request), then the tile menu's Mic
+            m_Vmd.Run.OnUi(() => { screen.SelectTileWithTileIndex(0); return screen.Req_PtzControl(m_Vmd.Tile0, global::CommonLib.Control.PTZ_ACTION.ZOOM_IN); });
+            Assert.True(Tests.Vmd.VmdRun.Until(() => m_Vmd.ReadLog().Contains("MEDIA_PTZ camera " + m_Vmd.Cam + " command PTZ_CMD_LIVE_ACTION action ZOOM_IN"), 15000), m_Vmd.ReadLog());
+
+            m_Vmd.Run.OnUi(() => { ((ToolStripMenuItem)typeof(global::XScreenCtrl.XScreen).GetField("m_Menu_Mic", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(screen)).PerformClick(); return 0; });
+            Assert.True(Tests.Vmd.VmdRun.Until(() => m_Vmd.ReadLog().Contains("MEDIA_TALK_SEND control TALK_ON") && m_Vmd.ReadLog().Contains("cameras " + m_Vmd.Cam), 15000), m_Vmd.ReadLog());
+        }
+
         static ushort Show(int port, Guid device, Guid camera)
         {
             using (NetworkStream stream = Tests.Vmd.Controller.Connect(port))
