@@ -113,7 +113,7 @@ namespace CommonLib
         MULTIMEDIA = 32786,
         None = 32787,
         ONLY_PLAY = 32788,
-        ON_SITE_PREVIEW = 32789,
+        ON_SITE_PREVIEW = PLAYBACK,
         PB_STREAM = 32790,
         PLAYBACK_MAIN = 32791,
         PLAYBACK_RTP = 32792,

@@ -353,6 +353,7 @@ namespace DllSystemMan
                 case REQ_TYPE.REQ_MEDIA_CLOSE_AUDIO:
                     return Req_MediaClose(ReqObj);
 
+                case REQ_TYPE.OUT_CHANNEL_MEDIA_CONTROL:
                 case REQ_TYPE.REQ_MEDIA_CONTROL_PAUSE:
                 case REQ_TYPE.REQ_MEDIA_CONTROL_BW:
                     return Req_MediaControl(ReqObj);
@@ -671,6 +672,7 @@ namespace DllSystemMan
                     ret = m_MedProvider.Res_MediaClose(ResObj);
                     break;
 
+                case REQ_TYPE.OUT_CHANNEL_MEDIA_CONTROL:
                 case REQ_TYPE.REQ_MEDIA_CONTROL_PAUSE:
                 case REQ_TYPE.REQ_MEDIA_CONTROL_BW:
                     ret = m_MedProvider.Res_MediaControl(ResObj);

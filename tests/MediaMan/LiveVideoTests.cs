@@ -6,6 +6,7 @@ using System.Net.Sockets;
 using System.Reflection;
 using System.Windows.Forms;
 using global::CommonLib;
+using global::CommonLib.Network;
 using global::CommonLib.NetworkSVM;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -131,6 +132,41 @@ namespace Tests.MediaMan
 
             m_Vmd.Run.OnUi(() => { ((ToolStripMenuItem)typeof(global::XScreenCtrl.XScreen).GetField("m_Menu_Mic", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(screen)).PerformClick(); return 0; });
             Assert.True(Tests.Vmd.VmdRun.Until(() => m_Vmd.ReadLog().Contains("MEDIA_TALK_SEND control TALK_ON") && m_Vmd.ReadLog().Contains("cameras " + m_Vmd.Cam), 15000), m_Vmd.ReadLog());
+        }
+
+        [Fact]
+        public void PlaybackFromTheController_OpensTheRecordedStreamAtTheTime_AndTheTileShowsIt()
+        {
+            Assert.True(Tests.Vmd.VmdRun.Until(() => m_Vmd.ReadLog().Contains("GET_OBJECT MG_LNK_CAM"), 30000), m_Vmd.ReadLog());
+            global::CommonLib.SVM.structTimeStart from = new global::CommonLib.SVM.structTimeStart { year = 2026, month = 12, day = 1, hour = 8, minute = 30 };
+            using (NetworkStream stream = Tests.Vmd.Controller.Connect(m_Vmd.Run.AgentPort))
+            {
+                SC_PLAYBACK_CAMERA_VMD_PACKET playback = new SC_PLAYBACK_CAMERA_VMD_PACKET { m_nMonitorIndex = 1, m_DeviceUuid = m_Vmd.Rec, m_CameraUuid = m_Vmd.Cam };
+                Send(stream, REQ_TYPE.VMD_VIEW_PLAYBACK, 0, playback);
+                Assert.True(Tests.Vmd.VmdRun.Until(() => m_Vmd.Run.OnUi(() => m_Vmd.Tile0.nStreamType == STREAM_TYPE.PLAYBACK && m_Vmd.Tile0.Status.m_bMediaRecved), 15000), m_Vmd.ReadLog());
+
+                // the controller moves the tile's playback to the time
+                SC_VMD_PLAYBACK_DISPLAY_PACKET time = new SC_VMD_PLAYBACK_DISPLAY_PACKET { m_nMonitorIndex = 1, m_DeviceUuid = m_Vmd.Rec, m_CameraUuid = m_Vmd.Cam };
+                time.m_TimeList.timeStart = from;
+                Send(stream, REQ_TYPE.VMD_TILE_CONTROL, REQ_TYPE.VMD_PLAYBACK_DISPLAY_TIME, time);
+            }
+            Assert.True(Tests.Vmd.VmdRun.Until(() => m_Vmd.ReadLog().Contains("control SEEK from 2026-12-01 08:30:00\n"), 15000), m_Vmd.ReadLog());
+            // the frames the gateway serves from then on are stamped from the time
+            Assert.True(Tests.Vmd.VmdRun.Until(() => m_Vmd.Run.OnUi(() => m_Vmd.Tile0.tRecTime.ToDateTime() > new DateTime(2026, 12, 1, 8, 30, 0) && m_Vmd.Tile0.tRecTime.ToDateTime() < new DateTime(2026, 12, 1, 8, 30, 10)), 15000),
+                "the tile shows " + m_Vmd.Tile0.tRecTime.ToDateTime());
+        }
+
+        /// <summary>A controller's command with its sub-command (the tile controls).</summary>
+        static void Send(NetworkStream stream, REQ_TYPE nCommand, REQ_TYPE nSubCommand, object body)
+        {
+            SC_HEADER_PACKET header = new SC_HEADER_PACKET();
+            header.delimeter = new byte[] { (byte)'S', (byte)'V', (byte)'M', 0 };
+            header.nBodyType = (ushort)CS_PACKET_TYPE.CONTROL_PACKET_TYPE;
+            header.nCommand = (ushort)nCommand;
+            header.nSubCommand = (ushort)nSubCommand;
+            header.nSeqID = 1;
+            byte[] packet = SC_HEADER_PACKET.Binary_StructuresToBytes(header, body);
+            stream.Write(packet, 0, packet.Length);
         }
 
         static ushort Show(int port, Guid device, Guid camera)

@@ -5,7 +5,7 @@
 // Control LOGIN is checked against the gateway's id and password (as the SM holds them for it);
 // MEDIA_OPEN for one of its cameras streams the frames of an H.264 clip (made by make-clip.sh) on
 // the media session of that control session until MEDIA_CLOSE; a playback open serves the same
-// clip from the asked time. PTZ and talk are answered and recorded. Every request is written to
+// clip from the asked time (or from the time a MEDIA_CONTROL moves it to). PTZ and talk are answered and recorded. Every request is written to
 // the log (stdout, and --log FILE). GET_OBJECT MG_LNK_CAM (what MediaMan asks after the login and
 // on a heartbeat) is answered with the gateway, its recorder (--recorder, as the SM holds it) and its
 // cameras under it, connected and in use, with live video.
@@ -90,6 +90,8 @@ namespace MediaGateway
         readonly List<Conn> m_lstConn = new List<Conn>();
         // Streams running, by the media id given in the open's answer: set to stop them.
         readonly Dictionary<uint, ManualResetEvent> m_dicStream = new Dictionary<uint, ManualResetEvent>();
+        // the time a playback stream was moved to by MEDIA_CONTROL, until its thread takes it
+        readonly Dictionary<uint, DateTime> m_dicSeek = new Dictionary<uint, DateTime>();
         int m_nNextSessID = 100;
         int m_nNextMediaID = 500;
 
@@ -288,6 +290,20 @@ namespace MediaGateway
                         }
                         break;
 
+                    case REQ_TYPE.MEDIA_CONTROL:
+                        {
+                            // a playback stream is moved to the time asked (a seek, or a play from it)
+                            MediaCtrl ctrl = (MediaCtrl)first;
+                            bool open;
+                            lock (m_dicStream) open = m_dicStream.ContainsKey(ctrl.m_nMediaID);
+                            if (open && ctrl.m_tStart.wYear != 0)
+                                lock (m_dicSeek) m_dicSeek[ctrl.m_nMediaID] = ctrl.m_tStart.ToDateTime();
+                            Log(string.Format("MEDIA_CONTROL camera {0} media id {1} control {2} from {3}{4}", ctrl.Uuid, ctrl.m_nMediaID, ctrl.m_nControl,
+                                ctrl.m_tStart.ToDateTime().ToString("yyyy-MM-dd HH:mm:ss"), open ? "" : ": not open"));
+                            Reply(conn, header, open ? RES_CODE.NOERR : RES_CODE.ERR_NO_OBJECT, data);
+                        }
+                        break;
+
                     case REQ_TYPE.MEDIA_PTZ:
                         {
                             PtzCtrl ptz = (PtzCtrl)first;
@@ -406,6 +422,9 @@ namespace MediaGateway
                 {
                     while (!stop.WaitOne(1000 / FPS))
                     {
+                        DateTime seek;
+                        lock (m_dicSeek)
+                            if (playback && m_dicSeek.TryGetValue(req.m_nMediaID, out seek)) { m_dicSeek.Remove(req.m_nMediaID); start = seek; seq = 0; }
                         byte[] frame = m_lstFrame[(int)(seq % m_lstFrame.Count)];
                         DateTime t = playback ? start.AddMilliseconds(seq * 1000.0 / FPS) : DateTime.Now;
                         CS_MEDIA_HEADER_PACKET_EX mh = new CS_MEDIA_HEADER_PACKET_EX();
