@@ -22,7 +22,7 @@ namespace Tests.MediaMan
     public sealed class LiveVmd : IDisposable
     {
         public const int MgPort = 22060;
-        public readonly Guid Site = Guid.NewGuid(), MgmtId = Guid.NewGuid(), Gw = Guid.NewGuid(), Rec = Guid.NewGuid(), Cam = Guid.NewGuid();
+        public readonly Guid Site = Guid.NewGuid(), MgmtId = Guid.NewGuid(), Gw = Guid.NewGuid(), Rec = Guid.NewGuid(), Cam = Guid.NewGuid(), Lacking = Guid.NewGuid();
         public readonly string Log = Path.Combine(Path.GetTempPath(), "mediagateway-" + Guid.NewGuid().ToString("N") + ".log");
         public readonly global::SM.SmServer Sm;
         public readonly Process Gateway;
@@ -42,6 +42,8 @@ namespace Tests.MediaMan
             Sm.Add("/v2/servers/" + Gw + "/components", (JObject)recorder.DeepClone());
             Sm.Add("/v2/components", recorder);
             Sm.Add("/v2/components/" + Rec + "/channels", new JObject { { "guid", Cam.ToString() }, { "name", "Camera 1" }, { "type", 8 }, { "EntityList", new JArray() }, { "parentGuid", Rec.ToString() } });
+            // a camera the SM holds under the recorder but the gateway does not serve
+            Sm.Add("/v2/components/" + Rec + "/channels", new JObject { { "guid", Lacking.ToString() }, { "name", "Camera 2" }, { "type", 8 }, { "EntityList", new JArray() }, { "parentGuid", Rec.ToString() } });
             Sm.Add("/v2/federation/sites", new JObject { { "guid", Site.ToString() }, { "parentguid", Guid.Empty.ToString() }, { "ip", "127.0.0.1" }, { "port", smPort.ToString() }, { "siteName", "local" }, { "domainGuid", MgmtId.ToString() } });
             Sm.Start();
 
@@ -107,6 +109,18 @@ namespace Tests.MediaMan
 
             Show(m_Vmd.Run.AgentPort, m_Vmd.Rec, Guid.NewGuid());
             Assert.True(Tests.Vmd.VmdRun.Until(() => m_Vmd.ReadLog().Contains("MEDIA_CLOSE camera " + m_Vmd.Cam), 15000), m_Vmd.ReadLog());
+        }
+
+        [Fact]
+        public void ACameraTheGatewayLacks_LeavesTheTileInItsConnectError()
+        {
+            Assert.True(Tests.Vmd.VmdRun.Until(() => m_Vmd.ReadLog().Contains("GET_OBJECT MG_LNK_CAM"), 30000), m_Vmd.ReadLog());
+            Assert.Equal(0, Show(m_Vmd.Run.AgentPort, m_Vmd.Rec, m_Vmd.Lacking));
+            // the gateway did not report the camera: the media provider answers it offline and
+            // the tile, open on it but never connected, draws its CONNECT_ERROR picture
+            System.Threading.Thread.Sleep(3000);
+            Assert.True(m_Vmd.Run.OnUi(() => m_Vmd.Tile0.nCamUID == m_Vmd.Lacking && m_Vmd.Tile0.bMediaOpen && !m_Vmd.Tile0.bConnect && !m_Vmd.Tile0.Status.m_bMediaRecved),
+                "tile on " + m_Vmd.Tile0.nCamUID + ", open " + m_Vmd.Tile0.bMediaOpen + ", connected " + m_Vmd.Tile0.bConnect);
         }
 
         [Fact]
