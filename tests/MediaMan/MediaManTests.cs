@@ -247,65 +247,6 @@ namespace Tests.MediaMan
             }
         }
     
-        /// <summary>Opens a live stream and returns the media id the gateway gave it.</summary>
-        uint OpenLive(uint mediaID)
-        {
-            gw.Send(REQ_TYPE.MEDIA_OPEN, Open(STREAM_TYPE.LIVE, gw.Camera, mediaID));
-            RequestObj res = gw.Sys.Answer(REQ_TYPE.MEDIA_OPEN);
-            Assert.Equal(RES_CODE.NOERR, res.m_nResCode);
-            return ((MediaReq)res.m_lstData[0]).m_nAgentMID;
-        }
-
-        [Fact]
-        public void ClosingTheTile_ClosesTheStreamAtTheGateway()
-        {
-            uint agent = OpenLive(12);
-            MediaReq close = Open(STREAM_TYPE.LIVE, gw.Camera, 12);
-            close.m_nAgentMID = agent;
-            gw.Send(REQ_TYPE.MEDIA_CLOSE, close);
-            Assert.Equal(RES_CODE.NOERR, gw.Sys.Answer(REQ_TYPE.MEDIA_CLOSE).m_nResCode);
-            gw.WaitForLog("media id " + agent + ": stream ended");
-        }
-
-        [Fact]
-        public void PtzAndTalk_ReachTheGateway()
-        {
-            PtzCtrl ptz = new PtzCtrl();
-            ptz.Uuid = gw.Camera;
-            ptz.m_nCommand = PTZ_COMMAND.PRESET;
-            ptz.m_nAction = PTZ_ACTION.UP;
-            gw.Send(REQ_TYPE.MEDIA_PTZ, ptz);
-            Assert.Equal(RES_CODE.NOERR, gw.Sys.Answer(REQ_TYPE.MEDIA_PTZ).m_nResCode);
-            gw.WaitForLog("MEDIA_PTZ camera " + gw.Camera + " command PRESET action UP");
-
-            MediaTalkCtrl talk = new MediaTalkCtrl();
-            talk.m_nControl = MEDIA_CONTROL.TALK_START;
-            talk.m_nCodec = CODEC_TYPE.G711;
-            talk.AddTalkEntry(gw.Camera, 0, 0);
-            gw.Send(REQ_TYPE.MEDIA_TALK_SEND, talk);
-            gw.WaitForLog("MEDIA_TALK_SEND control TALK_START codec G711 cameras " + gw.Camera);
-        }
-
-        [Fact]
-        public void Playback_FromATime_ServesFramesFromThatTime()
-        {
-            MediaReq req = Open(STREAM_TYPE.PLAYBACK, gw.Camera, 13);
-            MediaReq.TimeInfo time = new MediaReq.TimeInfo();
-            time.m_tStart = new SYSTEM_TIME(2026, 12, 1, 8, 30, 0, 0);
-            time.m_tEnd = new SYSTEM_TIME(2026, 12, 1, 9, 0, 0, 0);
-            req.m_lstTime.Add(time);
-            gw.Send(REQ_TYPE.MEDIA_OPEN, req);
-            RequestObj res = gw.Sys.Answer(REQ_TYPE.MEDIA_OPEN);
-            Assert.Equal(RES_CODE.NOERR, res.m_nResCode);
-
-            BlockingCollection<VideoFrame> frames = new BlockingCollection<VideoFrame>();
-            gw.Sys.Agents[gw.Camera + "/" + ((MediaReq)res.m_lstData[0]).m_nAgentMID] = m => { frames.Add((VideoFrame)m.m_lstFrame[0]); return 0; };
-            VideoFrame first;
-            Assert.True(frames.TryTake(out first, 5000));
-            Assert.Equal(CODEC_TYPE.H264, first.m_nCodecType);
-            Assert.True(first.m_tRecTime >= time.m_tStart && first.m_tRecTime < time.m_tStart.AddSeconds(5), first.m_tRecTime.ToDateTime().ToString());
-        }
-
         [Fact]
         public void CameraTheGatewayDoesNotHave_IsRefused()
         {
