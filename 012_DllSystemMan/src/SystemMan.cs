@@ -353,10 +353,12 @@ namespace DllSystemMan
                 case REQ_TYPE.REQ_MEDIA_CLOSE_AUDIO:
                     return Req_MediaClose(ReqObj);
 
+                case REQ_TYPE.OUT_CHANNEL_MEDIA_CONTROL:
                 case REQ_TYPE.REQ_MEDIA_CONTROL_PAUSE:
                 case REQ_TYPE.REQ_MEDIA_CONTROL_BW:
                     return Req_MediaControl(ReqObj);
 
+                case REQ_TYPE.OUT_CHANNEL_MEDIA_TALK:
                 case REQ_TYPE.REQ_MEDIA_AUDIO_TALK_E:
                     return Req_MediaTalk(ReqObj);
 
@@ -417,6 +419,9 @@ namespace DllSystemMan
 
                 case REQ_TYPE.REQ_PTZ_CONTROL:
                     return Req_PtzControl(ref ReqObj);
+                case REQ_TYPE.REQ_PTZ_CTRL:
+                    // the screen's PTZ goes to the device-control manager, as the media provider's talk does
+                    return RequestEx(ref ReqObj, MAN_TYPE.PTZ);
 
 
                 case REQ_TYPE.REQ_ALARM_OUT_CONTROL:
@@ -667,11 +672,13 @@ namespace DllSystemMan
                     ret = m_MedProvider.Res_MediaClose(ResObj);
                     break;
 
+                case REQ_TYPE.OUT_CHANNEL_MEDIA_CONTROL:
                 case REQ_TYPE.REQ_MEDIA_CONTROL_PAUSE:
                 case REQ_TYPE.REQ_MEDIA_CONTROL_BW:
                     ret = m_MedProvider.Res_MediaControl(ResObj);
                     break;
 
+                case REQ_TYPE.OUT_CHANNEL_MEDIA_TALK:
                 case REQ_TYPE.REQ_MEDIA_AUDIO_TALK_E:
                     ret = m_MedProvider.Res_MediaTalk(ResObj);
                     break;
