@@ -334,7 +334,9 @@ namespace ServiceManager
             updateServer.Start();
 
             // 시작을 최소화로
-            this.WindowState = FormWindowState.Minimized;
+            // Posted, so it runs once the form is shown: before that Mono only stores the state and
+            // the window manager is never asked to iconify the form.
+            this.BeginInvoke(new MethodInvoker(delegate { this.WindowState = FormWindowState.Minimized; }));
         }
 
         private void vmdServer_eventOccured(object sender, VMDServiceEvtArg e)
