@@ -334,8 +334,8 @@ namespace ServiceManager
             updateServer.Start();
 
             // 시작을 최소화로
-            // Posted, so it runs once the form is shown: before that Mono only stores the state and
-            // the window manager is never asked to iconify the form.
+            // Posted, so it runs once the form is shown: Mono asks the window manager to iconify a
+            // form minimised earlier before its window is mapped, and the request is lost.
             this.BeginInvoke(new MethodInvoker(delegate { this.WindowState = FormWindowState.Minimized; }));
         }
 
