@@ -9,16 +9,17 @@ namespace Tests.ServiceManager
     public class StartTests
     {
         /// <summary>
-        /// Starts SVMManager.exe's own Main in a process of its own (from the setup folder, as the README
-        /// starts it), waits until its form has loaded (the services are started at the end of Load),
-        /// then runs the step on the form's thread and writes what it returns to the report file.
-        /// Steps: "show" (what the form and the tray icon hold), "apply" (two VMD values changed and
-        /// applied), "exit" (the tray menu's Exit).
+        /// Starts SVMManager.exe's own Main in a process of its own (from the setup folder, with a window
+        /// manager, as the README starts it), waits until its form has loaded (the services are started at
+        /// the end of Load), then runs the step on the form's thread and writes what it returns to the
+        /// report file. Steps: "show" (what the form and the tray icon hold once the start's minimise is
+        /// done), "apply" (two VMD values changed and applied), "exit" (the tray menu's Exit).
         /// </summary>
         private static Process StartProgram(Svm svm, string step, string report)
         {
             svm.InstallVmd();
             svm.InstallProgram();
+            svm.Started(Process.Start(new ProcessStartInfo("openbox") { UseShellExecute = false, RedirectStandardError = true }).Id);
             string driver = Path.Combine(svm.Dir, "svmdriver.exe");
             Svm.Compile(@"using System; using System.Linq; using System.Reflection; using System.Threading; using System.Windows.Forms;
                 class Driver {
@@ -33,6 +34,7 @@ namespace Tests.ServiceManager
                             try { app = app ?? Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == ""MainApp""); } catch (InvalidOperationException) { }
                         }
                         Thread.Sleep(1000);
+                        for (int i = 0; i < 100 && a[1] == ""show"" && !(bool)app.Invoke(new Func<bool>(() => app.WindowState == FormWindowState.Minimized)); i++) Thread.Sleep(100);
                         NotifyIcon tray = (NotifyIcon)F(app, ""m_NotifyIcon"");
                         string result = null;
                         if (a[1] == ""exit"") {
@@ -42,11 +44,12 @@ namespace Tests.ServiceManager
                         app.Invoke(new Action(() => {
                             if (a[1] == ""show"") {
                                 TabControl tabs = (TabControl)F(app, ""tabControlSetting"");
-                                result = app.Text + ""|"" + app.Visible + ""|"" + string.Join("","", tabs.TabPages.Cast<TabPage>().Select(p => p.Text)) + ""|""
+                                result = app.Text + ""|"" + app.WindowState + ""|"" + string.Join("","", tabs.TabPages.Cast<TabPage>().Select(p => p.Text)) + ""|""
                                        + ((Control)F(app, ""textBox_VMDPath"")).Text + ""|"" + ((Control)F(app, ""textBox_VMDAliveCheckDuration"")).Text + ""|""
-                                       + (tray.Icon != null) + ""|"" + string.Join("","", tray.ContextMenu.MenuItems.Cast<MenuItem>().Select(m => m.Text));
+                                       + (tray.Icon != null && tray.Visible) + ""|"" + string.Join("","", tray.ContextMenu.MenuItems.Cast<MenuItem>().Select(m => m.Text));
                             } else if (a[1] == ""apply"") {
-                                string loaded = ((Control)F(app, ""textBox_VMDAliveCheckDuration"")).Text;
+                                object reg = svm.GetType(""ServiceManager.SVMRegistryUtil"").GetProperty(""Instance"").GetValue(null, null);
+                                string loaded = ((Control)F(app, ""textBox_VMDAliveCheckDuration"")).Text + "","" + reg.GetType().GetMethod(""ReadVMDReg"").Invoke(reg, new object[] { ""durationVMDAliveCheck"" });
                                 ((Control)F(app, ""textBoxVmdSMPort"")).Text = ""4520"";
                                 ((Control)F(app, ""textBox_VMDAliveCheckDuration"")).Text = ""30"";
                                 Button apply = (Button)F(app, ""buttonApply"");
@@ -73,10 +76,10 @@ namespace Tests.ServiceManager
                 string report = Path.Combine(svm.Dir, "shown.txt");
                 Process first = StartProgram(svm, "show", report);
 
-                // Under Xvfb no window manager minimises the form, so it stays shown (the tray icon is
-                // shown while the form is minimised); the form's thread answers, so the form is painted.
+                // Once shown, the form minimises itself into the tray: the tray icon is shown; the form's
+                // thread answers, with its tabs loaded.
                 Assert.True(Svm.Until(() => File.Exists(report), 30000), "the form loads and answers");
-                Assert.Equal("VM Service Manager|True|VMD,Update,About|" + svm.Dir + "|10|True|About,Setting(VMG),Setting(VMD),Update,Exit", File.ReadAllText(report));
+                Assert.Equal("VM Service Manager|Minimized|VMD,Update,About|" + svm.Dir + "|10|True|About,Setting(VMG),Setting(VMD),Update,Exit", File.ReadAllText(report));
 
                 Process second = Process.Start(new ProcessStartInfo("mono", "\"" + Path.Combine(svm.Dir, "SVMManager.exe") + "\"") { UseShellExecute = false, WorkingDirectory = svm.Dir });
                 svm.Started(second.Id);
@@ -96,8 +99,9 @@ namespace Tests.ServiceManager
                 StartProgram(svm, "apply", report);
 
                 Assert.True(Svm.Until(() => File.Exists(report), 30000), "the form loads and applies");
-                // The watchdog set the stored 5 s back to 10 at the start, and the form shows it.
-                Assert.Equal("10|False", File.ReadAllText(report));
+                // The form loaded the stored 5 s before the watchdog set it back to 10 at the start (the
+                // form reloads its pages when it is restored or a tab is selected).
+                Assert.Equal("5,10|False", File.ReadAllText(report));
                 Assert.Equal(4520, Svm.GetReg(Svm.VmdKey, "SMPort"));
                 Assert.Equal("30", Svm.GetReg(Svm.VmdKey, "durationVMDAliveCheck"));
                 svm.Vmds();
