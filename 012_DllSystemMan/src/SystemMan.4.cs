@@ -265,13 +265,6 @@ namespace DllSystemMan
 				}
 			}
 
-			// DESKTOP_CMS_V3 does not get the main-screen response here.
-			if (CommUtil.GetModelType() != MODEL_TYPE.DESKTOP_CMS_V3)
-			{
-				//메인화면 띄우기
-				OnResponseEx(ResObj);
-			}
-
 			// The VMD: the units read from the SM join the data center, the media manager takes its
 			// gateways, and the agent starts with the SM's and the VMG's records (their SSL settings).
 			if (CommUtil.GetModelType() == MODEL_TYPE.MODEL_VMD)
@@ -295,7 +288,16 @@ namespace DllSystemMan
 				StartReq.m_lstData.AddRange(ResObj.m_lstData.FindAll(obj => obj is ManagementServer || obj is Vmg));
 				StartReq.m_nSeqID = GetNextSeqID();
 				RequestEx(ref StartReq, MAN_TYPE.MAN_VMD_AGENT);
+				// the view manager learns of the login last: by then the agent answers a controller's VMD_LOGIN
+				OnResponseEx(ResObj);
 				return 0;
+			}
+
+			// DESKTOP_CMS_V3 does not get the main-screen response here.
+			if (CommUtil.GetModelType() != MODEL_TYPE.DESKTOP_CMS_V3)
+			{
+				//메인화면 띄우기
+				OnResponseEx(ResObj);
 			}
 
 			// 해당 로그인 유저 그룹에 대하여 각 Manager 의 환경 설정 및 이벤트 설정 정보를 Storesman 으로부터 로드 함

@@ -57,14 +57,6 @@ namespace Tests.Vmd
         /// <summary>VMD_LOGIN: the controller's login at the VMD; the answer names the VMD's Uuid.</summary>
         public static Guid LogIn(int port)
         {
-            // The agent now and then closes a controller's session right after taking a request and its
-            // answer is lost (an open fault, issue 18): a controller then logs in again, once.
-            try { return LogInOnce(port); }
-            catch (System.IO.IOException) { return LogInOnce(port); }
-        }
-
-        static Guid LogInOnce(int port)
-        {
             using (NetworkStream stream = Connect(port))
             {
                 SC_SVM_LOGIN_PACKET login = new SC_SVM_LOGIN_PACKET();
@@ -157,9 +149,7 @@ namespace Tests.Vmd
             m_At = at;
         }
 
-        // Left out of the runs until traced: now and then the agent's session to the controller is closed
-        // right after the DEVICE_REG answer is queued, and the answer never arrives (issue 18 stays open).
-        [Fact(Skip = "the DEVICE_REG answer is lost now and then: the agent closes the controller's session")]
+        [Fact]
         public void ControllersDeviceRegIsAnsweredAndTheVmdRegistersAndLogsInThere()
         {
             Guid vmd = Guid.NewGuid();
