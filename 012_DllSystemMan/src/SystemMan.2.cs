@@ -327,14 +327,23 @@ namespace DllSystemMan
                                                 });
 
                 case EVENT_TYPE.EVT_CHANGE_MEDIA_GATEWAY:
+                case EVENT_TYPE.CHANGE_MEDIAGATEWAY:     // DataMan's name of the SM's notice
                     return Evt_ChangeMediaGateway(EvtObj);
                 case EVENT_TYPE.UPDATE_OBJECT:
                     // A unit the SM changed, as DataMan read it again, replaces the one the data
-                    // center (the media manager's) holds; the view managers hear of it.
+                    // center (the media manager's) holds; a changed media gateway's address goes to
+                    // the media manager's session; the view managers hear of it.
                     foreach (BaseObj obj in EvtObj.m_lstData)
                     {
                         if (obj is BaseUnit)
                             m_DataCenter.UpdateChannel((BaseUnit)obj);
+                        if (obj is CommonLib.Channels.MediaGateway)
+                        {
+                            RequestObj GatewayReq = new RequestObj(REQ_TYPE.UPDATE_OBJECT, SUB_REQ_TYPE.MG_ALL);
+                            GatewayReq.m_lstData.Add(obj);
+                            GatewayReq.m_nSeqID = GetNextSeqID();
+                            RequestEx(ref GatewayReq, MAN_TYPE.MAN_MEDIA);
+                        }
                     }
                     return OnEventEx(EvtObj);
                 case EVENT_TYPE.EVT_UPDATE_DEVICEACC:

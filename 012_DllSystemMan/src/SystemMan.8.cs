@@ -146,7 +146,18 @@ namespace DllSystemMan
         }
 
         private int Evt_UpdateCameraMask(EventObj EvtObj) { return OnEventEx(EvtObj); }
-        private int Evt_ChangeMediaGateway(EventObj EvtObj) { return OnEventEx(EvtObj); }
+        /// <summary>Devices moved to another media gateway: the media manager reassigns both gateways, then every manager is told.</summary>
+        private int Evt_ChangeMediaGateway(EventObj EvtObj)
+        {
+            RequestObj ChangeReq = new RequestObj(REQ_TYPE.REQ_CHANGE_MEDIA_GATEWAY);
+            ChangeReq.m_lstData.AddRange(EvtObj.m_lstData.FindAll(obj => obj is CommonLib.Control.ChangeMediagatewayInfo));
+            if (ChangeReq.m_lstData.Count > 0)
+            {
+                ChangeReq.m_nSeqID = GetNextSeqID();
+                RequestEx(ref ChangeReq, MAN_TYPE.MAN_MEDIA);
+            }
+            return OnEventEx(EvtObj);
+        }
         private int Evt_Log(EventObj EvtObj) { return OnEventEx(EvtObj); }
 
         /// <summary>An event for every joined manager.</summary>

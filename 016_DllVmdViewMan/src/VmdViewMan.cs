@@ -146,8 +146,24 @@ namespace DllVmdViewMan
                 return Evt_ControllerLogIn(EvtObj);
             else if (EvtObj.m_nCommand == EVENT_TYPE.EVENT_DEVICE_STATUS && EvtObj.m_nSubCommand == SUB_EVENT_TYPE.SUB_EVT_REGISTER_DEVICE)
                 return Evt_RegisterToSM(EvtObj);
+            else if (EvtObj.m_nCommand == EVENT_TYPE.UPDATE_OBJECT || EvtObj.m_nCommand == EVENT_TYPE.CHANGE_MEDIAGATEWAY)
+                return Evt_SmChangeToScreens(EvtObj);
             // the controller's wall commands, applied to the monitors' screens (VmdViewMan.Events.cs)
             return ApplyViewerEvent(EvtObj);
+        }
+
+        /// <summary>
+        /// What the SM changed, for what the wall shows: each screen takes the units read again (a
+        /// camera's name on its tiles) as EVENT_UPDATE_OBJECT, and devices moved to another media
+        /// gateway as EVENT_CHANGE_MEDIAGATEWAY_INFO.
+        /// </summary>
+        private int Evt_SmChangeToScreens(EventObj EvtObj)
+        {
+            EventObj evtScreen = new EventObj(EvtObj.m_nCommand == EVENT_TYPE.UPDATE_OBJECT ? EVENT_TYPE.EVENT_UPDATE_OBJECT : EVENT_TYPE.EVENT_CHANGE_MEDIAGATEWAY_INFO);
+            evtScreen.m_lstData.AddRange(EvtObj.m_lstData.FindAll(obj => obj is BaseUnit || obj is ChangeMediagatewayInfo));
+            foreach (VmdViewForm form in m_lstViewForm)
+                form.BeginInvoke(new Func<EventObj, int>(form.m_xScreen.OnEvent), evtScreen);
+            return 0;
         }
 
         /// <summary>

@@ -395,15 +395,18 @@ namespace DllDataMan
         /// <summary>A unit of the SM's database changed (DBUpdateMsg).</summary>
         public void NotifySMDBUpdate(Guid nSMKey, ALREDOR_CMS_DB_UPDATE data)
         {
-            // A camera changed at the SM is read again: the event carries it as the SM holds it now.
-            Camera camera = null;
-            if (data.uid_type == (int)UNIT_TYPE.CAMERA && data.operation == (int)JH_CMS_DB_UPDATE_OPERATION_TYPE.JH_CMS_DB_UPDATE)
+            // A camera, media gateway or recorder changed at the SM is read again: the event carries it as the SM holds it now.
+            BaseObj unit = null;
+            Type tUnit = data.uid_type == (int)UNIT_TYPE.CAMERA ? typeof(Camera)
+                : data.uid_type == (int)UNIT_TYPE.MEDIA_GATEWAY ? typeof(MediaGateway)
+                : data.uid_type == (int)UNIT_TYPE.DEVICE ? typeof(Recorder) : null;
+            if (tUnit != null && data.operation == (int)JH_CMS_DB_UPDATE_OPERATION_TYPE.JH_CMS_DB_UPDATE)
             {
-                camera = (Camera)WebService.SelectUnit(new Guid(data.uid), typeof(Camera));
-                if (!string.IsNullOrEmpty(data.parent_uid))
-                    camera.ParentUuid = new Guid(data.parent_uid);
+                unit = WebService.SelectUnit(new Guid(data.uid), tUnit);
+                if (unit != null && !string.IsNullOrEmpty(data.parent_uid))
+                    unit.ParentUuid = new Guid(data.parent_uid);
             }
-            Notify(EVENT_TYPE.UPDATE_OBJECT, SUB_EVENT_TYPE.NONE, data, camera);
+            Notify(EVENT_TYPE.UPDATE_OBJECT, SUB_EVENT_TYPE.NONE, data, unit);
         }
 
         /// <summary>Channels changed (DBUpdateMsgList).</summary>

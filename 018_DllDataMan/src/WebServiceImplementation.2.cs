@@ -426,6 +426,20 @@ namespace DllDataMan
 
                 return ObjConverter.convertCamera(channel);
             }
+            else if (typeof(MediaGateway) == tID)
+            {
+                ComponentStubModel server = new ComponentStubModel();
+                if (m_WebServiceStub.GET_SERVER(nUID.ToString(), ref server) != HTTP_STATUS_CODE.HTTP_OK || server == null)
+                    return null;
+
+                return ObjConverter.convert(server);
+            }
+            else if (typeof(Recorder) == tID)
+            {
+                // the recorder as the VMD's login reads it (SelectDeviceListInfo), without its channels
+                List<BaseObj> read = SelectDeviceListInfo(nUID);
+                return read.Count > 0 ? read[0] : null;
+            }
             else if (typeof(Epos) == tID)
             {
                 ChannelStubModel channel = new ChannelStubModel();
