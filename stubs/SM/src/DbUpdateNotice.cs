@@ -23,7 +23,7 @@ namespace SM
         /// <summary>
         /// The notices of what a store request added (the UIDs it answered), changed or deleted (the
         /// unit its path names): the unit's parent is the one its collection lies under
-        /// (/v2/components/{parent}/channels), its type the unit's "type" member.
+        /// (/v2/components/{parent}/channels), its type the unit's "type" member (a media gateway's: UNIT_TYPE.MEDIA_GATEWAY).
         /// </summary>
         private void PublishDbUpdates(string strMethod, string path, SmAnswer answer, JObject deleted)
         {
@@ -42,7 +42,9 @@ namespace SM
             {
                 JObject unit = deleted ?? Unit(collection + "/" + strUid);
                 JToken type = unit != null ? unit["type"] : null;
-                PublishDbUpdate(strMethod, strUid, strParentUid, type != null && type.Type == JTokenType.Integer ? (int)type : 0);
+                int nType = type != null && type.Type == JTokenType.Integer ? (int)type : 0;
+                // a media gateway is kept among the servers by its server type; the notice names its unit type
+                PublishDbUpdate(strMethod, strUid, strParentUid, nType == (int)CommonLib.CHANNEL_TYPE.MEDIA_GATEWAY ? (int)CommonLib.UNIT_TYPE.MEDIA_GATEWAY : nType);
             }
         }
 
