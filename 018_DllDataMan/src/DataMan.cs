@@ -235,8 +235,8 @@ namespace DllDataMan
         /// m_lstData holds the LogInInfo (the SM's address and port) and the DecoderServer the VMD
         /// registered. The SM knows the decoder by its OID (WebServiceImplementation.DeviceLogin);
         /// then the broker consumers of the decoder start, as after an operator's login, and
-        /// m_lstData becomes the decoder (with the Uuid the SM holds), the SM's server record, the
-        /// VMD's VMG and the media gateways with their recorders and cameras.
+        /// m_lstData becomes the decoder (with the Uuid the SM holds), the user group it serves, the
+        /// SM's server record, the VMD's VMG and the media gateways with their recorders and cameras.
         /// </summary>
         private int Req_DeviceLogIn(RequestObj ReqObj)
         {
@@ -266,8 +266,13 @@ namespace DllDataMan
             GISServerInfo gisServerInfo = null;
             webService.SelectMgmt(ref mgmtServer, ref clientConfig, ref gisServerInfo);
 
+            // the user group the SM says the VMD serves (its rights), as an operator's login hands on the user's group
+            UserGroup userGroup = userGroupUuid != Guid.Empty ? webService.SelectUnit(userGroupUuid, typeof(UserGroup)) as UserGroup : null;
+
             ReqObj.m_lstData.Clear();
             ReqObj.m_lstData.Add(decoder);
+            if (userGroup != null)
+                ReqObj.m_lstData.Add(userGroup);
             ReqObj.m_lstData.Add(mgmtServer);
             ReqObj.m_lstData.AddRange(webService.SelectVmdUnits(decoder.ParentUuid));
             ReqObj.m_lstData.AddRange(webService.SelectVmdAssignment(userGroupUuid, ReqObj.m_lstData));

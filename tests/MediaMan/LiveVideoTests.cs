@@ -16,12 +16,13 @@ namespace Tests.MediaMan
     /// The README's live-video start: the SM stand-in holding a media gateway (its recorder, a
     /// camera, the federation site whose management id the gateway is logged in with), the gateway
     /// stand-in under that id, then VMD.exe registered and logged in at the SM; a controller shows
-    /// the camera on a tile.
+    /// the camera on a tile. The SM holds the VMD as the wall manager registered it, serving a user
+    /// group with every right.
     /// </summary>
     public sealed class LiveVmd : IDisposable
     {
-        public const int MgPort = 22060;
-        public readonly Guid Site = Guid.NewGuid(), MgmtId = Guid.NewGuid(), Gw = Guid.NewGuid(), Rec = Guid.NewGuid(), Cam = Guid.NewGuid();
+        public readonly int MgPort;
+        public readonly Guid Site = Guid.NewGuid(), MgmtId = Guid.NewGuid(), Gw = Guid.NewGuid(), Rec = Guid.NewGuid(), Cam = Guid.NewGuid(), Group = Guid.NewGuid();
         public readonly string Log = Path.Combine(Path.GetTempPath(), "mediagateway-" + Guid.NewGuid().ToString("N") + ".log");
         public readonly global::SM.SmServer Sm;
         public readonly Process Gateway;
@@ -33,6 +34,14 @@ namespace Tests.MediaMan
             probe.Start();
             int smPort = ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
+            // the gateway's control port and the media port after it, both free
+            do
+            {
+                probe = new TcpListener(IPAddress.Loopback, 0);
+                probe.Start();
+                MgPort = ((IPEndPoint)probe.LocalEndpoint).Port;
+                probe.Stop();
+            } while (MgPort >= 65535 || !Free(MgPort + 1));
 
             Sm = new global::SM.SmServer("127.0.0.1", smPort);
             Sm.Add("/v2/servers", new JObject { { "guid", Gw.ToString() }, { "name", "Gateway" }, { "type", 4097 }, { "currentDomainGuid", Sm.ServerUid.ToString() }, { "systemGuid", Site.ToString() },
@@ -42,13 +51,21 @@ namespace Tests.MediaMan
             Sm.Add("/v2/components", recorder);
             Sm.Add("/v2/components/" + Rec + "/channels", new JObject { { "guid", Cam.ToString() }, { "name", "Camera 1" }, { "type", 8 }, { "EntityList", new JArray() }, { "parentGuid", Rec.ToString() } });
             Sm.Add("/v2/federation/sites", new JObject { { "guid", Site.ToString() }, { "parentguid", Guid.Empty.ToString() }, { "ip", "127.0.0.1" }, { "port", smPort.ToString() }, { "siteName", "local" }, { "domainGuid", MgmtId.ToString() } });
+            // the user group under the SM with every right, and the VMD as the wall manager registered it there
+            // (its OID made of the MAC the VMD takes, serving that group)
+            Sm.Add(global::SM.SmServer.USERGROUP_PATH, new JObject { { "UID", Group.ToString() }, { "Name", "Wall" }, { "ParentUID", Sm.ServerUid.ToString() }, { "Permission", (long)uint.MaxValue } });
+            global::CommonLib.Channels.DecoderServer decoder = new global::CommonLib.Channels.DecoderServer(Guid.NewGuid(), Guid.Empty);
+            decoder.Name = Environment.MachineName;
+            decoder.m_UserGroupUuid = Group;
+            decoder.NetInfo.m_strMacAddress = CommUtil.GetMacAddressList()[0];
+            Sm.Add("/v2/components", JObject.FromObject(global::DllDataMan.ObjConverter.convert(decoder), new Newtonsoft.Json.JsonSerializer { NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore }));
             Sm.Start();
 
             Gateway = Process.Start(new ProcessStartInfo("mono", string.Format("\"{0}\" --port {1} --id {2} --password \"\" --recorder {3} --camera {4} --log \"{5}\"",
                 Tests.MediaMan.GatewayFixture.StandIn, MgPort, MgmtId, Rec, Cam, Log)) { UseShellExecute = false });
             try
             {
-                Run = new Tests.Vmd.VmdRun(smPort, false);
+                Run = new Tests.Vmd.VmdRun(smPort, true);
                 // the camera reads as connected once the system manager has taken the gateway's DEVICE_CONNECT
                 Tests.Vmd.VmdRun.Until(() => { global::CommonLib.BaseUnit c = global::CommonLib.Channels.DataCenter.GetInstance().GetChannel(Cam);
                     return c != null && (c.Status & ENTITY_STATUS.CONNECT) == ENTITY_STATUS.CONNECT; }, 30000);
@@ -58,6 +75,18 @@ namespace Tests.MediaMan
                 Dispose();
                 throw;
             }
+        }
+
+        static bool Free(int port)
+        {
+            try
+            {
+                TcpListener l = new TcpListener(IPAddress.Loopback, port);
+                l.Start();
+                l.Stop();
+                return true;
+            }
+            catch (SocketException) { return false; }
         }
 
         public global::DllVmdViewMan.VmdViewForm Monitor1
@@ -115,6 +144,40 @@ namespace Tests.MediaMan
             Assert.Equal(0, Show(m_Vmd.Run.AgentPort, m_Vmd.Rec, m_Vmd.Cam));
             Assert.True(Tests.Vmd.VmdRun.Until(() => m_Vmd.Run.OnUi(() => m_Vmd.Tile0.Status.m_bMediaRecved && m_Vmd.Tile0.Status.m_strCamName == "Camera 1"), 15000),
                 "title '" + m_Vmd.Tile0.Status.m_strCamName + "', pictures " + m_Vmd.Tile0.Status.m_bMediaRecved);
+        }
+
+        [Fact]
+        public void ATileShowingACamera_CapturesToAFileFromItsMenu()
+        {
+            Assert.True(Tests.Vmd.VmdRun.Until(() => m_Vmd.ReadLog().Contains("GET_OBJECT MG_LNK_CAM"), 30000), m_Vmd.ReadLog());
+            Assert.Equal(0, Show(m_Vmd.Run.AgentPort, m_Vmd.Rec, m_Vmd.Cam));
+            Assert.True(Tests.Vmd.VmdRun.Until(() => m_Vmd.Run.OnUi(() => m_Vmd.Tile0.Status.m_bMediaRecved && m_Vmd.Tile0.Status.m_strCamName == "Camera 1"), 15000));
+
+            // the right button over the tile opens its menu; its Capture is clicked
+            string folder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Capture");
+            string pattern = m_Vmd.Cam + "_*.bmp";
+            bool enabled = m_Vmd.Run.OnUi(() =>
+            {
+                XScreenCtrl.XScreen screen = m_Vmd.Monitor1.m_xScreen;
+                System.Drawing.Rectangle rect = m_Vmd.Tile0.TileRect;
+                MouseEventArgs click = new MouseEventArgs(MouseButtons.Right, 1, rect.X + rect.Width / 2, rect.Y + rect.Height / 3, 0);
+                foreach (string name in new[] { "OnMouseDown", "OnMouseUp" })
+                    typeof(Control).GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(screen, new object[] { click });
+                ToolStripMenuItem capture = Tests.ScreenCtrl.ScreenRunner.Field<ToolStripMenuItem>(screen, "m_Menu_Capture");
+                bool bEnabled = capture.Enabled;
+                capture.PerformClick();
+                Tests.ScreenCtrl.ScreenRunner.Field<ContextMenuStrip>(screen, "m_TileMenu").Close();
+                return bEnabled;
+            });
+            Assert.True(enabled, "Capture is not offered: the tile's rights " + m_Vmd.Tile0.nUserCap);
+            Assert.True(Tests.Vmd.VmdRun.Until(() => Directory.Exists(folder) && Directory.GetFiles(folder, pattern).Length > 0, 5000));
+            foreach (string file in Directory.GetFiles(folder, pattern))
+            {
+                Assert.Matches(@"_\d{8}_\d{6}\.bmp$", file);
+                using (System.Drawing.Bitmap bmp = new System.Drawing.Bitmap(file))
+                    Assert.Equal(m_Vmd.Tile0.Status.m_nImgWidth, bmp.Width);
+                File.Delete(file);
+            }
         }
 
         static ushort Show(int port, Guid device, Guid camera)
