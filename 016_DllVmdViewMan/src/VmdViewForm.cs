@@ -88,7 +88,7 @@ namespace DllVmdViewMan
             string strFile = string.Format("{0}_{1:D4}{2:D2}{3:D2}_{4:D2}{5:D2}{6:D2}.bmp", args.m_nCamUID,
                 tRecTime.wYear, tRecTime.wMonth, tRecTime.wDay, tRecTime.wHour, tRecTime.wMinute, tRecTime.wSecond);
             using (Bitmap bmp = CustomImageConveter.CopyDataToBitmap(nWidth, nHeight, btFrame))
-                bmp.Save(Path.Combine(strFolder, strFile));
+                bmp.Save(Path.Combine(strFolder, strFile), System.Drawing.Imaging.ImageFormat.Bmp);
         }
 
         /// <summary>The wall shows no dialogs: a tile's message is written to the trace and not confirmed.</summary>

@@ -175,7 +175,10 @@ namespace Tests.MediaMan
             {
                 Assert.Matches(@"_\d{8}_\d{6}\.bmp$", file);
                 using (System.Drawing.Bitmap bmp = new System.Drawing.Bitmap(file))
+                {
+                    Assert.Equal(System.Drawing.Imaging.ImageFormat.Bmp.Guid, bmp.RawFormat.Guid);
                     Assert.Equal(m_Vmd.Tile0.Status.m_nImgWidth, bmp.Width);
+                }
                 File.Delete(file);
             }
         }
