@@ -92,7 +92,8 @@ namespace DxLibDirect3D
                 }
                 m_Bitmap.UnlockBits(data);
                 m_Version++;
-                m_BitmapVersion = m_Version;
+                // an X8 surface's Bitmap is made again, its pixels read opaque (GDI+ may have left alpha in it)
+                m_BitmapVersion = Opaque ? -1 : m_Version;
             }
         }
 
