@@ -334,7 +334,9 @@ namespace ServiceManager
             updateServer.Start();
 
             // 시작을 최소화로
-            this.WindowState = FormWindowState.Minimized;
+            // Posted, so it runs once the form is shown: Mono asks the window manager to iconify a
+            // form minimised earlier before its window is mapped, and the request is lost.
+            this.BeginInvoke(new MethodInvoker(delegate { this.WindowState = FormWindowState.Minimized; }));
         }
 
         private void vmdServer_eventOccured(object sender, VMDServiceEvtArg e)

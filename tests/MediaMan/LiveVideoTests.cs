@@ -6,6 +6,7 @@ using System.Net.Sockets;
 using System.Reflection;
 using System.Windows.Forms;
 using global::CommonLib;
+using global::CommonLib.Network;
 using global::CommonLib.NetworkSVM;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -22,7 +23,7 @@ namespace Tests.MediaMan
     public sealed class LiveVmd : IDisposable
     {
         public readonly int MgPort;
-        public readonly Guid Site = Guid.NewGuid(), MgmtId = Guid.NewGuid(), Gw = Guid.NewGuid(), Rec = Guid.NewGuid(), Cam = Guid.NewGuid(), Group = Guid.NewGuid();
+        public readonly Guid Site = Guid.NewGuid(), MgmtId = Guid.NewGuid(), Gw = Guid.NewGuid(), Rec = Guid.NewGuid(), Cam = Guid.NewGuid(), Lacking = Guid.NewGuid(), Group = Guid.NewGuid();
         public readonly string Log = Path.Combine(Path.GetTempPath(), "mediagateway-" + Guid.NewGuid().ToString("N") + ".log");
         public readonly global::SM.SmServer Sm;
         public readonly Process Gateway;
@@ -50,6 +51,8 @@ namespace Tests.MediaMan
             Sm.Add("/v2/servers/" + Gw + "/components", (JObject)recorder.DeepClone());
             Sm.Add("/v2/components", recorder);
             Sm.Add("/v2/components/" + Rec + "/channels", new JObject { { "guid", Cam.ToString() }, { "name", "Camera 1" }, { "type", 8 }, { "EntityList", new JArray() }, { "parentGuid", Rec.ToString() } });
+            // a camera the SM holds under the recorder but the gateway does not serve
+            Sm.Add("/v2/components/" + Rec + "/channels", new JObject { { "guid", Lacking.ToString() }, { "name", "Camera 2" }, { "type", 8 }, { "EntityList", new JArray() }, { "parentGuid", Rec.ToString() } });
             Sm.Add("/v2/federation/sites", new JObject { { "guid", Site.ToString() }, { "parentguid", Guid.Empty.ToString() }, { "ip", "127.0.0.1" }, { "port", smPort.ToString() }, { "siteName", "local" }, { "domainGuid", MgmtId.ToString() } });
             // the user group under the SM with every right, and the VMD as the wall manager registered it there
             // (its OID made of the MAC the VMD takes, serving that group)
@@ -138,6 +141,18 @@ namespace Tests.MediaMan
         }
 
         [Fact]
+        public void ACameraTheGatewayLacks_LeavesTheTileInItsConnectError()
+        {
+            Assert.True(Tests.Vmd.VmdRun.Until(() => m_Vmd.ReadLog().Contains("GET_OBJECT MG_LNK_CAM"), 30000), m_Vmd.ReadLog());
+            Assert.Equal(0, Show(m_Vmd.Run.AgentPort, m_Vmd.Rec, m_Vmd.Lacking));
+            // the gateway did not report the camera: the media provider answers it offline and
+            // the tile, open on it but never connected, draws its CONNECT_ERROR picture
+            System.Threading.Thread.Sleep(3000);
+            Assert.True(m_Vmd.Run.OnUi(() => m_Vmd.Tile0.nCamUID == m_Vmd.Lacking && m_Vmd.Tile0.bMediaOpen && !m_Vmd.Tile0.bConnect && !m_Vmd.Tile0.Status.m_bMediaRecved),
+                "tile on " + m_Vmd.Tile0.nCamUID + ", open " + m_Vmd.Tile0.bMediaOpen + ", connected " + m_Vmd.Tile0.bConnect);
+        }
+
+        [Fact]
         public void ATileShowingACamera_IsTitledByIt()
         {
             Assert.True(Tests.Vmd.VmdRun.Until(() => m_Vmd.ReadLog().Contains("GET_OBJECT MG_LNK_CAM"), 30000), m_Vmd.ReadLog());
@@ -181,6 +196,57 @@ namespace Tests.MediaMan
                 }
                 File.Delete(file);
             }
+        }
+
+        [Fact]
+        public void PtzOnTheTile_AndTheMenusMic_ReachTheGateway()
+        {
+            Assert.True(Tests.Vmd.VmdRun.Until(() => m_Vmd.ReadLog().Contains("GET_OBJECT MG_LNK_CAM"), 30000), m_Vmd.ReadLog());
+            Assert.Equal(0, Show(m_Vmd.Run.AgentPort, m_Vmd.Rec, m_Vmd.Cam));
+            Assert.True(Tests.Vmd.VmdRun.Until(() => m_Vmd.Run.OnUi(() => m_Vmd.Tile0.Status.m_bMediaRecved), 15000));
+
+            global::XScreenCtrl.XScreen screen = m_Vmd.Monitor1.m_xScreen;
+            // the tile's zoom (the wheel's and the arrows' request), then the tile menu's Mic
+            m_Vmd.Run.OnUi(() => { screen.SelectTileWithTileIndex(0); return screen.Req_PtzControl(m_Vmd.Tile0, global::CommonLib.Control.PTZ_ACTION.ZOOM_IN); });
+            Assert.True(Tests.Vmd.VmdRun.Until(() => m_Vmd.ReadLog().Contains("MEDIA_PTZ camera " + m_Vmd.Cam + " command PTZ_CMD_LIVE_ACTION action ZOOM_IN"), 15000), m_Vmd.ReadLog());
+
+            m_Vmd.Run.OnUi(() => { ((ToolStripMenuItem)typeof(global::XScreenCtrl.XScreen).GetField("m_Menu_Mic", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(screen)).PerformClick(); return 0; });
+            Assert.True(Tests.Vmd.VmdRun.Until(() => m_Vmd.ReadLog().Contains("MEDIA_TALK_SEND control TALK_ON") && m_Vmd.ReadLog().Contains("cameras " + m_Vmd.Cam), 15000), m_Vmd.ReadLog());
+        }
+
+        [Fact]
+        public void PlaybackFromTheController_OpensTheRecordedStreamAtTheTime_AndTheTileShowsIt()
+        {
+            Assert.True(Tests.Vmd.VmdRun.Until(() => m_Vmd.ReadLog().Contains("GET_OBJECT MG_LNK_CAM"), 30000), m_Vmd.ReadLog());
+            global::CommonLib.SVM.structTimeStart from = new global::CommonLib.SVM.structTimeStart { year = 2026, month = 12, day = 1, hour = 8, minute = 30 };
+            using (NetworkStream stream = Tests.Vmd.Controller.Connect(m_Vmd.Run.AgentPort))
+            {
+                SC_PLAYBACK_CAMERA_VMD_PACKET playback = new SC_PLAYBACK_CAMERA_VMD_PACKET { m_nMonitorIndex = 1, m_DeviceUuid = m_Vmd.Rec, m_CameraUuid = m_Vmd.Cam };
+                Send(stream, REQ_TYPE.VMD_VIEW_PLAYBACK, 0, playback);
+                Assert.True(Tests.Vmd.VmdRun.Until(() => m_Vmd.Run.OnUi(() => m_Vmd.Tile0.nStreamType == STREAM_TYPE.PLAYBACK && m_Vmd.Tile0.Status.m_bMediaRecved), 15000), m_Vmd.ReadLog());
+
+                // the controller moves the tile's playback to the time
+                SC_VMD_PLAYBACK_DISPLAY_PACKET time = new SC_VMD_PLAYBACK_DISPLAY_PACKET { m_nMonitorIndex = 1, m_DeviceUuid = m_Vmd.Rec, m_CameraUuid = m_Vmd.Cam };
+                time.m_TimeList.timeStart = from;
+                Send(stream, REQ_TYPE.VMD_TILE_CONTROL, REQ_TYPE.VMD_PLAYBACK_DISPLAY_TIME, time);
+            }
+            Assert.True(Tests.Vmd.VmdRun.Until(() => m_Vmd.ReadLog().Contains("control SEEK from 2026-12-01 08:30:00\n"), 15000), m_Vmd.ReadLog());
+            // the frames the gateway serves from then on are stamped from the time
+            Assert.True(Tests.Vmd.VmdRun.Until(() => m_Vmd.Run.OnUi(() => m_Vmd.Tile0.tRecTime.ToDateTime() > new DateTime(2026, 12, 1, 8, 30, 0) && m_Vmd.Tile0.tRecTime.ToDateTime() < new DateTime(2026, 12, 1, 8, 30, 10)), 15000),
+                "the tile shows " + m_Vmd.Tile0.tRecTime.ToDateTime());
+        }
+
+        /// <summary>A controller's command with its sub-command (the tile controls).</summary>
+        static void Send(NetworkStream stream, REQ_TYPE nCommand, REQ_TYPE nSubCommand, object body)
+        {
+            SC_HEADER_PACKET header = new SC_HEADER_PACKET();
+            header.delimeter = new byte[] { (byte)'S', (byte)'V', (byte)'M', 0 };
+            header.nBodyType = (ushort)CS_PACKET_TYPE.CONTROL_PACKET_TYPE;
+            header.nCommand = (ushort)nCommand;
+            header.nSubCommand = (ushort)nSubCommand;
+            header.nSeqID = 1;
+            byte[] packet = SC_HEADER_PACKET.Binary_StructuresToBytes(header, body);
+            stream.Write(packet, 0, packet.Length);
         }
 
         static ushort Show(int port, Guid device, Guid camera)
