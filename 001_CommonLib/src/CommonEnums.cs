@@ -103,7 +103,7 @@ namespace CommonLib
         BasicMediaStream = 32775,
         DEFAULT = 32777,
         DOWNLOAD_STREAM = 32778,
-        HTTP = 32779,
+        HTTP = LIVE,
         INSTANTPLAY = 32780,
         LIVE_STREAM = LIVE,
         LIVE_WORKER_TYPE = 32782,

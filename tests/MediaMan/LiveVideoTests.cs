@@ -50,7 +50,8 @@ namespace Tests.MediaMan
             JObject recorder = new JObject { { "guid", Rec.ToString() }, { "name", "Recorder" }, { "parentGuid", Gw.ToString() }, { "systemGuid", Site.ToString() } };
             Sm.Add("/v2/servers/" + Gw + "/components", (JObject)recorder.DeepClone());
             Sm.Add("/v2/components", recorder);
-            Sm.Add("/v2/components/" + Rec + "/channels", new JObject { { "guid", Cam.ToString() }, { "name", "Camera 1" }, { "type", 8 }, { "EntityList", new JArray() }, { "parentGuid", Rec.ToString() } });
+            // the camera has a microphone (audio in), as an audio-capable camera has
+            Sm.Add("/v2/components/" + Rec + "/channels", new JObject { { "guid", Cam.ToString() }, { "name", "Camera 1" }, { "type", 8 }, { "capability", (long)ENTITY_CAPABILITY.HAS_AUDIOIN }, { "EntityList", new JArray() }, { "parentGuid", Rec.ToString() } });
             // a camera the SM holds under the recorder but the gateway does not serve
             Sm.Add("/v2/components/" + Rec + "/channels", new JObject { { "guid", Lacking.ToString() }, { "name", "Camera 2" }, { "type", 8 }, { "EntityList", new JArray() }, { "parentGuid", Rec.ToString() } });
             Sm.Add("/v2/federation/sites", new JObject { { "guid", Site.ToString() }, { "parentguid", Guid.Empty.ToString() }, { "ip", "127.0.0.1" }, { "port", smPort.ToString() }, { "siteName", "local" }, { "domainGuid", MgmtId.ToString() } });
@@ -210,7 +211,20 @@ namespace Tests.MediaMan
             m_Vmd.Run.OnUi(() => { screen.SelectTileWithTileIndex(0); return screen.Req_PtzControl(m_Vmd.Tile0, global::CommonLib.Control.PTZ_ACTION.ZOOM_IN); });
             Assert.True(Tests.Vmd.VmdRun.Until(() => m_Vmd.ReadLog().Contains("MEDIA_PTZ camera " + m_Vmd.Cam + " command PTZ_CMD_LIVE_ACTION action ZOOM_IN"), 15000), m_Vmd.ReadLog());
 
-            m_Vmd.Run.OnUi(() => { ((ToolStripMenuItem)typeof(global::XScreenCtrl.XScreen).GetField("m_Menu_Mic", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(screen)).PerformClick(); return 0; });
+            // the right button over the tile opens its menu; the camera hears, so its Mic is offered and clicked
+            bool enabled = m_Vmd.Run.OnUi(() =>
+            {
+                System.Drawing.Rectangle rect = m_Vmd.Tile0.TileRect;
+                MouseEventArgs click = new MouseEventArgs(MouseButtons.Right, 1, rect.X + rect.Width / 2, rect.Y + rect.Height / 3, 0);
+                foreach (string name in new[] { "OnMouseDown", "OnMouseUp" })
+                    typeof(Control).GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(screen, new object[] { click });
+                ToolStripMenuItem mic = Tests.ScreenCtrl.ScreenRunner.Field<ToolStripMenuItem>(screen, "m_Menu_Mic");
+                bool bEnabled = mic.Enabled;
+                mic.PerformClick();
+                Tests.ScreenCtrl.ScreenRunner.Field<ContextMenuStrip>(screen, "m_TileMenu").Close();
+                return bEnabled;
+            });
+            Assert.True(enabled, "Mic is not offered: the camera's capabilities " + m_Vmd.Tile0.Status.m_nUnitCapV2 + ", stream " + m_Vmd.Tile0.Status.m_nStreamType);
             Assert.True(Tests.Vmd.VmdRun.Until(() => m_Vmd.ReadLog().Contains("MEDIA_TALK_SEND control TALK_ON") && m_Vmd.ReadLog().Contains("cameras " + m_Vmd.Cam), 15000), m_Vmd.ReadLog());
         }
 
