@@ -50,8 +50,7 @@ namespace Tests.MediaMan
             JObject recorder = new JObject { { "guid", Rec.ToString() }, { "name", "Recorder" }, { "parentGuid", Gw.ToString() }, { "systemGuid", Site.ToString() } };
             Sm.Add("/v2/servers/" + Gw + "/components", (JObject)recorder.DeepClone());
             Sm.Add("/v2/components", recorder);
-            // the camera has a microphone (audio in), as an audio-capable camera has
-            Sm.Add("/v2/components/" + Rec + "/channels", new JObject { { "guid", Cam.ToString() }, { "name", "Camera 1" }, { "type", 8 }, { "capability", (long)ENTITY_CAPABILITY.HAS_AUDIOIN }, { "EntityList", new JArray() }, { "parentGuid", Rec.ToString() } });
+            Sm.Add("/v2/components/" + Rec + "/channels", new JObject { { "guid", Cam.ToString() }, { "name", "Camera 1" }, { "type", 8 }, { "EntityList", new JArray() }, { "parentGuid", Rec.ToString() } });
             // a camera the SM holds under the recorder but the gateway does not serve
             Sm.Add("/v2/components/" + Rec + "/channels", new JObject { { "guid", Lacking.ToString() }, { "name", "Camera 2" }, { "type", 8 }, { "EntityList", new JArray() }, { "parentGuid", Rec.ToString() } });
             Sm.Add("/v2/federation/sites", new JObject { { "guid", Site.ToString() }, { "parentguid", Guid.Empty.ToString() }, { "ip", "127.0.0.1" }, { "port", smPort.ToString() }, { "siteName", "local" }, { "domainGuid", MgmtId.ToString() } });
@@ -204,14 +203,14 @@ namespace Tests.MediaMan
         {
             Assert.True(Tests.Vmd.VmdRun.Until(() => m_Vmd.ReadLog().Contains("GET_OBJECT MG_LNK_CAM"), 30000), m_Vmd.ReadLog());
             Assert.Equal(0, Show(m_Vmd.Run.AgentPort, m_Vmd.Rec, m_Vmd.Cam));
-            Assert.True(Tests.Vmd.VmdRun.Until(() => m_Vmd.Run.OnUi(() => m_Vmd.Tile0.Status.m_bMediaRecved), 15000));
+            Assert.True(Tests.Vmd.VmdRun.Until(() => m_Vmd.Run.OnUi(() => m_Vmd.Tile0.nStreamType == STREAM_TYPE.LIVE && m_Vmd.Tile0.Status.m_bMediaRecved), 15000));
 
             global::XScreenCtrl.XScreen screen = m_Vmd.Monitor1.m_xScreen;
             // the tile's zoom (the wheel's and the arrows' request), then the tile menu's Mic
             m_Vmd.Run.OnUi(() => { screen.SelectTileWithTileIndex(0); return screen.Req_PtzControl(m_Vmd.Tile0, global::CommonLib.Control.PTZ_ACTION.ZOOM_IN); });
             Assert.True(Tests.Vmd.VmdRun.Until(() => m_Vmd.ReadLog().Contains("MEDIA_PTZ camera " + m_Vmd.Cam + " command PTZ_CMD_LIVE_ACTION action ZOOM_IN"), 15000), m_Vmd.ReadLog());
 
-            // the right button over the tile opens its menu; the camera hears, so its Mic is offered and clicked
+            // the right button over the tile opens its menu; the gateway's camera has audio in, so its Mic is offered and clicked
             bool enabled = m_Vmd.Run.OnUi(() =>
             {
                 System.Drawing.Rectangle rect = m_Vmd.Tile0.TileRect;
