@@ -202,8 +202,10 @@ namespace Tests.MediaMan
         public void PtzOnTheTile_AndTheMenusMic_ReachTheGateway()
         {
             Assert.True(Tests.Vmd.VmdRun.Until(() => m_Vmd.ReadLog().Contains("GET_OBJECT MG_LNK_CAM"), 30000), m_Vmd.ReadLog());
+            // the tile is given another camera first: a tile playing the camera back keeps it when it is shown again
+            Show(m_Vmd.Run.AgentPort, m_Vmd.Rec, m_Vmd.Lacking);
             Assert.Equal(0, Show(m_Vmd.Run.AgentPort, m_Vmd.Rec, m_Vmd.Cam));
-            Assert.True(Tests.Vmd.VmdRun.Until(() => m_Vmd.Run.OnUi(() => m_Vmd.Tile0.nStreamType == STREAM_TYPE.LIVE && m_Vmd.Tile0.Status.m_bMediaRecved), 15000));
+            Assert.True(Tests.Vmd.VmdRun.Until(() => m_Vmd.Run.OnUi(() => m_Vmd.Tile0.nStreamType == STREAM_TYPE.LIVE && m_Vmd.Tile0.Status.m_bMediaRecved), 15000), m_Vmd.ReadLog());
 
             global::XScreenCtrl.XScreen screen = m_Vmd.Monitor1.m_xScreen;
             // the tile's zoom (the wheel's and the arrows' request), then the tile menu's Mic
