@@ -257,7 +257,7 @@ namespace CommonLib
         VIEW_MAN = 185,
         VLIST_MAN = 186,
         VMD = 187,
-        VMD_CLIENT = 188,
+        VMD_CLIENT = MAN_VMD_VIEW,
         VMD_MANAGER = 189,
         WIN_CAB_MANAGER = 190,
         WIN_CONTROL_MANAGER = 191,
