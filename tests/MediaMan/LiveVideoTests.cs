@@ -202,8 +202,6 @@ namespace Tests.MediaMan
         public void PtzOnTheTile_AndTheMenusMic_ReachTheGateway()
         {
             Assert.True(Tests.Vmd.VmdRun.Until(() => m_Vmd.ReadLog().Contains("GET_OBJECT MG_LNK_CAM"), 30000), m_Vmd.ReadLog());
-            // the tile is given another camera first: a tile playing the camera back keeps it when it is shown again
-            Show(m_Vmd.Run.AgentPort, m_Vmd.Rec, m_Vmd.Lacking);
             Assert.Equal(0, Show(m_Vmd.Run.AgentPort, m_Vmd.Rec, m_Vmd.Cam));
             Assert.True(Tests.Vmd.VmdRun.Until(() => m_Vmd.Run.OnUi(() => m_Vmd.Tile0.nStreamType == STREAM_TYPE.LIVE && m_Vmd.Tile0.Status.m_bMediaRecved), 15000), m_Vmd.ReadLog());
 
@@ -249,6 +247,26 @@ namespace Tests.MediaMan
             // the frames the gateway serves from then on are stamped from the time
             Assert.True(Tests.Vmd.VmdRun.Until(() => m_Vmd.Run.OnUi(() => m_Vmd.Tile0.tRecTime.ToDateTime() > new DateTime(2026, 12, 1, 8, 30, 0) && m_Vmd.Tile0.tRecTime.ToDateTime() < new DateTime(2026, 12, 1, 8, 30, 10)), 15000),
                 "the tile shows " + m_Vmd.Tile0.tRecTime.ToDateTime());
+        }
+
+        [Fact]
+        public void ACameraPlayedBack_ShownAgain_IsLiveAgain()
+        {
+            Assert.True(Tests.Vmd.VmdRun.Until(() => m_Vmd.ReadLog().Contains("GET_OBJECT MG_LNK_CAM"), 30000), m_Vmd.ReadLog());
+            using (NetworkStream stream = Tests.Vmd.Controller.Connect(m_Vmd.Run.AgentPort))
+                Send(stream, REQ_TYPE.VMD_VIEW_PLAYBACK, 0, new SC_PLAYBACK_CAMERA_VMD_PACKET { m_nMonitorIndex = 1, m_DeviceUuid = m_Vmd.Rec, m_CameraUuid = m_Vmd.Cam });
+            Assert.True(Tests.Vmd.VmdRun.Until(() => m_Vmd.Run.OnUi(() => m_Vmd.Tile0.nStreamType == STREAM_TYPE.PLAYBACK && m_Vmd.Tile0.Status.m_bMediaRecved), 15000), m_Vmd.ReadLog());
+
+            // the wall's screen is the VMD client: the shown camera opens on the tile, not kept as the tile plays it
+            int nLiveOpens = LiveOpens();
+            Assert.Equal(0, Show(m_Vmd.Run.AgentPort, m_Vmd.Rec, m_Vmd.Cam));
+            Assert.True(Tests.Vmd.VmdRun.Until(() => LiveOpens() > nLiveOpens, 15000), m_Vmd.ReadLog());
+            Assert.True(Tests.Vmd.VmdRun.Until(() => m_Vmd.Run.OnUi(() => m_Vmd.Tile0.nStreamType == STREAM_TYPE.LIVE && m_Vmd.Tile0.Status.m_bMediaRecved), 15000), m_Vmd.ReadLog());
+        }
+
+        int LiveOpens()
+        {
+            return System.Text.RegularExpressions.Regex.Matches(m_Vmd.ReadLog(), "MEDIA_OPEN camera " + m_Vmd.Cam + " stream LIVE_STREAM").Count;
         }
 
         /// <summary>A controller's command with its sub-command (the tile controls).</summary>
