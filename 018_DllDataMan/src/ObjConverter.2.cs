@@ -475,17 +475,23 @@ namespace DllDataMan
             return model;
         }
 
+        private static SequenceStubModel ConvertSequenceBase(BaseConfig sequence, Guid userGroupUuid)
+        {
+            SequenceStubModel model = new SequenceStubModel();
+            model.UID = sequence.Uuid.ToString();
+            model.ParentUID = sequence.ParentUuid.ToString();
+            model.Name = sequence.Name;
+            model.Description = sequence.Description;
+            model.AdditionalInfoList = new System.Collections.Generic.List<AdditionalInfoStubModel>();
+            model.AdditionalInfoList.Add(AdditionalInfo("usergroup_id", userGroupUuid.ToString()));
+            model.SequenceItemList = new System.Collections.Generic.List<SequenceItemStubModel>();
+            return model;
+        }
+
         /// <summary>Read back by ConvertStubModelToWallSequence.</summary>
         public static SequenceStubModel convert(WallSequence wallSequence)
         {
-            SequenceStubModel model = new SequenceStubModel();
-            model.UID = wallSequence.Uuid.ToString();
-            model.ParentUID = wallSequence.ParentUuid.ToString();
-            model.Name = wallSequence.Name;
-            model.Description = wallSequence.Description;
-            model.AdditionalInfoList = new System.Collections.Generic.List<AdditionalInfoStubModel>();
-            model.AdditionalInfoList.Add(AdditionalInfo("usergroup_id", wallSequence.m_UserGroupUuid.ToString()));
-            model.SequenceItemList = new System.Collections.Generic.List<SequenceItemStubModel>();
+            SequenceStubModel model = ConvertSequenceBase(wallSequence, wallSequence.m_UserGroupUuid);
             foreach (WallSequence.WallSequenceItem item in wallSequence.m_lstWallSequenceItem)
             {
                 SequenceItemStubModel itemModel = new SequenceItemStubModel();
@@ -500,14 +506,7 @@ namespace DllDataMan
         /// <summary>Read back by ConvertStubModelToMonitorSequence.</summary>
         public static SequenceStubModel convert(MonitorSequence monitorSequence)
         {
-            SequenceStubModel model = new SequenceStubModel();
-            model.UID = monitorSequence.Uuid.ToString();
-            model.ParentUID = monitorSequence.ParentUuid.ToString();
-            model.Name = monitorSequence.Name;
-            model.Description = monitorSequence.Description;
-            model.AdditionalInfoList = new System.Collections.Generic.List<AdditionalInfoStubModel>();
-            model.AdditionalInfoList.Add(AdditionalInfo("usergroup_id", monitorSequence.m_UserGroupUuid.ToString()));
-            model.SequenceItemList = new System.Collections.Generic.List<SequenceItemStubModel>();
+            SequenceStubModel model = ConvertSequenceBase(monitorSequence, monitorSequence.m_UserGroupUuid);
             foreach (MonitorSequence.MonitorSequenceItem item in monitorSequence.m_lstMonitorSequenceItem)
             {
                 SequenceItemStubModel itemModel = new SequenceItemStubModel();
