@@ -196,9 +196,11 @@ namespace Tests.HAClientSide
                 {
                     if (tray != null)
                     {
-                        // the UI's pipes end with it, so the next test's listeners get the messages
+                        // the UI's pipes end with it, so the next test's listeners get the messages; not the
+                        // tray icon's: the empty message that ends a listener would show the form from a
+                        // pool thread, where Mono's X11 layer spins for good
                         object pipes = Field<object>(tray, "pipeHandler");
-                        foreach (FieldInfo pipe in pipes.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic).Where(f => f.FieldType == typeof(SolralixPipe)))
+                        foreach (FieldInfo pipe in pipes.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic).Where(f => f.FieldType == typeof(SolralixPipe) && f.Name != "pipeTrayIcon"))
                             ((SolralixPipe)pipe.GetValue(pipes)).Dispose();
                         Field<HAClientUi.HAClient>(tray, "menu").Invoke((MethodInvoker)Application.ExitThread);
                     }
