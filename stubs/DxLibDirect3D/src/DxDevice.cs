@@ -51,6 +51,7 @@ namespace DxLibDirect3D
             {
                 if (m_BackBuffer != null) m_BackBuffer.Dispose();
                 m_hWnd = hWnd;
+                Watch(hWnd);
                 m_BackBuffer = new Surface(width, height, Format.X8R8G8B8);
                 m_RenderTarget = m_BackBuffer;
                 nWidth = m_BackBuffer.Width;
@@ -101,14 +102,34 @@ namespace DxLibDirect3D
                 Control c = Control.FromHandle(m_hWnd);
                 target = new Rectangle(Point.Empty, c != null ? c.ClientSize : new Size(back.Width, back.Height));
             }
-            using (Graphics g = Graphics.FromHwnd(m_hWnd))
+            lock (m_PresentLock)
             {
-                lock (back)
+                if (m_Window == null) return ResultCode.S_OK;   // the window is gone: nothing to draw on
+                using (Graphics g = Graphics.FromHwnd(m_hWnd))
                 {
-                    g.DrawImage(back.GetBitmap(), target, source, GraphicsUnit.Pixel);
+                    lock (back)
+                    {
+                        g.DrawImage(back.GetBitmap(), target, source, GraphicsUnit.Pixel);
+                    }
                 }
             }
             return ResultCode.S_OK;
+        }
+
+        private readonly object m_PresentLock = new object();
+        private Control m_Window;
+
+        /// <summary>
+        /// Present draws on hWnd's control until its handle is destroyed: libgdiplus aborts the
+        /// process when a window closes under a drawing thread, so the close waits for a drawing
+        /// under way, and none follows.
+        /// </summary>
+        private void Watch(IntPtr hWnd)
+        {
+            Control window = Control.FromHandle(hWnd);
+            if (window != null)
+                window.HandleDestroyed += (s, e) => { lock (m_PresentLock) if (m_Window == s) m_Window = null; };
+            lock (m_PresentLock) m_Window = window;
         }
 
         /// <summary>Copies the back buffer into the texture, scaled to its size.</summary>
