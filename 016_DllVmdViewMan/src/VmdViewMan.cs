@@ -74,6 +74,9 @@ namespace DllVmdViewMan
                 viewForm.Show();
                 m_lstViewForm.Add(viewForm);
             }
+            // the walls are the view forms: the manager's own window, shown by the host to be made, goes
+            // out of sight as the host's other managers do (a Hide within Load would not hold)
+            BeginInvoke(new MethodInvoker(Hide));
         }
 
         protected override void OnFormClosed(FormClosedEventArgs e)

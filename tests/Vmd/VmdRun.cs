@@ -88,7 +88,7 @@ namespace Tests.Vmd
             m_Ui.SetApartmentState(ApartmentState.STA);
             m_Ui.Start();
 
-            if (!Until(() => m_Error != null || (Form != null && Form.IsHandleCreated && (smPort == 0 || File.Exists(IniFile)) && OnUi(() => Field<Form>("m_VmdViewMan") != null && Field<Form>("m_VmdViewMan").Visible)), 30000))
+            if (!Until(() => m_Error != null || (Form != null && Form.IsHandleCreated && (smPort == 0 || File.Exists(IniFile)) && OnUi(() => Field<global::DllVmdViewMan.VmdViewMan>("m_VmdViewMan") != null && Field<global::DllVmdViewMan.VmdViewMan>("m_VmdViewMan").ViewForms.Count > 0)), 30000))
                 throw new TimeoutException("VMD did not come up");
             if (m_Error != null)
                 throw new Exception("VMD failed to start", m_Error);

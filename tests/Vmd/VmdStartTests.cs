@@ -50,7 +50,7 @@ namespace Tests.Vmd
 
             Assert.Equal(SERVICE_STATUS.SERVICE_IDLE, sysMan.Status);
             Assert.Equal(SERVICE_STATUS.SERVICE_IDLE, viewMan.Status);
-            Assert.True(m_Run.OnUi(() => viewMan.Visible && viewMan.ViewForms.Count > 0 && viewMan.ViewForms.All(f => f.Visible && f.m_xScreen.IsHandleCreated)));
+            Assert.True(m_Run.OnUi(() => !viewMan.Visible && viewMan.ViewForms.Count > 0 && viewMan.ViewForms.All(f => f.Visible && f.m_xScreen.IsHandleCreated)));
         }
 
         [Fact]
