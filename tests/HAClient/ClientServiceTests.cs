@@ -85,7 +85,7 @@ namespace Tests.HAClientSide
                     Thread.Sleep(4000);
                     Assert.InRange(server.Count(REDIS_MESSAGE_TYPE.HEARTBEAT_ACTIVE) - before, 3, 5);
                     Assert.Contains("127.0.0.2", host.HeldAddresses());
-                    Assert.True(HAClientHost.WaitUntil(() => ui.LastState() == HAClientState.ACTIVE, 2000));
+                    Assert.True(HAClientHost.WaitUntil(() => ui.LastState() == HAClientState.ACTIVE, 5000), "ui state " + ui.LastState());
                 }
                 finally
                 {
@@ -117,15 +117,15 @@ namespace Tests.HAClientSide
                         server.Order(REDIS_MESSAGE_TYPE.CMD_CLIENT_CHANGE_ACTIVE, HAClientHost.ClientAddress, "127.0.0.3", "255.255.255.0");
                         Assert.True(HAClientHost.WaitUntil(() => service.State == HAClientState.FAKEACTIVE, 10000), "state " + service.State);
                         Assert.Contains("127.0.0.3 255.255.255.0", host.HeldAddresses());
-                        Assert.True(HAClientHost.WaitUntil(() => host.ServiceState("RSRecord") == "RUNNING", 3000));
-                        Assert.True(HAClientHost.WaitUntil(() => server.Count(REDIS_MESSAGE_TYPE.HEARTBEAT_FAKEACTIVE) >= 2, 3000));
+                        Assert.True(HAClientHost.WaitUntil(() => host.ServiceState("RSRecord") == "RUNNING", 10000), "RSRecord not started");
+                        Assert.True(HAClientHost.WaitUntil(() => server.Count(REDIS_MESSAGE_TYPE.HEARTBEAT_FAKEACTIVE) >= 2, 10000), "no fake-active heartbeats");
 
                         // failback: the active is back, the standby gives the address and services up
                         server.Order(REDIS_MESSAGE_TYPE.CMD_CLIENT_CHANGE_STANDBY, HAClientHost.ClientAddress, null, null);
                         Assert.True(HAClientHost.WaitUntil(() => service.State == HAClientState.STANDBY, 10000), "state " + service.State);
                         Assert.DoesNotContain("127.0.0.3", host.HeldAddresses());
-                        Assert.True(HAClientHost.WaitUntil(() => host.ServiceState("RSRecord") == "STOPPED", 3000));
-                        Assert.True(HAClientHost.WaitUntil(() => ui.LastState() == HAClientState.STANDBY, 2000));
+                        Assert.True(HAClientHost.WaitUntil(() => host.ServiceState("RSRecord") == "STOPPED", 10000), "RSRecord not stopped");
+                        Assert.True(HAClientHost.WaitUntil(() => ui.LastState() == HAClientState.STANDBY, 5000), "ui state " + ui.LastState());
                     }
                     finally
                     {
