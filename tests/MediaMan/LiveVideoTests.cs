@@ -36,13 +36,7 @@ namespace Tests.MediaMan
             int smPort = ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
             // the gateway's control port and the media port after it, both free
-            do
-            {
-                probe = new TcpListener(IPAddress.Loopback, 0);
-                probe.Start();
-                MgPort = ((IPEndPoint)probe.LocalEndpoint).Port;
-                probe.Stop();
-            } while (MgPort >= 65535 || !Free(MgPort + 1));
+            MgPort = Tests.HAServer.HAServerRun.FreePortPair();
 
             Sm = new global::SM.SmServer("127.0.0.1", smPort);
             Sm.Add("/v2/servers", new JObject { { "guid", Gw.ToString() }, { "name", "Gateway" }, { "type", 4097 }, { "currentDomainGuid", Sm.ServerUid.ToString() }, { "systemGuid", Site.ToString() },
@@ -78,18 +72,6 @@ namespace Tests.MediaMan
                 Dispose();
                 throw;
             }
-        }
-
-        static bool Free(int port)
-        {
-            try
-            {
-                TcpListener l = new TcpListener(IPAddress.Loopback, port);
-                l.Start();
-                l.Stop();
-                return true;
-            }
-            catch (SocketException) { return false; }
         }
 
         public global::DllVmdViewMan.VmdViewForm Monitor1

@@ -99,7 +99,7 @@ namespace DxLibDirect3D
             if (source.IsEmpty) source = new Rectangle(0, 0, back.Width, back.Height);
             if (target.IsEmpty)
             {
-                Control c = Control.FromHandle(m_hWnd);
+                Control c = m_Window;
                 target = new Rectangle(Point.Empty, c != null ? c.ClientSize : new Size(back.Width, back.Height));
             }
             lock (m_PresentLock)
@@ -127,9 +127,17 @@ namespace DxLibDirect3D
         private void Watch(IntPtr hWnd)
         {
             Control window = Control.FromHandle(hWnd);
-            if (window != null)
-                window.HandleDestroyed += (s, e) => { lock (m_PresentLock) if (m_Window == s) m_Window = null; };
-            lock (m_PresentLock) m_Window = window;
+            lock (m_PresentLock)
+            {
+                if (window != null && window != m_Window)     // a Reset on the same window keeps its watch
+                    window.HandleDestroyed += OnWindowDestroyed;
+                m_Window = window;
+            }
+        }
+
+        private void OnWindowDestroyed(object sender, EventArgs e)
+        {
+            lock (m_PresentLock) if (m_Window == sender) m_Window = null;
         }
 
         /// <summary>Copies the back buffer into the texture, scaled to its size.</summary>
