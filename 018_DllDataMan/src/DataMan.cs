@@ -309,14 +309,17 @@ namespace DllDataMan
             return 0;
         }
 
-        /// <summary>m_lstData[0]'s type names the kind of unit: m_lstData becomes every unit of that kind the SM holds.</summary>
+        /// <summary>
+        /// m_lstData[0]'s type names the kind of unit: m_lstData becomes every unit of that kind the SM
+        /// holds; wall layouts those of the wall that is its ParentUuid (?device=wall; Guid.Empty: every wall's).
+        /// </summary>
         private int Req_GetList(RequestObj ReqObj)
         {
             if (ReqObj.m_lstData == null || ReqObj.m_lstData.Count == 0)
                 return (int)(RES_CODE.INVALID_PARAMETER);
 
             Type tID = ReqObj.m_lstData[0].GetType();
-            List<BaseObj> lstRead = WebService.SelectUnitList(tID);
+            List<BaseObj> lstRead = typeof(WallLayout) == tID ? WebService.SelectWallLayoutList(ReqObj.m_lstData[0].ParentUuid) : WebService.SelectUnitList(tID);
             if (lstRead == null)
                 return (int)(RES_CODE.RES_FAIL);
             ReqObj.m_lstData.Clear();
