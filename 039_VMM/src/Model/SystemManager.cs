@@ -109,9 +109,9 @@ namespace VMM.Model
 		}
 
 		/// <summary>
-		/// DataMan answers on the request it was given: the answer is handed to the views under the
-		/// response command they switch on, and units read, added or changed go into the data
-		/// center's cache (deleted ones out of it).
+		/// DataMan answers on the request it was given: units read, added or changed go into the data
+		/// center's cache (deleted ones out of it), the answer goes to MainWindow under the response
+		/// command it switches on, and to the view waiting for it under that view's own command.
 		/// </summary>
 		private int OnResponse(RequestObj ResObj)
 		{
@@ -142,12 +142,62 @@ namespace VMM.Model
 				}
 			}
 
+			RequestObj viewAnswer = ViewAnswerOf(nRequest, ResObj);
 			ResObj.m_nCommand = ResponseOf(nRequest);
 			EvtOnResponse?.Invoke(this, ResObj);
+			if (viewAnswer != null && m_DataCenter != null)
+				m_DataCenter.UpdateDataCenter(viewAnswer);
 			return 0;
 		}
 
-		/// <summary>The response command the views switch on for a request DataMan answered.</summary>
+		/// <summary>
+		/// The command (on an add, an update, a delete) and the sub-command (NONE: the request's) under
+		/// which the view of a unit's type waits for DataMan's answer; REQ_TYPE.NONE: no view waits.
+		/// </summary>
+		private static readonly Dictionary<Type, (SUB_REQ_TYPE Sub, REQ_TYPE Add, REQ_TYPE Update, REQ_TYPE Delete)> s_dicViewAnswer =
+			new Dictionary<Type, (SUB_REQ_TYPE, REQ_TYPE, REQ_TYPE, REQ_TYPE)>
+		{
+			{ typeof(PasswordChangeInfo), (SUB_REQ_TYPE.NONE, REQ_TYPE.NONE, REQ_TYPE.SVMC_CALDAVIO_PASSWORD_CHANGE_INFO, REQ_TYPE.NONE) },	// popupWindowPasswardChage
+			{ typeof(MonitorSequence), (SUB_REQ_TYPE.SVMS_SUB_REQ_CONFIGURATION_MANAGER_MONITORSEQUENCE, REQ_TYPE.SVMS_REQ_MONITOR_SEQUENCE_ADD_W,
+				REQ_TYPE.SVMC_REQ_MONITOR_SEQUENCE_MODIFY, REQ_TYPE.SVMC_REQ_MONITOR_SEQUENCE_DELETE) },	// MonitorSequenceViewModel
+			{ typeof(WallSequence), (SUB_REQ_TYPE.REQ_WALL_LAYOUT_SEQ, REQ_TYPE.REQ_ADD_OBJECT, REQ_TYPE.REQ_UPDATE_OBJECT, REQ_TYPE.REQ_DELETE_OBJECT) },	// SequenceManagement
+			{ typeof(WallSpot), (SUB_REQ_TYPE.ADD_SVM_WALLSPOT, REQ_TYPE.ADD_OBJECT, REQ_TYPE.SET_INFO, REQ_TYPE.DELETE_OBJECT) },	// SpotManagementWall
+			{ typeof(MonitorSpot), (SUB_REQ_TYPE.MONITOR_SPOT, REQ_TYPE.ADD_OBJECT, REQ_TYPE.UPDATE_OBJECT, REQ_TYPE.DELETE_OBJECT) },	// SpotManagementMonitor
+			{ typeof(TileSpot), (SUB_REQ_TYPE.TILESPOT, REQ_TYPE.ADD, REQ_TYPE.UPDATE, REQ_TYPE.DELETE) },	// SpotManagementCamera
+			{ typeof(Layout), (SUB_REQ_TYPE.LAYOUT, REQ_TYPE.GET_DATA, REQ_TYPE.NONE, REQ_TYPE.NONE) },	// LayoutManagement
+			{ typeof(WallLayout), (SUB_REQ_TYPE.WALLLAYOUT, REQ_TYPE.GET_DATA, REQ_TYPE.NONE, REQ_TYPE.NONE) },	// LayoutManagement
+			{ typeof(VideoWall), ((SUB_REQ_TYPE)WALL_SUB_TYPE.SET_WALLINFO, REQ_TYPE.ADD_WALL_INFO, REQ_TYPE.WALL, REQ_TYPE.NONE) },	// RegistrationWall, Assignment
+			{ typeof(Vmg), (SUB_REQ_TYPE.NONE, REQ_TYPE.NONE, REQ_TYPE.UPDATE, REQ_TYPE.NONE) },	// registrationVMgateway
+			{ typeof(DecoderServer), (SUB_REQ_TYPE.NONE, REQ_TYPE.NONE, REQ_TYPE.REQ_SET_SVM_DECODERSERVER, REQ_TYPE.NONE) },	// RegistrationDecorder
+		};
+
+		/// <summary>
+		/// DataMan's answer as the view that sent the request waits for it (null when none waits): the
+		/// views hear answers through the data center they registered on, and MainWindow hands it only
+		/// the response commands it switches on. A monitor sequence added by name (SVMC_AddMonitorSeq)
+		/// is answered as ADD_S under its own sub-command, as MonitorSequenceViewModel pairs them.
+		/// </summary>
+		private static RequestObj ViewAnswerOf(REQ_TYPE nRequest, RequestObj ResObj)
+		{
+			(SUB_REQ_TYPE Sub, REQ_TYPE Add, REQ_TYPE Update, REQ_TYPE Delete) view;
+			if (ResObj.m_lstData.Count == 0 || !s_dicViewAnswer.TryGetValue(ResObj.m_lstData[0].GetType(), out view))
+				return null;
+			REQ_TYPE nCommand = nRequest == REQ_TYPE.ADD ? view.Add : nRequest == REQ_TYPE.UPDATE ? view.Update : nRequest == REQ_TYPE.DELETE ? view.Delete : REQ_TYPE.NONE;
+			if (nCommand == REQ_TYPE.NONE)
+				return null;
+			SUB_REQ_TYPE nSub = view.Sub == SUB_REQ_TYPE.NONE ? ResObj.m_nSubCommand : view.Sub;
+			if (nCommand == REQ_TYPE.SVMS_REQ_MONITOR_SEQUENCE_ADD_W && ResObj.m_nSubCommand == SUB_REQ_TYPE.SVMS_SUB_REQ_CONFIGURATION_MANAGER_MONITORSEQUENCE_ADD)
+			{
+				nCommand = REQ_TYPE.SVMS_REQ_MONITOR_SEQUENCE_ADD_S;
+				nSub = ResObj.m_nSubCommand;
+			}
+			RequestObj answer = new RequestObj(nCommand, nSub);
+			answer.m_nResCode = ResObj.m_nResCode;
+			answer.m_lstData.AddRange(ResObj.m_lstData);
+			return answer;
+		}
+
+		/// <summary>The response command MainWindow switches on for a request DataMan answered.</summary>
 		internal static REQ_TYPE ResponseOf(REQ_TYPE nRequest)
 		{
 			switch (nRequest)
@@ -327,6 +377,7 @@ namespace VMM.Model
 		public bool SVMC_AddMonitorSeq(Guid wallUuid, string strName, string strDescription)
 		{
 			MonitorSequence seq = Unit<MonitorSequence>(Guid.Empty, wallUuid);
+			seq.m_WallUuid = wallUuid;
 			seq.Name = strName;
 			return Send(REQ_TYPE.ADD, SUB_REQ_TYPE.SVMS_SUB_REQ_CONFIGURATION_MANAGER_MONITORSEQUENCE_ADD, seq);
 		}
@@ -354,6 +405,7 @@ namespace VMM.Model
 		public bool SVMC_AddMonitorSpot(Guid wallUuid, string strName, string strDescription)
 		{
 			MonitorSpot spot = Unit<MonitorSpot>(Guid.Empty, wallUuid);
+			spot.m_WallUuid = wallUuid;
 			spot.Name = strName;
 			return Send(REQ_TYPE.ADD, SUB_REQ_TYPE.MONITOR_SPOT, spot);
 		}
@@ -362,6 +414,7 @@ namespace VMM.Model
 		public bool SVMC_AddTileSpot(Guid wallUuid, string strName, string strDescription)
 		{
 			TileSpot spot = Unit<TileSpot>(Guid.Empty, wallUuid);
+			spot.m_WallUuid = wallUuid;
 			spot.Name = strName;
 			return Send(REQ_TYPE.ADD, SUB_REQ_TYPE.TILESPOT, spot);
 		}
