@@ -42,8 +42,8 @@ namespace Tests.VMM
             m_sm.Dispose();
         }
 
-        /// <summary>A VMM (its SystemManager, DataMan and data center) logged in to the SM as op/pw.</summary>
-        private global::VMM.Model.SystemManager LogIn(global::VMM.DataCenter dataCenter, BlockingCollection<RequestObj> replies)
+        /// <summary>A VMM (its SystemManager, DataMan and data center) logged in to the SM as op (password pw unless given).</summary>
+        internal global::VMM.Model.SystemManager LogIn(global::VMM.DataCenter dataCenter, BlockingCollection<RequestObj> replies, string strPassword = "pw")
         {
             Assert.True(m_broker.StartError == null, "broker not started: " + m_broker.StartError);
             global::VMM.Model.SystemManager systemManager = new global::VMM.Model.SystemManager(dataCenter);
@@ -55,13 +55,13 @@ namespace Tests.VMM
             login.m_strAddress = "127.0.0.1";
             login.m_nPort = (uint)m_sm.Port;
             login.m_strID = "op";
-            login.m_strPassword = "pw";
+            login.m_strPassword = strPassword;
             Assert.True(systemManager.SVMC_ServerLogIn(login));
             Assert.Equal(RES_CODE.SUCCESS, Reply(replies, REQ_TYPE.REQ_LOGIN_RESPONSE).m_nResCode);
             return systemManager;
         }
 
-        private static RequestObj Reply(BlockingCollection<RequestObj> replies, REQ_TYPE nExpected)
+        internal static RequestObj Reply(BlockingCollection<RequestObj> replies, REQ_TYPE nExpected)
         {
             RequestObj res;
             Assert.True(replies.TryTake(out res, 5000), "no answer for " + nExpected);
@@ -69,7 +69,7 @@ namespace Tests.VMM
             return res;
         }
 
-        private static void Succeeds(bool bSent, BlockingCollection<RequestObj> replies, REQ_TYPE nExpected)
+        internal static void Succeeds(bool bSent, BlockingCollection<RequestObj> replies, REQ_TYPE nExpected)
         {
             RequestObj res = Reply(replies, nExpected);
             Assert.Equal(RES_CODE.SUCCESS, res.m_nResCode);
