@@ -218,20 +218,6 @@ namespace Tests.VMM
             Assert.NotEqual(RES_CODE.SUCCESS, Reply(replies, REQ_TYPE.REQ_SAVE_CONFIG_RESPONSE).m_nResCode);
         }
 
-        /// <summary>A command for a wall's VMD has no call in DataMan: it comes back refused and nothing reaches the SM.</summary>
-        [Fact]
-        public void AVmdCommandIsRefusedWithNothingSent()
-        {
-            BlockingCollection<RequestObj> replies = new BlockingCollection<RequestObj>();
-            global::VMM.Model.SystemManager vmm = LogIn(new global::VMM.DataCenter(), replies);
-            ConcurrentQueue<string> served = new ConcurrentQueue<string>();
-            m_sm.Served += line => served.Enqueue(line);
-
-            Assert.False(vmm.SVMC_ShowWallLayout(Guid.NewGuid(), Guid.NewGuid(), Guid.NewGuid()));
-            Assert.NotEqual(RES_CODE.SUCCESS, Reply(replies, REQ_TYPE.REQ_SAVE_CONFIG_RESPONSE).m_nResCode);
-            Assert.Empty(served);
-        }
-
         [Fact]
         public void GetAllObjectLoadsTheSmsUnitsIntoTheDataCenter()
         {

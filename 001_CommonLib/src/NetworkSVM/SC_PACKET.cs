@@ -485,6 +485,49 @@ namespace CommonLib.NetworkSVM
         public System.Guid m_UsergroupUuid;
     }
 
+    /// <summary>A monitor of a wall put into or out of power saving (the VMM's SVMC_PowerSaving to the VMG).</summary>
+    [StructLayout(LayoutKind.Sequential, Pack = 1)]
+    public struct SC_VMG_POWER_SAVING_PACKET
+    {
+        public Guid m_WallUuid;
+        public UInt32 m_nWMIndex;
+        public UInt32 m_nType;
+    }
+
+    /// <summary>A tile of a wall's monitor shown full screen or back (the VMM's SVMC_SetVmdFullScreen to the VMG).</summary>
+    [StructLayout(LayoutKind.Sequential, Pack = 1)]
+    public struct SC_VMG_FULLSCREEN_PACKET
+    {
+        public Guid m_WallUuid;
+        public UInt32 m_nWMIndex;
+        public UInt32 m_nTileIndex;
+        public Guid m_CameraUuid;
+        public Boolean m_bFullScreen;
+        public Boolean m_bPopup;
+    }
+
+    /// <summary>A window of an IP wall moved, resized, closed or brought up (the VMM's SVMC_SetIPWallWindow to the VMG).</summary>
+    [StructLayout(LayoutKind.Sequential, Pack = 1)]
+    public struct SC_VMG_IPWALL_WINDOW_PACKET
+    {
+        public Guid m_WallUuid;
+        public UInt32 m_nTargetActionType;
+        public MONITOR_ITEM_TYPE m_nMonitorItemType;
+        public WIN_UNIT_TYPE m_nWinUnitType;
+        public UInt32 m_nWinUnitUID;
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 64)]
+        public string m_strWindowTitle;
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 255)]
+        public string m_strPath;
+        public Int32 m_nX;
+        public Int32 m_nY;
+        public UInt32 m_nWidth;
+        public UInt32 m_nHeight;
+        public UInt32 m_nZOrder;
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 64, ArraySubType = UnmanagedType.Struct)]
+        public Guid[] m_CamUuid;
+    }
+
     /// <summary>
     /// The two Booleans are 4 bytes each under default marshalling.
     /// </summary>

@@ -10,31 +10,13 @@ using Unity;
 namespace VMM.Model
 {
 	/// <summary>
-	/// A command for a wall's VMD that the SM forwards (wall mode, layout shown, OSD, import, ...):
-	/// sent to DataMan as an update of the wall (Uuid the wall, ParentUuid its VMG).
-	/// </summary>
-	[Serializable()]
-	public class SvmCommand : BaseObj
-	{
-		public string m_strCommand;
-		public List<object> m_lstArgs = new List<object>();
-
-		public SvmCommand(string strCommand, Guid wallUuid, Guid vmgUuid, params object[] args)
-		{
-			m_strCommand = strCommand;
-			Uuid = wallUuid;
-			ParentUuid = vmgUuid;
-			m_lstArgs.AddRange(args);
-		}
-	}
-
-	/// <summary>
 	/// The VMM's layer over DataMan: each SVMC_/SVMS_ call becomes a RequestObj handed to DataMan
 	/// through its input (as SystemMan hands requests on); DataMan's answers and events come back
 	/// through the same input and are raised on EvtOnResponse / EvtOnEvent. A call returns whether
-	/// DataMan took the request (false when no DataMan is set or it refused it).
+	/// DataMan took the request (false when no DataMan is set or it refused it). A command for a VMG
+	/// goes to the VMG (SystemManager.Vmg.cs).
 	/// </summary>
-	internal class SystemManager : ISystemManager
+	internal partial class SystemManager : ISystemManager
 	{
 		public delegate void OnRequestEventHandler(object sender, RequestObj ResObj);
 		public delegate void OnEventEventHandler(object sender, EventObj EvtObj);
@@ -133,7 +115,7 @@ namespace VMM.Model
 					nCache = REQ_TYPE.RES_GET_CHANGED_DATA_ALL;
 				else if (nRequest == REQ_TYPE.DELETE)
 					nCache = REQ_TYPE.RES_REMOVE_CHANGED_DATA;
-				if (nCache != REQ_TYPE.NONE && !(ResObj.m_lstData[0] is SvmCommand))
+				if (nCache != REQ_TYPE.NONE)
 				{
 					RequestObj cache = new RequestObj(nCache, ResObj.m_nSubCommand);
 					cache.m_nResCode = ResObj.m_nResCode;
@@ -181,11 +163,6 @@ namespace VMM.Model
 		private static T Unit<T>(Guid uuid, Guid parentUuid) where T : BaseObj
 		{
 			return (T)Activator.CreateInstance(typeof(T), uuid, parentUuid);
-		}
-
-		private bool Command(string strCommand, Guid vmgUuid, Guid wallUuid, params object[] args)
-		{
-			return Send(REQ_TYPE.UPDATE, SUB_REQ_TYPE.NONE, new SvmCommand(strCommand, wallUuid, vmgUuid, args));
 		}
 
 		#region Session

@@ -1,0 +1,175 @@
+using System;
+using System.Collections.Concurrent;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using CommonLib;
+using CommonLib.Channels;
+using CommonLib.Control;
+using Xunit;
+
+namespace Tests.VMM
+{
+    /// <summary>
+    /// The VMM's commands for a VMG: SystemManager sends each to the VMG the data center names,
+    /// here the VMG stand-in (stubs/VMG) started as its own process on a free port; what it
+    /// received is what it prints, and its answer comes back to the views.
+    /// </summary>
+    public class VmgRouteTests : IDisposable
+    {
+        private readonly string m_strDir = Path.Combine(Path.GetTempPath(), "vmg-" + Guid.NewGuid().ToString("N"));
+        private readonly BlockingCollection<string> m_printed = new BlockingCollection<string>();
+        private readonly Process m_vmg;
+        private readonly int m_nPort = FreePort();
+        private readonly BlockingCollection<RequestObj> m_replies = new BlockingCollection<RequestObj>();
+        private readonly BlockingCollection<EventObj> m_events = new BlockingCollection<EventObj>();
+        private readonly Guid m_vmgUuid = Guid.NewGuid();
+
+        public VmgRouteTests()
+        {
+            Directory.CreateDirectory(m_strDir);
+            File.WriteAllText(Path.Combine(m_strDir, "Vmgconfig.ini"), "[COMMON]\nSVMS_PORT=" + m_nPort + "\nVMGNIC=127.0.0.1\n");
+            ProcessStartInfo start = new ProcessStartInfo(Tests.ServiceManager.Svm.StandIn)
+            {
+                WorkingDirectory = m_strDir,
+                UseShellExecute = false,
+                RedirectStandardOutput = true,
+            };
+            start.EnvironmentVariables["MONO_REGISTRY_PATH"] = Path.Combine(m_strDir, "registry");
+            m_vmg = Process.Start(start);
+            m_vmg.OutputDataReceived += (s, e) => { if (e.Data != null) m_printed.Add(e.Data); };
+            m_vmg.BeginOutputReadLine();
+            Printed("VMG listening on 127.0.0.1:" + m_nPort);
+        }
+
+        public void Dispose()
+        {
+            if (!m_vmg.HasExited) m_vmg.Kill();
+            m_vmg.WaitForExit(5000);
+            Directory.Delete(m_strDir, true);
+        }
+
+        private static int FreePort()
+        {
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int nPort = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            return nPort;
+        }
+
+        /// <summary>A VMM whose data center holds the VMG (127.0.0.1 and the port given) as the SM lists it.</summary>
+        private global::VMM.Model.SystemManager Vmm(int nVmgPort)
+        {
+            Vmg vmg = new Vmg(m_vmgUuid, Guid.Empty) { Name = "VMG 1" };
+            vmg.NetInfo.SetAddress(ADDRESS_TYPE.TCP, "127.0.0.1", (ushort)nVmgPort);
+            global::VMM.DataCenter dataCenter = new global::VMM.DataCenter();
+            RequestObj load = new RequestObj(REQ_TYPE.RES_GET_INITIAL_DATA_ALL);
+            load.m_lstData.Add(vmg);
+            dataCenter.UpdateDataCenter(load);
+
+            global::VMM.Model.SystemManager systemManager = new global::VMM.Model.SystemManager(dataCenter);
+            systemManager.EvtOnResponse += (sender, res) => m_replies.Add(res);
+            systemManager.EvtOnEvent += (sender, evt) => m_events.Add(evt);
+            return systemManager;
+        }
+
+        /// <summary>The next line the stand-in printed that starts so (others before it skipped).</summary>
+        private string Printed(string strStart)
+        {
+            string line;
+            while (m_printed.TryTake(out line, 10000))
+                if (line.StartsWith(strStart)) return line;
+            throw new Xunit.Sdk.XunitException("the VMG stand-in printed no " + strStart);
+        }
+
+        /// <summary>How the stand-in names a request: its command and sub command.</summary>
+        private static string Line(REQ_TYPE nCommand, SUB_REQ_TYPE nSubCommand) { return nCommand + "/" + nSubCommand; }
+
+        private RequestObj Answered(bool bSent, REQ_TYPE nCommand, RES_CODE nResCode = RES_CODE.SUCCESS)
+        {
+            RequestObj res;
+            Assert.True(m_replies.TryTake(out res, 10000), "no answer for " + nCommand);
+            Assert.Equal(nCommand, res.m_nCommand);
+            Assert.Equal(nResCode, res.m_nResCode);
+            Assert.True(bSent || nResCode != RES_CODE.SUCCESS);
+            return res;
+        }
+
+        [Fact]
+        public void WallCommandsReachTheVmgWithTheirWallAndValuesAndAreAnswered()
+        {
+            global::VMM.Model.SystemManager vmm = Vmm(m_nPort);
+            Guid wall = Guid.NewGuid(), layout = Guid.NewGuid(), monitorLayout = Guid.NewGuid();
+
+            Answered(vmm.SVMC_SetWallPattern(m_vmgUuid, wall, "2x2"), REQ_TYPE.REQ_SAVE_WALL_LAYOUT);
+            Assert.Equal(Line(REQ_TYPE.REQ_SAVE_WALL_LAYOUT, SUB_REQ_TYPE.WALLLAYOUT) + " wall=" + wall + " m_strWallPattern=2x2", Printed(Line(REQ_TYPE.REQ_SAVE_WALL_LAYOUT, SUB_REQ_TYPE.WALLLAYOUT)));
+
+            Answered(vmm.SVMC_SetWallMode(m_vmgUuid, wall, WALLMODE.LAYOUT, layout), REQ_TYPE.WALLMODE_ADD);
+            Assert.EndsWith("m_WallItemUuid=" + layout, Printed(Line(REQ_TYPE.WALLMODE_ADD, SUB_REQ_TYPE.NONE) + " wall=" + wall));
+            global::VMM.WallInfo mode = Assert.IsType<global::VMM.WallInfo>(Assert.Single(Answered(vmm.SVMC_GetLastWallMode(m_vmgUuid, wall), REQ_TYPE.REQ_GET_LAST_WALLMODE).m_lstData));
+            Assert.Equal(WALLMODE.LAYOUT, mode.m_nWallMode);
+            Assert.Equal(layout, mode.m_WallItemUuid);
+
+            RequestObj shown = Answered(vmm.SVMC_ShowWallLayout(m_vmgUuid, wall, layout), REQ_TYPE.SCREEN_GET);
+            Assert.Equal(layout, Assert.IsType<WallLayout>(Assert.Single(shown.m_lstData)).Uuid);
+            Assert.EndsWith("m_WallItemUuid=" + layout, Printed(Line(REQ_TYPE.SCREEN_GET, SUB_REQ_TYPE.WALLLAYOUT) + " wall=" + wall));
+
+            Answered(vmm.SVMC_ShowMonitorLayout(m_vmgUuid, wall, 2u, MONITOR_ITEM_TYPE.LAYOUT, monitorLayout), REQ_TYPE.REQ_CHANGELAYOUT);
+            Assert.Contains("m_nWMIndex=2 m_MonitorItemUuid=" + monitorLayout, Printed(Line(REQ_TYPE.REQ_CHANGELAYOUT, SUB_REQ_TYPE.LAYOUT) + " wall=" + wall));
+
+            Answered(vmm.SVMC_SetOSD(m_vmgUuid, wall, Guid.Empty, "name,time", 12, 16, 3), REQ_TYPE.REQ_SHOWOSD);
+            Assert.Equal(Line(REQ_TYPE.REQ_SHOWOSD, SUB_REQ_TYPE.NONE) + " wall=" + wall + " m_strWallOsdFlags=name,time m_nOsdTextSize=12 m_nOsdIconSize=16 m_nMapTileSize=3", Printed(Line(REQ_TYPE.REQ_SHOWOSD, SUB_REQ_TYPE.NONE)));
+        }
+
+        [Fact]
+        public void AVmgIsRegisteredAtItsAddressAndADecoderThroughTheVmg()
+        {
+            global::VMM.Model.SystemManager vmm = Vmm(m_nPort);
+            Guid group = Guid.NewGuid();
+
+            RequestObj registered = Answered(vmm.SVMC_RegisterVmg(CHANNEL_TYPE.VMG, "127.0.0.1", (uint)m_nPort, "admin", "pw", "127.0.0.2", 9999, "S-1",
+                "VMG east", "", group), REQ_TYPE.REGISTER_VMG);
+            Assert.Equal("VMG east", Assert.IsType<RegisterDevice>(Assert.Single(registered.m_lstData)).m_strName);
+            string vmgLine = Printed(Line(REQ_TYPE.REGISTER_VMG, SUB_REQ_TYPE.NONE));
+            Assert.Contains("m_DeviceIP=127.0.0.1 m_nDevicePort=" + m_nPort + " m_strID=admin", vmgLine);
+            Assert.Contains("m_strName=VMG east", vmgLine);
+
+            RequestObj connected = Answered(vmm.SVMS_RegisterDecoder(m_vmgUuid, DECODER_TYPE.DECODER_TYPE_MIP_ZALNORO, "127.0.0.9", 5000, "admin", "pw", 80,
+                "VMD 1", "", group), REQ_TYPE.REQ_CONNECT_DECODERSERVER);
+            Assert.Equal(SUB_REQ_TYPE.SUB_CONNECT_VMG, connected.m_nSubCommand);
+            string decoderLine = Printed(Line(REQ_TYPE.REQ_CONNECT_DECODERSERVER, SUB_REQ_TYPE.SUB_CONNECT_VMG));
+            Assert.Contains("m_DeviceIP=127.0.0.9 m_nDevicePort=5000", decoderLine);
+            Assert.Contains("m_strName=VMD 1", decoderLine);
+        }
+
+        [Fact]
+        public void AnAutoScanForVmdsIsAnsweredAndItsEventReachesTheView()
+        {
+            global::VMM.Model.SystemManager vmm = Vmm(m_nPort);
+
+            Answered(vmm.SVMC_AutoScanVMD(m_vmgUuid), REQ_TYPE.DEVICE_AUTOSCAN);
+            EventObj scan;
+            Assert.True(m_events.TryTake(out scan, 10000), "no scan event");
+            Assert.Equal(EVENT_TYPE.EVENT_TYPE_AUTOSEARCH_RESPONSE, scan.m_nCommand);
+            Assert.Empty(scan.m_lstData);
+            Assert.Equal(Line(REQ_TYPE.DEVICE_AUTOSCAN, SUB_REQ_TYPE.NONE) + " m_strModelType=DECODER_SERVER", Printed(Line(REQ_TYPE.DEVICE_AUTOSCAN, SUB_REQ_TYPE.NONE)));
+        }
+
+        /// <summary>A VMG not running, and one the data center doesn't hold: each is answered with an error.</summary>
+        [Fact]
+        public void ACommandForAVmgThatCantBeReachedIsAnsweredWithAnError()
+        {
+            global::VMM.Model.SystemManager vmm = Vmm(FreePort());
+            Guid wall = Guid.NewGuid();
+
+            Assert.True(vmm.SVMC_SetWallPattern(m_vmgUuid, wall, "2x2"));
+            Answered(true, REQ_TYPE.REQ_SAVE_WALL_LAYOUT, RES_CODE.CONNECT_ERR);
+            Assert.False(vmm.SVMC_ShowWallLayout(Guid.NewGuid(), wall, Guid.NewGuid()));
+            Answered(false, REQ_TYPE.SCREEN_GET, RES_CODE.CONNECT_ERR);
+            Assert.Empty(m_events);
+        }
+    }
+}
