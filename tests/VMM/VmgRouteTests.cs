@@ -85,8 +85,8 @@ namespace Tests.VMM
             throw new Xunit.Sdk.XunitException("the VMG stand-in printed no " + strStart);
         }
 
-        /// <summary>How the stand-in names a request: its command and sub command.</summary>
-        private static string Line(REQ_TYPE nCommand, SUB_REQ_TYPE nSubCommand) { return nCommand + "/" + nSubCommand; }
+        /// <summary>How the stand-in names a request: its command and sub command (where it has one).</summary>
+        private static string Line(REQ_TYPE nCommand, SUB_REQ_TYPE nSubCommand) { return nCommand + (nSubCommand != SUB_REQ_TYPE.NONE ? "/" + nSubCommand : ""); }
 
         private RequestObj Answered(bool bSent, REQ_TYPE nCommand, RES_CODE nResCode = RES_CODE.SUCCESS)
         {

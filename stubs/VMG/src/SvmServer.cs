@@ -126,7 +126,7 @@ namespace VMG
         private static byte[] Answer(ref SC_HEADER_PACKET header, byte[] body)
         {
             REQ_TYPE nCommand = (REQ_TYPE)header.nCommand;
-            string strCommand = nCommand + "/" + (SUB_REQ_TYPE)header.nSubCommand;
+            string strCommand = nCommand + (header.nSubCommand != 0 ? "/" + (SUB_REQ_TYPE)header.nSubCommand : "");
             Type[] types;
             Type type = null;
             if (Bodies.TryGetValue(nCommand, out types))
