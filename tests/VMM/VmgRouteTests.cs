@@ -13,22 +13,26 @@ using Xunit;
 namespace Tests.VMM
 {
     /// <summary>
-    /// The VMM's commands for a VMG: SystemManager sends each to the VMG the data center names,
-    /// here the VMG stand-in (stubs/VMG) started as its own process on a free port; what it
-    /// received is what it prints, and its answer comes back to the views.
+    /// The VMM's commands for a VMG: a VMM logged in to the SM stand-in (VmmJobTests) registers the
+    /// VMG (127.0.0.1, its port) at the SM, which puts it in the data center; SystemManager sends each
+    /// command to the VMG the data center names, here the VMG stand-in (stubs/VMG) started as its own
+    /// process on a free port. What it received is what it prints; its answer comes back to the views.
     /// </summary>
+    [Collection("Broker")]
     public class VmgRouteTests : IDisposable
     {
+        private readonly VmmJobTests m_sm;
         private readonly string m_strDir = Path.Combine(Path.GetTempPath(), "vmg-" + Guid.NewGuid().ToString("N"));
         private readonly BlockingCollection<string> m_printed = new BlockingCollection<string>();
         private readonly Process m_vmg;
         private readonly int m_nPort = FreePort();
         private readonly BlockingCollection<RequestObj> m_replies = new BlockingCollection<RequestObj>();
         private readonly BlockingCollection<EventObj> m_events = new BlockingCollection<EventObj>();
-        private readonly Guid m_vmgUuid = Guid.NewGuid();
+        private Guid m_vmgUuid;
 
-        public VmgRouteTests()
+        public VmgRouteTests(Tests.DataMan.BrokerFixture broker)
         {
+            m_sm = new VmmJobTests(broker);
             Directory.CreateDirectory(m_strDir);
             File.WriteAllText(Path.Combine(m_strDir, "Vmgconfig.ini"), "[COMMON]\nSVMS_PORT=" + m_nPort + "\nVMGNIC=127.0.0.1\n");
             ProcessStartInfo start = new ProcessStartInfo(Tests.ServiceManager.Svm.StandIn)
@@ -49,6 +53,7 @@ namespace Tests.VMM
             if (!m_vmg.HasExited) m_vmg.Kill();
             m_vmg.WaitForExit(5000);
             Directory.Delete(m_strDir, true);
+            m_sm.Dispose();
         }
 
         private static int FreePort()
@@ -60,19 +65,17 @@ namespace Tests.VMM
             return nPort;
         }
 
-        /// <summary>A VMM whose data center holds the VMG (127.0.0.1 and the port given) as the SM lists it.</summary>
+        /// <summary>A VMM logged in to the SM, which has registered the VMG (127.0.0.1 and the port given) there.</summary>
         private global::VMM.Model.SystemManager Vmm(int nVmgPort)
         {
-            Vmg vmg = new Vmg(m_vmgUuid, Guid.Empty) { Name = "VMG 1" };
-            vmg.NetInfo.SetAddress(ADDRESS_TYPE.TCP, "127.0.0.1", (ushort)nVmgPort);
             global::VMM.DataCenter dataCenter = new global::VMM.DataCenter();
-            RequestObj load = new RequestObj(REQ_TYPE.RES_GET_INITIAL_DATA_ALL);
-            load.m_lstData.Add(vmg);
-            dataCenter.UpdateDataCenter(load);
-
-            global::VMM.Model.SystemManager systemManager = new global::VMM.Model.SystemManager(dataCenter);
-            systemManager.EvtOnResponse += (sender, res) => m_replies.Add(res);
+            global::VMM.Model.SystemManager systemManager = m_sm.LogIn(dataCenter, m_replies);
             systemManager.EvtOnEvent += (sender, evt) => m_events.Add(evt);
+            Vmg vmg = new Vmg { Name = "VMG 1" };
+            vmg.NetInfo.SetAddress(ADDRESS_TYPE.TCP, "127.0.0.1", (ushort)nVmgPort);
+            Answered(systemManager.SVMC_AddVMG(vmg), REQ_TYPE.REQ_REGISTER_OBJECT_RESPONSE);
+            m_vmgUuid = vmg.Uuid;
+            Assert.NotNull(dataCenter.SelectItem(CHANNEL_TYPE.CHANNEL_TYPE_VMS, m_vmgUuid));
             return systemManager;
         }
 
@@ -152,8 +155,8 @@ namespace Tests.VMM
 
             Answered(vmm.SVMC_AutoScanVMD(m_vmgUuid), REQ_TYPE.DEVICE_AUTOSCAN);
             EventObj scan;
-            Assert.True(m_events.TryTake(out scan, 10000), "no scan event");
-            Assert.Equal(EVENT_TYPE.EVENT_TYPE_AUTOSEARCH_RESPONSE, scan.m_nCommand);
+            do Assert.True(m_events.TryTake(out scan, 10000), "no scan event");
+            while (scan.m_nCommand != EVENT_TYPE.EVENT_TYPE_AUTOSEARCH_RESPONSE);
             Assert.Empty(scan.m_lstData);
             Assert.Equal(Line(REQ_TYPE.DEVICE_AUTOSCAN, SUB_REQ_TYPE.NONE) + " m_strModelType=DECODER_SERVER", Printed(Line(REQ_TYPE.DEVICE_AUTOSCAN, SUB_REQ_TYPE.NONE)));
         }
@@ -169,7 +172,6 @@ namespace Tests.VMM
             Answered(true, REQ_TYPE.REQ_SAVE_WALL_LAYOUT, RES_CODE.CONNECT_ERR);
             Assert.False(vmm.SVMC_ShowWallLayout(Guid.NewGuid(), wall, Guid.NewGuid()));
             Answered(false, REQ_TYPE.SCREEN_GET, RES_CODE.CONNECT_ERR);
-            Assert.Empty(m_events);
         }
     }
 }

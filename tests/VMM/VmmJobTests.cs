@@ -43,7 +43,7 @@ namespace Tests.VMM
         }
 
         /// <summary>A VMM (its SystemManager, DataMan and data center) logged in to the SM as op/pw.</summary>
-        private global::VMM.Model.SystemManager LogIn(global::VMM.DataCenter dataCenter, BlockingCollection<RequestObj> replies)
+        internal global::VMM.Model.SystemManager LogIn(global::VMM.DataCenter dataCenter, BlockingCollection<RequestObj> replies)
         {
             Assert.True(m_broker.StartError == null, "broker not started: " + m_broker.StartError);
             global::VMM.Model.SystemManager systemManager = new global::VMM.Model.SystemManager(dataCenter);
