@@ -718,8 +718,8 @@ namespace DllDataMan
 
         #region Update
         /// <summary>
-        /// Returns the result of the matching update method. Unmatched types (the VMM's commands
-        /// for a wall's VMD among them) are refused: nothing is sent.
+        /// Returns the result of the matching update method. Unmatched types return 0, which
+        /// callers cannot tell apart from success.
         /// </summary>
         public int UpdateUnit(BaseObj Obj)
         {
@@ -788,10 +788,6 @@ namespace DllDataMan
             {
                 PasswordChangeInfo info = (PasswordChangeInfo)Obj;
                 nRet = PasswordChange(info.m_strUserID, info.m_strOldPassword, info.m_strNewPassword, info.m_strNewPassword);
-            }
-            else
-            {
-                nRet = (int)CM_ERROR.DBA_QUERY_FAIRLURE;
             }
             return nRet;
         }
