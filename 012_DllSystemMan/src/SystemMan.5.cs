@@ -698,6 +698,7 @@ namespace DllSystemMan
                     else if (pChannel is Camera)
                     {
                         pRealChannel.Disable = pChannel.Disable; // QC+ 자동Logon Merge. 
+                        (pRealChannel as Camera).m_nPtzCap = (pChannel as Camera).m_nPtzCap;
                         (pRealChannel as Camera).SetupURI = (pChannel as Camera).SetupURI;
                     }
                     else if (pChannel is Sensor)

@@ -8,9 +8,10 @@
 // clip from the asked time (or from the time a MEDIA_CONTROL moves it to). PTZ and talk are answered and recorded. Every request is written to
 // the log (stdout, and --log FILE). GET_OBJECT MG_LNK_CAM (what MediaMan asks after the login and
 // on a heartbeat) is answered with the gateway, its recorder (--recorder, as the SM holds it) and its
-// cameras under it, connected and in use, with live video and audio in (the talk it takes).
+// cameras under it, connected and in use, with live video and audio in (the talk it takes); a
+// camera given by --ptz-camera is served as the others and reported PTZ (PTZ control: pan, tilt, zoom).
 //
-//   MediaGateway.exe --port P --id ID --password PW [--recorder UUID] --camera UUID [--camera UUID ...] [--clip FILE] [--log FILE]
+//   MediaGateway.exe --port P --id ID --password PW [--recorder UUID] --camera UUID [--camera UUID ...] [--ptz-camera UUID ...] [--clip FILE] [--log FILE]
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -44,6 +45,7 @@ namespace MediaGateway
                     case "--id": gw.ID = args[i + 1]; break;
                     case "--password": gw.Password = args[i + 1]; break;
                     case "--camera": gw.Cameras.Add(new Guid(args[i + 1])); break;
+                    case "--ptz-camera": gw.Cameras.Add(new Guid(args[i + 1])); gw.PtzCameras.Add(new Guid(args[i + 1])); break;
                     case "--recorder": gw.Recorder = new Guid(args[i + 1]); break;
                     case "--clip": clip = args[i + 1]; break;
                     case "--log": gw.LogFile = args[i + 1]; break;
@@ -80,6 +82,7 @@ namespace MediaGateway
         public string ID = "";
         public string Password = "";
         public List<Guid> Cameras = new List<Guid>();
+        public List<Guid> PtzCameras = new List<Guid>();
         public Guid Recorder = Guid.NewGuid();
         public string LogFile;
 
@@ -333,6 +336,11 @@ namespace MediaGateway
                                 CommonLib.Channels.Camera camera = new CommonLib.Channels.Camera(cam, Recorder);
                                 camera.Status = ENTITY_STATUS.CONNECT | ENTITY_STATUS.STATUS_INUSE;
                                 camera.Capability = ENTITY_CAPABILITY.CAP_LIVE_VIDEO | ENTITY_CAPABILITY.HAS_AUDIOIN;
+                                if (PtzCameras.Contains(cam))
+                                {
+                                    camera.Capability |= ENTITY_CAPABILITY.PTZ_CONTROL;
+                                    camera.m_nPtzCap = CommonLib.Channels.Entities.PTZ_CAP_TYPE.PAN | CommonLib.Channels.Entities.PTZ_CAP_TYPE.TILT | CommonLib.Channels.Entities.PTZ_CAP_TYPE.ZOOM;
+                                }
                                 linked.Add(camera);
                             }
                             Log(string.Format("GET_OBJECT MG_LNK_CAM: recorder {0}, {1} cameras", Recorder, Cameras.Count));
