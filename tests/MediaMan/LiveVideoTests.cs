@@ -18,12 +18,12 @@ namespace Tests.MediaMan
     /// camera, the federation site whose management id the gateway is logged in with), the gateway
     /// stand-in under that id, then VMD.exe registered and logged in at the SM; a controller shows
     /// the camera on a tile. The SM holds the VMD as the wall manager registered it, serving a user
-    /// group with every right.
+    /// group with every right. The gateway also serves a PTZ camera (--ptz-camera).
     /// </summary>
     public sealed class LiveVmd : IDisposable
     {
         public readonly int MgPort;
-        public readonly Guid Site = Guid.NewGuid(), MgmtId = Guid.NewGuid(), Gw = Guid.NewGuid(), Rec = Guid.NewGuid(), Cam = Guid.NewGuid(), Lacking = Guid.NewGuid(), Group = Guid.NewGuid();
+        public readonly Guid Site = Guid.NewGuid(), MgmtId = Guid.NewGuid(), Gw = Guid.NewGuid(), Rec = Guid.NewGuid(), Cam = Guid.NewGuid(), Lacking = Guid.NewGuid(), PtzCam = Guid.NewGuid(), Group = Guid.NewGuid();
         public readonly string Log = Path.Combine(Path.GetTempPath(), "mediagateway-" + Guid.NewGuid().ToString("N") + ".log");
         public readonly global::SM.SmServer Sm;
         public readonly Process Gateway;
@@ -45,6 +45,7 @@ namespace Tests.MediaMan
             Sm.Add("/v2/servers/" + Gw + "/components", (JObject)recorder.DeepClone());
             Sm.Add("/v2/components", recorder);
             Sm.Add("/v2/components/" + Rec + "/channels", new JObject { { "guid", Cam.ToString() }, { "name", "Camera 1" }, { "type", 8 }, { "EntityList", new JArray() }, { "parentGuid", Rec.ToString() } });
+            Sm.Add("/v2/components/" + Rec + "/channels", new JObject { { "guid", PtzCam.ToString() }, { "name", "PTZ camera" }, { "type", 8 }, { "EntityList", new JArray() }, { "parentGuid", Rec.ToString() } });
             // a camera the SM holds under the recorder but the gateway does not serve
             Sm.Add("/v2/components/" + Rec + "/channels", new JObject { { "guid", Lacking.ToString() }, { "name", "Camera 2" }, { "type", 8 }, { "EntityList", new JArray() }, { "parentGuid", Rec.ToString() } });
             Sm.Add("/v2/federation/sites", new JObject { { "guid", Site.ToString() }, { "parentguid", Guid.Empty.ToString() }, { "ip", "127.0.0.1" }, { "port", smPort.ToString() }, { "siteName", "local" }, { "domainGuid", MgmtId.ToString() } });
@@ -58,8 +59,8 @@ namespace Tests.MediaMan
             Sm.Add("/v2/components", JObject.FromObject(global::DllDataMan.ObjConverter.convert(decoder), new Newtonsoft.Json.JsonSerializer { NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore }));
             Sm.Start();
 
-            Gateway = Process.Start(new ProcessStartInfo("mono", string.Format("\"{0}\" --port {1} --id {2} --password \"\" --recorder {3} --camera {4} --log \"{5}\"",
-                Tests.MediaMan.GatewayFixture.StandIn, MgPort, MgmtId, Rec, Cam, Log)) { UseShellExecute = false });
+            Gateway = Process.Start(new ProcessStartInfo("mono", string.Format("\"{0}\" --port {1} --id {2} --password \"\" --recorder {3} --camera {4} --ptz-camera {6} --log \"{5}\"",
+                Tests.MediaMan.GatewayFixture.StandIn, MgPort, MgmtId, Rec, Cam, Log, PtzCam)) { UseShellExecute = false });
             try
             {
                 Run = new Tests.Vmd.VmdRun(smPort, true);
@@ -264,7 +265,7 @@ namespace Tests.MediaMan
             stream.Write(packet, 0, packet.Length);
         }
 
-        static ushort Show(int port, Guid device, Guid camera)
+        internal static ushort Show(int port, Guid device, Guid camera)
         {
             using (NetworkStream stream = Tests.Vmd.Controller.Connect(port))
             {
