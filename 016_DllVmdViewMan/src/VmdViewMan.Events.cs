@@ -99,6 +99,10 @@ namespace DllVmdViewMan
 
             foreach (BaseObj obj in EvtObj.m_lstData)
             {
+                // the agent hands on every entry of the packet's fixed array: one of monitor 0 is no entry
+                if (MonitorIndexOf(obj) == 0)
+                    continue;
+
                 RES_CODE nRes = RES_CODE.ERR_WRONG_PARAM;
                 if (EvtObj.m_nSubCommand == SUB_EVENT_TYPE.CONTROL_LAYOUT && obj is MonitorLayoutInfo)
                     nRes = ApplyLayout((MonitorLayoutInfo)obj);
@@ -115,9 +119,26 @@ namespace DllVmdViewMan
                     nResult = nRes;
             }
 
+            // a command of no entry at all is a wrong one
+            if (answered == null && EvtObj.m_lstData.Count > 0)
+            {
+                answered = EvtObj.m_lstData[0];
+                nResult = RES_CODE.ERR_WRONG_PARAM;
+            }
             if (answered != null)
                 AnswerController(answered, EvtObj.m_nParam, nResult);
             return (int)nResult;
+        }
+
+        /// <summary>The monitor an entry of a layout command names (counted from 1; 0 is no monitor).</summary>
+        private static uint MonitorIndexOf(BaseObj obj)
+        {
+            if (obj is MonitorLayoutInfo)
+                return ((MonitorLayoutInfo)obj).m_nMonitorIndex;
+            if (obj is MonitorLayoutInfoEx)
+                return ((MonitorLayoutInfoEx)obj).m_nMonitorIndex;
+            CSvmPattern pattern = obj as CSvmPattern;
+            return pattern != null ? pattern.nSMIdx : 0;
         }
 
         /// <summary>Hands the result of a queued command back to the agent, which answers the controller.</summary>
