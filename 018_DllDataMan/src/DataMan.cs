@@ -237,7 +237,7 @@ namespace DllDataMan
         /// then the broker consumers of the decoder start, as after an operator's login, and
         /// m_lstData becomes the decoder (with the Uuid the SM holds), the user group it serves, the
         /// SM's server record, the VMD's VMG, the media gateways with their recorders and cameras, the transaction servers
-        /// with their devices, and the SM's address (SmAssignInfo) its transaction servers register to.
+        /// with their devices, the SM's monitor layouts, and the SM's address (SmAssignInfo) its transaction servers register to.
         /// </summary>
         private int Req_DeviceLogIn(RequestObj ReqObj)
         {
@@ -277,6 +277,10 @@ namespace DllDataMan
             ReqObj.m_lstData.Add(mgmtServer);
             ReqObj.m_lstData.AddRange(webService.SelectVmdUnits(decoder.ParentUuid));
             ReqObj.m_lstData.AddRange(webService.SelectVmdAssignment(userGroupUuid, ReqObj.m_lstData));
+            // the SM's monitor layouts (as the VMM reads them), which the controller's layout commands name
+            List<BaseObj> lstLayout = webService.SelectLayoutList(Guid.Empty);
+            if (lstLayout != null)
+                ReqObj.m_lstData.AddRange(lstLayout);
             ReqObj.m_lstData.Add(new SmAssignInfo { m_strAddress = logInInfo.m_strAddress, m_nPort = (UInt16)logInInfo.m_nPort });
             return 0;
         }
