@@ -225,7 +225,8 @@ namespace XTile
 
         public override void Render(bool bSelectedScreen)
         {
-            if (!m_Status.m_bVisible && !m_Status.m_bLocated)
+            // a tile out of sight (the others while one is full screen) is not drawn over the shown ones
+            if (!m_Status.m_bVisible)
                 return;
             m_VideoRender.Render(bSelectedScreen);
             if (m_TilePlayback != null && m_Status.m_bLivePlayback)
