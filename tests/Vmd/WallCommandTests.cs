@@ -14,6 +14,7 @@ using global::CommonLib.Control;
 using global::CommonLib.Network;
 using global::CommonLib.NetworkSVM;
 using global::CommonLib.SVM;
+using Newtonsoft.Json.Linq;
 using DllSystemMan;
 using DllVmdViewMan;
 using XScreenCtrl;
@@ -29,7 +30,7 @@ namespace Tests.Vmd
     /// </summary>
     public sealed class LoggedInVmd : IDisposable
     {
-        readonly IpWallAtSm m_At = new IpWallAtSm();
+        readonly IpWallWithLayoutsAtSm m_At = new IpWallWithLayoutsAtSm();
         public readonly Guid Camera = Guid.NewGuid(), Device = Guid.NewGuid();
 
         public LoggedInVmd()
@@ -51,6 +52,11 @@ namespace Tests.Vmd
             get { return m_At.ViewMan.ViewForms[0]; }
         }
 
+        public List<VmdViewForm> Monitors
+        {
+            get { return m_At.ViewMan.ViewForms; }
+        }
+
         public TileCenter Tiles
         {
             get { return Tests.ScreenCtrl.ScreenRunner.Tiles(Monitor1.m_xScreen); }
@@ -59,6 +65,21 @@ namespace Tests.Vmd
         public void Dispose()
         {
             m_At.Dispose();
+        }
+    }
+
+    /// <summary>The IP wall's start at an SM holding two monitor layouts: a 2x2 and a 3x3.</summary>
+    public sealed class IpWallWithLayoutsAtSm : VmdAtSmRun
+    {
+        public static readonly Guid Quad = Guid.NewGuid(), Nine = Guid.NewGuid();
+
+        public IpWallWithLayoutsAtSm() : base(false, false) { }
+
+        protected override void Seed()
+        {
+            foreach (var layout in new[] { Tuple.Create(Quad, LAYOUT_PATTERN.SQURE_2X2), Tuple.Create(Nine, LAYOUT_PATTERN.SQURE_3X3) })
+                Sm.Add("/V1/Management/Preference/Layout", new JObject { { "LAYOUT", new JObject { { "UID", layout.Item1.ToString() },
+                    { "Name", layout.Item2.ToString() }, { "ScreenMode", (int)SCREEN_MODE.TILE }, { "PatternID", (int)layout.Item2 } } } });
         }
     }
 
@@ -129,7 +150,62 @@ namespace Tests.Vmd
 
         int LaidOutTiles()
         {
-            return OnUi(() => m_Vmd.Tiles.GetTileList().Count(t => t.bVisible && t.TileRect.Width > 0));
+            return LaidOutTiles(m_Vmd.Monitor1);
+        }
+
+        int LaidOutTiles(VmdViewForm monitor)
+        {
+            return OnUi(() => Tests.ScreenCtrl.ScreenRunner.Tiles(monitor.m_xScreen).GetTileList().Count(t => t.bVisible && t.TileRect.Width > 0));
+        }
+
+        /// <summary>A VMD_CHANGE_CONFIG command: the result its answer (matched to it) carries.</summary>
+        int Configure(TcpClient controller, REQ_TYPE nSubCommand, object body)
+        {
+            uint nSeqID = Send(controller, REQ_TYPE.VMD_CHANGE_CONFIG, nSubCommand, body);
+            SC_HEADER_PACKET answer = Answer(controller);
+            Assert.Equal((ushort)REQ_TYPE.VMD_CHANGE_CONFIG, answer.nCommand);
+            Assert.Equal(nSeqID, answer.nSeqID);
+            return answer.nResCode;
+        }
+
+        /// <summary>A layout command's packet: the layout on the monitors given, its other entries monitor 0.</summary>
+        static SC_SHOWLAYOUT_PACKET ShowLayout(Guid layout, params uint[] monitors)
+        {
+            SC_SHOWLAYOUT_PACKET packet = new SC_SHOWLAYOUT_PACKET();
+            packet.nListCount = (uint)monitors.Length;
+            packet.lstLayout = new structMonitorLayoutInfo[4];
+            for (int i = 0; i < monitors.Length; i++)
+            {
+                packet.lstLayout[i].m_nMonitorIndex = monitors[i];
+                packet.lstLayout[i].m_nMonitorItemType = MONITOR_ITEM_TYPE.MONITOR_LAYOUT;
+                packet.lstLayout[i].m_nMonitorLayoutUUID = layout;
+            }
+            return packet;
+        }
+
+        static SC_CHANGE_PATTERN_PACKET Step(LAYOUT_PATTERN nPattern)
+        {
+            SC_CHANGE_PATTERN_PACKET packet = new SC_CHANGE_PATTERN_PACKET();
+            packet.nListCount = 1;
+            packet.lstPattern = new SvmPattern[4];
+            packet.lstPattern[0].nSMIdx = 1;
+            packet.lstPattern[0].nPattern = nPattern;
+            return packet;
+        }
+
+        /// <summary>How many colours an area of the screen shows (every second pixel).</summary>
+        static int Colours(Rectangle area)
+        {
+            HashSet<int> colours = new HashSet<int>();
+            using (Bitmap shot = new Bitmap(area.Width, area.Height))
+            {
+                using (Graphics g = Graphics.FromImage(shot))
+                    g.CopyFromScreen(area.Location, Point.Empty, shot.Size);
+                for (int y = 0; y < shot.Height; y += 2)
+                    for (int x = 0; x < shot.Width; x += 2)
+                        colours.Add(shot.GetPixel(x, y).ToArgb());
+            }
+            return colours.Count;
         }
 
         [Fact]
@@ -158,12 +234,7 @@ namespace Tests.Vmd
             {
                 foreach (var step in new[] { Tuple.Create(LAYOUT_PATTERN.SQURE_1X1, 1), Tuple.Create(LAYOUT_PATTERN.SQURE_2X2, 4), Tuple.Create(LAYOUT_PATTERN.SQURE_3X3, 9) })
                 {
-                    SC_CHANGE_PATTERN_PACKET packet = new SC_CHANGE_PATTERN_PACKET();
-                    packet.nListCount = 1;
-                    packet.lstPattern = new SvmPattern[4];
-                    packet.lstPattern[0].nSMIdx = 1;
-                    packet.lstPattern[0].nPattern = step.Item1;
-                    uint nSeqID = Send(controller, REQ_TYPE.VMD_CHANGE_CONFIG, REQ_TYPE.VMD_CHANGE_MULTISCREEN_STEP, packet);
+                    uint nSeqID = Send(controller, REQ_TYPE.VMD_CHANGE_CONFIG, REQ_TYPE.VMD_CHANGE_MULTISCREEN_STEP, Step(step.Item1));
 
                     SC_HEADER_PACKET answer = Answer(controller);
                     Assert.Equal((ushort)REQ_TYPE.VMD_CHANGE_CONFIG, answer.nCommand);
@@ -267,6 +338,105 @@ namespace Tests.Vmd
                 Assert.Equal(3, param.nLowProfileTileNum);
                 Assert.Equal(5, param.nFullDecTileNum);
                 Assert.False(OnUi(() => m_Vmd.Tiles.GetTileByTileIndex(0).Status.m_bOSD));
+            }
+        }
+
+        [Fact]
+        public void ACustom2x2OnOneMonitor_IsDrawnAndAnswered0()
+        {
+            SC_SHOWCUSTOM_LAYOUT_PACKET custom = new SC_SHOWCUSTOM_LAYOUT_PACKET();
+            custom.nListCount = 1;
+            custom.lstLayout = new structMonitorLayoutInfoEx[4];
+            for (int i = 0; i < custom.lstLayout.Length; i++)
+                custom.lstLayout[i].m_arrCamUUID = new Guid[64];
+            // monitor 1 only: the other three entries are monitor 0, as the controller leaves them
+            custom.lstLayout[0].m_nMonitorIndex = 1;
+            custom.lstLayout[0].m_nPattern = LAYOUT_PATTERN.SQURE_2X2;
+
+            using (TcpClient controller = Controller())
+                Assert.Equal(0, Configure(controller, REQ_TYPE.VMD_CHANPGE_CUSTOM_LAYOUT, custom));
+            Assert.Equal(4, LaidOutTiles());
+        }
+
+        [Fact]
+        public void LayoutsSavedAtTheSm_AreShownAndAnswered0_LayoutAllShowsOneOnEveryMonitor_AnUnknownOneIsAnError()
+        {
+            using (TcpClient controller = Controller())
+            {
+                Assert.Equal(0, Configure(controller, REQ_TYPE.VMD_CHANGE_LAYOUT, ShowLayout(IpWallWithLayoutsAtSm.Quad, 1)));
+                Assert.Equal(4, LaidOutTiles());
+                Assert.Equal(0, Configure(controller, REQ_TYPE.VMD_CHANGE_LAYOUT, ShowLayout(IpWallWithLayoutsAtSm.Nine, 1)));
+                Assert.Equal(9, LaidOutTiles());
+                Assert.Equal(unchecked((ushort)RES_CODE.ERR_WRONG_PARAM), Configure(controller, REQ_TYPE.VMD_CHANGE_LAYOUT, ShowLayout(Guid.NewGuid(), 1)));
+
+                // not answered: every monitor of the wall comes to the layout
+                Send(controller, REQ_TYPE.VMD_MANS_CHANGE_LAYOUT_ALL, 0, ShowLayout(IpWallWithLayoutsAtSm.Quad, 1, 2, 3, 4));
+                Assert.True(VmdRun.Until(() => m_Vmd.Monitors.All(monitor => LaidOutTiles(monitor) == 4), 10000));
+            }
+        }
+
+        [Fact]
+        public void AMerge_GivesTheScreenTheMergedPictureAndTheMonitorsPartOfIt()
+        {
+            Size size = OnUi(() => m_Vmd.Monitor1.ClientSize);
+            Func<string, object> screen = name => OnUi(() =>
+            {
+                object graphics = Tests.ScreenCtrl.ScreenRunner.Field<object>(m_Vmd.Monitor1.m_xScreen, "m_DxGraphics");
+                return graphics.GetType().GetField(name).GetValue(graphics);
+            });
+            Func<string, Rectangle> screenRect = name => (Rectangle)screen(name);
+            SC_VMD_MERGE_PACKET merge = new SC_VMD_MERGE_PACKET();
+            merge.m_nCount = 1;
+            merge.m_lstMergeInfo = new structVmdMergeInfo[4];
+            // monitor 1 is the right half of two monitors side by side
+            merge.m_lstMergeInfo[0] = new structVmdMergeInfo { nMonitorIndex = 1, nWidthResizeRatio = 2, nHeightResizeRatio = 1, nRow = 0, nColumn = 1 };
+
+            using (TcpClient controller = Controller())
+            {
+                Send(controller, REQ_TYPE.VMD_MONITOR_CONFIG, 0, merge);
+                try
+                {
+                    Assert.True(VmdRun.Until(() => screenRect("m_DispRect") == new Rectangle(size.Width, 0, size.Width, size.Height), 10000));
+                    Assert.Equal(new Rectangle(0, 0, 2 * size.Width, size.Height), screenRect("m_FullRect"));
+                }
+                finally
+                {
+                    merge.m_lstMergeInfo[0] = new structVmdMergeInfo { nMonitorIndex = 1, nWidthResizeRatio = 1, nHeightResizeRatio = 1 };
+                    Send(controller, REQ_TYPE.VMD_MONITOR_CONFIG, 0, merge);
+                    // the screen draws again once its device is made anew (the change of size held it)
+                    VmdRun.Until(() => screenRect("m_FullRect").Width == size.Width && Convert.ToInt32(screen("m_DxState")) == 0 /* RENDER_RUN */, 10000);
+                }
+            }
+        }
+
+        [Fact]
+        public void FullScreenOfATileAfterA2x2_LeavesNoneOfTheOldPicture()
+        {
+            Rectangle monitor = OnUi(() => m_Vmd.Monitor1.RectangleToScreen(m_Vmd.Monitor1.ClientRectangle));
+            // tile 3's place in the 2x2, inside its frame: its box shows a mark in its middle
+            Rectangle quarter = new Rectangle(monitor.X + monitor.Width / 2 + 8, monitor.Y + monitor.Height / 2 + 8, monitor.Width / 2 - 16, monitor.Height / 2 - 16);
+            SC_VMD_FULLSCREEN_PACKET full = new SC_VMD_FULLSCREEN_PACKET();
+            full.m_nMonitorIndex = 1;
+            full.m_nTileIndex = 0;
+            full.m_bFullScreen = true;
+
+            using (TcpClient controller = Controller())
+            {
+                Assert.Equal(0, Configure(controller, REQ_TYPE.VMD_CHANGE_MULTISCREEN_STEP, Step(LAYOUT_PATTERN.SQURE_2X2)));
+                Assert.True(VmdRun.Until(() => Colours(quarter) > 1, 10000), "tile 3 was not drawn");
+
+                Send(controller, REQ_TYPE.VMD_CHANGE_TILE_OPTION, 0, full);
+                try
+                {
+                    // tile 0 over the whole monitor: its empty box, one colour there
+                    Assert.True(VmdRun.Until(() => Colours(quarter) == 1, 10000), "tile 3's picture is left");
+                }
+                finally
+                {
+                    full.m_bFullScreen = false;
+                    Send(controller, REQ_TYPE.VMD_CHANGE_TILE_OPTION, 0, full);
+                    VmdRun.Until(() => LaidOutTiles() == 4, 10000);
+                }
             }
         }
     }
