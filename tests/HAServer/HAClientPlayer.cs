@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Threading;
 using HAUtility.DataDefinition;
@@ -59,6 +60,22 @@ namespace Tests.HAServer
                     return message;
             }
             return null;
+        }
+
+        /// <summary>
+        /// The server's Redis record of a client (one hash per client) once it is as asked, within
+        /// the time given; what it last held if not: the server writes it after it answers.
+        /// </summary>
+        public Dictionary<string, string> WaitForRecord(string clientAddress, Func<Dictionary<string, string>, bool> done, int timeoutMs = 30000)
+        {
+            Stopwatch watch = Stopwatch.StartNew();
+            Dictionary<string, string> record = publisher.GetAllEntriesFromHash(clientAddress);
+            while (!done(record) && watch.ElapsedMilliseconds < timeoutMs)
+            {
+                Thread.Sleep(200);
+                record = publisher.GetAllEntriesFromHash(clientAddress);
+            }
+            return record;
         }
 
         public void Dispose()

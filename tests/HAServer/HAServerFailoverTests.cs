@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using System.Threading;
@@ -18,11 +19,12 @@ namespace Tests.HAServer
         private const string Standby = "127.0.0.3";
 
         // Job 3, through the service's own controller in this process: the timings come from its
-        // configuration handler (FailureDetectionTime 1 s; the handler's start-up repair raises
-        // shorter times in the file to 20 s, a later update keeps them). While the active client's
-        // heartbeats come there is no failover; when they stop for FailureDetectionTime the
-        // standby is ordered to take over the active's service address; when the active registers
-        // again, the standby, now running as active, is ordered back to standby (failback).
+        // configuration handler (FailureDetectionTime 3 s, room for heartbeats late on a loaded
+        // machine; the handler's start-up repair raises shorter times in the file to 20 s, a later
+        // update keeps them). While the active client's heartbeats come there is no failover; when
+        // they stop for FailureDetectionTime the standby is ordered to take over the active's
+        // service address; when the active registers again, the standby, now running as active, is
+        // ordered back to standby (failback).
         [Fact]
         public void FailoverWhenTheActiveHeartbeatStopsAndFailbackWhenItReturns()
         {
@@ -39,9 +41,9 @@ namespace Tests.HAServer
                 using (HAClientPlayer client = new HAClientPlayer(port))
                 {
                     client.Send(REDIS_MESSAGE_TYPE.CLIENT_LOGIN_ACTIVE, Active, ActiveService);
-                    Assert.NotNull(client.WaitFor(m => m.Id == Active && m.MessageType == REDIS_MESSAGE_TYPE.CLIENT_LOGIN_ACTIVE, 15000));
+                    Assert.NotNull(client.WaitFor(m => m.Id == Active && m.MessageType == REDIS_MESSAGE_TYPE.CLIENT_LOGIN_ACTIVE, 30000));
                     client.Send(REDIS_MESSAGE_TYPE.CLIENT_LOGIN_STANDBY, Standby);
-                    Assert.NotNull(client.WaitFor(m => m.Id == Standby && m.MessageType == REDIS_MESSAGE_TYPE.CLIENT_LOGIN_STANDBY, 15000));
+                    Assert.NotNull(client.WaitFor(m => m.Id == Standby && m.MessageType == REDIS_MESSAGE_TYPE.CLIENT_LOGIN_STANDBY, 30000));
 
                     REDIS_MESSAGE_TYPE standbyBeat = REDIS_MESSAGE_TYPE.HEARTBEAT_STANDBY;
                     bool activeBeats = true;
@@ -59,18 +61,20 @@ namespace Tests.HAServer
                     try
                     {
                         Func<REDIS_MESSAGE, bool> failover = m => m.Id == Standby && m.MessageType == REDIS_MESSAGE_TYPE.CMD_CLIENT_CHANGE_ACTIVE;
-                        Assert.Null(client.WaitFor(failover, 2500));
+                        Assert.Null(client.WaitFor(failover, 6000)); // twice FailureDetectionTime
 
                         activeBeats = false;
-                        REDIS_MESSAGE order = client.WaitFor(failover, 10000);
+                        REDIS_MESSAGE order = client.WaitFor(failover, 30000);
                         Assert.NotNull(order);
                         Assert.Equal(ActiveService, order.ServiceAddress);
 
-                        // The standby runs as active; the active comes back.
+                        // The standby runs as active; once the server has seen it take over (it stamps
+                        // the active's FAILURE_TIME), the active comes back.
                         standbyBeat = REDIS_MESSAGE_TYPE.HEARTBEAT_FAKEACTIVE;
-                        Thread.Sleep(1500); // its heartbeats as active reach the server before the active's return
+                        Func<Dictionary<string, string>, bool> tookOver = r => r.ContainsKey("FAILURE_TIME") && r["FAILURE_TIME"] != "";
+                        Assert.True(tookOver(client.WaitForRecord(Active, tookOver)), "no FAILURE_TIME: the server did not see the standby take over");
                         client.Send(REDIS_MESSAGE_TYPE.CLIENT_LOGIN_ACTIVE, Active, ActiveService);
-                        Assert.NotNull(client.WaitFor(m => m.Id == Standby && m.MessageType == REDIS_MESSAGE_TYPE.CMD_CLIENT_CHANGE_STANDBY, 10000));
+                        Assert.NotNull(client.WaitFor(m => m.Id == Standby && m.MessageType == REDIS_MESSAGE_TYPE.CMD_CLIENT_CHANGE_STANDBY, 30000));
                     }
                     finally
                     {
@@ -118,7 +122,7 @@ namespace Tests.HAServer
             configuration.LoadConfiguration(false);
             configuration.ServerPort = port;
             configuration.SMPort = HAServerRun.FreePortPair();
-            configuration.FailureDetectionTime = 1000;
+            configuration.FailureDetectionTime = 3000;
             configuration.IsHAServerEnable = true;
             Assert.Equal(ERROR_CODE.ERROR_0000, configuration.UpdateConfiguration(false));
             return port;

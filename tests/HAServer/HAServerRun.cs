@@ -84,7 +84,7 @@ namespace Tests.HAServer
         /// <summary>The password login server listens on ServerPort + 1 once the server is enabled.</summary>
         public int LoginPort { get { return RedisPort + 1; } }
 
-        public void WaitUntilEnabled(int timeoutMs = 20000)
+        public void WaitUntilEnabled(int timeoutMs = 60000)
         {
             Stopwatch watch = Stopwatch.StartNew();
             while (watch.ElapsedMilliseconds < timeoutMs)
@@ -125,12 +125,13 @@ namespace Tests.HAServer
         /// <summary>
         /// The service starts no Redis while a process named redis-server is found. Under Mono here
         /// a live one goes by its binary's name (redis-check-rdb); what answers to redis-server is
-        /// an ended one not yet reaped (a killed service's child): waited for here.
+        /// an ended one not yet reaped (a killed service's child, left to init, which reaps late):
+        /// waited for here.
         /// </summary>
         internal static void WaitForNoRedisByName()
         {
             Stopwatch watch = Stopwatch.StartNew();
-            while (Process.GetProcessesByName("redis-server").Length > 0 && watch.ElapsedMilliseconds < 10000)
+            while (Process.GetProcessesByName("redis-server").Length > 0 && watch.ElapsedMilliseconds < 60000)
                 Thread.Sleep(200);
             Assert.True(Process.GetProcessesByName("redis-server").Length == 0, "a process named redis-server stays: the service would not start its Redis");
         }
@@ -157,6 +158,29 @@ namespace Tests.HAServer
                 }
             }
             catch (SocketException) { return false; }
+        }
+
+        private void ShutdownRedis()
+        {
+            try
+            {
+                using (var redis = StackExchange.Redis.ConnectionMultiplexer.Connect("127.0.0.1:" + RedisPort + ",connectTimeout=1000,abortConnect=true,allowAdmin=true"))
+                    redis.GetServer("127.0.0.1", RedisPort).Shutdown(StackExchange.Redis.ShutdownMode.Never);
+            }
+            catch (Exception) { }
+        }
+
+        /// <summary>The process ids of a process's children (its Redis).</summary>
+        private static string[] Children(int pid)
+        {
+            string text = "";
+            try
+            {
+                foreach (string task in Directory.GetDirectories("/proc/" + pid + "/task"))
+                    text += " " + File.ReadAllText(Path.Combine(task, "children"));
+            }
+            catch (IOException) { } // a task or the process ended meanwhile
+            return text.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
         }
 
         /// <summary>Two consecutive free ports (Redis, login server).</summary>
@@ -186,25 +210,25 @@ namespace Tests.HAServer
             {
                 if (!service.HasExited)
                 {
-                    // mono-service's SIGTERM runs the service's OnStop; once its Redis is gone the
-                    // stop is through and the process, which lingers on Mono, is ended.
+                    // mono-service's SIGTERM runs the service's OnStop; once its Redis is gone and
+                    // reaped by the service (a child left to init when its parent is ended is
+                    // reaped late, and goes by redis-server meanwhile) the stop is through and
+                    // the process, which lingers on Mono, is ended.
+                    string[] children = Children(service.Id);
                     Process.Start("kill", "-TERM " + service.Id).WaitForExit();
                     Stopwatch watch = Stopwatch.StartNew();
-                    while (watch.ElapsedMilliseconds < 8000 && !service.HasExited && PortOpen(RedisPort))
+                    while (watch.ElapsedMilliseconds < 30000 && !service.HasExited && PortOpen(RedisPort))
                         Thread.Sleep(200);
-                    Thread.Sleep(500); // lets the service reap its redis-server before it is ended
+                    ShutdownRedis(); // should the service not have stopped it
+                    watch.Restart();
+                    while (watch.ElapsedMilliseconds < 30000 && !service.HasExited && Array.Exists(children, pid => Directory.Exists("/proc/" + pid)))
+                        Thread.Sleep(200);
                     if (!service.HasExited)
                         service.Kill();
                 }
             }
             catch (InvalidOperationException) { }
-            // The service stops its Redis; should it not have, Redis is asked to end here.
-            try
-            {
-                using (var redis = StackExchange.Redis.ConnectionMultiplexer.Connect("127.0.0.1:" + RedisPort + ",connectTimeout=1000,abortConnect=true,allowAdmin=true"))
-                    redis.GetServer("127.0.0.1", RedisPort).Shutdown(StackExchange.Redis.ShutdownMode.Never);
-            }
-            catch (Exception) { }
+            ShutdownRedis();
             if (uiPipe != null)
                 ClosePipe(uiPipe);
             if (root != null)

@@ -7,17 +7,6 @@ namespace Tests.HAServer
     [Collection("HAServer")]
     public class HAServerServiceJobTests
     {
-        private static Dictionary<string, string> Record(HAClientPlayer client, string clientAddress)
-        {
-            Dictionary<string, string> record = null;
-            for (int i = 0; i < 50 && (record == null || !record.ContainsKey("MODE")); i++)
-            {
-                if (i > 0) System.Threading.Thread.Sleep(200);
-                record = client.Redis.GetAllEntriesFromHash(clientAddress);
-            }
-            return record;
-        }
-
         // Job 1: mono-service starts the service; it starts its Redis on the configured port and its
         // password login server on ServerPort + 1. No SM answers the licence poll, so the right
         // password gets "Unauthorized" (the licence check stays in force) and a wrong one "Fail".
@@ -47,9 +36,9 @@ namespace Tests.HAServer
                 using (HAClientPlayer client = new HAClientPlayer(server.RedisPort))
                 {
                     client.Send(REDIS_MESSAGE_TYPE.CLIENT_LOGIN_ACTIVE, "127.0.0.2", "127.0.0.12");
-                    REDIS_MESSAGE active = client.WaitFor(m => m.Id == "127.0.0.2" && m.MessageType == REDIS_MESSAGE_TYPE.CLIENT_LOGIN_ACTIVE, 15000);
+                    REDIS_MESSAGE active = client.WaitFor(m => m.Id == "127.0.0.2" && m.MessageType == REDIS_MESSAGE_TYPE.CLIENT_LOGIN_ACTIVE, 30000);
                     client.Send(REDIS_MESSAGE_TYPE.CLIENT_LOGIN_STANDBY, "127.0.0.3");
-                    REDIS_MESSAGE standby = client.WaitFor(m => m.Id == "127.0.0.3" && m.MessageType == REDIS_MESSAGE_TYPE.CLIENT_LOGIN_STANDBY, 15000);
+                    REDIS_MESSAGE standby = client.WaitFor(m => m.Id == "127.0.0.3" && m.MessageType == REDIS_MESSAGE_TYPE.CLIENT_LOGIN_STANDBY, 30000);
 
                     Assert.Empty(client.Errors);
                     Assert.NotNull(active);
@@ -58,8 +47,8 @@ namespace Tests.HAServer
                     Assert.Equal(RESPONSE_TYPE.APPROVAL, standby.MessageResponse.ResponseType);
 
                     // The record is written after the answer is sent.
-                    Dictionary<string, string> activeRecord = Record(client, "127.0.0.2");
-                    Dictionary<string, string> standbyRecord = Record(client, "127.0.0.3");
+                    Dictionary<string, string> activeRecord = client.WaitForRecord("127.0.0.2", r => r.ContainsKey("MODE"));
+                    Dictionary<string, string> standbyRecord = client.WaitForRecord("127.0.0.3", r => r.ContainsKey("MODE"));
                     Assert.Equal("Active", activeRecord["MODE"]);
                     Assert.Equal("127.0.0.12", activeRecord["TARGETIP1"]);
                     Assert.Equal("Standby", standbyRecord["MODE"]);

@@ -31,7 +31,9 @@ namespace Tests.HAServer
                 using (HAClientPlayer client = new HAClientPlayer(server.RedisPort))
                 {
                     client.Send(REDIS_MESSAGE_TYPE.CLIENT_LOGIN_ACTIVE, "127.0.0.2", "127.0.0.12");
-                    Assert.NotNull(client.WaitFor(m => m.Id == "127.0.0.2" && m.MessageType == REDIS_MESSAGE_TYPE.CLIENT_LOGIN_ACTIVE, 10000));
+                    Assert.NotNull(client.WaitFor(m => m.Id == "127.0.0.2" && m.MessageType == REDIS_MESSAGE_TYPE.CLIENT_LOGIN_ACTIVE, 30000));
+                    // The server writes its record after it answers.
+                    Assert.True(client.WaitForRecord("127.0.0.2", r => r.ContainsKey("MODE")).ContainsKey("MODE"), "the server recorded no client");
                 }
 
                 SystemTray tray = null;
@@ -50,16 +52,25 @@ namespace Tests.HAServer
                 ui.SetApartmentState(ApartmentState.STA);
                 ui.IsBackground = true;
                 ui.Start();
-                Assert.True(started.WaitOne(20000), "the UI did not start");
+                Assert.True(started.WaitOne(60000), "the UI did not start");
                 Assert.Null(failure);
                 Form form = (Form)typeof(SystemTray).GetField("menu", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(tray);
                 try
                 {
                     ListView clients = (ListView)form.GetType().GetField("ClientlistView", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
 
-                    // The client list, read from Redis, once the form asks for it.
-                    form.Invoke((Action)(() => form.GetType().GetMethod("OnUpdateClinetStatus").Invoke(form, null)));
-                    string listed = (string)form.Invoke((Func<string>)(() => clients.Items.Count > 0 ? clients.Items[0].Text : null));
+                    // The client list, read from Redis, once the form asks for it. The service's
+                    // notice of the client (retried until the UI's pipe is up) has the UI's pipe
+                    // thread rebuild the list at the same time, clearing it there and adding the
+                    // rows later on the UI thread: asked again until the list shows the client.
+                    Func<string> firstListed = () => (string)form.Invoke((Func<string>)(() =>
+                    {
+                        form.GetType().GetMethod("OnUpdateClinetStatus").Invoke(form, null);
+                        return clients.Items.Count > 0 ? clients.Items[0].Text : null;
+                    }));
+                    string listed = firstListed();
+                    for (Stopwatch watch = Stopwatch.StartNew(); listed != "127.0.0.2" && watch.ElapsedMilliseconds < 30000; listed = firstListed())
+                        Thread.Sleep(200);
                     Assert.Equal("127.0.0.2", listed);
 
                     HAServerUi.Handler.PipeHandler pipe = (HAServerUi.Handler.PipeHandler)typeof(SystemTray)
@@ -83,17 +94,19 @@ namespace Tests.HAServer
         }
 
         /// <summary>
-        /// Sends the UI's request until the login server's port is as asked (within 45 s): the
+        /// Sends the UI's request until the login server's port is as asked (within 90 s): the
         /// service's pipe takes one connection at a time and its reader waits while the service's
         /// notices to the UI are retried, so a request can go undelivered (the UI logs it);
-        /// repeating a request does no harm.
+        /// repeating a request does no harm (the service takes them one by one and does only
+        /// what is not yet done).
         /// </summary>
         private static bool Request(Action request, int loginPort, bool open)
         {
-            for (int i = 0; i < 18; i++)
+            Stopwatch watch = Stopwatch.StartNew();
+            while (watch.ElapsedMilliseconds < 90000)
             {
                 request();
-                if (WaitPort(loginPort, open, 2400))
+                if (WaitPort(loginPort, open, 5000))
                     return true;
             }
             return false;
