@@ -107,7 +107,7 @@ namespace CommonLib
         INSTANTPLAY = 32780,
         LIVE_STREAM = LIVE,
         LIVE_WORKER_TYPE = 32782,
-        LOW_PLAYBACK_STREAM = 32783,
+        LOW_PLAYBACK_STREAM = PLAYBACK,
         MEDIA = 32784,
         META_STREAM = 32785,
         MULTIMEDIA = 32786,

@@ -116,6 +116,7 @@ namespace DllInstantMan
                 m_lstViewer.Add(viewer);
             viewer.Show();
             viewer.SetEventInformation(info);
+            viewer.Start(info.m_nPlayBackUID, log.m_nLogID, info.PlaybackTimestamp);
             return viewer;
         }
     }

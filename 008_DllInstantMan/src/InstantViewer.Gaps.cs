@@ -47,6 +47,15 @@ namespace DllInstantMan
             Del_Request = request;
         }
 
+        /// <summary>The one-tile screen, made with the window: its requests go the owner's way (SetRequest), its messages to the trace.</summary>
+        protected override void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
+            m_InsXScreen.Initialize(m_xScreenID, 0, Del_Request, 1, SCREEN_TYPE.eST_Normal, MAN_TYPE.MAN_INSTANT_EVENT,
+                (icon, buttons, strTitle, strMessage, b1, b2, strKey, screen) => { System.Diagnostics.Trace.WriteLine(strTitle + ": " + strMessage); return false; });
+            m_InsXScreen.SetLayoutPattern(SCREEN_MODE.TILE, LAYOUT_PATTERN.TILE_1_1);
+        }
+
         /// <summary>Live view of the first of the cameras (the camera combo's choice).</summary>
         public void Start(List<Guid> lstCamUID)
         {

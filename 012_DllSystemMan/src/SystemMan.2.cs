@@ -329,6 +329,8 @@ namespace DllSystemMan
                 case EVENT_TYPE.EVT_CHANGE_MEDIA_GATEWAY:
                 case EVENT_TYPE.CHANGE_MEDIAGATEWAY:     // DataMan's name of the SM's notice
                     return Evt_ChangeMediaGateway(EvtObj);
+                case EVENT_TYPE.ACTION:                  // DataMan's ActionMessage of the SM
+                    return Evt_Action(EvtObj);
                 case EVENT_TYPE.UPDATE_OBJECT:
                     // A unit the SM changed, as DataMan read it again, replaces the one the data
                     // center (the media manager's) holds; a changed media gateway's address goes to

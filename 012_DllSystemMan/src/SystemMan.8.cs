@@ -159,6 +159,20 @@ namespace DllSystemMan
             return OnEventEx(EvtObj);
         }
         private int Evt_Log(EventObj EvtObj) { return OnEventEx(EvtObj); }
+        /// <summary>An action of the SM's event-action rules: one with the instant-viewer bit opens an InstantViewer (REQ_POPUP_COME) on its event's log, shown on the action's camera; then every manager is told.</summary>
+        private int Evt_Action(EventObj EvtObj)
+        {
+            foreach (EventActionInfo action in EvtObj.m_lstData.FindAll(obj => obj is EventActionInfo))
+            {
+                if ((action.m_nActionType & (uint)EVENT_ACTION_TYPE.POPUP_INSTANTVEWER) == 0)
+                    continue;
+                action.m_MetaInfo.m_Log.Uuid = action.m_MetaInfo.m_InstantViewer.m_cameraGuid;
+                RequestObj PopupReq = new RequestObj(REQ_TYPE.REQ_POPUP_COME);
+                PopupReq.m_lstData.Add(action.m_MetaInfo.m_Log);
+                Request(ref PopupReq);
+            }
+            return OnEventEx(EvtObj);
+        }
 
         /// <summary>An event for every joined manager.</summary>
         private int OnEventEx(EventObj EvtObj)

@@ -8,7 +8,7 @@
 // clip from the asked time (or from the time a MEDIA_CONTROL moves it to). PTZ and talk are answered and recorded. Every request is written to
 // the log (stdout, and --log FILE). GET_OBJECT MG_LNK_CAM (what MediaMan asks after the login and
 // on a heartbeat) is answered with the gateway, its recorder (--recorder, as the SM holds it) and its
-// cameras under it, connected and in use, with live video and audio in (the talk it takes).
+// cameras under it, connected and in use, with live video, playback and audio in (the talk it takes).
 //
 //   MediaGateway.exe --port P --id ID --password PW [--recorder UUID] --camera UUID [--camera UUID ...] [--clip FILE] [--log FILE]
 using System;
@@ -332,7 +332,7 @@ namespace MediaGateway
                             {
                                 CommonLib.Channels.Camera camera = new CommonLib.Channels.Camera(cam, Recorder);
                                 camera.Status = ENTITY_STATUS.CONNECT | ENTITY_STATUS.STATUS_INUSE;
-                                camera.Capability = ENTITY_CAPABILITY.CAP_LIVE_VIDEO | ENTITY_CAPABILITY.HAS_AUDIOIN;
+                                camera.Capability = ENTITY_CAPABILITY.CAP_LIVE_VIDEO | ENTITY_CAPABILITY.PLAYBACK | ENTITY_CAPABILITY.HAS_AUDIOIN;
                                 linked.Add(camera);
                             }
                             Log(string.Format("GET_OBJECT MG_LNK_CAM: recorder {0}, {1} cameras", Recorder, Cameras.Count));
