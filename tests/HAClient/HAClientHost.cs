@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
-using System.Net;
 using System.Net.Sockets;
 using System.Threading;
 using Xunit;
@@ -63,7 +62,7 @@ namespace Tests.HAClientSide
 
             ConfigureLog();
 
-            RedisPort = FreePort();
+            RedisPort = Tests.Vmd.VmdRun.FreePort();
             redis = Process.Start(new ProcessStartInfo("redis-server",
                 "--port " + RedisPort + " --bind 127.0.0.1 --save \"\" --appendonly no --dir " + scratch)
             { UseShellExecute = false, RedirectStandardOutput = true });
@@ -172,15 +171,6 @@ $@"<?xml version=""1.0""?>
                 Thread.Sleep(50);
             }
             return true;
-        }
-
-        private static int FreePort()
-        {
-            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            return port;
         }
 
         private static void WaitForPort(int port)

@@ -3,8 +3,6 @@ using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using CommonLib;
 using CommonLib.Channels;
 using CommonLib.Control;
@@ -26,7 +24,7 @@ namespace Tests.VMM
         private readonly string m_strDir = Path.Combine(Path.GetTempPath(), "vmg-" + Guid.NewGuid().ToString("N"));
         private readonly BlockingCollection<string> m_printed = new BlockingCollection<string>();
         private readonly Process m_vmg;
-        private readonly int m_nPort = FreePort();
+        private readonly int m_nPort = Tests.Vmd.VmdRun.FreePort();
         private readonly BlockingCollection<RequestObj> m_replies = new BlockingCollection<RequestObj>();
         private readonly BlockingCollection<EventObj> m_events = new BlockingCollection<EventObj>();
         private readonly BlockingCollection<RequestObj> m_viewHeard = new BlockingCollection<RequestObj>();
@@ -56,15 +54,6 @@ namespace Tests.VMM
             m_vmg.WaitForExit(5000);
             Directory.Delete(m_strDir, true);
             m_sm.Dispose();
-        }
-
-        private static int FreePort()
-        {
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int nPort = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            return nPort;
         }
 
         /// <summary>A VMM logged in to the SM, which has registered the VMG (127.0.0.1 and the port given) there.</summary>
@@ -170,7 +159,7 @@ namespace Tests.VMM
         [Fact]
         public void ACommandForAVmgThatCantBeReachedIsAnsweredWithAnError()
         {
-            global::VMM.Model.SystemManager vmm = Vmm(FreePort());
+            global::VMM.Model.SystemManager vmm = Vmm(Tests.Vmd.VmdRun.FreePort());
             Guid wall = Guid.NewGuid();
 
             Assert.True(vmm.SVMC_SetWallPattern(m_vmgUuid, wall, "2x2"));

@@ -140,7 +140,7 @@ namespace Tests.Vmd
             finally { l.Stop(); }
         }
 
-        static int FreePort()
+        internal static int FreePort()
         {
             TcpListener l = new TcpListener(IPAddress.Loopback, 0);
             l.Start();
