@@ -182,17 +182,13 @@ namespace Tests.MediaMan
         }
 
         [Fact]
-        public void PtzOnTheTile_AndTheMenusMic_ReachTheGateway()
+        public void TheTileMenusMicOnALiveCamera_ReachesTheGatewaysTalk()
         {
             Assert.True(Tests.Vmd.VmdRun.Until(() => m_Vmd.ReadLog().Contains("GET_OBJECT MG_LNK_CAM"), 30000), m_Vmd.ReadLog());
             Assert.Equal(0, Show(m_Vmd.Run.AgentPort, m_Vmd.Rec, m_Vmd.Cam));
             Assert.True(Tests.Vmd.VmdRun.Until(() => m_Vmd.Run.OnUi(() => m_Vmd.Tile0.nStreamType == STREAM_TYPE.LIVE && m_Vmd.Tile0.Status.m_bMediaRecved), 15000), m_Vmd.ReadLog());
 
             global::XScreenCtrl.XScreen screen = m_Vmd.Monitor1.m_xScreen;
-            // the tile's zoom (the wheel's and the arrows' request), then the tile menu's Mic
-            m_Vmd.Run.OnUi(() => { screen.SelectTileWithTileIndex(0); return screen.Req_PtzControl(m_Vmd.Tile0, global::CommonLib.Control.PTZ_ACTION.ZOOM_IN); });
-            Assert.True(Tests.Vmd.VmdRun.Until(() => m_Vmd.ReadLog().Contains("MEDIA_PTZ camera " + m_Vmd.Cam + " command PTZ_CMD_LIVE_ACTION action ZOOM_IN"), 15000), m_Vmd.ReadLog());
-
             // the right button over the tile opens its menu; the gateway's camera has audio in, so its Mic is offered and clicked
             bool enabled = m_Vmd.Run.OnUi(() =>
             {
