@@ -105,17 +105,19 @@ namespace Tests.Network
             a.CopyTo(all, 0); b.CopyTo(all, a.Length); c.CopyTo(all, a.Length + b.Length);
             stream.Write(all, 0, all.Length);
 
-            RequestObj res;
-            Assert.True(m_Responses.TryTake(out res, 3000), "no login answer");
+            // the session hands each packet to a pool thread of its own: the two answers come in either order
+            RequestObj res, other;
+            Assert.True(m_Responses.TryTake(out res, 3000), "no first answer");
+            Assert.True(m_Responses.TryTake(out other, 3000), "no second answer");
+            if (res.m_nCommand != (REQ_TYPE)ZALNORO_REQ_TYPE.ZALNORO_LOGIN) { RequestObj swap = res; res = other; other = swap; }
             Assert.Equal((REQ_TYPE)ZALNORO_REQ_TYPE.ZALNORO_LOGIN, res.m_nCommand);
             Assert.Equal(RES_CODE.RES_SUCCESS, res.m_nResCode);
             DecoderServer logged = Assert.IsType<DecoderServer>(Assert.Single(res.m_lstData));
             Assert.Equal(m_Uuid, logged.Uuid);
             Assert.Equal("127.0.0.1", logged.NetInfo.GetAddress(ADDRESS_TYPE.DEVICE_LAN));
 
-            Assert.True(m_Responses.TryTake(out res, 3000), "no device info answer");
-            Assert.Equal((REQ_TYPE)ZALNORO_REQ_TYPE.ZALNORO_GET_DEVICEINFO, res.m_nCommand);
-            DecoderServer dev = Assert.IsType<DecoderServer>(Assert.Single(res.m_lstData));
+            Assert.Equal((REQ_TYPE)ZALNORO_REQ_TYPE.ZALNORO_GET_DEVICEINFO, other.m_nCommand);
+            DecoderServer dev = Assert.IsType<DecoderServer>(Assert.Single(other.m_lstData));
             Assert.Equal(4, dev.m_nMaxMonitorCnt);
             Assert.Equal("00:11:22:33:44:55", dev.NetInfo.m_strMacAddress);
             Assert.False(m_Responses.TryTake(out res, 200));
