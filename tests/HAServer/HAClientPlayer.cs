@@ -68,13 +68,8 @@ namespace Tests.HAServer
         /// </summary>
         public Dictionary<string, string> WaitForRecord(string clientAddress, Func<Dictionary<string, string>, bool> done, int timeoutMs = 30000)
         {
-            Stopwatch watch = Stopwatch.StartNew();
-            Dictionary<string, string> record = publisher.GetAllEntriesFromHash(clientAddress);
-            while (!done(record) && watch.ElapsedMilliseconds < timeoutMs)
-            {
-                Thread.Sleep(200);
-                record = publisher.GetAllEntriesFromHash(clientAddress);
-            }
+            Dictionary<string, string> record = null;
+            Tests.Vmd.VmdRun.Until(() => done(record = publisher.GetAllEntriesFromHash(clientAddress)), timeoutMs);
             return record;
         }
 

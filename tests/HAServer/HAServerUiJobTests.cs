@@ -68,9 +68,8 @@ namespace Tests.HAServer
                         form.GetType().GetMethod("OnUpdateClinetStatus").Invoke(form, null);
                         return clients.Items.Count > 0 ? clients.Items[0].Text : null;
                     }));
-                    string listed = firstListed();
-                    for (Stopwatch watch = Stopwatch.StartNew(); listed != "127.0.0.2" && watch.ElapsedMilliseconds < 30000; listed = firstListed())
-                        Thread.Sleep(200);
+                    string listed = null;
+                    Tests.Vmd.VmdRun.Until(() => (listed = firstListed()) == "127.0.0.2", 30000);
                     Assert.Equal("127.0.0.2", listed);
 
                     HAServerUi.Handler.PipeHandler pipe = (HAServerUi.Handler.PipeHandler)typeof(SystemTray)

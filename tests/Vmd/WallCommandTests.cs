@@ -234,12 +234,7 @@ namespace Tests.Vmd
             {
                 foreach (var step in new[] { Tuple.Create(LAYOUT_PATTERN.SQURE_1X1, 1), Tuple.Create(LAYOUT_PATTERN.SQURE_2X2, 4), Tuple.Create(LAYOUT_PATTERN.SQURE_3X3, 9) })
                 {
-                    uint nSeqID = Send(controller, REQ_TYPE.VMD_CHANGE_CONFIG, REQ_TYPE.VMD_CHANGE_MULTISCREEN_STEP, Step(step.Item1));
-
-                    SC_HEADER_PACKET answer = Answer(controller);
-                    Assert.Equal((ushort)REQ_TYPE.VMD_CHANGE_CONFIG, answer.nCommand);
-                    Assert.Equal(nSeqID, answer.nSeqID);
-                    Assert.Equal(0, answer.nResCode);
+                    Assert.Equal(0, Configure(controller, REQ_TYPE.VMD_CHANGE_MULTISCREEN_STEP, Step(step.Item1)));
                     Assert.Equal(step.Item2, LaidOutTiles());
                 }
             }
