@@ -669,7 +669,7 @@ namespace DllMediaMan
 
         public override string Key
         {
-            get { return ((STREAM_TYPE)this.m_nSessType).ToString() + "_" + m_Uuid.ToString(); }
+            get { return ((SESSION_TYPE)this.m_nSessType).ToString() + "_" + m_Uuid.ToString(); }
         }
     }
 }

@@ -229,9 +229,12 @@ namespace Tests.MediaMan
         }
 
         [Fact]
-        public void ACameraPlayedBack_ShownAgain_IsLiveAgain()
+        public void ACameraLive_PlayedBack_ShownAgain_IsLiveAgain_OnTheGatewaysSameMediaSessions()
         {
             Assert.True(Tests.Vmd.VmdRun.Until(() => m_Vmd.ReadLog().Contains("GET_OBJECT MG_LNK_CAM"), 30000), m_Vmd.ReadLog());
+            int nLogStart = m_Vmd.ReadLog().Length;
+            Assert.Equal(0, Show(m_Vmd.Run.AgentPort, m_Vmd.Rec, m_Vmd.Cam));
+            Assert.True(Tests.Vmd.VmdRun.Until(() => m_Vmd.Run.OnUi(() => m_Vmd.Tile0.nStreamType == STREAM_TYPE.LIVE && m_Vmd.Tile0.Status.m_bMediaRecved), 15000), m_Vmd.ReadLog());
             using (NetworkStream stream = Tests.Vmd.Controller.Connect(m_Vmd.Run.AgentPort))
                 Send(stream, REQ_TYPE.VMD_VIEW_PLAYBACK, 0, new SC_PLAYBACK_CAMERA_VMD_PACKET { m_nMonitorIndex = 1, m_DeviceUuid = m_Vmd.Rec, m_CameraUuid = m_Vmd.Cam });
             Assert.True(Tests.Vmd.VmdRun.Until(() => m_Vmd.Run.OnUi(() => m_Vmd.Tile0.nStreamType == STREAM_TYPE.PLAYBACK && m_Vmd.Tile0.Status.m_bMediaRecved), 15000), m_Vmd.ReadLog());
@@ -241,6 +244,8 @@ namespace Tests.MediaMan
             Assert.Equal(0, Show(m_Vmd.Run.AgentPort, m_Vmd.Rec, m_Vmd.Cam));
             Assert.True(Tests.Vmd.VmdRun.Until(() => LiveOpens() > nLiveOpens, 15000), m_Vmd.ReadLog());
             Assert.True(Tests.Vmd.VmdRun.Until(() => m_Vmd.Run.OnUi(() => m_Vmd.Tile0.nStreamType == STREAM_TYPE.LIVE && m_Vmd.Tile0.Status.m_bMediaRecved), 15000), m_Vmd.ReadLog());
+            // one media session per gateway and kind: no open replaced (logged out) the one before
+            Assert.DoesNotContain("LOGOUT media session", m_Vmd.ReadLog().Substring(nLogStart));
         }
 
         int LiveOpens()
