@@ -101,7 +101,7 @@ namespace DllInstantMan
             info.ActionCamList.Add(log.Uuid);
             info.m_nPlayBackUID = log.Uuid;
             info.m_nParentPlaybackUID = log.m_DeviceUuid;
-            DateTime tOccur = log.m_nTime != DateTime.MinValue ? log.m_nTime : tEvent;
+            DateTime tOccur = log.m_tTime != DateTime.MinValue ? log.m_tTime : tEvent;
             info.EventOccurTime = new SYSTEM_TIME(tOccur);
             info.PlaybackTimestamp = new SYSTEM_TIME(tOccur);
             info.bPlayBack = true;
