@@ -91,7 +91,7 @@ namespace CommonLib
         STREAM_TYPE_PLAYBACK = PLAYBACK,
         STREAM_TYPE_REALTIME = LIVE,
         ST_SETUP_NVR_MASTER = 96,
-        SUB = 160,
+        SUB = LIVE,
         VTP_PLAYBACK = PLAYBACK,
         STREAM_PRIMARY = LIVE,
         SUBSTREAM = SUB,

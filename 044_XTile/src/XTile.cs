@@ -338,7 +338,7 @@ namespace XTile
         REVERSE = 23,
         SLOW = 24,
         OPEN = PLAYBACK_ON,
-        CLOSED = PLAYBACK_OFF,
+        CLOSED = PLAYBACK_EXIT,
         // 008's names
         SLOW_FORWARD = SLOW_F,
         SLOW_BACKWARD = SLOW_B,

@@ -272,7 +272,9 @@ namespace MediaGateway
                             }
                             req.m_nMediaID = (uint)Interlocked.Increment(ref m_nNextMediaID);
                             string from = (req.m_lstTime.Count > 0) ? " from " + req.m_lstTime[0].m_tStart.ToDateTime().ToString("yyyy-MM-dd HH:mm:ss") : "";
-                            Log(string.Format("{0} camera {1} stream {2} profile {3}{4}: media id {5}", cmd, req.Uuid, req.m_nStreamType, req.m_nProfile, from, req.m_nMediaID));
+                            // the live and playback kinds by fixed names of theirs: the name Mono prints for a value with aliases moves as aliases are added
+                            string stream = req.m_nStreamType == STREAM_TYPE.LIVE ? nameof(STREAM_TYPE.LIVE_STREAM) : req.m_nStreamType == STREAM_TYPE.PLAYBACK ? nameof(STREAM_TYPE.LOW_PLAYBACK_STREAM) : req.m_nStreamType.ToString();
+                            Log(string.Format("{0} camera {1} stream {2} profile {3}{4}: media id {5}", cmd, req.Uuid, stream, req.m_nProfile, from, req.m_nMediaID));
                             Reply(conn, header, RES_CODE.NOERR, data);
                             if (cmd == REQ_TYPE.MEDIA_OPEN)
                                 StartStream(conn, req);
