@@ -38,6 +38,7 @@ namespace XTile
         public FilterMgr m_FilterMgr = new FilterMgr();
         private TilePlayback m_TilePlayback;
         private DxSound.Device m_rDsDevice;
+        private Brush[] m_lstBrush;
 
         private readonly Queue<VideoFrame> m_VideoQueue = new Queue<VideoFrame>();
         private readonly object m_hDecodedLock = new object();
@@ -154,11 +155,12 @@ namespace XTile
                                             ref lstVideoTexture, ref lstIVTexture, ref lstMetaTexture, ref lstFigureTexture, ref lstIVIDTexture);
             for (int i = 0; i < m_VideoRender.m_lstVideoOutBuf.Length; i++)
                 m_VideoRender.m_lstVideoOutBuf[i] = new VideoOutBuffer();
-            // a rebuilt render (device reset) keeps the tile's settings and place
+            // a rebuilt render (device reset) keeps the tile's settings, place and brushes
             if (bRebuild)
             {
                 m_VideoRender.SetXParams(m_Params);
                 m_VideoRender.SetTileRect(m_TileRect, m_DxDeviceSize, m_TileRect);
+                m_VideoRender.SetCommonResource(m_lstBrush);
             }
         }
 
@@ -256,6 +258,7 @@ namespace XTile
 
         public void SetCommonResource(Brush[] lstBrush)
         {
+            m_lstBrush = lstBrush;
             m_VideoRender.SetCommonResource(lstBrush);
         }
 
