@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using CommonLib;
 using CommonLib.Channels;
 using CommonLib.Control;
@@ -86,6 +87,34 @@ namespace Tests.VMM
 
             Assert.False(vmm.SVMC_AddMonitorSeq(wall, "", ""));
             Assert.NotEqual(RES_CODE.SUCCESS, VmmJobTests.Reply(view, REQ_TYPE.SVMS_REQ_MONITOR_SEQUENCE_ADD_S).m_nResCode);
+        }
+
+        /// <summary>What MonitorSequenceViewModel reads from the data center: the sequences (OnRefreshCommand), their wall (OnResponse), the layout choices.</summary>
+        [Fact]
+        public void TheMonitorSequenceViewReadsTheSequenceLeftItsWallAndTheWallLayouts()
+        {
+            global::VMM.DataCenter dataCenter = new global::VMM.DataCenter();
+            BlockingCollection<RequestObj> replies = new BlockingCollection<RequestObj>();
+            global::VMM.Model.SystemManager vmm = m_jobs.LogIn(dataCenter, replies);
+            Vmg vmg = new Vmg { Name = "VMG 1" };
+            vmg.NetInfo.SetAddress(ADDRESS_TYPE.TCP, "127.0.0.1");
+            VmmJobTests.Succeeds(vmm.SVMC_AddVMG(vmg), replies, REQ_TYPE.REQ_REGISTER_OBJECT_RESPONSE);
+            VideoWall wall = new VideoWall { Name = "Wall A" };
+            VmmJobTests.Succeeds(vmm.SVMC_AddWallInfo(vmg.Uuid, wall), replies, REQ_TYPE.REQ_REGISTER_OBJECT_RESPONSE);
+            WallLayout day = new WallLayout(Guid.Empty, wall.Uuid) { Name = "Day" };
+            VmmJobTests.Succeeds(vmm.SVMC_AddWallLayout(day), replies, REQ_TYPE.REQ_REGISTER_OBJECT_RESPONSE);
+            MonitorSequence[] added = new MonitorSequence[2];
+            for (int i = 0; i < added.Length; i++)
+            {
+                Assert.True(vmm.SVMC_AddMonitorSeq(wall.Uuid, "Rotation " + i, ""));
+                added[i] = Assert.IsType<MonitorSequence>(Assert.Single(VmmJobTests.Reply(replies, REQ_TYPE.REQ_REGISTER_OBJECT_RESPONSE).m_lstData));
+            }
+            VmmJobTests.Succeeds(vmm.SVMC_DeleteMonitorSeqence(added[0]), replies, REQ_TYPE.REQ_DELETE_OBJECT_RESPONSE);
+
+            MonitorSequence left = Assert.IsType<MonitorSequence>(Assert.Single(dataCenter.SelectItemList(CONFIGURATION_TYPE.MONITOR_SEQUENCE, "list") as IEnumerable<BaseConfig>));
+            Assert.Equal(added[1].Uuid, left.Uuid);
+            Assert.Equal("Wall A", dataCenter.SelectItem(CHANNEL_TYPE.VIDEO_WALL, left.m_WallUuid).Name);
+            Assert.Equal(day.Uuid, Assert.Single(dataCenter.SelectItemList(CONFIGURATION_TYPE.WALL_LAYOUT, "list") as List<BaseConfig>).Uuid);
         }
 
         [Fact]
