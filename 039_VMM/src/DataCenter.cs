@@ -169,6 +169,8 @@ namespace VMM
         {
             return m_sessionString;
         }
+        /// <summary>The SM session of the login (SystemManager.SVMC_GetServerSession).</summary>
+        public void SetSession(string strSession) { m_sessionString = strSession ?? ""; }
         /// <summary>
         /// 선택된 비디오월 반환
         /// </summary>

@@ -29,6 +29,7 @@ namespace Tests.VMM
         private readonly BlockingCollection<EventObj> m_events = new BlockingCollection<EventObj>();
         private readonly BlockingCollection<RequestObj> m_viewHeard = new BlockingCollection<RequestObj>();
         private Guid m_vmgUuid;
+        private global::VMM.DataCenter m_dataCenter;
 
         public VmgRouteTests(Tests.DataMan.BrokerFixture broker)
         {
@@ -59,7 +60,7 @@ namespace Tests.VMM
         /// <summary>A VMM logged in to the SM, which has registered the VMG (127.0.0.1 and the port given) there.</summary>
         private global::VMM.Model.SystemManager Vmm(int nVmgPort)
         {
-            global::VMM.DataCenter dataCenter = new global::VMM.DataCenter();
+            global::VMM.DataCenter dataCenter = m_dataCenter = new global::VMM.DataCenter();
             global::VMM.Model.SystemManager systemManager = m_sm.LogIn(dataCenter, m_replies);
             dataCenter.SetEventHandler(evt => { m_events.Add(evt); return 0; }, res => { m_viewHeard.Add(res); return 0; });	// as the views register
             Vmg vmg = new Vmg { Name = "VMG 1" };
@@ -77,6 +78,15 @@ namespace Tests.VMM
             while (m_printed.TryTake(out line, 10000))
                 if (line.StartsWith(strStart)) return line;
             throw new Xunit.Sdk.XunitException("the VMG stand-in printed no " + strStart);
+        }
+
+        /// <summary>The next answer the view heard under the command (others before it skipped).</summary>
+        private RequestObj ViewHeard(REQ_TYPE nCommand)
+        {
+            RequestObj heard;
+            do Assert.True(m_viewHeard.TryTake(out heard, 10000), "the view heard no " + nCommand);
+            while (heard.m_nCommand != nCommand);
+            return heard;
         }
 
         /// <summary>How the stand-in names a request: its command and sub command (where it has one).</summary>
@@ -102,7 +112,7 @@ namespace Tests.VMM
             Assert.Equal(Line(REQ_TYPE.REQ_SAVE_WALL_LAYOUT, SUB_REQ_TYPE.WALLLAYOUT) + " wall=" + wall + " m_strWallPattern=2x2", Printed(Line(REQ_TYPE.REQ_SAVE_WALL_LAYOUT, SUB_REQ_TYPE.WALLLAYOUT)));
 
             Answered(vmm.SVMC_SetWallMode(m_vmgUuid, wall, WALLMODE.LAYOUT, layout), REQ_TYPE.WALLMODE_ADD);
-            Assert.EndsWith("m_WallItemUuid=" + layout, Printed(Line(REQ_TYPE.WALLMODE_ADD, SUB_REQ_TYPE.NONE) + " wall=" + wall));
+            Assert.EndsWith("m_WallItemUuid=" + layout, Printed(Line(REQ_TYPE.WALLMODE_ADD, SUB_REQ_TYPE.WALLLAYOUT) + " wall=" + wall));
             global::VMM.WallInfo mode = Assert.IsType<global::VMM.WallInfo>(Assert.Single(Answered(vmm.SVMC_GetLastWallMode(m_vmgUuid, wall), REQ_TYPE.REQ_GET_LAST_WALLMODE).m_lstData));
             Assert.Equal(WALLMODE.LAYOUT, mode.m_nWallMode);
             Assert.Equal(layout, mode.m_WallItemUuid);
@@ -118,21 +128,23 @@ namespace Tests.VMM
             Assert.Equal(Line(REQ_TYPE.REQ_SHOWOSD, SUB_REQ_TYPE.NONE) + " wall=" + wall + " m_strWallOsdFlags=name,time m_nOsdTextSize=12 m_nOsdIconSize=16 m_nMapTileSize=3", Printed(Line(REQ_TYPE.REQ_SHOWOSD, SUB_REQ_TYPE.NONE)));
         }
 
+        /// <summary>A VMG is registered as registrationVMgateway does it: the SM session asked for, then read from the data center.</summary>
         [Fact]
-        public void AVmgIsRegisteredAtItsAddressAndADecoderThroughTheVmg()
+        public void AVmgIsRegisteredAtItsAddressWithTheSmSessionOfTheLoginAndADecoderThroughTheVmg()
         {
             global::VMM.Model.SystemManager vmm = Vmm(m_nPort);
             Guid group = Guid.NewGuid();
 
-            RequestObj registered = Answered(vmm.SVMC_RegisterVmg(CHANNEL_TYPE.VMG, "127.0.0.1", (uint)m_nPort, "admin", "pw", "127.0.0.2", 9999, "S-1",
+            Assert.True(vmm.SVMC_GetServerSession());
+            RequestObj registered = Answered(vmm.SVMC_RegisterVmg(CHANNEL_TYPE.VMG, "127.0.0.1", (uint)m_nPort, "admin", "pw", "127.0.0.2", 9999, m_dataCenter.GetSession(),
                 "VMG east", "", group), REQ_TYPE.REGISTER_VMG);
             Assert.Equal("VMG east", Assert.IsType<RegisterDevice>(Assert.Single(registered.m_lstData)).m_strName);
-            RequestObj heard;
-            do Assert.True(m_viewHeard.TryTake(out heard, 10000), "the view heard no REGISTER_VMG");
-            while (heard.m_nCommand != REQ_TYPE.REGISTER_VMG);
+            ViewHeard(REQ_TYPE.REGISTER_VMG);
             string vmgLine = Printed(Line(REQ_TYPE.REGISTER_VMG, SUB_REQ_TYPE.NONE));
             Assert.Contains("m_DeviceIP=127.0.0.1 m_nDevicePort=" + m_nPort + " m_strID=admin", vmgLine);
             Assert.Contains("m_strName=VMG east", vmgLine);
+            string strSession = System.Text.RegularExpressions.Regex.Match(vmgLine, "m_strSession=(\\S+)").Groups[1].Value;
+            Assert.True(m_sm.Sm.IsSession(strSession), "the VMG was given no session of the SM: " + vmgLine);
 
             RequestObj connected = Answered(vmm.SVMS_RegisterDecoder(m_vmgUuid, DECODER_TYPE.DECODER_TYPE_MIP_ZALNORO, "127.0.0.9", 5000, "admin", "pw", 80,
                 "VMD 1", "", group), REQ_TYPE.REQ_CONNECT_DECODERSERVER);
@@ -140,6 +152,28 @@ namespace Tests.VMM
             string decoderLine = Printed(Line(REQ_TYPE.REQ_CONNECT_DECODERSERVER, SUB_REQ_TYPE.SUB_CONNECT_VMG));
             Assert.Contains("m_DeviceIP=127.0.0.9 m_nDevicePort=5000", decoderLine);
             Assert.Contains("m_strName=VMD 1", decoderLine);
+        }
+
+        /// <summary>A wall mode set, and an IP-wall window moved (the sheet's move handler sends TARGET_ACTION_CHANGE_WVI), as LayoutManagement hears them.</summary>
+        [Fact]
+        public void AWallModeAndAWindowMoveReachTheViewUnderTheSubCommandsItSwitchesOn()
+        {
+            global::VMM.Model.SystemManager vmm = Vmm(m_nPort);
+            Guid wall = Guid.NewGuid(), layout = Guid.NewGuid();
+
+            Assert.True(vmm.SVMC_SetWallMode(m_vmgUuid, wall, WALLMODE.LAYOUT, layout));
+            RequestObj mode = ViewHeard(REQ_TYPE.WALLMODE_ADD);
+            Assert.Equal(SUB_REQ_TYPE.WALLLAYOUT, mode.m_nSubCommand);
+            Assert.Equal(RES_CODE.SUCCESS, mode.m_nResCode);
+
+            global::VMM.VmgIPWallItemInfo move = new global::VMM.VmgIPWallItemInfo { m_nTargetActionType = global::VMM.TARGET_ACTION_TYPE.TARGET_ACTION_CHANGE_WVI };
+            move.m_TargetWinUnit.nX = 640;
+            move.m_TargetWinUnit.nY = 360;
+            Assert.True(vmm.SVMC_SetIPWallWindow(m_vmgUuid, wall, move, MONITOR_ITEM_TYPE.NONE, null));
+            Assert.Contains("m_nX=640 m_nY=360", Printed(Line(REQ_TYPE.CHANGED_WINDOW_DATA, SUB_REQ_TYPE.CHANGED_TARGET_POSITION) + " wall=" + wall));
+            RequestObj moved = ViewHeard(REQ_TYPE.CHANGED_WINDOW_DATA);
+            Assert.Equal(SUB_REQ_TYPE.CHANGED_TARGET_POSITION, moved.m_nSubCommand);
+            Assert.Same(move, Assert.Single(moved.m_lstData));
         }
 
         [Fact]

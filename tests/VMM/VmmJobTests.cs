@@ -42,6 +42,9 @@ namespace Tests.VMM
             m_sm.Dispose();
         }
 
+        /// <summary>The SM stand-in the VMMs log in to.</summary>
+        internal SM.SmServer Sm { get { return m_sm; } }
+
         /// <summary>A VMM (its SystemManager, DataMan and data center) logged in to the SM as op (password pw unless given).</summary>
         internal global::VMM.Model.SystemManager LogIn(global::VMM.DataCenter dataCenter, BlockingCollection<RequestObj> replies, string strPassword = "pw")
         {

@@ -34,6 +34,7 @@ namespace VMM.Model
 		void UpdateDataCenter(RequestObj ResObj);
 		void SetEventHandler(DeleOnEvent OnEvent, DeleOnResponse _OnResponse);
         string GetSession();
+        void SetSession(string strSession);
         object GetSelectedWall();
         bool IsChangedOnlyWallMode(CommonLib.Channels.VideoWall newWallDevice);
         CommonLib.RES_CODE CheckItemInWallMode(CommonLib.WALLMODE currentWallMode, Guid WallModeItemUuid, CommonLib.Channels.CONFIGURATION_TYPE type, Guid UuidtoCheck);

@@ -262,7 +262,7 @@ namespace VMM.Model
 			switch (strCommand)
 			{
 				case "SetWallPattern": return new VmgRequest(REQ_TYPE.REQ_SAVE_WALL_LAYOUT, SUB_REQ_TYPE.WALLLAYOUT, WallLayoutInfo(wall, Guid.Empty, (string)args[0]));
-				case "SetWallMode": return new VmgRequest(REQ_TYPE.WALLMODE_ADD, SUB_REQ_TYPE.NONE, WallMode(wall, (WALLMODE)args[0], (Guid)args[1]));
+				case "SetWallMode": return new VmgRequest(REQ_TYPE.WALLMODE_ADD, SUB_REQ_TYPE.WALLLAYOUT, WallMode(wall, (WALLMODE)args[0], (Guid)args[1]));
 				case "GetLastWallMode":
 					return new VmgRequest(REQ_TYPE.REQ_GET_LAST_WALLMODE, SUB_REQ_TYPE.NONE, WallMode(wall, WALLMODE.NONE, Guid.Empty))
 					{
@@ -427,7 +427,14 @@ namespace VMM.Model
 		private static VmgRequest IPWallWindow(Guid wall, VmgIPWallItemInfo info, MONITOR_ITEM_TYPE nItemType, Guid[] arrCamUuid)
 		{
 			WINUNIT win = info.m_TargetWinUnit;
-			return new VmgRequest(REQ_TYPE.CHANGED_WINDOW_DATA, SUB_REQ_TYPE.NONE, new SC_VMG_IPWALL_WINDOW_PACKET
+			// the sub-command the view switches on: a window moved (its place sent, WVI) or resized
+			SUB_REQ_TYPE nSub = info.m_nTargetActionType switch
+			{
+				TARGET_ACTION_TYPE.MOVE or TARGET_ACTION_TYPE.TARGET_ACTION_CHANGE_WVI => SUB_REQ_TYPE.CHANGED_TARGET_POSITION,
+				TARGET_ACTION_TYPE.RESIZE or TARGET_ACTION_TYPE.MOVE_RESIZE => SUB_REQ_TYPE.CHANGED_TARGET_SIZE,
+				_ => SUB_REQ_TYPE.NONE
+			};
+			return new VmgRequest(REQ_TYPE.CHANGED_WINDOW_DATA, nSub, new SC_VMG_IPWALL_WINDOW_PACKET
 			{
 				m_WallUuid = wall, m_nTargetActionType = (uint)info.m_nTargetActionType, m_nMonitorItemType = nItemType, m_nWinUnitType = win.nWinUnitType,
 				m_nWinUnitUID = win.nWinUnitUID, m_strWindowTitle = win.strWindowTitle ?? "", m_strPath = win.strPath ?? "", m_nX = win.nX, m_nY = win.nY,

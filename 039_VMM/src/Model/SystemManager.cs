@@ -222,7 +222,14 @@ namespace VMM.Model
 			return Send(REQ_TYPE.LOGIN, SUB_REQ_TYPE.NONE, loginInfo);
 		}
 		public bool SVMC_ServerLogout() { return Send(REQ_TYPE.LOGOUT, SUB_REQ_TYPE.NONE); }
-		public bool SVMC_GetServerSession() { return Send(REQ_TYPE.GET_LIST, SUB_REQ_TYPE.NONE, new ManagementServer()); }
+		/// <summary>The SM session of the login (DataMan's), handed to the data center, where the views read it (GetSession).</summary>
+		public bool SVMC_GetServerSession()
+		{
+			if (m_DataMan == null || m_DataCenter == null)
+				return false;
+			m_DataCenter.SetSession(m_DataMan.LogInFunc.GetSeesionID());
+			return true;
+		}
 		/// <summary>The client's settings: answered here (REQ_OPTION_RESPONSE) with the last login's LogInInfo, which prefills the next login.</summary>
 		public bool SVMC_GetSystemInfo()
 		{
