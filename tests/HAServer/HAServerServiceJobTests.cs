@@ -1,4 +1,7 @@
 using System.Collections.Generic;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
 using HAUtility.DataDefinition;
 using Xunit;
 
@@ -52,6 +55,25 @@ namespace Tests.HAServer
                     Assert.Equal("Active", activeRecord["MODE"]);
                     Assert.Equal("127.0.0.12", activeRecord["TARGETIP1"]);
                     Assert.Equal("Standby", standbyRecord["MODE"]);
+                }
+            }
+        }
+
+        // Job 3: with no password line its Redis serves HA clients on other machines: a client bound
+        // to 127.0.0.5, which protected mode refuses as one from another machine, gets PONG.
+        [Fact]
+        public void RedisAnswersAClientOffLoopback()
+        {
+            using (HAServerRun server = new HAServerRun())
+            {
+                server.WaitUntilEnabled();
+                using (TcpClient client = new TcpClient(new IPEndPoint(IPAddress.Parse("127.0.0.5"), 0)))
+                {
+                    client.Connect(IPAddress.Loopback, server.RedisPort);
+                    client.ReceiveTimeout = 5000;
+                    client.GetStream().Write(Encoding.ASCII.GetBytes("PING\r\n"), 0, 6);
+                    byte[] reply = new byte[300];
+                    Assert.Equal("+PONG", Encoding.ASCII.GetString(reply, 0, client.GetStream().Read(reply, 0, reply.Length)).TrimEnd());
                 }
             }
         }

@@ -195,16 +195,17 @@ namespace HAServerService.Handler
         {
             string logpath      = HAEnvironment.SERVER_REDIS_LOG_PATH.Replace(@"\", @"\\");
             string localpath    = HAEnvironment.SERVER_REDIS_CONFIGURATION_PATH;
-            // A password that does not decrypt (null) gets no requirepass line: redis-server
-            // refuses "requirepass" without a value.
+            // A password that does not decrypt (null) gets no requirepass line (redis-server
+            // refuses "requirepass" without a value) but "protected-mode no": with neither a
+            // password nor a bind Redis serves loopback only, not the HA clients.
             string password     = AES256Cipher.Decrypt(HAEnvironment.REDIS_PASSWORD, HAEnvironment.AES256_CIPHER_KEY);
 
-            // Writes the Redis password in plain text into the config file; the file holds three or
+            // Writes the Redis password in plain text into the config file; the file holds exactly
             // four directives, with no trailing newline.
             File.WriteAllText(localpath, "port " + port + Environment.NewLine
             + "loglevel warning " + Environment.NewLine
             + "logfile stdout" + Environment.NewLine
-            + (password == null ? "" : "requirepass " + password));
+            + (password == null ? "protected-mode no" : "requirepass " + password));
 
             // This log line shows a debug level and a log path that were not written to the file;
             // the file itself uses loglevel warning and stdout.
