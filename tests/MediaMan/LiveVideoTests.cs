@@ -87,8 +87,14 @@ namespace Tests.MediaMan
 
         public string ReadLog()
         {
-            if (!File.Exists(Log)) return "";
-            using (FileStream fs = new FileStream(Log, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+            return ReadLog(Log);
+        }
+
+        /// <summary>The gateway stand-in's log so far (it is still writing it).</summary>
+        public static string ReadLog(string log)
+        {
+            if (!File.Exists(log)) return "";
+            using (FileStream fs = new FileStream(log, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
                 return new StreamReader(fs).ReadToEnd();
         }
 

@@ -495,9 +495,7 @@ namespace Tests.Vmd
 
         public string ReadLog()
         {
-            if (!File.Exists(Log)) return "";
-            using (FileStream fs = new FileStream(Log, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
-                return new StreamReader(fs).ReadToEnd();
+            return Tests.MediaMan.LiveVmd.ReadLog(Log);
         }
 
         public void Dispose()
