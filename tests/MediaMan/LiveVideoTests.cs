@@ -18,12 +18,13 @@ namespace Tests.MediaMan
     /// camera, the federation site whose management id the gateway is logged in with), the gateway
     /// stand-in under that id, then VMD.exe registered and logged in at the SM; a controller shows
     /// the camera on a tile. The SM holds the VMD as the wall manager registered it, serving a user
-    /// group with every right. The gateway also serves a PTZ camera (--ptz-camera).
+    /// group with every right. The gateway also serves a PTZ camera (--ptz-camera). The SM also holds
+    /// two monitor layouts of the camera (the wall-commands start): a 2x2 with it on tile 2, a 3x3 on tile 0.
     /// </summary>
     public sealed class LiveVmd : IDisposable
     {
         public readonly int MgPort;
-        public readonly Guid Site = Guid.NewGuid(), MgmtId = Guid.NewGuid(), Gw = Guid.NewGuid(), Rec = Guid.NewGuid(), Cam = Guid.NewGuid(), Lacking = Guid.NewGuid(), PtzCam = Guid.NewGuid(), Group = Guid.NewGuid();
+        public readonly Guid Site = Guid.NewGuid(), MgmtId = Guid.NewGuid(), Gw = Guid.NewGuid(), Rec = Guid.NewGuid(), Cam = Guid.NewGuid(), Lacking = Guid.NewGuid(), PtzCam = Guid.NewGuid(), Group = Guid.NewGuid(), Quad = Guid.NewGuid(), Nine = Guid.NewGuid();
         public readonly string Log = Path.Combine(Path.GetTempPath(), "mediagateway-" + Guid.NewGuid().ToString("N") + ".log");
         public readonly global::SM.SmServer Sm;
         public readonly Process Gateway;
@@ -57,6 +58,9 @@ namespace Tests.MediaMan
             decoder.m_UserGroupUuid = Group;
             decoder.NetInfo.m_strMacAddress = CommUtil.GetMacAddressList()[0];
             Sm.Add("/v2/components", JObject.FromObject(global::DllDataMan.ObjConverter.convert(decoder), new Newtonsoft.Json.JsonSerializer { NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore }));
+            foreach (var layout in new[] { Tuple.Create(Quad, LAYOUT_PATTERN.SQURE_2X2, 3), Tuple.Create(Nine, LAYOUT_PATTERN.SQURE_3X3, 1) })
+                Sm.Add("/V1/Management/Preference/Layout", new JObject { { "LAYOUT", new JObject { { "UID", layout.Item1.ToString() }, { "Name", layout.Item2.ToString() }, { "ScreenMode", (int)SCREEN_MODE.TILE },
+                    { "PatternID", (int)layout.Item2 }, { "LayoutItem", new JArray { new JObject { { "Channel", layout.Item3 }, { "CamUID", Cam.ToString() } } } } } } });
             Sm.Start();
 
             Gateway = Process.Start(new ProcessStartInfo("mono", string.Format("\"{0}\" --port {1} --id {2} --password \"\" --recorder {3} --camera {4} --ptz-camera {6} --log \"{5}\"",
@@ -87,14 +91,8 @@ namespace Tests.MediaMan
 
         public string ReadLog()
         {
-            return ReadLog(Log);
-        }
-
-        /// <summary>The gateway stand-in's log so far (it is still writing it).</summary>
-        public static string ReadLog(string log)
-        {
-            if (!File.Exists(log)) return "";
-            using (FileStream fs = new FileStream(log, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+            if (!File.Exists(Log)) return "";
+            using (FileStream fs = new FileStream(Log, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
                 return new StreamReader(fs).ReadToEnd();
         }
 

@@ -442,89 +442,32 @@ namespace Tests.Vmd
         }
     }
 
-    /// <summary>
-    /// The README's wall-commands start: the SM holding the live-video start's gateway (its recorder, a
-    /// camera, the site of the management id the gateway logs in with) and two layouts of the camera, a
-    /// 2x2 with it on tile 2 and a 3x3 with it on tile 0.
-    /// </summary>
-    public sealed class IpWallWithLiveLayoutsAtSm : VmdAtSmRun
+    /// <summary>The live-video start (the SM also holding its camera's 2x2 and 3x3 layouts): saved layouts and a live tile's overlay on the wall.</summary>
+    public class LiveWallTests : IClassFixture<Tests.MediaMan.LiveVmd>
     {
-        public static readonly Guid Quad = Guid.NewGuid(), Nine = Guid.NewGuid(), Mgmt = Guid.NewGuid(), Rec = Guid.NewGuid(), Cam = Guid.NewGuid();
-        public static readonly int MgPort = Tests.HAServer.HAServerRun.FreePortPair();
+        readonly Tests.MediaMan.LiveVmd m_Wall;
+        readonly Guid m_Cam;
 
-        public IpWallWithLiveLayoutsAtSm() : base(false, false) { }
-
-        protected override void Seed()
-        {
-            Guid site = Guid.NewGuid(), gw = Guid.NewGuid();
-            Sm.Add("/v2/servers", new JObject { { "guid", gw.ToString() }, { "name", "Gateway" }, { "type", 4097 }, { "currentDomainGuid", Sm.ServerUid.ToString() }, { "systemGuid", site.ToString() },
-                { "networkInfo", new JObject { { "addressList", new JObject { { "tcp", "127.0.0.1" }, { "wan", "127.0.0.1" } } }, { "portList", new JObject { { "tcpPort", MgPort }, { "wanPort", MgPort } } } } } });
-            JObject recorder = new JObject { { "guid", Rec.ToString() }, { "name", "Recorder" }, { "parentGuid", gw.ToString() }, { "systemGuid", site.ToString() } };
-            Sm.Add("/v2/servers/" + gw + "/components", (JObject)recorder.DeepClone());
-            Sm.Add("/v2/components", recorder);
-            Sm.Add("/v2/components/" + Rec + "/channels", new JObject { { "guid", Cam.ToString() }, { "name", "Camera 1" }, { "type", 8 }, { "EntityList", new JArray() }, { "parentGuid", Rec.ToString() } });
-            Sm.Add("/v2/federation/sites", new JObject { { "guid", site.ToString() }, { "parentguid", Guid.Empty.ToString() }, { "ip", "127.0.0.1" }, { "port", SmPort.ToString() }, { "siteName", "local" }, { "domainGuid", Mgmt.ToString() } });
-            foreach (var layout in new[] { Tuple.Create(Quad, LAYOUT_PATTERN.SQURE_2X2, 3), Tuple.Create(Nine, LAYOUT_PATTERN.SQURE_3X3, 1) })
-                Sm.Add("/V1/Management/Preference/Layout", new JObject { { "LAYOUT", new JObject { { "UID", layout.Item1.ToString() }, { "Name", layout.Item2.ToString() }, { "ScreenMode", (int)SCREEN_MODE.TILE },
-                    { "PatternID", (int)layout.Item2 }, { "LayoutItem", new JArray { new JObject { { "Channel", layout.Item3 }, { "CamUID", Cam.ToString() } } } } } } });
-        }
-    }
-
-    /// <summary>The gateway stand-in serving the camera, then the wall's start at the SM above; the camera connected.</summary>
-    public sealed class LiveWall : IDisposable
-    {
-        public readonly string Log = Path.Combine(Path.GetTempPath(), "mediagateway-" + Guid.NewGuid().ToString("N") + ".log");
-        public readonly IpWallWithLiveLayoutsAtSm At;
-        readonly Process m_Gateway;
-
-        public LiveWall()
-        {
-            m_Gateway = Process.Start(new ProcessStartInfo("mono", string.Format("\"{0}\" --port {1} --id {2} --password \"\" --recorder {3} --camera {4} --log \"{5}\"", Tests.MediaMan.GatewayFixture.StandIn,
-                IpWallWithLiveLayoutsAtSm.MgPort, IpWallWithLiveLayoutsAtSm.Mgmt, IpWallWithLiveLayoutsAtSm.Rec, IpWallWithLiveLayoutsAtSm.Cam, Log)) { UseShellExecute = false });
-            try
-            {
-                At = new IpWallWithLiveLayoutsAtSm();
-                VmdRun.Until(() => { BaseUnit c = DataCenter.GetInstance().GetChannel(IpWallWithLiveLayoutsAtSm.Cam); return c != null && (c.Status & ENTITY_STATUS.CONNECT) == ENTITY_STATUS.CONNECT; }, 30000);
-            }
-            catch (Exception)
-            {
-                Dispose();
-                throw;
-            }
-        }
-
-        public string ReadLog()
-        {
-            return Tests.MediaMan.LiveVmd.ReadLog(Log);
-        }
-
-        public void Dispose()
-        {
-            if (At != null) At.Dispose();
-            try { m_Gateway.Kill(); } catch (Exception) { }
-            m_Gateway.Dispose();
-        }
-    }
-
-    public class LiveWallTests : IClassFixture<LiveWall>
-    {
-        readonly LiveWall m_Wall;
-        readonly Guid m_Cam = IpWallWithLiveLayoutsAtSm.Cam;
-
-        public LiveWallTests(LiveWall wall)
+        public LiveWallTests(Tests.MediaMan.LiveVmd wall)
         {
             m_Wall = wall;
+            m_Cam = wall.Cam;
+        }
+
+        List<VmdViewForm> Monitors
+        {
+            get { return m_Wall.Run.Field<VmdViewMan>("m_VmdViewMan").ViewForms; }
         }
 
         Tile TileOf(VmdViewForm monitor, int index)
         {
-            return m_Wall.At.Run.OnUi(() => Tests.ScreenCtrl.ScreenRunner.Tiles(monitor.m_xScreen).GetTileByTileIndex(index) as Tile);
+            return m_Wall.Run.OnUi(() => Tests.ScreenCtrl.ScreenRunner.Tiles(monitor.m_xScreen).GetTileByTileIndex(index) as Tile);
         }
 
         bool Playing(VmdViewForm monitor, int index)
         {
             Tile tile = TileOf(monitor, index);
-            return m_Wall.At.Run.OnUi(() => tile.nCamUID == m_Cam && tile.Status.m_bMediaRecved);
+            return m_Wall.Run.OnUi(() => tile.nCamUID == m_Cam && tile.Status.m_bMediaRecved);
         }
 
         int LiveOpens()
@@ -535,18 +478,18 @@ namespace Tests.Vmd
         [Fact]
         public void ASavedLayout_OpensItsCameraLiveAtTheGateway_LayoutAllOpensItsOwn()
         {
-            List<VmdViewForm> monitors = m_Wall.At.ViewMan.ViewForms;
+            List<VmdViewForm> monitors = Monitors;
             // the camera on tile 0 first, as the README's run has it there before the saved layouts
-            Assert.Equal(0, Tests.MediaMan.LiveVideoTests.Show(m_Wall.At.Run.AgentPort, IpWallWithLiveLayoutsAtSm.Rec, m_Cam));
-            using (TcpClient controller = WallCommandTests.Controller(m_Wall.At.Run.AgentPort))
+            Assert.Equal(0, Tests.MediaMan.LiveVideoTests.Show(m_Wall.Run.AgentPort, m_Wall.Rec, m_Cam));
+            using (TcpClient controller = WallCommandTests.Controller(m_Wall.Run.AgentPort))
             {
                 int nOpens = LiveOpens();
-                Assert.Equal(0, WallCommandTests.Configure(controller, REQ_TYPE.VMD_CHANGE_LAYOUT, WallCommandTests.ShowLayout(IpWallWithLiveLayoutsAtSm.Quad, 1)));
+                Assert.Equal(0, WallCommandTests.Configure(controller, REQ_TYPE.VMD_CHANGE_LAYOUT, WallCommandTests.ShowLayout(m_Wall.Quad, 1)));
                 Assert.True(VmdRun.Until(() => LiveOpens() > nOpens && Playing(monitors[0], 2), 15000), m_Wall.ReadLog());
 
                 // not answered: the 3x3 on every monitor, the camera on each one's tile 0 (on monitor 1 the tile the 2x2 closed)
                 nOpens = LiveOpens();
-                WallCommandTests.Send(controller, REQ_TYPE.VMD_MANS_CHANGE_LAYOUT_ALL, 0, WallCommandTests.ShowLayout(IpWallWithLiveLayoutsAtSm.Nine, 1, 2, 3, 4));
+                WallCommandTests.Send(controller, REQ_TYPE.VMD_MANS_CHANGE_LAYOUT_ALL, 0, WallCommandTests.ShowLayout(m_Wall.Nine, 1, 2, 3, 4));
                 Assert.True(VmdRun.Until(() => LiveOpens() >= nOpens + monitors.Count && monitors.All(monitor => Playing(monitor, 0)), 15000), m_Wall.ReadLog());
             }
         }
@@ -559,11 +502,11 @@ namespace Tests.Vmd
             Trace.Listeners.Add(listener);
             try
             {
-                Assert.Equal(0, Tests.MediaMan.LiveVideoTests.Show(m_Wall.At.Run.AgentPort, IpWallWithLiveLayoutsAtSm.Rec, m_Cam));
-                Tile tile = TileOf(m_Wall.At.ViewMan.ViewForms[0], 0);
+                Assert.Equal(0, Tests.MediaMan.LiveVideoTests.Show(m_Wall.Run.AgentPort, m_Wall.Rec, m_Cam));
+                Tile tile = TileOf(Monitors[0], 0);
                 object render = typeof(Tile).GetField("m_VideoRender", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(tile);
                 // the overlay's statistics text is kept once drawn into its texture (with the tile's brush)
-                Assert.True(VmdRun.Until(() => Playing(m_Wall.At.ViewMan.ViewForms[0], 0) && (string)render.GetType().GetField("m_strFPS", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(render) != "", 15000));
+                Assert.True(VmdRun.Until(() => Playing(Monitors[0], 0) && (string)render.GetType().GetField("m_strFPS", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(render) != "", 15000));
             }
             finally
             {
