@@ -92,8 +92,10 @@ namespace CommonLib
 			{
 				// Dispose(WaitHandle) signals only after any callback in progress has returned.
 				// Waiting here means no send can run after m_SendSock is closed below.
+				Timer timer = m_SendTimer;
+				m_SendTimer = null;
 				WaitHandle handle = new AutoResetEvent(false);
-				m_SendTimer.Dispose(handle);
+				timer.Dispose(handle);
 				handle.WaitOne(Timeout.Infinite, false);
                 handle.Close();
 			}
@@ -142,7 +144,8 @@ namespace CommonLib
             {
                 // m_SendTimer is null once Stop has run. Without this check, a callback that
                 // started just before Stop would reschedule a disposed timer.
-                if (m_SendTimer != null)
+                Timer timer = m_SendTimer;
+                if (timer != null)
                 {
                     const int PERIOD = 2000;
                     // Example: nTimeOut 10000 gives a limit of 5. The first send plus 5 repeats
@@ -154,13 +157,13 @@ namespace CommonLib
                     {
                         m_nSendCount++;
 
-                        m_SendTimer.Change(PERIOD, 0);
+                        try { timer.Change(PERIOD, 0); } catch (ObjectDisposedException) { }
                     }
                     else
                     {
                         // Infinite due time parks the timer without disposing it. Stop still
                         // disposes it later.
-                        m_SendTimer.Change(Timeout.Infinite, 0);
+                        try { timer.Change(Timeout.Infinite, 0); } catch (ObjectDisposedException) { }
                     }
                 }
             }
