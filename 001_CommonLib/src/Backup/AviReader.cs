@@ -110,7 +110,7 @@ namespace CommonLib.Backup
 
         protected bool m_bFirstFrame;
         /// <summary>
-        /// Holds only the idx1 entries for stream 00dc, in file order, so the n-th video chunk read
+        /// Holds only the idx1 entries for streams 00dc and 01dc, in file order, so the n-th video chunk read
         /// from movi pairs with the n-th entry.
         /// </summary>
         private List<AVI_CHUNK> m_lstChunk = new List<AVI_CHUNK>();
@@ -187,6 +187,11 @@ namespace CommonLib.Backup
                     else if ((ListID == FOURCC('s', 't', 'r', 'h')) && (nListName == FOURCC('a', 'u', 'd', 's')))
                     {
                         ReadAudioStreamHeader();
+                    }
+                    else
+                    {
+                        // Other stream kinds are skipped whole; the 8 covers the LIST id and size.
+                        m_nCurPosition += ChunkSize + 8;
                     }
                 }
                 else if ((ChunkID == FOURCC('L', 'I', 'S', 'T')) && (ChunkType == FOURCC('I', 'N', 'F', 'O')))	// Info
@@ -510,7 +515,7 @@ namespace CommonLib.Backup
 
             AVI_WAVE_FORMAT wave = new AVI_WAVE_FORMAT();
             temp = new byte[Marshal.SizeOf(typeof(AVI_WAVE_FORMAT))];
-            m_fsReader.Read(temp, 0, temp.Length);
+            m_fsReader.Read(temp, 0, Math.Min(temp.Length, ClampChunkLength(ChunkSize)));
             tmpBuff = Marshal.AllocHGlobal((Marshal.SizeOf(typeof(AVI_WAVE_FORMAT))));
             Marshal.Copy(temp, 0, tmpBuff, temp.Length);
             wave = (AVI_WAVE_FORMAT)Marshal.PtrToStructure(tmpBuff, typeof(AVI_WAVE_FORMAT));
@@ -588,9 +593,9 @@ namespace CommonLib.Backup
                     AviChunk.nOffset = ReadInt32();
                     AviChunk.nFrameSize = ReadInt32();
 
-                    if (ChunkID == FOURCC('0', '0', 'd', 'c'))
+                    if ((ChunkID == FOURCC('0', '0', 'd', 'c')) || (ChunkID == FOURCC('0', '1', 'd', 'c')))
                     {
-                        AviChunk.strType = "00dc";
+                        AviChunk.strType = (ChunkID == FOURCC('0', '0', 'd', 'c')) ? "00dc" : "01dc";
                         m_lstChunk.Add(AviChunk);
                     }
                     else if (ChunkID == FOURCC('0', '1', 't', 'x'))
@@ -694,14 +699,12 @@ namespace CommonLib.Backup
                         ((VideoFrame)frame).m_nHeight = (ushort)m_nHeight;
                         ((VideoFrame)frame).m_nCodecType = m_nVideoCodec;
                         // With an index, the frame type comes from the matching entry; without
-                        // one, every frame counts as a key frame.
-                        if (m_lstChunk.Count > 0)
+                        // a matching entry, the frame counts as a key frame.
+                        if (m_nlstChunkVideoIdx < m_lstChunk.Count)
                         {
                             AVI_CHUNK Chunk = new AVI_CHUNK();
 
-                            // The count is not checked against the index size, so more video
-                            // chunks than entries cause an exception that the catch turns into
-                            // null.
+                            // The count has been checked against the index size above.
                             Chunk = m_lstChunk[m_nlstChunkVideoIdx];
                             ((VideoFrame)frame).m_nFrameType = Chunk.bKeyFrame ? FRAME_TYPE.I_FRAME : FRAME_TYPE.P_FRAME;
                         }
@@ -840,11 +843,14 @@ namespace CommonLib.Backup
             {
                 m_bFirstFrame = false;
 
+                long nOldPos = m_nCurPosition;
+                m_nCurPosition = 0;
                 m_fsReader.Seek(0, SeekOrigin.Begin);
 
                 ReadRIFF();
                 ReadMainHeader();
                 ReadVideoStreamHeader();
+                m_nCurPosition = nOldPos;
             }
             
             SearchTime TimeLine = new SearchTime();
@@ -853,13 +859,13 @@ namespace CommonLib.Backup
             TimeLine.m_nStreamType = STREAM_TYPE.PLAYBACK_FILE;
             TimeLine.m_nRecType = RECORD_TYPE.MANUAL;
             TimeLine.m_tStart = CommUtil.ConvertLocalTimeTToSystemTime(0);
-            // The time line runs from 0 to the stream length, in the units the converter takes.
-            TimeLine.m_tEnd = CommUtil.ConvertLocalTimeTToSystemTime(m_dwDuration);
+            // The time line runs from 0 to the stream length in seconds, at 30 frames per second.
+            TimeLine.m_tEnd = CommUtil.ConvertLocalTimeTToSystemTime(m_dwDuration / 30);
 
             SearchTime.Record record = new SearchTime.Record();
             record.m_CamUuid = m_nCamUuid;
             record.m_tStart = CommUtil.ConvertLocalTimeTToSystemTime(0);
-            record.m_tEnd = CommUtil.ConvertLocalTimeTToSystemTime(m_dwDuration);
+            record.m_tEnd = CommUtil.ConvertLocalTimeTToSystemTime(m_dwDuration / 30);
             record.m_nRecType = RECORD_TYPE.MANUAL;
 
             TimeLine.m_lstRecData.Add(record);
