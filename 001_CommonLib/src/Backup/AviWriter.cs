@@ -912,8 +912,8 @@ namespace CommonLib.Backup
             waveformat.nChannels        = wChannels;
 			waveformat.nSamplesPerSec	= nSamplesPerSecond;
 			waveformat.wBitsPerSample	= wBitsPerSample;
-			waveformat.nBlockAlign		= (ushort)(waveformat.nChannels * waveformat.wBitsPerSample / 8);
-			waveformat.nAvgBytesPerSec	= waveformat.nSamplesPerSec * waveformat.nBlockAlign;
+			waveformat.nBlockAlign		= (ushort)((waveformat.nChannels * waveformat.wBitsPerSample + 7) / 8);
+			waveformat.nAvgBytesPerSec	= (uint)(waveformat.nSamplesPerSec * waveformat.nChannels * waveformat.wBitsPerSample / 8);
 			waveformat.cbSize		= 0;	// For CODEC_TYPE.PCM
 
 			byte[] btBuffer2 = new byte[Marshal.SizeOf(typeof(AVI_WAVE_FORMAT))];
