@@ -272,8 +272,8 @@ namespace CommonLib.Backup
                 if (strFullNameOld.EndsWith(".ind") || strFullNameOld.EndsWith(".tim"))
                 {
                     File.Delete(strFullNameOld);
-                    strFullNameNew.Insert(strFullNameNew.Length - 4, ".sec");
-                    strFullNameNew.Remove(strFullNameNew.Length - 4);
+                    strFullNameNew = strFullNameNew.Insert(strFullNameNew.Length - 4, ".sec");
+                    strFullNameNew = strFullNameNew.Remove(strFullNameNew.Length - 4);
                 }
                 else
                 {
