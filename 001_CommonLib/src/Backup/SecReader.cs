@@ -732,11 +732,9 @@ namespace CommonLib.Backup
             {
                 get
                 {
-                    return CommUtil.ConvertLocalTimeTToSystemTime((((uint)btStart[0] & 0x60) << 25)
-                                                                | (((uint)btStart[1] & 0x7f) << 23)
-                                                                | (((uint)btStart[2] & 0xff) << 15)
-                                                                | (((uint)btStart[3] & 0x7f) << 8)
-                                                                | (((uint)btStart[4] & 0xff)));
+                    return CommUtil.ConvertLocalTimeTToSystemTime((((uint)btStart[0] & 0x7f) << 25) | ((uint)btStart[1] << 17)
+                                                                | (((uint)btStart[2] & 0x7f) << 10) | ((uint)btStart[3] << 2)
+                                                                | (((uint)btStart[4] & 0x60) >> 5));
                 }
             }
             public SYSTEM_TIME EndTime
