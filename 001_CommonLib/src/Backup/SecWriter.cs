@@ -525,11 +525,11 @@ namespace CommonLib.Backup
         {
             SetPassword(strPassword);
 
-            m_Sec.nPrivacyMasking = numOfMasking;
+            m_Sec.nPrivacyMasking = (0 < numOfMasking && numOfMasking <= 50) ? numOfMasking : 0;
             m_Sec.privacyMasking = new privacy_masking_s[50];
 
-            // Masks are copied only when the count is 1..50, yet nPrivacyMasking is set to the raw
-            // count even when the range check fails.
+            // Masks are copied only when the count is 1..50, and nPrivacyMasking is 0 when the
+            // range check fails.
             if (0 < numOfMasking && numOfMasking <= 50)
             {
                 for (int nMasCnt = 0; nMasCnt < numOfMasking; nMasCnt++)
