@@ -165,14 +165,14 @@ namespace CommonLib.Backup
                     short[] sTemp1 = new short[btTemp.Length / 2];
                     Buffer.BlockCopy(btTemp, 0, sTemp1, 0, btTemp.Length);
 
-                    short[] sTemp2 = new short[nTargetSampleRate / (1000 / nTargetDurationMilSec)];
+                    short[] sTemp2 = new short[nTargetSampleRate / (1000 / nTargetDurationMilSec) * channels];
                     int i = 0;
-                    // Step in source samples is scaled by 10000 to keep four decimals. For
-                    // example, 16000 to 8000 gives 20000, so every second sample is kept.
+                    // Step in source frames is scaled by 10000 to keep four decimals. For
+                    // example, 16000 to 8000 gives 20000, so every second frame is kept.
                     int rate = (sampleRate * 10000) / nTargetSampleRate;
                     for (i = 0; i < sTemp2.Length; i++)
                     {
-                        int pos = (i * rate) / 10000;
+                        int pos = (((i / channels) * rate) / 10000) * channels + (i % channels);
                         // A short last read ends the output early, and only the i samples filled
                         // are returned.
                         if (pos >= sTemp1.Length)
