@@ -85,7 +85,7 @@ namespace CommonLib.Backup
 					sampleRate = frame.m_nSampling;
 					bitDepth = (short)frame.m_nBits;
 
-					fmtAvgBPS = sampleRate * channels * 2;
+					fmtAvgBPS = sampleRate * (frame.m_nChannel * frame.m_nBits / 8);
 					fmtBlockAlign = (short)(frame.m_nChannel * frame.m_nBits / 8);
 
 					if (CODEC_TYPE.PCM == frame.m_nCodecType)
