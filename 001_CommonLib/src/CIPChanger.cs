@@ -110,6 +110,7 @@ namespace CommonLib
         {
             int nRet;
             string szGUID = GetGUIDByMAC(szMAC);
+            if (szGUID == "") return -1;
 
             nRet = ChangeDNSServer(szGUID, szFirstDNS, szSecondDNS);
             if (nRet == 0)
@@ -166,7 +167,7 @@ namespace CommonLib
         {
             IP_ADAPTER_INFO Aux;
             IP_ADAPTER_INDEX_MAP IpInfo;
-            UInt32 uResult = 0;
+            UInt32 uResult = UInt32.MaxValue;
             Int32 info_size = Marshal.SizeOf(typeof(IP_ADAPTER_INFO));
             IntPtr ptrAux = Marshal.AllocHGlobal(info_size);
             // ptrDummy always points at the live buffer, so the single FreeHGlobal at the end
@@ -187,7 +188,9 @@ namespace CommonLib
 
             if (nRet == 0)
              {
-                 Aux = (IP_ADAPTER_INFO)Marshal.PtrToStructure(ptrDummy, typeof(IP_ADAPTER_INFO));
+                 for (IntPtr ptrNext = ptrDummy; ptrNext != IntPtr.Zero; ptrNext = Aux.Next)
+                 {
+                 Aux = (IP_ADAPTER_INFO)Marshal.PtrToStructure(ptrNext, typeof(IP_ADAPTER_INFO));
 
                  // Builds an upper-case, colon-separated form such as "00:1A:2B:3C:4D:5E". Input
                  // written with dashes never matches, though letter case does not matter.
@@ -206,6 +209,7 @@ namespace CommonLib
                         uResult = (UInt32)IpReleaseAddress(IpInfo);
                     }
                 }
+                 }
             }
              else
              {
@@ -246,7 +250,9 @@ namespace CommonLib
 
             if (nRet == 0)
             {
-                Aux = (IP_ADAPTER_INFO)Marshal.PtrToStructure(ptrDummy, typeof(IP_ADAPTER_INFO));
+                for (IntPtr ptrNext = ptrDummy; ptrNext != IntPtr.Zero; ptrNext = Aux.Next)
+                {
+                Aux = (IP_ADAPTER_INFO)Marshal.PtrToStructure(ptrNext, typeof(IP_ADAPTER_INFO));
 
                 String szDummyMac = String.Format("{0:X02}:{1:X02}:{2:X02}:{3:X02}:{4:X02}:{5:X02}", Aux.Address[0], Aux.Address[1], Aux.Address[2], Aux.Address[3], Aux.Address[4], Aux.Address[5]);
                 if (szCompareMAC.ToUpper() == szDummyMac.ToUpper())
@@ -254,6 +260,8 @@ namespace CommonLib
                     // AdapterName is the string that ChangeDNSServer places in the TcpIp
                     // Interfaces registry path.
                     szGUID = Aux.AdapterName;
+                    break;
+                }
                 }
             }
 
@@ -284,13 +292,17 @@ namespace CommonLib
 
             if (nRet == 0)
             {
-                Aux = (IP_ADAPTER_INFO)Marshal.PtrToStructure(ptrDummy, typeof(IP_ADAPTER_INFO));
+                for (IntPtr ptrNext = ptrDummy; ptrNext != IntPtr.Zero; ptrNext = Aux.Next)
+                {
+                Aux = (IP_ADAPTER_INFO)Marshal.PtrToStructure(ptrNext, typeof(IP_ADAPTER_INFO));
 
                 String szDummyMac = String.Format("{0:X02}:{1:X02}:{2:X02}:{3:X02}:{4:X02}:{5:X02}", Aux.Address[0], Aux.Address[1], Aux.Address[2], Aux.Address[3], Aux.Address[4], Aux.Address[5]);
                 if (szCompareMAC.ToUpper() == szDummyMac.ToUpper())
                 {
                     // The description is returned here, not the GUID.
                     szName = Aux.AdapterDescription;
+                    break;
+                }
                 }
             }
 
