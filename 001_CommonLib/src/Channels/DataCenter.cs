@@ -174,7 +174,7 @@ namespace CommonLib.Channels
                         List<UnitNode> lstChildren = m_dicMissingParentUnitNode[channel.Uuid];
                         foreach (UnitNode missingParentUnitNode in lstChildren)
                         {
-                            if (!node.m_lstChild.Exists(child => child.m_Unit.Uuid == missingParentUnitNode.m_Unit.Uuid))
+                            if (missingParentUnitNode != node && !node.m_lstChild.Exists(child => child.m_Unit.Uuid == missingParentUnitNode.m_Unit.Uuid))
                                 node.m_lstChild.Add(missingParentUnitNode);
                         }
                         // The waiting list is removed once adopted, so a later add with this Uuid
@@ -861,7 +861,7 @@ namespace CommonLib.Channels
                         continue;
                     }
 
-                    if (camera.NetInfo.m_strMacAddress.ToLower() == (node as Camera).NetInfo.m_strMacAddress.ToLower())
+                    if (camera.NetInfo.m_strMacAddress != "" && camera.NetInfo.m_strMacAddress.ToLower() == (node as Camera).NetInfo.m_strMacAddress.ToLower())
                     {
                         return true;
                     }
@@ -1486,7 +1486,7 @@ namespace CommonLib.Channels
                     DecoderServer decoder_server = (DecoderServer)lstDecoder[0];
                     userGroupParent = GetConfig(decoder_server.m_UserGroupUuid) as UserGroup;
                 }
-                return true;
+                return userGroupParent != null && (userGroupParent.m_nPermission & nPermission) == nPermission;
             }
 
             switch (nPermission)
