@@ -137,14 +137,17 @@ namespace CommonLib.Channels
         }
 
         /// <summary>
-        /// Snapshot copy read without taking the lock.
+        /// Snapshot copy read under the table lock.
         /// </summary>
         public List<LayoutNode> List
         {
             get
             {
-                List<LayoutNode> list = m_lstLayoutTable.Select(kv => kv.Value).ToList();
-                return list;
+                lock (m_lstLayoutTable)
+                {
+                    List<LayoutNode> list = m_lstLayoutTable.Select(kv => kv.Value).ToList();
+                    return list;
+                }
             }
         }
 
