@@ -189,14 +189,17 @@ namespace CommonLib.Channels
         }
 
         /// <summary>
-        /// Returns a snapshot copy of the nodes; it reads the dictionary without taking the lock.
+        /// Returns a snapshot copy of the nodes; it reads the dictionary under the lock.
         /// </summary>
         public List<ChannelNode> List
         {
             get
             {
-                List<ChannelNode> list = m_lstChannelTable.Select(kv => kv.Value).ToList();
-                return list;
+                lock (m_lstChannelTable)
+                {
+                    List<ChannelNode> list = m_lstChannelTable.Select(kv => kv.Value).ToList();
+                    return list;
+                }
             }
         }
 
