@@ -866,7 +866,7 @@ namespace CommonLib
                     Process procRunOther = new Process();
                     procRunOther.StartInfo.FileName = strFileName;
                     procRunOther.StartInfo.UseShellExecute = false;
-                    procRunOther.Start();
+                    bRet = procRunOther.Start();
                 }
             }
             catch (Exception ex)
@@ -1360,6 +1360,7 @@ namespace CommonLib
             catch (Exception ex)
             {
                 Trace.WriteLine("[EXCEPTION] CommUtil.CompareObject : " + ex.Message);
+                return false;
             }
             finally
             {
