@@ -59,9 +59,11 @@ namespace CommonLib.Control
                 if (m_strFileName == null || m_strFileName.Length == 0)
                     return 0;
 
-                // Size is read from disk on every get, so the path must point to an existing
-                // readable file or this throws; the value set through the setter is never
-                // returned.
+                // Size is read from disk when the path points to an existing file; otherwise
+                // the value set through the setter is returned.
+                if (!File.Exists(m_strFileName))
+                    return m_nFileSize;
+
                 FileStream file = new FileStream(m_strFileName, FileMode.Open, FileAccess.Read);
                 // Cast to UInt32 wraps for files of 4 GiB or more.
                 UInt32 fileSize = (UInt32)file.Length;
