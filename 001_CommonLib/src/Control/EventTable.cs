@@ -645,7 +645,7 @@ namespace CommonLib.Control
                 case LOG_TYPE.NETWORK_TRAFFIC_OVERFLOW: return Language.GetInstance().GetText("IDS_CMS_NETWORK_TRAFFIC_OVERFLOW");//네트워크 부하
                 case LOG_TYPE.NETWORK_TRAFFIC_RECOVER: return Language.GetInstance().GetText("IDS_CMS_NETWORK_TRAFFIC_RECOVERED");//네트워크 정상
                 case LOG_TYPE.OVERWRITE_DECODING: return Language.GetInstance().GetText("IDS_CMS_OVERWRITE_DECODING");//덮어쓰기 디코딩 구간
-                case LOG_TYPE.RECORD_ERROR: return Language.GetInstance().GetText("IDS_CMS_SYSTEM_SHUTDOWN");//녹화오류
+                case LOG_TYPE.RECORD_ERROR: return Language.GetInstance().GetText("IDS_CMS_RECORD_ERR");//녹화오류
                 case LOG_TYPE.SYSTEM_SHUTDOWN: return Language.GetInstance().GetText("IDS_CMS_SYSTEM_SHUTDOWN");//시스템 종료
                 case LOG_TYPE.REBOOT_MANUALLY: return Language.GetInstance().GetText("IDS_CMS_REBOOT_MANUALLY");//수동 재부팅
                 case LOG_TYPE.REBOOT_UPGRADE: return Language.GetInstance().GetText("IDS_CMS_REBOOT_UPGRADE");//업그레이드 재부팅
