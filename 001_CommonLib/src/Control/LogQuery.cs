@@ -9,6 +9,7 @@ namespace CommonLib.Control
     [System.Serializable]
     public class LogQuery : BaseObj
     {
+        [System.Serializable]
         public class LogTypeInfo
         {
             public LOG_TYPE m_nType;
