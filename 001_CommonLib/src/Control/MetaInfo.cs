@@ -6,6 +6,7 @@ using System.IO;
 using System.Drawing;
 using System.Xml.Serialization;
 using System.Diagnostics;
+using System.Globalization;
 
 namespace CommonLib.Control
 {
@@ -139,16 +140,16 @@ namespace CommonLib.Control
                                 // attribute order must match.
                                 if (xmlReader.Name == "tt:Translate" && xmlReader.AttributeCount >= 2)
                                 {
-                                    // Single.Parse uses the current culture, so a comma decimal
-                                    // locale can misread values like "0.5".
-                                    m_Translate.Width = Single.Parse(xmlReader.GetAttribute(0));
-                                    m_Translate.Height = Single.Parse(xmlReader.GetAttribute(1));
+                                    // Values are read with the invariant culture, so "0.5" is
+                                    // read the same in every locale.
+                                    m_Translate.Width = Single.Parse(xmlReader.GetAttribute(0), CultureInfo.InvariantCulture);
+                                    m_Translate.Height = Single.Parse(xmlReader.GetAttribute(1), CultureInfo.InvariantCulture);
                                 }
 
                                 if (xmlReader.Name == "tt:Scale" && xmlReader.AttributeCount >= 2)
                                 {
-                                    m_Scale.Width = Single.Parse(xmlReader.GetAttribute(0));
-                                    m_Scale.Height = Single.Parse(xmlReader.GetAttribute(1));
+                                    m_Scale.Width = Single.Parse(xmlReader.GetAttribute(0), CultureInfo.InvariantCulture);
+                                    m_Scale.Height = Single.Parse(xmlReader.GetAttribute(1), CultureInfo.InvariantCulture);
                                 }
 
                                 if (xmlReader.Name == "tt:Object" && xmlReader.AttributeCount >= 1)
@@ -164,26 +165,29 @@ namespace CommonLib.Control
                                     // "2020-01-0203:04:05", matching the format below.
                                     string strDateTime = xmlReader.GetAttribute(0);
                                     strDateTime = strDateTime.Remove(strDateTime.IndexOf('T'), 1);
-                                    // A time with no '.' gives IndexOf of -1, Remove throws, and
-                                    // the parse ends.
-                                    strDateTime = strDateTime.Remove(strDateTime.IndexOf('.'));
-                                    tDateTime = DateTime.ParseExact(strDateTime, "yyyy-MM-ddHH:mm:ss", null);
+                                    // A time with no '.' only has a trailing 'Z' removed.
+                                    int nFraction = strDateTime.IndexOf('.');
+                                    if (nFraction >= 0)
+                                        strDateTime = strDateTime.Remove(nFraction);
+                                    else
+                                        strDateTime = strDateTime.TrimEnd('Z');
+                                    tDateTime = DateTime.ParseExact(strDateTime, "yyyy-MM-ddHH:mm:ss", CultureInfo.InvariantCulture);
                                 }
 
                                 // The box is given as left, top, right, bottom and stored as
                                 // origin plus size; for 10,20,50,80 the size is 40 by 60.
                                 if (xmlReader.Name == "tt:BoundingBox" && xmlReader.AttributeCount >= 4)
                                 {
-                                    rectBoundingBox.X = Single.Parse(xmlReader.GetAttribute(0));
-                                    rectBoundingBox.Y = Single.Parse(xmlReader.GetAttribute(1));
-                                    rectBoundingBox.Width = Single.Parse(xmlReader.GetAttribute(2)) - Single.Parse(xmlReader.GetAttribute(0));
-                                    rectBoundingBox.Height = Single.Parse(xmlReader.GetAttribute(3)) - Single.Parse(xmlReader.GetAttribute(1));
+                                    rectBoundingBox.X = Single.Parse(xmlReader.GetAttribute(0), CultureInfo.InvariantCulture);
+                                    rectBoundingBox.Y = Single.Parse(xmlReader.GetAttribute(1), CultureInfo.InvariantCulture);
+                                    rectBoundingBox.Width = Single.Parse(xmlReader.GetAttribute(2), CultureInfo.InvariantCulture) - Single.Parse(xmlReader.GetAttribute(0), CultureInfo.InvariantCulture);
+                                    rectBoundingBox.Height = Single.Parse(xmlReader.GetAttribute(3), CultureInfo.InvariantCulture) - Single.Parse(xmlReader.GetAttribute(1), CultureInfo.InvariantCulture);
                                 }
 
                                 if (xmlReader.Name == "tt:CenterOfGravity" && xmlReader.AttributeCount >= 2)
                                 {
-                                    posCenterOfGravity.X = Single.Parse(xmlReader.GetAttribute(0));
-                                    posCenterOfGravity.Y = Single.Parse(xmlReader.GetAttribute(1));
+                                    posCenterOfGravity.X = Single.Parse(xmlReader.GetAttribute(0), CultureInfo.InvariantCulture);
+                                    posCenterOfGravity.Y = Single.Parse(xmlReader.GetAttribute(1), CultureInfo.InvariantCulture);
                                 }
 
                                 // A ROIID list like "1,3,7" becomes the rule ids of the next
