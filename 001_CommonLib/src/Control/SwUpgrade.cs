@@ -25,12 +25,14 @@ namespace CommonLib.Control
         [MessageDistributor(MessageType.Command)]
         public UInt32 FileSize
         {
-            // Opens the file on each read to measure it, so serialization needs the full local
-            // path to exist; setting the size does not change what get returns.
+            // Opens the file on each read to measure it when the local path exists; otherwise
+            // returns the size that was set.
             get
             {
                 if (m_strFileName == null || m_strFileName.Length == 0)
                     return 0;
+                if (!File.Exists(m_strFileName))
+                    return m_nFileSize;
                 FileStream file = new FileStream(m_strFileName, FileMode.Open, FileAccess.Read);
                 // Sizes of 4 GiB or more wrap when cast to UInt32.
                 UInt32 fileSize = (UInt32)file.Length;
