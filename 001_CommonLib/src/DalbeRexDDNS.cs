@@ -50,7 +50,7 @@ namespace CommonLib
 
 				IPEndPoint ep = new IPEndPoint(IPAddress.Parse(entry.AddressList[0].ToString()), nServerPort);
 				socket = new Socket(
-					AddressFamily.InterNetwork,
+					ep.AddressFamily,
 					SocketType.Stream,
 					ProtocolType.Tcp
 				);
