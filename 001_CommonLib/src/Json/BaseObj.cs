@@ -82,6 +82,9 @@ namespace CommonLib.Json
 
 		public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
 		{
+			if (reader.TokenType == JsonToken.Null)
+				return null;
+
 			JObject jo = JObject.Load(reader);
 
 			T target = Create(objectType, jo);
