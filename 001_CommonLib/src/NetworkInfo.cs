@@ -226,6 +226,7 @@ namespace CommonLib
 			if (netInfo.m_strDdnsPassword != m_strDdnsPassword) return true;
 			if (netInfo.m_bUseSSL != m_bUseSSL) return true;
 			if (netInfo.m_strID != m_strID) return true;
+			if (IsAdditionalPasswordChanged(netInfo.m_arrAdditionalPassword, m_arrAdditionalPassword)) return true;
 
 			if (netInfo.m_nDevProtocolType != m_nDevProtocolType) return true;
 			if (netInfo.m_nMedProtocolType != m_nMedProtocolType) return true;
@@ -257,6 +258,19 @@ namespace CommonLib
 			if (strNew != strCur)
 				return true;
 
+			return false;
+		}
+
+		private static bool IsAdditionalPasswordChanged(string[] arrNew, string[] arrCur)
+		{
+			int nNew = (arrNew == null) ? 0 : arrNew.Length;
+			int nCur = (arrCur == null) ? 0 : arrCur.Length;
+			for (int i = 0; i < Math.Max(nNew, nCur); i++)
+			{
+				string strNew = (i < nNew) ? arrNew[i] : null;
+				string strCur = (i < nCur) ? arrCur[i] : null;
+				if ((strNew ?? "") != (strCur ?? "")) return true;
+			}
 			return false;
 		}
 	}
