@@ -80,7 +80,7 @@ namespace CommonLib.Remoting
         #region MemMap Win32API
         [DllImport("kernel32.dll", SetLastError = true)]
         [return: MarshalAsAttribute(UnmanagedType.SysUInt)]
-        static extern IntPtr CreateFileMapping(uint hFile, uint lpFileMappingAttributes, uint flProtect, uint dwMaximumSizeHigh,
+        static extern IntPtr CreateFileMapping(IntPtr hFile, uint lpFileMappingAttributes, uint flProtect, uint dwMaximumSizeHigh,
         uint dwMaximumSizeLow, string lpName);
 
         [DllImport("kernel32.dll", SetLastError = true)]
@@ -194,7 +194,7 @@ namespace CommonLib.Remoting
                     // only while some process holds a handle, so after every holder closes, the
                     // next opener creates and resets it again.
                     IntPtr hMemMap = CreateFileMapping(
-                         unchecked((uint)-1),
+                         new IntPtr(-1),
                          0,
                          PAGE_READWRITE,
                          0,
