@@ -403,7 +403,7 @@ namespace CommonLib
         /// <summary>
         /// Returns the date of the week-th occurrence of dayofweek (0 = Sunday) in the given month,
         /// plus hour. Min is not added. If week is larger than the number of matches, the loop runs
-        /// to the end of the month and the result is the first day of the next month. For March
+        /// to the end of the month and the result is the last match in the month. For March
         /// 2024, week 2 and Sunday, the result is March 10.
         /// </summary>
         public DateTime convert_time_dayofeweek(int year, int month, int week, int dayofweek, int hour, int min)
@@ -419,10 +419,12 @@ namespace CommonLib
             DateTime tempTime = tmpTime;
             Int32 counter1 = 1;
             Int32 counter2 = 0;
+            Int32 lastMatch = 0;
             for (int i = 0; i < days; i++)
             {
                 if (Convert.ToInt32((int)tempTime.DayOfWeek) == dayofweek)
                 {
+                    lastMatch = counter2;
                     if (counter1 == week)
                         break;
                     counter1++;
@@ -430,7 +432,7 @@ namespace CommonLib
                 tempTime = tempTime.AddDays(1);
                 counter2++;
             }
-            pos = counter2;
+            pos = (counter2 < days) ? counter2 : lastMatch;
             tmpTime = tmpTime.AddDays(pos);
             tmpTime = tmpTime.AddHours(hour);
             return tmpTime;
@@ -444,8 +446,8 @@ namespace CommonLib
                 {
                     TimeZoneInfo.AdjustmentRule adjustmentRule = adjustmentRules[0];
                     TimeZoneInfo.TransitionTime transitionTimeEnd = adjustmentRule.DaylightTransitionEnd;
-                    // The end rule's Week value 5 means "last" in TransitionTime, but this helper
-                    // reads it literally, as the fifth occurrence.
+                    // The end rule's Week value 5 means "last" in TransitionTime, and this helper
+                    // falls back to the last occurrence when there is no fifth.
                     DateTime DstDTEnd = convert_time_dayofeweek(curTime.Year, transitionTimeEnd.Month, transitionTimeEnd.Week,
                                                                                         Convert.ToInt32(transitionTimeEnd.DayOfWeek), transitionTimeEnd.TimeOfDay.Hour, transitionTimeEnd.TimeOfDay.Minute);
                     // The one-hour window before the DST end is the local hour that repeats when
