@@ -181,7 +181,7 @@ namespace CommonLib
 			public int iSubItem;
 			public int state;
 			public int stateMask;
-			[MarshalAs(UnmanagedType.LPStr)]
+			[MarshalAs(UnmanagedType.LPTStr)]
 			public String pszText;
 			public int cchTextMax;
 			public int iImage;
@@ -275,7 +275,7 @@ namespace CommonLib
 			ref int lpvParam,
 			int fuWinIni);
 
-		[DllImport("kernel32.dll", CallingConvention = CallingConvention.Cdecl)]
+		[DllImport("kernel32.dll", CallingConvention = CallingConvention.StdCall)]
 		public static extern bool Wow64EnableWow64FsRedirection(
 			bool Wow64FsEnableRedirection);
 
