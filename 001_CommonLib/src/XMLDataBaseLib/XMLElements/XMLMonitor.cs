@@ -62,9 +62,9 @@ namespace CommonLib.XMLDataBaseLib.XMLElements
             }
             else
             {
-                for (int i = 1; i< Monitor.m_lstSequence.Count; i++)
+                for (int i = 1; i < DEF_VALUE.MAX_SEQUENCE_LAYOUT_NUM + 1; i++)
                 {
-                    this.m_listXMLElement.Add(Field.SEQLAYOUT + i.ToString(), Monitor.m_lstSequence[i].ToString());
+                    this.m_listXMLElement.Add(Field.SEQLAYOUT + i.ToString(), i <= Monitor.m_lstSequence.Count ? Monitor.m_lstSequence[i - 1].ToString() : Guid.Empty.ToString());
                 }
             }
         }
