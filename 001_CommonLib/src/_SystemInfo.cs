@@ -47,7 +47,7 @@ namespace CommonLib
 		static extern int OpenProcessToken(IntPtr h, int acc, ref IntPtr phtok);
 
 		[DllImport("advapi32.dll", SetLastError = true)]
-		static extern int LookupPrivilegeValue(string host, string name, ref int pluid);
+		static extern int LookupPrivilegeValue(string host, string name, ref long pluid);
 
 
 		[DllImport("advapi32.dll", ExactSpelling = true, SetLastError = true)]
@@ -72,7 +72,7 @@ namespace CommonLib
 		private class P_TOKEN_PRIVILEGES
 		{
 			public int PrivilegeCount;
-			public int Luid;
+			public long Luid;
 			public int Attributes;
 		}
 		
