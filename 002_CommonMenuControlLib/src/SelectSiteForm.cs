@@ -32,7 +32,7 @@ namespace CommonMenuControlLib
         /// </summary>
         public uint GetSelectedUID()
         {
-            if (lstMgmtUid.Count != 0 && m_cbSelectSM.SelectedIndex < lstMgmtUid.Count)
+            if (lstMgmtUid.Count != 0 && m_cbSelectSM.SelectedIndex >= 0 && m_cbSelectSM.SelectedIndex < lstMgmtUid.Count)
             {
                 return lstMgmtUid[m_cbSelectSM.SelectedIndex];
             }
