@@ -124,7 +124,8 @@ namespace CommonMessageForms
         /// </summary>
         public DialogResult ShowDialog()
         {
-            Win32API.SetWindowPos(this.Handle, (System.IntPtr)Win32API.HWND_TOPMOST, 0, 0, 0, 0, Win32API.SWP_NOSIZE);
+            // 0x0002 is the Win32 SWP_NOMOVE flag, which keeps the current position.
+            Win32API.SetWindowPos(this.Handle, (System.IntPtr)Win32API.HWND_TOPMOST, 0, 0, 0, 0, Win32API.SWP_NOSIZE | 0x0002);
             return base.ShowDialog();
         }
 
