@@ -20,11 +20,12 @@ namespace CommonMessageForms
 
         public bool bViewName2
         {
-            // Every assignment, even of the same value, runs FillInfoList() at once without first
-            // clearing DeviceInfoList, unlike the other refresh paths.
+            // Every assignment, even of the same value, clears DeviceInfoList and runs FillInfoList()
+            // at once, like the other refresh paths.
             set
             {
                 m_bViewName2 = value;
+                DeviceInfoList.Items.Clear();
                 FillInfoList();
             }
 
@@ -103,7 +104,7 @@ namespace CommonMessageForms
         // 언어 설정에서 바로 보이도록 텍스트 정보를 갱신
         public void LoadText()
         {
-            // Fixed English labels, not looked up through Language as Init_Language does.
+            // Fixed English defaults, then replaced with localized text through Init_Language.
             btn_Close.Text = "Close";
             this.TitleText = "Camera Information";
             sbName = "Name";
@@ -116,6 +117,9 @@ namespace CommonMessageForms
             sbVideoType = "Video Type";
             sbAudioType = "Audio Type";
             sbCapability = "PTZ";
+            Init_Language();
+            DeviceInfoList.Items.Clear();
+            FillInfoList();
         }
         /**
          * @brief   언어 설정에 따른 텍스트 정보 리셋
