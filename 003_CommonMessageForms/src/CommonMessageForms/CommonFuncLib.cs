@@ -64,14 +64,16 @@ namespace CommonMessageForms
                     // tracked instance is whatever Show leaves in it.
                     if (SingletoneDialog.Instance.Show(ref msgForm, singletoneKey))
                     {
-                        msgForm.DeleCloseForm = new OneBtnForm.DelegateCloseForm(CloseOneBtnForm);
+                        OneBtnForm trackedForm = msgForm;
+                        msgForm.DeleCloseForm = new OneBtnForm.DelegateCloseForm(() => RemoveOneBtnForm(trackedForm));
                         m_lstOneBtnForms.Add(msgForm);
                     }
                 }
                 else
                 {
                     msgForm.Show();
-                    msgForm.DeleCloseForm = new OneBtnForm.DelegateCloseForm(CloseOneBtnForm);
+                    OneBtnForm trackedForm = msgForm;
+                    msgForm.DeleCloseForm = new OneBtnForm.DelegateCloseForm(() => RemoveOneBtnForm(trackedForm));
                     m_lstOneBtnForms.Add(msgForm);
                 }
                 
@@ -121,6 +123,14 @@ namespace CommonMessageForms
                 // Drops the newest entry whichever form called back; a null or empty list is left
                 // as is.
                 m_lstOneBtnForms.RemoveAt(m_lstOneBtnForms.Count - 1);
+            }
+        }
+
+        private static void RemoveOneBtnForm(OneBtnForm form)
+        {
+            if (m_lstOneBtnForms != null)
+            {
+                m_lstOneBtnForms.Remove(form);
             }
         }
 
