@@ -325,9 +325,16 @@ namespace CommonMessageForms
                 return;
             }
 
-            // The selected index is not shifted when an earlier item is removed, so it may then
-            // point at a different item.
+            // The selected index is shifted back when an earlier item is removed, so it keeps
+            // pointing at the same item.
             _ObjectList.RemoveAt(index);
+
+            if (index < _SelectedIndex || _SelectedIndex >= Count)
+            {
+                _SelectedIndex--;
+            }
+
+            UpdateText();
 
             if (Count == 0)
             {
@@ -490,7 +497,10 @@ namespace CommonMessageForms
 
             base.OnPaintBackground(e);
 
-            e.Graphics.DrawImage(_ControlImage, 0, 0);
+            if (_ControlImage != null)
+            {
+                e.Graphics.DrawImage(_ControlImage, 0, 0);
+            }
         }
 
         private void UpdateBackgroundImage()
@@ -764,6 +774,7 @@ namespace CommonMessageForms
 
             // Adds 2 for the border and 9 for the scroll bar column.
             frmList.SetBounds(0, 0, maxWidth + 2 + (vScroll.Enabled ? 9 : 0), maxHeight, BoundsSpecified.Size);
+            pnlListMain_SizeChanged(this, EventArgs.Empty);
         }
 
         private void txtBox_MouseLeave(object sender, EventArgs e)
