@@ -155,7 +155,8 @@ namespace CommonMessageForms
                 return;
             }
             base.OnPaintBackground(e);
-            e.Graphics.DrawImage(_ControlImage, 0, 0);
+            if (_ControlImage != null)
+                e.Graphics.DrawImage(_ControlImage, 0, 0);
         }
         #endregion
 
@@ -200,8 +201,8 @@ namespace CommonMessageForms
             }
             else if (_BackgroundImageSet[3] != null)
             {
-                int width = _BackgroundImageSet[3].Width;
-                int subHeight = _BackgroundImageSet[0].Height;
+                int width = _BackgroundImageSet[3].Width / 4;
+                int subHeight = _BackgroundImageSet[3].Height;
                 int nState = (!Enabled) ? 3 : (Enabled && ReadOnly) ? 0 : _State;
                 CustomCommonLib.DrawImage(gScreen, _BackgroundImageSet[3], 0, 0, _ControlImage.Width, _ControlImage.Height, width * nState, 0, width, subHeight);
             }
