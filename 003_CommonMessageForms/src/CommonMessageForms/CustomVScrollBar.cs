@@ -34,7 +34,7 @@ namespace CommonMessageForms
 
         #region Properties
 
-        [DefaultValue(false), Category("Behavior"),
+        [DefaultValue(true), Category("Behavior"),
         Description("ScrollVisible"), Browsable(true),
         System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Always)]
         public bool ScrollVisible
@@ -497,7 +497,8 @@ namespace CommonMessageForms
                 // The mouse offset is scaled by range over free track, e.g. 30 px on a 150 px
                 // track with range 100 gives 20; the magnitude is rounded then the sign is
                 // reapplied so both directions round alike.
-                int nValue = (int)(((float)(System.Math.Abs(e.Y - _DownY)) * (float)(_Maximum - _Minimum)) / (this.Height - nThumbHeight) + 0.5f);
+                int nTrack = this.Height - nThumbHeight;
+                int nValue = (0 != nTrack) ? (int)(((float)(System.Math.Abs(e.Y - _DownY)) * (float)(_Maximum - _Minimum)) / nTrack + 0.5f) : 0;
                 Value = _DownValue + (e.Y > _DownY ? nValue : -nValue);
                 _MoveTop = _DownTop + (e.Y - _DownY);
 
