@@ -169,7 +169,7 @@ namespace CommonMessageForms {
 				DeviceInfoList.Items.Add(httpPort);
 				DeviceInfoList.Items.Add(userId);
 				DeviceInfoList.Items.Add(name2);
-            } else {
+            } else if (DeviceInfo != null) {
                 string sbAddrType = " - ";
                 string sbConnectInfo = " - ";
                 switch (DeviceInfo.NetInfo.m_nConnectType) {
@@ -265,7 +265,7 @@ namespace CommonMessageForms {
                 this.Dispose();
             } else {
                 if (DeleCloseFormV2 != null) {
-                    DeleCloseFormV2(DeviceInfo.Uuid);
+                    DeleCloseFormV2(Guid.Empty);
                 }
                 DialogResult = DialogResult.OK;
                 Close();
@@ -287,7 +287,7 @@ namespace CommonMessageForms {
                 this.Dispose();
             } else {
                 if (DeleCloseFormV2 != null) {
-                    DeleCloseFormV2(DeviceInfo.Uuid);
+                    DeleCloseFormV2(Guid.Empty);
                 }
                 DialogResult = DialogResult.OK;
                 Close();
@@ -308,7 +308,7 @@ namespace CommonMessageForms {
                 this.Dispose();
             } else {
                 if (DeleCloseFormV2 != null) {
-                    DeleCloseFormV2(DeviceInfo.Uuid);
+                    DeleCloseFormV2(Guid.Empty);
                 }
                 DialogResult = DialogResult.OK;
                 Close();
