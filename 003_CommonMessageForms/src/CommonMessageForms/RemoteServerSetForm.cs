@@ -734,7 +734,7 @@ namespace CommonMessageForms
 		{
 			CommUtil.SetRegValueEx("COMMON", "SMAddress", m_strIP);
 			CommUtil.SetRegValueEx("COMMON", "SMPort", m_nPort.ToString());
-			CommUtil.SetRegValueEx("COMMON", "SMDDNS", m_strDDNS);
+			CommUtil.SetRegValueEx("COMMON", "SMDDNS", GetDDNS());
 		}
 		public override void CloseTitleByEnter()
 		{
@@ -1199,8 +1199,11 @@ namespace CommonMessageForms
 					DataGridViewRow dvr = null;
 					if (matchRow == -1)
 					{
-						m_dataListViewIPPorts.SelectRow(0);
-						dvr = m_dataListViewIPPorts.GetRowByIndex(0);
+						if (m_dataListViewIPPorts.RowCount > 0)
+						{
+							m_dataListViewIPPorts.SelectRow(0);
+							dvr = m_dataListViewIPPorts.GetRowByIndex(0);
+						}
 					}
 					else
 					{
@@ -1210,7 +1213,7 @@ namespace CommonMessageForms
 					// If no row matches and the list has rows, row 0 is used, and its cells need
 					// Tag values before they can fill the boxes. A row without them leaves the
 					// boxes as they were.
-					if (dvr.Cells[0].Tag != null && dvr.Cells[1].Tag != null)
+					if (dvr != null && dvr.Cells[0].Tag != null && dvr.Cells[1].Tag != null)
 					{
 						this.IpTextBox.Text = dvr.Cells[0].Tag.ToString();
 						this.PortTextBox.Text = dvr.Cells[1].Tag.ToString();
