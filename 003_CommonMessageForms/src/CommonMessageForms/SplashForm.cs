@@ -28,6 +28,8 @@ namespace CommonMessageForms
             m_strLogInstatus = LogInStatusLabel.Text;
             
             LogInTimer = new Timer();
+            LogInTimer.Tick += LogInTimer_Tick;
+            LogInTimer.Start();
         }
 
         /// <summary>
@@ -106,6 +108,10 @@ namespace CommonMessageForms
         }
         void SplashForm_FormClosing(object sender, FormClosingEventArgs e)
         {
+            if (LogInTimer != null)
+            {
+                LogInTimer.Stop();
+            }
         }
 
 
