@@ -58,7 +58,10 @@ namespace CommonMessageForms
 
             if (oBitmap == null)
             {
+                Image oPrevImage = ThumbnailBox.Image;
                 ThumbnailBox.Image = null;
+                if (oPrevImage != null)
+                    oPrevImage.Dispose();
                 Hide();
                 return;
             }
@@ -68,7 +71,12 @@ namespace CommonMessageForms
             List<String> timeList = new List<String>();
             timeList.Add(strTitle);
             Bitmap oAlarmBitmap = CustomImageConveter.WriteDateTimetoBitmap(oBitmap, timeList, 1, false, Color.White , 30, FontStyle.Bold);
+            if (oAlarmBitmap != oBitmap)
+                oBitmap.Dispose();
+            Image oOldImage = ThumbnailBox.Image;
             ThumbnailBox.Image = oAlarmBitmap;
+            if (oOldImage != null && oOldImage != oAlarmBitmap)
+                oOldImage.Dispose();
         }
 
         private void ThumbnailBox_MouseMove(object sender, MouseEventArgs e)
