@@ -375,6 +375,7 @@ namespace CustomControls
 
 
                 baseGraphic.Dispose();
+                baseImage.Dispose();
             }
         }
 
