@@ -122,6 +122,7 @@ namespace CustomControls
 
 
                 baseGraphic.Dispose();
+                baseImage.Dispose();
             }
         }
 
@@ -130,14 +131,14 @@ namespace CustomControls
             switch (_Style )
             {
                 case 0:
-                    // Style 0 forces location (0,0) and size 110x25 on every resize, so the layout
-                    // cannot change this button's size or position.
-                    this.SetBounds(0, 0, 110, 25);
+                    // Style 0 forces size 110x25 on every resize, so the layout
+                    // cannot change this button's size.
+                    this.SetBounds(0, 0, 110, 25, BoundsSpecified.Size);
                     // Centres the measured text. For 60x14 text in 110x25 the location is (25,5).
                     this.TextBounds = new Rectangle((this.Width - this.TextBounds.Width) / 2, (this.Height - this.TextBounds.Height) / 2, this.TextBounds.Width, this.TextBounds.Height);
                     break;
                 case 1:
-                    SetBounds(0, 0, 17, 17);
+                    SetBounds(0, 0, 17, 17, BoundsSpecified.Size);
                     break;
             }
         }
