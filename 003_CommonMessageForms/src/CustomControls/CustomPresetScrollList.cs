@@ -501,6 +501,7 @@ namespace CustomControls
             this.BackColor = System.Drawing.Color.FromArgb(0x8f, 0x8f, 0x8f);
             this.Controls.Add(this.pnlMain);
             this.Name = "CustomPresetScrollList";
+            this.SizeChanged += new System.EventHandler(this.CtrlGroupPaneBarEx_SizeChanged);
             this.Size = new System.Drawing.Size(260, 270);
             this.pnlMain.ResumeLayout(false);
             this.ResumeLayout(false);
