@@ -74,7 +74,7 @@ namespace CommonUtil.Network
 									content = lines[i];
 									// The next "Ethernet adapter" header ends the matched block,
 									// so settings never leak in from a following adapter.
-									if (content.Contains("Ethernet adapter"))
+									if (content.Contains("Ethernet adapter") || (content.Contains(" adapter ") && content.TrimEnd().EndsWith(":")))
 										break;
 									else
 									{
@@ -182,8 +182,8 @@ namespace CommonUtil.Network
 			{
 				string name = GetInterfaceName(source_des);
 				// The name is placed inside quotes in the netsh argument, so a name holding a
-				// quote is refused. An empty name (adapter not found) is not refused here.
-				if (name.Contains("\""))
+				// quote is refused. An empty name (adapter not found) is refused as well.
+				if (name == string.Empty || name.Contains("\""))
 					return false;
 
 				ProcessStartInfo startInfo = new ProcessStartInfo();
@@ -213,9 +213,12 @@ namespace CommonUtil.Network
 				// "set dns ... static" replaces the DNS list with this one server; the second
 				// server is then appended with "add dns", so this order must hold.
 				startInfo.Arguments = string.Format("interface ip set dns \"{0}\" static {1}", name, dnsString[0]);
-				// These processes are not awaited or disposed, so true is returned before the DNS
-				// change is known to have run.
-				Process.Start(startInfo);
+				// The second process is not awaited or disposed, so true may be returned before
+				// that DNS change is known to have run.
+				using (Process process = Process.Start(startInfo))
+				{
+					process.StandardOutput.ReadToEnd();
+				}
 
 				if (dnsString.Length >= 2)
 				{
@@ -283,13 +286,13 @@ namespace CommonUtil.Network
 								{
 
 									content = lines[i];
-									if (content.Contains("Ethernet adapter"))
+									if (content.Contains("Ethernet adapter") || (content.Contains(" adapter ") && content.TrimEnd().EndsWith(":")))
 									{
 										name = content;// 這行裡暫存一個可能的interface name，若有找到相同的網卡描述，可由此取interface name
 									}
 									else
 									{
-										if (content.Contains("Description") && content.Contains(nic_desc))
+										if (content.Contains("Description") && content.Contains(nic_desc) && name.Contains("Ethernet adapter"))
 										{
 											// The header line ends with a colon, removed here
 											// together with the label, leaving the interface name.
