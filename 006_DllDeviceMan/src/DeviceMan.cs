@@ -197,10 +197,12 @@ namespace DllDeviceMan
 
             if (m_hAutoScanTimer != null)
             {
+                Timer hTimer = m_hAutoScanTimer;
+                m_hAutoScanTimer = null;
                 // Disposing with a wait handle lets a scan callback that is already running
                 // finish; the wait is capped at 2 seconds so shutdown cannot hang on a slow scan.
                 WaitObj = new AutoResetEvent(false);
-                m_hAutoScanTimer.Dispose(WaitObj);
+                hTimer.Dispose(WaitObj);
                 WaitObj.WaitOne(2000, false);
                 WaitObj.Close();
             }
@@ -414,9 +416,16 @@ namespace DllDeviceMan
             {
                 // Runs in finally so rescheduling also happens after a caught exception, but only
                 // while scans remain and the timer has not been released.
-                if (m_hAutoScanTimer != null && m_nAutoScanIterator > 0)
+                Timer hTimer = m_hAutoScanTimer;
+                if (hTimer != null && m_nAutoScanIterator > 0)
                 {
-                    m_hAutoScanTimer.Change(4 * 1000, 0);
+                    try
+                    {
+                        hTimer.Change(4 * 1000, 0);
+                    }
+                    catch (ObjectDisposedException)
+                    {
+                    }
                 }
             }
         }
