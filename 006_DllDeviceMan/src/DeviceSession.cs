@@ -269,7 +269,10 @@ namespace DllDeviceMan
                 TmpOID = CommUtil.GetOIDFromBaseUnit(temp);
 
                 if (OID == null || TmpOID == null)
+                {
+                    ++i;
                     continue;
+                }
 
                 if (DeviceCenter.CompareOIDWithoutMAC(OID, TmpOID) == 0)
                 {
