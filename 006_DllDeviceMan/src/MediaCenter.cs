@@ -67,7 +67,7 @@ namespace DllDeviceMan
 
             // A session already stored under this media ID is closed and removed before the new
             // one is added.
-            session = GetMediaSession(MedReq.m_nMediaID);
+            session = GetMediaSession(MedReq.m_nAgentMID);
             if (session != null)
                 CloseMediaSession(session.m_nMediaID);
 
@@ -77,6 +77,8 @@ namespace DllDeviceMan
 
             // Add an new media session
             Monitor.Enter(m_lstMediaSess);
+            try
+            {
 
             session = new MediaSession();
 
@@ -99,8 +101,11 @@ namespace DllDeviceMan
             // Sorting after every add keeps the binary search valid. List.Sort is unstable, so the
             // order among equal IDs is unspecified.
             m_lstMediaSess.Sort();          // Add media session and arrange by media ID value.
-
-            Monitor.Exit(m_lstMediaSess);
+            }
+            finally
+            {
+                Monitor.Exit(m_lstMediaSess);
+            }
 
             return session;
         }
