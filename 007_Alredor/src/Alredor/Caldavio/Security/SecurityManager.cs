@@ -419,7 +419,7 @@ namespace Alredor.Caldavio.Security
             }
 
             //List.Exists 메소드를 이용해 금지 단어가 포함되어있는지 체크 
-            if (passwordList.Exists(item => input.Contains(item)))
+            if (passwordList.Exists(item => input.IndexOf(item, StringComparison.OrdinalIgnoreCase) >= 0))
             {
                 return true;
             }
