@@ -463,7 +463,7 @@ namespace DllInstantMan
 				m_EvtInfoBox.Enabled = false;
 				m_MsgConfrimBox.Enabled = false;
 			}
-			else if (!m_EvtInfoBox.Enabled)
+			else if (!m_MsgConfrimBox.Enabled)
 			{
 				m_EvtInfoBox.Enabled = true;
 				m_MsgConfrimBox.Enabled = true;
