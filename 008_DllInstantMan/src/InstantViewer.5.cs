@@ -157,9 +157,9 @@ namespace DllInstantMan
             if (m_ListAlaramCam.Count != 0)
             {
                 // SelectedIndex can be -1 or past the list when the combo box and the camera list
-                // fall out of step, so the count is checked before indexing. A -1 index still
-                // passes this test.
-                if (m_ListAlaramCam.Count > m_cbCamera.SelectedIndex)
+                // fall out of step, so the index is checked against both ends of the list before
+                // indexing.
+                if (m_cbCamera.SelectedIndex >= 0 && m_ListAlaramCam.Count > m_cbCamera.SelectedIndex)
                 {
                     TileStatus scr = m_InsXScreen.GetSelectedTileStatus();
 
