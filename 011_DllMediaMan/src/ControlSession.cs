@@ -135,6 +135,7 @@ namespace DllMediaMan
             {
                 LogManager.OutputDebugString(LVL.ERROR, this, string.Format(
                     "[ERR] ControlSession.Connect() [IP:Port({0}:{1}), MgUUID({2})] : Invalid IP Address", strAddress, nPort, m_Uuid));
+                m_hConnectEvent.Set();
                 return (int)RES_CODE.ERR_CONNECT;
             }
 
@@ -176,6 +177,7 @@ namespace DllMediaMan
             {
                 LogManager.OutputDebugString(LVL.ERROR, this, string.Format(
                     "[ERR] ControlSession.ConnectSSL() [IP:Port({0}:{1}), MgUUID({2})] : Invalid IP Address", strAddress, nPort, m_Uuid));
+                m_hConnectEvent.Set();
                 return (int)RES_CODE.ERR_CONNECT;
             }
 
@@ -1427,6 +1429,11 @@ namespace DllMediaMan
             CommonLib.Control.MediaReq reqObj = (CommonLib.Control.MediaReq)ResObj.m_lstData[0];
             ResObj.m_lstData.Clear();
             MakeReponseObject(header, json, ref ResObj);
+            if (ResObj.m_lstData.Count == 0)
+            {
+                ResObj.m_lstData.Add(reqObj);
+                return;
+            }
 
             CommonLib.Control.MediaReq resObj = (CommonLib.Control.MediaReq)ResObj.m_lstData[0];
             // The server returns its own ID in m_nMediaID. That value moves to m_nAgentMID, and
