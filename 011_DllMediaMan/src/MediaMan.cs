@@ -1401,6 +1401,13 @@ namespace DllMediaMan
 
                 // The last batch is sent here. If no entry had a gateway, reqArbitrary is still
                 // null and mg_uuid is empty.
+                if (reqArbitrary == null)
+                {
+                    ReqObj.m_nResCode = RES_CODE.ERR_NO_OBJECT;
+                    OnResponseEx(ReqObj);
+
+                    return (int)RES_CODE.ERR_NO_OBJECT;
+                }
                 return RequestEx(ref reqArbitrary, mg_uuid);
             }
 
