@@ -306,7 +306,10 @@ namespace DllMediaMan
                         reqObj.m_nResCode = (RES_CODE)header.nResCode;
                         reqObj.m_lstData.Add(logInMedia);
 
-                        m_nSessionStatus = SESSION_STAT.STAT_CONNECTED;
+                        if (reqObj.m_nResCode == RES_CODE.R_OK)
+                        {
+                            m_nSessionStatus = SESSION_STAT.STAT_CONNECTED;
+                        }
                         if (m_hLogInEvent != null)
                         {
                             m_hLogInEvent.Set();
@@ -463,9 +466,9 @@ namespace DllMediaMan
 
                             mediaObj.m_MetaInfo.m_btMetaData = btXmlData;
 
-                            if (baseFrame != null && buffer.Length - (nHeaderSize + nHeaderSize2 + btXmlLenth.Length + btXmlData.Length) > 0)
+                            if (baseFrame != null && nHeaderSize + header.nBodySize - (nHeaderSize + nHeaderSize2 + btXmlLenth.Length + btXmlData.Length) > 0)
                             {
-                                baseFrame.m_btFrame = new byte[(buffer.Length - (nHeaderSize + nHeaderSize2 + btXmlLenth.Length + btXmlData.Length))];
+                                baseFrame.m_btFrame = new byte[(nHeaderSize + header.nBodySize - (nHeaderSize + nHeaderSize2 + btXmlLenth.Length + btXmlData.Length))];
                                 Buffer.BlockCopy(buffer, nHeaderSize + nHeaderSize2 + btXmlLenth.Length + btXmlData.Length, baseFrame.m_btFrame, 0, baseFrame.m_btFrame.Length);
                             }
                         }
