@@ -152,7 +152,7 @@ namespace DllMediaMan
         public FRAME_TYPE ExtractFrameType(byte[] payload)
         {
             int byte2 = payload[0];
-            int byte1 = payload[1];
+            int byte1 = ((byte2 & 31) == H264_FRAGMENT_A_UNIT) ? payload[1] : payload[0];
             int byte5 = byte1 & 31;
 
             if (byte5 == 5)  // 5 = I-frame, 1 = P-frame
@@ -459,7 +459,7 @@ namespace DllMediaMan
             byte[] word = new byte[4];
             UInt16 restartInterval = 0;
 
-            if (type == 0x01)
+            if (type < 64)
             {
                 //Restart marker
                 int byte8 = payload[8];
@@ -488,7 +488,7 @@ namespace DllMediaMan
 
                 byte[] cache = new byte[1024];
 
-                if (type == 0x01)
+                if (type < 64)
                 {
                     jpgHeaderStartPos = 12;
                 }
@@ -509,7 +509,7 @@ namespace DllMediaMan
             }
             else
             {
-                if (type == 0x01)
+                if (type < 64)
                 {
                     byteData = new byte[payload.Length - 8];
                     Buffer.BlockCopy(payload, 8, byteData, 0, payload.Length - 8);
@@ -788,6 +788,10 @@ namespace DllMediaMan
                 ((VideoFrame)mpeg4).m_nHeight = (UInt16)m_nHeight;
                 ((BaseFrame)(VideoFrame)mpeg4).m_nTimeStamp = timeStamp / 90;
                 mpeg4.m_nCodecType = CODEC_TYPE.MPEG4;
+                if (frameBuffer.Length > nsumBufLen)
+                {
+                    Array.Resize<byte>(ref frameBuffer, nsumBufLen);
+                }
                 mpeg4.m_btFrame = frameBuffer;
                 mpeg4.m_tRecTime = SYSTEM_TIME.Now;
             }
@@ -857,6 +861,10 @@ namespace DllMediaMan
                 ((VideoFrame)jpg).m_nFrameType = FRAME_TYPE.IFRAME;
                 ((BaseFrame)(VideoFrame)jpg).m_nCodecType = CODEC_TYPE.MJPEG;
                 ((BaseFrame)(VideoFrame)jpg).m_nTimeStamp = timeStamp / 90;
+                if (frameBuffer.Length > nsumBufLen)
+                {
+                    Array.Resize<byte>(ref frameBuffer, nsumBufLen);
+                }
                 jpg.m_btFrame = frameBuffer;
             }
 
@@ -1071,7 +1079,10 @@ namespace DllMediaMan
                     {
                         if (nSeqNum != m_nNextExpectedSeqNo)
                         {
-                            if (nSeqNum > m_nNextExpectedSeqNo)
+                            // Ahead across a wrap past 65535, or far behind after the camera restarted its
+                            // numbering: both resynchronise below. A packet just behind is a late one and dropped.
+                            short nSeqDiff = (short)(nSeqNum - m_nNextExpectedSeqNo);
+                            if (nSeqDiff > 0 || nSeqDiff < -100)
                             {
                                 //sequence packet 큐에 담기
                                 m_lstReorderingBuffer.Add(packet);
