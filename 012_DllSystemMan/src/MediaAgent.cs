@@ -301,11 +301,16 @@ namespace DllSystemMan
                             // A stream open is still in flight, so this viewer waits in the queue
                             // and is answered with the same video entity and profile once the open
                             // completes.
-                            if (m_ReqQueue.Count > 0)
+                            bool bQueued = false;
+                            lock (m_ReqQueue)
                             {
-                                m_ReqQueue.Enqueue(reqobj);
+                                if (m_ReqQueue.Count > 0)
+                                {
+                                    m_ReqQueue.Enqueue(reqobj);
+                                    bQueued = true;
+                                }
                             }
-                            else
+                            if (!bQueued)
                             {
                                 Res_MediaOpen(reqobj);
                             }
