@@ -1170,7 +1170,10 @@ namespace DllSystemMan
                 List<MediaAgent> lstAgent = null;
                 // Only live agents that have a MID are reached, since the wait list is not
                 // searched.
-                lstAgent = m_lstAgent.Where(kv => kv.Value.m_CamUuid == log.Uuid && kv.Value.m_nStreamType == STREAM_TYPE.LIVE_STREAM).Select(kv => kv.Value).ToList();
+                lock (m_lstAgent)
+                {
+                    lstAgent = m_lstAgent.Where(kv => kv.Value.m_CamUuid == log.Uuid && kv.Value.m_nStreamType == STREAM_TYPE.LIVE_STREAM).Select(kv => kv.Value).ToList();
+                }
 
                 foreach (MediaAgent agent in lstAgent)
                 {
@@ -1680,7 +1683,8 @@ namespace DllSystemMan
 
 
         /// <summary>
-        /// Empties both lists under the lock, then closes keyed agents outside it. Wait-list agents
+        /// Empties the wait list and copies the keyed agents under the lock, then closes keyed
+        /// agents outside it and empties the keyed list. Wait-list agents
         /// are dropped without close requests.
         /// </summary>
         public void DeleteMediaAgentAll()
@@ -1692,7 +1696,6 @@ namespace DllSystemMan
                 m_lstWaitAgent.Clear();
 
                 lstKV = m_lstAgent.ToList();
-                m_lstAgent.Clear();
             }
 
             foreach (KeyValuePair<String, MediaAgent> kv in lstKV)
@@ -1703,6 +1706,11 @@ namespace DllSystemMan
                 {
                     DeleteMediaAgent(agent.m_CamUuid, agent.m_nAgentMID, agent.m_nStreamType, false);
                 }
+            }
+
+            lock (m_lstAgent)
+            {
+                m_lstAgent.Clear();
             }
         }
     }
