@@ -465,6 +465,7 @@ namespace DllSystemMan
             IManInputSink[] lstIManInputSink = base.GetInputSinkList();
 
             //Req로 받은래로 Event pushing을 위해서는 별도 Action date를 구성해야 한다...
+            var nOrgSubCommand = ReqObj.m_nSubCommand;
             #region Remap Request sub command to Event sub command
 
             if (ReqObj.m_nSubCommand == SUB_REQ_TYPE.USER_CHNG_PSWD)
@@ -475,9 +476,10 @@ namespace DllSystemMan
                 ReqObj.m_nSubCommand = SUB_REQ_TYPE.AUTH_DENY;
 
             #endregion
+            ReqObj.m_nSubCommand = nOrgSubCommand;
 
-            // The sub-command remap above changes the caller's ReqObj itself, so the caller sees
-            // the changed sub-command afterwards.
+            // The sub-command remap above is undone before forwarding, so the caller and the
+            // managers see the sub-command that was passed in.
             foreach (IManInput manInput in lstIManInput)
             {
                 if (manInput.DestManType != nOwnerMan && manInput.DestManType != nOwnerMan2)
@@ -511,8 +513,8 @@ namespace DllSystemMan
                                         ReqObj.m_nCommand == REQ_TYPE.SYSTEM_CMD_REQ  ? EVENT_TYPE.SYSTEM_CMD_EVT  :
                                         ReqObj.m_nCommand == REQ_TYPE.DISK_MGMT_REQ   ? EVENT_TYPE.DISK_MGMT_EVT   : EVENT_TYPE.UNKNOWN;
 
-                    // This mapping reads the sub-command after the remap at the top of the method,
-                    // so it sees the remapped value rather than the one the caller passed in.
+                    // This mapping reads the sub-command the caller passed in, because the remap at
+                    // the top of the method is undone before this point.
                     // Anything unmatched becomes UNKNWON.
                     evtObj.m_nSubCommand =  ReqObj.m_nSubCommand == SUB_REQ_TYPE.USER_CHNG_PSWD             ? SUB_EVENT_TYPE.USER_LOGIN_FAIL            : 
                                             ReqObj.m_nSubCommand == SUB_REQ_TYPE.USER_SESSION_CLOSE         ? SUB_EVENT_TYPE.USER_SESSION_CLOSE         :
