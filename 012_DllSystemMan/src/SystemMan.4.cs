@@ -160,9 +160,8 @@ namespace DllSystemMan
 				if (ResObj.m_lstData != null)
 				{
 					// The last list entry carries the viewer device type, not a monitor, so it is
-					// excluded from the count; an empty list gives -1, which becomes a huge uint
-					// after the cast below unless the remaining slot count is smaller.
-					int nMultiMonCnt = ResObj.m_lstData.Count - 1; // 멀티모니터 수량, 마지막 정보는 뷰어 장치 타입을 위해 예외처리함
+					// excluded from the count; an empty list gives a count of 0.
+					int nMultiMonCnt = Math.Max(ResObj.m_lstData.Count - 1, 0); // 멀티모니터 수량, 마지막 정보는 뷰어 장치 타입을 위해 예외처리함
 
 					// Remaining viewer slots, e.g. MAX_SHOW_VIEWER_CNT of 6 with 2 viewer managers
 					// open leaves 4; the restored monitor count is clamped to this value.
