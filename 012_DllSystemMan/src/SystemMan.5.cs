@@ -465,9 +465,9 @@ namespace DllSystemMan
                         pEvt = new EventObj((EVENT_TYPE)(EVENT_TYPE.DEVICE_GET_EVENT), (SUB_EVENT_TYPE)(SUB_EVENT_TYPE.DEVICE_GET_COMPOSITE_SUB_E));
                     }
 
-                    // Assumes the first item left after filtering is a BaseUnit; if it is an
-                    // entity or the list is empty, this throws.
-                    pEvt.m_Uuid = (ResObj.m_lstData[0] as BaseUnit).Uuid;
+                    // Takes the Uuid of the first BaseUnit left after filtering, if there is one.
+                    BaseUnit pFirstUnit = ResObj.m_lstData.Find(delegate(BaseObj obj) { return obj is BaseUnit; }) as BaseUnit;
+                    if (pFirstUnit != null) pEvt.m_Uuid = pFirstUnit.Uuid;
 
                     foreach (BaseObj pObj in ResObj.m_lstData)
                     {
@@ -636,9 +636,8 @@ namespace DllSystemMan
                 // Notify Event
                 EventObj pEvt = new EventObj((ResObj.m_nResCode == RES_CODE.NONE) ? (EVENT_TYPE)(EVENT_TYPE.DEVICE_EVENT) : (EVENT_TYPE)(EVENT_TYPE.DEVICE_FAIL_EVENT));
                 if (pEvt.m_nCommand == EVENT_TYPE.DEVICE_EVENT) pEvt.m_nSubCommand = SUB_EVENT_TYPE.DEVICE_GET_GW_REC_E;
-                // Assumes at least one unit survived; if every unit was skipped, the list is empty
-                // and this indexing throws.
-                pEvt.m_Uuid = (ResObj.m_lstData[0] as BaseUnit).Uuid;
+                // Takes the Uuid of the first unit that survived, if any unit survived.
+                if (ResObj.m_lstData.Count > 0) pEvt.m_Uuid = (ResObj.m_lstData[0] as BaseUnit).Uuid;
                 pEvt.m_lstData.AddRange(ResObj.m_lstData);
 
                 NotifyEventWithoutOwner(pEvt, pTransferer);
