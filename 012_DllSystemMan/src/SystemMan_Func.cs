@@ -273,6 +273,9 @@ namespace DllSystemMan
                 //ChField로 들어오면 ChField + SubChFields를 가져옴
                 List<BaseUnit> lstChFields = m_DataCenter.GetChannelWithSubChannels(oChField.Uuid);
 
+                if (lstChFields == null)
+                    return (int)EVT_CODE.ERROR;
+
                 EvtObj.m_lstData.Clear();
 
                 foreach (BaseUnit bu in lstChFields)
