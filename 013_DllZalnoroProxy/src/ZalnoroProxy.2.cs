@@ -475,6 +475,7 @@ namespace DllZalnoroProxy
                 case REQ_TYPE.REQ_SETMONITORMERGE:
                 case REQ_TYPE.REQ_GETMONITORMERGE:
                 case REQ_TYPE.REQ_SETEVENTOPTION:
+                case REQ_TYPE.REQ_CHANGEMULTILAYOUT:
                     return RequestEx(ref ReqObj, ReqObj.Uuid);
             }
 
