@@ -179,7 +179,7 @@ namespace DllZalnoroProxy
             if (!m_bStart)
                 return (int)RES_CODE.RES_CLOSING;
 
-            if (m_hExitEvent.WaitOne(INI_VALUE.VMD_RECONNECT_TIME * 1000, false))
+            if (m_hExitEvent.WaitOne(INI_VALUE.VMD_RECONNECT_TIME * 1000, false) || !m_bStart)
                 return (int)RES_CODE.RES_SESSION_TERMINATED;
 
             m_nRemoteStatus = REMOTE_STAT.STAT_CONNECTING;
@@ -323,6 +323,7 @@ namespace DllZalnoroProxy
         {
             if (INI_VALUE.LOG_LEVEL > 2) { LogManager.OutputDebugString(String.Format("ZalnoroSession.Connect() - ++++++ENTER++++++")); }
             m_bStart = true;
+            m_hExitEvent.Reset();
             m_nRemoteStatus = REMOTE_STAT.STAT_CONNECTING;
             m_hCnxDoneEvent.WaitOne();
             m_hCnxDoneEvent.Reset();
@@ -350,6 +351,7 @@ namespace DllZalnoroProxy
         {
             if (INI_VALUE.LOG_LEVEL > 2) { LogManager.OutputDebugString(String.Format("ZalnoroSession.DisConnect() - ++++++ENTER++++++")); }
             m_bStart = false;
+            m_hExitEvent.Set();
             m_nRemoteStatus = REMOTE_STAT.STAT_DISCONNECTED;
 
             this.Close();
@@ -371,7 +373,7 @@ namespace DllZalnoroProxy
             byte[] SendPacket = null;
             NetworkLib.SendPacket packet = null;
 
-            if (IsConnected == false)
+            if (IsConnected == false && (ZALNORO_REQ_TYPE)ReqObj.m_nCommand != ZALNORO_REQ_TYPE.ZALNORO_CONNECT)
                 return (int)RES_CODE.RES_CLOSING;
 
             SC_HEADER_PACKET sPacket;
@@ -387,9 +389,8 @@ namespace DllZalnoroProxy
                         dec.NetInfo.GetAddress(ADDRESS_TYPE.DEVICE_LAN, out ip, out port);
                         this.m_nPort = port;
 
-                        this.Connect(ip, port);
+                        return this.Connect(ip, port);
                     }
-                    break;
                 case ZALNORO_REQ_TYPE.ZALNORO_LOGIN:
                     {
                         sPacket = new SC_HEADER_PACKET();
