@@ -213,6 +213,7 @@ namespace DllTSMan
                 TransactionServer pChannel = (TransactionServer)m_DataCenter.GetChannel(nTSUID);
                 if (pChannel == null)
                 {
+                    webServiceManager.RemoveSession(nTSUID);
                     return (int)(RES_CODE.INVALID_PARAMETER | RES_CODE.TS_REGISTER);
                 }
 
