@@ -129,13 +129,13 @@ namespace DllTSMan
                 {
                     ltSMServerInfo.RemoveAt(nIdx);
                 }
-            }
 
-            lock (ltWebserviceImpl)
-            {
-                if (nIdx > -1)
+                lock (ltWebserviceImpl)
                 {
-                    ltWebserviceImpl.RemoveAt(nIdx);
+                    if (nIdx > -1)
+                    {
+                        ltWebserviceImpl.RemoveAt(nIdx);
+                    }
                 }
             }
         }
@@ -148,22 +148,22 @@ namespace DllTSMan
             lock (ltSMServerInfo)
             {
                 ltSMServerInfo.Clear();
-            }
 
-            lock (ltWebserviceImpl)
-            {
-                ltWebserviceImpl.Clear();
+                lock (ltWebserviceImpl)
+                {
+                    ltWebserviceImpl.Clear();
+                }
             }
         }
 
         /// <summary>
-        /// With exactly one session, index 0 is returned without comparing keys.
+        /// Returns -1 when no session has the given key.
         /// </summary>
         private int GetWebSessionIndex(Guid nTSUID)
         {
-            int nRetIndex = 0;
+            int nRetIndex = -1;
 
-            if (ltSMServerInfo.Count == 1)
+            if (ltSMServerInfo.Count == 1 && ltSMServerInfo[0].IsSMKey(nTSUID))
             {
                 return 0;
             }
