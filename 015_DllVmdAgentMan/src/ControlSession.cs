@@ -24,6 +24,20 @@ namespace DllVmdAgentMan
         RequestQueue m_ReqQueue = null;
         bool m_bIsPreCommExecuted = false;
         Queue<RecvPacket> preCommQueue = new Queue<RecvPacket>();
+        static readonly int m_nMaxBodySize = GetMaxBodySize();
+
+        private static int GetMaxBodySize()
+        {
+            Type[] types = { typeof(SC_SVM_LOGIN_PACKET), typeof(SC_REGISTER_DEVICE_PACKET), typeof(SC_SHOW_CAMERA_VMD_PACKET),
+                             typeof(SC_SHOWLAYOUT_PACKET), typeof(SC_SHOWCUSTOM_LAYOUT_PACKET), typeof(SC_CHANGE_PATTERN_PACKET),
+                             typeof(SC_CONFIG_OSD_VMD_PACKET), typeof(SC_VMDOPTION_PACKET), typeof(SC_VMD_FULLSCREEN_PACKET),
+                             typeof(SC_VMD_MERGE_PACKET), typeof(SC_PLAYBACK_CAMERA_VMD_PACKET),
+                             typeof(SC_VMD_PLAYBACK_DISPLAY_PACKET), typeof(SC_VMD_PLAYBACK_CONTROL_PACKET) };
+            int nMax = 0;
+            foreach (Type t in types)
+                nMax = Math.Max(nMax, Marshal.SizeOf(t));
+            return nMax;
+        }
 
         public ControlSession(Socket Sock, IManager.DeleOnResponse _OnResponse, IManager.DeleOnEvent _OnEvent)
         {
@@ -68,7 +82,7 @@ namespace DllVmdAgentMan
                     return false;
                 }
 
-                if ((int)header.nBodySize < 0)
+                if ((int)header.nBodySize < 0 || (int)header.nBodySize > m_nMaxBodySize)
                 {
                     //패킷 이상이므로 세션 종료
                     this.Close();
