@@ -186,7 +186,13 @@ namespace DllVmdAgentMan
                 // The timer is one-shot (period 0) and is re-armed here only after the write
                 // finishes, so ticks never overlap. The first write comes after 1 s, then one
                 // about every 10 s, even when the write throws.
-                m_HeartbeatTimer.Change(10000, 0);
+                try
+                {
+                    m_HeartbeatTimer.Change(10000, 0);
+                }
+                catch (ObjectDisposedException)
+                {
+                }
             }
 
         }
@@ -352,6 +358,8 @@ namespace DllVmdAgentMan
                     vmginfo = (Vmg)obj;
 
             }
+            if (mgmtServer == null)
+                return (int)RES_CODE.ERR_WRONG_PARAM;
             if (mgmtServer.NetInfo.m_bUseSSL== true && vmginfo.NetInfo.m_bUseSSL == true)
             {
                 // CheckCertificate must run before InstallCertificate, because a successful
@@ -554,7 +562,7 @@ namespace DllVmdAgentMan
                     m_ServerMan.DeleteAcceptor(typeof(ControlSession), PROTOCOL_TYPE.SSL_TCP, sslPort);
                 }
             }
-            if (useSSL == true)
+            if (useSSL == true && m_ServerMan.GetAcceptor(typeof(ControlSession), PROTOCOL_TYPE.SSL_TCP, sslPort) == null)
             {
                 ControlAcceptor acceptor = new ControlAcceptor(typeof(ControlSession), PROTOCOL_TYPE.SSL_TCP, sslPort,
                    this.OnResponse, FileName , password , OnEvent);
