@@ -22,7 +22,7 @@ namespace DllVmdViewMan
 
         public int GetMonitorIndex(int currX, int currY)
         {
-            for (int i = 0; i < Screen.AllScreens.Length; i++)
+            for (int i = 0; i < Screen.AllScreens.Length && i < MaximumMonitorCount; i++)
             {
                 // A point on the right or bottom edge belongs to the next display: bounds with
                 // X=1920, Width=1920 match X from 1920 through 3839.
@@ -54,7 +54,7 @@ namespace DllVmdViewMan
             // held before.
             screens.Initialize();
 
-            for (int i = 0; i < Screen.AllScreens.Length; i++)
+            for (int i = 0; i < Screen.AllScreens.Length && i < MaximumMonitorCount; i++)
                 screens[i] = Screen.AllScreens[i];
         }
     }
