@@ -208,6 +208,7 @@ namespace DllWebService
                 if (e != null && e.Response != null)
                 {
                     nStatusCode = (int)((HttpWebResponse)e.Response).StatusCode;
+                    e.Response.Close();
                 }
             }
             finally
@@ -318,6 +319,7 @@ namespace DllWebService
                 if (e != null && e.Response != null)
                 {
                     nStatusCode = (int)((HttpWebResponse)e.Response).StatusCode;
+                    e.Response.Close();
                 }
             }
             finally
@@ -412,6 +414,7 @@ namespace DllWebService
                 if (e != null && e.Response != null)
                 {
                     nStatusCode = (int)((HttpWebResponse)e.Response).StatusCode;
+                    e.Response.Close();
                 }
             }
             finally
@@ -506,6 +509,7 @@ namespace DllWebService
                 if (e != null && e.Response != null)
                 {
                     nStatusCode = (int)((HttpWebResponse)e.Response).StatusCode;
+                    e.Response.Close();
                 }
             }
             finally
@@ -633,9 +637,8 @@ namespace DllWebService
                 {
                     // Heartbeat job 생성
                     DateTimeOffset startTime = DateTimeOffset.UtcNow;
-                    // The job and trigger names are fixed, so a second successful user login while
-                    // the heartbeat is still scheduled asks Quartz to add a job with an existing
-                    // name, which Quartz rejects with an exception.
+                    // The job and trigger names are fixed, so a second successful user login
+                    // replaces the heartbeat job that is still scheduled.
                     IJobDetail heartBeatJob = JobBuilder.Create<HeartBeatJob>().WithIdentity("HeartBeatJob").Build();
                     // heartbeat job 에 정보 세팅
                     heartBeatJob.JobDataMap.Put("OnEvent", OnEvent);
@@ -655,6 +658,7 @@ namespace DllWebService
                         .Build();
 
                     // heartbeat job을 스케줄러에 등록
+                    sched.DeleteJob(heartBeatJob.Key);
                     sched.ScheduleJob(heartBeatJob, heartBeatTrigger);
 
                     // job, trigger 등록 완료            
