@@ -172,6 +172,7 @@ namespace WebServiceStubDll
                 {
                     iReturnCode = (int)((HttpWebResponse)ex.Response).StatusCode;
                     Console.WriteLine("[V2 EXCEPTION] GET URL(" + strURL + ") " + ex.Message);
+                    ex.Response.Close();
                 }
             }
             finally
@@ -287,6 +288,7 @@ namespace WebServiceStubDll
                     using (StreamReader er = new StreamReader(ex.Response.GetResponseStream()))
                         strResBuffer = er.ReadToEnd();
                     Console.WriteLine("[V2 EXCEPTION] POST URL(" + strURL + ") " + ex.Message);
+                    ex.Response.Close();
                 }
             }
             finally
@@ -393,6 +395,7 @@ namespace WebServiceStubDll
                 {
                     iReturnCode = (int)((HttpWebResponse)ex.Response).StatusCode;
                     Console.WriteLine("[V2 EXCEPTION] PUT URL(" + strURL + ") " + ex.Message);
+                    ex.Response.Close();
                 }
             }
             finally
@@ -489,6 +492,7 @@ namespace WebServiceStubDll
                 {
                     iReturnCode = (int)((HttpWebResponse)ex.Response).StatusCode;
                     Console.WriteLine("[V2 EXCEPTION] DELETE URL(" + strURL + ") " + ex.Message);
+                    ex.Response.Close();
                 }
             }
             finally
