@@ -49,10 +49,9 @@ namespace DllDataMan
         public static unsafe void ConvertStringToChar(string strSrc, sbyte* szDest, int length)
         {
             IntPtr ptrStr = IntPtr.Zero;
-            // Strings longer than length are cut to length - 1 characters so strcpy_s has room for
-            // the terminator; a string of exactly length characters is passed whole, leaving no
-            // room for it.
-            if(strSrc.Length > length)
+            // Strings of length or more characters are cut to length - 1 characters so strcpy_s
+            // has room for the terminator.
+            if(strSrc.Length >= length)
             {
                 ptrStr = Marshal.StringToHGlobalAnsi(strSrc.Substring(0, length - 1));
             }
@@ -72,7 +71,7 @@ namespace DllDataMan
             IntPtr ptrStr = IntPtr.Zero;
             // This is the wide-character counterpart: length counts chars, and the same cut to
             // length - 1 leaves room for the terminator.
-            if (strSrc.Length > length)
+            if (strSrc.Length >= length)
             {
                 ptrStr = Marshal.StringToHGlobalUni(strSrc.Substring(0, length - 1));
             }
@@ -333,8 +332,11 @@ namespace DllDataMan
 
                 pEventData.Set(strErrorCode, null);
 
-                // This enqueue is not taken under the queue lock, unlike the other listeners.
-                m_queEventData.Enqueue(pEventData);
+                // This enqueue is taken under the queue lock, like the other listeners.
+                lock (m_queEventData)
+                {
+                    m_queEventData.Enqueue(pEventData);
+                }
             }
         }
 
