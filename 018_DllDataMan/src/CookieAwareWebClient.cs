@@ -20,7 +20,7 @@ namespace DllDataMan
      
         }
 
-        public WebRequest GetWebRequest(Uri address)
+        protected override WebRequest GetWebRequest(Uri address)
         {
             WebRequest result = base.GetWebRequest(address);
 
