@@ -414,8 +414,8 @@ namespace DllDataMan
 
         #region Open LogIn
         /// <summary>
-        /// A login with no UI. Connection and queue failures are retried right away with no delay
-        /// and no limit. Any login error code from the server is returned to the caller.
+        /// A login with no UI. Connection and queue failures return an error code at once. Any
+        /// login error code from the server is returned to the caller.
         /// </summary>
         public int OpenLogIn(string strIp, int nPort, string strID, string strPwd)
         {
@@ -452,9 +452,8 @@ namespace DllDataMan
                 if (nRet == ERROR_CODE.MGMT_ERR_FAIL_CONN)
                 {
                     LogManager.OutputDebugString(1, this, "Server Status is fail.", SUB_LOG_TYPE.LOGIN);
-                    // Retries the whole sequence from the start. The server address, port and
-                    // flags are reset at the top of the loop.
-                    continue;
+                    // The connection failure is returned to the caller.
+                    return ERROR_CODE.MGMT_ERR_FAIL_CONN;
                 }
 
                 if (nRet == 0)
@@ -473,7 +472,7 @@ namespace DllDataMan
                 {
                     m_nServerPort = m_nPlainPort;
                     LogManager.OutputDebugString(1, this, "Open MQ Init Fail! error : " + nOutMQErrorCode, SUB_LOG_TYPE.LOGIN);
-                    continue;
+                    return (int)nOutMQErrorCode;
                 }
                 m_strClientIP = strClientIp;
                 string clientHashText = "";
@@ -811,6 +810,12 @@ namespace DllDataMan
 
             m_LogInUserGroup = (Channels.UserGroup)m_LogInWebService.SelectUnit(DefaultGuid, m_LogInUser.ParentUuid, typeof(Channels.UserGroup));
 
+            if (m_LogInUserGroup == null)
+            {
+                m_nServerPort = m_nPlainPort;
+                return ERROR_CODE.MGMT_ERR_FAIL_CONN;
+            }
+
             Channels.ManagementServer mgmtInfo = new Channels.ManagementServer(Guid.Empty, Guid.Empty);
             Channels.ClientConfig clientConfigInfo = new Channels.ClientConfig(Guid.Empty, Guid.Empty);
             Channels.GISServerInfo gisInfo = new Channels.GISServerInfo();
@@ -827,8 +832,7 @@ namespace DllDataMan
             m_MQManager.SetSessionID(DEFAULT_SM_ZERO, strClientIp, m_strSessionID, new Guid(strUserUUID), m_LogInUser.ParentUuid);
             m_MQManager.ChangeSMKey(DEFAULT_SM_ZERO, smInfo.m_nSMKey);
 
-            // m_LogInUserGroup is not checked for null here, so Copy throws if the group lookup
-            // failed.
+            // m_LogInUserGroup was checked for null above, so Copy can run here.
             smInfo.m_LogInUserGroup = m_LogInUserGroup.Copy();
             smInfo.m_LogInUser = m_LogInUser.Copy();
 
@@ -861,14 +865,13 @@ namespace DllDataMan
             uint nLicenseFeatureID  = 0;
             uint nLicenseCap = 0;
      
-            // These checks test the address and port held from an earlier call, before logInInfo
-            // replaces them. A first call with no earlier SetServerInfo therefore fails here.
-            if (m_strServerIp.Length == 0)
+            // These checks test the address and port supplied in logInInfo.
+            if (logInInfo.m_strAddress.Length == 0)
             {
                 return ERROR_CODE.MGMT_ERR_FAIL_CONN;
             }
 
-            if (m_nServerPort == 0)
+            if (logInInfo.m_nPort == 0)
             {
                 return ERROR_CODE.MGMT_ERR_FAIL_CONN;
             }
@@ -1560,13 +1563,14 @@ namespace DllDataMan
                     // The user record reloaded from the server has no management server key, so
                     // the current one is saved here and put back below.
                     Guid tempUUID = m_LogInUser.m_nLogInSMKey;
-                    m_LogInUser = (Channels.User)m_LogInWebService.SelectUnit(DefaultGuid, new Guid(strUserUUID), typeof(Channels.User));
+                    Channels.User reloadedUser = (Channels.User)m_LogInWebService.SelectUnit(DefaultGuid, new Guid(strUserUUID), typeof(Channels.User));
                     
-                    if (m_LogInUser == null)
+                    if (reloadedUser == null)
                     {
                         m_nServerPort = m_nPlainPort;
                         continue;
                     }
+                    m_LogInUser = reloadedUser;
 
                     m_LogInUser.m_strPassword = m_strPlainPassword;
                     m_LogInUser.m_nLogInSMKey = tempUUID;
