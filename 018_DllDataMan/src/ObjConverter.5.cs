@@ -233,6 +233,7 @@ namespace DllDataMan
             email.m_nSMTPPort = emailStubModel.SMTPPort;
             email.m_bUseSSL = emailStubModel.UseSSL != 0 ? true : false;
             email.m_nSendInterval = emailStubModel.SendInterval;
+            if (emailStubModel.UID != null) email.Uuid = new Guid(emailStubModel.UID);
 
             if(emailStubModel.EMAILRECEIVER != null)
             {
@@ -240,7 +241,7 @@ namespace DllDataMan
                 {
                     CommonLib.Channels.Email.Receiver receiver = new CommonLib.Channels.Email.Receiver();
                     // The email UUID is taken from the receivers, so the last receiver's EmailUID
-                    // wins. With no receivers the email keeps its default Uuid.
+                    // wins. With no receivers the email keeps the Uuid read from the stub's UID.
                     email.Uuid = new Guid(receiverStubModel.EmailUID);
                     // A null UserUID maps to Guid.Empty. Malformed text still throws.
                     receiver.m_nUserGuID = (receiverStubModel.UserUID != null) ? new Guid(receiverStubModel.UserUID) : Guid.Empty;
