@@ -151,8 +151,8 @@ namespace DllDataMan
             federationsiteStubModel.port = federationSiteInfo.m_nPortNum.ToString();
             federationsiteStubModel.siteName = federationSiteInfo.Name;
             federationsiteStubModel.description = federationSiteInfo.Description;
-            // mqInfo is filled from the site name.
-            federationsiteStubModel.mqInfo = federationSiteInfo.Name;
+            // mqInfo is filled from the site's MQ info.
+            federationsiteStubModel.mqInfo = federationSiteInfo.m_strmqInfo;
             federationsiteStubModel.userName = federationSiteInfo.m_strUsername;
             StrongPW strongPW = new StrongPW();
             byte[] encrypted_pw = strongPW.EncryptPW(federationSiteInfo.m_strPassword);
