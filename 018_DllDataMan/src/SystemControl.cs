@@ -336,8 +336,8 @@ namespace DllDataMan
         public bool PasswordChange(string strID)
         {
             bool bRet = true;
-            // m_pwdChangeBox is never assigned in this class, so it must be set before this is
-            // called or the call throws.
+            // A new dialog is created for each call so no earlier input is carried over.
+            m_pwdChangeBox = new PasswordChangeForm(Screen.PrimaryScreen);
             m_pwdChangeBox.TopMost = true;
             if (m_pwdChangeBox.ShowDialog() == DialogResult.OK)
             {
