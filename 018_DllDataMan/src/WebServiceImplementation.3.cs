@@ -715,7 +715,7 @@ namespace DllDataMan
             int nRet = 0;
 
             // The query carries ParentUuid as DeviceID and Uuid as EPOSID, and no body is posted.
-            nRet = WebServerRequest("http://" + m_WebServerURL + ":" + m_nV1Port + "/V1/MediaGateway/Device/EPOSObject?DeviceID=" + Obj.ParentUuid + "&EPOSID=" + Obj.Uuid, ref strResult, bPostString, true);
+            nRet = WebServerRequest(m_strHttp + m_WebServerURL + ":" + m_nV1Port + "/V1/MediaGateway/Device/EPOSObject?DeviceID=" + Obj.ParentUuid + "&EPOSID=" + Obj.Uuid, ref strResult, bPostString, true);
             if (nRet == (int)ExceptionCode.EX_SUCCESS)
             {
                 nRet = (int)ExceptionCode.EX_SUCCESS;
