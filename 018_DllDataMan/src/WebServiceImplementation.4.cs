@@ -31,9 +31,10 @@ namespace DllDataMan
                 // index. Any other value is passed as the index to reuse.
                 ss = (eventAction.m_nBroadcastFileIndex == 0)? "" :eventAction.m_nBroadcastFileIndex.ToString();
                 FileUpload((eventAction).m_strBroadcastPath, (eventAction).m_strBroadcastFileName, FILE_TYPE.FILETYPE_MEDIA, ref ss,"");
-                // FileUpload writes the index back through ss. UInt32.Parse throws if ss comes
-                // back empty or non-numeric, and nothing here catches that.
-                eventAction.m_nBroadcastFileIndex=UInt32.Parse(ss);
+                // FileUpload writes the index back through ss. If ss comes back empty or
+                // non-numeric, the index is set to 0.
+                UInt32 nParsedIndex;
+                eventAction.m_nBroadcastFileIndex = UInt32.TryParse(ss, out nParsedIndex) ? nParsedIndex : 0;
                 // The upload left no usable index, so the table is not sent.
                 if (eventAction.m_nBroadcastFileIndex == 0 )
                 {
@@ -466,7 +467,7 @@ namespace DllDataMan
                 return false;
             }
             List<Layout> list = ObjConverter.ConvertLayoutListForVMC(model);
-            if (list == null)
+            if (list == null || list.Count == 0)
             {
                 return false;
             }
@@ -625,7 +626,7 @@ namespace DllDataMan
 
             // Map info is converted only when the response has at least one map. Otherwise the
             // layout is left as it was.
-            if (maplayoutInfo.LAYOUTINFO[0].MAP != null && maplayoutInfo.LAYOUTINFO[0].MAP.Count > 0)
+            if (maplayoutInfo.LAYOUTINFO != null && maplayoutInfo.LAYOUTINFO.Count > 0 && maplayoutInfo.LAYOUTINFO[0].MAP != null && maplayoutInfo.LAYOUTINFO[0].MAP.Count > 0)
             {
                 ObjConverter.ConvertMapInfo(maplayoutInfo.LAYOUTINFO[0].MAP[0], ref layoutInfoStub);
             }
