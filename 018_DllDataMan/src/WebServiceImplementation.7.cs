@@ -18,7 +18,7 @@ namespace DllDataMan
 	{
 		/// <summary>
 		/// Sends a JSON body by POST or PUT to a federated site. Returns 0 on success, 1091 when
-		/// there is no session, 4143 for an empty reply or an auth failure, and otherwise the
+		/// there is no session, 4143 for an empty or unreadable reply or an auth failure, and otherwise the
 		/// trailing number of the server's error code.
 		/// </summary>
 		public int WebServerRequestFederation(string strURL, ref string strResponseBuffer, byte[] strContent, bool bUpdate)
@@ -123,15 +123,29 @@ namespace DllDataMan
 					{
 						streamReader3.Close();
 					}
-					TsmResponseStubModel tsmResponseStubModel = JsonConvert.DeserializeObject<TsmResponseStubModel>(strResponseBuffer);
+					TsmResponseStubModel tsmResponseStubModel = null;
+					try
+					{
+						tsmResponseStubModel = JsonConvert.DeserializeObject<TsmResponseStubModel>(strResponseBuffer);
+					}
+					catch (JsonException)
+					{
+					}
+					if (tsmResponseStubModel == null || tsmResponseStubModel.code == null)
+					{
+						return 4143;
+					}
 					// The error code is split on '-' and its last piece is parsed. For example
-					// "ERR-401" gives 401, and an unparsable piece gives 0.
+					// "ERR-401" gives 401, and an unparsable piece gives 4143.
 					string[] array = tsmResponseStubModel.code.Split(new char[]
 					{
 						'-'
 					});
 					int num2;
-					int.TryParse(array[array.Length - 1], out num2);
+					if (!int.TryParse(array[array.Length - 1], out num2))
+					{
+						return 4143;
+					}
 					num = num2;
 					// 401 and 601 both map to 4143, the same code used when no error reply arrives
 					// at all.
