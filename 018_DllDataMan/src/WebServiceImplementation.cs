@@ -450,10 +450,9 @@ namespace DllDataMan
 
             else if (nFileType == FILE_TYPE.EVENT_SOUND)
             {
-                // The address has no '/' between the port and "V1", so the text after the port is
-                // "V1/Workflow/..." glued onto the port digits.
-                downloadUri = new Uri(m_strHttp + m_WebServerURL + ":" + m_nV1Port + "V1/Workflow/Event/download?file=" + strFileName);
-                http = m_strHttp + m_WebServerURL + ":" + m_nV1Port + "V1/Workflow/Event/download?file=" + strFileName;
+                // The event sound path is "/V1/Workflow/Event/download" after the port.
+                downloadUri = new Uri(m_strHttp + m_WebServerURL + ":" + m_nV1Port + "/V1/Workflow/Event/download?file=" + strFileName);
+                http = m_strHttp + m_WebServerURL + ":" + m_nV1Port + "/V1/Workflow/Event/download?file=" + strFileName;
             }
 
             else if (nFileType == FILE_TYPE.COMMON_DATA)
@@ -812,7 +811,7 @@ namespace DllDataMan
         {
             if (CallBack != null)
             {
-                TriggerCallback(CallBack, (int)INFO_CALLBACK_TYPE.EXPORT_FILE_DOWNLOAD, (uint)100, (int)WEBSERVER_RESULT.OK);
+                TriggerCallback(CallBack, (int)INFO_CALLBACK_TYPE.EXPORT_FILE_DOWNLOAD, (uint)100, (e.Error != null || e.Cancelled) ? (int)WEBSERVER_RESULT.ERROR_DB_EXPORT : (int)WEBSERVER_RESULT.OK);
             }
         }
 
@@ -828,8 +827,8 @@ namespace DllDataMan
             }
         }
         /// <summary>
-        /// A failed upload makes e.Result throw; the catch still reports 100 with OK, so the caller
-        /// sees completion but not the failure.
+        /// A failed upload makes e.Result throw; the catch reports 100 with the import error, so the
+        /// caller sees the failure.
         /// </summary>
         public void ImportFileUploadCompleted(object sender, UploadFileCompletedEventArgs e)
         {
@@ -847,7 +846,7 @@ namespace DllDataMan
                 }
                 catch (Exception)
                 {
-                    TriggerCallback(CallBack, (int)INFO_CALLBACK_TYPE.IMPORT_FILE_UPLOAD, (uint)100, (int)WEBSERVER_RESULT.OK);
+                    TriggerCallback(CallBack, (int)INFO_CALLBACK_TYPE.IMPORT_FILE_UPLOAD, (uint)100, (int)WEBSERVER_RESULT.ERROR_DB_IMPORT);
                     return;
                 }
             }
@@ -977,6 +976,7 @@ namespace DllDataMan
                 else
                 {
                     LogInUserUID = "";
+                    result = (int)WEBSERVER_RESULT.ERROR_CONNECTION_LINE_FAIL;
                     LogManager.OutputDebugString((int)MODEL_TYPE.CONTROLLER, this, string.Format("MESSAGE       : Console LogIn Fail...!!! Status={0}", result), SUB_LOG_TYPE.CONTROLLER_MANAGER);
                 }
             }
