@@ -1598,10 +1598,10 @@ namespace DllDataMan
 
             IntPtr pRef = IntPtr.Zero;
 
-            // A longer source is cut to length-1 characters so strcpy_s has room for the
-            // terminator within length bytes. Example: length 8 keeps 7 characters plus the
-            // terminating NUL.
-            if (strSrc.Length > length)
+            // A source of length characters or more is cut to length-1 characters so strcpy_s has
+            // room for the terminator within length bytes. Example: length 8 keeps 7 characters
+            // plus the terminating NUL.
+            if (strSrc.Length >= length)
             {
                 // The ANSI conversion can give more bytes than characters for multibyte code
                 // pages, so the cut is by characters, not bytes.
