@@ -269,7 +269,7 @@ namespace DllDataMan
         /// <summary>
         /// Maps the server RESULT to the codes used by callers. A bare "OK" reply and a RESULT of 1
         /// both give 0. Any other RESULT value, or no RESULT at all, gives 1091. A malformed reply
-        /// or number is caught and also returns 0.
+        /// or number is caught and also gives 1091.
         /// </summary>
         public uint GetResult(string xmlData)
         {            
@@ -317,7 +317,7 @@ namespace DllDataMan
                 }
                 catch (Exception ex)
                 {                   
-                    return 0;
+                    return 1091;
                 }
 
                 // Worked values: <RESULT>1</RESULT> gives 0. <RESULT>0</RESULT> and
@@ -396,7 +396,7 @@ namespace DllDataMan
                 }
                 catch (Exception ex)
                 {
-                    return 0;
+                    return 1091;
                 }
 
                 // ResCode mapping: 1 gives 0, 2 gives 4125, and any other value, including a
@@ -1587,6 +1587,7 @@ namespace DllDataMan
 
             CommonLib.Control.PtzCtrl.ListItem presetInfo = null;
             xmlfilereader = CreateXmlReader(xmlData);
+            xmlfilereader.WhitespaceHandling = WhitespaceHandling.None;
             szBuffer = "";
             lstPreset = new List<CommonLib.Control.PtzCtrl.ListItem>();
 
@@ -3268,6 +3269,7 @@ namespace DllDataMan
 
             CommonLib.Control.PresetGroupCtrl pgInfo = new CommonLib.Control.PresetGroupCtrl();
             xmlfilereader = CreateXmlReader(xmlData);
+            xmlfilereader.WhitespaceHandling = WhitespaceHandling.None;
             
             while (xmlfilereader.Read() == bResult)
             {
