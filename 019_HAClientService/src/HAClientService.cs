@@ -40,7 +40,11 @@ namespace HAClientService
 
     protected override void OnStop()
     {
-      this.controller.Stop();
+      ClientServiceController current = this.controller;
+      if (current != null)
+      {
+        current.Stop();
+      }
     }
   }
 }
