@@ -289,7 +289,7 @@ namespace HAClientService.Handler
                     }
 
                     // Clearing fileWorkers makes any later watcher event return without work. A
-                    // timer callback already running may still index fileWorkers and throw.
+                    // timer callback already running finds no worker and reports nothing.
                     fileWorkers.Clear();
 
                     // Upload Timer Dispose
@@ -476,10 +476,18 @@ namespace HAClientService.Handler
                                     // 	실제 File 대상 Replication 처리 방식 (DropPoint 내려줌)
                                     Timer uploadTimer = new Timer(delegate
                                     {
-                                        // Reads fileWorkers when the timer fires, outside
-                                        // dictionaryLock, which is why StopMonitoring's Clear
-                                        // matters.
-                                        fileMessageListener.OnTargetServiceConfigurationChanged(fileWorkers[e.FullPath]);
+                                        // Reads fileWorkers when the timer fires, under
+                                        // dictionaryLock; a path cleared by StopMonitoring is
+                                        // not reported.
+                                        FileHandlerWorker worker;
+                                        lock (dictionaryLock)
+                                        {
+                                            fileWorkers.TryGetValue(e.FullPath, out worker);
+                                        }
+                                        if (worker != null)
+                                        {
+                                            fileMessageListener.OnTargetServiceConfigurationChanged(worker);
+                                        }
                                     }, null, UPLOADTIMEOUT, Timeout.Infinite);
 
                                     uploadTimers.Add(e.FullPath, uploadTimer);
