@@ -175,6 +175,7 @@ namespace HAClientService.Handler
                   catch (Exception e)
                   {
                     log.Error(string.Format("[PipeHandler] SendToUi (*Late Guys) : Exception - {0}", e.Message));
+                    if ((cnt++) >= 50) break;
                     continue;
                   }
                   if ((err == PipeErrCode.Success) || ((cnt++) >= 50))
