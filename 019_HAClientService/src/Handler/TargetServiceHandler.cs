@@ -41,6 +41,8 @@ namespace HAClientService.Handler
         private readonly IFileListener fileMessageListener;
         
         private Timer ServiceStatusControlTimer;
+        private readonly object ServiceStatusControlLock = new object();
+        private object ServiceStatusControlState;
         private int TimeoutCount;
         private int TimeoutMaxCount;
 
@@ -141,7 +143,7 @@ namespace HAClientService.Handler
                             if (runningCount == servicesToStart.Count)
                             {
                                 log.Debug("[TargetServiceHandler] ServiceStatusController : All Services Status - Running");
-                                ServiceStatusControlStop(true);
+                                ServiceStatusControlStopIfCurrent(obj, true);
                                 return;
                             }
                             else
@@ -153,7 +155,7 @@ namespace HAClientService.Handler
                                 if (TimeoutCount > TimeoutMaxCount)
                                 {
                                     log.Error("[TargetServiceHandler] ServiceStatusController : Service Status Control Timeout");
-                                    ServiceStatusControlStop(false);
+                                    ServiceStatusControlStopIfCurrent(obj, false);
                                 }
                             }
                         }
@@ -220,7 +222,7 @@ namespace HAClientService.Handler
                             if (StoppedCount == servicesToStop.Count)
                             {
                                 log.Debug("[TargetServiceHandler] ServiceStatusController : All Services Status - Stopped");							
-                                ServiceStatusControlStop(true);
+                                ServiceStatusControlStopIfCurrent(obj, true);
                                 return;
                             }
                             else
@@ -231,7 +233,10 @@ namespace HAClientService.Handler
                                     // On timeout the timer is stopped first, and then the listed
                                     // processes are forcibly ended; the image names are fixed in
                                     // code and do not depend on servicesToStop.
-                                    ServiceStatusControlStop(false);
+                                    if (!ServiceStatusControlStopIfCurrent(obj, false))
+                                    {
+                                        return;
+                                    }
                                                                      
                                     try
                                     {                                        
@@ -413,7 +418,13 @@ namespace HAClientService.Handler
             
             // Reached when the timer is still running, both after a normal tick and when an
             // exception was caught; the early returns on success and on an invalid state skip it.
-            TimeoutCount++;
+            lock (ServiceStatusControlLock)
+            {
+                if (ReferenceEquals(obj, ServiceStatusControlState))
+                {
+                    TimeoutCount++;
+                }
+            }
         
         }
 
@@ -436,21 +447,41 @@ namespace HAClientService.Handler
         /// </summary>
         private void ServiceStatusControlStart(ServiceControllerStatus controlStatus)
         {
-            TimeoutCount = 0;
+            lock (ServiceStatusControlLock)
+            {
+                TimeoutCount = 0;
             
 
-            if (ServiceStatusControlTimer != null)
-            {
-                // Change(-1, -1) stops further callbacks before Dispose; a callback already
-                // executing on a pool thread can still finish after this point.
-                ServiceStatusControlTimer.Change(-1, -1);
-                ServiceStatusControlTimer.Dispose();
-                ServiceStatusControlTimer = null;
-            }
+                if (ServiceStatusControlTimer != null)
+                {
+                    // Change(-1, -1) stops further callbacks before Dispose; a callback already
+                    // executing on a pool thread can still finish after this point, but it no
+                    // longer matches ServiceStatusControlState and leaves the new timer alone.
+                    ServiceStatusControlTimer.Change(-1, -1);
+                    ServiceStatusControlTimer.Dispose();
+                    ServiceStatusControlTimer = null;
+                }
 
-            // The Timer field is reassigned from both the caller's thread and the callback thread
-            // (through ServiceStatusControlStop) without a lock.
-            ServiceStatusControlTimer = new Timer(new TimerCallback(ServiceStatusController), controlStatus, 0, HAEnvironment.TARGET_SERVICE_CONTROL_PERIOD);
+                // The Timer field and the current state object are changed under
+                // ServiceStatusControlLock from both the caller's thread and the callback thread.
+                object state = controlStatus;
+                ServiceStatusControlState = state;
+                ServiceStatusControlTimer = new Timer(new TimerCallback(ServiceStatusController), state, 0, HAEnvironment.TARGET_SERVICE_CONTROL_PERIOD);
+            }
+        }
+
+        private bool ServiceStatusControlStopIfCurrent(object state, bool controlSuccess)
+        {
+            lock (ServiceStatusControlLock)
+            {
+                if (!ReferenceEquals(state, ServiceStatusControlState))
+                {
+                    return false;
+                }
+
+                ServiceStatusControlStop(controlSuccess);
+                return true;
+            }
         }
 
         /// <summary>
@@ -497,16 +528,17 @@ namespace HAClientService.Handler
                             p = new Process();
                             p.StartInfo = procStartInfo;
                             p.Start();
+                            p.BeginOutputReadLine();
+                            p.BeginErrorReadLine();
 
                             // Lines containing ":" or "%" (absolute paths or environment
                             // variables) are written as-is without first changing to HA_HOME_PATH;
                             // other lines run from HA_HOME_PATH through "cd /d".
                             if (cmdLine.Contains(":") || cmdLine.Contains("%"))
                             {
-                                // The closing quote is written after the newline, so cmd receives
-                                // the command line with a leading quote, and the trailing quote
-                                // arrives as a separate line.
-                                p.StandardInput.Write("\"" + cmdLine + Environment.NewLine + "\"");
+                                // The command line is written as configured, so cmd separates
+                                // the program from its arguments.
+                                p.StandardInput.Write(cmdLine + Environment.NewLine);
                             }
                             else
                             {
@@ -525,9 +557,9 @@ namespace HAClientService.Handler
                             // 15-second timeout.
                             p.StandardInput.Dispose();
 
-                            // Standard output and error are redirected but never read, so a
-                            // command that writes more than the pipe buffer can block and hit the
-                            // timeout.
+                            // Standard output and error are drained asynchronously and discarded,
+                            // so a command that writes a lot of output does not block on a full
+                            // pipe.
                             bool isExited = p.WaitForExit(15000);
                             if (!isExited)
                             {
@@ -597,10 +629,12 @@ namespace HAClientService.Handler
                         p = new Process();
                         p.StartInfo = procStartInfo;
                         p.Start();
+                        p.BeginOutputReadLine();
+                        p.BeginErrorReadLine();
 
                         if (cmdLine.Contains(":") || cmdLine.Contains("%"))
                         {
-                            p.StandardInput.Write("\"" + cmdLine + Environment.NewLine + "\"");
+                            p.StandardInput.Write(cmdLine + Environment.NewLine);
                         }
                         else
                         {
@@ -690,10 +724,12 @@ namespace HAClientService.Handler
                         p = new Process();
                         p.StartInfo = procStartInfo;
                         p.Start();
+                        p.BeginOutputReadLine();
+                        p.BeginErrorReadLine();
 
                         if (cmdLine.Contains(":") || cmdLine.Contains("%"))
                         {
-                            p.StandardInput.Write("\"" + cmdLine + Environment.NewLine + "\"");
+                            p.StandardInput.Write(cmdLine + Environment.NewLine);
                         }
                         else
                         {
@@ -767,10 +803,12 @@ namespace HAClientService.Handler
                         p = new Process();
                         p.StartInfo = procStartInfo;
                         p.Start();
+                        p.BeginOutputReadLine();
+                        p.BeginErrorReadLine();
 
                         if (cmdLine.Contains(":") || cmdLine.Contains("%"))
                         {
-                            p.StandardInput.Write("\"" + cmdLine + Environment.NewLine + "\"");
+                            p.StandardInput.Write(cmdLine + Environment.NewLine);
                         }
                         else
                         {
@@ -987,10 +1025,9 @@ namespace HAClientService.Handler
                             DirectoryInfo directoryInfo = new DirectoryInfo(directoryName);
                             log.Debug(string.Format("[TargetServiceHandler] LoadServiceList : exist folder {0}///{1}", directoryName,directoryInfo.Exists));
 
-                            if (directoryInfo.Exists)
+                            if (directoryInfo.Exists && File.Exists(directoryName + "\\TargetService.ini"))
                             {
-                                // A listed directory without TargetService.ini throws here and
-                                // also aborts the whole load.
+                                // A listed directory without TargetService.ini is skipped.
                                 srReader.Add(new StreamReader(new FileStream(directoryName + "\\TargetService.ini", FileMode.Open, FileAccess.Read, FileShare.Read), Encoding.Default));                                
                             }
                         }
