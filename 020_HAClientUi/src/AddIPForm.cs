@@ -223,7 +223,8 @@ namespace HAClientUi
                 // string, so those rows are never removed.
                 if (string.Compare((string)listViewlIPAdd_IPList.Items[e.Index].Tag, "Temp") == 0)
                 {
-                    listViewlIPAdd_IPList.Items.RemoveAt(e.Index);
+                    ListViewItem tempItem = listViewlIPAdd_IPList.Items[e.Index];
+                    this.BeginInvoke((MethodInvoker)delegate { listViewlIPAdd_IPList.Items.Remove(tempItem); });
                 }
             }
         }
