@@ -38,14 +38,17 @@ namespace HAClientUi
 	public static class ClientServiceData
 	{
 		/// <summary>
-		/// Shared between threads; setTargetServiceList replaces the contents under a lock, but the
-		/// getter returns the live list without one.
+		/// Shared between threads; setTargetServiceList replaces the contents under a lock, and the
+		/// getter returns a copy taken under the same lock.
 		/// </summary>
 		private static List<string> targetServiceList = new List<string>();
 
 		public static List<string> getTargetServiceList()
 		{
-			return targetServiceList;
+			lock (typeof(ClientServiceData))
+			{
+				return new List<string>(targetServiceList);
+			}
 		}
 
 		public static void setTargetServiceList(List<string> serviceList)
