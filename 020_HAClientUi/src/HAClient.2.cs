@@ -204,6 +204,11 @@ namespace HAClientUi
         /// </summary>
         public void OnUpdateServiceProgress(string svrProgress)
         {
+            if (dataGridViewIPTable.InvokeRequired)
+            {
+                dataGridViewIPTable.Invoke((MethodInvoker)(() => OnUpdateServiceProgress(svrProgress)));
+                return;
+            }
             log.Debug(String.Format("[HAClient] HAClient : PROGRESS UPDATED!!!!!!!!!!!!!  - {0}",
                                      svrProgress.ToString()));
             // Each "Repair Timer" update swaps the status button between two yellows, so a stream
@@ -581,6 +586,11 @@ namespace HAClientUi
 
         private void SetTargetAddress(string targetAddress1, string targetAddress2)
         {
+            if (textBoxTargetAddress.InvokeRequired)
+            {
+                textBoxTargetAddress.Invoke((MethodInvoker)(() => SetTargetAddress(targetAddress1, targetAddress2)));
+                return;
+            }
             textBoxTargetAddress.Enabled = true;
             MethodInvoker setFirst = () =>
             {
