@@ -123,11 +123,12 @@ namespace HAClientUi
                     if ( !process.HasExited ) 
                     {
                         process.Kill();
+                        DateTime killStart = DateTime.Now;
 
-                        // This waits without a timeout for the service to report Stopped after its
-                        // process is killed; if the status never reaches Stopped, the loop never
-                        // ends.
-                        while (ServiceStatusController.Status != ServiceControllerStatus.Stopped)
+                        // This waits up to the same timeout for the service to report Stopped after
+                        // its process is killed, then continues to the start step either way.
+                        while (ServiceStatusController.Status != ServiceControllerStatus.Stopped
+                            && DateTime.Now - killStart < timeout)
                         {
                             ServiceStatusController.Refresh();
                             log.Debug("[TargetServiceHandler] ServiceStatusController : " +
