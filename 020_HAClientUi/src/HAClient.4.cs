@@ -223,6 +223,11 @@ namespace HAClientUi
                                 Thread.Sleep(3000);
                                 iCount++;
                             }
+                            else
+                            {
+                                Thread.Sleep(3000);
+                                iCount++;
+                            }
                         }
                         catch (System.InvalidOperationException)
                         {
@@ -261,6 +266,7 @@ namespace HAClientUi
                 // Apply's error code doubles as the language-table id for the message shown.
                 string message = string.Format("{0}", LangManager.TransLanguage((int)errorCode));
                 DisplayMessage(clientStatus.State + " : " + message);
+                isExecutingRegistration = false;
             }
         }
 
@@ -508,12 +514,20 @@ namespace HAClientUi
 
         private void comboBoxTargetNetworkCard2_SelectedIndexChanged(object sender, EventArgs e)
         {
-            // Subtracts one to skip the DEF_NONE entry when looking up the card status. The >= 1
+            // Looks up the card status by matching the selected card key. The >= 1
             // check means choosing DEF_NONE skips the status check.
             if (currentNicList != null && currentNicList.Count >= comboBoxTargetNetworkCard2.SelectedIndex && comboBoxTargetNetworkCard2.SelectedIndex >= 1)
             {
-                if (currentNicList[comboBoxTargetNetworkCard2.SelectedIndex - 1].OperationalStatus != OperationalStatus.Up ||
-                    currentNicList[comboBoxTargetNetworkCard2.SelectedIndex - 1].Speed <= 0)
+                int cardIndex = -1;
+                for (int i = 0; i < currentNicList.Count; i++)
+                {
+                    string key = NetworkConfigurator.MakeNICKey(currentNicList[i].Description, NetworkConfigurator.ConvertBytesToMACString(currentNicList[i].GetPhysicalAddress().GetAddressBytes()));
+                    if (key == comboBoxTargetNetworkCard2.SelectedItem.ToString())
+                        cardIndex = i;
+                }
+
+                if (cardIndex >= 0 && (currentNicList[cardIndex].OperationalStatus != OperationalStatus.Up ||
+                    currentNicList[cardIndex].Speed <= 0))
                 {
                     comboBoxTargetNetworkCard2.Text = selectedNIC;
                     string message = LangManager.TransLanguage(1024);
