@@ -268,10 +268,10 @@ namespace HAClientUi
 						targetfile = fileInfo.activeName;
 					}
 
-					// Keeps the last three path segments for display; a path with fewer than three
-					// segments throws IndexOutOfRangeException.
+					// Keeps the last three path segments for display, or all of a shorter path.
 					string[] delimit = targetfile.Split(new char[] { '\\' });
-					logItem.name = delimit[delimit.Length - 3] + "\\" + delimit[delimit.Length - 2] + "\\" + delimit[delimit.Length - 1];
+					int first = Math.Max(0, delimit.Length - 3);
+					logItem.name = string.Join("\\", delimit, first, delimit.Length - first);
 				}
 				else
 				{
@@ -297,7 +297,8 @@ namespace HAClientUi
 					}
 
 					string[] delimit = targetfile.Split(new char[] { '\\' });
-					logItem.name = delimit[delimit.Length - 3] + "\\" + delimit[delimit.Length - 2] + "\\" + delimit[delimit.Length - 1];
+					int first = Math.Max(0, delimit.Length - 3);
+					logItem.name = string.Join("\\", delimit, first, delimit.Length - first);
 				}
 				else
 				{
@@ -442,7 +443,8 @@ namespace HAClientUi
 			}
 
 			string[] delimit = targetfile.Split(new char[] { '\\' });
-			logItem.name = delimit[delimit.Length - 3] + "\\" + delimit[delimit.Length - 2] + "\\" + delimit[delimit.Length - 1];
+			int first = Math.Max(0, delimit.Length - 3);
+			logItem.name = string.Join("\\", delimit, first, delimit.Length - first);
 
 			SetFileName(logItem.name);
 			SetRecoveryState(REOCVERY_CONTROL_STATE.RCS_RECOVERY);
