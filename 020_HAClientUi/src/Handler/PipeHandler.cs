@@ -52,6 +52,7 @@ namespace HAClientUi.Handler
 
             // 서버에서 message 가 오는것을 감시한다.
             threadMessageHandler = new Thread( new ParameterizedThreadStart( threadProcMessageHandler ) );
+            threadMessageHandler.IsBackground = true;
             threadMessageHandler.Start( pipeListener );
             
             this.pipeFromHARecFileRecovery = new SolralixPipe(
