@@ -55,16 +55,16 @@ namespace HAClientUi
             DisplayServiceStatus(serviceList, ServiceControllerStatus.Running);
         }
 
-        // Service 리스트가 Runnign 될때까지...
+        // Service 리스트가 watingStatus 될때까지...
         public void DisplayServiceStatus(List<String> serviceList, ServiceControllerStatus watingStatus)
         {
             if (null != serviceList)
             {
-                // Ends the loop in two cases: every service is Running in a single pass, or an
-                // exception occurs.
+                // Ends the loop in two cases: every service is in watingStatus in a single pass, or an
+                // exception occurs. An empty list skips the loop.
                 bool bIsThrowException = false;
                 int serviceRunningCount = 0;
-                while (!bIsThrowException)
+                while (!bIsThrowException && serviceList.Count > 0)
                 {
                     // Reset each pass, so the count covers a single sweep of the list.
                     serviceRunningCount = 0;
@@ -79,7 +79,7 @@ namespace HAClientUi
                                 if (null != sc)
                                 {
                                     statusLabel.Text = svrName + " : " + sc.Status.ToString();
-                                    if (sc.Status == ServiceControllerStatus.Running)
+                                    if (sc.Status == watingStatus)
                                     {
                                         serviceRunningCount++;
                                     }
@@ -87,7 +87,7 @@ namespace HAClientUi
                             }
 
                             // Checked after each service, but it can only be true once the whole
-                            // list is Running in the same pass.
+                            // list is in watingStatus in the same pass.
                             if (serviceRunningCount == serviceList.Count)
                             {
                                 bIsThrowException = true;
@@ -122,9 +122,9 @@ namespace HAClientUi
             int groupWidth = this.groupBoxTargetServiceStatus.Width;
             int count = serviceList.Count();
 
-            // The list must not be empty, because the integer division throws on zero. The
+            // An empty list divides by one, because the integer division throws on zero. The
             // division runs before the scaling: 200 / 3 = 66, and 66 * 0.8 gives 52.
-            int labelHeight = (int)(groupHeight / count * 0.8);
+            int labelHeight = (int)(groupHeight / Math.Max(count, 1) * 0.8);
             // Labels stack downward from 10 px, each placed one label height below the previous
             // one.
             int upperLocation = 10;
@@ -209,7 +209,7 @@ namespace HAClientUi
                                     if (item.Key == svrName)
                                     {
                                         item.Value.Text = svrName + " : " + sc.Status.ToString();
-                                        if (sc.Status == statusValue)
+                                        if (statusValue == 0 || sc.Status == statusValue)
                                         {
                                             checkCount++;
                                         }
