@@ -21,6 +21,11 @@ namespace HARecFileRecoveryService
         /// </summary>
         private RecFileListManager m_recFileListMgr = new RecFileListManager();
         /// <summary>
+        /// The file currently being recovered. It is kept until the standby acknowledges success,
+        /// so a retry requests the same file again.
+        /// </summary>
+        private RecFileInfo m_curRecFileInfo = null;
+        /// <summary>
         /// Active-side recovery state machine. Timer ticks run the step function for the current
         /// step. Actions and error actions come in through the controller and are routed by the
         /// three dictionaries built here.
@@ -119,8 +124,8 @@ namespace HARecFileRecoveryService
         }
 
         /// <summary>
-        /// A retry step for a single file. The next tick pops the next file, or goes on to the next
-        /// time range when none is left.
+        /// A retry step for a single file. The next tick retries the current file or pops the next
+        /// file, or goes on to the next time range when none is left.
         /// </summary>
         private void Step_RECFILE_REQ(object data = null)
         {
@@ -197,6 +202,7 @@ namespace HARecFileRecoveryService
             // Pending files from an earlier range are discarded here. This includes the files left
             // over when a file response carried an error.
             m_recFileListMgr.SetList(null);
+            m_curRecFileInfo = null;
 
             //< 복구할 내용이 없으면 통지, External에서 복구내용을 확인
             RecoveryInfo recovery = RecFileRecoveryList.Inst.Pop();
@@ -304,7 +310,8 @@ namespace HARecFileRecoveryService
             // taken.
             RecvFileController.Inst.Init();
 
-            RecFileInfo info = m_recFileListMgr.Pop();
+            RecFileInfo info = m_curRecFileInfo ?? m_recFileListMgr.Pop();
+            m_curRecFileInfo = info;
 
             //< 복구목록이 없으면 다음 시간 복구 요청
             if (info == null)
@@ -571,6 +578,7 @@ namespace HARecFileRecoveryService
         {
             // After the standby acknowledges, the next tick pops the next file of the current
             // list.
+            m_curRecFileInfo = null;
             SetStep(SchedulerStep.RECFILE_REQ);
             SchedulerStart();
         }
