@@ -40,7 +40,7 @@ namespace HARecFileRecoveryService
         {
             try
             {
-                fileStream = new FileStream(file, FileMode.OpenOrCreate, FileAccess.Write, FileShare.Write);
+                fileStream = new FileStream(file, FileMode.Create, FileAccess.Write, FileShare.Write);
                 binaryWriter = new BinaryWriter(fileStream);
             }
             catch
