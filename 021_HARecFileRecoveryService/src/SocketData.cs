@@ -41,6 +41,7 @@ namespace HARecFileRecoveryService
         public static SocketData Deserialize(byte[] data)
         {
             IFormatter formatter = new BinaryFormatter();
+            formatter.Binder = new SocketDataBinder();
             MemoryStream stream = new MemoryStream(data);
             SocketData socketData = null;
 
@@ -54,6 +55,35 @@ namespace HARecFileRecoveryService
             }
 
             return socketData;
+        }
+
+        private sealed class SocketDataBinder : SerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                Type type = Type.GetType(typeName + ", " + assemblyName, false);
+                if (type == null || !IsAllowed(type))
+                    throw new SerializationException("Type not permitted: " + typeName);
+                return type;
+            }
+
+            private static bool IsAllowed(Type type)
+            {
+                while (type.IsArray)
+                    type = type.GetElementType();
+                if (type.IsGenericType)
+                {
+                    if (type.GetGenericTypeDefinition() != typeof(System.Collections.Generic.List<>))
+                        return false;
+                    foreach (Type arg in type.GetGenericArguments())
+                        if (!IsAllowed(arg))
+                            return false;
+                    return true;
+                }
+                return type.Assembly == typeof(SocketData).Assembly || type.Assembly == typeof(HAUtility.DataDefinition.RecFileInfo).Assembly || type.IsPrimitive || type.IsEnum
+                    || type == typeof(string) || type == typeof(decimal) || type == typeof(DateTime)
+                    || type == typeof(Guid) || type == typeof(TimeSpan);
+            }
         }
     }
 }
