@@ -123,13 +123,12 @@ namespace HARecFileRecoveryService
             {
                 read = handler.EndReceive(ar);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
                 Thread.Sleep(0);
 
-                // After a failed EndReceive, receiving resumes at sumLength so bytes already
-                // collected are kept.
-                handler.BeginReceive(state.buffer, (int)state.sumLength, state.buffer.Length - (int)state.sumLength, 0, new AsyncCallback(ReadCallback), state);
+                // After a failed EndReceive, the socket is no longer usable, so receiving stops.
+                LOG.Error("[HARecFileRecovery][ActiveSocket][EndReceive] Fail : " + ex.ToString());
                 return;
             }
 
