@@ -124,6 +124,8 @@ namespace HARecFileRecoveryService
             RecoveryInfo recInfo = (RecoveryInfo)data;
             // Get Rec File List
             RecFileInfoList rsList = RecFileManager.Inst.GetRecFiles(recInfo);
+            if (null == rsList)
+                rsList = new RecFileInfoList();
             if (null != rsList)
             {
                 if (0 >= rsList.Count)
