@@ -36,6 +36,11 @@ namespace HARecFileRecoveryService
         public void Stop()
         {
             Flush();
+            if (tcpClient != null)
+            {
+                tcpClient.Close();
+                tcpClient = null;
+            }
             tcpListener.Stop();
         }
 
