@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Diagnostics;
 using System.ServiceProcess;
 using System.Threading.Tasks;
 using HAServerService.Controller;
@@ -38,17 +39,18 @@ namespace HAServerService
         protected override void OnStart(string[] args)
         {
             // The controller is built on a background task so OnStart returns at once to the
-            // service control manager. Construction errors are swallowed, leaving the controller
-            // null.
+            // service control manager. Construction errors are written to the event log and the
+            // service is stopped.
             Task.Factory.StartNew(() =>
             {
                 try
                 {
                     this.controller = new ServerServiceController();
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
-
+                    this.EventLog.WriteEntry("Controller construction failed: " + ex, EventLogEntryType.Error);
+                    this.Stop();
                 }
             });
         }
