@@ -198,9 +198,9 @@ namespace HAServerService.Handler
                 log.Debug(string.Format("[HAClientStatusUpdateHandler] FailoverSuccess FAILURE_TIME:::{0}", failureTime));
 
                 radisDBClient.SetEntryInHash(activeClient.ControlAddress, "ISHA_ENABLE", "false");
-                // REPLACE records which standby took over; standbyClient is dereferenced here
-                // without a null check, unlike the block below.
-                radisDBClient.SetEntryInHash(activeClient.ControlAddress, "REPLACE", standbyClient.ControlAddress);
+                // REPLACE records which standby took over; it is written empty when there is no
+                // standby client.
+                radisDBClient.SetEntryInHash(activeClient.ControlAddress, "REPLACE", standbyClient == null ? "" : standbyClient.ControlAddress);
                 radisDBClient.SetEntryInHash(activeClient.ControlAddress, "ISHA_ENABLE", "false");
             }
             else
