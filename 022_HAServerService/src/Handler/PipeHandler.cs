@@ -339,11 +339,15 @@ namespace HAServerService.Handler
                         continue;
                     }
 
+                    byte[] message = null;
                     lock (lockMessageQueueToServerUi)
                     {
                         if (messageQueueToServerUi.Count > 0)
+                            message = messageQueueToServerUi.Dequeue();
+                    }
+                    if (message != null)
+                    {
                         {
-                            byte[] message = messageQueueToServerUi.Dequeue();
                             PipeErrCode sendErr = PipeErrCode.Success;
                             int loopCnt = 0;
                             do
@@ -354,6 +358,8 @@ namespace HAServerService.Handler
                                 }
                                 catch(Exception e){
                                     log.Error(string.Format("[PipeHandler] SendToUi (*Late Guys) : Exception - {0}", e.Message));
+                                    if (loopCnt++ >= 50)
+                                        break;
                                     continue;
                                 }
 
