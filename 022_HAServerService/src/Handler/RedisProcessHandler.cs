@@ -52,8 +52,8 @@ namespace HAServerService.Handler
                 string confPath = HAEnvironment.SERVER_REDIS_CONFIGURATION_PATH.Replace(@"\", Path.DirectorySeparatorChar == '\\' ? @"\\" : "/");
                 if (Path.DirectorySeparatorChar != '\\' && !File.Exists(confPath)) confPath = HAEnvironment.SERVER_REDIS_CONFIGURATION_PATH;
                 startInfo.Arguments = "\"" + confPath + "\"";
-                // Output is redirected but never read; if the child fills the pipe buffer it may
-                // block.
+                // Output is redirected and drained asynchronously after start so the child never
+                // blocks on a full pipe buffer.
                 startInfo.RedirectStandardOutput = true;
                 startInfo.RedirectStandardError = true;
                 startInfo.UseShellExecute = false;
@@ -77,6 +77,8 @@ namespace HAServerService.Handler
                     if (this.redisProcess.Start())
                     {
                         log.Debug("[RedisProcessHandler] Redis Start() - OK");
+                        this.redisProcess.BeginOutputReadLine();
+                        this.redisProcess.BeginErrorReadLine();
                     }
                     else
                     {
@@ -121,6 +123,7 @@ namespace HAServerService.Handler
             {
                 if (this.redisProcess != null)
                 {
+                    this.redisProcess.Exited -= new EventHandler(this.redisProcess_Exited);
                     log.Debug("[RedisProcessHandler] StopRedisServer : Redis-Process Wait for Exit..");
                     //Graceful Process-End
                     if (!this.redisProcess.WaitForExit(1000))//wait until 1sec
