@@ -71,6 +71,8 @@ namespace HAServerService.OperationComposite
             }
         }
         private Queue<OperationInfo> WorkQueue;
+        private readonly object QueueLock = new object();
+        private readonly object ComponentsLock = new object();
         private HAClientData ClientData = null;
         #endregion
 
@@ -120,11 +122,22 @@ namespace HAServerService.OperationComposite
                 // only sleeps until ThreadRunning is cleared.
                 if ((Components != null) && (WorkQueue != null) && (WorkQueue.Count > 0))
                 {
-                    OperationInfo info = WorkQueue.Dequeue();
+                    try
+                    {
+                    OperationInfo info;
+                    lock (QueueLock)
+                    {
+                        info = WorkQueue.Dequeue();
+                    }
+                    List<IHAOperations> handlers;
+                    lock (ComponentsLock)
+                    {
+                        handlers = new List<IHAOperations>(Components);
+                    }
                     switch (info.Operation)
                     {
                         case OPERATION.DISABLE:
-                            foreach (IHAOperations component in Components)
+                            foreach (IHAOperations component in handlers)
                             {
                                 // The active slot takes precedence over the standby slot. An event
                                 // with neither slot set still goes to the handlers with a null
@@ -158,7 +171,7 @@ namespace HAServerService.OperationComposite
                             }
                             break;
                         case OPERATION.ENABLE:
-                            foreach (IHAOperations component in Components)
+                            foreach (IHAOperations component in handlers)
                             {
                                 if (info.ActiveClient != null)
                                 {
@@ -174,43 +187,43 @@ namespace HAServerService.OperationComposite
                         // take (standby, active) and handlers are called with (standby, active)
                         // again. Only the queued struct stores them in the active/standby slots.
                         case OPERATION.FAILBACK_FAILED:
-                            foreach (IHAOperations component in Components)
+                            foreach (IHAOperations component in handlers)
                             {
                                 component.FailbackFailed(info.StandbyClient, info.ActiveClient);
                             }
                             break;
                         case OPERATION.FAILBACK_REQUEST:
-                            foreach (IHAOperations component in Components)
+                            foreach (IHAOperations component in handlers)
                             {
                                 component.FailbackRequest(info.StandbyClient, info.ActiveClient);
                             }
                             break;
                         case OPERATION.FAILBACK_SUCCESS:
-                            foreach (IHAOperations component in Components)
+                            foreach (IHAOperations component in handlers)
                             {
                                 component.FailbackSuccess(info.StandbyClient, info.ActiveClient);
                             }
                             break;
                         case OPERATION.FAILOVER_FAILED:
-                            foreach (IHAOperations component in Components)
+                            foreach (IHAOperations component in handlers)
                             {
                                 component.FailoverFailed(info.ActiveClient, info.StandbyClient);
                             }
                             break;
                         case OPERATION.FAILOVER_REQUEST:
-                            foreach (IHAOperations component in Components)
+                            foreach (IHAOperations component in handlers)
                             {
                                 component.FailoverRequest(info.ActiveClient, info.StandbyClient);
                             }
                             break;
                         case OPERATION.FAILOVER_SUCCESS:
-                            foreach (IHAOperations component in Components)
+                            foreach (IHAOperations component in handlers)
                             {
                                 component.FailoverSuccess(info.ActiveClient, info.StandbyClient);
                             }
                             break;
                         case OPERATION.SEND_ERROR_MESSAGE:
-                            foreach (IHAOperations component in Components)
+                            foreach (IHAOperations component in handlers)
                             {
                                 if (info.ActiveClient != null)
                                 {
@@ -227,6 +240,11 @@ namespace HAServerService.OperationComposite
                             }
                             break;
                     }
+                    }
+                    catch (Exception)
+                    {
+                        // A handler that throws drops only the current event; the worker keeps running.
+                    }
                 }
                 Thread.Sleep(300);
             }
@@ -240,7 +258,7 @@ namespace HAServerService.OperationComposite
             bool reVal = false;
             if (component != null)
             {
-                Components.Add(component);
+                lock (ComponentsLock) { Components.Add(component); }
                 reVal = true;
             }
             return reVal;
@@ -253,13 +271,20 @@ namespace HAServerService.OperationComposite
             bool reVal = false;
             if (component != null)
             {
-                Components.Remove(component);
+                lock (ComponentsLock) { Components.Remove(component); }
                 reVal = true;
             }
             return reVal;
         }
 
         #region [ 3. Methods ]
+        private void EnqueueOperation(OperationInfo info)
+        {
+            lock (QueueLock)
+            {
+                WorkQueue.Enqueue(info);
+            }
+        }
         public void SendErrorMessage(HAClient haclient, REDIS_MESSAGE requestMessage)
         {
             if (haclient != null)
@@ -267,27 +292,27 @@ namespace HAServerService.OperationComposite
                 // Any mode other than HA_ACTIVE puts the client in the standby slot.
                 if (haclient.ClientMode == HAClientMode.ACTIVE)
                 {
-                    WorkQueue.Enqueue(new OperationInfo(OPERATION.SEND_ERROR_MESSAGE, haclient, null, requestMessage));
+                    EnqueueOperation(new OperationInfo(OPERATION.SEND_ERROR_MESSAGE, haclient, null, requestMessage));
                 }
                 else
                 {
-                    WorkQueue.Enqueue(new OperationInfo(OPERATION.SEND_ERROR_MESSAGE, null, haclient, requestMessage));
+                    EnqueueOperation(new OperationInfo(OPERATION.SEND_ERROR_MESSAGE, null, haclient, requestMessage));
                 }
             }
             else
             {
-                WorkQueue.Enqueue(new OperationInfo(OPERATION.SEND_ERROR_MESSAGE, null, null, requestMessage));
+                EnqueueOperation(new OperationInfo(OPERATION.SEND_ERROR_MESSAGE, null, null, requestMessage));
             }
         }
         public void Enable(HAClient haclient, REDIS_MESSAGE requestMessage)
         {
             if (haclient.ClientMode == HAClientMode.ACTIVE)
             {
-                WorkQueue.Enqueue(new OperationInfo(OPERATION.ENABLE, haclient, null, requestMessage));
+                EnqueueOperation(new OperationInfo(OPERATION.ENABLE, haclient, null, requestMessage));
             }
             else
             {
-                WorkQueue.Enqueue(new OperationInfo(OPERATION.ENABLE, null, haclient, requestMessage));
+                EnqueueOperation(new OperationInfo(OPERATION.ENABLE, null, haclient, requestMessage));
             }
         }
 
@@ -297,30 +322,30 @@ namespace HAServerService.OperationComposite
             {
                 if (haclient.ClientMode == HAClientMode.ACTIVE)
                 {
-                    WorkQueue.Enqueue(new OperationInfo(OPERATION.DISABLE, haclient, null, requestMessage, failure));
+                    EnqueueOperation(new OperationInfo(OPERATION.DISABLE, haclient, null, requestMessage, failure));
                 }
                 else
                 {
-                    WorkQueue.Enqueue(new OperationInfo(OPERATION.DISABLE, null, haclient, requestMessage, failure));
+                    EnqueueOperation(new OperationInfo(OPERATION.DISABLE, null, haclient, requestMessage, failure));
                 }
             }
             else
             {
-                WorkQueue.Enqueue(new OperationInfo(OPERATION.DISABLE, null, null, requestMessage, failure));
+                EnqueueOperation(new OperationInfo(OPERATION.DISABLE, null, null, requestMessage, failure));
             }
         }
 
         public void FailoverRequest(HAClient activeClient, HAClient standbyClient)
         {
-            WorkQueue.Enqueue(new OperationInfo(OPERATION.FAILOVER_REQUEST, activeClient, standbyClient));
+            EnqueueOperation(new OperationInfo(OPERATION.FAILOVER_REQUEST, activeClient, standbyClient));
         }
         public void FailoverSuccess(HAClient activeClient, HAClient standbyClient)
         {
-            WorkQueue.Enqueue(new OperationInfo(OPERATION.FAILOVER_SUCCESS, activeClient, standbyClient));
+            EnqueueOperation(new OperationInfo(OPERATION.FAILOVER_SUCCESS, activeClient, standbyClient));
         }
         public void FailoverFailed(HAClient activeClient, HAClient standbyClient)
         {
-            WorkQueue.Enqueue(new OperationInfo(OPERATION.FAILOVER_FAILED, activeClient, standbyClient));
+            EnqueueOperation(new OperationInfo(OPERATION.FAILOVER_FAILED, activeClient, standbyClient));
         }
 
         /// <summary>
@@ -329,15 +354,15 @@ namespace HAServerService.OperationComposite
         /// </summary>
         public void FailbackRequest(HAClient standbyClient, HAClient activeClient)
         {
-            WorkQueue.Enqueue(new OperationInfo(OPERATION.FAILBACK_REQUEST, activeClient, standbyClient));
+            EnqueueOperation(new OperationInfo(OPERATION.FAILBACK_REQUEST, activeClient, standbyClient));
         }
         public void FailbackSuccess(HAClient standbyClient, HAClient activeClient)
         {
-            WorkQueue.Enqueue(new OperationInfo(OPERATION.FAILBACK_SUCCESS, activeClient, standbyClient));
+            EnqueueOperation(new OperationInfo(OPERATION.FAILBACK_SUCCESS, activeClient, standbyClient));
         }
         public void FailbackFailed(HAClient standbyClient, HAClient activeClient)
         {
-            WorkQueue.Enqueue(new OperationInfo(OPERATION.FAILBACK_FAILED, activeClient, standbyClient));
+            EnqueueOperation(new OperationInfo(OPERATION.FAILBACK_FAILED, activeClient, standbyClient));
         }
         #endregion
 
