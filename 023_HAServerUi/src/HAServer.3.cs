@@ -149,10 +149,13 @@ namespace HAServerUi
         private bool SaveProperty()
         {
             //[ 언어 저장 ]
-            string language_key = _languageDic[comboBox_Property_Language.Text];
-            // The lookup above throws KeyNotFoundException when the combo text is not a loaded
-            // key, and then nothing is saved. A changed language relabels the whole form and the
-            // status text.
+            string language_key;
+            if (!_languageDic.TryGetValue(comboBox_Property_Language.Text, out language_key))
+            {
+                language_key = configurationHandler.Language;
+            }
+            // When the combo text is not a loaded key, the configured language is kept. A changed
+            // language relabels the whole form and the status text.
             if (0 != string.Compare(configurationHandler.Language, language_key))
             {
                 configurationHandler.Language = language_key;
