@@ -104,6 +104,8 @@ namespace HAServerUi
         /// </summary>
         private ChangePasswordUi changePasswordUi;
 
+        private System.Threading.Timer forcedEnableTimer;
+
         /// <summary>
         /// Set from outside this file. DisplayEnable appends it to the status text, and
         /// ChangeLicense redraws that text.
@@ -152,6 +154,11 @@ namespace HAServerUi
         //[ HAServer Closing -> Hide ]
         private void HAServer_FormClosing(object sender, FormClosingEventArgs e)
         {
+            if ((e.CloseReason == CloseReason.ApplicationExitCall) || (e.CloseReason == CloseReason.WindowsShutDown))
+            {
+                return;
+            }
+
             // Cancelling the close keeps this instance, its fields and handlers alive for the next
             // Show. buttonCancel_Click therefore only hides the window too.
             this.Hide();
@@ -587,6 +594,11 @@ namespace HAServerUi
                         throw new Exception();
                     }
 
+                    if (!string.IsNullOrEmpty(textBoxFailoverPeriod.Text))
+                    {
+                        configurationHandler.FailureDetectionTime = int.Parse(textBoxFailoverPeriod.Text);
+                    }
+
                     // Validate checks the handler's current values, so all four fields must be
                     // assigned first.
                     bool success = configurationHandler.Validate();
@@ -596,6 +608,7 @@ namespace HAServerUi
                         configurationHandler.SMAddress = existSetting.SMAddress;
                         configurationHandler.ServerPort = existSetting.ServerPort;
                         configurationHandler.SMPort = existSetting.SMPort;
+                        configurationHandler.FailureDetectionTime = existSetting.FailureDetectionTime;
                         TopMostMessageBox.Show("Configuration Error! Check the fields!");
                         throw new Exception("IP/Port Validate Exception");
                     }
@@ -861,7 +874,11 @@ namespace HAServerUi
 
                             if (Apply())
                             {
+                                pipeHandler.NotifyConfigUpdated();
                             }
+
+                            buttonDisable.Enabled = configurationHandler.IsHAServerEnable;
+                            buttonEnable.Enabled = !configurationHandler.IsHAServerEnable;
                         }
                         else
                         {
@@ -1111,13 +1128,13 @@ namespace HAServerUi
                             {
                                 // 서비스를 Disable하기 때문에 Client Module이 기동중이더라도 서버의 심장박동이 없어 서비스가 Disable되고, Drv매니저에 궁극적으로  Drv_PANIC Event가 올라가 Blue Display를 유발하기 때문이다.
                                 Thread.Sleep(1000);
-                                buttonDisable_Click(null, null);
+                                this.Invoke((MethodInvoker)(() => buttonDisable_Click(null, null)));
                                 Thread.Sleep(5000);
-                                buttonEnable_Click(null, null);
+                                this.Invoke((MethodInvoker)(() => buttonEnable_Click(null, null)));
                             };
 
                             // Wait 3s - Service Start...
-                            new System.Threading.Timer(timerCallback, null, 3000, Timeout.Infinite);
+                            forcedEnableTimer = new System.Threading.Timer(timerCallback, null, 3000, Timeout.Infinite);
                         }
 
                         // Set to null after Dispose so the finally block does not dispose it
