@@ -31,6 +31,7 @@ namespace HAServerUi.Handler
             this.fromServicePipe.OnReceive += new SolralixPipe.ByteHandler(this.OnMessage);
             this.formatter = new BinaryFormatter();
             this.threadMessageHandler = new Thread(new ParameterizedThreadStart(PipeHandler.threadProcMessageHandler));
+            this.threadMessageHandler.IsBackground = true;
             this.threadMessageHandler.Start(pipeListener);
             this.pipeTrayIcon = new SolralixPipe(PIPE_NAME.HA_SERVER_TRAYICON_PIPE, false, 10);
             if (this.pipeTrayIcon != null)
