@@ -26,10 +26,14 @@ namespace HAServerUi
 
         private HAServerStatus serverStatus = HAServerStatus.GetInstance();
         private readonly Dictionary<HAServerState, Icon> iconMap;
+        private readonly System.Threading.SynchronizationContext uiContext;
+        private readonly int uiThreadId;
 
         public SystemTray()
         {
             InitializeComponent();
+            uiContext = System.Threading.SynchronizationContext.Current;
+            uiThreadId = System.Threading.Thread.CurrentThread.ManagedThreadId;
 
             //아이콘 분류
             iconMap = new Dictionary<HAServerState, Icon>();
@@ -113,6 +117,11 @@ namespace HAServerUi
 
         public void OnUpdateServiceStatus(HAServerStatus status)
         {
+            if (uiContext != null && System.Threading.Thread.CurrentThread.ManagedThreadId != uiThreadId)
+            {
+                uiContext.Post(state => OnUpdateServiceStatus(status), null);
+                return;
+            }
             log.Debug("[SystemTray] OnUpdateServiceStatus : Update HAServerStatus");
 
             //모든 상태를 출력함
