@@ -348,7 +348,7 @@ namespace HAUtility.Configuration
             }
             if (string.IsNullOrEmpty(Password))
             {
-                Password = DefaultServerConfig.PASSWORD;
+                Password = AES256Cipher.Encrypt(DefaultServerConfig.PASSWORD, HAEnvironment.AES256_CIPHER_KEY);
                 bConfDataCorrupted = true;
             }
 
