@@ -65,8 +65,20 @@ namespace HAUtility.DataDefinition
         public static RECOVERY_REDIS_MESSAGE Deserialize(byte[] recData)
         {
             System.Runtime.Serialization.IFormatter fm = new BinaryFormatter();
+            fm.Binder = new MessageBinder();
             System.IO.MemoryStream ms = new System.IO.MemoryStream(recData);
             return (RECOVERY_REDIS_MESSAGE)fm.Deserialize(ms);
+        }
+
+        private sealed class MessageBinder : System.Runtime.Serialization.SerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                Type t = typeof(RECOVERY_REDIS_MESSAGE).Assembly.GetType(typeName);
+                if (t == null || !typeof(RECOVERY_REDIS_MESSAGE).IsAssignableFrom(t))
+                    throw new System.Runtime.Serialization.SerializationException("Unexpected type: " + typeName);
+                return t;
+            }
         }
 
         public static RECOVERY_REDIS_MESSAGE Deserialize(string recData)
