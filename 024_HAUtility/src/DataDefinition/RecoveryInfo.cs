@@ -36,6 +36,7 @@ namespace HAUtility.DataDefinition
             sDate = src.sDate;
             eDate = src.eDate;
             cause = src.cause;
+            stateInfo = src.stateInfo;
         }
         public Byte[] Serialize()
         {
