@@ -53,9 +53,10 @@ namespace Tests.Units
                 Assert.Equal("Welcome", MultilingualOperation.GetText(100000));
                 Assert.Equal(1, changed);
 
-                // A language without a file leaves the table empty and raises no event.
+                // A language without a file keeps the previous language and its strings, and raises no event.
                 MultilingualOperation.Language = "Klingon";
-                Assert.Equal(0, MultilingualOperation.Count);
+                Assert.Equal("English", MultilingualOperation.Language);
+                Assert.Equal("Welcome", MultilingualOperation.GetText(100000));
                 Assert.Equal(1, changed);
             }
             finally

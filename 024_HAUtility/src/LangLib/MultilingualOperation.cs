@@ -35,15 +35,16 @@ namespace HAUtility.LangLib
             }
             set
             {
+                string previousLanguage = language;
+                Dictionary<string, string> previousDictionary = languageDictionary;
                 try
                 {
-                    // Language takes the new value before loading, so it changes even when the
+                    // Language takes the new value before loading; it is restored when the
                     // file fails to load.
                     language = value;
                     string languageFilePath = HAUtility.HAEnvironment.PATH_HA_LANGFILE + language + ".xml";
-                    // Old texts are dropped first, so a failed load leaves the dictionary empty or
-                    // partial and GetText returns bare IDs.
-                    languageDictionary.Clear();
+                    // Texts load into a new dictionary; a failed load restores the old one.
+                    languageDictionary = new Dictionary<string, string>();
                     // string.Format alters the path only if PATH_HA_LANGFILE holds a {0}
                     // placeholder.
                     string languagePath = string.Format(languageFilePath, language);
@@ -69,7 +70,9 @@ namespace HAUtility.LangLib
                 }
                 catch (Exception)
                 {
-                    // if the language file can't be read, nothing happens.
+                    // if the language file can't be read, the previous language stays.
+                    language = previousLanguage;
+                    languageDictionary = previousDictionary;
                 }
             }
         }
