@@ -810,9 +810,15 @@ namespace HAUtility.Network
 
             string[] nicKeyArray = GetParsingArray(nicKeyList);
             string[] ipArray = GetParsingArray(ipList);
-            // Unlike the IP groups, subnetArray is not checked against the NIC count, so a shorter
-            // subnet list throws IndexOutOfRangeException.
+            // subnetArray must hold one group per NIC. It is checked against the NIC count before
+            // any NIC is changed.
             string[] subnetArray = GetParsingArray(subnetMask);
+
+            if (subnetArray.Length < nicKeyArray.Length)
+            {
+                log.Error(string.Format("[NetworkConfiguration] AddIP : ERROR_PARAMETER - nicKeyList({0}) / subnetMask({1})", nicKeyList, subnetMask));
+                return NETWORKCONFIGURATOR_ERROR.ERROR_PARAMETER;
+            }
 
             NETWORKCONFIGURATOR_ERROR error = NETWORKCONFIGURATOR_ERROR.ERROR_NO;
 
