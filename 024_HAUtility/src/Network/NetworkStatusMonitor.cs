@@ -198,8 +198,9 @@ namespace HAUtility.Network
                 catch (Exception ex)
                 {
                     // Errors are logged and the loop continues, so one failed query does not end
-                    // monitoring; after such an exception the 500 ms sleep is skipped.
+                    // monitoring; the 500 ms sleep still applies after such an exception.
                     log.Error(String.Format("[NetworkStatusMonitor] NICMonitor : Exception - {0}, {1}", ex.Message, ex.StackTrace));
+                    Thread.Sleep(500);
                 }
             }
         }
