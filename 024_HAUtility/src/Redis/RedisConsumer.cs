@@ -188,12 +188,26 @@ namespace HAUtility.Redis
                     // SubscribeToChannels blocks while messages are read, so it runs on a worker
                     // task. The handlers are attached before subscribing so the first confirmation
                     // is not lost.
+                    IRedisSubscription startedSubscription = subscription;
                     Task.Factory.StartNew(() =>
                     {
-                        subscription.OnSubscribe = subscribedChannel => OnSubscribe(subscribedChannel);
-                        subscription.OnUnSubscribe = unSubscribedChannel => OnUnSubscribe(unSubscribedChannel);
-                        subscription.OnMessage = (receivedChannel, receivedMessage) => OnMessage(receivedChannel, receivedMessage);
-                        subscription.SubscribeToChannels(listeners.Keys.ToArray());
+                        try
+                        {
+                            startedSubscription.OnSubscribe = subscribedChannel => OnSubscribe(startedSubscription, subscribedChannel);
+                            startedSubscription.OnUnSubscribe = unSubscribedChannel => OnUnSubscribe(startedSubscription, unSubscribedChannel);
+                            startedSubscription.OnMessage = (receivedChannel, receivedMessage) => OnMessage(receivedChannel, receivedMessage);
+                            startedSubscription.SubscribeToChannels(listeners.Keys.ToArray());
+                        }
+                        catch (Exception ex)
+                        {
+                            log.Error(String.Format("[RedisConsumer] Start : SubscribeToChannels Exception - {0}", ex.Message));
+                            // A subscription already taken by Stop does not change the status.
+                            if (subscription == startedSubscription)
+                            {
+                                Status = ModuleStatus.Error;
+                                OnErrorStatus(new ErrorInfo(ERROR_CODE.ERROR_0020, ErrorMessageType.STRING, ex.Message + "\n" + ex.StackTrace));
+                            }
+                        }
                     });
                 }
                 catch (Exception ex)
@@ -221,17 +235,25 @@ namespace HAUtility.Redis
 
                 Status = ModuleStatus.Stopping;
 
+                // The task works on the objects taken here, so a Start that follows at once gets
+                // its own client, subscription and listeners.
+                IRedisSubscription stoppingSubscription = subscription;
+                IRedisClient stoppingConsumer = consumer;
+                Dictionary<string, Object> stoppingListeners = listeners;
+                subscription = null;
+                consumer = null;
+                listeners = new Dictionary<string, object>();
+
                 Task.Factory.StartNew(() =>
                 {
-                    if (subscription != null)
+                    if (stoppingSubscription != null)
                     {
                         try
                         {
-                            // Unsubscribe before Dispose so the server-side subscription ends and
-                            // OnUnSubscribe can set Status to Stopped.
-                            subscription.UnSubscribeFromAllChannels();
-                            subscription.Dispose();
-                            subscription = null;
+                            // Unsubscribe before Dispose so the server-side subscription ends.
+                            stoppingSubscription.UnSubscribeFromAllChannels();
+                            stoppingSubscription.Dispose();
+                            stoppingSubscription = null;
 
                             log.Debug("[RedisConsumer] Stop(1/4) : Consumer Subscription Stopped");
                         }
@@ -241,12 +263,12 @@ namespace HAUtility.Redis
                         }
                     }
 
-                    if (consumer != null)
+                    if (stoppingConsumer != null)
                     {
                         try
                         {
-                            consumer.Dispose();
-                            consumer = null;
+                            stoppingConsumer.Dispose();
+                            stoppingConsumer = null;
 
                             log.Debug("[RedisConsumer] Stop(2/4) : Consumer Stopped");
                         }
@@ -255,14 +277,14 @@ namespace HAUtility.Redis
                             log.Error(String.Format("[RedisConsumer] Stop(2/4) : Consumer Stop Exception - {0}", ex.Message));
                         }
                     }
-                    if (listeners != null && listeners.Count > 0)
+                    if (stoppingListeners != null && stoppingListeners.Count > 0)
                     {
                         try
                         {
-                            listeners.Clear();
-                            // listeners becomes null here, so AddSubscription after Stop has no
-                            // dictionary to add to.
-                            listeners = null;
+                            stoppingListeners.Clear();
+                            // listeners was replaced with an empty dictionary in Stop, so channels
+                            // are added again before the next Start.
+                            stoppingListeners = null;
 
                             log.Debug("[RedisConsumer] Stop(3/4) : Delete listeners");
                         }
@@ -272,24 +294,35 @@ namespace HAUtility.Redis
                         }
                     }
 
+                    lock (lockStatus)
+                    {
+                        if (_status == ModuleStatus.Stopping)
+                        {
+                            _status = ModuleStatus.Stopped;
+                        }
+                    }
+
                     log.Debug("[RedisConsumer] Stop(4/4) : RedisConsumer is Stopped");
                 });
             }
         }
 
-        private void OnSubscribe(String channel)
+        private void OnSubscribe(IRedisSubscription confirmed, String channel)
         {
-            log.Info(String.Format("[RedisConsumer] OnSubscribe : {0} / subscriptionCount - {1}", channel, subscription.SubscriptionCount));
+            log.Info(String.Format("[RedisConsumer] OnSubscribe : {0} / subscriptionCount - {1}", channel, confirmed.SubscriptionCount));
 
             // The first confirmed channel marks the whole consumer as Started, even when several
-            // channels are still to come.
-            Status = ModuleStatus.Started;
+            // channels are still to come. A subscription already taken by Stop does not.
+            if (confirmed == subscription)
+                Status = ModuleStatus.Started;
         }
 
-        private void OnUnSubscribe(String channel)
+        private void OnUnSubscribe(IRedisSubscription ended, String channel)
         {
-            log.Info(String.Format("[RedisConsumer] OnUnSubscribe: {0} / subscriptionCount - {1}", channel, subscription.SubscriptionCount));
-            Status = ModuleStatus.Stopped;
+            log.Info(String.Format("[RedisConsumer] OnUnSubscribe: {0} / subscriptionCount - {1}", channel, ended.SubscriptionCount));
+            // A subscription taken by Stop leaves the status to Stop's task.
+            if (ended == subscription)
+                Status = ModuleStatus.Stopped;
         }
 
         /// <summary>
