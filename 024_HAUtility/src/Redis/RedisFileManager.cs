@@ -95,7 +95,7 @@ namespace HAUtility.Redis
                 {
                     // OpenOrCreate is used on the source but is preceded by an Exists check, so
                     // normally no new file is made here.
-                    readStream = new FileStream(sourceFileName, FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite);
+                    readStream = new FileStream(sourceFileName, FileMode.OpenOrCreate, FileAccess.Read, FileShare.ReadWrite);
                     writeStream = new FileStream(destFileName, FileMode.Create, FileAccess.ReadWrite, FileShare.ReadWrite);
 
                     readStream.CopyTo(writeStream);
