@@ -156,27 +156,30 @@ namespace HAUtility.Redis
         #region Publish Methods
 
         /// <summary>
-        /// Unlike Publish, this neither takes redisLockObj nor reports through OnErrorStatus nor
-        /// stops the module when an exception occurs.
+        /// Unlike Publish, this neither reports through OnErrorStatus nor stops the module when
+        /// an exception occurs.
         /// </summary>
         public bool PublishOnly<T>(string channel, T message)
         {
-            if (Status != ModuleStatus.Started)
+            lock (redisLockObj)
             {
-                log.Debug("[RedisPublisher] PublishOnly : RedisPublisher is not started, End Publish ");
-                return false;
-            }
+                if (Status != ModuleStatus.Started)
+                {
+                    log.Debug("[RedisPublisher] PublishOnly : RedisPublisher is not started, End Publish ");
+                    return false;
+                }
 
-            try
-            {
-                // PublishOnly inverts that rule: it returns true only when zero subscribers
-                // received the message, and false as soon as any subscriber got it.
-                return publisher.PublishMessage(channel, message.SerializeToString()) == 0 ? true : false;
-            }
-            catch (Exception ex)
-            {
-                log.Error($"[RedisPublish] createPublisher : exception - e1 {ex.Message}\n{ex.StackTrace}");
-                return false;
+                try
+                {
+                    // PublishOnly returns true when at least one subscriber received the
+                    // message, and false when none did.
+                    return publisher.PublishMessage(channel, message.SerializeToString()) > 0 ? true : false;
+                }
+                catch (Exception ex)
+                {
+                    log.Error($"[RedisPublish] createPublisher : exception - e1 {ex.Message}\n{ex.StackTrace}");
+                    return false;
+                }
             }
 
         }
@@ -347,10 +350,13 @@ namespace HAUtility.Redis
                 // settings instead of dropping at once.
                 testSocket.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.DontLinger, false);
                 IAsyncResult result = testSocket.BeginConnect(ip, port, null, null);
-                // Waits at most 100 ms for the connect to finish. A true result only means the
-                // handle signalled within that time; EndConnect is never called, so a refused
-                // connection that completes quickly can still count as open.
-                connect = result.AsyncWaitHandle.WaitOne(100, true);
+                // Waits at most 100 ms for the connect to finish; EndConnect then throws if the
+                // connection was refused, so only a completed connection counts as open.
+                if (result.AsyncWaitHandle.WaitOne(100, true))
+                {
+                    testSocket.EndConnect(result);
+                    connect = true;
+                }
             }
             catch (Exception ex)
             {
