@@ -401,7 +401,7 @@ namespace HAUtility.Util
                 passwordList.Add("passw0rd");
             }
 
-            if (passwordList.Exists(item => input.Contains(item))) 
+            if (passwordList.Exists(item => input.IndexOf(item, StringComparison.OrdinalIgnoreCase) >= 0)) 
             { 
                 return true;  
             }
