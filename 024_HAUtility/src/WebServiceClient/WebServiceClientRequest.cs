@@ -299,10 +299,9 @@ namespace HAUtility.WebServiceClient
             eventMessage1.SourceParentID = CALDAVIO_PID;
 
             // 10. Evnet OccurrenceTime을 정한다.
-            DateTime dt = DateTime.Now;
-            // DateTime.Now is local, while the epoch is UTC. The subtraction ignores Kind, so the
-            // seconds are offset by the local UTC offset. For example, at UTC+9 the result is
-            // 32400 s ahead of true Unix time.
+            DateTime dt = DateTime.UtcNow;
+            // DateTime.UtcNow and the epoch are both UTC, so the difference is the Unix time in
+            // seconds.
             DateTime time = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
             eventMessage1.OccurrenceTime = Convert.ToInt64((dt - time).TotalSeconds);
 
@@ -458,9 +457,9 @@ namespace HAUtility.WebServiceClient
             HttpWebRequest request = null;
             HttpWebResponse response = null;
 
-            // The URL contains a literal "??uid=", so the query string the server sees starts with
-            // "?uid=". This same string is also the URL that gets signed.
-            string URL = "http://" + SMAddress + ":" + SMPort + "/v1/components/ha" + "??uid=" + LoginUID.ToString();
+            // The URL carries the uid as a query parameter. This same string is also the URL that
+            // gets signed.
+            string URL = "http://" + SMAddress + ":" + SMPort + "/v1/components/ha" + "?uid=" + LoginUID.ToString();
 
             log.Debug(string.Format("[WebServiceClientRequest] LogoutRequest : SM URL - {0}", URL));
 
@@ -543,7 +542,7 @@ namespace HAUtility.WebServiceClient
             em.SourceID = LoginUID;
             em.SourceParentID = 0x02;   // Router=T-SPM
 
-            DateTime dt = DateTime.Now;
+            DateTime dt = DateTime.UtcNow;
             DateTime time = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
 
             em.OccurrenceTime = Convert.ToInt64((dt - time).TotalSeconds);
