@@ -61,7 +61,7 @@ namespace DllIPVProxy
             if (nRealDataLen < 4)
                 return null;
             // Widened to long so a huge length value cannot overflow the bounds check.
-            if ((long)btData.Length < (long)nRealDataLen + (long)CommonClass.PROTOCOL_FIXED_LENGTH)
+            if ((long)btData.Length < (long)nRealDataLen - 4 + (long)CommonClass.PROTOCOL_FIXED_LENGTH)
                 return null;
 
             Buffer.BlockCopy(btData, CommonClass.PROTOCOL_FIXED_LENGTH - 4, bt, 0, 4);
@@ -100,9 +100,9 @@ namespace DllIPVProxy
         /// <param name="btMsg">XML字节流</param>
         public byte[] PackagingSendData(byte[] btMsg, REQ_TYPE cmd, Int32 nSessionID)
         {
-            // The total is body plus fixed header; the end tag is written into the last byte, so
-            // that byte must not overlap the body.
-            byte[] btResult = new byte[btMsg.Length + CommonClass.PROTOCOL_FIXED_LENGTH];
+            // The total is body plus fixed header plus one end-tag byte; the end tag is written into
+            // the last byte, so that byte must not overlap the body.
+            byte[] btResult = new byte[btMsg.Length + CommonClass.PROTOCOL_FIXED_LENGTH + 1];
 
             btResult[Win32API.OFFSETOF((_PTL)0, PTL.STARTTAG)] = CommonClass.PROTOCOL_START_TAG;
 
