@@ -109,14 +109,13 @@ namespace DllIPVProxy
             ((ControlSession)session).Connect(server.Address, (ushort)server.Port);
         }
         /// <summary>
-        /// After RemoveAt the loop still moves forward, so the entry that follows a removed one is
-        /// skipped.
+        /// Walks backwards so RemoveAt does not shift entries still to be checked.
         /// </summary>
         public void DeleteIPVideoWall(UInt32 nUID)
         {
             lock (m_lstSession)
             {
-                for (int i = 0; i < m_lstSession.Count; i++)
+                for (int i = m_lstSession.Count - 1; i >= 0; i--)
                 {
                     BaseSession session = m_lstSession[i];
                     if (session.GetType() != typeof(ControlSession))
