@@ -42,9 +42,8 @@ namespace LangLib
             {
                 try
                 {
-                    // The new name is stored before loading. If the load fails, the name stays
-                    // changed, the dictionary may be empty, and no event is raised.
-                    language = value;
+                    // The new name is stored only after the file loads. If the load fails, the
+                    // previous name and dictionary stay, and no event is raised.
 
                     StringBuilder filepath = new StringBuilder();
                     filepath.Append(SolralixInfoManager.Path);
@@ -56,9 +55,9 @@ namespace LangLib
                     AAA = filepath.ToString();
 
                     //현재 언어 팩을 제거
-                    languageDictionary.Clear();
+                    var newDictionary = new Dictionary<string, string>();
                     //새로운 언어파일의 경로를 조합.
-                    var path = string.Format(AAA, language);
+                    var path = string.Format(AAA, value);
                     //새로운 언어 파일을 딕셔너리에 추가한다.
                     XDocument doc = XDocument.Load(path);
                     foreach (XElement node in doc.Elements().Nodes())
@@ -76,12 +75,15 @@ namespace LangLib
 
                         // On a duplicate key the first entry is kept, and later ones are only
                         // logged.
-                        if (!languageDictionary.ContainsKey(key))
-                            languageDictionary.Add(key, text);
+                        if (!newDictionary.ContainsKey(key))
+                            newDictionary.Add(key, text);
                         else {
                             Debug.WriteLine(string.Format("[Solralix][Lang] 이미 포함되어있습니다. : {0}", text));
                         }
                     }
+
+                    language = value;
+                    languageDictionary = newDictionary;
 
                     //언어 해석기가 변경 되기전에 String을 불러왔을 경우 적용하는 이벤트.
                     if (LanguageChanged != null) LanguageChanged(null, null);
@@ -97,9 +99,11 @@ namespace LangLib
         {
             try
             {
-                // The setter catches its own errors, so this fallback runs only when reading the
-                // setting throws.
+                // The setter catches its own errors, so an empty dictionary after it also
+                // falls back to English.
                 Language = SolralixInfoManager.IniReadValue(SolralixInfoManager.CommonSession, "Language");
+                if (languageDictionary.Count == 0)
+                    Language = "English";
             }
             catch
             {
