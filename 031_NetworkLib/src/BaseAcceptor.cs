@@ -322,7 +322,7 @@ namespace NetworkLib
             acptInfo.m_SslClient = new SslStream(new NetworkStream(acptInfo.m_Client, true), false);
 
             acptInfo.m_SslClient.BeginAuthenticateAsServer(m_Certificate, false,
-                SslProtocols.Tls, true, AC_OnSslAccepted, acptInfo);
+                SslProtocols.Tls | SslProtocols.Tls11 | SslProtocols.Tls12, true, AC_OnSslAccepted, acptInfo);
         }
         //#endregion
 
