@@ -836,6 +836,7 @@ namespace NetworkLib
                         }
                     }
                     PushSendQueue(packet);
+                    ResumeSendQueue();
                 }
             }
             catch (SocketException e)
@@ -952,7 +953,11 @@ namespace NetworkLib
             // A completion after close only releases the gate, so any waiting sender can proceed.
             if (m_bConnected == false || m_Sock == null)
             {
-                m_SendEvent.Set();
+                try
+                {
+                    if (m_SendEvent != null) { m_SendEvent.Set(); }
+                }
+                catch (Exception) { }
                 return;
             }
 
@@ -1002,6 +1007,7 @@ namespace NetworkLib
                         if (nStatus != 0)
                         {
                             m_SendEvent.Set();
+                            ResumeSendQueue();
                         }
                     }
                     // packet Send is not done
@@ -1060,6 +1066,7 @@ namespace NetworkLib
                     if (nStatus != 0)
                     {
                         m_SendEvent.Set();
+                        ResumeSendQueue();
                     }
                 }
             }
@@ -1363,6 +1370,18 @@ namespace NetworkLib
                 }
             }
             return packet;
+        }
+        //--------------------------------------------------------------------------------
+        // Starts a send chain for queued packets when no chain holds the send gate.
+        private void ResumeSendQueue()
+        {
+            while (m_bConnected && m_SendQueue.Count > 0 && m_SendEvent.WaitOne(0, false))
+            {
+                if (BeginSend(0) == 0) {
+                    return;
+                }
+                m_SendEvent.Set();
+            }
         }
         //--------------------------------------------------------------------------------
         private void PushRecvQueue(RecvPacket packet)
