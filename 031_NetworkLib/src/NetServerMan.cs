@@ -90,6 +90,8 @@ namespace NetworkLib
                 {
                     // The break is required: removing from the list inside foreach and then
                     // continuing would throw.
+                    acceptor.Release();
+
                     m_lstAcceptor.Remove(acceptor);
                     break;
                 }
