@@ -73,7 +73,7 @@ namespace ElvoVio.Units
 			m_StandardHour= time.End.Hour;
 			m_StandardBias= 0;
 			
-			Int64 tmpBiasMinute = 0;
+			Int64 tmpBiasMinute = m_Bias * 60;
 			
 			m_Bias = tmpBiasMinute/60;
 		}
