@@ -157,14 +157,14 @@ namespace PanoramaView
                 return null;
             }
 
-            // The returned array is this member buffer, so the next call overwrites or replaces
-            // it.
+            // Each call returns a new array, so the next call does not overwrite an earlier
+            // result.
             if (m_OutBuffer == null)
             {
                 m_OutBuffer = new byte[btOutFrame.Length - nMargin];
             }else
             {
-                Array.Resize(ref m_OutBuffer, btOutFrame.Length - nMargin);
+                m_OutBuffer = new byte[btOutFrame.Length - nMargin];
             }
             
             // Drop the leading alignment bytes so that the returned image starts at index 0.
@@ -258,9 +258,9 @@ namespace PanoramaView
                         continue;
                     }
                     List<BaseFrame> lstDecodedFrames = new List<BaseFrame>();
-                    // The frames are walked from last to first, so lstDecodedFrames ends up in
-                    // reverse of the packet's order.
-                    for (int i = mo.m_lstFrame.Count - 1; i >= 0; i--)
+                    // The frames are walked from first to last, so lstDecodedFrames keeps the
+                    // packet's order.
+                    for (int i = 0; i < mo.m_lstFrame.Count; i++)
                     {
                         VideoFrame vFrame = mo.m_lstFrame[i] as VideoFrame;
                         VideoFrame vFrame2 = null;
