@@ -101,6 +101,18 @@ namespace PanoramaView
         /// </summary>
         private void ResetBuffer()
         {
+            bool bWasDecoding = this.m_lstDecodingThread != null && this.m_lstDecodingThread.Count > 0;
+
+            StopDecodingThread();
+
+            foreach (KeyValuePair<Guid, Decoder> pair in this.m_dicDecoder)
+            {
+                lock (pair.Value)
+                {
+                    pair.Value.Dispose();
+                }
+            }
+
             this.m_dicBuffer.Clear();
             this.m_dicDecodingBuffer.Clear();
             this.m_dicDecoder.Clear();
@@ -123,7 +135,7 @@ namespace PanoramaView
                 }
                 else
                 {
-                    this.m_dicBuffer.Add(boxCamUId.m_BoxCamUuid, null);
+                    this.m_dicBuffer[boxCamUId.m_BoxCamUuid] = null;
                 }
 
                 if (!this.m_dicDecodingBuffer.ContainsKey(boxCamUId.m_BoxCamUuid))
@@ -142,6 +154,11 @@ namespace PanoramaView
                 {
                     this.m_dicRecentInputFrameSize.Add(boxCamUId.m_BoxCamUuid, new LivePanoramaInstance.PanoSize());
                 }
+            }
+
+            if (bWasDecoding)
+            {
+                RunDecodingThread();
             }
         }
 
@@ -214,9 +231,15 @@ namespace PanoramaView
 
             // Media for a source UUID that is not currently assigned is silently ignored. The
             // decoding buffers exist only for the assigned sources created in ResetBuffer.
-            if (this.m_dicDecodingBuffer.ContainsKey(medObj.m_Uuid))
+            List<MediaObj> mediaObjList = null;
+
+            lock (this.m_dicBuffer)
             {
-                List<MediaObj> mediaObjList = this.m_dicDecodingBuffer[medObj.m_Uuid];
+                this.m_dicDecodingBuffer.TryGetValue(medObj.m_Uuid, out mediaObjList);
+            }
+
+            if (mediaObjList != null)
+            {
 
                 // The per-source list is locked on its own rather than through m_dicBuffer. This
                 // lets incoming media and that source's decoder share it without blocking the
