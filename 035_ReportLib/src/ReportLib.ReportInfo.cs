@@ -18,10 +18,8 @@ namespace ReportLib
         /// </summary>
         public void CleanAllCountToZero()
         {
-            // Resets only the categories listed in this method. CameraSystem, HA, Acs,
-            // VA_ZONE_DWELLTIME, VA_ZONE_OCCUPANCY, Door, Intercom, Intrusion, Epos, DatStart,
-            // DatEnd, FogDetection and IVintrusion keep their values across a call, and so do all
-            // label strings. A counter added to the class is not cleared here unless a line for it
+            // Resets every counter category of the class. All label strings keep their values
+            // across a call. A counter added to the class is not cleared here unless a line for it
             // is added below.
             m_nDeviceAlarmOutAbnor = 0;
             m_nDeviceAlarmOutConfirm = 0;
@@ -243,6 +241,110 @@ namespace ReportLib
             m_nVehicleTailGatingNormal = 0;
             m_nVehicleTailGatingAbnor = 0;
             m_nVehicleTailGatingETC = 0;
+
+            m_nCameraSystemTotal = 0;
+            m_nCameraSystemNew = 0;
+            m_nCameraSystemLog = 0;
+            m_nCameraSystemConfirm = 0;
+            m_nCameraSystemNormal = 0;
+            m_nCameraSystemAbnor = 0;
+            m_nCameraSystemETC = 0;
+
+            m_nHATotal = 0;
+            m_nHANew = 0;
+            m_nHALog = 0;
+            m_nHAConfirm = 0;
+            m_nHANormal = 0;
+            m_nHAAbnor = 0;
+            m_nHAETC = 0;
+
+            m_nAcsTotal = 0;
+            m_nAcsNew = 0;
+            m_nAcsLog = 0;
+            m_nAcsConfirm = 0;
+            m_nAcsNormal = 0;
+            m_nAcsAbnor = 0;
+            m_nAcsETC = 0;
+
+            m_nVA_ZONE_DWELLTIMETotal = 0;
+            m_nVA_ZONE_DWELLTIMENew = 0;
+            m_nVA_ZONE_DWELLTIMELog = 0;
+            m_nVA_ZONE_DWELLTIMEConfirm = 0;
+            m_nVA_ZONE_DWELLTIMENormal = 0;
+            m_nVA_ZONE_DWELLTIMEAbnor = 0;
+            m_nVA_ZONE_DWELLTIMEETC = 0;
+
+            m_nVA_ZONE_OCCUPANCYTotal = 0;
+            m_nVA_ZONE_OCCUPANCYNew = 0;
+            m_nVA_ZONE_OCCUPANCYLog = 0;
+            m_nVA_ZONE_OCCUPANCYConfirm = 0;
+            m_nVA_ZONE_OCCUPANCYNormal = 0;
+            m_nVA_ZONE_OCCUPANCYAbnor = 0;
+            m_nVA_ZONE_OCCUPANCYETC = 0;
+
+            m_nDoorTotal = 0;
+            m_nDoorNew = 0;
+            m_nDoorLog = 0;
+            m_nDoorConfirm = 0;
+            m_nDoorNormal = 0;
+            m_nDoorAbnor = 0;
+            m_nDoorETC = 0;
+
+            m_nIntercomTotal = 0;
+            m_nIntercomNew = 0;
+            m_nInteromLog = 0;
+            m_nIntercomConfirm = 0;
+            m_nIntercomNormal = 0;
+            m_nIntercomAbnor = 0;
+            m_nIntercomETC = 0;
+
+            m_nIntrusionTotal = 0;
+            m_nIntrusionNew = 0;
+            m_nIntrusionLog = 0;
+            m_nIntrusionConfirm = 0;
+            m_nIntrusionNormal = 0;
+            m_nIntrusionAbnor = 0;
+            m_nIntrusionETC = 0;
+
+            m_nEposTotal = 0;
+            m_nEposNew = 0;
+            m_nEposLog = 0;
+            m_nEposConfirm = 0;
+            m_nEposNormal = 0;
+            m_nEposAbnor = 0;
+            m_nEposETC = 0;
+
+            m_nDatStartTotal = 0;
+            m_nDatStartNew = 0;
+            m_nDatStartLog = 0;
+            m_nDatStartConfirm = 0;
+            m_nDatStartNormal = 0;
+            m_nDatStartAbnor = 0;
+            m_nDatStartETC = 0;
+
+            m_nDatEndTotal = 0;
+            m_nDatEndNew = 0;
+            m_nDatEndLog = 0;
+            m_nDatEndConfirm = 0;
+            m_nDatEndNormal = 0;
+            m_nDatEndAbnor = 0;
+            m_nDatEndETC = 0;
+
+            m_nFogDetectionTotal = 0;
+            m_nFogDetectionNew = 0;
+            m_nFogDetectionLog = 0;
+            m_nFogDetectionConfirm = 0;
+            m_nFogDetectionNormal = 0;
+            m_nFogDetectionAbnor = 0;
+            m_nFogDetectionETC = 0;
+
+            m_nIVintrusionTotal = 0;
+            m_nIVintrusionNew = 0;
+            m_nIVintrusionLog = 0;
+            m_nIVintrusionConfirm = 0;
+            m_nIVintrusionNormal = 0;
+            m_nIVintrusionAbnor = 0;
+            m_nIVintrusionETC = 0;
         }
         #endregion
 
@@ -1020,8 +1122,7 @@ namespace ReportLib
         // Camera System
         private uint m_nCameraSystemTotal = 0;
         /// <summary>
-        /// CameraSystem counters are outside CleanAllCountToZero. After a reset they still hold
-        /// their previous values until set directly.
+        /// CameraSystem counters are cleared by CleanAllCountToZero.
         /// </summary>
         public uint CameraSystemTotal
         {
@@ -1068,7 +1169,7 @@ namespace ReportLib
         // HA
         private uint m_nHATotal = 0;
         /// <summary>
-        /// HA counters are not cleared by CleanAllCountToZero.
+        /// HA counters are cleared by CleanAllCountToZero.
         /// </summary>
         public uint HATotal
         {
@@ -1115,7 +1216,7 @@ namespace ReportLib
         // Access Control System
         private uint m_nAcsTotal = 0;
         /// <summary>
-        /// Access Control counters are not cleared by CleanAllCountToZero.
+        /// Access Control counters are cleared by CleanAllCountToZero.
         /// </summary>
         public uint AcsTotal
         {
@@ -1164,7 +1265,7 @@ namespace ReportLib
         private uint m_nVA_ZONE_DWELLTIMETotal = 0;
         /// <summary>
         /// Zone dwell-time counters are separate from the Loitering counters further down. Neither
-        /// group is derived from the other, and these are not cleared by CleanAllCountToZero.
+        /// group is derived from the other, and these are cleared by CleanAllCountToZero.
         /// </summary>
         public uint VA_ZONE_DWELLTIMETotal
         {
@@ -1212,7 +1313,7 @@ namespace ReportLib
         private uint m_nVA_ZONE_OCCUPANCYTotal = 0;
         /// <summary>
         /// Zone occupancy counters are separate from the OccupancyTotal group further down. Each
-        /// must be set on its own, and only the other group is cleared by CleanAllCountToZero.
+        /// must be set on its own, and both groups are cleared by CleanAllCountToZero.
         /// </summary>
         public uint VA_ZONE_OCCUPANCYTotal
         {
@@ -1260,7 +1361,7 @@ namespace ReportLib
         // DOOR(DRM)
         private uint m_nDoorTotal = 0;
         /// <summary>
-        /// Door counters are not cleared by CleanAllCountToZero.
+        /// Door counters are cleared by CleanAllCountToZero.
         /// </summary>
         public uint DoorTotal
         {
@@ -1307,7 +1408,7 @@ namespace ReportLib
         // INTERCOM 
         private uint m_nIntercomTotal = 0;
         /// <summary>
-        /// Intercom counters are not cleared by CleanAllCountToZero.
+        /// Intercom counters are cleared by CleanAllCountToZero.
         /// </summary>
         public uint IntercomTotal
         {
@@ -1358,7 +1459,7 @@ namespace ReportLib
         // INTRUSION
         private uint m_nIntrusionTotal = 0;
         /// <summary>
-        /// Intrusion counters are separate from the IVintrusion group further down, and neither is
+        /// Intrusion counters are separate from the IVintrusion group further down, and both are
         /// cleared by CleanAllCountToZero.
         /// </summary>
         public uint IntrusionTotal
@@ -1406,7 +1507,7 @@ namespace ReportLib
         // EPOS
         private uint m_nEposTotal = 0;
         /// <summary>
-        /// Epos counters are not cleared by CleanAllCountToZero.
+        /// Epos counters are cleared by CleanAllCountToZero.
         /// </summary>
         public uint EposTotal
         {
@@ -1897,7 +1998,7 @@ namespace ReportLib
         // DAT START
         private uint m_nDatStartTotal = 0;
         /// <summary>
-        /// DatStart counters are not cleared by CleanAllCountToZero.
+        /// DatStart counters are cleared by CleanAllCountToZero.
         /// </summary>
         public uint DatStartTotal
         {
@@ -1944,7 +2045,7 @@ namespace ReportLib
         // DAT END
         private uint m_nDatEndTotal = 0;
         /// <summary>
-        /// DatEnd counters are not cleared by CleanAllCountToZero.
+        /// DatEnd counters are cleared by CleanAllCountToZero.
         /// </summary>
         public uint DatEndTotal
         {
@@ -1991,7 +2092,7 @@ namespace ReportLib
         // Fog Detection
         private uint m_nFogDetectionTotal = 0;
         /// <summary>
-        /// FogDetection counters are not cleared by CleanAllCountToZero.
+        /// FogDetection counters are cleared by CleanAllCountToZero.
         /// </summary>
         public uint FogDetectionTotal
         {
@@ -2038,7 +2139,7 @@ namespace ReportLib
         // IVintrusion
         private uint m_nIVintrusionTotal = 0;
         /// <summary>
-        /// IVintrusion counters are not cleared by CleanAllCountToZero.
+        /// IVintrusion counters are cleared by CleanAllCountToZero.
         /// </summary>
         public uint IVintrusionTotal
         {
