@@ -958,36 +958,36 @@ namespace ReportLib
 
                     // The connect and disconnect checks use IsLogType, so they match any stored
                     // type. The other tests classify by the first stored type only.
-                    if (CountEventValue.GetLst[i].IsLogType(LOG_TYPE.MSG_DEVICE_CONNECT))
+                    else if (CountEventValue.GetLst[i].IsLogType(LOG_TYPE.MSG_DEVICE_CONNECT))
                     {
                         lstEvent.Add(CountEventValue.GetLst[i]);
                     }
-                    if (CountEventValue.GetLst[i].IsLogType(LOG_TYPE.MSG_DEVICE_DISCONNECT))
-                    {
-                        lstEvent.Add(CountEventValue.GetLst[i]);
-                    }
-
-                    if (EventViewerEventMap.IsAcsType(CountEventValue.GetLst[i].GetUnitType()))
+                    else if (CountEventValue.GetLst[i].IsLogType(LOG_TYPE.MSG_DEVICE_DISCONNECT))
                     {
                         lstEvent.Add(CountEventValue.GetLst[i]);
                     }
 
-                    if (EventViewerEventMap.IsDoorType(CountEventValue.GetLst[i].GetUnitType()))
+                    else if (EventViewerEventMap.IsAcsType(CountEventValue.GetLst[i].GetUnitType()))
                     {
                         lstEvent.Add(CountEventValue.GetLst[i]);
                     }
 
-                    if (EventViewerEventMap.IsIntrusionDetectType(CountEventValue.GetLst[i].GetUnitType()))
+                    else if (EventViewerEventMap.IsDoorType(CountEventValue.GetLst[i].GetUnitType()))
                     {
                         lstEvent.Add(CountEventValue.GetLst[i]);
                     }
 
-                    if (EventViewerEventMap.IsEposType(CountEventValue.GetLst[i].GetUnitType()))
+                    else if (EventViewerEventMap.IsIntrusionDetectType(CountEventValue.GetLst[i].GetUnitType()))
                     {
                         lstEvent.Add(CountEventValue.GetLst[i]);
                     }
 
-                    if (EventViewerEventMap.IsIntercomEventType(CountEventValue.GetLst[i].GetUnitType()))
+                    else if (EventViewerEventMap.IsEposType(CountEventValue.GetLst[i].GetUnitType()))
+                    {
+                        lstEvent.Add(CountEventValue.GetLst[i]);
+                    }
+
+                    else if (EventViewerEventMap.IsIntercomEventType(CountEventValue.GetLst[i].GetUnitType()))
                     {
                         lstEvent.Add(CountEventValue.GetLst[i]);
                     }
