@@ -107,16 +107,18 @@ namespace ServiceManager
         {
             // Any value containing "on" passes. When the check is off, the timer keeps running and
             // this handler just returns each interval.
-            if (GetVMDAliveCheckStatus().ToLower().Contains("on")) // off / on(default)
+            if ((GetVMDAliveCheckStatus() ?? "on").ToLower().Contains("on")) // off / on(default)
             {
                 StopTimer(); // 10초마다 체크하는 타이머지만 점검이 10초 이상 걸릴 수 있기 때문에
+                try
+                {
                 IPWallInfo.SetFilePath(GetVMDSetupFolder() + "\\IPWallInfo.ini");
 
                 ArrayList portArray = IPWallInfo.GetRegistredPorts();
                 foreach(string portStr in portArray)
                 {
-                    // The timer is only recreated at the end of the loop, so an exception here or
-                    // in TurnOnVMD leaves no timer running.
+                    // The timer is recreated in the finally block after the loop, even when an
+                    // exception occurs here or in TurnOnVMD.
                     int processId = SearchProcessFromPortNum(Convert.ToInt32(portStr));
                     if (processId > 0)
                     {
@@ -133,7 +135,11 @@ namespace ServiceManager
                     }                   
                 }                
 
+                }
+                finally
+                {
                 StartTimer(); // restart
+                }
             }
         }
 
