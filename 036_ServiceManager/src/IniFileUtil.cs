@@ -106,13 +106,13 @@ namespace ServiceManager
             INI_VALUE.VMGNIC = GetInitValue("COMMON", "VMGNIC");
             INI_VALUE.SM_ADDRESS = GetInitValue("COMMON", "SM_ADDRESS");
 
-            // Anything except exactly "0" turns this on, including a missing key.
-            INI_VALUE.USE_MAPPING_UID =( GetInitValue("COMMON", "USE_MAPPING_UID")=="0" ? false:true);
+            // Anything except "0" or "false" (any case) turns this on, including a missing key.
+            INI_VALUE.USE_MAPPING_UID = !IsOffText(GetInitValue("COMMON", "USE_MAPPING_UID"));
 
             // Only "on", in any case, turns the check on. A missing key turns it off even though
             // the field's initializer is true.
             INI_VALUE.USE_VMG_ALIVE_CHECK = (GetInitValue("COMMON", "USE_VMG_ALIVE_CHECK").ToLower() == "on" ? true : false);
-            INI_VALUE.IS_PROMOTION = (GetInitValue("COMMON", "IS_PROMOTION") == "0" ? false : true);
+            INI_VALUE.IS_PROMOTION = !IsOffText(GetInitValue("COMMON", "IS_PROMOTION"));
         }
 
         // 해당 INI 파일명으로 설정
@@ -123,6 +123,11 @@ namespace ServiceManager
         private static string GetModelSection()
         {
             return "COMMON";
+        }
+
+        private static bool IsOffText(string text)
+        {
+            return text == "0" || string.Equals(text, "false", StringComparison.OrdinalIgnoreCase);
         }
 
         /// <summary>
@@ -150,7 +155,7 @@ namespace ServiceManager
                     break;
                 case "IS_PROMOTION":
                     // bool.Parse accepts only "True"/"False" text, while ReadIniConfig reads any
-                    // stored value other than "0" as true.
+                    // stored value other than "0" or "false" as true.
                     INI_VALUE.IS_PROMOTION = bool.Parse(value);
                     break;
                 case "LICENSE_CHANNEL":
