@@ -138,7 +138,7 @@ namespace ServiceManager
             }
             else
             {
-                if (tabControlSetting.TabPages.Count == 2)
+                if (m_bIsVMGInstalled == false)
                 {
                     tabControlSetting.TabPages.RemoveAt(0); // VMD
                 }
@@ -1014,7 +1014,8 @@ namespace ServiceManager
             {
                 return;
             }
-            if (!(INI_VALUE.SM_PORT.Equals(Int32.Parse(this.textBoxVmgSMPort.Text))))
+            int port;
+            if (!Int32.TryParse(this.textBoxVmgSMPort.Text, out port) || !(INI_VALUE.SM_PORT.Equals(port)))
             {
                 this.ButtonApplyActivate();
             }
@@ -1025,7 +1026,8 @@ namespace ServiceManager
             {
                 return;
             }
-            if (!(INI_VALUE.DURATION_VMG_ALIVECHECK.Equals(Int32.Parse(this.textBox_VMGAliveCheckDuration.Text))))
+            int duration;
+            if (!Int32.TryParse(this.textBox_VMGAliveCheckDuration.Text, out duration) || !(INI_VALUE.DURATION_VMG_ALIVECHECK.Equals(duration)))
             {
                 this.ButtonApplyActivate();
             }
@@ -1081,7 +1083,8 @@ namespace ServiceManager
             }
 
             SVMRegistryUtil regUtil = SVMRegistryUtil.Instance;
-            if (!(regUtil.ReadVMDRegInt("SMPort").Equals(Int32.Parse(this.textBoxVmdSMPort.Text))))
+            int port;
+            if (!Int32.TryParse(this.textBoxVmdSMPort.Text, out port) || !(regUtil.ReadVMDRegInt("SMPort").Equals(port)))
             {
                 this.ButtonApplyActivate();
             }
