@@ -124,8 +124,10 @@ namespace ServiceManager
             // and a repeating timer could overlap.
             StopTimer();            
 
+            try
+            {
             // 하는 일 : VMD 가 실행중인지 판단하여, 실행중이지 않다면 VMD 를 실행시킨다.
-            if ( GetVMDAliveCheckStatus().ToLower().Contains("on"))
+            if ( (GetVMDAliveCheckStatus() ?? "").ToLower().Contains("on"))
             {
                 if (!IsVMDAlive())
                 {
@@ -140,6 +142,12 @@ namespace ServiceManager
                         eventOccured(this, evt);
                     }
                 }
+            }
+
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine("VMD alive check failed: " + ex.Message);
             }
 
             StartTimer();
@@ -191,7 +199,13 @@ namespace ServiceManager
             {
                 foreach (Process p in vmdProcess)
                 {
-                    p.Kill();
+                    try
+                    {
+                        p.Kill();
+                    }
+                    catch
+                    {
+                    }
                 }
             }
 
