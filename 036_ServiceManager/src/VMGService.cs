@@ -120,6 +120,8 @@ namespace ServiceManager
         private void vmgCheckTimer_Elapsed(object sender, ElapsedEventArgs e)
         {
             StopTimer(); // 10초마다 체크하는 타이머지만 점검이 10초 이상 걸릴 수 있기 때문에
+            try
+            {
             // With the check off, the timer is still recreated every interval, so switching
             // USE_VMG_ALIVE_CHECK on in memory takes effect on the next tick.
             if (INI_VALUE.USE_VMG_ALIVE_CHECK)
@@ -127,7 +129,7 @@ namespace ServiceManager
                 if (IsVMGAlive() == false)
                 {
                     // eventOccured fires only when the setup folder is null. An exception from
-                    // Process.Start leaves this handler before StartTimer runs.
+                    // Process.Start is caught below, and StartTimer still runs.
                     if (TurnOnVMG())
                     {
                     }
@@ -138,6 +140,11 @@ namespace ServiceManager
                         if (eventOccured != null) eventOccured(this, args);
                     }
                 }
+            }
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine("VMG alive check failed: " + ex.Message);
             }
             StartTimer(); // restart
         }
