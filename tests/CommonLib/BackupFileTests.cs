@@ -117,5 +117,37 @@ namespace Tests.CommonLib
             for (int i = 0; i < 10; i++)
                 Assert.Equal(H264(i, FRAME_TYPE.P_FRAME).m_btFrame, frames[i].m_btFrame.Take(8).ToArray());
         }
+
+        [Fact]
+        public void AviWithAStreamOfAnotherKindOpensAndPlays()
+        {
+            AviWriter writer = new AviWriter();
+            writer.Init(Path.Combine(m_dir, "backup.avi"), "dev", "cam", -1);
+            for (int i = 0; i < 3; i++)
+                writer.WriteVideoFrame(H264(i, i == 0 ? FRAME_TYPE.I_FRAME : FRAME_TYPE.P_FRAME));
+            writer.Close();
+
+            // A MIDI stream list ('mids') takes the first 76 bytes of the header's JUNK filler.
+            string file = Directory.GetFiles(m_dir, "*.avi").Single();
+            byte[] avi = File.ReadAllBytes(file);
+            int junk = Enumerable.Range(0, avi.Length - 4).First(p => avi[p] == 'J' && avi[p + 1] == 'U' && avi[p + 2] == 'N' && avi[p + 3] == 'K');
+            int junkSize = BitConverter.ToInt32(avi, junk + 4);
+            byte[] list = new byte[76];
+            System.Text.Encoding.ASCII.GetBytes("LIST").CopyTo(list, 0);
+            BitConverter.GetBytes(68).CopyTo(list, 4);
+            System.Text.Encoding.ASCII.GetBytes("strlstrh").CopyTo(list, 8);
+            BitConverter.GetBytes(56).CopyTo(list, 16);
+            System.Text.Encoding.ASCII.GetBytes("mids").CopyTo(list, 20);
+            list.CopyTo(avi, junk);
+            System.Text.Encoding.ASCII.GetBytes("JUNK").CopyTo(avi, junk + 76);
+            BitConverter.GetBytes(junkSize - 76).CopyTo(avi, junk + 80);
+            File.WriteAllBytes(file, avi);
+
+            System.Threading.Tasks.Task<AviReader> open = System.Threading.Tasks.Task.Run(() => new AviReader(file));
+            Assert.True(open.Wait(10000), "the file opens");
+            AviReader reader = open.Result;
+            Assert.Equal(H264(0, FRAME_TYPE.I_FRAME).m_btFrame, reader.GetNextFrame(MEDIA_TYPE.VIDEO).m_btFrame.Take(8).ToArray());
+            reader.Close();
+        }
     }
 }
