@@ -155,6 +155,43 @@ namespace Tests.ServiceManager
         }
 
         [Fact]
+        public void AWatchdogPassThatCannotCheckStillArmsTheNextPass()
+        {
+            using (Svm svm = new Svm())
+            {
+                // No VMD key at all: the alive-check value reads as null.
+                object vmd = Svm.New("VMDService");
+                try
+                {
+                    Svm.Call(vmd, "vmdCheckTimer_Elapsed", null, null);
+                    Assert.NotNull(Svm.Field<object>(vmd, "vmdCheckTimer"));
+                }
+                finally
+                {
+                    Svm.Call(vmd, "Stop");
+                    Svm.Call(Svm.Field<object>(vmd, "m_ProcessWatcher"), "Stop");
+                }
+
+                // An IP wall port entry that is not a number.
+                Svm.SetReg(Svm.VmdKey, "Path", svm.Dir);
+                File.WriteAllText(Path.Combine(svm.Dir, "IPWallInfo.ini"), "[0]\r\nport=abc\r\n");
+                object ipvmd = Svm.New("IPVMDService");
+                try
+                {
+                    // The timer drops what its handler throws; the pass has to arm the next one anyway.
+                    try { Svm.Call(ipvmd, "ipvmdCheckTimer_Elapsed", null, null); }
+                    catch (System.Reflection.TargetInvocationException) { }
+                    Assert.NotNull(Svm.Field<object>(ipvmd, "ipvmdCheckTimer"));
+                }
+                finally
+                {
+                    Svm.Call(ipvmd, "Stop");
+                    Svm.Call(Svm.Field<object>(ipvmd, "m_ProcessWatcher"), "Stop");
+                }
+            }
+        }
+
+        [Fact]
         public void IpWallPortListStopsAtTheFirstGapAndDeletingAPortMovesTheLaterOnesDown()
         {
             using (Svm svm = new Svm())
