@@ -111,6 +111,50 @@ namespace Tests.ServiceManager
         }
 
         [Fact]
+        public void WithNothingInstalledTheUpdateTabStaysAndALetterInAPortBoxEnablesApply()
+        {
+            using (Svm svm = new Svm())
+            {
+                Form form = (Form)Svm.New("MainApp");
+                try
+                {
+                    TabControl tabs = Svm.Field<TabControl>(form, "tabControlSetting");
+                    Assert.Equal(new[] { "Update", "About" }, System.Linq.Enumerable.Select(System.Linq.Enumerable.Cast<TabPage>(tabs.TabPages), p => p.Text));
+                }
+                finally { Close(form); }
+
+                Installed(svm);
+                form = (Form)Svm.New("MainApp");
+                try
+                {
+                    C(form, "textBoxVmdSMPort").Text = "99a";
+                    // Pasted: the VMG boxes' key filter does not see it.
+                    C(form, "textBoxVmgSMPort").Text = "99a";
+                    C(form, "textBox_VMGAliveCheckDuration").Text = "1a";
+                    Assert.True(Svm.Field<Button>(form, "buttonApply").Enabled);
+                }
+                finally { Close(form); }
+            }
+        }
+
+        [Fact]
+        public void MappingUidAndPromotionSetToFalseStayFalseWhenTheFileIsReadAgain()
+        {
+            using (Svm svm = new Svm())
+            {
+                File.WriteAllText(Path.Combine(svm.Dir, "Vmgconfig.ini"), "[COMMON]\r\nSM_PORT=9999\r\n");
+                Svm.SetStatic("INI_VALUE", "path", svm.Dir);
+                Svm.CallStatic("INI_VALUE", "SetIniValue", "USE_MAPPING_UID", "False");
+                Svm.CallStatic("INI_VALUE", "SetIniValue", "IS_PROMOTION", "False");
+                Svm.CallStatic("INI_VALUE", "ReadIniConfig");
+
+                Type ini = Svm.Asm.GetType("ServiceManager.INI_VALUE");
+                Assert.False((bool)ini.GetField("USE_MAPPING_UID").GetValue(null));
+                Assert.False((bool)ini.GetField("IS_PROMOTION").GetValue(null));
+            }
+        }
+
+        [Fact]
         public void VmgSettingsAreReloadedWhenTheirFileIsWrittenAndNotWhenTheProgramReadsIt()
         {
             using (Svm svm = new Svm())
