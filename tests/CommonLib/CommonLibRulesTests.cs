@@ -1,7 +1,13 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
+using System.Drawing;
+using System.Globalization;
 using System.IO;
+using System.Threading;
 using CommonLib;
+using CommonLib.Channels;
+using CommonLib.Control;
 using CommonLib.Json;
 using LogLib;
 using Newtonsoft.Json;
@@ -82,6 +88,46 @@ namespace Tests.CommonLib
 
             Assert.Contains("[ERROR][WARNING] CommonLibRulesTests: disk full", text.ToString());
             Assert.Contains("[5] CommonLibRulesTests: numbered level", text.ToString());
+        }
+
+        [Fact]
+        public void MetadataFrameWithoutFractionsKeepsItsBoxesUnderACommaDecimalCulture()
+        {
+            MetaInfo meta = new MetaInfo();
+            meta.m_XMLType = typeof(string);
+            meta.m_strMetaData = "<tt:MetadataStream xmlns:tt=\"http://www.onvif.org/ver10/schema\"><tt:VideoAnalytics>" +
+                "<tt:Frame UtcTime=\"2024-05-06T07:08:09Z\"><tt:Object ObjectId=\"3\"><tt:Appearance><tt:Shape>" +
+                "<tt:BoundingBox left=\"10.5\" top=\"20\" right=\"50\" bottom=\"80.5\"/>" +
+                "</tt:Shape></tt:Appearance></tt:Object></tt:Frame></tt:VideoAnalytics></tt:MetadataStream>";
+
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                meta.ParseMetaDataList();
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
+
+            MetaRect rect = Assert.Single(meta.m_dicMetaRect).Value;
+            Assert.Equal(new DateTime(2024, 5, 6, 7, 8, 9), rect.m_tDateTime);
+            Assert.Equal(new RectangleF(10.5f, 20f, 39.5f, 60.5f), rect.m_rectBoundingBox);
+        }
+
+        [Fact]
+        public void UnitThatNamesItselfAsParentIsNotItsOwnChild()
+        {
+            Guid uuid = Guid.NewGuid();
+            DataCenter center = new DataCenter();
+            BaseUnit unit = new ManagementServer(uuid, uuid);
+            center.AddChannel(ref unit);
+
+            List<BaseUnit> lstChannel = new List<BaseUnit>();
+            center.GetSubChannels(uuid, ref lstChannel);
+
+            Assert.Empty(lstChannel);
         }
     }
 }
