@@ -117,6 +117,27 @@ namespace Tests.Forms
             Assert.Equal("1", shown["TSMSystemNew"]);
             Assert.Equal("1", shown["TSMSystemAbnor"]);
         }
+
+        [Fact]
+        public void AnEventHoldingBothDeviceConnectTypesIsListedOnceAmongTheDeviceEvents()
+        {
+            NewCounter();
+            var connect = new CountEvent(0, 0, 0, 0, 0, 0, "Connect", new List<LOG_TYPE> { LOG_TYPE.MSG_DEVICE_CONNECT, LOG_TYPE.MSG_DEVICE_DISCONNECT });
+            var door = new CountEvent(0, 0, 0, 0, 0, 0, "Door", new List<LOG_TYPE> { LOG_TYPE.AC_DOOR, LOG_TYPE.MSG_DEVICE_CONNECT, LOG_TYPE.MSG_DEVICE_DISCONNECT });
+            CountEventValue.GetLst.Add(connect);
+            CountEventValue.GetLst.Add(door);
+            try
+            {
+                List<CountEvent> listed = new DeviceEvent().GetDeviceEvent;
+                Assert.Equal(1, listed.Count(e => e == connect));
+                Assert.Equal(1, listed.Count(e => e == door));
+            }
+            finally
+            {
+                CountEventValue.GetLst.Remove(connect);
+                CountEventValue.GetLst.Remove(door);
+            }
+        }
     }
 
     [Collection("Forms")]
