@@ -737,6 +737,11 @@ namespace DllDataMan
 					httpResponse.Close();
 				}
 				
+				if (e.Response != null)
+				{
+					e.Response.Close();
+				}
+				
 				if (imageStream != null)
 				{
 					imageStream.Close();
@@ -839,6 +844,7 @@ namespace DllDataMan
 				if (e.Response != null)
 				{
 					int nStatusCode = (int)((HttpWebResponse)e.Response).StatusCode;
+					e.Response.Close();
 					if (nStatusCode == 807)
 					{
 						return (int)RES_CODE.RES_FAIL;
@@ -948,6 +954,11 @@ namespace DllDataMan
 					httpResponse.Close();
 				}
 				
+				if (e.Response != null)
+				{
+					e.Response.Close();
+				}
+				
 				if (imageStream != null)
 				{
 					imageStream.Close();
@@ -1043,6 +1054,11 @@ namespace DllDataMan
 					httpResponse.Close();
 				}
 				
+				if (e.Response != null)
+				{
+					e.Response.Close();
+				}
+				
 				if (imageStream != null)
 				{
 					imageStream.Close();
@@ -1121,6 +1137,11 @@ namespace DllDataMan
 				if (httpResponse != null)
 				{
 					httpResponse.Close();
+				}
+				
+				if (e.Response != null)
+				{
+					e.Response.Close();
 				}
 				
 				if (imageStream != null)
@@ -1243,6 +1264,7 @@ namespace DllDataMan
 				if (e.Response != null)
 				{
 					int nStatus = (int)((HttpWebResponse)e.Response).StatusCode;
+					e.Response.Close();
 					if (nStatus == (int)HTTP_STATUS_CODE.HTTP_NOT_FOUND)
 					{
 						return (int)RES_CODE.RES_NOT_FOUND;
