@@ -112,6 +112,11 @@ namespace DllDataMan
                     oHttpWebResponse.Close();
                 }
 
+                if (webExcep.Response != null)
+                {
+                    webExcep.Response.Close();
+                }
+
                 if (oDataStream != null)
                 {
                     oDataStream.Close();
@@ -199,6 +204,11 @@ namespace DllDataMan
                 if (oHttpWebResponse != null)
                 {
                     oHttpWebResponse.Close();
+                }
+
+                if (webExcep.Response != null)
+                {
+                    webExcep.Response.Close();
                 }
 
                 if (oDataStream != null)
@@ -307,6 +317,11 @@ namespace DllDataMan
                 if (oHttpWebResponse != null)
                 {
                     oHttpWebResponse.Close();
+                }
+
+                if (webExcep.Response != null)
+                {
+                    webExcep.Response.Close();
                 }
 
                 if (oDataStream != null)
@@ -424,6 +439,7 @@ namespace DllDataMan
                 if (webExcep.Response != null)
                 {
                     int nTempResponse = (int)((HttpWebResponse)webExcep.Response).StatusCode;
+                    webExcep.Response.Close();
                     if (nTempResponse == 412)
                     {
                         return (int)WEB_SERVER_ERROR.E_CODE_ERROR_REQUESTED_ID_IS_REGISTERED;
@@ -508,6 +524,7 @@ namespace DllDataMan
                 if (webExcep.Response != null)
                 {
                     temp = (int)((HttpWebResponse)webExcep.Response).StatusCode;
+                    webExcep.Response.Close();
 
                     if (temp == (int)WEB_SERVER_ERROR.E_CODE_JSON_RESTART)
                         return (int)WEB_SERVER_ERROR.E_CODE_ERROR_MODEL_RESTART_REQUIRED;
@@ -751,6 +768,7 @@ namespace DllDataMan
                 if (webExcep.Response != null)
                 {
                     int temp = (int)((HttpWebResponse)webExcep.Response).StatusCode;
+                    webExcep.Response.Close();
                 }
 
                 // Any HTTP error or connection failure here is reported as server unavailable. The
@@ -816,6 +834,7 @@ namespace DllDataMan
                 if (webExcep.Response != null)
                 {
                     int temp = (int)((HttpWebResponse)webExcep.Response).StatusCode;
+                    webExcep.Response.Close();
                 }
 
                 // A failed request returns the general unavailable code, not the SSL-specific one,
@@ -908,6 +927,11 @@ namespace DllDataMan
                 if (oHttpWebResponse != null)
                 {
                     oHttpWebResponse.Close();
+                }
+
+                if (webExcep.Response != null)
+                {
+                    webExcep.Response.Close();
                 }
 
                 if (oDataStream != null)
@@ -1016,6 +1040,7 @@ namespace DllDataMan
                 if (webExcep.Response != null)
                 {
                     temp = (int)((HttpWebResponse)webExcep.Response).StatusCode;
+                    webExcep.Response.Close();
 
                     if (temp == 401 || temp == 601)
                     {
@@ -1133,6 +1158,7 @@ namespace DllDataMan
                 if (webExcep.Response != null)
                 {
                     temp = (int)((HttpWebResponse)webExcep.Response).StatusCode;
+                    webExcep.Response.Close();
 
                     if (temp == 401 || temp == 601)
                     {
