@@ -238,6 +238,10 @@ namespace DllDataMan
 				{
 					httpWebResponse.Close();
 				}
+				if (ex.Response != null)
+				{
+					ex.Response.Close();
+				}
 				if (stream != null)
 				{
 					stream.Close();
@@ -384,6 +388,7 @@ namespace DllDataMan
 					// The HTTP status of the error reply is taken as the code, and 1091 is kept
 					// when no reply came.
 					num = (int)((HttpWebResponse)ex.Response).StatusCode;
+					ex.Response.Close();
 				}
 				if (httpWebResponse != null)
 				{
@@ -463,6 +468,7 @@ namespace DllDataMan
 				if (ex.Response != null)
 				{
 					num = (int)((HttpWebResponse)ex.Response).StatusCode;
+					ex.Response.Close();
 				}
 				LogManager.OutputDebugString((byte)1, this, string.Format("####[{0}]{1} : {2} ", httpWebRequest.Method, strURL, ex.Message), SUB_LOG_TYPE.ERROR);
 				// Unlike the login call, the raw HTTP status is returned to the caller here.
