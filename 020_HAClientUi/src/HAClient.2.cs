@@ -128,6 +128,7 @@ namespace HAClientUi
 
             // The licence thread starts last, after every control and handler it uses is set up.
             licenseCheckThread = new Thread(LicenseCheckFunc);
+            licenseCheckThread.IsBackground = true;
             licenseCheckThread.Start();
         }
 
