@@ -4,6 +4,7 @@ using System.Reflection;
 using PipeLibrary;
 using System.Threading;
 using HAClientService.Controller;
+using HAClientService.Handler;
 using HAUtility;
 using HAUtility.DataDefinition;
 using Xunit;
@@ -132,6 +133,34 @@ namespace Tests.HAClientSide
                         service.Stop();
                     }
                 }
+            }
+            finally
+            {
+                File.Delete(HAEnvironment.SERVICE_LIST_CONFIGURATION_PATH);
+                File.Delete(HAEnvironment.CLIENT_TARGETSERVICE_PATH);
+            }
+        }
+
+        private sealed class NoFileListener : IFileListener
+        {
+            public void OnTargetServiceConfigurationChanged(FileHandlerWorker worker) { }
+            public void OnTargetServiceFileListChanged(string fileLst) { }
+        }
+
+        [Fact]
+        public void TakeoverStartsTheListedServicesWhenATargetFolderHasNoTargetServiceIni()
+        {
+            host.WriteClientConfig(false, HAClientHost.ClientNic());
+            host.InstallService("RSRecord", "demand", "RSRecord Service");
+            // another program's folder, listed but without its TargetService.ini
+            string other = Path.Combine(host.Home, "other-program");
+            Directory.CreateDirectory(other);
+            File.WriteAllText(HAEnvironment.CLIENT_TARGETSERVICE_PATH, other + "\r\n");
+            File.WriteAllText(HAEnvironment.SERVICE_LIST_CONFIGURATION_PATH, "[Service Start]\r\nRSRecord\r\n[Service Stop]\r\nRSRecord\r\n");
+            try
+            {
+                new TargetServiceHandler(new NoFileListener()).StartTargetServices();
+                Assert.True(HAClientHost.WaitUntil(() => host.ServiceState("RSRecord") == "RUNNING", 10000), "RSRecord not started");
             }
             finally
             {
