@@ -186,6 +186,11 @@ namespace HAClientUi
                         Thread.Sleep(3000);
                         wAppRepeatCnt++;
                     }
+                    else
+                    {
+                        Thread.Sleep(3000);
+                        wAppRepeatCnt++;
+                    }
 
                 }
                 catch (InvalidOperationException)
