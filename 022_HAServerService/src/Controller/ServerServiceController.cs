@@ -123,7 +123,7 @@ namespace HAServerService.Controller
 
                 if (configuration.Password == "" || configuration.Password == null)
                 {
-                    configuration.Password = HAEnvironment.SERVER_PASSWORD_DEFAULT;
+                    configuration.Password = AES256Cipher.Encrypt(HAEnvironment.SERVER_PASSWORD_DEFAULT, HAEnvironment.AES256_CIPHER_KEY);
                     if (UpdateConfigFile(false) == ERROR_CODE.ERROR_0000)
                     {
                         log.Debug("[ServerServiceController] ServerServiceController : No P/W, Write Default P/W");
