@@ -30,7 +30,8 @@ namespace Tests.HAServer
 
         /// <param name="home">The %HA_HOME_PATH% to use (kept afterwards); a fresh one if null.</param>
         /// <param name="playUiPipe">Whether this test plays the UI's end of the pipe (quicker notices to the UI).</param>
-        public HAServerRun(string home = null, bool playUiPipe = true, int failureDetectionTime = 20000)
+        /// <param name="withPassword">Whether HAServer.ini holds Password; else its Password is empty.</param>
+        public HAServerRun(string home = null, bool playUiPipe = true, int failureDetectionTime = 20000, bool withPassword = true)
         {
             HAHome.Ensure();
             string bin = Path.GetDirectoryName(new Uri(typeof(HAServerRun).Assembly.CodeBase).LocalPath); // not the shadow copy
@@ -50,7 +51,7 @@ namespace Tests.HAServer
                 "<FailbackSuccessTime>60000</FailbackSuccessTime><NetworkCard>lo(000000000000)</NetworkCard>" +
                 "<Password>{3}</Password><IsHAServerEnable>true</IsHAServerEnable><Language>English</Language>" +
                 "<LisenceCheckPeriod>180000</LisenceCheckPeriod></ServerConfigurations>",
-                RedisPort, FreePortPair(), failureDetectionTime, EncryptedPassword()));
+                RedisPort, FreePortPair(), failureDetectionTime, withPassword ? EncryptedPassword() : ""));
 
             // The UI's end of the service's pipe: without it every notice to the UI is retried for seconds.
             if (playUiPipe)
@@ -79,6 +80,13 @@ namespace Tests.HAServer
         private static string EncryptedPassword()
         {
             return AES256Cipher.Encrypt(Password, HAEnvironment.AES256_CIPHER_KEY);
+        }
+
+        /// <summary>The built-in password an empty one is repaired to.</summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public static string DefaultPassword()
+        {
+            return HAEnvironment.SERVER_PASSWORD_DEFAULT;
         }
 
         /// <summary>The password login server listens on ServerPort + 1 once the server is enabled.</summary>

@@ -28,6 +28,20 @@ namespace Tests.HAServer
             }
         }
 
+        // Job 1 with an empty password in HAServer.ini: the service repairs it to the built-in
+        // password, stored encrypted like any other, so that password logs in ("Unauthorized": the
+        // licence check stays in force) and no other does.
+        [Fact]
+        public void AnEmptyPasswordIsRepairedToTheBuiltInOne()
+        {
+            using (HAServerRun server = new HAServerRun(withPassword: false))
+            {
+                server.WaitUntilEnabled();
+                Assert.Equal("Unauthorized", server.Login(HAServerRun.DefaultPassword()));
+                Assert.Equal("Fail", server.Login(HAServerRun.Password));
+            }
+        }
+
         // Job 2: an active and a standby client registering over Redis are approved and recorded
         // in Redis (one hash per client, its MODE, as the server UI reads it).
         [Fact]
