@@ -313,8 +313,7 @@ namespace Alredor.Caldavio.Security
                 passwordList.Add("passw0rd");
             }
 
-            // Matching is case-sensitive, so "Password1" is not caught by "password".
-            if (passwordList.Exists((item) => input.Contains(item)))
+            if (passwordList.Exists((item) => input.IndexOf(item, StringComparison.OrdinalIgnoreCase) >= 0))
             {
                 return true;
             }
