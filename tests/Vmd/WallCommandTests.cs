@@ -414,8 +414,9 @@ namespace Tests.Vmd
         public void FullScreenOfATileAfterA2x2_LeavesNoneOfTheOldPicture()
         {
             Rectangle monitor = OnUi(() => m_Vmd.Monitor1.RectangleToScreen(m_Vmd.Monitor1.ClientRectangle));
-            // tile 3's place in the 2x2, inside its frame: its box shows a mark in its middle
-            Rectangle quarter = new Rectangle(monitor.X + monitor.Width / 2 + 8, monitor.Y + monitor.Height / 2 + 8, monitor.Width / 2 - 16, monitor.Height / 2 - 16);
+            // the middle of tile 3's place in the 2x2, where its box shows a mark; clear of the
+            // monitor's middle, where the full-screen tile's box shows its own
+            Rectangle quarter = new Rectangle(monitor.X + monitor.Width * 5 / 8, monitor.Y + monitor.Height * 5 / 8, monitor.Width / 4, monitor.Height / 4);
             SC_VMD_FULLSCREEN_PACKET full = new SC_VMD_FULLSCREEN_PACKET();
             full.m_nMonitorIndex = 1;
             full.m_nTileIndex = 0;
