@@ -82,13 +82,6 @@ namespace Tests.HAServer
             return AES256Cipher.Encrypt(Password, HAEnvironment.AES256_CIPHER_KEY);
         }
 
-        /// <summary>The built-in password an empty one is repaired to.</summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public static string DefaultPassword()
-        {
-            return HAEnvironment.SERVER_PASSWORD_DEFAULT;
-        }
-
         /// <summary>The password login server listens on ServerPort + 1 once the server is enabled.</summary>
         public int LoginPort { get { return RedisPort + 1; } }
 

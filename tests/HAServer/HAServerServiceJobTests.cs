@@ -37,7 +37,7 @@ namespace Tests.HAServer
             using (HAServerRun server = new HAServerRun(withPassword: false))
             {
                 server.WaitUntilEnabled();
-                Assert.Equal("Unauthorized", server.Login(HAServerRun.DefaultPassword()));
+                Assert.Equal("Unauthorized", server.Login(HAUtility.HAEnvironment.SERVER_PASSWORD_DEFAULT));
                 Assert.Equal("Fail", server.Login(HAServerRun.Password));
             }
         }

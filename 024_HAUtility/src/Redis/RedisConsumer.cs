@@ -253,7 +253,6 @@ namespace HAUtility.Redis
                             // Unsubscribe before Dispose so the server-side subscription ends.
                             stoppingSubscription.UnSubscribeFromAllChannels();
                             stoppingSubscription.Dispose();
-                            stoppingSubscription = null;
 
                             log.Debug("[RedisConsumer] Stop(1/4) : Consumer Subscription Stopped");
                         }
@@ -268,7 +267,6 @@ namespace HAUtility.Redis
                         try
                         {
                             stoppingConsumer.Dispose();
-                            stoppingConsumer = null;
 
                             log.Debug("[RedisConsumer] Stop(2/4) : Consumer Stopped");
                         }
@@ -284,7 +282,6 @@ namespace HAUtility.Redis
                             stoppingListeners.Clear();
                             // listeners was replaced with an empty dictionary in Stop, so channels
                             // are added again before the next Start.
-                            stoppingListeners = null;
 
                             log.Debug("[RedisConsumer] Stop(3/4) : Delete listeners");
                         }
