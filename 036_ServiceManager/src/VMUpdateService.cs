@@ -492,7 +492,7 @@ namespace ServiceManager
                     }
                 }
 
-                int nResult = szToken.CompareTo(szToken2);
+                int nResult = CompareVersionString(szToken, szToken2);
                 if (nResult < 0)
                 {
                     fForce = (sToken[3].ToUpper() == "Y") ? true : false;
@@ -537,6 +537,23 @@ namespace ServiceManager
                 DisplayMessage(2, ClassDefine.GetMessage(99));
             }
             return fResult;
+        }
+
+        private static int CompareVersionString(string szA, string szB)
+        {
+            string[] aParts = szA.Split(new char[] { '.', '_' });
+            string[] bParts = szB.Split(new char[] { '.', '_' });
+            for (int k = 0; k < aParts.Length && k < bParts.Length; k++)
+            {
+                long nA, nB;
+                int nCmp;
+                if (long.TryParse(aParts[k], out nA) && long.TryParse(bParts[k], out nB))
+                    nCmp = nA.CompareTo(nB);
+                else
+                    nCmp = aParts[k].CompareTo(bParts[k]);
+                if (nCmp != 0) return nCmp;
+            }
+            return aParts.Length.CompareTo(bParts.Length);
         }
 
         private bool UpdateNetIProcess(bool fConfirm, string[] szToken, ref bool fCancel)
