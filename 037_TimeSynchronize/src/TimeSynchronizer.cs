@@ -290,6 +290,13 @@ namespace TimeSynchronize
         {
             lock (m_dicBuffer)
             {
+                if (m_bBufferingModeStarted)
+                {
+                    m_bufferingTimer.Stop();
+                    m_bBufferingModeStarted = false;
+                    if (m_bShowLoadingImage)
+                        HideLoadingImage();
+                }
                 StopTimeSync();
                 SendMediaToXScreenDirectly();
             }
@@ -510,10 +517,9 @@ namespace TimeSynchronize
                             {
                                 uint tCurFrameSendingTime = CommonLib.Win32API.GetTickCount();
                                 uint delay = tCurFrameSendingTime - m_tCurFrameSendingTime;
-                                // Reverse mirror of the forward pacing. With nSpeed negative the
-                                // first test holds only for a non-positive gap, so in practice
-                                // reverse frames are sent without waiting.
-                                if ((m_tCurSyncTime.Ticks - tempTime.Ticks) <= nSpeed && (((m_tCurSyncTime.Ticks - tempTime.Ticks) * 1000) / nSpeed) > delay)
+                                // Reverse mirror of the forward pacing, using the magnitude of
+                                // the negative speed.
+                                if ((m_tCurSyncTime.Ticks - tempTime.Ticks) <= -nSpeed && (((m_tCurSyncTime.Ticks - tempTime.Ticks) * 1000) / -nSpeed) > delay)
                                 {
                                     return;
                                 }
@@ -632,6 +638,13 @@ namespace TimeSynchronize
                         //버퍼링 모드 진입 중 정지 명령을 받은 경우 시간 동기화 중지
                         if (this.m_nCurrentSeqId <= resObj.m_nSeqID)
                         {
+                            if (m_bBufferingModeStarted)
+                            {
+                                m_bufferingTimer.Stop();
+                                m_bBufferingModeStarted = false;
+                                if (m_bShowLoadingImage)
+                                    HideLoadingImage();
+                            }
                             StopTimeSync();
                             this.m_nCurSpeed = 0;
                             this.m_nCurMediaControl = medCtrl.m_nControl;
@@ -868,6 +881,8 @@ namespace TimeSynchronize
             long nearGab = 0;
             long nearGap = 0;
             int nearIndex = 0;
+
+            if (lstRecData.Count == 0) return result;
 
             // 첫 레코드리스트를 기준으로 DST 변경시간 계산
             SYSTEM_TIME dstStartTime = CommonLib.CommUtil.GetDaylightSavingStartTime(lstRecData[0].m_CamUuid, (int)lstRecData[0].m_tStart.wYear);
