@@ -63,6 +63,9 @@ namespace VMM
             // Null gives false; text other than "true" or "false" in any case throws
             // FormatException.
             useUID = Convert.ToBoolean(useUIDVal);
+            int useUIDRegVal = useUID ? 1 : 0;
+            CommUtil.GetRegValue("SVM(VMM)\\UseUID", ref useUIDRegVal, useUID ? 1 : 0);
+            useUID = (useUIDRegVal == 1);
 
             int useStickVal = 0;
             useStickyWindow = CommUtil.GetRegValue("SVM(VMM)\\UseStickyWindow", ref useStickVal, 0);
