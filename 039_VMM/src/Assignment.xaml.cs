@@ -338,10 +338,10 @@ namespace VMM
             assignedrootItem.Children.Clear();
             foreach (WallMonitor unit in selectedDevice.m_lstWallMonitor)
             {
-                // Matches by decoder UUID only, then removes the match from glstDecoderMonitor.
-                // Two wall entries from the same decoder therefore take that decoder's monitors in
-                // tree order, and no monitor is listed twice.
-                var monitor = glstDecoderMonitor.Where(f=>f.Unit.ParentUuid==unit.m_DecoderUuid).FirstOrDefault();
+                // Matches by decoder UUID and monitor index, then removes the match from
+                // glstDecoderMonitor, so no monitor is listed twice.
+                var monitor = glstDecoderMonitor.Where(f=>f.Unit.ParentUuid==unit.m_DecoderUuid && f.Unit is DecoderMonitor &&
+                                                          ((DecoderMonitor)f.Unit).m_nDecoderMonitorIndex == unit.m_nDecoderMonitorIndex).FirstOrDefault();
                 if (monitor != null)
                 {
                     assignedrootItem.Children.Add(monitor as EnhancedTreeViewItem);
@@ -609,7 +609,9 @@ namespace VMM
                     // the target.
                     if (targetList.Count == 0)
                     {
-                        targetList.Add(selectedDecoder.Unit as DecoderMonitor);
+                        DecoderMonitor singleMonitor = selectedDecoder.Unit as DecoderMonitor;
+                        if (singleMonitor == null) return;
+                        targetList.Add(singleMonitor);
                     }
                     // Only target monitors on byte-type decoders count against the license.
                     int nByteDecoderCount = 0;
@@ -853,6 +855,7 @@ namespace VMM
         // 할당한 것을 저장한다.
         private void buttonApply_Click(object sender, RoutedEventArgs e)
         {
+            if (selectedWallComboItem == null) return;
             if (selectedWallComboItem.wallDevice.m_nWallType == WALL_TYPE.DIRECT_WALL_TYPE ||
                 selectedWallComboItem.wallDevice.m_nWallType == WALL_TYPE.CELL_NUMBER_WALL_TYPE)
             {
@@ -1058,6 +1061,7 @@ namespace VMM
 
         private void buttonUnassign_Click(object sender, RoutedEventArgs e)
         {
+            if (selectedWallComboItem == null) return;
             if (selectedWallComboItem.wallDevice.m_nWallType == WALL_TYPE.DIRECT_WALL_TYPE ||
                 selectedWallComboItem.wallDevice.m_nWallType == WALL_TYPE.EMPTY_CELL_WALL_TYPE ||
                 selectedWallComboItem.wallDevice.m_nWallType == WALL_TYPE.CELL_NUMBER_WALL_TYPE)
