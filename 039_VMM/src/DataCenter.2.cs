@@ -378,11 +378,11 @@ namespace VMM
             List<CommonLib.BaseObj> result = new List<CommonLib.BaseObj>();
 
             // The current group is taken to be the first value in m_dicUserGroup. With no user
-            // groups at all, the indexer on the next line throws ArgumentOutOfRangeException.
+            // groups at all, there is no current group and no layouts or cameras are added.
             List<CommonLib.Channels.UserGroup> userGroupList = new List<CommonLib.Channels.UserGroup>(m_dicUserGroup.Values);
-            CommonLib.Channels.UserGroup userGroup = userGroupList[0];
+            CommonLib.Channels.UserGroup userGroup = userGroupList.FirstOrDefault();
             // This holds the group's Uuid. It is used below to look up the group's site table.
-            Guid currentUserUuid = userGroup.Uuid;
+            Guid currentUserUuid = userGroup != null ? userGroup.Uuid : Guid.Empty;
 
             // 사이트를 정렬후 추가
             Dictionary<Guid, CommonLib.Channels.Site> dicSite = m_dicSite.OrderBy(x => x.Key).ToDictionary(x => x.Key, x => x.Value);
@@ -403,7 +403,7 @@ namespace VMM
             // are added.
             foreach (var Layout in m_dicMonitorLayout)
             {
-                if (m_dicLayoutAssign.ContainsKey(userGroup.Uuid))
+                if (userGroup != null && m_dicLayoutAssign.ContainsKey(userGroup.Uuid))
                 {
                     CommonLib.Channels.LayoutTable table = m_dicLayoutAssign[userGroup.Uuid];
                     if (table.GetNode(Layout.Value.Uuid) != null)
@@ -429,7 +429,7 @@ namespace VMM
             // channel types are skipped, as are entries whose Uuid is not in m_dicCamera. An entry
             // listed twice is added twice.
             List<CommonLib.Channels.Camera> cameraList = new List<CommonLib.Channels.Camera>();
-            CommonLib.Channels.SiteTable table1 = GetSiteTable(currentUserUuid);
+            CommonLib.Channels.SiteTable table1 = userGroup != null ? GetSiteTable(currentUserUuid) : null;
             // A null site table means the result holds no cameras.
             if (table1 != null)
             {
