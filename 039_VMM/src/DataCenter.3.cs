@@ -178,7 +178,7 @@ namespace VMM
                 // m_dicDevice adds nothing.
                 if (unitList.Find(f => f.Uuid == unit.ParentUuid) == null)
                 {
-                    lock (m_dicDevice)
+                    lock (m_dicDeviceLock)
                     {
                         if (m_dicDevice.ContainsKey(unit.ParentUuid))
                         {
