@@ -689,7 +689,7 @@ namespace VMM
                             return;
                         }
 
-                        unitList.RemoveAll(f => f.Parent == recInfo.Uuid);
+                        unitList.RemoveAll(f => f.Parent != recInfo.Uuid);
 
                         lock (m_dicWallSpotLock)
                         {
