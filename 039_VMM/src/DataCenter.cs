@@ -160,6 +160,7 @@ namespace VMM
             m_dicDevice.Clear();
             m_dicCamera.Clear();
             m_dicAlarmIn.Clear();
+            m_dicAlarmOut.Clear();
         }
         /// <summary>
         /// 세션 정보 반환
