@@ -673,7 +673,7 @@ namespace VMM
                                 m_dicDecoder.Remove(obj.Uuid);
                             }
 
-                            lock (m_dicWallDevice)
+                            lock (m_dicWallDeviceLock)
                             {
                                 foreach (KeyValuePair<Uuid, VideoWall> kvp in m_dicWallDevice)
                                 {
@@ -818,7 +818,7 @@ namespace VMM
                             // Spot events that switch to the removed monitor layout are dropped
                             // from both wall spots and monitor spots. The layout entry itself is
                             // removed after this cleanup.
-                            lock (m_dicWallSpot)
+                            lock (m_dicWallSpotLock)
                             {
                                 foreach (KeyValuePair<Uuid, WallSpot> kvp in m_dicWallSpot)
                                 {
@@ -826,7 +826,7 @@ namespace VMM
                                 }
                             }
 
-                            lock (m_dicMonitorSpot)
+                            lock (m_dicMonitorSpotLock)
                             {
                                 foreach (KeyValuePair<Uuid, MonitorSpot> kvp in m_dicMonitorSpot)
                                 {
@@ -903,7 +903,7 @@ namespace VMM
                             if (lstCamera == null)
                             {
                                 LogManager.OutputDebugString(9, this, "DataCenter.UdateDataCenter(EventObj EvtObj)-Device가 삭제되었으나 현재 가지고 있는 Camera가 없음", default(DEBUG_LOG_TYPE));
-                                return;
+                                lstCamera = new List<BaseUnit>();
                             }
 
                             // From here on, lstCamera holds only the cameras whose ParentUuid is
@@ -912,7 +912,7 @@ namespace VMM
                             lstCamera.RemoveAll(pair => pair.ParentUuid != obj.Uuid);
 
                             //Video Wall Spot
-                            lock (m_dicWallSpot)
+                            lock (m_dicWallSpotLock)
                             {
                                 Uuid nCameraUuid = Guid.Empty;
                                 // One delegate is built once and reads nCameraUuid through its
@@ -935,7 +935,7 @@ namespace VMM
                             }
 
                             //Monitor Spot
-                            lock (m_dicMonitorSpot)
+                            lock (m_dicMonitorSpotLock)
                             {
                                 Uuid nCameraUuid = Guid.Empty;
                                 // This follows the same closure pattern as the wall spot block.
@@ -956,7 +956,7 @@ namespace VMM
                             }
 
                             //Monitor Tile Spot
-                            lock (m_dicTileSpot)
+                            lock (m_dicTileSpotLock)
                             {
                                 Predicate<TileSpot.TileSpotEvent> predicateCamID;
                                 Predicate<TileSpot.TileSpotEvent> predicateCamID2;
