@@ -366,7 +366,7 @@ namespace VMM
                             // path with this uuid. Any grid tile whose LayoutItemUuid equals it is
                             // cleared as well.
                             objectType = typeof(Layout);
-                            Evt_DeleteTileSpot(EvtObj.Uuid);
+                            Evt_DeleteMonitorSpot(EvtObj.Uuid);
                             break;
                         case SUB_EVENT_TYPE.TILE_SPOT_SET:   // TILE_SPOT_SET
                             objectType = typeof(Layout);
@@ -700,6 +700,8 @@ namespace VMM
                                 /*월 상세보기일때 표출정보 값 GET*/
                                 case SUB_REQ_TYPE.WALL_LAYOUT:
                                     {
+                                        if (ResObj.m_lstData.Count == 0)
+                                            break;
                                         WallInfoEx2 wInfo = ResObj.m_lstData[0] as WallInfoEx2;
                                         SetImportedWallLayoutPattern(wInfo);
                                         // After applying the imported wall pattern, the grid is
@@ -712,7 +714,7 @@ namespace VMM
                                 case SUB_REQ_TYPE.IPWALL_GET:
                                     {
 
-                                        IPWallInfoEx2 IPWall = ResObj.m_lstData[0] as IPWallInfoEx2;
+                                        IPWallInfoEx2 IPWall = ResObj.m_lstData.Count > 0 ? ResObj.m_lstData[0] as IPWallInfoEx2 : null;
                                         // The list is emptied before the null check. A reply
                                         // without IPWallInfoEx2 therefore leaves it empty and
                                         // returns without calling SetImportedIPWallLayout.
