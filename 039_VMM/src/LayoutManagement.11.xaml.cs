@@ -294,6 +294,8 @@ namespace VMM
 
                         foreach(UnitModel item in treeviewMonitorLayout.SelectedItems)
                             itemContainer.AddObjectData(item);
+
+                        DragDrop.DoDragDrop(treeViewItem, itemContainer, DragDropEffects.Move);
                     }
                     else return;
                 }
@@ -584,10 +586,11 @@ namespace VMM
                     if (treeViewItem == null) return;
 
                      UnitModel unit = treeviewDeviceCamera.SelectedItem as UnitModel;
+                     UnitModel itemContainer = null;
 
                      if (unit != null)
                      {
-                         UnitModel itemContainer = unit.Copy();
+                         itemContainer = unit.Copy();
                          itemContainer.ClearList();
 
                          foreach (UnitModel item in treeviewDeviceCamera.SelectedItems)
@@ -599,6 +602,8 @@ namespace VMM
                      if (selectedWallLayoutNodeItem == null) return;
 
                     ucspread.gstrWalllayoutName = selectedWallLayoutNodeItem.wallLayout.Name;
+
+                    DragDrop.DoDragDrop(treeViewItem, itemContainer, DragDropEffects.Move);
 
                 }
             }
