@@ -52,8 +52,8 @@ namespace VMM
             wallGridInfo = null;
             if (selectedWallLayoutNodeItem != null)
                 wallGridInfo = selectedWallLayoutNodeItem.wallLayout.DeepCopy();
-            else if (wallGridInfo == null)
-                wallGridInfo = selectedWallLayoutNodeItem.wallLayout.DeepCopy();
+            else if (wallGridInfo == null && ucspread.SpreadMode == SPREAD_MODE.WALLLAYOUT && MonitorLayoutView.Visibility == Visibility.Hidden)
+                return;
 
             // This is set whenever the spread is in wall layout mode, even when the branch below
             // is not taken because MonitorLayoutView is visible.
@@ -98,7 +98,7 @@ namespace VMM
                             Channels.Layout ly = dataCenter.SelectItem(CONFIGURATION_TYPE.CONFIG_LAYOUT, ListLayout[iCurIndex].Uuid) as Channels.Layout;
                             // SNODE_PLUS decoders only take patterns up to P1x1. One larger
                             // pattern on such a cell marks the selection unsupported.
-                            if (mTile.nDecoderType == DECODER_TYPE.DECODER_SNODE_PLUS && ly.m_nPattern > LAYOUT_PATTERN.P1x1)
+                            if (mTile != null && ly != null && mTile.nDecoderType == DECODER_TYPE.DECODER_SNODE_PLUS && ly.m_nPattern > LAYOUT_PATTERN.P1x1)
                             {
                                 IsNotSupported = true;
                                 break;
@@ -235,11 +235,11 @@ namespace VMM
                             }
 
                             //Layout type
-                            if (data.m_nLayoutType == LAYOUT_TYPE.SINGLE)
+                            if (data != null && data.m_nLayoutType == LAYOUT_TYPE.SINGLE)
                             {
                                 mTile.nLayoutType = LAYOUT_TYPE.SINGLE;
                             }
-                            else if (data.m_nLayoutType == LAYOUT_TYPE.GRID)
+                            else if (data != null && data.m_nLayoutType == LAYOUT_TYPE.GRID)
                             {
                                 mTile.nLayoutType = LAYOUT_TYPE.GRID;
                             }
@@ -430,7 +430,7 @@ namespace VMM
 
                             //if 멀티뷰 + video wall --> 불가능
                             Channels.MonitorSequence ms = dataCenter.SelectItem(CONFIGURATION_TYPE.CONFIG_LAYOUT, selectedObj[iCurIndex].Uuid) as Channels.MonitorSequence;
-                            if (mTile.nDecoderType == DECODER_TYPE.DECODER_SNODE_PLUS)
+                            if (mTile != null && mTile.nDecoderType == DECODER_TYPE.DECODER_SNODE_PLUS)
                             {
                                 IsNotSupported = true;
                                 break;
@@ -481,11 +481,11 @@ namespace VMM
                             }
 
                             //Layout type
-                            if (data.ConfigType == CONFIGURATION_TYPE.CONFIG_MONITORSEQUENCE)
+                            if (data != null && data.ConfigType == CONFIGURATION_TYPE.CONFIG_MONITORSEQUENCE)
                             {
                                 mTile.nLayoutType = LAYOUT_TYPE.SINGLE;
                             }
-                            else
+                            else if (data != null)
                             {
                                 mTile.nLayoutType = LAYOUT_TYPE.GRID;
                             }
@@ -602,11 +602,11 @@ namespace VMM
                             }
 
                             //Layout type
-                            if (data.ConfigType == CONFIGURATION_TYPE.CONFIG_MONITORSPOT)
+                            if (data != null && data.ConfigType == CONFIGURATION_TYPE.CONFIG_MONITORSPOT)
                             {
                                 mTile.nLayoutType = LAYOUT_TYPE.SINGLE;
                             }
-                            else
+                            else if (data != null)
                             {
                                 mTile.nLayoutType = LAYOUT_TYPE.GRID;
                             }
@@ -721,11 +721,11 @@ namespace VMM
                             }
 
                             //Layout type
-                            if (data.ConfigType == CONFIGURATION_TYPE.CONFIG_TILESPOT)
+                            if (data != null && data.ConfigType == CONFIGURATION_TYPE.CONFIG_TILESPOT)
                             {
                                 mTile.nLayoutType = LAYOUT_TYPE.SINGLE;
                             }
-                            else
+                            else if (data != null)
                             {
                                 mTile.nLayoutType = LAYOUT_TYPE.GRID;
                             }
