@@ -443,8 +443,8 @@ namespace VMM
             string zoomString = "";
             uint layoutManagementCount = 0;
 
-            // An exception here is only written to debug output. Execution still continues to the
-            // show step with whatever was built up to that point.
+            // An exception here is only written to debug output. Execution then stops before the
+            // show step, so a partially built layout is not sent.
             try
             {
                 if (videowall.m_nWallType == WALL_TYPE.VIDEOWALL_WITHOUT_LAYOUT)
@@ -597,6 +597,7 @@ namespace VMM
             catch (Exception ex)
             {
                 System.Diagnostics.Debug.WriteLine(ex.StackTrace);
+                return;
             }
 
             #endregion
