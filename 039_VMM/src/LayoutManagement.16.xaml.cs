@@ -216,9 +216,9 @@ namespace VMM
             }
             catch (Exception exc)
             {
-                // A failure while building is only written to debug output. The code below still
-                // sends whatever m_strWallPattern wlnew held at that point.
+                // A failure while building is written to debug output, and nothing is sent.
                 Debug.WriteLine(exc.StackTrace);
+                return;
             }
 
             VideoWall ComponentWall = dataCenter.SelectItem(CommonLib.CHANNEL_TYPE.COM, wall.Uuid) as VideoWall;
@@ -709,7 +709,7 @@ namespace VMM
         {
             CommonLib.Language lang = CommonLib.Language.GetInstance();
 
-            VideoWall wall = this.ucSelectedWallDevice.DeepCopy();
+            VideoWall wall = this.ucSelectedWallDevice == null ? null : this.ucSelectedWallDevice.DeepCopy();
             if (wall == null)
             {
                 popupAlert.Instance().ShowDialog(MESSAGEBOX_TITLE.SYSTEM, lang.GetText("IDS_SVM_MSG_SELECTWALL"), this);
