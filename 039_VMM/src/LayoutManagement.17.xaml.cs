@@ -174,6 +174,7 @@ namespace VMM
 						{
 							newNode.AddObjectData(selectedItem);
 						}
+						DragDrop.DoDragDrop(item, newNode, DragDropEffects.Move);
 					}
 					else
 						return;
