@@ -292,7 +292,7 @@ namespace VMM
                 MonitorLayoutView.ucspread_MonitorLayout.ClearSelectedCell();
 
                 // Monitor 선택 화면에서 decoder로 선택한 화면을 전송
-                if (vw.m_LastWallModeType == WALLMODE.NORMAL)
+                if (vw != null && vw.m_LastWallModeType == WALLMODE.NORMAL)
                 { MonitorLayoutView_DisplayMonitorLayout(false); }
             }
         }
