@@ -166,7 +166,8 @@ namespace VMM
             MonitorTile tile = new MonitorTile();
             if (ucSelectedWallDevice.m_nWallType != WALL_TYPE.TYPE_IP)
             {
-                ucspread.LayoutDoubleclicked_MonitorLayout.m_nPattern = MonitorLayoutView.ucspread_MonitorLayout.gLayoutPattern;
+                if (ucspread.LayoutDoubleclicked_MonitorLayout != null)
+                    ucspread.LayoutDoubleclicked_MonitorLayout.m_nPattern = MonitorLayoutView.ucspread_MonitorLayout.gLayoutPattern;
                 tile = ucspread.GetMonitorTileTag(MonitorLayoutView.ucspread_WallLayout.iSelectedRow, MonitorLayoutView.ucspread_WallLayout.iSelectedColumn);
             }
 
@@ -368,10 +369,9 @@ namespace VMM
                 }
 
                 CommonLib.Channels.Layout OldLayout = dataCenter.SelectItem(CONFIGURATION_TYPE.TYPE_VIDEOWALL_MONITOR_LAYOUT, oldKindTile.LayoutItemUuid) as CommonLib.Channels.Layout;
-                // The layout is rebuilt from the spread when something changed, or when the view
-                // treats the layout as existing but nothing is stored for the tile.
-                if (MonitorLayoutView.IsSelectPattern ||
-                   ((MonitorLayoutView.gNewExitedLayout == LayoutManagementPopupUserControlMonitorLayoutView.NEW_EXISTED_LAYOUT.EXISTED_LAYOUT) && OldLayout == null))
+                // The layout is rebuilt from the spread when something changed, or when nothing
+                // is stored for the tile.
+                if (MonitorLayoutView.IsSelectPattern || OldLayout == null)
                 {
                     layoutForSave.m_nPattern = MonitorLayoutView.ucspread_MonitorLayout.gLayoutPattern;
                     OldLayout = MonitorLayoutView.ucspread_MonitorLayout.SaveMonitorLayout(layoutForSave).DeepCopy();
