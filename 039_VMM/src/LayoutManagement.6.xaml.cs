@@ -208,10 +208,10 @@ namespace VMM
                                 return unit.Unit.Uuid == camera.ParentUuid;
                             }).FirstOrDefault() as UnitModel;
 
-                            if (parentUnit == null)
+                            if (parentUnit == null && recorderDictionary.ContainsKey(camera.ParentUuid))
                             {
                                 // The camera's recorder must be among units and pass typeFilter.
-                                // Otherwise this indexer throws KeyNotFoundException.
+                                // Otherwise the camera is left out of the tree.
                                 parentUnit = new UnitModel(recorderDictionary[camera.ParentUuid].Unit);
                                 parentUnit.IsExpand = false;
                                 parentUnit.Parent = org;
