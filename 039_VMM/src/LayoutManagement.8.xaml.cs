@@ -78,9 +78,17 @@ namespace VMM
 
 			CommonLib.Channels.VideoWall wallDePen = dataCenter.SelectItem(CommonLib.CHANNEL_TYPE.VIDEOWALL, DeepCopyWall.Uuid) as CommonLib.Channels.VideoWall;
 
-			CommonLib.Channels.WallLayout NewWallLayout = new CommonLib.Channels.WallLayout();
+			// Only the item types are read from the spread here: ucspread.SaveWallLayout would already
+			// add camera group monitor layouts to the server, and SaveWallLayout builds the layout again.
+			CommonLib.Channels.WallLayout NewWallLayout = WallLayoutToSave.DeepCopy();
+			NewWallLayout.m_lstWallLayoutItem.Clear();
+			for (int nrow = 0; nrow < DeepCopyWall.m_nRow; nrow++)
+				for (int ncol = 0; ncol < DeepCopyWall.m_nColumn; ncol++)
+					if (ucspread.GetMonitorTileTag(nrow, ncol) != null)
+						NewWallLayout.m_lstWallLayoutItem.Add(new CommonLib.Channels.WallLayout.WallLayoutItem() { m_nMonitorItemType = ucspread.GetMonitorTileTag(nrow, ncol).nItemType });
 
-            if (IsAdvancedWall(NewWallLayout))
+            // Save As adds a new layout, which no wall sequence or spot uses yet.
+            if (pSave.SaveType == SAVE_TYPE.SAVE && IsAdvancedWall(NewWallLayout))
 			{
                 if (IsWallIncludedInWallSequenceOrSpot(NewWallLayout))
 				{
@@ -273,14 +281,14 @@ namespace VMM
 
             NewWallLayout.ParentUuid = savedWallLayout.ParentUuid;
 
-            // Cleanup runs before SetWallLayout and does not depend on its result, so unused
-            // camera groups are gone even if the save then fails.
-            DeleteCameraGroupMonitorLayouts("SET", savedWallLayout, NewWallLayout);
-
+            // Cleanup runs only after SetWallLayout succeeds, so a failed save keeps the
+            // camera groups the stored layout still uses.
 			success = this.systemManager.SVMC_SetWallLayout(NewWallLayout);
 
 			if (success == true)
 			{
+				DeleteCameraGroupMonitorLayouts("SET", savedWallLayout, NewWallLayout);
+
 				ucspread.glistbeforeTile.Clear();
 
 				popupAlert.Instance().ShowDialog(MESSAGEBOX_TITLE.MB_INFO, language.GetText("IDS_SVM_MSG_SUC_TO_RUN"), this);
