@@ -175,10 +175,11 @@ namespace VMM
                                                         {
                                                             newCamera.Parent = model;
                                                             model.AddChild(trans, true);
-                                                            _cameraToDevice.Remove(newOriginalDevice);
-                                                            _cameraToDevice.Add(newCamera, model);
+                                                            _cameraToDevice.Remove(_allCameraDictionary[EvtObj.Uuid]);
+                                                            _cameraToDevice.Add(trans, model);
                                                             _allCameraDictionary.Remove(EvtObj.Uuid);
                                                             _allCameraDictionary.Add(trans.Uuid, trans);
+                                                            break;
                                                         }
                                                     }
                                                 }
@@ -195,12 +196,13 @@ namespace VMM
                                                     if (newOriginalDevice.Uuid == model.Uuid)
                                                     {
                                                         newCamera.Parent = model;
-                                                        model.DeleteChild(trans);
-                                                        _cameraToDevice.Remove(newOriginalDevice);
-                                                        _cameraToDevice.Add(newCamera, model);
+                                                        model.DeleteChild(_allCameraDictionary[EvtObj.Uuid]);
+                                                        _cameraToDevice.Remove(_allCameraDictionary[EvtObj.Uuid]);
+                                                        _cameraToDevice.Add(trans, model);
                                                         _allCameraDictionary.Remove(EvtObj.Uuid);
                                                         _allCameraDictionary.Add(trans.Uuid, trans);
                                                         MonitorLayoutView.UnassignDeletedCamera(trans.Uuid);
+                                                        break;
                                                     }
                                                 }
                                             }
