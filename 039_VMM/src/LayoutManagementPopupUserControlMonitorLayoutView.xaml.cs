@@ -106,7 +106,7 @@ namespace VMM
                     save.WindowStartupLocation = System.Windows.WindowStartupLocation.CenterScreen;
                 }
                 // A layout of type NONE can be viewed in the save dialog but not saved.
-                if (gLayout.m_nLayoutType == LAYOUT_TYPE.NONE)
+                if (gLayout == null || gLayout.m_nLayoutType == LAYOUT_TYPE.NONE)
                     save.buttonSave.IsEnabled = false;
                 else
                     save.buttonSave.IsEnabled = true;
