@@ -32,6 +32,7 @@ namespace VMM
         {
             // Setting DialogResult ends a ShowDialog call and throws if the window was not shown
             // with ShowDialog.
+            userID = loginBox.Text;
             DialogResult = true;
             LogLib.LogManager.OutputDebugString("[성능측정] 로그인 버튼 클릭 : " + System.DateTime.Now.Ticks);
             this.Close();
