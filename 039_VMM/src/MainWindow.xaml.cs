@@ -147,10 +147,10 @@ namespace VMM
 						//wallcomboitem에 다른 아이템이 남아 있으면
 						if (ucMainControlBar.WallComboItemCollection.Count > 1)
 						{
-							// Selection moves to the first wall before the deleted one is removed.
+							// Selection moves to the first other wall before the deleted one is removed.
 							// The change handler is called directly so the data center and the
 							// last-wall-mode request follow the new selection.
-							mainTopMenu.WallComboBox.SelectedItem = ucMainControlBar.WallComboItemCollection[0];
+							mainTopMenu.WallComboBox.SelectedItem = ucMainControlBar.WallComboItemCollection[ucMainControlBar.WallComboItemCollection[0] == delItem ? 1 : 0];
 							mainTopMenu_SelectedItemChanged((WallComboItem)mainTopMenu.WallComboBox.SelectedItem);
 						}
 						else
