@@ -599,7 +599,7 @@ namespace VMM
                         server.NetInfo.SetPort(ADDRESS_TYPE.NETWORK_ADDRESS, port);
                         option = new VmdOption();
                         option.m_VmdUuid = server.Uuid;
-                        if (server.m_nDecoderType == DECODER_TYPE.DECODER_TYPE_MIP)
+                        if (server.m_nDecoderType == DECODER_TYPE.DECODER_TYPE_MIP || server.m_nDecoderType == DECODER_TYPE.DECODER_TYPE_PC_INTEL)
                         {
                             // The buffer spinner uses format N0, so its text carries group
                             // separators: 1000 shows as "1,000" and the comma is stripped before
@@ -611,7 +611,7 @@ namespace VMM
                                 UInt32.TryParse(this.decimalupdownVideoBuffer.Text.Replace(",", ""), out option.m_nBufferingDuration) == true &&
                                 Boolean.TryParse(this.checkboxCudaOption.IsChecked.ToString(), out option.m_bUseCudaDecoder) == true &&
                                 UInt32.TryParse(this.decimalupdownCudaOption.Text, out option.m_nCudaDecoderChannel) == true &&
-                                UInt32.TryParse(this.comboboxTotalMonitor.SelectedValue.ToString(), out option.m_nVmdMonitorCount) == true)
+                                UInt32.TryParse(Convert.ToString(this.comboboxTotalMonitor.SelectedValue), out option.m_nVmdMonitorCount) == true)
                             {
                                 // The server copy is only touched when some value differs; the
                                 // option is built either way, and CheckUpdate sends it whenever it
@@ -651,6 +651,10 @@ namespace VMM
                                     server.m_nVideoBuffer = (int)option.m_nBufferingDuration;
                                 }
                             }
+                        }
+                        else
+                        {
+                            option = null;
                         }
                     }
                 }
@@ -2296,9 +2300,9 @@ namespace VMM
 
         private void decimalupdownLowResolution_PreviewKeyDown(object sender, KeyEventArgs e)
         {
-            // Stores the string form of the key's original source; key up writes it back into the
-            // spinner text.
-            strResolution = e.OriginalSource.ToString();
+            // Stores the spinner text; key up replaces it with the typed text and writes that into
+            // the spinner text.
+            strResolution = this.decimalupdownLowResolution.Text;
             this.decimalupdownLowResolution.ForceCursor = false;
         }
 
@@ -2308,6 +2312,7 @@ namespace VMM
             // handled.
             if (strResolution != null)
             {
+                strResolution = e.OriginalSource is TextBox ? ((TextBox)e.OriginalSource).Text : this.decimalupdownLowResolution.Text;
                 this.decimalupdownLowResolution.Text = strResolution;
             }
             else
@@ -2322,7 +2327,7 @@ namespace VMM
             e.Handled = false;
             // Same capture as for the resolution spinner; key up writes it back into the buffer
             // spinner.
-            strVideoBuffer = e.OriginalSource.ToString();
+            strVideoBuffer = this.decimalupdownVideoBuffer.Text;
             this.decimalupdownVideoBuffer.ForceCursor = false;
         }
 
@@ -2330,6 +2335,7 @@ namespace VMM
         {
             if (strVideoBuffer != null)
             {
+                strVideoBuffer = e.OriginalSource is TextBox ? ((TextBox)e.OriginalSource).Text : this.decimalupdownVideoBuffer.Text;
                 this.decimalupdownVideoBuffer.Text = strVideoBuffer;
             }
             else
@@ -2422,6 +2428,7 @@ namespace VMM
         {
             if (strIFrame != null)
             {
+                strIFrame = e.OriginalSource is TextBox ? ((TextBox)e.OriginalSource).Text : this.decimalupdownIFrame.Text;
                 this.decimalupdownIFrame.Text = strIFrame;
             }
             else
@@ -2436,7 +2443,7 @@ namespace VMM
             e.Handled = false;
             // Same capture as for the other spinners; key up writes it back into the I-frame
             // spinner.
-            strIFrame = e.OriginalSource.ToString();
+            strIFrame = this.decimalupdownIFrame.Text;
             this.decimalupdownIFrame.ForceCursor = false;
         }
     }
