@@ -43,6 +43,7 @@ namespace VMM
 
 		private VideoWall SelectedWallDevice = null;	// 왼쪽 리스트 중 선택한 wall device		
 		private bool IsSavingSequence = false;
+		private WallSequence m_ListSourceSeq = null;	// sequence whose item list was last passed to RefreshSequenceItems
 
         public SequenceManagement()
         {
@@ -603,14 +604,15 @@ namespace VMM
 		private void RefreshSequenceItems(List<WallSequence.WallSequenceItem> list = null)
 		{
 			SequenceItemCollection.Clear();
-			// Stays null unless a tree item is selected and found in the data center. In that case
+			// Stays null unless a passed list's sequence or a selected tree item is found in the data center. In that case
 			// the grid is left empty.
 			m_WallLayoutSeq = null;
 
-            if (treeviewSequence.SelectedItem != null)
+            WallSequence listSeq = (list != null) ? m_ListSourceSeq : null;
+            if (treeviewSequence.SelectedItem != null || listSeq != null)
             {
 				WallSequence wallseq = new WallSequence();            
-				wallseq = (WallSequence)(dataCenter.SelectItem(CONFIGURATION_TYPE.CONFIG_WALL_LAYOUT_SEQ, ((SequenceNodeItem)treeviewSequence.SelectedItem).wallLayoutSeq.Uuid));
+				wallseq = listSeq ?? (WallSequence)(dataCenter.SelectItem(CONFIGURATION_TYPE.CONFIG_WALL_LAYOUT_SEQ, ((SequenceNodeItem)treeviewSequence.SelectedItem).wallLayoutSeq.Uuid));
 				if (wallseq == null)
 				{
 					return;
@@ -724,6 +726,7 @@ namespace VMM
 			var item = dataCenter.SelectItem(CONFIGURATION_TYPE.CONFIG_WALL_LAYOUT_SEQ, wallLayoutSeq.Uuid) as WallSequence;
 			if (item != null)
 			{
+				m_ListSourceSeq = item;
 				RefreshSequenceItems(item.m_lstWallSequenceItem);
 				txtSequenceName.Text = item.Name;
 				txtSequenceDescription.Text = item.Description;
@@ -737,6 +740,12 @@ namespace VMM
 		{
 			Language lang = CommonLib.Language.GetInstance();
 			if (treeviewSequence.SelectedItem == null)
+			{
+                popupAlert.Instance().ShowDialog(MESSAGEBOX_TITLE.VIDEO_WALL, lang.GetText("IDS_SVM_MSG_PLEASE_SELECT_WALLSEQ"), this);
+				return;
+			}
+
+			if (m_WallLayoutSeq == null)
 			{
                 popupAlert.Instance().ShowDialog(MESSAGEBOX_TITLE.VIDEO_WALL, lang.GetText("IDS_SVM_MSG_PLEASE_SELECT_WALLSEQ"), this);
 				return;
@@ -818,8 +827,8 @@ namespace VMM
 
         private void buttonWallLayoutPreview_Click(object sender, RoutedEventArgs e)
         {
-            SequenceItem runner = _datagrid.Items[_datagrid.SelectedIndex] as SequenceItem;
-            if (runner == null)
+            SequenceItem runner = _datagrid.SelectedIndex < 0 ? null : _datagrid.Items[_datagrid.SelectedIndex] as SequenceItem;
+            if (runner == null || runner.SelectedWallLayoutIndex < 0)
             {
                 return;
             }
