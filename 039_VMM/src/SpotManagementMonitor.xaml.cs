@@ -1019,7 +1019,7 @@ namespace VMM
                         // App.GetUseDeviceName() returns true.
                         string recName = rec == null ? "" : App.GetUseDeviceName() ? "" : rec.Name;
                         CameraGridItem camItem = new CameraGridItem(++i, nMLUID, cam, recName);
-                        var evtitem = CurrentSpotEventList.Find(SpotEvent => SpotEvent.m_MonitorLayoutUuid == nMLUID && SpotEvent.m_EventSenderUuid == camItem.CamUID);
+                        var evtitem = CurrentSpotEventList.Find(SpotEvent => SpotEvent.m_MonitorLayoutUuid == nMLUID && SpotEvent.m_EventSenderUuid == camItem.CamUID && SpotEvent.m_nEventSenderType != SPOT_EVENT_SENDER_TYPE.DEVICE);
                         if (evtitem != null)
                         {
                             camItem.SetEventFlag(evtitem.m_nEventFlag);
@@ -1045,7 +1045,7 @@ namespace VMM
                         // For digital, analog and SIP recorders, flag 8 may be set on only one
                         // camera per recorder within the spot. If another camera of the same
                         // recorder carries it in any layout, it is disabled here.
-                        if (rec.RecorderType == RECORDER_TYPE.DIGITAL || rec.RecorderType == RECORDER_TYPE.ANALOG || rec.RecorderType == RECORDER_TYPE.SIP)
+                        if (rec != null && (rec.RecorderType == RECORDER_TYPE.DIGITAL || rec.RecorderType == RECORDER_TYPE.ANALOG || rec.RecorderType == RECORDER_TYPE.SIP))
                         {
                             var evtSpotItemColl = CurrentSpotEventList.FindAll(SpotEvent => SpotEvent.m_EventSenderUuid != camItem.CamUID && (SpotEvent.m_nEventFlag & 8UL) == 8UL);
                             if (evtSpotItemColl != null)
@@ -1081,7 +1081,7 @@ namespace VMM
                                 Recorder rec = dataCenter.SelectItem(CHANNEL_TYPE.RECORDER, analog_cam.ParentUuid) as Recorder;
                                 string recName = rec == null ? "" : App.GetUseDeviceName() ? "" : rec.Name;
                                 CameraGridItem camItem = new CameraGridItem(++i, nMLUID, analog_cam, recName);
-                                var evtitem = CurrentSpotEventList.Find(SpotEvent => SpotEvent.m_MonitorLayoutUuid == nMLUID && SpotEvent.m_EventSenderUuid == camItem.CamUID);
+                                var evtitem = CurrentSpotEventList.Find(SpotEvent => SpotEvent.m_MonitorLayoutUuid == nMLUID && SpotEvent.m_EventSenderUuid == camItem.CamUID && SpotEvent.m_nEventSenderType != SPOT_EVENT_SENDER_TYPE.DEVICE);
                                 if (evtitem != null)
                                 {
                                     camItem.SetEventFlag(evtitem.m_nEventFlag);
@@ -1133,7 +1133,7 @@ namespace VMM
                 // new one is added only when the row has a nonzero flag. Example: a row whose
                 // boxes are all cleared gives flag 0, so the old entry is removed and nothing is
                 // added.
-                var dcName = CurrentSpotEventList.Find(SpotEvent => SpotEvent.m_MonitorLayoutUuid == camItem.MLUID && SpotEvent.m_EventSenderUuid == camItem.CamUID);
+                var dcName = CurrentSpotEventList.Find(SpotEvent => SpotEvent.m_MonitorLayoutUuid == camItem.MLUID && SpotEvent.m_EventSenderUuid == camItem.CamUID && SpotEvent.m_nEventSenderType != SPOT_EVENT_SENDER_TYPE.DEVICE);
 
                 if (dcName != null)
                 {
@@ -1299,7 +1299,7 @@ namespace VMM
                             if (camera != null)
                             {
                                 Recorder rec = dataCenter.SelectItem(CHANNEL_TYPE.RECORDER, camera.ParentUuid) as Recorder;
-                                if (rec.RecorderType == RECORDER_TYPE.DIGITAL && rec.RecorderType == RECORDER_TYPE.ANALOG && rec.RecorderType == RECORDER_TYPE.SIP)
+                                if (rec.RecorderType == RECORDER_TYPE.DIGITAL || rec.RecorderType == RECORDER_TYPE.ANALOG || rec.RecorderType == RECORDER_TYPE.SIP)
                                 {
                                     int openIndex = cam.Name.IndexOf("(");
                                     int closeIndex = cam.Name.IndexOf(")");
@@ -1340,7 +1340,7 @@ namespace VMM
                                 return;
                             }
                             Recorder rec = dataCenter.SelectItem(CHANNEL_TYPE.RECORDER, camera.ParentUuid) as Recorder;
-                            if (rec.RecorderType == RECORDER_TYPE.DIGITAL && rec.RecorderType == RECORDER_TYPE.ANALOG && rec.RecorderType == RECORDER_TYPE.SIP)
+                            if (rec.RecorderType == RECORDER_TYPE.DIGITAL || rec.RecorderType == RECORDER_TYPE.ANALOG || rec.RecorderType == RECORDER_TYPE.SIP)
                             {
                                 int openIndex = camItem.Name.IndexOf("(");
                                 int closeIndex = camItem.Name.IndexOf(")");
@@ -1800,9 +1800,10 @@ namespace VMM
                     if (nonRecorderModelDictionary.ContainsKey(childModelItem.Key))
                     {
                         UnitModel model = nonRecorderModelDictionary[childModelItem.Key];
-                        UnitModel parentModel = recorderDictionary[model.ParentUuid];
+                        UnitModel parentModel;
+                        recorderDictionary.TryGetValue(model.ParentUuid, out parentModel);
 
-                        if(parentModel == null)
+                        if(parentModel == null && recorderDictionary.ContainsKey(model.ParentUuid))
                         {
                             parentModel = new UnitModel(recorderDictionary[model.ParentUuid].Unit);
                             parentModel.IsExpand = false;
