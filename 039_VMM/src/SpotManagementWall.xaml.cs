@@ -379,7 +379,10 @@ namespace VMM
                         // SVME_RECORDER_DUAL_CHECKED may be set on only one camera per recorder.
                         // If any other camera under the same recorder already carries it, it is
                         // disabled for this row.
-                        if (selectedDevice.RecorderType != RECORDER_TYPE.ANALOG_ND42 && selectedDevice.RecorderType != RECORDER_TYPE.ANALOG_NRC4 && selectedDevice.RecorderType != RECORDER_TYPE.ANALOG_NRC3)
+                        if (selectedDevice == null)
+                        {
+                        }
+                        else if (selectedDevice.RecorderType != RECORDER_TYPE.ANALOG_ND42 && selectedDevice.RecorderType != RECORDER_TYPE.ANALOG_NRC4 && selectedDevice.RecorderType != RECORDER_TYPE.ANALOG_NRC3)
                         {
                             var lstBaseUnitSensor = dataCenter.SelectItemList(CHANNEL_TYPE.SENSOR, "list") as List<BaseUnit>;
                             if (lstBaseUnitSensor != null)
@@ -459,7 +462,7 @@ namespace VMM
 
                                 CamItem.SetEventDisble(0x7FFF800000000000);
                                 
-                                if (selectedDevice.RecorderType != RECORDER_TYPE.ANALOG_ND42
+                                if (selectedDevice != null && selectedDevice.RecorderType != RECORDER_TYPE.ANALOG_ND42
                                     && selectedDevice.RecorderType != RECORDER_TYPE.ANALOG_NRC4
                                     && selectedDevice.RecorderType != RECORDER_TYPE.ANALOG_NRC3)
                                 {
@@ -722,8 +725,9 @@ namespace VMM
                     if (dicDevice.ContainsKey(device.Key))
                     {
                         var parent = dicDevice[device.Key];
-                        var parentItem = dicRecorder[parent.ParentUuid];
-                        if (parentItem == null)
+                        UnitModel parentItem;
+                        dicRecorder.TryGetValue(parent.ParentUuid, out parentItem);
+                        if (parentItem == null && dicRecorder.ContainsKey(parent.ParentUuid))
                         {
                             parentItem = new UnitModel(dicRecorder[parent.ParentUuid].Unit);
                             parentItem.IsExpand = false;
@@ -1386,6 +1390,8 @@ namespace VMM
                     CurrentSpotEventList = element.DeepCopy().m_lstWallSpotEvent;
                     CheckEventSenderExist();
                 }
+                else
+                    element = selectedItem.WSpotInfo;   // not stored: the node's own name and reset time are shown
                 selectedItem.WSpotInfo.Name = txtSpotName.Text = element.Name;
                 selectedItem.WSpotInfo.Description = txtDescription.Text = element.Description;
                 selectedItem.WSpotInfo.m_nResetTime = element.m_nResetTime;
@@ -1793,7 +1799,7 @@ namespace VMM
                             // checked. If it is used under another wall layout, the box is
                             // disabled, so one device event type drives only one wall layout in a
                             // spot.
-                            if (CurrentSpotEventList[i].m_nWallLayoutUuid == selectedWLItem .WLInfo.Uuid)
+                            if (selectedWLItem != null && CurrentSpotEventList[i].m_nWallLayoutUuid == selectedWLItem .WLInfo.Uuid)
                             {
                                 item.IsChecked = true;
                             }
