@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Linq;
 using System.Windows;
 using CommonLib.Channels;
 using Unity;
@@ -93,9 +94,9 @@ namespace VMM.View
             object list = dataCenter.SelectItemList(CHANNEL_TYPE.VMG, "list");
 
             List<BaseUnit> List = list as List<BaseUnit>;
-            // This assumes SelectItemList returns a List<BaseUnit>. A new VMG is added only when
-            // none exists; otherwise the message is shown and nothing is sent.
-            if (List.Count == 0)
+            // SelectItemList may return a List<BaseUnit>, the Guid-keyed form or null. A new VMG is
+            // added only when none exists; otherwise the message is shown and nothing is sent.
+            if (List != null ? List.Count == 0 : !(list is IEnumerable<KeyValuePair<Guid, Vmg>> && ((IEnumerable<KeyValuePair<Guid, Vmg>>)list).Any()))
             {
                 var NewVmg = new Vmg();
                 NewVmg.Name = "VMG" + ++Index;
