@@ -276,7 +276,7 @@ namespace VMM.ViewModel
             foreach (BaseObj obj in source)
             {
                 MonitorSequence unit = obj as MonitorSequence;
-                if(unit != null && unit.m_WallUuid == selectedWall.Uuid)
+                if(unit != null && selectedWall != null && unit.m_WallUuid == selectedWall.Uuid)
                 {
                     var existMonitorLayoutSequence = this.MonitorLayoutSequences.FirstOrDefault(f => f.UID == unit.Uuid);
                     if(existMonitorLayoutSequence == null)
