@@ -19,7 +19,7 @@ namespace VMM
         /// This is the header border handler, and DragMove is the only way to reposition this
         /// borderless dialog.
         /// </summary>
-        private void Border_MouseRightButtonDown(object sender, MouseButtonEventArgs e)
+        private void Border_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
             this.DragMove();
         }
