@@ -201,6 +201,8 @@ namespace VMM
                     textblockTitle.Text = language.GetText("IDS_SVM_MSG_ERROR");
                     break;
             }
+            tickTimer.Stop();
+            tRemains = 3;
             buttonClose.Content = language.GetText("IDS_SVM_CLOSE");
             AlertTextBlock.Text = Message;
             buttonClose.Focus();
