@@ -73,7 +73,7 @@ namespace VMM
                         // the cast throws.
                         foreach (CommonLib.BaseObj obj in ResObj.m_lstData)
                         {
-                            CommonLib.IPWallDirInfo dirinfo = (CommonLib.IPWallDirInfo)ResObj.m_lstData[0];
+                            CommonLib.IPWallDirInfo dirinfo = (CommonLib.IPWallDirInfo)obj;
                             // The window field must be set before this response arrives.
                             window.gIPWallDirInfo = dirinfo;
                             this.window_SetSubFolder(dirinfo);
