@@ -273,7 +273,10 @@ namespace VMM
 									break;
 								}
 							}
-							strMacAddress = iVmg.NetInfo.m_strMacAddress;
+							else
+							{
+								strMacAddress = iVmg.NetInfo.m_strMacAddress;
+							}
 						}
 					}
 
@@ -654,14 +657,18 @@ namespace VMM
 						}
 						else if (ResObj.m_nResCode == RES_CODE.RESULT_CODE_DUPLICATE_CONTENTS)
 						{
-							// A duplicate registration shows no popup. It only removes the
-							// temporary session entry, and the rescan below then refreshes the
-							// list.
+							// A duplicate registration shows no popup. It removes the temporary
+							// session entry and enables the register buttons, and the rescan
+							// below then refreshes the list.
+							buttonAddManualRegistry.IsEnabled = true;
+							buttonAutoRegister.IsEnabled = true;
 							isInternalVMGDeleteResponse = true;
 							systemManager.SVMC_DeleteVMG(CommonLib.DEF_VALUE.TEMPORARY_SESSION_VMG_GUID);
 						}
 						else
 						{
+							buttonAddManualRegistry.IsEnabled = true;
+							buttonAutoRegister.IsEnabled = true;
 							popupAlert.Instance().ShowDialog(MESSAGEBOX_TITLE.ERROR, lang.GetText("IDS_SVM_MSG_FAIL_TO_RUN"), this);
 						}
 						
