@@ -100,7 +100,7 @@ namespace VMM
                 {
                     // A server that is already listed is ignored, so repeated reports do not add
                     // duplicate rows.
-                    if (m_ltSystemManager.Exists(m => m == evtInfo.m_strIPAddress))
+                    if (m_ltSystemManager.Exists(m => m == (evtInfo.m_strIPAddress == "127.0.0.1" ? Dns.GetHostName() : evtInfo.m_strIPAddress)))
                     {
                         return 0;
                     }
@@ -122,8 +122,9 @@ namespace VMM
                     string serverPortStoredInReg = String.Empty;
                     CommonLib.CommUtil.GetRegValue("SVM(VMM)\\SMAddress", ref serverIPStoredInReg);
                     CommonLib.CommUtil.GetRegValue("SVM(VMM)\\SMPort", ref serverPortStoredInReg);
+                    UInt16 storedPort;
 
-                    if (evtInfo.m_strIPAddress.Equals(serverIPStoredInReg) && evtInfo.m_nPort.Equals(UInt16.Parse(serverPortStoredInReg)))
+                    if (evtInfo.m_strIPAddress.Equals(serverIPStoredInReg) && UInt16.TryParse(serverPortStoredInReg, out storedPort) && evtInfo.m_nPort.Equals(storedPort))
                     {
                         // update server ip and port.
                         textboxSMAddress.Text = evtInfo.m_strIPAddress;
