@@ -63,7 +63,7 @@ namespace VMM
                             Layout layout = obj as Layout;
                             // One layout in manual screen mode aborts the whole drop, even when
                             // the other dragged layouts could be placed.
-                            if (layout.m_nScreenMode == SCREEN_MODE.SCREEN_MODE_MANUAL)
+                            if (layout != null && layout.m_nScreenMode == SCREEN_MODE.SCREEN_MODE_MANUAL)
                             {
                                 CommonLib.Language language = CommonLib.Language.GetInstance();
                                 popupAlert.Instance().ShowDialog(MESSAGEBOX_TITLE.MESSAGEBOX_TITLE_WARNING, language.GetText("IDS_SVM_MSG_CANNOT_ASSIGN_LAYOUTGROUP"), this);
@@ -105,7 +105,7 @@ namespace VMM
                                  
                                 Layout templayout = dataCenter.SelectItem(CONFIGURATION_TYPE.CONFIGURATION_LAYOUT, layouts[tmpcurrent].Uuid) as Layout;
 
-                                if (tempmonTile.nDecoderType == CommonLib.DECODER_TYPE.DECODER_TYPE_HDMIONLY &&
+                                if (templayout != null && tempmonTile.nDecoderType == CommonLib.DECODER_TYPE.DECODER_TYPE_HDMIONLY &&
                     ((int)templayout.m_nPattern > 1 ||
                     templayout.m_nScreenMode != CommonLib.SCREEN_MODE.SCREEN_MODE_AUTO))
                                 {
@@ -121,6 +121,8 @@ namespace VMM
 
                             if (preAdd == 0)
                                 break;
+
+                            preColumn = 0;
                         }
 
                         // A conflict with a single layout aborts the drop. With several layouts
@@ -268,6 +270,9 @@ layout.m_nScreenMode == SCREEN_MODE.SCREEN_MODE_MAP_FIT)
                                         {
                                             mTile.strItemInfo = "";
                                             mTile.strMLName = "";
+                                            ++mypoint;
+                                            ++column;
+                                            continue;
                                         }                                       
 
                                         if (layout.m_nLayoutType == LAYOUT_TYPE.WALL)
@@ -382,6 +387,8 @@ layout.m_nScreenMode == SCREEN_MODE.SCREEN_MODE_MAP_FIT)
                             if (i >= CommonLib.DEF_VALUE.MAX_SCREEN_TILE_NUM)
                                 break;
                             mediaObj = baseObj as CommonLib.Control.MediaReq;
+                            if (mediaObj == null)
+                                continue;
                             draggedCamerasUIDList[i] = mediaObj.Uuid;
                             i++;
                         }
@@ -794,6 +801,11 @@ layout.m_nScreenMode == SCREEN_MODE.SCREEN_MODE_MAP_FIT)
                                         {
                                             mTile.strItemInfo = "";
                                             mTile.strMLName = "";
+                                            ++mypoint;
+                                            if (mypoint >= spots.Count)
+                                                break;
+                                            ++column;
+                                            continue;
                                         }
 
                                         // The layout type follows the spot's config type:
