@@ -144,7 +144,7 @@ namespace VMM
                 #region 할당 tile에 디코더 연결 여부 체크
                 bool bDecoder = false;
                 Dictionary<int, LAYOUT_PATTERN> destPatternDic = new Dictionary<int, LAYOUT_PATTERN>();
-                for (; r < pWalllayout.m_nRow; r++)
+                for (; r < pWalllayout.m_nRow; r++, c = 0)
                     for (; c < pWalllayout.m_nCol; c++)
                     {
                         MonitorTile MLTile = GetMonitorTileTag(r, c);
@@ -713,7 +713,7 @@ namespace VMM
                                     // index stored on the anchor's tag.
                                     if (cellrange.Row == r && cellrange.Column == c)
                                     {
-                                        ++nMTIdx;
+                                        monitor.m_nWallMonitorIndex = ++nMTIdx;
                                     }
                                     else
                                     {
