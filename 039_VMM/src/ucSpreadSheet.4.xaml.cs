@@ -88,14 +88,14 @@ namespace VMM
                 {
                     // An unmerged cell's point is made cell-local by subtracting the cell's
                     // offset: in column 2 with 100-wide columns, x 250 becomes 50. A merged cell
-                    // uses the point as given.
+                    // subtracts the offset of its block's first cell.
                     cursorPointX = pointX - (nMouseColumn * nWidth);
                     cursorPointY = pointY - (nMouseRow * nHeight);
                 }
                 else
                 {
-                    cursorPointX = pointX;
-                    cursorPointY = pointY;
+                    cursorPointX = pointX - (cell_range.Column * (nWidth / nColumn));
+                    cursorPointY = pointY - (cell_range.Row * (nHeight / nRow));
                 }
 
                 // The result is true only when the point lies inside the inner zone. A point in
@@ -162,8 +162,8 @@ namespace VMM
                 }
                 else
                 {
-                    cursorPointX = pointX;
-                    cursorPointY = pointY;
+                    cursorPointX = pointX - (cell_range.Column * (nWidth / nColumn));
+                    cursorPointY = pointY - (cell_range.Row * (nHeight / nRow));
                 }
 
                 // The horizontal test runs first, so a corner of the margin gets the horizontal
