@@ -571,7 +571,8 @@ namespace VMM
                         if (monitorTile.nDeviceType == SVM_DEVICE_TYPE.VMATRIX)
                         {
                             m_fpSpreadWall_Sheet1.Cells[i, j].BackColor = System.Drawing.Color.PaleGreen;
-                            monitorTile.strMLName = pWallMonitor.m_strSourceName;
+                            if (pWallMonitor != null)
+                                monitorTile.strMLName = pWallMonitor.m_strSourceName;
                         }
                         else if (monitorTile.nDeviceType == SVM_DEVICE_TYPE.NONE)
                         {
