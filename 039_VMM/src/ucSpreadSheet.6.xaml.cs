@@ -309,6 +309,7 @@ namespace VMM
                 //Cell Merge
                 SetMerge(SPREAD_TYPE.WALLLAYOUT_NAVIGATOR, wallLayout.m_strWallPattern, wallDevice.m_nWallType);
 
+                m_fpSpreadWall.MouseUp -= new System.Windows.Forms.MouseEventHandler(m_fpSpreadWall_MouseUp);
                 m_fpSpreadWall.MouseUp += new System.Windows.Forms.MouseEventHandler(m_fpSpreadWall_MouseUp);
                 nSelectedRow = 0;
                 nSelectedColumn = 0;
