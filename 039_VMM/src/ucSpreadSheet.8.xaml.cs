@@ -545,6 +545,7 @@ namespace VMM
 
             imageMTile.AlignVert = FarPoint.Win.VerticalAlignment.Center;
             imageMTile.AlignHorz = FarPoint.Win.HorizontalAlignment.Center;
+            cell = new MultiOptionCellType();
             cell.BackgroundImage = imageMTile;
             cell.TextAlign = FarPoint.Win.ButtonTextAlign.TextRightPictLeft;
 
