@@ -168,7 +168,7 @@ namespace VMM {
 			if (cellChange == null) {
 				System.Diagnostics.Debug.WriteLine("m_fpSpreadWall_MouseMove cellChange is null!");
 				return;
-			} else if (cellChange.Row + cellChange.Column < 0) {
+			} else if (cellChange.Row < 0 || cellChange.Column < 0) {
 				System.Diagnostics.Debug.WriteLine("m_fpSpreadWall_MouseMove Invalid row(or column)");
 				return;
 			}
@@ -278,9 +278,10 @@ namespace VMM {
 			}
 
 			MonitorTile destinationtile = GetMonitorTileTag(nRowEnd, nColEnd);
-			// The swap happens only when neither the destination cell nor the selected cell is
-			// locked. Otherwise the grid keeps whatever the block move left.
-			if (GetCellLock(nRowEnd, nColEnd) == false && GetCellLock(selRange.Row, selRange.Column) == false) {
+			// The swap happens only when a tile was recorded at the destination and neither the
+			// destination cell nor the selected cell is locked. Otherwise the grid keeps whatever
+			// the block move left.
+			if (tempExcangefirstTile != null && GetCellLock(nRowEnd, nColEnd) == false && GetCellLock(selRange.Row, selRange.Column) == false) {
 				SetCellText(SPREAD_TYPE.WALLLAYOUT_SPREAD, selRange.Row, selRange.Column, 
 					tempExcangefirstTile.nWallMonitorIndex.ToString(),tempExcangefirstTile.strMLName);
 				SetMonitorTileTag(selRange.Row, selRange.Column, tempExcangefirstTile);
