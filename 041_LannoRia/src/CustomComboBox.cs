@@ -890,6 +890,9 @@ namespace LannoRia
         /// </summary>
         private void frmList_Deactivate(object sender, EventArgs e)
         {
+            // A press on the control itself is left to CustomComboBox_MouseDown, which toggles the list.
+            if (Control.MouseButtons != MouseButtons.None && this.ClientRectangle.Contains(this.PointToClient(Control.MousePosition)))
+                return;
             this.pnlList_Click(this, EventArgs.Empty);
         }
         #endregion EventHanlde
