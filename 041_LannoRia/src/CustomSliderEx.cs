@@ -141,21 +141,26 @@ namespace LannoRia
 
         private void customSlide_SliderDown(object Sender, int value)
         {
-            // Invoked without a null check, so a slide event with no SliderDown subscriber throws
-            // NullReferenceException.
-            this.sliderDown(Sender, value);
+            // Skipped when there is no SliderDown subscriber.
+            OnSliderDown handler = this.sliderDown;
+            if (handler != null)
+                handler(Sender, value);
         }
 
         private void customSlide_SliderMove(object Sender, int value)
         {
-            // Same as SliderDown: needs at least one SliderMove subscriber.
-            this.sliderMove(Sender, value);
+            // Same as SliderDown: skipped without a SliderMove subscriber.
+            OnSliderMove handler = this.sliderMove;
+            if (handler != null)
+                handler(Sender, value);
         }
 
         private void customSlide_SliderUP(object Sender, int value)
         {
-            // Same as SliderDown: needs at least one SliderUP subscriber.
-            this.sliderUP(Sender, value);
+            // Same as SliderDown: skipped without a SliderUP subscriber.
+            OnSliderUP handler = this.sliderUP;
+            if (handler != null)
+                handler(Sender, value);
         }
 
         public delegate void OnSliderDown(object Sender, int value);
