@@ -889,7 +889,8 @@ namespace LannoRia
                             // Uses the currently selected object's UID in the same last-byte
                             // scheme. The coordinates were just reset to 0, so the host receives
                             // that entry with zeroed longitude and latitude.
-                            Order.m_objData = m_plMapPlane.m_lstGPSObjList[((int)(Order.Uuid.ToByteArray().GetValue(15)) - 1)];
+                            if (Order.Uuid != Guid.Empty)
+                                Order.m_objData = m_plMapPlane.m_lstGPSObjList[((int)(Order.Uuid.ToByteArray().GetValue(15)) - 1)];
                             Order.MapTile_Cmd = LANNORIA_CMD.LANNORIA_CMD_GPS_LOCATION;
                             DeleXMapOder(ref Order);
                         }
@@ -1036,7 +1037,7 @@ namespace LannoRia
         public void Evt_DelLayoutBtn(EventObj EvtObj)
         {
             if (bLayoutGroup && m_plMapPlane != null && m_plMapPlane.m_LayoutBtnScroll != null &&
-                EvtObj.m_nSubCommand == SUB_EVENT_TYPE.CHANNEL_ADD &&
+                EvtObj.m_lstData.Count > 0 && EvtObj.m_lstData[0].GetType() == typeof(Channels.Layout) &&
                 m_plMapPlane.m_LayoutBtnScroll != null)
             {                
                 m_nMainEvtType = MAIN_EVENT_TYPE.DEL_BTN;
