@@ -97,13 +97,16 @@ namespace LannoRia
         /// </summary>
         private void SetMatrice(DxMatrix ObjectWorld, BillboradMatrice BillMat)
         {
-            // The five fields now point at the caller's ObjectWorld, so the Multiply calls below
-            // write into that one matrix.
-            this.World = ObjectWorld;
-            this.World1 = ObjectWorld;
-            this.World2 = ObjectWorld;
-            this.World3 = ObjectWorld;
-            this.World4 = ObjectWorld;
+            // The five fields each receive their own copy of the caller's ObjectWorld, so the
+            // Multiply calls below leave the caller's matrix untouched.
+            DxMatrix identity = new DxMatrix();
+            identity.Scaling(1f, 1f, 1f);
+            this.World.Multiply(ObjectWorld.PtrOutMatrix, identity.PtrOutMatrix);
+            this.World1.Multiply(ObjectWorld.PtrOutMatrix, identity.PtrOutMatrix);
+            this.World2.Multiply(ObjectWorld.PtrOutMatrix, identity.PtrOutMatrix);
+            this.World3.Multiply(ObjectWorld.PtrOutMatrix, identity.PtrOutMatrix);
+            this.World4.Multiply(ObjectWorld.PtrOutMatrix, identity.PtrOutMatrix);
+            identity.Dispose();
             this.World.Multiply(BillMat.Bill_Angle.PtrOutMatrix, this.World.PtrOutMatrix);
             this.World1.Multiply(BillMat.Bill_Angle.PtrOutMatrix, this.World1.PtrOutMatrix);
             this.World2.Multiply(BillMat.Bill_Angle.PtrOutMatrix, this.World2.PtrOutMatrix);
