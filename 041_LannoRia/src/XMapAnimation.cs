@@ -18,8 +18,8 @@ namespace LannoRia
             DxVector3 vector2 = new DxVector3(End.M41, End.M42, End.M43);
             DxVector3 vector3 = new DxVector3();
             vector3.Lerp(input.PtrOutVector, vector2.PtrOutVector, t);
-            // The translation is cleared so only rotation feeds the quaternion conversion; this
-            // also zeroes the position in the callers' Start and End.
+            // The translation is cleared so only rotation feeds the quaternion conversion; the
+            // callers' Start and End get their position back once the conversion is done.
             Start.M41 = 0f;
             Start.M42 = 0f;
             Start.M43 = 0f;
@@ -30,6 +30,12 @@ namespace LannoRia
             quaternion.RotationMatrix(Start.PtrOutMatrix);
             DxQuaternion quaternion2 = new DxQuaternion();
             quaternion2.RotationMatrix(End.PtrOutMatrix);
+            Start.M41 = input.X;
+            Start.M42 = input.Y;
+            Start.M43 = input.Z;
+            End.M41 = vector2.X;
+            End.M42 = vector2.Y;
+            End.M43 = vector2.Z;
             DxQuaternion quaternion3 = new DxQuaternion();
             quaternion3.Slerp(quaternion.PtrOutQuaternion, quaternion2.PtrOutQuaternion, t);
             DxMatrix matrix = new DxMatrix();
