@@ -426,6 +426,10 @@ namespace LannoRia
                 if (tileRect.Height > (m_fScrollPosition.Y + m_rectScroll.Height))
                 {
                     m_fScrollPosition.Y += (m_Parent.TileRect.Height - (m_fScrollPosition.Y + m_rectScroll.Height));
+                    if (m_fScrollPosition.Y > 0)
+                    {
+                        m_fScrollPosition.Y = 0;
+                    }
                 }
             }
             
