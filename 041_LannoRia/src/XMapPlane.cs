@@ -3351,12 +3351,15 @@ namespace LannoRia
                                 m_nMapImageWidth = converter.m_nOrgWidth;
                                 m_nMapImageHeight = converter.m_nOrgHeight;
                                 converter.Dispose();
-                                if (m_TiffLoader != null)
+                                lock (m_lockTifFileObj)
                                 {
-                                    m_TiffLoader.Dispose();
-                                    m_TiffLoader = null;
+                                    if (m_TiffLoader != null)
+                                    {
+                                        m_TiffLoader.Dispose();
+                                        m_TiffLoader = null;
+                                    }
+                                    m_TiffLoader = new TiffLoader(m_strSaveFilePath + m_strSaveTifFileName);
                                 }
-                                m_TiffLoader = new TiffLoader(m_strSaveFilePath + m_strSaveTifFileName);
                                 if (File.Exists(m_strSaveFilePath + "Map_Temp.tif"))
                                 {
                                     File.Delete(m_strSaveFilePath + "Map_Temp.tif");
@@ -3392,12 +3395,15 @@ namespace LannoRia
                             }
                             else
                             {
-                                if (m_TiffLoader != null)
+                                lock (m_lockTifFileObj)
                                 {
-                                    m_TiffLoader.Dispose();
-                                    m_TiffLoader = null;
+                                    if (m_TiffLoader != null)
+                                    {
+                                        m_TiffLoader.Dispose();
+                                        m_TiffLoader = null;
+                                    }
+                                    m_TiffLoader = new TiffLoader(m_strSaveFilePath + m_strSaveTifFileName);
                                 }
-                                m_TiffLoader = new TiffLoader(m_strSaveFilePath + m_strSaveTifFileName);
                                 if (File.Exists(m_strSaveFilePath + "Map_Temp.tif"))
                                 {
                                     File.Delete(m_strSaveFilePath + "Map_Temp.tif");
@@ -3492,7 +3498,7 @@ namespace LannoRia
                     }
                     m_bRenderMapMesh = false;
                 }
-                if (Ext == ".X")
+                if (string.Equals(Ext, ".X", StringComparison.OrdinalIgnoreCase))
                 {
                     m_bRenderMapMesh = true;
                     m_strMapMesh = PicFilePath;
@@ -3697,12 +3703,11 @@ namespace LannoRia
                 {
                     SW.WriteLine(lstUserText[i].ObjectName);
                     SW.WriteLine(((int)lstUserText[i].m_ObjectKind).ToString());
-                    // Written with the current culture, while loading parses with the invariant
-                    // culture.
-                    SW.WriteLine(lstUserText[i].Position_X.ToString());
-                    SW.WriteLine(lstUserText[i].Position_Y.ToString());
-                    SW.WriteLine(lstUserText[i].m_fDegree.ToString());
-                    SW.WriteLine(lstUserText[i].SizeRatio.ToString());
+                    // Written with the invariant culture, which loading also uses.
+                    SW.WriteLine(lstUserText[i].Position_X.ToString(System.Globalization.CultureInfo.InvariantCulture));
+                    SW.WriteLine(lstUserText[i].Position_Y.ToString(System.Globalization.CultureInfo.InvariantCulture));
+                    SW.WriteLine(lstUserText[i].m_fDegree.ToString(System.Globalization.CultureInfo.InvariantCulture));
+                    SW.WriteLine(lstUserText[i].SizeRatio.ToString(System.Globalization.CultureInfo.InvariantCulture));
 
                     SW.WriteLine(lstUserText[i].strNorImgName);
 
@@ -3766,11 +3771,14 @@ namespace LannoRia
         /// </summary>
         public void Dispose()
         {
-            if (m_TiffLoader != null) { m_TiffLoader.Dispose(); m_TiffLoader = null; }
             if (m_thImageLoader != null)
             {
                 if (m_thImageLoader.IsAlive) { m_thImageLoader.Abort(); m_thImageLoader.Join(); }
                 m_thImageLoader = null;
+            }
+            lock (m_lockTifFileObj)
+            {
+                if (m_TiffLoader != null) { m_TiffLoader.Dispose(); m_TiffLoader = null; }
             }
 
             lock (m_ObjectsList)
