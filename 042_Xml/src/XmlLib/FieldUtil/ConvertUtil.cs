@@ -1002,6 +1002,7 @@ namespace XmlLib.FieldUtil
 
             body.GridColumn = searchMotion.m_nGridColumn;
             body.GridRow = searchMotion.m_nGridRow;
+            body.ParentUID = searchMotion.m_nParentUID;
             body.DeviceUID = searchMotion.m_nUID;
             if (body.TIME_END == null) body.TIME_END = new SearchMotionXmlTIME_END();
             body.TIME_END = ConvertUtil.ConvXmlTime<CommonLib.SYSTEM_TIME, SearchMotionXmlTIME_END>(searchMotion.m_tEnd, body.TIME_END);
