@@ -421,6 +421,7 @@ namespace XScreenCtrl
 
                 m_DxLine.Width = 1f;
 
+                OnResetDevice(dxDevice, null);
                 InitCommTexture();
                 InitVideoTexture();
                 InitIVTexture();
