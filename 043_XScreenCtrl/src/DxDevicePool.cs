@@ -45,25 +45,32 @@ namespace XScreenCtrl
         private DxDeviceHandle CreateDxDeviceHandle(Control hControl)
         {
             DxDeviceHandle handle = null;
+            PictureBox picDummy = null;
+            DxDevice dxDevice = null;
             try
             {
-                PictureBox picDummy = new PictureBox();
+                picDummy = new PictureBox();
                 picDummy.Size = new Size(2, 2);
 
                 LogManager.OutputDebugString(LOG_TYPE.DEBUG, this, "[INIT] New DxDevice Start", LogLib.SUB_LOG_TYPE.LOG_DEBUG);
                 
                 // The device is always bound first to the dummy window when no control is given;
                 // the dummy is kept in the handle so a pooled device has a window to fall back to.
-                DxDevice dxDevice = new DxDevice(hControl == null ? picDummy.Handle : hControl.Handle);
+                dxDevice = new DxDevice(hControl == null ? picDummy.Handle : hControl.Handle);
                 
 
-                LogManager.OutputDebugString(LOG_TYPE.DEBUG, this, "[INIT] New DxDevice End: " + (dxDevice.PtrOutDevice).ToInt32(), LogLib.SUB_LOG_TYPE.LOG_DEBUG);
+                LogManager.OutputDebugString(LOG_TYPE.DEBUG, this, "[INIT] New DxDevice End: " + (dxDevice.PtrOutDevice).ToInt64(), LogLib.SUB_LOG_TYPE.LOG_DEBUG);
 
                 handle = new DxDeviceHandle(GetNextHID(), m_PixFormat, dxDevice, picDummy);
             }
             catch (Exception ex)
             {
                 LogManager.OutputDebugString(LOG_TYPE.ERROR_LOG, this, "[EXCEPTION] DxDevicePool.CreateDxDeviceHandle : " + ex.Message, LogLib.SUB_LOG_TYPE.LOG_ERROR);
+
+                if (dxDevice != null)
+                    dxDevice.Dispose();
+                if (picDummy != null)
+                    picDummy.Dispose();
 
                 return null;
             }
@@ -107,14 +114,21 @@ namespace XScreenCtrl
                     // 強制的に待たせて空き待ちを行う。
                     while (true)
                     {
-                        // The loop has no exit except a successful create, so a caller blocks here
-                        // while the lock is held until a device can be made; failed attempts
-                        // return null and are retried every 10 ms rather than thrown.
+                        // The loop exits only on a successful create or a handle returned to the
+                        // pool, so a caller blocks here until a device is available; failed
+                        // attempts return null and are retried every 10 ms, with the lock released
+                        // while waiting, rather than thrown.
+                        if (m_lstDxDeviceHandle.Count > 0)
+                        {
+                            handle = m_lstDxDeviceHandle.Dequeue();
+                            break;
+                        }
+
                         handle = CreateDxDeviceHandle(null);
                         if (handle != null)
                             break;
 
-                        System.Threading.Thread.Sleep(10);
+                        System.Threading.Monitor.Wait(m_lstDxDeviceHandle, 10);
                     }
                     
                     handle.SwitchWindowHandle(hControl);
