@@ -473,11 +473,11 @@ namespace XScreenCtrl
                 g_LayoutPos[22, i].BottomRight.Y = (float)(g_LayoutPos[22, i].BottomRight.Y) / (float)(nSecondRowCount);
             }
 
-            nFirstRowCount = 7;
-            nSecondRowCount = 7;
+            nFirstRowCount = 6;
+            nSecondRowCount = 6;
 
-            // This pattern uses a 7x7 divisor, but the coordinates only reach 6. The tiles fill
-            // the top-left 6/7 of the screen, and the rest of the area is left uncovered.
+            // This pattern uses a 6x6 divisor, matching the coordinates, so the tiles cover the
+            // whole screen.
             g_LayoutPos[23, 0].SetPoisition(0, 0, 5, 6);
             g_LayoutPos[23, 1].SetPoisition(5, 0, 6, 1);
             g_LayoutPos[23, 2].SetPoisition(5, 1, 6, 2);
@@ -1727,8 +1727,8 @@ namespace XScreenCtrl
                 else
                 {
                     // Every 300 s the totals are logged and reset. tiles[0] holds the
-                    // total-received counter, so the list must not be empty here.
-                    if (nCurTick - m_nTotalRcvFPSLastTick > 300000)
+                    // total-received counter, so the window waits until the list is not empty.
+                    if (tiles.Length > 0 && nCurTick - m_nTotalRcvFPSLastTick > 300000)
                     {
                         LogManager.OutputDebugString(LOG_SWITCH.DEBUG, this,
                             "[Performance] XTile.OnMedia() Total Receive FPS of 300sec:" + tiles[0].nTotalRcvFPS);
@@ -2609,11 +2609,11 @@ namespace XScreenCtrl
                 tile2.SetTileRect(rect1, Size.Empty);
 
                 bool bContainer = false;
-                bContainer = tile1.bLocated;
+                bContainer = tile2.bLocated;
                 tile2.bLocated = tile1.bLocated;
                 tile1.bLocated = bContainer;
 
-                bContainer = tile1.bVisible;
+                bContainer = tile2.bVisible;
                 tile2.bVisible = tile1.bVisible;
                 tile1.bVisible = bContainer;
 
