@@ -290,13 +290,13 @@ namespace XScreenCtrl
                                 // SetTileRect
                                 Point pt = ((Control)sender).PointToClient(new Point(Control.MousePosition.X, Control.MousePosition.Y));
                                 Rectangle rtTile = new Rectangle(pt.X, pt.Y, tile.TileRect.Width, tile.TileRect.Height);
-                                // On a map screen the size keeps the tile's ratio, cast to int, so
-                                // a ratio of 1.5 gives 1x the base size. Elsewhere the ratio is
+                                // On a map screen the size keeps the tile's ratio, and the scaled
+                                // size is cast to int. Elsewhere the ratio is
                                 // reset to the default map size and stored on the tile.
                                 if (((int)m_Params.nScreenType & (int)SCREEN_TYPE.SCREEN_TYPE_MAP) == (int)SCREEN_TYPE.SCREEN_TYPE_MAP)
                                 {
-                                    rtTile.Width = m_TileCenter.BaseSizeTileInMap.Width * (int)((Tile)tile).fTileSizeRatio;
-                                    rtTile.Height = m_TileCenter.BaseSizeTileInMap.Height * (int)((Tile)tile).fTileSizeRatio;
+                                    rtTile.Width = (int)(m_TileCenter.BaseSizeTileInMap.Width * ((Tile)tile).fTileSizeRatio);
+                                    rtTile.Height = (int)(m_TileCenter.BaseSizeTileInMap.Height * ((Tile)tile).fTileSizeRatio);
                                 }
                                 else
                                 {
