@@ -625,15 +625,18 @@ namespace XScreenCtrl
 					// Only a real Tile gets camera info. Other BaseTile types return ERR here.
 					if (tile.GetType() != typeof(Tile))
 						return (int)RES_CODE.ERR;
+					if (camera == null)
+						return (int)RES_CODE.OK;
 
 					ENTITY_STATUS nStatus = camera.Status;
 					ENTITY_CAPABILITY nCap = camera.Capability;
 
 					((Tile)tile).SetUserCap(GetUserCap(camera.Uuid));
-					// A camera with video off has the video stream bit added rather than removed.
+					// A camera with video off gets the camera-off bit, as on a reconnect in
+					// TileCenter, so the tile shows the camera off.
 					if (camera.m_bVideoOn == false)
 					{
-						nCap |= ENTITY_CAPABILITY.ECAP_VIDEO_STREAM;
+						nCap |= ENTITY_CAPABILITY.NOVIDEO;
 					}
 					if (camera.m_bAudioOn == false)
 					{
