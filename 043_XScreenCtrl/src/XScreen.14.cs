@@ -266,7 +266,10 @@ namespace XScreenCtrl
 
             if (((Tile)tile).bEnableFisheye == true)
             {
-                ((Tile)tile).m_FilterMgr.m_Fisheye.PtzEvent(action, valueChangeX, valueChangeY);
+                lock (((Tile)tile).m_FilterMgr.m_FilterInBufLock)
+                {
+                    ((Tile)tile).m_FilterMgr.m_Fisheye.PtzEvent(action, valueChangeX, valueChangeY);
+                }
             }
         }
 
@@ -278,9 +281,9 @@ namespace XScreenCtrl
 
             if (((Tile)tile).nCamUID != imvPtzCtrl.Uuid) return;
 
-            // Here fisheye is checked before IMV, the reverse of the start handler, so a tile with
-            // both flags set stops the fisheye view.
-            if (((Tile)tile).bEnableFisheye == true)
+            // Fisheye is stopped only when IMV is off, so a tile with both flags set stops the
+            // IMV view, as in the start handler.
+            if (((Tile)tile).bEnableFisheye == true && ((Tile)tile).m_bEnableIMV == false)
             {
                 lock (((Tile)tile).m_FilterMgr.m_FilterInBufLock)
                 {
