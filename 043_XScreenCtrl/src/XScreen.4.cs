@@ -617,12 +617,14 @@ namespace XScreenCtrl
                     }
                     else
                     {
-                        // Unlike SetSpeaker_SelectedTile, this branch acts on the given tile, not
-                        // on the other tile whose speaker is on.
+                        // As in SetSpeaker_SelectedTile, the other tile whose speaker is on is
+                        // turned off.
                         if (((Tile)t).bSpeaker)
                         {
-                            if (((Tile)tile).bAudioReq && !((Tile)tile).bRecord)
-                                Req_MediaListen((Tile)tile, bActive);
+                            ((Tile)t).bSpeaker = false;
+
+                            if (((Tile)t).bAudioReq && !((Tile)t).bRecord)
+                                Req_MediaListen((Tile)t, false);
                         }
                     }
                 }
