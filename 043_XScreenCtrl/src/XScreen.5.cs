@@ -286,8 +286,13 @@ namespace XScreenCtrl
 
 			nRnt = MediaOpen_FromTile((XTile.Tile)tile, ref lstMedReq);
 
+			if ((null == lstMedReq) || (lstMedReq.Count == 0))
+			{
+				return nRnt;
+			}
+
 			// The tile is looked up again by camera, because MediaOpen_FromTile may have moved the
-			// stream to a different tile. This assumes lstMedReq has at least one entry.
+			// stream to a different tile.
 			tile = m_TileCenter.GetTileWithCamUID(lstMedReq[0].Uuid);
 			//보이는 타일만 선택될 수 있도록 적용
 			//빈 타일이 선택되더라도 재생이 불가능하도록 하기 위해서
@@ -559,7 +564,7 @@ namespace XScreenCtrl
 
 						// pt holds the fallback grid position. The map may replace it with the
 						// camera's own 2D position for this tile size.
-						map.GetCamera2DPosition((lstMedReq[0]).Uuid, ref pt, newTileSize);
+						map.GetCamera2DPosition((lstReqTmp[0]).Uuid, ref pt, newTileSize);
 
 						// The rectangle is centred on pt, then clamped back inside the screen. For
 						// example, a 200-wide tile centred at X = 50 starts at -50 and is moved to
