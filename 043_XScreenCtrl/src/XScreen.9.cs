@@ -399,7 +399,7 @@ namespace XScreenCtrl
                             // at left 100 and width 320, x = 260 gives (260-100)*640/320 = 320.
                             Req_PtzAreaZoom((XTile.Tile)tileSelected, (ptNew.X - rcDest.Left) * 640 / rcDest.Width, (ptNew.Y - rcDest.Top) * 480 / rcDest.Height, (ptNew.X + Math.Abs(nMovedWidth) - rcDest.Left) * 640 / Math.Abs(rcDest.Width), (ptNew.Y + Math.Abs(nMovedHeight) - rcDest.Top) * 480 / Math.Abs(rcDest.Height));
 
-                            ((XTile.Tile)tileSelected).SetAreaZoomRect(ptNew.X, ptNew.Y, Math.Abs(nMovedWidth), Math.Abs(rcDest.Height), true);
+                            ((XTile.Tile)tileSelected).SetAreaZoomRect(ptNew.X, ptNew.Y, Math.Abs(nMovedWidth), Math.Abs(nMovedHeight), true);
 
                             if (m_curOld != null)
                                 this.Cursor = m_curOld;
