@@ -67,6 +67,7 @@ namespace XTile
 
         public void Dispose()
         {
+            m_bCapturing = false;
             ReleaseCaptureBuffer();
 
             GC.SuppressFinalize(this);
@@ -227,32 +228,32 @@ namespace XTile
 
         private void ReleaseCaptureBuffer()
         {
-            lock (m_hAudioCaptureLock)
+            try
             {
-                try
+                if (m_hEncodeThread != null)
                 {
-                    if (m_hEncodeThread != null)
+                    // Each thread gets up to 5 seconds to exit on its own before it is
+                    // aborted.
+                    if (m_hEncodeThread.Join(5000) != true && m_hEncodeThread.IsAlive == true)
                     {
-                        // Each thread gets up to 5 seconds to exit on its own before it is
-                        // aborted.
-                        if (m_hEncodeThread.Join(5000) != true && m_hEncodeThread.IsAlive == true)
-                        {
-                            m_hEncodeThread.Abort();
-                            m_hEncodeThread.Join();
-                        }
-                        m_hEncodeThread = null;
+                        m_hEncodeThread.Abort();
+                        m_hEncodeThread.Join();
                     }
+                    m_hEncodeThread = null;
+                }
 
-                    if (m_hCaptureThread != null)
+                if (m_hCaptureThread != null)
+                {
+                    if (m_hCaptureThread.Join(5000) != true && m_hCaptureThread.IsAlive == true)
                     {
-                        if (m_hCaptureThread.Join(5000) != true && m_hCaptureThread.IsAlive == true)
-                        {
-                            m_hCaptureThread.Abort();
-                            m_hCaptureThread.Join();
-                        }
-                        m_hCaptureThread = null;
+                        m_hCaptureThread.Abort();
+                        m_hCaptureThread.Join();
                     }
+                    m_hCaptureThread = null;
+                }
 
+                lock (m_hAudioCaptureLock)
+                {
                     // The encoder handle is released only after both threads have been joined.
                     if (m_pAEncID != IntPtr.Zero)
                     {
@@ -281,10 +282,10 @@ namespace XTile
                     // Drops frames left from this session so they are not sent after a restart.
                     m_AudioQueue.Clear();
                 }
-                catch (Exception ex)
-                {
-                    LogManager.OutputDebugString(LOG_TYPE.Vlog, this, "[EXCEPTION] ReleaseCaptureBuffer() : " + ex.Message + " \n Err Loacate: " + ex.StackTrace);
-                }
+            }
+            catch (Exception ex)
+            {
+                LogManager.OutputDebugString(LOG_TYPE.Vlog, this, "[EXCEPTION] ReleaseCaptureBuffer() : " + ex.Message + " \n Err Loacate: " + ex.StackTrace);
             }
         }
 
