@@ -43,6 +43,7 @@ namespace XTile
 
         public void Dispose()
         {
+            m_bPlaying = false;
             ReleaseSoundBuffer();
             System.GC.SuppressFinalize(this);
         }
@@ -161,7 +162,9 @@ namespace XTile
                     if (m_EvtPosNotify.WaitOne(100, true))
                     {
                         // 재생할 음성 패킷이 없으면 무음 상태로..
-                        if (m_AudioQueue.Count == 0)
+                        int nQueued;
+                        lock (m_AudioQueue) nQueued = m_AudioQueue.Count;
+                        if (nQueued == 0)
                         {
                             m_bNoAudio = true;
                         }
@@ -179,7 +182,9 @@ namespace XTile
 
                         if (!m_bNoAudio)
                         {
-                            WriteDsBuffer(nOffsetIndex, m_AudioQueue.Dequeue());
+                            byte[] btFrame;
+                            lock (m_AudioQueue) btFrame = m_AudioQueue.Dequeue();
+                            WriteDsBuffer(nOffsetIndex, btFrame);
                         }
                         else
                         {
@@ -257,11 +262,14 @@ namespace XTile
             byte[] btAudioBuf2 = new byte[btAudioBuf.Length];
             btAudioBuf.CopyTo(btAudioBuf2, 0);
 
-            m_AudioQueue.Enqueue(btAudioBuf2);
-            // The queue is capped at 50 frames. Once it is full, the oldest frame is dropped.
-            if (m_AudioQueue.Count > 50)
+            lock (m_AudioQueue)
             {
-                m_AudioQueue.Dequeue();
+                m_AudioQueue.Enqueue(btAudioBuf2);
+                // The queue is capped at 50 frames. Once it is full, the oldest frame is dropped.
+                if (m_AudioQueue.Count > 50)
+                {
+                    m_AudioQueue.Dequeue();
+                }
             }
 
             return 0;
