@@ -575,7 +575,7 @@ namespace XTile
             int nDecType = GetDecoderType(m_nVideoCodec);
 
             bool bCreatableHwAccel = CheckCreatableHwAccelDecoder(m_nVideoCodec, m_nWidth, m_nHeight, m_rStatus.m_nScreenType, m_nPbSpeed);
-            if (bCreatableHwAccel == true)
+            if (bCreatableHwAccel == true && m_pVDecID == IntPtr.Zero)
             {
                 var camIdBytes = ASCIIEncoding.ASCII.GetBytes("");
                 var camId = Marshal.AllocHGlobal(camIdBytes.Length);
