@@ -202,6 +202,11 @@ namespace XTile
                                             IntPtr pIntPtrOutBuf = new IntPtr(pOutBufAddr + m_nFilterOutBufStartIdx);
                                             byte* pByteOutBuf = (byte*)(pOutBufAddr + m_nFilterOutBufStartIdx);
 
+                                            if (!m_bEnableIMV && !m_bEnableFisheye)
+                                            {
+                                                m_bNeedReturnOriginalFrame = false;
+                                            }
+
                                             // Run IMV
                                             if (m_bEnableIMV)
                                             {
@@ -246,7 +251,7 @@ namespace XTile
                                                 {
                                                     if (m_bEnableDefog || m_bEnableStabilizer)
                                                     {
-                                                        Array.Copy(m_btFilterOutBuf, m_nFilterOutBufStartIdx, m_btFilterInBuf, m_nFilterInBufStartIdx, ((m_btFilterInBuf.Length) - 16));
+                                                        Array.Copy(m_btFilterOutBuf, m_nFilterOutBufStartIdx, m_btFilterInBuf, m_nFilterInBufStartIdx, (Math.Min(m_btFilterInBuf.Length, m_btFilterOutBuf.Length) - 16));
                                                     }
                                                     m_bNeedReturnOriginalFrame = false;
                                                 }
@@ -275,7 +280,7 @@ namespace XTile
                                                     // Feeds the defog result to the stabilizer as its
                                                     // input, the same way the dewarp result is chained
                                                     // above.
-                                                    Array.Copy(m_btFilterOutBuf, m_nFilterOutBufStartIdx, m_btFilterInBuf, m_nFilterInBufStartIdx, ((m_btFilterInBuf.Length) - 16));
+                                                    Array.Copy(m_btFilterOutBuf, m_nFilterOutBufStartIdx, m_btFilterInBuf, m_nFilterInBufStartIdx, (Math.Min(m_btFilterInBuf.Length, m_btFilterOutBuf.Length) - 16));
                                                 }
                                             }
 
@@ -395,14 +400,20 @@ namespace XTile
 
                 lock (m_FilterInBufLock)
                 {
-                    Array.Resize(ref m_btFilterInBuf, sourceWidth * sourceHeight * 4 + 16);
-                    Array.Clear(m_btFilterInBuf, 0, m_btFilterInBuf.Length);
-                    m_nSourceWidth = sourceWidth;
-                    m_nSourceHeight = sourceHeight;
-                    Array.Resize(ref m_btFilterOutBuf, destWidth * destHeight * 4 + 16);
-                    Array.Clear(m_btFilterOutBuf, 0, m_btFilterOutBuf.Length);
-                    m_nOutWidth = destWidth;
-                    m_nOutHeight = destHeight;
+                    if (sourceWidth != 0 && sourceHeight != 0)
+                    {
+                        Array.Resize(ref m_btFilterInBuf, sourceWidth * sourceHeight * 4 + 16);
+                        Array.Clear(m_btFilterInBuf, 0, m_btFilterInBuf.Length);
+                        m_nSourceWidth = sourceWidth;
+                        m_nSourceHeight = sourceHeight;
+                    }
+                    if (destWidth != 0 && destHeight != 0)
+                    {
+                        Array.Resize(ref m_btFilterOutBuf, destWidth * destHeight * 4 + 16);
+                        Array.Clear(m_btFilterOutBuf, 0, m_btFilterOutBuf.Length);
+                        m_nOutWidth = destWidth;
+                        m_nOutHeight = destHeight;
+                    }
                     m_nTileWidth = tileWidth;
                     m_nTileHeight = tileHeight;
                 }
