@@ -1002,9 +1002,10 @@ namespace XTile
                 {
                     lock (Fisheye.hFisheyeLibFnLock)
                     {
-                        // Draws from the frame pointers stored during setup, with the tile size as
-                        // screen size. If a new frame pointer has appeared since setup, it is not
-                        // used here.
+                        // Draws from the caller's current frame pointers, with the tile size as
+                        // screen size.
+                        m_intPtrStInputBuf = new IntPtr(pInbuf);
+                        m_intPtrStOutputBuf = new IntPtr(pOutBuf);
                         if (!Fisheye_Cynelor_DrawMemory(m_hDewarping, nTileWidth, nTileHeight, (int)m_nWidth, (int)m_nHeight, m_intPtrStInputBuf, (int)m_nOutWidth, (int)m_nOutHeight, m_intPtrStOutputBuf, -1))
                         {
                             LogManager.OutputDebugString(LOG_TYPE.ERROR, this, "[EXCEPTION] Failed to draw memory for Cynelor lens fisheye");
