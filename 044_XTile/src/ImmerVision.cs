@@ -718,7 +718,7 @@ namespace XTile
 
             mouseX = pointX;
             mouseY = pointY;
-            lDown = leftDown;
+            lDown = leftDown && !m_bIsAreaZoom;
             rDown = rightDown;
             // Each press resets the drag total that decides whether a context menu may follow.
             m_nDontShowContextMenu = 0;
