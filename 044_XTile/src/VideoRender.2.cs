@@ -578,6 +578,8 @@ namespace XTile
                             {
                                 nWidth = (nWidth > m_XScreenDispRect.Width) ? m_XScreenDispRect.Width : nWidth;
                                 nHieght = (nHieght > m_XScreenDispRect.Height) ? m_XScreenDispRect.Height : nHieght;
+                                nPosX = m_Vertex[0].X + (m_TileRect.Width - nWidth) / 2.0f;
+                                nPosY = m_Vertex[0].Y - (m_TileRect.Height - nHieght) / 2.0f;
 							}
 
                             // A flip swaps the top and bottom V coordinates, which turns the
@@ -981,6 +983,7 @@ namespace XTile
                 CreateBuffersFailed = true;
 
                 LogManager.OutputDebugString(LogType.LOG_SYSTEM, this, "[EXCEPTION] XTile.OnCreateVertexBuffer() : " + e.Message);
+                return;
             }
 
             CreateBuffersFailed = false;
