@@ -47,7 +47,7 @@ namespace XTile
                 lock (VideoTxtLock)
                 {
                     IntPtr ptrVideoTxt = IntPtr.Zero;
-                    ptrVideoTxt = m_TxtVideo.LockRectangle(0, LockFlags.DISCARD, out nPitch);
+                    ptrVideoTxt = m_TxtVideo.LockRectangle(0, (LockFlags)0, out nPitch);
                     // The copy is nPitch*nHeight bytes, the pitch reported by the lock times the
                     // rows read, so later indexing by row*nPitch stays inside it.
                     btVideoTxt = new byte[nPitch * nHeight];
@@ -77,7 +77,7 @@ namespace XTile
                 lock (VideoTxtLock)
                 {
                     IntPtr ptrVideoTxt = IntPtr.Zero;
-                    ptrVideoTxt = m_TxtVideo.LockRectangle(0, LockFlags.DISCARD, out nPitch);
+                    ptrVideoTxt = m_TxtVideo.LockRectangle(0, (LockFlags)0, out nPitch);
                     btVideoTxt = new byte[nPitch * nHeight];
                     Marshal.Copy(ptrVideoTxt, btVideoTxt, 0, btVideoTxt.Length);
                     m_TxtVideo.UnlockRectangle(0);
@@ -97,7 +97,7 @@ namespace XTile
                 lock (VideoTxtLock)
                 {
                     IntPtr ptrVideoTxt = IntPtr.Zero;
-                    ptrVideoTxt = m_TxtVideo.LockRectangle(0, LockFlags.DISCARD, out nPitch);
+                    ptrVideoTxt = m_TxtVideo.LockRectangle(0, (LockFlags)0, out nPitch);
                     btVideoTxt = new byte[nPitch * nHeight];
                     Marshal.Copy(ptrVideoTxt, btVideoTxt, 0, btVideoTxt.Length);
                     m_TxtVideo.UnlockRectangle(0);
@@ -134,7 +134,7 @@ namespace XTile
                 lock (VideoTxtLock)
                 {
                     IntPtr ptrVideoTxt = IntPtr.Zero;
-                    ptrVideoTxt = m_TxtVideo.LockRectangle(0, LockFlags.DISCARD, out nPitch);
+                    ptrVideoTxt = m_TxtVideo.LockRectangle(0, (LockFlags)0, out nPitch);
                     btVideoTxt = new byte[nPitch * nHeight];
                     Marshal.Copy(ptrVideoTxt, btVideoTxt, 0, btVideoTxt.Length);
                     m_TxtVideo.UnlockRectangle(0);
