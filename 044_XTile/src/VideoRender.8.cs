@@ -546,7 +546,7 @@ namespace XTile
                     int nHeight = (int)(16 * m_fOSD_Size_ratio);
                     // GDI+ draws straight into the locked texture memory, which must stay locked
                     // until the Bitmap and Graphics are disposed.
-                    using (Bitmap bmpErrorMsg = new Bitmap(nWidth, nHeight, (nWidth) * 4, PixelFormat.Format32bppPArgb, ptrTxtTitle))
+                    using (Bitmap bmpErrorMsg = new Bitmap(nWidth, nHeight, nPitch, PixelFormat.Format32bppPArgb, ptrTxtTitle))
                     {
                         using (Graphics gMem = Graphics.FromImage(bmpErrorMsg))
                         {
@@ -596,7 +596,7 @@ namespace XTile
                 int TxtRecDateHeight = (int)(16 * m_fOSD_Size_ratio);
                 if (nPitch != 0 && ptrTxtRecDate != IntPtr.Zero)
                 {
-                    using (Bitmap bmpErrorMsg = new Bitmap(TxtRecDateWidth, TxtRecDateHeight, TxtRecDateWidth * 4,
+                    using (Bitmap bmpErrorMsg = new Bitmap(TxtRecDateWidth, TxtRecDateHeight, nPitch,
                                                    PixelFormat.Format32bppPArgb, ptrTxtRecDate))
                     {
                         using (Graphics gMem = Graphics.FromImage(bmpErrorMsg))
@@ -673,7 +673,8 @@ namespace XTile
 
                         if (nPitch != 0 && ptrTxtRecTime != IntPtr.Zero)
                         {
-                            System.Runtime.InteropServices.Marshal.Copy(ImageData, 0, ptrTxtRecTime, ImageData.Length);
+                            for (int nRow = 0; nRow < nHeight; nRow++)
+                                System.Runtime.InteropServices.Marshal.Copy(ImageData, nRow * nWidth * 4, new IntPtr(ptrTxtRecTime.ToInt64() + (long)nRow * nPitch), nWidth * 4);
                             m_TxtRecTime.UnlockRectangle(0);
                         }
                         else
@@ -727,7 +728,8 @@ namespace XTile
 
                     if (nPitch != 0 && ptrTxtFPS != IntPtr.Zero)
                     {
-                        System.Runtime.InteropServices.Marshal.Copy(ImageData, 0, ptrTxtFPS, ImageData.Length);
+                        for (int nRow = 0; nRow < nHeight; nRow++)
+                            System.Runtime.InteropServices.Marshal.Copy(ImageData, nRow * nWidth * 4, new IntPtr(ptrTxtFPS.ToInt64() + (long)nRow * nPitch), nWidth * 4);
 
 
                         m_TxtFPS.UnlockRectangle(0);
@@ -771,7 +773,7 @@ namespace XTile
                     // Bitmap size comes from the error texture itself, so the message area follows
                     // however that texture was created.
                     using (Bitmap bmpErrorMsg = new Bitmap(m_TxtPanomorphError.nWidth, m_TxtPanomorphError.nHeight,
-                                                        (m_TxtPanomorphError.nWidth) * 4, PixelFormat.Format32bppPArgb, ptrTxtError))
+                                                        nPitch, PixelFormat.Format32bppPArgb, ptrTxtError))
                     {
                         using (Graphics gMem = Graphics.FromImage(bmpErrorMsg))
                         {
@@ -822,7 +824,7 @@ namespace XTile
                 {
 
                     using (Bitmap bmpErrorMsg = new Bitmap(m_TxtPanomorphError.nWidth, m_TxtPanomorphError.nHeight,
-                                                    (m_TxtPanomorphError.nWidth) * 4, PixelFormat.Format32bppPArgb, ptrTxtError))
+                                                    nPitch, PixelFormat.Format32bppPArgb, ptrTxtError))
                     {
                         using (Graphics gMem = Graphics.FromImage(bmpErrorMsg))
                         {
