@@ -542,12 +542,16 @@ namespace XTile
 
         }
 
+        private readonly object m_HeatmapLock = new object();
+
         /// <summary>
         /// Draws heatmap cells in their own colours, with the same yellow grid as the motion grid.
         /// Nothing happens without dimensions or a colour array.
         /// </summary>
         private void RenderHeatmap()
         {
+          lock (m_HeatmapLock)
+          {
             if (m_nHeatmapCol == 0 || m_nHeatmapRow == 0 || m_arrHeatmapColor == null)
                 return;
 
@@ -560,9 +564,9 @@ namespace XTile
             m_rDxSprite.Begin(SpriteFlags.AlphaBlend);
             m_rDxDevice.SetRenderState(RenderStateType.AlphaBlendEnable, true);
 
-            // Holds the array lock while reading. SetHeatmap and ClearHeatmap replace the array
-            // inside a lock on the same field.
-            lock (m_arrHeatmapColor)
+            // Holds the heatmap lock while reading. SetHeatmap and ClearHeatmap replace the array
+            // inside a lock on the same object.
+            lock (m_HeatmapLock)
             {
                 // filled squares
                 for (y = 0; y < m_nHeatmapRow; y++)
@@ -628,7 +632,7 @@ namespace XTile
                 m_rDxLine.Draw(linepoint, Color.Yellow.ToArgb());
             }
 
-
+          }
         }
 
         /// <summary>
@@ -637,13 +641,15 @@ namespace XTile
         /// </summary>
         public void SetHeatmap(int col, int raw, Color[,] ColorArray)
         {            
+          lock (m_HeatmapLock)
+          {
             m_nHeatmapCol = col;
             m_nHeatmapRow = raw;
 
-            // No lock is taken the first time because there is no array object to lock on yet.
+            // The size fields and the array are replaced together under the heatmap lock.
             if (m_arrHeatmapColor != null)
             {
-                lock (m_arrHeatmapColor)
+                lock (m_HeatmapLock)
                 {
                     m_arrHeatmapColor = ColorArray;
                 }
@@ -652,6 +658,7 @@ namespace XTile
             {                
                 m_arrHeatmapColor = ColorArray;
             }
+          }
         }
 
         /// <summary>
@@ -660,16 +667,19 @@ namespace XTile
         /// </summary>
         public void ClearHeatmap()
         {
+          lock (m_HeatmapLock)
+          {
             m_nHeatmapCol = 0;
             m_nHeatmapRow = 0;
 
             if (m_arrHeatmapColor != null)
             {
-                lock (m_arrHeatmapColor)
+                lock (m_HeatmapLock)
                 {
                     m_arrHeatmapColor = null;
                 }
             }
+          }
         }
         
         /// <summary>
