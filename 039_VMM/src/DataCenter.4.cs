@@ -638,7 +638,7 @@ namespace VMM
                             }
                         }
                     }
-                    lock (m_dicWallSpot)
+                    lock (m_dicWallSpotLock)
                     {
                         foreach (KeyValuePair<Guid, WallSpot> pair in m_dicWallSpot)
                         {
@@ -646,7 +646,7 @@ namespace VMM
                         }
                     }
 
-                    lock (m_dicMonitorSpot)
+                    lock (m_dicMonitorSpotLock)
                     {
                         foreach (KeyValuePair<Guid, MonitorSpot> pair in m_dicMonitorSpot)
                         {
@@ -681,12 +681,12 @@ namespace VMM
                         EvtObj.Uuid = recInfo.Uuid;
 
                         List<BaseUnit> unitList = (SelectItemList(CHANNEL_TYPE.CHANNEL_TYPE_CAMERA, "list") as List<BaseUnit>);
-                        // With no camera list this returns at once. Later recorders in the same
-                        // event are not processed and OnEvent is not raised.
+                        // With no camera list there are no camera references to strip; the
+                        // recorder is still removed and later recorders are still processed.
                         if (unitList == null)
                         {
                             LogManager.OutputDebugString(9, this, "DataCenter.UdateDataCenter(EventObj EvtObj)-Device가 삭제되었으나 현재 가지고 있는 Camera가 없음", SUB_LOG_TYPE.SUB_LOG_DEBUG);
-                            return;
+                            unitList = new List<BaseUnit>();
                         }
 
                         unitList.RemoveAll(f => f.Parent != recInfo.Uuid);
