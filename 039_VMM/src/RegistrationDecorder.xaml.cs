@@ -1455,7 +1455,7 @@ namespace VMM
                     case REQ_TYPE.REQ_GET_IP_WALL_DIR_PATH:
                         foreach(var item in ResObj.m_lstData)
                         {
-                            IPWallDirInfo data = (IPWallDirInfo)ResObj.m_lstData[0];
+                            IPWallDirInfo data = (IPWallDirInfo)item;
                             if (window == null)
                             {
                                 LogManager.OutputDebugString("Dirpath window = null");
