@@ -2642,16 +2642,15 @@ namespace VMM
                     string address = string.Empty;
                     string Port = string.Empty;
                     string type = string.Empty;
-                    // Address, port and type are read back from the registry. SMPort must hold a
-                    // decimal number, because UInt32.Parse throws on an empty or non-numeric
-                    // value.
+                    // Address, port and type are read back from the registry. An empty or
+                    // non-numeric SMPort (none saved yet) gives port 0, and the login then fails.
                     CommUtil.GetRegValue("SVM(VMM)\\SMAddress", ref address);
                     CommUtil.GetRegValue("SVM(VMM)\\SMPort", ref Port);
                     CommUtil.GetRegValue("SVM(VMM)\\SMSelectedType", ref type);
 
                     CommonLib.Control.LogInInfo loginInfo = new CommonLib.Control.LogInInfo();
                     loginInfo.m_strAddress = address;
-                    loginInfo.m_nPort = UInt32.Parse(Port);
+                    UInt32.TryParse(Port, out loginInfo.m_nPort);
                     loginInfo.m_strID = loginWindow.loginBox.Text;
                     loginInfo.m_strPassword = loginWindow.passwordBox.Password;
                     if (loginWindow.GetCheckSavedID == true)
