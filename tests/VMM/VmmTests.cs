@@ -35,6 +35,47 @@ namespace Tests.VMM
             dataCenter.UpdateDataCenter(remove);
             Assert.Null(dataCenter.SelectItem(CONFIGURATION_TYPE.CONFIG_CHANNELTYPE_WALLLAYOUT, layout.Uuid));
         }
+
+        /// <summary>The decoder and wall registration screens list every unit before any user group is stored.</summary>
+        [Fact]
+        public void AllItemsAreListedWhileNoUserGroupIsStored()
+        {
+            global::VMM.DataCenter dataCenter = new global::VMM.DataCenter();
+            Vmg vmg = new Vmg(Guid.NewGuid(), Guid.Empty) { Name = "VMG 1" };
+            RequestObj load = new RequestObj(REQ_TYPE.RES_GET_INITIAL_DATA_ALL);
+            load.m_lstData.Add(vmg);
+            dataCenter.UpdateDataCenter(load);
+
+            Assert.Equal(vmg.Uuid, Assert.Single(dataCenter.SelectAllItems()).Uuid);
+        }
+
+        /// <summary>A deleted recorder's cameras leave the spots; the other recorders' cameras stay.</summary>
+        [Fact]
+        public void ARecorderDeletionStripsOnlyItsOwnCamerasFromTheSpots()
+        {
+            global::VMM.DataCenter dataCenter = new global::VMM.DataCenter();
+            Guid deleted = Guid.NewGuid(), kept = Guid.NewGuid();
+            Camera gone = new Camera(Guid.NewGuid(), deleted), stays = new Camera(Guid.NewGuid(), kept);
+            WallSpot spot = new WallSpot(Guid.NewGuid(), Guid.Empty) { Name = "Alarm" };
+            spot.m_lstWallSpotEvent.Add(new WallSpot.WallSpotEvent { m_EventSenderUuid = gone.Uuid });
+            spot.m_lstWallSpotEvent.Add(new WallSpot.WallSpotEvent { m_EventSenderUuid = stays.Uuid });
+            RequestObj load = new RequestObj(REQ_TYPE.RES_GET_INITIAL_DATA_ALL);
+            load.m_lstData.Add(gone);
+            load.m_lstData.Add(stays);
+            load.m_lstData.Add(spot);
+            dataCenter.UpdateDataCenter(load);
+
+            EventObj removed = new EventObj(EVENT_TYPE.EVENT_DEL);
+            removed.m_nResCode = RES_CODE.RES_CODE_OK;
+            removed.m_nSubCommand = SUB_EVENT_TYPE.SUB_EVT_RESPONSE;
+            removed.m_lstData.Add(new Recorder(deleted, Guid.Empty, default(RECORDER_TYPE)));
+            dataCenter.UpdateDataCenter(removed);
+
+            WallSpot read = (WallSpot)dataCenter.SelectItem(CONFIGURATION_TYPE.CONFIG_CHANNELTYPE_WALLSPOT, spot.Uuid);
+            Assert.Equal(stays.Uuid, Assert.Single(read.m_lstWallSpotEvent).m_CameraId);
+            Assert.Null(dataCenter.SelectItem(CHANNEL_TYPE.CHANNELTYPE_CAMERA, gone.Uuid));
+            Assert.NotNull(dataCenter.SelectItem(CHANNEL_TYPE.CHANNELTYPE_CAMERA, stays.Uuid));
+        }
     }
 
     /// <summary>SystemManager: the VMM's calls handed to DataMan, the answers handed back to the views.</summary>
