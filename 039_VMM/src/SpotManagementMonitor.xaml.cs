@@ -1299,7 +1299,7 @@ namespace VMM
                             if (camera != null)
                             {
                                 Recorder rec = dataCenter.SelectItem(CHANNEL_TYPE.RECORDER, camera.ParentUuid) as Recorder;
-                                if (rec.RecorderType == RECORDER_TYPE.DIGITAL || rec.RecorderType == RECORDER_TYPE.ANALOG || rec.RecorderType == RECORDER_TYPE.SIP)
+                                if (rec != null && (rec.RecorderType == RECORDER_TYPE.DIGITAL || rec.RecorderType == RECORDER_TYPE.ANALOG || rec.RecorderType == RECORDER_TYPE.SIP))
                                 {
                                     int openIndex = cam.Name.IndexOf("(");
                                     int closeIndex = cam.Name.IndexOf(")");
@@ -1340,7 +1340,7 @@ namespace VMM
                                 return;
                             }
                             Recorder rec = dataCenter.SelectItem(CHANNEL_TYPE.RECORDER, camera.ParentUuid) as Recorder;
-                            if (rec.RecorderType == RECORDER_TYPE.DIGITAL || rec.RecorderType == RECORDER_TYPE.ANALOG || rec.RecorderType == RECORDER_TYPE.SIP)
+                            if (rec != null && (rec.RecorderType == RECORDER_TYPE.DIGITAL || rec.RecorderType == RECORDER_TYPE.ANALOG || rec.RecorderType == RECORDER_TYPE.SIP))
                             {
                                 int openIndex = camItem.Name.IndexOf("(");
                                 int closeIndex = camItem.Name.IndexOf(")");
