@@ -2187,7 +2187,7 @@ namespace VMM
                                 return;
 
                             var recorder = dataCenter.SelectItem(CHANNEL_TYPE.RECORDER, Sel_Camera.ParentUuid) as Recorder;
-                            if (recorder.RecorderType == RECORDER_TYPE.ANALOG_NRC4 || recorder.RecorderType == RECORDER_TYPE.ANALOG_ND42 || recorder.RecorderType == RECORDER_TYPE.ANALOG_NRC3)
+                            if (recorder != null && (recorder.RecorderType == RECORDER_TYPE.ANALOG_NRC4 || recorder.RecorderType == RECORDER_TYPE.ANALOG_ND42 || recorder.RecorderType == RECORDER_TYPE.ANALOG_NRC3))
                             {
                                 int first = CamItem.Name.IndexOf("(");
                                 int last = CamItem.Name.IndexOf(")");
