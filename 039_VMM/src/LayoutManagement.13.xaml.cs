@@ -552,7 +552,7 @@ namespace VMM
 
                             //if 멀티뷰 + video wall --> 불가능
                             Channels.MonitorSpot ms = dataCenter.SelectItem(CONFIGURATION_TYPE.CONFIG_MONITORSPOT, selectedObj[iCurIndex].Uuid) as Channels.MonitorSpot;
-                            if (mTile.nDecoderType == DECODER_TYPE.DECODER_SNODE_PLUS)
+                            if (mTile != null && mTile.nDecoderType == DECODER_TYPE.DECODER_SNODE_PLUS)
                             {
                                 IsNotSupported = true;
                                 break;
@@ -672,7 +672,7 @@ namespace VMM
 
                             //if 멀티뷰 + video wall --> 불가능
                             Channels.TileSpot ms = dataCenter.SelectItem(CONFIGURATION_TYPE.CONFIG_TILESPOT, selectedObj[iCurIndex].Uuid) as Channels.TileSpot;
-                            if (mTile.nDecoderType == DECODER_TYPE.DECODER_SNODE_PLUS)
+                            if (mTile != null && mTile.nDecoderType == DECODER_TYPE.DECODER_SNODE_PLUS)
                             {
                                 IsNotSupported = true;
                                 break;
