@@ -381,6 +381,8 @@ namespace VMM
 
                         foreach (VMM.Model.UnitModel itm in this.treeviewMonitorSpot.SelectedItems)
                             tempListItem.AddObjectData(itm);
+
+                        DragDrop.DoDragDrop(selectedItem, tempListItem, DragDropEffects.Move);
                     }
                     else
                     {
@@ -436,6 +438,8 @@ namespace VMM
 
                         foreach (VMM.Model.UnitModel itm in this.treeviewTileSpot.SelectedItems)
                             tempListItem.AddObjectData(itm);
+
+                        DragDrop.DoDragDrop(selectedItem, tempListItem, DragDropEffects.Move);
                     }
                     else
                     {
@@ -490,6 +494,8 @@ namespace VMM
 
                         foreach (VMM.Model.UnitModel itm in this.treeviewMSeq.SelectedItems)
                             tempListItem.AddObjectData(itm);
+
+                        DragDrop.DoDragDrop(selectedItem, tempListItem, DragDropEffects.Move);
                     }
                     else
                     {
@@ -572,6 +578,8 @@ namespace VMM
 
                         foreach (VMM.Model.UnitModel itm in this.treeviewAPP.SelectedItems)
                             tempListItem.AddObjectData(itm);
+
+                        DragDrop.DoDragDrop(selectedItem, tempListItem, DragDropEffects.Move);
                     }
                     else
                     {
