@@ -113,6 +113,25 @@ namespace Tests.ServiceManager
         }
 
         [Fact]
+        public void NewerVersionWithATwoDigitComponentIsDownloaded()
+        {
+            using (Svm svm = new Svm())
+            using (UpdateServer server = new UpdateServer())
+            {
+                UseServer(svm, server);
+                string installer = Path.Combine(svm.Dir, "installer.exe");
+                Svm.Compile("class Setup { static void Main() { } }", installer);
+                server.Installer = File.ReadAllBytes(installer);
+                // Installed 1.60.7; the server offers 1.60.10, newer though "10" sorts before "7" as text.
+                server.History = "1.60.10|20261201|120000|N|N|setup.exe|\r\n";
+
+                Assert.Equal(0, RunUpdate(svm));
+
+                Assert.True(File.Exists(Path.Combine(svm.Dir, "Download", "setup.exe")));
+            }
+        }
+
+        [Fact]
         public void NothingIsDownloadedWhenTheServerHasNoNewerVersion()
         {
             using (Svm svm = new Svm())
