@@ -93,5 +93,78 @@ namespace Tests.XTile
                 Assert.Contains(Tuple.Create(camA, 1L), shown.GetRange(1, 2));
             }
         }
+
+        [Fact]
+        public void TimelineWithoutRecords_PlaysFromTheSyncTime()
+        {
+            // A camera whose search found no record yet has an empty record list.
+            Guid cam = Guid.NewGuid();
+            SearchTime timeline = new SearchTime();
+            timeline.m_lstCamUuid.Add(cam);
+            List<SYSTEM_TIME> playFrom = new List<SYSTEM_TIME>();
+            TimeSynchronizer sync = new TimeSynchronizer(
+                (c, control, speed, start, track, req, bForSync, bUpdate) => { lock (playFrom) playFrom.Add(start); },
+                c => null,
+                media => 0);
+            sync.SetTimeline(new List<SearchTime> { timeline });
+
+            sync.BeginTimeSyncMode(MEDIA_CONTROL.EN_MEDIA_CONTROL_PLAY, T0, 1, false);
+            sync.EndTimeSyncMode();
+
+            Assert.Equal(new List<SYSTEM_TIME> { T0, T0 }, playFrom);
+        }
+
+        [Fact]
+        public void ReversePlayAtSpeedOne_ShowsOneSecondPerSecond()
+        {
+            Guid cam = Guid.NewGuid();
+            List<uint> requests = new List<uint>();
+            List<long> shown = new List<long>();
+            TimeSynchronizer sync = new TimeSynchronizer(
+                (c, control, speed, start, track, req, bForSync, bUpdate) => { lock (requests) requests.Add(req == null ? 0u : req.m_nSeqID); },
+                c => null,
+                media => { lock (shown) shown.Add(media.m_lstFrame[0].m_tRecTime.Ticks - T0.Ticks); return 0; });
+            sync.SetTimeline(new List<SearchTime> { Timeline(cam) });
+
+            // Backward from second 10 at speed -1; the camera sends seconds 10, 9 and 8.
+            sync.BeginTimeSyncMode(MEDIA_CONTROL.EN_MEDIA_CONTROL_PLAY, T0.AddSeconds(10), -1, false);
+            RequestObj res = new RequestObj(REQ_TYPE.EN_REQ_VW_MED_CTRL_MSG);
+            res.m_nSeqID = requests[0];
+            res.m_nResCode = RES_CODE.RES_SUCCESS;
+            MediaCtrl ctrl = new MediaCtrl();
+            ctrl.Uuid = cam;
+            ctrl.m_nControl = MEDIA_CONTROL.EN_MEDIA_CONTROL_PLAY;
+            ctrl.m_nMediaControlID = 5;
+            res.m_lstData.Add(ctrl);
+            sync.OnResponse(res);
+            try
+            {
+                sync.OnMedia(Frame(cam, 10, 5));
+                sync.OnMedia(Frame(cam, 9, 5));
+                sync.OnMedia(Frame(cam, 8, 5));
+
+                DateTime until = DateTime.Now.AddSeconds(5);
+                while (DateTime.Now < until)
+                {
+                    lock (shown) if (shown.Count >= 2) break;
+                    Thread.Sleep(5);
+                }
+                // Second 8 is due one second after second 9, not at once.
+                Thread.Sleep(500);
+                lock (shown) Assert.Equal(new List<long> { 10, 9 }, shown);
+
+                until = DateTime.Now.AddSeconds(5);
+                while (DateTime.Now < until)
+                {
+                    lock (shown) if (shown.Count >= 3) break;
+                    Thread.Sleep(20);
+                }
+                lock (shown) Assert.Equal(new List<long> { 10, 9, 8 }, shown);
+            }
+            finally
+            {
+                sync.EndTimeSyncMode();
+            }
+        }
     }
 }
