@@ -119,9 +119,10 @@ namespace XScreenCtrl
         public System.Drawing.Rectangle m_DispRect = new System.Drawing.Rectangle(0, 0, 0, 0);
 
         /// <summary>
-        /// This lock is static, so every screen's instance shares it. Pool access, device creation
-        /// and texture release on any screen wait on it. C# lock is reentrant, so RestoreDirect3D
-        /// can call InitDirect3D while holding it.
+        /// This lock is static, so every screen's instance shares it. Device creation and texture
+        /// release on any screen wait on it; the pool is asked outside it, so a screen waiting for a
+        /// free device does not stop the others. C# lock is reentrant, so RestoreDirect3D can call
+        /// InitDirect3D while holding it.
         /// </summary>
         public static object m_sDxDeviceLock = new object();
         public bool m_bNeedUpdateEventColor = false;
@@ -279,9 +280,10 @@ namespace XScreenCtrl
                 // is null until the pool hands out a new handle.
                 ReleaseDirect3D(false);
 
+                DxDeviceHandle handle = DxDevicePool.GetDxDeviceHandle(m_rXScreen);
                 lock (m_sDxDeviceLock)
                 {
-                    m_DxDeviceHandle = DxDevicePool.GetDxDeviceHandle(m_rXScreen);
+                    m_DxDeviceHandle = handle;
 
                     if (m_DxDeviceHandle == null)
                     {
