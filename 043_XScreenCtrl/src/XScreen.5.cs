@@ -543,10 +543,10 @@ namespace XScreenCtrl
 						Size newTileSize = new Size();
 						if (((int)m_Params.nScreenType & 8) == 8)
 						{
-							// The ratio is cast to int before multiplying, so a ratio of 1.5 gives
-							// the same size as 1.
-							newTileSize.Width = m_TileCenter.BaseSizeTileInMap.Width * (int)((XTile.Tile)targetTile).fTileSizeRatio;
-							newTileSize.Height = m_TileCenter.BaseSizeTileInMap.Height * (int)((XTile.Tile)targetTile).fTileSizeRatio;
+							// The scaled size is cast to int, so a ratio of 1.5 gives 1.5 times the
+							// base size.
+							newTileSize.Width = (int)(m_TileCenter.BaseSizeTileInMap.Width * ((XTile.Tile)targetTile).fTileSizeRatio);
+							newTileSize.Height = (int)(m_TileCenter.BaseSizeTileInMap.Height * ((XTile.Tile)targetTile).fTileSizeRatio);
 						}
 						else if (m_nMapTileSize>0 && m_nViewerType == CommonLib.MAN_TYPE.VMD_CLIENT)
 						{
