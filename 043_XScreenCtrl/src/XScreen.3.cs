@@ -549,11 +549,9 @@ namespace XScreenCtrl
                                 rtTileRect.X = pt.X - (rtTileRect.Width / 2);
                                 rtTileRect.Y = pt.Y - (rtTileRect.Height / 2);
 
-                                // fTileSizeRatio is truncated to a whole number before scaling.
-                                // For example, 2.7 gives twice the base size, and anything below 1
-                                // gives a zero size.
-                                rtTileRect.Width = m_TileCenter.BaseSizeTileInMap.Width * (int)((Tile)item).fTileSizeRatio;
-                                rtTileRect.Height = m_TileCenter.BaseSizeTileInMap.Height * (int)((Tile)item).fTileSizeRatio;
+                                // The base size is scaled by fTileSizeRatio, then cast to int.
+                                rtTileRect.Width = (int)(m_TileCenter.BaseSizeTileInMap.Width * ((Tile)item).fTileSizeRatio);
+                                rtTileRect.Height = (int)(m_TileCenter.BaseSizeTileInMap.Height * ((Tile)item).fTileSizeRatio);
 
                                 // These lines clamp the rect into the screen with a one-pixel
                                 // margin. The left and top are clamped first, then the right and
