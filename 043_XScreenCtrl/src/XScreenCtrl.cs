@@ -411,10 +411,10 @@ namespace XScreenCtrl
                         Point point = this.Get2DPointBy3DPointInMap(tile);
                         tileRect.X = point.X;
                         tileRect.Y = point.Y;
-                        // The size ratio is cast to int before multiplying, so a ratio of 2.7 with
-                        // a base width of 100 gives 200.
-                        tileRect.Width = this.m_TileCenter.BaseSizeTileInMap.Width * (int)tile.fTileSizeRatio;
-                        tileRect.Height = this.m_TileCenter.BaseSizeTileInMap.Height * (int)tile.fTileSizeRatio;
+                        // The scaled size is cast to int, so a ratio of 2.7 with a base width of
+                        // 100 gives 270.
+                        tileRect.Width = (int)(this.m_TileCenter.BaseSizeTileInMap.Width * tile.fTileSizeRatio);
+                        tileRect.Height = (int)(this.m_TileCenter.BaseSizeTileInMap.Height * tile.fTileSizeRatio);
                         if (tileRect.X < 2)
                             tileRect.X = 1;
                         if (tileRect.Y < 1)
@@ -457,8 +457,8 @@ namespace XScreenCtrl
             // reset to the configured default size before the rectangle is sized from it.
             if ((m_Params.nScreenType & SCREEN_TYPE.SCREEN_PANORAMA) == SCREEN_TYPE.SCREEN_PANORAMA)
             {
-                rect.Width = this.m_TileCenter.BaseSizeTileInMap.Width * (int)tile.fTileSizeRatio;
-                rect.Height = this.m_TileCenter.BaseSizeTileInMap.Height * (int)tile.fTileSizeRatio;
+                rect.Width = (int)(this.m_TileCenter.BaseSizeTileInMap.Width * tile.fTileSizeRatio);
+                rect.Height = (int)(this.m_TileCenter.BaseSizeTileInMap.Height * tile.fTileSizeRatio);
             }
             else
             {
