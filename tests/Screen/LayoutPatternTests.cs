@@ -33,6 +33,26 @@ namespace Tests.ScreenCtrl
         }
 
         [Fact]
+        public void TheSevenTilePattern_CoversTheWholeScreen()
+        {
+            ScreenRunner.Run(9, screen =>
+            {
+                screen.SetLayoutPattern(LAYOUT_PATTERN.CUSTOM_T7_M);
+                TileCenter tc = ScreenRunner.Tiles(screen);
+                Size s = screen.ClientSize;
+                Assert.Equal(LAYOUT_PATTERN.CUSTOM_T7_M, tc.nLayoutPattern);
+                Assert.Equal(0, Rect(tc, 1).Left);
+                Assert.Equal(s.Height, Rect(tc, 1).Bottom);
+                for (uint id = 2; id <= 7; id++)
+                {
+                    Assert.Equal(Rect(tc, 1).Right, Rect(tc, id).Left);
+                    Assert.Equal(s.Width, Rect(tc, id).Right);
+                }
+                Assert.Equal(s.Height, Rect(tc, 7).Bottom);
+            });
+        }
+
+        [Fact]
         public void APatternLargerThanTheTileCount_IsReducedToTheLargestThatFits()
         {
             ScreenRunner.Run(4, screen =>

@@ -1,5 +1,7 @@
+using System;
 using System.Windows.Forms;
 using CommonLib;
+using CommonLib.Channels;
 using CommonLib.Control;
 using XScreenCtrl;
 using XTile;
@@ -26,6 +28,16 @@ namespace Tests.ScreenCtrl
             ScreenRunner.Field<ContextMenuStrip>(screen, "m_TileMenu").Close();
         }
 
+        /// <summary>Gives tile 1 the camera and answers its live open as the media manager does.</summary>
+        private static int AnswerOpen(XScreen screen, Guid camera)
+        {
+            ScreenRunner.Tiles(screen).GetTile(1u).Status.m_CamUuid = camera;
+            MediaReq req = new MediaReq { Uuid = camera, m_nTileID = 1, m_nStreamType = STREAM_TYPE.LIVE };
+            RequestObj res = new RequestObj(REQ_TYPE.MEDIA_OPEN);
+            res.m_lstData.Add(req);
+            return screen.OnResponse(res);
+        }
+
         [Fact]
         public void AnOpenConnectedTile_OffersClosingAndTheOsd_ACovertOneNoOsd()
         {
@@ -50,6 +62,41 @@ namespace Tests.ScreenCtrl
                 Assert.False(Item(screen, "m_Menu_MediaClose").Enabled);
                 Assert.False(Item(screen, "m_Menu_OSD").Enabled);
                 Assert.False(Item(screen, "m_Menu_Record").Enabled);
+            });
+        }
+
+        [Fact]
+        public void ATileOpenedOnACameraWithItsVideoOff_OffersNoOsd()
+        {
+            Guid id = Guid.NewGuid();
+            BaseUnit camera = new Camera(id, Guid.NewGuid()) { m_bVideoOn = false };
+            DataCenter.GetInstance().AddChannel(ref camera);
+            try
+            {
+                ScreenRunner.Run(4, screen =>
+                {
+                    screen.SetLayoutPattern(SCREEN_MODE.TILE, LAYOUT_PATTERN.TILE_2_2);
+                    ScreenRunner.Tiles(screen).GetTile(1u).Status.m_bConnect = true;
+                    AnswerOpen(screen, id);
+                    screen.ShowTileMenu(10, 10);
+                    ScreenRunner.Field<ContextMenuStrip>(screen, "m_TileMenu").Close();
+                    Assert.True(Item(screen, "m_Menu_MediaClose").Enabled);
+                    Assert.False(Item(screen, "m_Menu_OSD").Enabled);
+                });
+            }
+            finally
+            {
+                DataCenter.GetInstance().DeleteChannel(id);
+            }
+        }
+
+        [Fact]
+        public void AnOpenAnswerForACameraNoLongerInTheDataCenter_IsDropped()
+        {
+            ScreenRunner.Run(4, screen =>
+            {
+                screen.SetLayoutPattern(SCREEN_MODE.TILE, LAYOUT_PATTERN.TILE_2_2);
+                Assert.Equal((int)RES_CODE.OK, AnswerOpen(screen, Guid.NewGuid()));
             });
         }
 
