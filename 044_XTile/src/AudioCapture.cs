@@ -336,9 +336,12 @@ namespace XTile
                                 // At most 50 blocks wait in the queue. Past that the block is
                                 // dropped, but the read position still advances so the same audio
                                 // is never read again.
-                                if (m_AudioQueue.Count < 50)
+                                lock (m_AudioQueue)
                                 {
-                                    m_AudioQueue.Enqueue(btSrcAudio);
+                                    if (m_AudioQueue.Count < 50)
+                                    {
+                                        m_AudioQueue.Enqueue(btSrcAudio);
+                                    }
                                 }
                                 // Advances by the bytes actually read and wraps at the buffer size
                                 // to follow the looping buffer.
