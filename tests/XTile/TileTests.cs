@@ -128,6 +128,21 @@ namespace Tests.XTile
             }
         }
 
+        [Fact]
+        public void AudioRender_DisposedWhilePlaying_StopsItsPlayThreadWithoutWaiting()
+        {
+            // A tile's speaker: sound is playing when the tile goes away.
+            global::CommonLib.Control.TileStatus status = new global::CommonLib.Control.TileStatus();
+            status.m_bMediaOpen = true;
+            AudioRender render = new AudioRender(status, new DxSound.Device());
+            render.bPlaying = true;
+            Assert.Equal(0, render.OnAudio(8000, 16, 1, new byte[640]));
+
+            System.Diagnostics.Stopwatch watch = System.Diagnostics.Stopwatch.StartNew();
+            render.Dispose();
+            Assert.True(watch.ElapsedMilliseconds < 2000, "Dispose took " + watch.ElapsedMilliseconds + " ms");
+        }
+
         internal static void Channels_SystemInfo()
         {
             // The client's settings, as the program loads them before any tile decodes.
