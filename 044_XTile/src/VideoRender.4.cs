@@ -627,9 +627,9 @@ namespace XTile
                             ptrTextureOut = m_TxtBrightness.LockRectangle(0, LockFlags.DISCARD, out nPitch);
                             if (nPitch != 0 && ptrTextureOut != IntPtr.Zero)
                             {
-                                // The stride passed is nWidth*4, not the locked pitch, so GDI+
-                                // writes as if the rows had no padding.
-                                using (Bitmap bmpTexture = new Bitmap(m_TxtBrightness.nWidth, m_TxtBrightness.nHeight, m_TxtBrightness.nWidth * 4, PixelFormat.Format32bppPArgb, ptrTextureOut))
+                                // The stride passed is the locked pitch, so GDI+ steps over any
+                                // row padding.
+                                using (Bitmap bmpTexture = new Bitmap(m_TxtBrightness.nWidth, m_TxtBrightness.nHeight, nPitch, PixelFormat.Format32bppPArgb, ptrTextureOut))
                                 {
                                     using (Graphics gfxTexture = Graphics.FromImage(bmpTexture))
                                     {
@@ -648,7 +648,7 @@ namespace XTile
                             ptrTextureOut = m_TxtContrast.LockRectangle(0, LockFlags.DISCARD, out nPitch);
                             if (nPitch != 0 && ptrTextureOut != IntPtr.Zero)
                             {
-                                using (Bitmap bmpTexture2 = new Bitmap(m_TxtContrast.nWidth, m_TxtContrast.nHeight, m_TxtContrast.nWidth * 4, PixelFormat.Format32bppPArgb, ptrTextureOut))
+                                using (Bitmap bmpTexture2 = new Bitmap(m_TxtContrast.nWidth, m_TxtContrast.nHeight, nPitch, PixelFormat.Format32bppPArgb, ptrTextureOut))
                                 {
                                     using (Graphics gfxTexture = Graphics.FromImage(bmpTexture2))
                                     {
