@@ -336,7 +336,7 @@ namespace XTile
                 if ((nPitch != 0) && (pDstPointer != IntPtr.Zero))
                 {
                     using (Bitmap imgTemp = new Bitmap(m_lstTexture[(int)nTxtIdx].nWidth, m_lstTexture[(int)nTxtIdx].nHeight, 
-                        m_lstTexture[(int)nTxtIdx].nWidth * 4, PixelFormat.Format32bppPArgb, pDstPointer))
+                        nPitch, PixelFormat.Format32bppPArgb, pDstPointer))
                     {
                         using (Graphics g = Graphics.FromImage(imgTemp))
                         {
@@ -441,7 +441,7 @@ namespace XTile
             if ((nPitch != 0) && (pDstPointer != IntPtr.Zero))
             {
                 using (Bitmap imgTemp = new Bitmap(m_texEvent.nWidth, m_texEvent.nHeight,
-                    m_texEvent.nWidth * 4, PixelFormat.Format32bppPArgb, pDstPointer))
+                    nPitch, PixelFormat.Format32bppPArgb, pDstPointer))
                 {
                     using (Graphics g = Graphics.FromImage(imgTemp))
                     {
