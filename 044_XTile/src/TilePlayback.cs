@@ -493,7 +493,7 @@ namespace XTile
                     // This wraps the locked texture memory in a GDI+ Bitmap so it can be drawn
                     // with Graphics. The Bitmap is disposed before UnlockRectangle, so GDI+ never
                     // touches the memory after it is unlocked.
-                    using (Bitmap bmpBack = new Bitmap(m_texBack.nWidth, m_texBack.nHeight, m_texBack.nWidth * 4,
+                    using (Bitmap bmpBack = new Bitmap(m_texBack.nWidth, m_texBack.nHeight, nPitch,
                         PixelFormat.Format32bppPArgb, rectTexBack))
                     {
                         using (Graphics g = Graphics.FromImage(bmpBack))
@@ -560,7 +560,7 @@ namespace XTile
                 rectTexSpeed = m_texSpeed.LockRectangle(0, LockFlags.Discard, out nPitch);
                 if (nPitch != 0 && rectTexSpeed != IntPtr.Zero)
                 {
-                    using (Bitmap bmpSpeed = new Bitmap(m_texSpeed.nWidth, m_texSpeed.nHeight, m_texSpeed.nWidth * 4,
+                    using (Bitmap bmpSpeed = new Bitmap(m_texSpeed.nWidth, m_texSpeed.nHeight, nPitch,
                         PixelFormat.Format32bppPArgb, rectTexSpeed))
                     {
                         using (Graphics g = Graphics.FromImage(bmpSpeed))
