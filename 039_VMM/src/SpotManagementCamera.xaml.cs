@@ -321,8 +321,9 @@ namespace VMM
                 {
                     VMM.Model.UnitModel orderedUnit = otherDeviceDictionary[pair.Key];
                     // A child goes under the recorder whose Uuid equals its ParentUuid.
-                    VMM.Model.UnitModel parentDevice = recorderDictionary[orderedUnit.ParentUuid];
-                    if (parentDevice == null)
+                    VMM.Model.UnitModel parentDevice;
+                    recorderDictionary.TryGetValue(orderedUnit.ParentUuid, out parentDevice);
+                    if (parentDevice == null && recorderDictionary.ContainsKey(orderedUnit.ParentUuid))
                     {
                         parentDevice = new VMM.Model.UnitModel(recorderDictionary[orderedUnit.ParentUuid].Unit);
                         parentDevice.IsExpand = false;
