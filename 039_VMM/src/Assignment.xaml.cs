@@ -1192,6 +1192,8 @@ namespace VMM
                             {
                                 sel2.AddObjectData(selecteditem);
                             }
+
+                            DragDrop.DoDragDrop(item, sel2, DragDropEffects.Move);
                         }
                     }
                 }
