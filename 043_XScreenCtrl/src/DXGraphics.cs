@@ -2269,7 +2269,7 @@ namespace XScreenCtrl
             {
                 using (Bitmap bitmap = new Bitmap(m_texMapInfo.nWidth,
                     m_texMapInfo.nHeight,
-                    m_texMapInfo.nWidth * 4,
+                    pitch,
                     PixelFormat.Format32bppPArgb,
                     ptr))
                 {
@@ -2427,7 +2427,7 @@ namespace XScreenCtrl
                 {
                     using (Bitmap bitmap = new Bitmap(tDxTexture.nWidth,
                                                         tDxTexture.nHeight,
-                                                        tDxTexture.nWidth * 4,
+                                                        pitch,
                                                         PixelFormat.Format32bppPArgb,
                                                         ptr))
                     {
