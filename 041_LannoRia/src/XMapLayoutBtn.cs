@@ -275,13 +275,12 @@ namespace LannoRia
 					}
 					str = str.Substring(0, num4) + "...";
 				}
-				// The locked surface is wrapped directly as a 32bpp bitmap with a stride of width
-				// * 4. This relies on the A8R8G8B8 format and the returned pitch matching that
-				// stride.
+				// The locked surface is wrapped directly as a 32bpp bitmap with the returned pitch
+				// as its stride. This relies on the A8R8G8B8 format.
 				zero = this.m_texLayoutName.LockRectangle(0, LockFlags.Discard, out fBtn);
 				if ((fBtn != 0) && (zero != IntPtr.Zero))
 				{
-					using (Bitmap bitmap = new Bitmap(this.m_texLayoutName.nWidth, this.m_texLayoutName.nHeight, this.m_texLayoutName.nWidth * 4, PixelFormat.Format32bppPArgb, zero))
+					using (Bitmap bitmap = new Bitmap(this.m_texLayoutName.nWidth, this.m_texLayoutName.nHeight, fBtn, PixelFormat.Format32bppPArgb, zero))
 					{
 						using (Graphics graphics = System.Drawing.Graphics.FromImage(bitmap))
 						{
