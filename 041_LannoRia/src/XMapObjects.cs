@@ -1131,7 +1131,7 @@ namespace LannoRia
 
 			if (iRtn != 0 && iMapInfo != IntPtr.Zero)
 			{
-				using (System.Drawing.Bitmap b = new System.Drawing.Bitmap(m_Parent.m_TexMapInfo.nWidth, m_Parent.m_TexMapInfo.nHeight, m_Parent.m_TexMapInfo.nWidth * 4, System.Drawing.Imaging.PixelFormat.Format32bppPArgb, iMapInfo))
+				using (System.Drawing.Bitmap b = new System.Drawing.Bitmap(m_Parent.m_TexMapInfo.nWidth, m_Parent.m_TexMapInfo.nHeight, iRtn, System.Drawing.Imaging.PixelFormat.Format32bppPArgb, iMapInfo))
 				{
 					using (Graphics g = Graphics.FromImage(b))
 					{
