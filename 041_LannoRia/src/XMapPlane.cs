@@ -1360,10 +1360,10 @@ namespace LannoRia
                 // A non-zero lock result is treated as success here.
                 if (lock_ret != 0 && ptr != System.IntPtr.Zero)
                 {
-                    // Wraps the locked texture memory directly, with a stride of 4 bytes per
-                    // pixel. The bitmap must be released before UnlockRectangle runs.
+                    // Wraps the locked texture memory directly, with the returned pitch as
+                    // stride. The bitmap must be released before UnlockRectangle runs.
                     using (Bitmap rectBitmap = new Bitmap(m_TexMapInfo.nWidth, m_TexMapInfo.nHeight,
-                        m_TexMapInfo.nWidth * 4, PixelFormat.Format32bppPArgb, ptr))
+                        lock_ret, PixelFormat.Format32bppPArgb, ptr))
                     {
                         using (Graphics grp = Graphics.FromImage(rectBitmap))
                         {
@@ -1443,7 +1443,7 @@ namespace LannoRia
                 if (lock_ret != 0 && ptr != System.IntPtr.Zero)
                 {
                     using (Bitmap rectBitmap = new Bitmap(m_TexMapInfo.nWidth, m_TexMapInfo.nHeight,
-                        m_TexMapInfo.nWidth * 4, PixelFormat.Format32bppPArgb, ptr))
+                        lock_ret, PixelFormat.Format32bppPArgb, ptr))
                     {
                         using (Graphics grp = Graphics.FromImage(rectBitmap))
                         {
@@ -1507,7 +1507,7 @@ namespace LannoRia
             if (lock_ret != 0 && ptr != System.IntPtr.Zero)
             {
                 using (Bitmap rectBitmap = new Bitmap(m_TexMapInfo.nWidth, m_TexMapInfo.nHeight,
-                    m_TexMapInfo.nWidth * 4, PixelFormat.Format32bppPArgb, ptr))
+                    lock_ret, PixelFormat.Format32bppPArgb, ptr))
                 {
                     using (Graphics grp = Graphics.FromImage(rectBitmap))
                     {
@@ -1548,7 +1548,7 @@ namespace LannoRia
             if (lock_ret != 0 && ptr != System.IntPtr.Zero)
             {
                 using (Bitmap rectBitmap = new Bitmap(m_TexMapInfo.nWidth, m_TexMapInfo.nHeight,
-                    m_TexMapInfo.nWidth * 4, PixelFormat.Format32bppPArgb, ptr))
+                    lock_ret, PixelFormat.Format32bppPArgb, ptr))
                 {
                     using (Graphics grp = Graphics.FromImage(rectBitmap))
                     {
@@ -1700,7 +1700,7 @@ namespace LannoRia
             if (lock_ret != 0 && ptr != System.IntPtr.Zero)
             {
                 using (Bitmap rectBitmap = new Bitmap(m_TexMapInfo.nWidth, m_TexMapInfo.nHeight,
-                    m_TexMapInfo.nWidth * 4, PixelFormat.Format32bppPArgb, ptr))
+                    lock_ret, PixelFormat.Format32bppPArgb, ptr))
                 {
                     using (Graphics grp = Graphics.FromImage(rectBitmap))
                     {
