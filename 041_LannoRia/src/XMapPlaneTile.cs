@@ -299,9 +299,9 @@ namespace LannoRia
                 {
                     lock (this.m_btArray)
                     {
-                        // Copies as one block, so this relies on the row pitch equalling the width
-                        // times 4 bytes.
-                        Marshal.Copy(this.m_btArray, 0, destination, this.m_btArray.Length);
+                        // Copies row by row, stepping the destination by the returned pitch.
+                        for (int nRow = 0; nRow < this.nTileImageSize; nRow++)
+                            Marshal.Copy(this.m_btArray, nRow * this.nTileImageSize * 4, new IntPtr(destination.ToInt64() + (long)nRow * num), this.nTileImageSize * 4);
                         this.m_bNoImage = false;
                     }
                     this.m_Maptexture.UnlockRectangle(0);
@@ -434,7 +434,8 @@ namespace LannoRia
             {
                 lock (this.m_btArray)
                 {
-                    Marshal.Copy(this.m_btArray, 0, destination, this.m_btArray.Length);
+                    for (int nRow = 0; nRow < this.nTileImageSize; nRow++)
+                        Marshal.Copy(this.m_btArray, nRow * this.nTileImageSize * 4, new IntPtr(destination.ToInt64() + (long)nRow * num3), this.nTileImageSize * 4);
                 }
                 this.m_Maptexture.UnlockRectangle(0);
             }
