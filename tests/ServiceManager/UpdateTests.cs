@@ -89,8 +89,10 @@ namespace Tests.ServiceManager
             File.WriteAllText(ini, File.ReadAllText(ini).Replace("ServerPort=8080", "ServerPort=" + server.Port));
         }
 
-        [Fact]
-        public void NewerVersionIsDownloadedAndItsInstallerRunWithAutoUpdate()
+        [Theory]
+        [InlineData("1.61.0")]
+        [InlineData("1.60.10")]     // newer than the installed 1.60.7, though "10" sorts before "7" as text
+        public void NewerVersionIsDownloadedAndItsInstallerRunWithAutoUpdate(string offered)
         {
             using (Svm svm = new Svm())
             using (UpdateServer server = new UpdateServer())
@@ -100,7 +102,7 @@ namespace Tests.ServiceManager
                 string installer = Path.Combine(svm.Dir, "installer.exe");
                 Svm.Compile("class Setup { static void Main(string[] a) { System.IO.File.WriteAllText(System.IO.Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, \"args.txt\"), string.Join(\" \", a)); } }", installer);
                 server.Installer = File.ReadAllBytes(installer);
-                server.History = "1.60.7|20260101|120000|N|N|setup.exe|\r\n1.61.0|20261201|120000|N|N|setup.exe|\r\n";
+                server.History = "1.60.7|20260101|120000|N|N|setup.exe|\r\n" + offered + "|20261201|120000|N|N|setup.exe|\r\n";
 
                 Assert.Equal(0, RunUpdate(svm));
 
@@ -109,25 +111,6 @@ namespace Tests.ServiceManager
                 Assert.True(Svm.Until(() => File.Exists(Path.Combine(download, "args.txt"))));
                 Thread.Sleep(200);
                 Assert.Equal("/z AutoUpdate", File.ReadAllText(Path.Combine(download, "args.txt")));
-            }
-        }
-
-        [Fact]
-        public void NewerVersionWithATwoDigitComponentIsDownloaded()
-        {
-            using (Svm svm = new Svm())
-            using (UpdateServer server = new UpdateServer())
-            {
-                UseServer(svm, server);
-                string installer = Path.Combine(svm.Dir, "installer.exe");
-                Svm.Compile("class Setup { static void Main() { } }", installer);
-                server.Installer = File.ReadAllBytes(installer);
-                // Installed 1.60.7; the server offers 1.60.10, newer though "10" sorts before "7" as text.
-                server.History = "1.60.10|20261201|120000|N|N|setup.exe|\r\n";
-
-                Assert.Equal(0, RunUpdate(svm));
-
-                Assert.True(File.Exists(Path.Combine(svm.Dir, "Download", "setup.exe")));
             }
         }
 
