@@ -186,6 +186,7 @@ namespace Tests.ServiceManager
 
         public void Dispose()
         {
+            Vmds();     // the VMDs the watchdogs started, also when the test stopped before it looked them up
             foreach (int pid in started)
             {
                 try { Process p = Process.GetProcessById(pid); p.Kill(); p.WaitForExit(3000); } catch (Exception) { }
