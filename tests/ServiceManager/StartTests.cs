@@ -99,10 +99,9 @@ namespace Tests.ServiceManager
                 StartProgram(svm, "apply", report);
 
                 Assert.True(Svm.Until(() => File.Exists(report), 30000), "the form loads and applies");
-                // The form loaded the stored 5 s before the watchdog set it back to 10 at the start; it shows
-                // the 10 once its page was reloaded (the form reloads its pages when the window manager
-                // restores it, which may come before or after the watchdog's first pass).
-                Assert.Matches(@"^(5|10),10\|False$", File.ReadAllText(report));
+                // The form loaded the stored 5 s before the watchdog set it back to 10 at the start (the
+                // form reloads its pages when it is restored or a tab is selected).
+                Assert.Equal("5,10|False", File.ReadAllText(report));
                 Assert.Equal(4520, Svm.GetReg(Svm.VmdKey, "SMPort"));
                 Assert.Equal("30", Svm.GetReg(Svm.VmdKey, "durationVMDAliveCheck"));
                 svm.Vmds();

@@ -161,6 +161,7 @@ namespace Tests.ServiceManager
             {
                 // No VMD key at all: the alive-check value reads as null.
                 object vmd = Svm.New("VMDService");
+                Svm.Call(vmd, "Start");          // started, so that Stop below ends the timer the pass arms
                 try
                 {
                     Svm.Call(vmd, "vmdCheckTimer_Elapsed", null, null);
@@ -176,6 +177,7 @@ namespace Tests.ServiceManager
                 Svm.SetReg(Svm.VmdKey, "Path", svm.Dir);
                 File.WriteAllText(Path.Combine(svm.Dir, "IPWallInfo.ini"), "[0]\r\nport=abc\r\n");
                 object ipvmd = Svm.New("IPVMDService");
+                Svm.Call(ipvmd, "Start");
                 try
                 {
                     // The timer drops what its handler throws; the pass has to arm the next one anyway.
