@@ -290,15 +290,24 @@ namespace TimeSynchronize
         {
             lock (m_dicBuffer)
             {
-                if (m_bBufferingModeStarted)
-                {
-                    m_bufferingTimer.Stop();
-                    m_bBufferingModeStarted = false;
-                    if (m_bShowLoadingImage)
-                        HideLoadingImage();
-                }
+                CancelBufferingMode();
                 StopTimeSync();
                 SendMediaToXScreenDirectly();
+            }
+        }
+
+        /// <summary>
+        /// Ends a buffering still waiting for its frames when sync ends: its timeout would restart
+        /// the sync thread, and it is the only one that hides the loading image.
+        /// </summary>
+        private void CancelBufferingMode()
+        {
+            if (m_bBufferingModeStarted)
+            {
+                m_bufferingTimer.Stop();
+                m_bBufferingModeStarted = false;
+                if (m_bShowLoadingImage)
+                    HideLoadingImage();
             }
         }
 
@@ -638,13 +647,7 @@ namespace TimeSynchronize
                         //버퍼링 모드 진입 중 정지 명령을 받은 경우 시간 동기화 중지
                         if (this.m_nCurrentSeqId <= resObj.m_nSeqID)
                         {
-                            if (m_bBufferingModeStarted)
-                            {
-                                m_bufferingTimer.Stop();
-                                m_bBufferingModeStarted = false;
-                                if (m_bShowLoadingImage)
-                                    HideLoadingImage();
-                            }
+                            CancelBufferingMode();
                             StopTimeSync();
                             this.m_nCurSpeed = 0;
                             this.m_nCurMediaControl = medCtrl.m_nControl;

@@ -143,22 +143,12 @@ namespace Tests.XTile
                 sync.OnMedia(Frame(cam, 9, 5));
                 sync.OnMedia(Frame(cam, 8, 5));
 
-                DateTime until = DateTime.Now.AddSeconds(5);
-                while (DateTime.Now < until)
-                {
-                    lock (shown) if (shown.Count >= 2) break;
-                    Thread.Sleep(5);
-                }
+                Tests.Vmd.VmdRun.Until(() => { lock (shown) return shown.Count >= 2; }, 5000);
                 // Second 8 is due one second after second 9, not at once.
                 Thread.Sleep(500);
                 lock (shown) Assert.Equal(new List<long> { 10, 9 }, shown);
 
-                until = DateTime.Now.AddSeconds(5);
-                while (DateTime.Now < until)
-                {
-                    lock (shown) if (shown.Count >= 3) break;
-                    Thread.Sleep(20);
-                }
+                Tests.Vmd.VmdRun.Until(() => { lock (shown) return shown.Count >= 3; }, 5000);
                 lock (shown) Assert.Equal(new List<long> { 10, 9, 8 }, shown);
             }
             finally
