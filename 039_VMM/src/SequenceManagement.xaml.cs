@@ -43,7 +43,6 @@ namespace VMM
 
 		private VideoWall SelectedWallDevice = null;	// 왼쪽 리스트 중 선택한 wall device		
 		private bool IsSavingSequence = false;
-		private WallSequence m_ListSourceSeq = null;	// sequence whose item list was last passed to RefreshSequenceItems
 
         public SequenceManagement()
         {
@@ -601,18 +600,17 @@ namespace VMM
 		}
 
 		// refrsh list not contorl list.
-		private void RefreshSequenceItems(List<WallSequence.WallSequenceItem> list = null)
+		private void RefreshSequenceItems(WallSequence sequence = null)
 		{
 			SequenceItemCollection.Clear();
-			// Stays null unless a passed list's sequence or a selected tree item is found in the data center. In that case
+			// Stays null unless a passed sequence or a selected tree item is found in the data center. In that case
 			// the grid is left empty.
 			m_WallLayoutSeq = null;
 
-            WallSequence listSeq = (list != null) ? m_ListSourceSeq : null;
-            if (treeviewSequence.SelectedItem != null || listSeq != null)
+            if (treeviewSequence.SelectedItem != null || sequence != null)
             {
 				WallSequence wallseq = new WallSequence();            
-				wallseq = listSeq ?? (WallSequence)(dataCenter.SelectItem(CONFIGURATION_TYPE.CONFIG_WALL_LAYOUT_SEQ, ((SequenceNodeItem)treeviewSequence.SelectedItem).wallLayoutSeq.Uuid));
+				wallseq = sequence ?? (WallSequence)(dataCenter.SelectItem(CONFIGURATION_TYPE.CONFIG_WALL_LAYOUT_SEQ, ((SequenceNodeItem)treeviewSequence.SelectedItem).wallLayoutSeq.Uuid));
 				if (wallseq == null)
 				{
 					return;
@@ -726,8 +724,7 @@ namespace VMM
 			var item = dataCenter.SelectItem(CONFIGURATION_TYPE.CONFIG_WALL_LAYOUT_SEQ, wallLayoutSeq.Uuid) as WallSequence;
 			if (item != null)
 			{
-				m_ListSourceSeq = item;
-				RefreshSequenceItems(item.m_lstWallSequenceItem);
+				RefreshSequenceItems(item);
 				txtSequenceName.Text = item.Name;
 				txtSequenceDescription.Text = item.Description;
 			}
