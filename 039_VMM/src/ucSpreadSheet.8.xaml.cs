@@ -467,7 +467,6 @@ namespace VMM
       }
       // Spread enforces a cell's Locked flag only while the sheet is protected.
       m_fpSpreadWall.ActiveSheet.Protect = true;
-      MultiOptionCellType cell = new MultiOptionCellType();
       CellRange column = cellRange();
       if (column == null) return;
       MonitorTile tile = GetMonitorTileTag(column.Row, column.Column);
@@ -545,7 +544,7 @@ namespace VMM
 
             imageMTile.AlignVert = FarPoint.Win.VerticalAlignment.Center;
             imageMTile.AlignHorz = FarPoint.Win.HorizontalAlignment.Center;
-            cell = new MultiOptionCellType();
+            MultiOptionCellType cell = new MultiOptionCellType();
             cell.BackgroundImage = imageMTile;
             cell.TextAlign = FarPoint.Win.ButtonTextAlign.TextRightPictLeft;
 
