@@ -370,7 +370,7 @@ namespace VMM
                             break;
                         case SUB_EVENT_TYPE.TILE_SPOT_SET:   // TILE_SPOT_SET
                             objectType = typeof(Layout);
-                            Evt_DeleteMonitorSpot(EvtObj.Uuid);
+                            Evt_DeleteTileSpot(EvtObj.Uuid);
                             break;
                         case SUB_EVENT_TYPE.MONITOR_SEQUENCE:   // MONITOR_SEQUENCE
                             objectType = typeof(Layout);
