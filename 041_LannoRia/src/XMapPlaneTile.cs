@@ -231,8 +231,8 @@ namespace LannoRia
         /// </summary>
         public bool SetImageLoad(int nTileCnt, float nMapScale, int nImgWidth, int nImgHeight)
         {
-            int num = (int)Math.Sqrt((double)nTileCnt);
-            if ((nImgWidth <= (FRONT_IMAGE_SIZE * num)) && (nImgHeight <= (FRONT_IMAGE_SIZE * num)))
+            int nTilesPerSide = (int)Math.Sqrt((double)nTileCnt);
+            if ((nImgWidth <= (FRONT_IMAGE_SIZE * nTilesPerSide)) && (nImgHeight <= (FRONT_IMAGE_SIZE * nTilesPerSide)))
             {
                 this.m_bSamllImage = true;
             }
@@ -242,16 +242,16 @@ namespace LannoRia
             }
             // A map scale of zero divides by zero here. A tile count below 1 gives zero tiles per
             // side.
-            int num2 = (int)(((float)nImgWidth / (float)num) / nMapScale);
-            int num3 = (int)(((float)nImgHeight / (float)num) / nMapScale);
-            int num5 = (num2 > num3) ? num2 : num3;
-            int num4 = ((num5 * num) - nImgWidth) / 2;
-            int num7 = ((num5 * num) - nImgHeight) / 2;
-            int num6 = (num5 * this.nTileCol) - num4;
-            int num8 = (num5 * this.nTileRow) - num7;
-            this.m_nDestImageSize = num5;
-            this.m_nDestImageX = num6;
-            this.m_nDestImageY = num8;
+            int nCutWidth = (int)(((float)nImgWidth / (float)nTilesPerSide) / nMapScale);
+            int nCutHeight = (int)(((float)nImgHeight / (float)nTilesPerSide) / nMapScale);
+            int nCutSize = (nCutWidth > nCutHeight) ? nCutWidth : nCutHeight;
+            int nOffsetX = ((nCutSize * nTilesPerSide) - nImgWidth) / 2;
+            int nOffsetY = ((nCutSize * nTilesPerSide) - nImgHeight) / 2;
+            int nCutX = (nCutSize * this.nTileCol) - nOffsetX;
+            int nCutY = (nCutSize * this.nTileRow) - nOffsetY;
+            this.m_nDestImageSize = nCutSize;
+            this.m_nDestImageX = nCutX;
+            this.m_nDestImageY = nCutY;
             // The second test also covers the first, so loading is allowed only when the cut is at
             // least 500.
             if ((this.m_nDestImageSize < BACK_IMAGE_SIZE) || (this.m_nDestImageSize < FRONT_IMAGE_SIZE))
@@ -290,38 +290,38 @@ namespace LannoRia
                 {
                     this.m_Maptexture = new DxLibDirect3D.DxTexture(this.m_Device.PtrOutDevice, this.nTileImageSize, this.nTileImageSize, 1, DxLibDirect3D.Usage.None, DxLibDirect3D.Format.A8R8G8B8, DxLibDirect3D.Pool.Managed);
                 }
-                int num;
+                int nPitch;
                 IntPtr destination = IntPtr.Zero;
                 // A Discard lock replaces the whole level. The copy needs a nonzero pitch and a
                 // non-null pointer, or it is skipped and the placeholder stays.
-                destination = this.m_Maptexture.LockRectangle(0, DxLibDirect3D.LockFlags.Discard, out num);
-                if ((num != 0) && (destination != IntPtr.Zero))
+                destination = this.m_Maptexture.LockRectangle(0, DxLibDirect3D.LockFlags.Discard, out nPitch);
+                if ((nPitch != 0) && (destination != IntPtr.Zero))
                 {
                     lock (this.m_btArray)
                     {
                         // Copies row by row, stepping the destination by the returned pitch.
                         for (int nRow = 0; nRow < this.nTileImageSize; nRow++)
-                            Marshal.Copy(this.m_btArray, nRow * this.nTileImageSize * 4, new IntPtr(destination.ToInt64() + (long)nRow * num), this.nTileImageSize * 4);
+                            Marshal.Copy(this.m_btArray, nRow * this.nTileImageSize * 4, new IntPtr(destination.ToInt64() + (long)nRow * nPitch), this.nTileImageSize * 4);
                         this.m_bNoImage = false;
                     }
                     this.m_Maptexture.UnlockRectangle(0);
                 }
-                int num2 = (int)Math.Sqrt((double)this.m_nTileCount);
+                int nTilesPerSide = (int)Math.Sqrt((double)this.m_nTileCount);
                 if ((this.m_nTileType == TILE_TYPE.FRONTMAP) && (this.nDestImageSize > FRONT_IMAGE_SIZE))
                 {
                     // Places the tile relative to the grid centre. With 4 per side, column 0 sits
                     // 2 widths left and row 0 sits 2 heights forward.
-                    this.SetPosition(this.TileWidth * (this.nTileCol - (num2 / 2)), 0f, this.TileHeight * ((num2 / 2) - this.nTileRow));
+                    this.SetPosition(this.TileWidth * (this.nTileCol - (nTilesPerSide / 2)), 0f, this.TileHeight * ((nTilesPerSide / 2) - this.nTileRow));
                     this.SetScale(1f);
                     this.SetScaleposition();
                 }
                 else if (!this.bSamllImage && (this.m_nTileType == TILE_TYPE.FRONTMAP))
                 {
-                    this.SetPosition(this.TileWidth * (this.nTileCol - (num2 / 2)), 0f, this.TileHeight * ((num2 / 2) - this.nTileRow));
+                    this.SetPosition(this.TileWidth * (this.nTileCol - (nTilesPerSide / 2)), 0f, this.TileHeight * ((nTilesPerSide / 2) - this.nTileRow));
                     // Shrinks a foreground tile in proportion to its cut. A cut of 1000 gives a
                     // scale of 0.5.
-                    float num3 = 500f / ((float)this.m_nDestImageSize);
-                    this.SetScale(num3);
+                    float fCutScale = 500f / ((float)this.m_nDestImageSize);
+                    this.SetScale(fCutScale);
                     this.SetScaleposition();
                 }
             }
@@ -427,15 +427,15 @@ namespace LannoRia
             {
                 this.m_Maptexture = new DxLibDirect3D.DxTexture(this.m_Device.PtrOutDevice, this.nTileImageSize, this.nTileImageSize, 1, DxLibDirect3D.Usage.None, DxLibDirect3D.Format.A8R8G8B8, DxLibDirect3D.Pool.Managed);
             }
-            int num3;
+            int nPitch;
             IntPtr destination = IntPtr.Zero;
-            destination = this.m_Maptexture.LockRectangle(0, DxLibDirect3D.LockFlags.Discard, out num3);
-            if ((num3 != 0) && (destination != IntPtr.Zero))
+            destination = this.m_Maptexture.LockRectangle(0, DxLibDirect3D.LockFlags.Discard, out nPitch);
+            if ((nPitch != 0) && (destination != IntPtr.Zero))
             {
                 lock (this.m_btArray)
                 {
                     for (int nRow = 0; nRow < this.nTileImageSize; nRow++)
-                        Marshal.Copy(this.m_btArray, nRow * this.nTileImageSize * 4, new IntPtr(destination.ToInt64() + (long)nRow * num3), this.nTileImageSize * 4);
+                        Marshal.Copy(this.m_btArray, nRow * this.nTileImageSize * 4, new IntPtr(destination.ToInt64() + (long)nRow * nPitch), this.nTileImageSize * 4);
                 }
                 this.m_Maptexture.UnlockRectangle(0);
             }
