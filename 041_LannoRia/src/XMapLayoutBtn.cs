@@ -128,24 +128,24 @@ namespace LannoRia
 				case BUTTON_STATE.EVENT:
 				{
 					this.m_spLayoutBtn.Begin(SpriteFlags.SortTexture | SpriteFlags.AlphaBlend);
-					long num = (long)Win32API.GetTickCount();
+					long nTickCount = (long)Win32API.GetTickCount();
 					// Blink cycle is 600 ms: the alert texture (index 3) shows for the first 300
 					// ms, the normal texture for the next 300 ms. Once 600 ms or more have passed,
 					// the frame draws no button at all and restarts the cycle from now. A fresh
 					// m_TickCount of 0 makes the first frames land in that restart branch.
-					if (((num - this.m_TickCount) >= 300L) && ((num - this.m_TickCount) < 600L))
+					if (((nTickCount - this.m_TickCount) >= 300L) && ((nTickCount - this.m_TickCount) < 600L))
 					{
 						this.m_spLayoutBtn.Draw2DF(this.m_texLayoutBtn[0].PtrOutTexture, new Rectangle(0, 0, 0x80, 0x40), this.m_fBtnSize, this.m_fBtnPosition, Color.FromArgb(0xff, 0xff, 0xff, 0xff).ToArgb());
 						this.m_spLayoutBtn.Draw2DF(this.m_texLayoutBtnIcon[0].PtrOutTexture, new Rectangle(0, 0, 0x10, 0x10), new SizeF(16f, 13f), new PointF(this.m_fBtnPosition.X + 7f, this.m_fBtnPosition.Y + 10f), Color.FromArgb(0xff, 0xff, 0xff, 0xff).ToArgb());
 					}
-					else if ((num - this.m_TickCount) < 300L)
+					else if ((nTickCount - this.m_TickCount) < 300L)
 					{
 						this.m_spLayoutBtn.Draw2DF(this.m_texLayoutBtn[3].PtrOutTexture, new Rectangle(0, 0, 0x80, 0x40), this.m_fBtnSize, this.m_fBtnPosition, Color.FromArgb(0xff, 0xff, 0xff, 0xff).ToArgb());
 						this.m_spLayoutBtn.Draw2DF(this.m_texLayoutBtnIcon[3].PtrOutTexture, new Rectangle(0, 0, 0x10, 0x10), new SizeF(16f, 13f), new PointF(this.m_fBtnPosition.X + 7f, this.m_fBtnPosition.Y + 10f), Color.FromArgb(0xff, 0xff, 0xff, 0xff).ToArgb());
 					}
 					else
 					{
-						this.m_TickCount = num;
+						this.m_TickCount = nTickCount;
 					}
 					this.m_spLayoutBtn.End();
 					this.m_corTex = Color.FromArgb(0xff, 0xff, 0xff, 0xff);
@@ -243,18 +243,18 @@ namespace LannoRia
 
 		private void RenderText()
 		{
-			int fBtn = 0;
-			IntPtr zero = IntPtr.Zero;
+			int nPitch = 0;
+			IntPtr destination = IntPtr.Zero;
 			// The text texture is redrawn only when the name changes. Restore clears
 			// m_strLayoutRenderName so the next frame redraws onto the new texture.
 			if (this.m_strLayoutName != this.m_strLayoutRenderName)
 			{
 				this.m_strLayoutRenderName = this.m_strLayoutName;
-				string str = this.m_strLayoutRenderName;
+				string strName = this.m_strLayoutRenderName;
 				Size sz = new Size(0, this.m_Font.Height);
-				if (str != "")
+				if (strName != "")
 				{
-					sz = CommUtil.MeasureString(str, this.m_Font);
+					sz = CommUtil.MeasureString(strName, this.m_Font);
 				}
 				if (sz.Width > this.m_texLayoutName.nWidth)
 				{
@@ -263,24 +263,24 @@ namespace LannoRia
 					// Three are taken off to make room for the "...", leaving 7 characters. The
 					// result is never shorter than 1 character. An empty name never gets here,
 					// because its measured width is 0.
-					int num2 = (int)(sz.Width / ((float)str.Length));
-					int num4 = (int)(this.m_texLayoutName.nWidth / ((float)num2));
-					if (num4 > 3)
+					int nCharWidth = (int)(sz.Width / ((float)strName.Length));
+					int nCharCount = (int)(this.m_texLayoutName.nWidth / ((float)nCharWidth));
+					if (nCharCount > 3)
 					{
-						num4 -= 3;
+						nCharCount -= 3;
 					}
 					else
 					{
-						num4 = 1;
+						nCharCount = 1;
 					}
-					str = str.Substring(0, num4) + "...";
+					strName = strName.Substring(0, nCharCount) + "...";
 				}
 				// The locked surface is wrapped directly as a 32bpp bitmap with the returned pitch
 				// as its stride. This relies on the A8R8G8B8 format.
-				zero = this.m_texLayoutName.LockRectangle(0, LockFlags.Discard, out fBtn);
-				if ((fBtn != 0) && (zero != IntPtr.Zero))
+				destination = this.m_texLayoutName.LockRectangle(0, LockFlags.Discard, out nPitch);
+				if ((nPitch != 0) && (destination != IntPtr.Zero))
 				{
-					using (Bitmap bitmap = new Bitmap(this.m_texLayoutName.nWidth, this.m_texLayoutName.nHeight, fBtn, PixelFormat.Format32bppPArgb, zero))
+					using (Bitmap bitmap = new Bitmap(this.m_texLayoutName.nWidth, this.m_texLayoutName.nHeight, nPitch, PixelFormat.Format32bppPArgb, destination))
 					{
 						using (Graphics graphics = System.Drawing.Graphics.FromImage(bitmap))
 						{
@@ -289,11 +289,11 @@ namespace LannoRia
 							graphics.Clear(Color.FromArgb(0, 0xff, 0xff, 0xff));
 							// Four black copies offset by fractions of a pixel, drawn before the
 							// white copy on top, give the name a dark outline.
-							graphics.DrawString(str, this.m_Font, this.m_BrushBlack, 0.6f, 0.6f);
-							graphics.DrawString(str, this.m_Font, this.m_BrushBlack, 0.6f, -0.6f);
-							graphics.DrawString(str, this.m_Font, this.m_BrushBlack, -0.2f, 0.2f);
-							graphics.DrawString(str, this.m_Font, this.m_BrushBlack, -0.2f, -0.2f);
-							graphics.DrawString(str, this.m_Font, this.m_BrushWhite, 0f, 0f);
+							graphics.DrawString(strName, this.m_Font, this.m_BrushBlack, 0.6f, 0.6f);
+							graphics.DrawString(strName, this.m_Font, this.m_BrushBlack, 0.6f, -0.6f);
+							graphics.DrawString(strName, this.m_Font, this.m_BrushBlack, -0.2f, 0.2f);
+							graphics.DrawString(strName, this.m_Font, this.m_BrushBlack, -0.2f, -0.2f);
+							graphics.DrawString(strName, this.m_Font, this.m_BrushWhite, 0f, 0f);
 						}
 					}
 					this.m_texLayoutName.UnlockRectangle(0);
