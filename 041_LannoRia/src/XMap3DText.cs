@@ -112,27 +112,27 @@ namespace LannoRia
             this.World2.Multiply(BillMat.Bill_Angle.PtrOutMatrix, this.World2.PtrOutMatrix);
             this.World3.Multiply(BillMat.Bill_Angle.PtrOutMatrix, this.World3.PtrOutMatrix);
             this.World4.Multiply(BillMat.Bill_Angle.PtrOutMatrix, this.World4.PtrOutMatrix);
-            DxMatrix input = new DxMatrix();
-            input.Scaling(5f, 5f, 5f);
-            this.World.Multiply(input.PtrOutMatrix, this.World.PtrOutMatrix);
-            this.World1.Multiply(input.PtrOutMatrix, this.World1.PtrOutMatrix);
-            this.World2.Multiply(input.PtrOutMatrix, this.World2.PtrOutMatrix);
-            this.World3.Multiply(input.PtrOutMatrix, this.World3.PtrOutMatrix);
-            this.World4.Multiply(input.PtrOutMatrix, this.World4.PtrOutMatrix);
-            DxMatrix matrix2 = new DxMatrix();
+            DxMatrix matScale = new DxMatrix();
+            matScale.Scaling(5f, 5f, 5f);
+            this.World.Multiply(matScale.PtrOutMatrix, this.World.PtrOutMatrix);
+            this.World1.Multiply(matScale.PtrOutMatrix, this.World1.PtrOutMatrix);
+            this.World2.Multiply(matScale.PtrOutMatrix, this.World2.PtrOutMatrix);
+            this.World3.Multiply(matScale.PtrOutMatrix, this.World3.PtrOutMatrix);
+            this.World4.Multiply(matScale.PtrOutMatrix, this.World4.PtrOutMatrix);
+            DxMatrix matOffset = new DxMatrix();
             // Outline offsets of 0.05 down, up, right and left, each also 0.05 along z so the grey
             // copies sit behind or in front of the face.
-            matrix2.Translation(0f, -0.05f, 0.05f);
-            this.World1.Multiply(matrix2.PtrOutMatrix, this.World1.PtrOutMatrix);
-            matrix2.Translation(0f, 0.05f, 0.05f);
-            this.World2.Multiply(matrix2.PtrOutMatrix, this.World2.PtrOutMatrix);
-            matrix2.Translation(0.05f, 0f, 0.05f);
-            this.World3.Multiply(matrix2.PtrOutMatrix, this.World3.PtrOutMatrix);
-            matrix2.Translation(-0.05f, 0f, 0.05f);
-            this.World4.Multiply(matrix2.PtrOutMatrix, this.World4.PtrOutMatrix);
+            matOffset.Translation(0f, -0.05f, 0.05f);
+            this.World1.Multiply(matOffset.PtrOutMatrix, this.World1.PtrOutMatrix);
+            matOffset.Translation(0f, 0.05f, 0.05f);
+            this.World2.Multiply(matOffset.PtrOutMatrix, this.World2.PtrOutMatrix);
+            matOffset.Translation(0.05f, 0f, 0.05f);
+            this.World3.Multiply(matOffset.PtrOutMatrix, this.World3.PtrOutMatrix);
+            matOffset.Translation(-0.05f, 0f, 0.05f);
+            this.World4.Multiply(matOffset.PtrOutMatrix, this.World4.PtrOutMatrix);
             this.device.SetDeviceWorldMatrix(this.World.PtrOutMatrix);
-            input.Dispose();
-            matrix2.Dispose();
+            matScale.Dispose();
+            matOffset.Dispose();
         }
 
         public string Text

@@ -14,10 +14,10 @@ namespace LannoRia
         /// </summary>
         public static DxMatrix Animatrix(DxMatrix Start, DxMatrix End, float t)
         {
-            DxVector3 input = new DxVector3(Start.M41, Start.M42, Start.M43);
-            DxVector3 vector2 = new DxVector3(End.M41, End.M42, End.M43);
-            DxVector3 vector3 = new DxVector3();
-            vector3.Lerp(input.PtrOutVector, vector2.PtrOutVector, t);
+            DxVector3 vStartPos = new DxVector3(Start.M41, Start.M42, Start.M43);
+            DxVector3 vEndPos = new DxVector3(End.M41, End.M42, End.M43);
+            DxVector3 vBlendPos = new DxVector3();
+            vBlendPos.Lerp(vStartPos.PtrOutVector, vEndPos.PtrOutVector, t);
             // The translation is cleared so only rotation feeds the quaternion conversion; the
             // callers' Start and End get their position back once the conversion is done.
             Start.M41 = 0f;
@@ -26,31 +26,31 @@ namespace LannoRia
             End.M41 = 0f;
             End.M42 = 0f;
             End.M43 = 0f;
-            DxQuaternion quaternion = new DxQuaternion();
-            quaternion.RotationMatrix(Start.PtrOutMatrix);
-            DxQuaternion quaternion2 = new DxQuaternion();
-            quaternion2.RotationMatrix(End.PtrOutMatrix);
-            Start.M41 = input.X;
-            Start.M42 = input.Y;
-            Start.M43 = input.Z;
-            End.M41 = vector2.X;
-            End.M42 = vector2.Y;
-            End.M43 = vector2.Z;
-            DxQuaternion quaternion3 = new DxQuaternion();
-            quaternion3.Slerp(quaternion.PtrOutQuaternion, quaternion2.PtrOutQuaternion, t);
+            DxQuaternion qStart = new DxQuaternion();
+            qStart.RotationMatrix(Start.PtrOutMatrix);
+            DxQuaternion qEnd = new DxQuaternion();
+            qEnd.RotationMatrix(End.PtrOutMatrix);
+            Start.M41 = vStartPos.X;
+            Start.M42 = vStartPos.Y;
+            Start.M43 = vStartPos.Z;
+            End.M41 = vEndPos.X;
+            End.M42 = vEndPos.Y;
+            End.M43 = vEndPos.Z;
+            DxQuaternion qBlend = new DxQuaternion();
+            qBlend.Slerp(qStart.PtrOutQuaternion, qEnd.PtrOutQuaternion, t);
             DxMatrix matrix = new DxMatrix();
-            matrix.RotationQuaternion(quaternion3.PtrOutQuaternion);
+            matrix.RotationQuaternion(qBlend.PtrOutQuaternion);
             // The blended position is put back after building the rotation, which leaves the
             // fourth row with zero translation.
-            matrix.M41 = vector3.X;
-            matrix.M42 = vector3.Y;
-            matrix.M43 = vector3.Z;
-            quaternion.Dispose();
-            quaternion2.Dispose();
-            quaternion3.Dispose();
-            input.Dispose();
-            vector2.Dispose();
-            vector3.Dispose();
+            matrix.M41 = vBlendPos.X;
+            matrix.M42 = vBlendPos.Y;
+            matrix.M43 = vBlendPos.Z;
+            qStart.Dispose();
+            qEnd.Dispose();
+            qBlend.Dispose();
+            vStartPos.Dispose();
+            vEndPos.Dispose();
+            vBlendPos.Dispose();
             return matrix;
         }
     }
