@@ -23,29 +23,29 @@ namespace LannoRia
             add
             {
                 OnSliderDown handler = this.sliderDown;
-                OnSliderDown d;
+                OnSliderDown current;
                 // Lock-free subscribe: if another thread swapped the delegate between the read and
                 // the CompareExchange, the loop retries with the newer list so no handler is lost.
                 do
                 {
-                    d = handler;
-                    OnSliderDown value2 = (OnSliderDown) Delegate.Combine(d, value);
-                    handler = Interlocked.CompareExchange<OnSliderDown>(ref this.sliderDown, value2, d);
+                    current = handler;
+                    OnSliderDown updated = (OnSliderDown) Delegate.Combine(current, value);
+                    handler = Interlocked.CompareExchange<OnSliderDown>(ref this.sliderDown, updated, current);
                 }
-                while (handler != d);
+                while (handler != current);
             }
             remove
             {
                 OnSliderDown handler = this.sliderDown;
-                OnSliderDown d;
+                OnSliderDown current;
                 // Same retry loop as add, so a concurrent add or remove is never overwritten.
                 do
                 {
-                    d = handler;
-                    OnSliderDown value2 = (OnSliderDown) Delegate.Remove(d, value);
-                    handler = Interlocked.CompareExchange<OnSliderDown>(ref this.sliderDown, value2, d);
+                    current = handler;
+                    OnSliderDown updated = (OnSliderDown) Delegate.Remove(current, value);
+                    handler = Interlocked.CompareExchange<OnSliderDown>(ref this.sliderDown, updated, current);
                 }
-                while (handler != d);
+                while (handler != current);
             }
         }
 
@@ -54,26 +54,26 @@ namespace LannoRia
             add
             {
                 OnSliderMove handler = this.sliderMove;
-                OnSliderMove d;
+                OnSliderMove current;
                 do
                 {
-                    d = handler;
-                    OnSliderMove value2 = (OnSliderMove) Delegate.Combine(d, value);
-                    handler = Interlocked.CompareExchange<OnSliderMove>(ref this.sliderMove, value2, d);
+                    current = handler;
+                    OnSliderMove updated = (OnSliderMove) Delegate.Combine(current, value);
+                    handler = Interlocked.CompareExchange<OnSliderMove>(ref this.sliderMove, updated, current);
                 }
-                while (handler != d);
+                while (handler != current);
             }
             remove
             {
                 OnSliderMove handler = this.sliderMove;
-                OnSliderMove d;
+                OnSliderMove current;
                 do
                 {
-                    d = handler;
-                    OnSliderMove value2 = (OnSliderMove) Delegate.Remove(d, value);
-                    handler = Interlocked.CompareExchange<OnSliderMove>(ref this.sliderMove, value2, d);
+                    current = handler;
+                    OnSliderMove updated = (OnSliderMove) Delegate.Remove(current, value);
+                    handler = Interlocked.CompareExchange<OnSliderMove>(ref this.sliderMove, updated, current);
                 }
-                while (handler != d);
+                while (handler != current);
             }
         }
 
@@ -82,26 +82,26 @@ namespace LannoRia
             add
             {
                 OnSliderUP handler = this.sliderUP;
-                OnSliderUP d;
+                OnSliderUP current;
                 do
                 {
-                    d = handler;
-                    OnSliderUP value2 = (OnSliderUP) Delegate.Combine(d, value);
-                    handler = Interlocked.CompareExchange<OnSliderUP>(ref this.sliderUP, value2, d);
+                    current = handler;
+                    OnSliderUP updated = (OnSliderUP) Delegate.Combine(current, value);
+                    handler = Interlocked.CompareExchange<OnSliderUP>(ref this.sliderUP, updated, current);
                 }
-                while (handler != d);
+                while (handler != current);
             }
             remove
             {
                 OnSliderUP handler = this.sliderUP;
-                OnSliderUP d;
+                OnSliderUP current;
                 do
                 {
-                    d = handler;
-                    OnSliderUP value2 = (OnSliderUP) Delegate.Remove(d, value);
-                    handler = Interlocked.CompareExchange<OnSliderUP>(ref this.sliderUP, value2, d);
+                    current = handler;
+                    OnSliderUP updated = (OnSliderUP) Delegate.Remove(current, value);
+                    handler = Interlocked.CompareExchange<OnSliderUP>(ref this.sliderUP, updated, current);
                 }
-                while (handler != d);
+                while (handler != current);
             }
         }
 
