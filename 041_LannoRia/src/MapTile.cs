@@ -2004,8 +2004,7 @@ namespace LannoRia
                 m_sMainValue.Location = e.Location;
 
                 Guid Layout = Guid.Empty;
-                bool Flag = m_plMapPlane.m_LayoutBtnScroll.Evt_MouseDoubleClick(m_sMainValue, out Layout);
-                if (Flag)
+                if (m_plMapPlane.m_LayoutBtnScroll.Evt_MouseDoubleClick(m_sMainValue, out Layout))
                 {
                     MapOrder Order = new MapOrder();
                     Order.m_LinkedUuid = Layout;
@@ -2481,8 +2480,7 @@ namespace LannoRia
                     {
                         if (m_plMapPlane.m_LayoutBtnScroll != null)
                         {
-                            bool Flag = m_plMapPlane.m_LayoutBtnScroll.Evt_MouseMove(m_sMainValue);
-                            if (Flag)
+                            if (m_plMapPlane.m_LayoutBtnScroll.Evt_MouseMove(m_sMainValue))
                             {
                                 Monitor.Exit(m_objMapLock);
                                 return;
@@ -2708,8 +2706,7 @@ namespace LannoRia
                     {
                         if (m_plMapPlane.m_LayoutBtnScroll != null)
                         {
-                            bool Flag = m_plMapPlane.m_LayoutBtnScroll.Evt_MouseDown(m_sMainValue);
-                            if (Flag)
+                            if (m_plMapPlane.m_LayoutBtnScroll.Evt_MouseDown(m_sMainValue))
                             {
                                 Monitor.Exit(m_objMapLock);
                                 return;

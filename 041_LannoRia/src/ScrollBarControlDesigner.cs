@@ -17,8 +17,7 @@ namespace LannoRia
                 SelectionRules rules = base.SelectionRules;
                 if (descriptor != null)
                 {
-                    bool flag = (bool)descriptor.GetValue(this.Component);
-                    if (flag)
+                    if ((bool)descriptor.GetValue(this.Component))
                     {
                         // With AutoSize on, only top and bottom handles are offered, so only the
                         // height can be changed in the designer.
