@@ -391,9 +391,9 @@ namespace LannoRia
                 Order.MapTile_Cmd = LANNORIA_CMD.LANNORIA_CMD_ICONNAMECHANGE;
                 // The host returns the new name as the order's result. It is cast to string and
                 // assigned without a null check.
-                string str = (string)DeleXMapOder(ref Order);
+                string strNewName = (string)DeleXMapOder(ref Order);
 
-                Obj.ObjectName = str;
+                Obj.ObjectName = strNewName;
             }
         }
 
@@ -2558,12 +2558,12 @@ namespace LannoRia
                                         // example, dx = -1 and dz = 0 gives acos(0) = pi/2,
                                         // negated to -pi/2. When the pointer sits exactly on the
                                         // object, dist is 0 and the division yields NaN.
-                                        float ggg = Temp_Z - IndY;
-                                        float hhh = Temp_X - IndX;
-                                        float tanA = Math.Abs((float)Math.Sqrt(Math.Pow(ggg, 2) + Math.Pow(hhh, 2)));
-                                        float cosA = (float)Math.Acos(ggg / tanA);
-                                        if (hhh < 0) cosA *= -1;
-                                        m_plMapPlane.m_ObjectsList[m_plMapPlane.Selecte_Obj_Index].SetAngle(cosA);
+                                        float fDz = Temp_Z - IndY;
+                                        float fDx = Temp_X - IndX;
+                                        float fDist = Math.Abs((float)Math.Sqrt(Math.Pow(fDz, 2) + Math.Pow(fDx, 2)));
+                                        float fAngle = (float)Math.Acos(fDz / fDist);
+                                        if (fDx < 0) fAngle *= -1;
+                                        m_plMapPlane.m_ObjectsList[m_plMapPlane.Selecte_Obj_Index].SetAngle(fAngle);
                                         m_plMapPlane.m_ObjectsList[m_plMapPlane.Selecte_Obj_Index].SetIndicatorPos(m_sMainValue.X, m_sMainValue.Y);
                                     }
                                     else m_plMapPlane.m_ObjectsList[m_plMapPlane.Selecte_Obj_Index].SetPosition(NowPos.X, NowPos.Z);

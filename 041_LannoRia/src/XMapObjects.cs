@@ -1123,15 +1123,15 @@ namespace LannoRia
 			Point IconPos = GetObject2DPos();
 
 			DxVector2 rPos = new DxVector2(0, 0);
-			int iRtn = 0;
+			int iPitch = 0;
 
 			IntPtr iMapInfo = IntPtr.Zero;
 
-			iMapInfo = m_Parent.m_TexMapInfo.LockRectangle(0, LockFlags.DISCARD, out iRtn);
+			iMapInfo = m_Parent.m_TexMapInfo.LockRectangle(0, LockFlags.DISCARD, out iPitch);
 
-			if (iRtn != 0 && iMapInfo != IntPtr.Zero)
+			if (iPitch != 0 && iMapInfo != IntPtr.Zero)
 			{
-				using (System.Drawing.Bitmap b = new System.Drawing.Bitmap(m_Parent.m_TexMapInfo.nWidth, m_Parent.m_TexMapInfo.nHeight, iRtn, System.Drawing.Imaging.PixelFormat.Format32bppPArgb, iMapInfo))
+				using (System.Drawing.Bitmap b = new System.Drawing.Bitmap(m_Parent.m_TexMapInfo.nWidth, m_Parent.m_TexMapInfo.nHeight, iPitch, System.Drawing.Imaging.PixelFormat.Format32bppPArgb, iMapInfo))
 				{
 					using (Graphics g = Graphics.FromImage(b))
 					{
