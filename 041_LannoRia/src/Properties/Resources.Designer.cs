@@ -34,8 +34,8 @@ namespace LannoRia.Properties
         {
             get
             {
-                object obj2 = ResourceManager.GetObject("MapControlBar", resourceCulture);
-                return (Bitmap) obj2;
+                object obj = ResourceManager.GetObject("MapControlBar", resourceCulture);
+                return (Bitmap) obj;
             }
         }
 
@@ -43,8 +43,8 @@ namespace LannoRia.Properties
         {
             get
             {
-                object obj2 = ResourceManager.GetObject("mapview_header_angle_center", resourceCulture);
-                return (Bitmap) obj2;
+                object obj = ResourceManager.GetObject("mapview_header_angle_center", resourceCulture);
+                return (Bitmap) obj;
             }
         }
 
@@ -52,8 +52,8 @@ namespace LannoRia.Properties
         {
             get
             {
-                object obj2 = ResourceManager.GetObject("mapview_header_angle_left", resourceCulture);
-                return (Bitmap) obj2;
+                object obj = ResourceManager.GetObject("mapview_header_angle_left", resourceCulture);
+                return (Bitmap) obj;
             }
         }
 
@@ -61,8 +61,8 @@ namespace LannoRia.Properties
         {
             get
             {
-                object obj2 = ResourceManager.GetObject("mapview_header_angle_right", resourceCulture);
-                return (Bitmap) obj2;
+                object obj = ResourceManager.GetObject("mapview_header_angle_right", resourceCulture);
+                return (Bitmap) obj;
             }
         }
 
@@ -70,8 +70,8 @@ namespace LannoRia.Properties
         {
             get
             {
-                object obj2 = ResourceManager.GetObject("mapview_header_bg", resourceCulture);
-                return (Bitmap) obj2;
+                object obj = ResourceManager.GetObject("mapview_header_bg", resourceCulture);
+                return (Bitmap) obj;
             }
         }
 
@@ -79,8 +79,8 @@ namespace LannoRia.Properties
         {
             get
             {
-                object obj2 = ResourceManager.GetObject("mapview_header_bg_dropshadow", resourceCulture);
-                return (Bitmap) obj2;
+                object obj = ResourceManager.GetObject("mapview_header_bg_dropshadow", resourceCulture);
+                return (Bitmap) obj;
             }
         }
 
@@ -88,8 +88,8 @@ namespace LannoRia.Properties
         {
             get
             {
-                object obj2 = ResourceManager.GetObject("mapview_header_dropdown_bg_center", resourceCulture);
-                return (Bitmap) obj2;
+                object obj = ResourceManager.GetObject("mapview_header_dropdown_bg_center", resourceCulture);
+                return (Bitmap) obj;
             }
         }
 
@@ -97,8 +97,8 @@ namespace LannoRia.Properties
         {
             get
             {
-                object obj2 = ResourceManager.GetObject("mapview_header_dropdown_bg_left", resourceCulture);
-                return (Bitmap) obj2;
+                object obj = ResourceManager.GetObject("mapview_header_dropdown_bg_left", resourceCulture);
+                return (Bitmap) obj;
             }
         }
 
@@ -106,8 +106,8 @@ namespace LannoRia.Properties
         {
             get
             {
-                object obj2 = ResourceManager.GetObject("mapview_header_dropdown_bldg", resourceCulture);
-                return (Bitmap) obj2;
+                object obj = ResourceManager.GetObject("mapview_header_dropdown_bldg", resourceCulture);
+                return (Bitmap) obj;
             }
         }
 
@@ -115,8 +115,8 @@ namespace LannoRia.Properties
         {
             get
             {
-                object obj2 = ResourceManager.GetObject("mapview_header_dropdown_btn", resourceCulture);
-                return (Bitmap) obj2;
+                object obj = ResourceManager.GetObject("mapview_header_dropdown_btn", resourceCulture);
+                return (Bitmap) obj;
             }
         }
 
@@ -124,8 +124,8 @@ namespace LannoRia.Properties
         {
             get
             {
-                object obj2 = ResourceManager.GetObject("mapview_header_return_2d", resourceCulture);
-                return (Bitmap) obj2;
+                object obj = ResourceManager.GetObject("mapview_header_return_2d", resourceCulture);
+                return (Bitmap) obj;
             }
         }
 
@@ -133,8 +133,8 @@ namespace LannoRia.Properties
         {
             get
             {
-                object obj2 = ResourceManager.GetObject("mapview_header_return_3d", resourceCulture);
-                return (Bitmap) obj2;
+                object obj = ResourceManager.GetObject("mapview_header_return_3d", resourceCulture);
+                return (Bitmap) obj;
             }
         }
 
@@ -142,8 +142,8 @@ namespace LannoRia.Properties
         {
             get
             {
-                object obj2 = ResourceManager.GetObject("mapview_zoom_bar_bg_center", resourceCulture);
-                return (Bitmap) obj2;
+                object obj = ResourceManager.GetObject("mapview_zoom_bar_bg_center", resourceCulture);
+                return (Bitmap) obj;
             }
         }
 
@@ -151,8 +151,8 @@ namespace LannoRia.Properties
         {
             get
             {
-                object obj2 = ResourceManager.GetObject("mapview_zoom_bar_bg_left", resourceCulture);
-                return (Bitmap) obj2;
+                object obj = ResourceManager.GetObject("mapview_zoom_bar_bg_left", resourceCulture);
+                return (Bitmap) obj;
             }
         }
 
@@ -160,8 +160,8 @@ namespace LannoRia.Properties
         {
             get
             {
-                object obj2 = ResourceManager.GetObject("mapview_zoom_bar_bg_right", resourceCulture);
-                return (Bitmap) obj2;
+                object obj = ResourceManager.GetObject("mapview_zoom_bar_bg_right", resourceCulture);
+                return (Bitmap) obj;
             }
         }
 
@@ -169,8 +169,8 @@ namespace LannoRia.Properties
         {
             get
             {
-                object obj2 = ResourceManager.GetObject("mapview_zoom_bar_btn_control", resourceCulture);
-                return (Bitmap) obj2;
+                object obj = ResourceManager.GetObject("mapview_zoom_bar_btn_control", resourceCulture);
+                return (Bitmap) obj;
             }
         }
 
@@ -178,8 +178,8 @@ namespace LannoRia.Properties
         {
             get
             {
-                object obj2 = ResourceManager.GetObject("mapview_zoom_bar_btn_minus", resourceCulture);
-                return (Bitmap) obj2;
+                object obj = ResourceManager.GetObject("mapview_zoom_bar_btn_minus", resourceCulture);
+                return (Bitmap) obj;
             }
         }
 
@@ -187,8 +187,8 @@ namespace LannoRia.Properties
         {
             get
             {
-                object obj2 = ResourceManager.GetObject("mapview_zoom_bar_btn_plus", resourceCulture);
-                return (Bitmap) obj2;
+                object obj = ResourceManager.GetObject("mapview_zoom_bar_btn_plus", resourceCulture);
+                return (Bitmap) obj;
             }
         }
 
@@ -196,8 +196,8 @@ namespace LannoRia.Properties
         {
             get
             {
-                object obj2 = ResourceManager.GetObject("mapview_zoom_bar_select_area", resourceCulture);
-                return (Bitmap) obj2;
+                object obj = ResourceManager.GetObject("mapview_zoom_bar_select_area", resourceCulture);
+                return (Bitmap) obj;
             }
         }
 
@@ -219,8 +219,8 @@ namespace LannoRia.Properties
         {
             get
             {
-                object obj2 = ResourceManager.GetObject("scroll_area", resourceCulture);
-                return (Bitmap) obj2;
+                object obj = ResourceManager.GetObject("scroll_area", resourceCulture);
+                return (Bitmap) obj;
             }
         }
 
@@ -228,8 +228,8 @@ namespace LannoRia.Properties
         {
             get
             {
-                object obj2 = ResourceManager.GetObject("scroll_bar01", resourceCulture);
-                return (Bitmap) obj2;
+                object obj = ResourceManager.GetObject("scroll_bar01", resourceCulture);
+                return (Bitmap) obj;
             }
         }
 
@@ -237,8 +237,8 @@ namespace LannoRia.Properties
         {
             get
             {
-                object obj2 = ResourceManager.GetObject("scroll_bar02", resourceCulture);
-                return (Bitmap) obj2;
+                object obj = ResourceManager.GetObject("scroll_bar02", resourceCulture);
+                return (Bitmap) obj;
             }
         }
 
@@ -246,8 +246,8 @@ namespace LannoRia.Properties
         {
             get
             {
-                object obj2 = ResourceManager.GetObject("scroll_bar03", resourceCulture);
-                return (Bitmap) obj2;
+                object obj = ResourceManager.GetObject("scroll_bar03", resourceCulture);
+                return (Bitmap) obj;
             }
         }
 
@@ -255,8 +255,8 @@ namespace LannoRia.Properties
         {
             get
             {
-                object obj2 = ResourceManager.GetObject("scroll_center", resourceCulture);
-                return (Bitmap) obj2;
+                object obj = ResourceManager.GetObject("scroll_center", resourceCulture);
+                return (Bitmap) obj;
             }
         }
     }
