@@ -452,33 +452,33 @@ namespace LannoRia
                 MeshList.Add(Meshes);
             }
 
-            ((XMapMeshes)MeshList[0]).LoadMesh(MAP_OBJECT_TYPE.MAP_OBJECT_CAM, MAP_OBJECT_SUBTYPE.MAP_CAM_FIXED_CASE);
-            ((XMapMeshes)MeshList[1]).LoadMesh(MAP_OBJECT_TYPE.MAP_OBJECT_CAM, MAP_OBJECT_SUBTYPE.MAP_CAM_FIXED_BALL);
-            ((XMapMeshes)MeshList[2]).LoadMesh(MAP_OBJECT_TYPE.MAP_OBJECT_CAM, MAP_OBJECT_SUBTYPE.MAP_CAM_FIXED_LENS);
-            ((XMapMeshes)MeshList[3]).LoadMesh(MAP_OBJECT_TYPE.MAP_OBJECT_CAM, MAP_OBJECT_SUBTYPE.MAP_CAM_FIXED_DOME);
-            ((XMapMeshes)MeshList[4]).LoadMesh(MAP_OBJECT_TYPE.MAP_OBJECT_CAM, MAP_OBJECT_SUBTYPE.MAP_CAM_PTZ_BALL);
-            ((XMapMeshes)MeshList[5]).LoadMesh(MAP_OBJECT_TYPE.MAP_OBJECT_CAM, MAP_OBJECT_SUBTYPE.MAP_CAM_PTZ_DOME);
+            MeshList[0].LoadMesh(MAP_OBJECT_TYPE.MAP_OBJECT_CAM, MAP_OBJECT_SUBTYPE.MAP_CAM_FIXED_CASE);
+            MeshList[1].LoadMesh(MAP_OBJECT_TYPE.MAP_OBJECT_CAM, MAP_OBJECT_SUBTYPE.MAP_CAM_FIXED_BALL);
+            MeshList[2].LoadMesh(MAP_OBJECT_TYPE.MAP_OBJECT_CAM, MAP_OBJECT_SUBTYPE.MAP_CAM_FIXED_LENS);
+            MeshList[3].LoadMesh(MAP_OBJECT_TYPE.MAP_OBJECT_CAM, MAP_OBJECT_SUBTYPE.MAP_CAM_FIXED_DOME);
+            MeshList[4].LoadMesh(MAP_OBJECT_TYPE.MAP_OBJECT_CAM, MAP_OBJECT_SUBTYPE.MAP_CAM_PTZ_BALL);
+            MeshList[5].LoadMesh(MAP_OBJECT_TYPE.MAP_OBJECT_CAM, MAP_OBJECT_SUBTYPE.MAP_CAM_PTZ_DOME);
 
-            ((XMapMeshes)MeshList[6]).LoadMesh(MAP_OBJECT_TYPE.MAP_OBJECT_SENSOR, MAP_OBJECT_SUBTYPE.MAP_SENSOR_NORMAL);
-            ((XMapMeshes)MeshList[7]).LoadMesh(MAP_OBJECT_TYPE.MAP_OBJECT_SENSOR, MAP_OBJECT_SUBTYPE.MAP_SENSOR_IR);
+            MeshList[6].LoadMesh(MAP_OBJECT_TYPE.MAP_OBJECT_SENSOR, MAP_OBJECT_SUBTYPE.MAP_SENSOR_NORMAL);
+            MeshList[7].LoadMesh(MAP_OBJECT_TYPE.MAP_OBJECT_SENSOR, MAP_OBJECT_SUBTYPE.MAP_SENSOR_IR);
 
-            ((XMapMeshes)MeshList[8]).LoadMesh(MAP_OBJECT_TYPE.MAP_OBJECT_RELAY, MAP_OBJECT_SUBTYPE.MAP_RELAY_ALARM);
-            ((XMapMeshes)MeshList[9]).LoadMesh(MAP_OBJECT_TYPE.MAP_OBJECT_RELAY, MAP_OBJECT_SUBTYPE.MAP_RELAY_SIREN);
-            ((XMapMeshes)MeshList[10]).LoadMesh(MAP_OBJECT_TYPE.MAP_OBJECT_RELAY, MAP_OBJECT_SUBTYPE.MAP_RELAY_LIGHT);
+            MeshList[8].LoadMesh(MAP_OBJECT_TYPE.MAP_OBJECT_RELAY, MAP_OBJECT_SUBTYPE.MAP_RELAY_ALARM);
+            MeshList[9].LoadMesh(MAP_OBJECT_TYPE.MAP_OBJECT_RELAY, MAP_OBJECT_SUBTYPE.MAP_RELAY_SIREN);
+            MeshList[10].LoadMesh(MAP_OBJECT_TYPE.MAP_OBJECT_RELAY, MAP_OBJECT_SUBTYPE.MAP_RELAY_LIGHT);
 
-            ((XMapMeshes)MeshList[11]).LoadMesh(MAP_OBJECT_TYPE.MAP_OBJECT_LINK, MAP_OBJECT_SUBTYPE.MAP_LINK_MAP);
-            ((XMapMeshes)MeshList[12]).LoadMesh(MAP_OBJECT_TYPE.MAP_OBJECT_LINK, MAP_OBJECT_SUBTYPE.MAP_LINK_MAPGROUP);
-            ((XMapMeshes)MeshList[13]).LoadMesh(MAP_OBJECT_TYPE.MAP_OBJECT_USER_DEF, MAP_OBJECT_SUBTYPE.MAP_USERDEFINED_ICON);
+            MeshList[11].LoadMesh(MAP_OBJECT_TYPE.MAP_OBJECT_LINK, MAP_OBJECT_SUBTYPE.MAP_LINK_MAP);
+            MeshList[12].LoadMesh(MAP_OBJECT_TYPE.MAP_OBJECT_LINK, MAP_OBJECT_SUBTYPE.MAP_LINK_MAPGROUP);
+            MeshList[13].LoadMesh(MAP_OBJECT_TYPE.MAP_OBJECT_USER_DEF, MAP_OBJECT_SUBTYPE.MAP_USERDEFINED_ICON);
 
-            ((XMapMeshes)MeshList[14]).LoadMesh(MAP_OBJECT_TYPE.MAP_OBJECT_AO, MAP_OBJECT_SUBTYPE.MAP_AO_NORMAL);
-            ((XMapMeshes)MeshList[15]).LoadMesh(MAP_OBJECT_TYPE.MAP_OBJECT_ANALOG_INPUT, MAP_OBJECT_SUBTYPE.MAP_ANALOG_INPUT_NORMAL);
+            MeshList[14].LoadMesh(MAP_OBJECT_TYPE.MAP_OBJECT_AO, MAP_OBJECT_SUBTYPE.MAP_AO_NORMAL);
+            MeshList[15].LoadMesh(MAP_OBJECT_TYPE.MAP_OBJECT_ANALOG_INPUT, MAP_OBJECT_SUBTYPE.MAP_ANALOG_INPUT_NORMAL);
 
-            ((XMapMeshes)MeshList[16]).LoadMesh(MAP_OBJECT_TYPE.MAP_OBJECT_RELAY, MAP_OBJECT_SUBTYPE.MAP_RELAY_DOOR); // door normal 
+            MeshList[16].LoadMesh(MAP_OBJECT_TYPE.MAP_OBJECT_RELAY, MAP_OBJECT_SUBTYPE.MAP_RELAY_DOOR); // door normal 
 
-            ((XMapMeshes)MeshList[17]).LoadMesh(MAP_OBJECT_TYPE.MAP_OBJECT_SENSOR, MAP_OBJECT_SUBTYPE.MAP_SENSOR_RFID); //sensor_RFI_normal
+            MeshList[17].LoadMesh(MAP_OBJECT_TYPE.MAP_OBJECT_SENSOR, MAP_OBJECT_SUBTYPE.MAP_SENSOR_RFID); //sensor_RFI_normal
 
-            ((XMapMeshes)MeshList[18]).LoadMesh(MAP_OBJECT_TYPE.MAP_OBJECT_SENSOR, MAP_OBJECT_SUBTYPE.MAP_RELAY_ACS);
-            ((XMapMeshes)MeshList[19]).LoadMesh(MAP_OBJECT_TYPE.MAP_OBJECT_SENSOR, MAP_OBJECT_SUBTYPE.MAP_RELAY_INTERCOM);
+            MeshList[18].LoadMesh(MAP_OBJECT_TYPE.MAP_OBJECT_SENSOR, MAP_OBJECT_SUBTYPE.MAP_RELAY_ACS);
+            MeshList[19].LoadMesh(MAP_OBJECT_TYPE.MAP_OBJECT_SENSOR, MAP_OBJECT_SUBTYPE.MAP_RELAY_INTERCOM);
 
             
 
@@ -1613,7 +1613,7 @@ namespace LannoRia
 
             for (int i = 0; i < MeshList.Count; i++)
             {
-                ((XMapMeshes)MeshList[i]).Dispose();
+                MeshList[i].Dispose();
             }
 
             if (MeshList.Count > 0) MeshList.Clear();
@@ -1621,7 +1621,7 @@ namespace LannoRia
 
             for (int i = 0; i < m_lstTexObj.Count; i++)
             {
-                ((DxTexture)m_lstTexObj[i]).Dispose();
+                m_lstTexObj[i].Dispose();
             }
             if (m_lstTexObj.Count > 0) m_lstTexObj.Clear();
             m_lstTexObj = null;
@@ -1754,7 +1754,7 @@ namespace LannoRia
 
             for (int i = 0; i < MeshList.Count; i++)
             {
-                ((XMapMeshes)MeshList[i]).Dispose();
+                MeshList[i].Dispose();
             }
 
             if (MeshList.Count > 0) MeshList.Clear();
@@ -1762,7 +1762,7 @@ namespace LannoRia
 
             for (int i = 0; i < m_lstTexObj.Count; i++)
             {
-                ((DxTexture)m_lstTexObj[i]).Dispose();
+                m_lstTexObj[i].Dispose();
             }
             if (m_lstTexObj.Count > 0) m_lstTexObj.Clear();
             m_lstTexObj = null;
@@ -3477,7 +3477,7 @@ namespace LannoRia
                 {
                     for (int i = 0; i < MeshList.Count; i++)
                     {
-                        ((XMapMeshes)MeshList[i]).Dispose();
+                        MeshList[i].Dispose();
                     }
                     
                     if (MeshList.Count > 0) MeshList.Clear();
@@ -3486,7 +3486,7 @@ namespace LannoRia
 
                 for (int i = 0; i < m_lstTexObj.Count; i++)
                 {
-                    ((DxTexture)m_lstTexObj[i]).Dispose();
+                    m_lstTexObj[i].Dispose();
                 }
                 if (m_lstTexObj.Count > 0) m_lstTexObj.Clear();
                 m_lstTexObj = null;

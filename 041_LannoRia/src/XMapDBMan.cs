@@ -321,14 +321,14 @@ namespace LannoRia
                                     MapObject.Position_Y = EntryInfo.m_fY;
                                     MapObject.m_fDegree = EntryInfo.m_fAngle;
                                     MapObject.SizeRatio = EntryInfo.m_fSize;
-                                    MapObject.Longitude = (float)EntryInfo.m_fLongitude;
-                                    MapObject.Latitude = (float)EntryInfo.m_fLatitude;
+                                    MapObject.Longitude = EntryInfo.m_fLongitude;
+                                    MapObject.Latitude = EntryInfo.m_fLatitude;
                                 }
                                 else if (EntryInfo.m_nEntryType == MAP_OBJECT_TYPE.WALL)
                                 {
                                     // Wall entries store the end point in the latitude and
                                     // longitude fields, as written in SaveLayoutInfo.
-                                    MapPlane.Set3DWallList(EntryInfo.m_fX, EntryInfo.m_fY, (float)EntryInfo.m_fLatitude, (float)EntryInfo.m_fLongitude);
+                                    MapPlane.Set3DWallList(EntryInfo.m_fX, EntryInfo.m_fY, EntryInfo.m_fLatitude, EntryInfo.m_fLongitude);
                                 }
                                 else
                                 {

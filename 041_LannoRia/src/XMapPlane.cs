@@ -795,7 +795,7 @@ namespace LannoRia
                 PointF start_pos = m_lstWall[i].StartPos;
                 PointF end_pos = m_lstWall[i].EndPos;
 
-                POSITIONEDTEXTUREDNORMALED[] Vertex = new POSITIONEDTEXTUREDNORMALED[(int)4];
+                POSITIONEDTEXTUREDNORMALED[] Vertex = new POSITIONEDTEXTUREDNORMALED[4];
                 Vertex[0] = new POSITIONEDTEXTUREDNORMALED();
                 // The top vertices are at m_fWallHeight and the bottom ones at y = 0. The texture
                 // maps u 0..1 along the wall and v 0..1 from top to bottom.
@@ -1115,7 +1115,7 @@ namespace LannoRia
                 DxLight light = new DxLight();
                 // The direction is normalized before use, so only the ratio of the components
                 // matters.
-                DxVector3 dir = new DxVector3((float)m_lightX, -150.0f + (float)m_lightX, -(float)m_lightX);
+                DxVector3 dir = new DxVector3(m_lightX, -150.0f + m_lightX, -m_lightX);
                 dir.Normalize(dir.PtrOutVector);
                 light.SetType(LightType.Directional);
                 light.Range = 1000.0f;
@@ -2710,7 +2710,7 @@ namespace LannoRia
         {
             if (value != 0)
             {
-                m_fMapScale += (float)((value / 1000f));
+                m_fMapScale += value / 1000f;
                 if (m_fMapScale < 1.0f) m_fMapScale = 1.0f;
                 #region === Background & Front Tiles ===
                 lock (m_lstBackPlaneTiles)
