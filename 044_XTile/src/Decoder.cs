@@ -446,7 +446,7 @@ namespace XTile
             {
                 if (XTile.IsTranscodingCam(m_rStatus.m_bReceiveMobileStream))
                 {
-                    if ((byte)nRecvFrameData[19] == (byte)DvrConfig.VideoFrameFlag.H264_STREAM)
+                    if (nRecvFrameData[19] == (byte)DvrConfig.VideoFrameFlag.H264_STREAM)
                     {
                         pInBuf = pInBuf + 20;
                         nInLength -= 20;

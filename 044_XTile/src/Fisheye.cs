@@ -580,7 +580,7 @@ namespace XTile
                                 Marshal.StructureToPtr(m_fisheyePTZvalue, m_intptrPTZvalue, false);
                                 lock (Fisheye.hFisheyeLibFnLock)
                                 {
-                                    Fisheye_SetPtzPosition(m_hDewarping, (int)ConvertViewType(viewType), (int)m_nDisplayIndex, m_intptrPTZvalue);
+                                    Fisheye_SetPtzPosition(m_hDewarping, (int)ConvertViewType(viewType), m_nDisplayIndex, m_intptrPTZvalue);
                                 }
                                 Marshal.FreeHGlobal(m_intptrPTZvalue);
                             }
@@ -623,7 +623,7 @@ namespace XTile
 
                             // The maximum resolution is sent on every parameter change, even when
                             // the view did not change.
-                            Fisheye_SetCameraMaxResolution(m_hDewarping, (int)m_sizeLens.Width, (int)m_sizeLens.Height);
+                            Fisheye_SetCameraMaxResolution(m_hDewarping, m_sizeLens.Width, m_sizeLens.Height);
                         }
 
                         // Make and Set Fisheye_Buffer - Input
@@ -786,7 +786,7 @@ namespace XTile
                             Marshal.StructureToPtr(m_fisheyePTZvalue, m_intptrPTZvalue, false);
                             lock (Fisheye.hFisheyeLibFnLock)
                             {
-                                Fisheye_SetPtzPosition(m_hDewarping, (int)ConvertViewType(viewType), (int)m_nDisplayIndex, m_intptrPTZvalue);
+                                Fisheye_SetPtzPosition(m_hDewarping, (int)ConvertViewType(viewType), m_nDisplayIndex, m_intptrPTZvalue);
                             }
                             Marshal.FreeHGlobal(m_intptrPTZvalue);
                         }
@@ -815,7 +815,7 @@ namespace XTile
                         Marshal.StructureToPtr(m_fisheyePTZvalue, m_intptrPTZvalue, false);
                         lock (Fisheye.hFisheyeLibFnLock)
                         {
-                            Fisheye_SetPtzPosition(m_hDewarping, (int)ConvertViewType(viewType), (int)m_nDisplayIndex, m_intptrPTZvalue);
+                            Fisheye_SetPtzPosition(m_hDewarping, (int)ConvertViewType(viewType), m_nDisplayIndex, m_intptrPTZvalue);
                         }
                         Marshal.FreeHGlobal(m_intptrPTZvalue);
                     }                    
@@ -846,7 +846,7 @@ namespace XTile
                         Marshal.StructureToPtr(m_fisheyePTZ_Home_value, m_intptrPTZvalue, false);
                         lock (Fisheye.hFisheyeLibFnLock)
                         {
-                            Fisheye_SetPtzPosition(m_hDewarping, (int)ConvertViewType(viewType), (int)m_nDisplayIndex, m_intptrPTZvalue);
+                            Fisheye_SetPtzPosition(m_hDewarping, (int)ConvertViewType(viewType), m_nDisplayIndex, m_intptrPTZvalue);
                         }
                         Marshal.FreeHGlobal(m_intptrPTZvalue);
                     }                    
@@ -896,7 +896,7 @@ namespace XTile
                             Marshal.StructureToPtr(m_fisheyePTZvalue, m_intPtrPTZ, false);
                             lock (Fisheye.hFisheyeLibFnLock)
                             {
-                                Fisheye_GetPtzPosition(m_hDewarping, (int)ConvertViewType(viewType), (int)m_nDisplayIndex, m_intPtrPTZ);
+                                Fisheye_GetPtzPosition(m_hDewarping, (int)ConvertViewType(viewType), m_nDisplayIndex, m_intPtrPTZ);
                             }
                             m_fisheyePTZvalue = (Fisheye_PTZ_VALUE)Marshal.PtrToStructure(m_intPtrPTZ, typeof(Fisheye_PTZ_VALUE));
                         }
@@ -931,7 +931,7 @@ namespace XTile
                             Marshal.StructureToPtr(m_fisheyePTZvalue, m_intPtrPTZ, false);
                             lock (Fisheye.hFisheyeLibFnLock)
                             {
-                                Fisheye_SetPtzPosition(m_hDewarping, (int)ConvertViewType(viewType), (int)m_nDisplayIndex, m_intPtrPTZ);
+                                Fisheye_SetPtzPosition(m_hDewarping, (int)ConvertViewType(viewType), m_nDisplayIndex, m_intPtrPTZ);
                             }
                             Marshal.FreeHGlobal(m_intPtrPTZ);
                         }                    
@@ -966,7 +966,7 @@ namespace XTile
                             Marshal.StructureToPtr(m_fisheyePTZvalue, m_intPtrPTZ, false);
                             lock (Fisheye.hFisheyeLibFnLock)
                             {
-                                Fisheye_GetPtzPosition(m_hDewarping, (int)ConvertViewType(viewType), (int)m_nDisplayIndex, m_intPtrPTZ);
+                                Fisheye_GetPtzPosition(m_hDewarping, (int)ConvertViewType(viewType), m_nDisplayIndex, m_intPtrPTZ);
                             }
                             m_fisheyePTZvalue = (Fisheye_PTZ_VALUE)Marshal.PtrToStructure(m_intPtrPTZ, typeof(Fisheye_PTZ_VALUE));
                         }
@@ -991,7 +991,7 @@ namespace XTile
                             Marshal.StructureToPtr(m_fisheyePTZvalue, m_intPtrPTZ, false);
                             lock (Fisheye.hFisheyeLibFnLock)
                             {
-                                Fisheye_SetPtzPosition(m_hDewarping, (int)ConvertViewType(viewType), (int)m_nDisplayIndex, m_intPtrPTZ);
+                                Fisheye_SetPtzPosition(m_hDewarping, (int)ConvertViewType(viewType), m_nDisplayIndex, m_intPtrPTZ);
                             }
                             Marshal.FreeHGlobal(m_intPtrPTZ);
                         }                    

@@ -527,7 +527,7 @@ namespace XTile
 
                 m_spControl.Begin(SpriteFlags.SortTexture | SpriteFlags.AlphaBlend);
                 // Stretches the 2x2 source to the bar's width and its current animated height.
-                m_spControl.Draw2DF(m_texBack.PtrOutTexture, (Rectangle)new Rectangle(0, 0, 2, 2), (SizeF)new SizeF(m_rectCtrl.Width, height), (PointF)new PointF(m_rectCtrl.X, Y), nARGB);
+                m_spControl.Draw2DF(m_texBack.PtrOutTexture, new Rectangle(0, 0, 2, 2), new SizeF(m_rectCtrl.Width, height), new PointF(m_rectCtrl.X, Y), nARGB);
                 m_spControl.End();
             }
         }
@@ -582,8 +582,8 @@ namespace XTile
                 m_spControl.Begin(dwFlags);
                 // This draws the separator line 2 px to the left of the speed label and then the
                 // label texture, both at their native size.
-                m_spControl.Draw2DF(m_texLine.PtrOutTexture, (Rectangle)new Rectangle(0, 0, 3, 23), (SizeF)new SizeF(m_texLine.nWidth, m_texLine.nHeight), (PointF)posLine, Color.FromArgb(255, 255, 255, 255).ToArgb());
-                m_spControl.Draw2DF(m_texSpeed.PtrOutTexture, (Rectangle)new Rectangle(0, 0, 40, 20), (SizeF)new SizeF(m_texSpeed.nWidth, m_texSpeed.nHeight), (PointF)posText, Color.FromArgb(255, 255, 255, 255).ToArgb());
+                m_spControl.Draw2DF(m_texLine.PtrOutTexture, new Rectangle(0, 0, 3, 23), new SizeF(m_texLine.nWidth, m_texLine.nHeight), posLine, Color.FromArgb(255, 255, 255, 255).ToArgb());
+                m_spControl.Draw2DF(m_texSpeed.PtrOutTexture, new Rectangle(0, 0, 40, 20), new SizeF(m_texSpeed.nWidth, m_texSpeed.nHeight), posText, Color.FromArgb(255, 255, 255, 255).ToArgb());
                 m_spControl.End();
             }
         }

@@ -303,7 +303,7 @@ namespace XTile
         /// </summary>
         public void SetOSD_Size(int FontSize, int IconSize)
         {
-            m_fOSD_Size_ratio_temp = (float)(FontSize / 9f);
+            m_fOSD_Size_ratio_temp = FontSize / 9f;
             m_fOSD_Icon_Size_temp = IconSize;
         }
 
@@ -459,7 +459,7 @@ namespace XTile
 
                     // Each failure status maps to its own texture slot. Any status not listed,
                     // CONNECT included, falls through to m_lstTexture[24].
-                    switch ((TILE_STATUS)(nStatus))
+                    switch (nStatus)
                     {
                         case TILE_STATUS.PANORAMA_ERROR:
                             txtStatus = m_lstTexture[40];
@@ -627,7 +627,7 @@ namespace XTile
                             }
 
                             nPosX = m_Vertex[0].X + (m_TileRect.Width - nWidth) / 2.0f;
-                            nPosY = m_Vertex[0].Y - ((int)m_TileRect.Height - nHieght) / 2.0f;
+                            nPosY = m_Vertex[0].Y - (m_TileRect.Height - nHieght) / 2.0f;
                             nSpacing = 1;
                             nPadding = -0.0001f;
                             #endregion
@@ -669,7 +669,7 @@ namespace XTile
                             // Puts the icon row near the bottom edge of the tile. nPosX is 0 here,
                             // so the horizontal position is not taken from this quad. The nPadding
                             // of -0.0002 set above is overwritten by -1.0.
-                            nPosY = m_Vertex[0].Y - ((int)m_TileRect.Height - nHieght - 5);
+                            nPosY = m_Vertex[0].Y - (m_TileRect.Height - nHieght - 5);
                             nPadding = -1.0f;
                             #endregion
                             break;

@@ -39,7 +39,7 @@ namespace XTile
         {
             // The ratio is the INI OSD font size divided by the 9-point base; a setting of 12
             // gives 12 / 9 ≈ 1.33, which scales the OSD font and texture sizes.
-            m_fOSD_Size_ratio = (float)(INI_VALUE.TILE_OSD_FONT_SIZE / 9f);
+            m_fOSD_Size_ratio = INI_VALUE.TILE_OSD_FONT_SIZE / 9f;
             // Keeps a second copy of the starting ratio alongside the working value.
             m_fOSD_Size_ratio_temp = m_fOSD_Size_ratio;
             InitGraphics(Status, dxDevice, dxSprite, dxLine, dxFont, PixFormat,
