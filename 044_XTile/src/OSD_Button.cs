@@ -272,7 +272,7 @@ namespace XTile
 		/// <param name="bIsFreeStyle"></param>
 		public void Render(Rectangle CtrlRect, bool bIsFreeStyle)
 		{
-			SpriteFlags flag = SpriteFlags.AlphaBlend | SpriteFlags.SortTexture;
+			SpriteFlags sprFlags = SpriteFlags.AlphaBlend | SpriteFlags.SortTexture;
 
 			//ボタンの位置計算
 			m_rectBtn.X = CtrlRect.X + m_posInControl.X;
@@ -303,7 +303,7 @@ namespace XTile
 					m_rectBtn.Height = m_texButtonNor.nHeight;
 				}
 
-				flag = SpriteFlags.AlphaBlend | SpriteFlags.ObjectSpace;
+				sprFlags = SpriteFlags.AlphaBlend | SpriteFlags.ObjectSpace;
 
 				if (m_bRight)
 				{
@@ -318,7 +318,7 @@ namespace XTile
 				{						
 					// The disabled look wins over any status. If the texture for the chosen look
 					// is null, nothing is drawn between Begin and End.
-					m_spButton.Begin(flag);
+					m_spButton.Begin(sprFlags);
 
 					//Disableの画像を参照してDisableの描画をする
 					if (m_bEnable == false && m_texButtonDisable != null)
