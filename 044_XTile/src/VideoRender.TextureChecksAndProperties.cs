@@ -760,8 +760,7 @@ namespace XTile
                 {
                     lock (m_lstFigures)
                     {
-                        int nTemp = m_lstFigures.Count;
-                        return nTemp;
+                        return m_lstFigures.Count;
                     }
                 }
                 else
