@@ -63,16 +63,16 @@ namespace LivePanoramaManaged {
             }
             return global::Module1.MakePanoMap(livePanoLib, widths, heights, srcCount, mapFilePath);
         }
-        protected virtual unsafe void Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool d) {
+        protected virtual unsafe void Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool disposing) {
             // The native engine is released only on the disposing path, reached through the public
             // Dispose.
-            if (d) {
+            if (disposing) {
                 global::Module1.adl(livePanoLib);
             }
         }
         public void Dispose() {
             Dispose(true);
-            System.GC.SuppressFinalize((object)this);
+            System.GC.SuppressFinalize(this);
         }
         public class PanoSize {
             public int nWidth;
