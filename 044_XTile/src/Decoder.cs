@@ -346,9 +346,9 @@ namespace XTile
                 {
                     for (int i = 0; i < nWidth; i++)
                     {
-                        int n1 = btSrc[x * nWidth * 2 + i * 2];
-                        int n2 = btSrc[x * nWidth * 2 + i * 2 + 1];
-                        int n = (n2 << 8) + n1;
+                        int nLowByte = btSrc[x * nWidth * 2 + i * 2];
+                        int nHighByte = btSrc[x * nWidth * 2 + i * 2 + 1];
+                        int n = (nHighByte << 8) + nLowByte;
 
                         btDest[x * nWidth * 3 + i * 3] = (byte)((n >> 11) * 8);
                         btDest[x * nWidth * 3 + i * 3 + 1] = (byte)((n >> 5 & 0x0000003F) * 4);
@@ -362,9 +362,9 @@ namespace XTile
                 {
                     for (int i = 0; i < nWidth; i++)
                     {
-                        int n1 = btSrc[x * nWidth * 2 + i * 2];
-                        int n2 = btSrc[x * nWidth * 2 + i * 2 + 1];
-                        int n = (n2 << 8) + n1;
+                        int nLowByte = btSrc[x * nWidth * 2 + i * 2];
+                        int nHighByte = btSrc[x * nWidth * 2 + i * 2 + 1];
+                        int n = (nHighByte << 8) + nLowByte;
 
                         btDest[x * nWidth * 3 + i * 3] = (byte)((n >> 10 & 0x0000001F) * 8);
                         btDest[x * nWidth * 3 + i * 3 + 1] = (byte)((n >> 5 & 0x0000001F) * 8);

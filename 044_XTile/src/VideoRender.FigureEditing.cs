@@ -789,12 +789,12 @@ namespace XTile
 
 
             float LineSR = GetLineLength(startPt, endPt);
-            float auto1 = GetLineLength(startPt, mousePt);
-            float auto2 = GetLineLength(endPt, mousePt);
+            float fDistToStart = GetLineLength(startPt, mousePt);
+            float fDistToEnd = GetLineLength(endPt, mousePt);
 
             // The tolerance is a fixed 0.1 in texture pixels, so hits are tighter near long
             // segments than a pixel-width margin would suggest.
-            if (auto1 + auto2 <= LineSR + 0.1f)
+            if (fDistToStart + fDistToEnd <= LineSR + 0.1f)
             {//마우스위치와 맞닿아있는 선분의 길이가 전체 선분이랑 같다 => 직선위에 위치
                 return true;
             }

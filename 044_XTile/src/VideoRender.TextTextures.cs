@@ -45,19 +45,19 @@ namespace XTile
                     // STAR and DANA modes draw the text in object space: the current world matrix
                     // is flipped half a turn around X and shifted to the tile's top-left corner,
                     // so the sprite text lands upright over the warped view.
-                    DxMatrix dxMatrix1 = new DxMatrix();
+                    DxMatrix mFlipped = new DxMatrix();
                     DxMatrix mMyMatrix = new DxMatrix();
                     m_rDxDevice.GetDeviceWorldMatrix(mMyMatrix.PtrOutMatrix);
-                    DxMatrix dxMatrix2 = new DxMatrix();
-                    dxMatrix2.RotationX((float)Math.PI);
-                    dxMatrix1.Multiply(dxMatrix2.PtrOutMatrix, mMyMatrix.PtrOutMatrix);
+                    DxMatrix mRotationX = new DxMatrix();
+                    mRotationX.RotationX((float)Math.PI);
+                    mFlipped.Multiply(mRotationX.PtrOutMatrix, mMyMatrix.PtrOutMatrix);
 
                     DxMatrix mTranslation = new DxMatrix();
                     // Moves the origin from the tile centre to two pixels inside its top-left
                     // corner, matching the +2 offset used for the screen-space position above.
                     mTranslation.Translation(-(float)m_TileRect.Width / 2 + 2, -(float)m_TileRect.Height / 2 + 2, 1);
 
-                    mMyMatrix.Multiply(mTranslation.PtrOutMatrix, dxMatrix1.PtrOutMatrix);
+                    mMyMatrix.Multiply(mTranslation.PtrOutMatrix, mFlipped.PtrOutMatrix);
 
                     DxMatrix mScaling = new DxMatrix();
                     mScaling.Scaling(1, 1, 1);
@@ -77,9 +77,9 @@ namespace XTile
 
                     // The native matrices are released right away because a new set is built on
                     // every frame.
-                    dxMatrix1.Dispose();
+                    mFlipped.Dispose();
                     mMyMatrix.Dispose();
-                    dxMatrix2.Dispose();
+                    mRotationX.Dispose();
                     mTranslation.Dispose();
                     mScaling.Dispose();
                 }
