@@ -879,15 +879,15 @@ namespace LannoRia
                                 {
                                     break;
                                 }
-                                XMapPlaneTile temp = entry.Value;
-                                if (temp.bImageLoad == true)
+                                XMapPlaneTile tile = entry.Value;
+                                if (tile.bImageLoad == true)
                                 {
                                     bNeedImageLoad = true;
-                                    img_kind = temp.m_nTileType;
-                                    nDestImageSize = temp.nDestImageSize;
-                                    nDestX = temp.nDestImageX;
-                                    nDestY = temp.nDestImageY;
-                                    nImageSize = temp.nTileImageSize;
+                                    img_kind = tile.m_nTileType;
+                                    nDestImageSize = tile.nDestImageSize;
+                                    nDestX = tile.nDestImageX;
+                                    nDestY = tile.nDestImageY;
+                                    nImageSize = tile.nTileImageSize;
                                     dicKey = entry.Key;
                                     nFinedIndex = i;
                                     break;
@@ -896,68 +896,68 @@ namespace LannoRia
                                 {
                                     // The tile has no data yet, or its loaded resolution differs
                                     // from the one wanted at the current zoom.
-                                    if (temp.nDestImageSize != temp.nLoadedImageSize ||
-                                            (temp.nDestImageSize != 0 && temp.nLoadedImageSize == 0))
+                                    if (tile.nDestImageSize != tile.nLoadedImageSize ||
+                                            (tile.nDestImageSize != 0 && tile.nLoadedImageSize == 0))
                                     {
                                         // SetImageLoad returning true means the tile has become
                                         // flagged for a normal load at the current map scale.
-                                        if (temp.SetImageLoad(TILE_COUNT, m_fMapScale, m_nMapImageWidth, m_nMapImageHeight) == true)
+                                        if (tile.SetImageLoad(TILE_COUNT, m_fMapScale, m_nMapImageWidth, m_nMapImageHeight) == true)
                                         {
                                             bNeedImageLoad = true;
-                                            img_kind = temp.m_nTileType;
-                                            nDestImageSize = temp.nDestImageSize;
-                                            nDestX = temp.nDestImageX;
-                                            nDestY = temp.nDestImageY;
-                                            nImageSize = temp.nTileImageSize;
+                                            img_kind = tile.m_nTileType;
+                                            nDestImageSize = tile.nDestImageSize;
+                                            nDestX = tile.nDestImageX;
+                                            nDestY = tile.nDestImageY;
+                                            nImageSize = tile.nTileImageSize;
                                             dicKey = entry.Key;
                                             nFinedIndex = i;
                                             break;
                                         }
-                                        else if (temp.nTileImageSize < temp.nLoadedImageSize ||
-                                                    (temp.nDestImageSize != 0 && temp.nLoadedImageSize == 0))
+                                        else if (tile.nTileImageSize < tile.nLoadedImageSize ||
+                                                    (tile.nDestImageSize != 0 && tile.nLoadedImageSize == 0))
                                         {
                                             int nTileCount = (int)Math.Sqrt(TILE_COUNT);
                                             // r is the scale at which one tile covers exactly
                                             // nTileImageSize pixels of the source. For example, a
                                             // 6000 x 4000 image, 6 tiles across and a tile size of
                                             // 500 give rw = 2 and rh = 1.33, so r = 2.
-                                            float rw = (float)nMapImageWidth / (float)nTileCount / temp.nTileImageSize;
-                                            float rh = (float)nMapImageHeight / (float)nTileCount / temp.nTileImageSize;
+                                            float rw = (float)nMapImageWidth / (float)nTileCount / tile.nTileImageSize;
+                                            float rh = (float)nMapImageHeight / (float)nTileCount / tile.nTileImageSize;
                                             float r = rw > rh ? rw : rh;
                                             // The source area is computed at scale r, its values
                                             // are copied out, and the tile is then set back to the
                                             // map scale. The tile's own state therefore keeps the
                                             // current zoom.
-                                            temp.SetImageLoad(TILE_COUNT, r, m_nMapImageWidth, m_nMapImageHeight);
+                                            tile.SetImageLoad(TILE_COUNT, r, m_nMapImageWidth, m_nMapImageHeight);
                                             bNeedImageLoad = true;
-                                            img_kind = temp.m_nTileType;
-                                            nDestImageSize = temp.nTileImageSize;
-                                            nDestX = temp.nDestImageX;
-                                            nDestY = temp.nDestImageY;
-                                            nImageSize = temp.nTileImageSize;
+                                            img_kind = tile.m_nTileType;
+                                            nDestImageSize = tile.nTileImageSize;
+                                            nDestX = tile.nDestImageX;
+                                            nDestY = tile.nDestImageY;
+                                            nImageSize = tile.nTileImageSize;
                                             dicKey = entry.Key;
                                             nFinedIndex = i;
-                                            temp.SetImageLoad(TILE_COUNT, m_fMapScale,
+                                            tile.SetImageLoad(TILE_COUNT, m_fMapScale,
                                                         m_nMapImageWidth, m_nMapImageHeight);
                                             break;
                                         }
-                                        else if (temp.nDestImageX != temp.nLoadedImageX ||
-                                                    temp.nDestImageY != temp.nLoadedImageY)
+                                        else if (tile.nDestImageX != tile.nLoadedImageX ||
+                                                    tile.nDestImageY != tile.nLoadedImageY)
                                         {
                                             int nTileCount = (int)Math.Sqrt(TILE_COUNT);
-                                            float rw = (float)nMapImageWidth / (float)nTileCount / temp.nTileImageSize;
-                                            float rh = (float)nMapImageHeight / (float)nTileCount / temp.nTileImageSize;
+                                            float rw = (float)nMapImageWidth / (float)nTileCount / tile.nTileImageSize;
+                                            float rh = (float)nMapImageHeight / (float)nTileCount / tile.nTileImageSize;
                                             float r = rw > rh ? rw : rh;
-                                            temp.SetImageLoad(TILE_COUNT, r, m_nMapImageWidth, m_nMapImageHeight);
+                                            tile.SetImageLoad(TILE_COUNT, r, m_nMapImageWidth, m_nMapImageHeight);
                                             bNeedImageLoad = true;
-                                            img_kind = temp.m_nTileType;
-                                            nDestImageSize = temp.nTileImageSize;
-                                            nDestX = temp.nDestImageX;
-                                            nDestY = temp.nDestImageY;
-                                            nImageSize = temp.nTileImageSize;
+                                            img_kind = tile.m_nTileType;
+                                            nDestImageSize = tile.nTileImageSize;
+                                            nDestX = tile.nDestImageX;
+                                            nDestY = tile.nDestImageY;
+                                            nImageSize = tile.nTileImageSize;
                                             dicKey = entry.Key;
                                             nFinedIndex = i;
-                                            temp.SetImageLoad(TILE_COUNT, m_fMapScale,
+                                            tile.SetImageLoad(TILE_COUNT, m_fMapScale,
                                                         m_nMapImageWidth, m_nMapImageHeight);
                                             break;
                                         }
@@ -1059,29 +1059,29 @@ namespace LannoRia
                 {
                     for (int c = 0; c < nRowCount; c++)
                     {
-                        XMapPlaneTile temp = new XMapPlaneTile(device, this, 
+                        XMapPlaneTile tile = new XMapPlaneTile(device, this, 
                                                 XMapPlaneTile.TILE_TYPE.BACKGROUND, TILE_COUNT);
-                        temp.nTileRow = r;
-                        temp.nTileCol = c;
-                        temp.SetPosition(temp.TileWidth * (c - nRowCount / 2), 0.0f,
-                                        temp.TileHeight * (nRowCount / 2 - r));
-                        m_lstBackPlaneTiles.Add(temp);
+                        tile.nTileRow = r;
+                        tile.nTileCol = c;
+                        tile.SetPosition(tile.TileWidth * (c - nRowCount / 2), 0.0f,
+                                        tile.TileHeight * (nRowCount / 2 - r));
+                        m_lstBackPlaneTiles.Add(tile);
                     }
                 }
                 for (int r = 0; r < nRowCount; r++)
                 {
                     for (int c = 0; c < nRowCount; c++)
                     {
-                        XMapPlaneTile temp = new XMapPlaneTile(device, this, 
+                        XMapPlaneTile tile = new XMapPlaneTile(device, this, 
                                                XMapPlaneTile.TILE_TYPE.FRONTMAP, TILE_COUNT);
-                        temp.nTileRow = r;
-                        temp.nTileCol = c;
+                        tile.nTileRow = r;
+                        tile.nTileCol = c;
                         TileKey key = new TileKey();
-                        key.nRow = temp.nTileRow;
-                        key.nCol = temp.nTileCol;
-                        temp.SetPosition(temp.TileWidth * (c - nRowCount / 2), 0.0f,
-                                        temp.TileHeight * (nRowCount / 2 - r));
-                        m_dicFrontPlaneTiles.Add(key, temp);
+                        key.nRow = tile.nTileRow;
+                        key.nCol = tile.nTileCol;
+                        tile.SetPosition(tile.TileWidth * (c - nRowCount / 2), 0.0f,
+                                        tile.TileHeight * (nRowCount / 2 - r));
+                        m_dicFrontPlaneTiles.Add(key, tile);
                     }
                 }
             }
@@ -1194,8 +1194,8 @@ namespace LannoRia
                 {
                     foreach (KeyValuePair<TileKey, XMapPlaneTile> entry in m_dicFrontPlaneTiles)
                     {
-                        XMapPlaneTile temp = entry.Value;
-                        temp.Render();
+                        XMapPlaneTile tile = entry.Value;
+                        tile.Render();
                     }
                 }
                 // Tiles are re-placed after they are drawn, so a view move shows up from the next
@@ -2682,11 +2682,11 @@ namespace LannoRia
             {
                 foreach (KeyValuePair<TileKey, XMapPlaneTile> entry in m_dicFrontPlaneTiles)
                 {
-                    XMapPlaneTile temp = entry.Value;
-                    temp.SetImageLoad(TILE_COUNT, m_fMapScale, m_nMapImageWidth, m_nMapImageHeight);
-                    float fScale = (float)temp.nLoadedImageSize / (float)temp.nDestImageSize;
-                    temp.SetScale(m_fMapScale);
-                    temp.SetScaleposition();
+                    XMapPlaneTile tile = entry.Value;
+                    tile.SetImageLoad(TILE_COUNT, m_fMapScale, m_nMapImageWidth, m_nMapImageHeight);
+                    float fScale = (float)tile.nLoadedImageSize / (float)tile.nDestImageSize;
+                    tile.SetScale(m_fMapScale);
+                    tile.SetScaleposition();
                 }
             }
 
@@ -2725,21 +2725,21 @@ namespace LannoRia
                 {
                     foreach (KeyValuePair<TileKey, XMapPlaneTile> entry in m_dicFrontPlaneTiles)
                     {
-                        XMapPlaneTile temp = entry.Value;
-                        temp.SetImageLoad(TILE_COUNT, m_fMapScale, m_nMapImageWidth, m_nMapImageHeight);
+                        XMapPlaneTile tile = entry.Value;
+                        tile.SetImageLoad(TILE_COUNT, m_fMapScale, m_nMapImageWidth, m_nMapImageHeight);
                         // Small-image tiles use the map scale. Others use loaded/destination size,
                         // so a lower-resolution tile is stretched until the loader brings a
                         // sharper one.
-                        if (temp.bSamllImage == true)
+                        if (tile.bSamllImage == true)
                         {
-                            temp.SetScale(m_fMapScale);
+                            tile.SetScale(m_fMapScale);
                         }
                         else
                         {
-                            float fScale = (float)temp.nLoadedImageSize / (float)temp.nDestImageSize;
-                            temp.SetScale(fScale);
+                            float fScale = (float)tile.nLoadedImageSize / (float)tile.nDestImageSize;
+                            tile.SetScale(fScale);
                         }
-                        temp.SetScaleposition();
+                        tile.SetScaleposition();
                     }
                 }
                 #endregion
@@ -3426,9 +3426,9 @@ namespace LannoRia
                     {
                         foreach (KeyValuePair<TileKey, XMapPlaneTile> entry in m_dicFrontPlaneTiles)
                         {
-                            XMapPlaneTile temp = entry.Value;
-                            temp.SetImageLoad(TILE_COUNT, 1.0f, m_nMapImageWidth, m_nMapImageHeight);
-                            temp.nLoadedImageSize = 0;
+                            XMapPlaneTile tile = entry.Value;
+                            tile.SetImageLoad(TILE_COUNT, 1.0f, m_nMapImageWidth, m_nMapImageHeight);
+                            tile.nLoadedImageSize = 0;
                         }
                     }
                 }
@@ -3557,9 +3557,9 @@ namespace LannoRia
                     {
                         foreach (KeyValuePair<TileKey, XMapPlaneTile> entry in m_dicFrontPlaneTiles)
                         {
-                            XMapPlaneTile temp = entry.Value;
-                            temp.SetImageLoad(TILE_COUNT, m_fMapScale, m_nMapImageWidth, m_nMapImageHeight);
-                            temp.nLoadedImageSize = 0;
+                            XMapPlaneTile tile = entry.Value;
+                            tile.SetImageLoad(TILE_COUNT, m_fMapScale, m_nMapImageWidth, m_nMapImageHeight);
+                            tile.nLoadedImageSize = 0;
                         }
                     }
                     m_bTifFileExist = true;
@@ -3836,8 +3836,8 @@ namespace LannoRia
             {
                 foreach (KeyValuePair<TileKey, XMapPlaneTile> entry in m_dicFrontPlaneTiles)
                 {
-                    XMapPlaneTile temp = entry.Value;
-                    temp.Dispose();
+                    XMapPlaneTile tile = entry.Value;
+                    tile.Dispose();
                 }
             }
             if (m_NoImageTexture != null)
@@ -3975,8 +3975,8 @@ namespace LannoRia
             {
                 foreach (KeyValuePair<TileKey, XMapPlaneTile> entry in m_dicFrontPlaneTiles)
                 {
-                    XMapPlaneTile temp = entry.Value;
-                    temp.Restore(ref device);
+                    XMapPlaneTile tile = entry.Value;
+                    tile.Restore(ref device);
                 }
             }
 
