@@ -548,8 +548,7 @@ namespace LannoRia
 
 			mtx.Dispose ();
 
-			DxVector3 resultVector = new DxVector3((float)V2[0], (float)V2[1], (float)V2[2]);
-			return resultVector;
+			return new DxVector3((float)V2[0], (float)V2[1], (float)V2[2]);
 		}
 
 		//更新デバイスを入れ直す

@@ -1558,8 +1558,7 @@ namespace LannoRia
 		public PointF GetPos2DCenter()
 		{
 			Point p = GetObject2DPos();
-			PointF f = new PointF(p.X, p.Y);
-			return f;
+			return new PointF(p.X, p.Y);
 		}
 		#endregion
 		

@@ -1882,8 +1882,7 @@ namespace LannoRia
             float ratio_y = (float)m_nMapImageHeight / (float)m_rectImageArea2D.Height;
             mouseX = (int)((mouseX) * ratio_x);
             mouseY = (int)((mouseY) * ratio_y);
-            Point result = new Point(mouseX, mouseY);
-            return result;
+            return new Point(mouseX, mouseY);
         }
         /// <summary>
         /// Records where inside the rectangle the drag started, so the move keeps that grab point
