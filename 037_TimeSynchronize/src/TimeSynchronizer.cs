@@ -337,7 +337,7 @@ namespace TimeSynchronize
                 #endregion
 
                 curTime = GetTimeNearRecord(m_tCurSyncTime, timeline.m_lstRecData); // 가장 가까운 시간의 DST설정 포함한 시간을 가져옴
-                MediaControlWithCamUID((Guid)timeline.m_lstCamUuid[0], MEDIA_CONTROL.EN_MEDIA_CONTROL_PLAY, m_nCurSpeed, curTime, timeline.m_nTrackID);
+                MediaControlWithCamUID(timeline.m_lstCamUuid[0], MEDIA_CONTROL.EN_MEDIA_CONTROL_PLAY, m_nCurSpeed, curTime, timeline.m_nTrackID);
             }
 
         }
@@ -377,7 +377,7 @@ namespace TimeSynchronize
                     if (m_nCurSpeed == 0)
                     {
                         #region Send Play Command
-                        MediaControlWithCamUID((Guid)timeline.m_lstCamUuid[0], MEDIA_CONTROL.EN_MEDIA_CONTROL_PLAY, 1, curTime, timeline.m_nTrackID, reqObj, true);
+                        MediaControlWithCamUID(timeline.m_lstCamUuid[0], MEDIA_CONTROL.EN_MEDIA_CONTROL_PLAY, 1, curTime, timeline.m_nTrackID, reqObj, true);
                         LogManager.OutputDebugString((long)NLOG_TYPE.NLOG_DEBUG, this, String.Format("[TimeSync]Start Buffering: cam={0}, playTime={1}, syncTime={2}, speed={3}",
                                     timeline.m_lstCamUuid[0], curTime, m_tCurSyncTime, 1), SUB_LOG_TYPE.LogSubMsgDebug);
                         #endregion
@@ -385,7 +385,7 @@ namespace TimeSynchronize
                     else
                     {
                         #region Send Play Command
-                        MediaControlWithCamUID((Guid)timeline.m_lstCamUuid[0], MEDIA_CONTROL.EN_MEDIA_CONTROL_PLAY, m_nCurSpeed, curTime, timeline.m_nTrackID, reqObj, true);
+                        MediaControlWithCamUID(timeline.m_lstCamUuid[0], MEDIA_CONTROL.EN_MEDIA_CONTROL_PLAY, m_nCurSpeed, curTime, timeline.m_nTrackID, reqObj, true);
                         LogManager.OutputDebugString((long)NLOG_TYPE.NLOG_DEBUG, this, String.Format("[TimeSync]Start Buffering: cam={0}, playTime={1}, syncTime={2}, speed={3}",
                                     timeline.m_lstCamUuid[0], curTime, m_tCurSyncTime, m_nCurSpeed), SUB_LOG_TYPE.LogSubMsgDebug);
                         #endregion
@@ -393,7 +393,7 @@ namespace TimeSynchronize
                 }
                 else 
                 {
-                    MediaControlWithCamUID((Guid)timeline.m_lstCamUuid[0], MEDIA_CONTROL.EN_MEDIA_CONTROL_PLAY, speed, curTime, timeline.m_nTrackID, reqObj, true);
+                    MediaControlWithCamUID(timeline.m_lstCamUuid[0], MEDIA_CONTROL.EN_MEDIA_CONTROL_PLAY, speed, curTime, timeline.m_nTrackID, reqObj, true);
                     LogManager.OutputDebugString((long)NLOG_TYPE.NLOG_DEBUG, this, String.Format("[TimeSync]Start Buffering: cam={0}, playTime={1}, syncTime={2}, speed={3}",
                                     timeline.m_lstCamUuid[0], curTime, m_tCurSyncTime, speed), SUB_LOG_TYPE.LogSubMsgDebug);
                 }
@@ -725,7 +725,7 @@ namespace TimeSynchronize
                     // 타임라인에 있는 모든 카메라에 일시정지를 보낸다.
                     foreach (var timeline in m_lstTimeline)
                     {
-                        MediaControlWithCamUID((Guid)timeline.m_lstCamUuid[0], MEDIA_CONTROL.EN_MEDIA_CONTROL_PAUSE, 
+                        MediaControlWithCamUID(timeline.m_lstCamUuid[0], MEDIA_CONTROL.EN_MEDIA_CONTROL_PAUSE, 
                                         this.m_nCurSpeed, this.m_tCurSyncTime, timeline.m_nTrackID, null, true);
                     }
                     if (m_nCurMediaControl == MEDIA_CONTROL.EN_MEDIA_CONTROL_SYNC && m_nCurSpeed == 0)
@@ -826,7 +826,7 @@ namespace TimeSynchronize
                         {
                             // The 1970 marker resumes the stream where it paused instead of
                             // seeking.
-                            MediaControlWithCamUID((Guid)timeline.m_lstCamUuid[0], MEDIA_CONTROL.EN_MEDIA_CONTROL_PLAY, 
+                            MediaControlWithCamUID(timeline.m_lstCamUuid[0], MEDIA_CONTROL.EN_MEDIA_CONTROL_PLAY, 
                                     m_nCurSpeed, new SYSTEM_TIME(1970, 1, 1, 0, 0, 0, 0), timeline.m_nTrackID, null, true, false);
 
                             LogManager.OutputDebugString((long)NLOG_TYPE.NLOG_DEBUG, this, String.Format("[TimeSync]Buffering Stop Finished: cam={0}, syncTime={1}",
@@ -857,7 +857,7 @@ namespace TimeSynchronize
                             m_dicBufferingStopSequenceIDs.Add(medObj.m_Uuid, reqObj.m_nSeqID);
                         }
 
-                        MediaControlWithCamUID((Guid)timeline.m_lstCamUuid[0], MEDIA_CONTROL.EN_MEDIA_CONTROL_PAUSE, m_nCurSpeed, m_tCurSyncTime,
+                        MediaControlWithCamUID(timeline.m_lstCamUuid[0], MEDIA_CONTROL.EN_MEDIA_CONTROL_PAUSE, m_nCurSpeed, m_tCurSyncTime,
                                         timeline.m_nTrackID, reqObj, true, false);
                         LogManager.OutputDebugString((long)NLOG_TYPE.NLOG_DEBUG, this, String.Format("[TimeSync]Buffering Stop Started: cam={0}, syncTime={1}",
                             timeline.m_lstCamUuid[0], m_tCurSyncTime), SUB_LOG_TYPE.LogSubMsgDebug);
