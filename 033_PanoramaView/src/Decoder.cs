@@ -142,7 +142,7 @@ namespace PanoramaView
                     // 0x1010, giving a margin of 13. The margin is always between 0 and 15, which
                     // is why the buffer carries 15 extra bytes.
                     Int32 ptrParellelismAligned = (ptrParellelism + 15) & (~15);
-                    nMargin = (int)(ptrParellelismAligned - ptrParellelism);
+                    nMargin = ptrParellelismAligned - ptrParellelism;
                 }
             }
             #endregion
@@ -208,7 +208,7 @@ namespace PanoramaView
                     // decoder.
                     Int32 ptrParellelism = (Int32)p;
                     Int32 ptrParellelismAligned = (ptrParellelism + 15) & (~15);
-                    Int32 marginPtr    = (Int32)(ptrParellelismAligned - ptrParellelism);
+                    Int32 marginPtr    = ptrParellelismAligned - ptrParellelism;
 
                     IntPtr pNv12 = (IntPtr)(p + marginPtr);
                     // The pitch is the scaled row width in bytes, at 4 bytes per BGRA pixel. For
