@@ -67,20 +67,20 @@ namespace PipeLibrary
         {
             while (IsRun)
             {
-                NamedPipeServerStream obj = null;
+                NamedPipeServerStream pipeServer = null;
                 try
                 {
-                    obj = new NamedPipeServerStream(Name, PipeDirection.InOut, MaxTreadCount, PipeTransmissionMode.Byte, PipeOptions.WriteThrough);
+                    pipeServer = new NamedPipeServerStream(Name, PipeDirection.InOut, MaxTreadCount, PipeTransmissionMode.Byte, PipeOptions.WriteThrough);
 
-                    obj.WaitForConnection();
-                    byte[] array = obj.Read();
+                    pipeServer.WaitForConnection();
+                    byte[] message = pipeServer.Read();
 
-                    if (OnReceiveEvent != null && array != null)
+                    if (OnReceiveEvent != null && message != null)
                     {
-                        OnReceiveEvent(array);
+                        OnReceiveEvent(message);
                     }
 
-                    obj.Close();
+                    pipeServer.Close();
                 }catch(Exception)
                 {
                     Thread.Sleep(5000);
@@ -106,17 +106,17 @@ namespace PipeLibrary
             {
                 try
                 {
-                    NamedPipeServerStream obj = new NamedPipeServerStream(Name, PipeDirection.InOut, MaxTreadCount, PipeTransmissionMode.Byte, PipeOptions.None, 4028, 4028, pipesecurity);
-                    obj.WaitForConnection();
+                    NamedPipeServerStream pipeServer = new NamedPipeServerStream(Name, PipeDirection.InOut, MaxTreadCount, PipeTransmissionMode.Byte, PipeOptions.None, 4028, 4028, pipesecurity);
+                    pipeServer.WaitForConnection();
                     
-                    byte[] array = obj.Read();
+                    byte[] message = pipeServer.Read();
 
-                    if (OnReceiveEvent != null && array != null)
+                    if (OnReceiveEvent != null && message != null)
                     {
-                        OnReceiveEvent(array);
+                        OnReceiveEvent(message);
                     }
 
-                    obj.Close();
+                    pipeServer.Close();
                 }catch(Exception)
                 {
                 }
@@ -125,36 +125,36 @@ namespace PipeLibrary
 
         public static PipeErrCode Send(string name,byte[] buf)
         {
-            using (NamedPipeClientStream obj = new NamedPipeClientStream(".", name, PipeDirection.InOut, PipeOptions.None, System.Security.Principal.TokenImpersonationLevel.Anonymous))
+            using (NamedPipeClientStream pipeClient = new NamedPipeClientStream(".", name, PipeDirection.InOut, PipeOptions.None, System.Security.Principal.TokenImpersonationLevel.Anonymous))
             {
                 try
                 {
-                    obj.Connect(0);
-                    if (obj.IsConnected)
+                    pipeClient.Connect(0);
+                    if (pipeClient.IsConnected)
                     {
-                        obj.Write(buf);
-                        obj.Close();
+                        pipeClient.Write(buf);
+                        pipeClient.Close();
                         return PipeErrCode.Success;
                     }
                     else
                     {
-                        obj.Close();
+                        pipeClient.Close();
                         return PipeErrCode.NotConnect;
                     }
                 }
                 catch(UnauthorizedAccessException)
                 {
-                    obj.Close();
+                    pipeClient.Close();
                     return PipeErrCode.UnauthorizedAccessException;
                 }
                 catch(TimeoutException)
                 {
-                    obj.Close();
+                    pipeClient.Close();
                     return PipeErrCode.TimeoutException;
                 }
                 catch (Exception)
                 {
-                    obj.Close();
+                    pipeClient.Close();
                     return PipeErrCode.Exception;
                 }
             }
@@ -163,39 +163,39 @@ namespace PipeLibrary
 
         public static PipeErrCode MediaSend(string name, byte[] buf)
         {
-            using (NamedPipeClientStream obj = new NamedPipeClientStream(".", name, PipeDirection.InOut , PipeOptions.None,System.Security.Principal.TokenImpersonationLevel.Anonymous))
+            using (NamedPipeClientStream pipeClient = new NamedPipeClientStream(".", name, PipeDirection.InOut , PipeOptions.None,System.Security.Principal.TokenImpersonationLevel.Anonymous))
             {
                 try
                 {
 
-                    obj.Connect();
+                    pipeClient.Connect();
 
-                    if (obj.IsConnected)
+                    if (pipeClient.IsConnected)
                     {
-                        obj.Write(buf);
-                        obj.Close();
+                        pipeClient.Write(buf);
+                        pipeClient.Close();
                         
                         return PipeErrCode.Success;
                     }
                     else
                     {
-                        obj.Close();
+                        pipeClient.Close();
                         return PipeErrCode.NotConnect;
                     }
                 }
                 catch (UnauthorizedAccessException)
                 {
-                    obj.Close();
+                    pipeClient.Close();
                     return PipeErrCode.UnauthorizedAccessException;
                 }
                 catch (TimeoutException)
                 {
-                    obj.Close();
+                    pipeClient.Close();
                     return PipeErrCode.TimeoutException;
                 }
                 catch (Exception)
                 {
-                    obj.Close();
+                    pipeClient.Close();
                     return PipeErrCode.Exception;
                 }
             }
