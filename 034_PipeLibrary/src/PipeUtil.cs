@@ -79,8 +79,7 @@ namespace PipeLibrary
 
                     memorystreamTemp.Seek(0, SeekOrigin.Begin);
 
-                    object objTemp = formatterTemp.Deserialize(memorystreamTemp);
-                    return objTemp;
+                    return formatterTemp.Deserialize(memorystreamTemp);
                 }
                 catch (System.Runtime.Serialization.SerializationException)
                 {
