@@ -1305,16 +1305,16 @@ namespace HAClientService.Handler
             log.Info(string.Format("[TargetServiceHandler] getServiceStartMode : servicename:::{0}", servicename));
 
             string retMode = "Manual";
-            bool flag = true;
+            bool isActive = true;
 
-            // When the configuration cannot be read, the flag stays true, so the default is
+            // When the configuration cannot be read, isActive stays true, so the default is
             // "Automatic".
             if (configData != null)
             {
-                flag = configData.IsActive;
+                isActive = configData.IsActive;
             }
 
-            if (flag == true)
+            if (isActive == true)
             {
                 retMode = "Automatic";
 
