@@ -110,33 +110,33 @@ namespace HAServerService.Handler
                 if (!string.IsNullOrEmpty(TargetAddresses) == true)
                 {
                     string[] TargetAddress = NetworkConfigurator.GetParsingArray(TargetAddresses);
-                    string[] array = NetworkConfigurator.GetParsingIPArray(TargetAddress[0]);
-                    string[] array2 = null;
+                    string[] target1IPs = NetworkConfigurator.GetParsingIPArray(TargetAddress[0]);
+                    string[] target2IPs = null;
                     if (TargetAddress.Length > 1 && !string.IsNullOrEmpty(TargetAddress[1]) && TargetAddress[0] != TargetAddress[1])
                     {
-                        array2 = NetworkConfigurator.GetParsingIPArray(TargetAddress[1]);
+                        target2IPs = NetworkConfigurator.GetParsingIPArray(TargetAddress[1]);
                     }
 
                     string IPAddresstext = "";            
-                    if (array != null)
+                    if (target1IPs != null)
                     {
-                        for (int i = 0; i < array.Length; i++)
+                        for (int i = 0; i < target1IPs.Length; i++)
                         {
                             if (i != 0)
                             {
-                                IPAddresstext += ", " + array[i];
+                                IPAddresstext += ", " + target1IPs[i];
                             }
                             else
                             {
-                                IPAddresstext += array[i];
+                                IPAddresstext += target1IPs[i];
                             }
                         }
                     }
-                    if (array2 != null)
+                    if (target2IPs != null)
                     {
-                        for (int j = 0; j < array2.Length; j++)
+                        for (int j = 0; j < target2IPs.Length; j++)
                         {
-                            IPAddresstext += ", " + array2[j];
+                            IPAddresstext += ", " + target2IPs[j];
                         }
                     }
                     TargetAddresses = IPAddresstext;
