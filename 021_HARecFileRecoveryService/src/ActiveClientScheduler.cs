@@ -705,7 +705,7 @@ namespace HARecFileRecoveryService
                 tmp_msg.destKey = this.socketController.connectIP;
                 // The common-fail event carries a numeric error code as a decimal string that
                 // tells the failure kinds apart.
-                tmp_msg.message = ((int)HARecFileRecoveryServiceCommonErrorCode.ERRCODE_COMMON_FILE_OPEN).ToString();
+                tmp_msg.message = HARecFileRecoveryServiceCommonErrorCode.ERRCODE_COMMON_FILE_OPEN.ToString();
                 RecFileRecoveryController.Inst.SEND_REDISMESSAGE(tmp_msg);
             }
         }
@@ -717,7 +717,7 @@ namespace HARecFileRecoveryService
             {
                 tmp_msg.srcKey = this.configuration.ClientAddress;
                 tmp_msg.destKey = this.socketController.connectIP;
-                tmp_msg.message = ((int)HARecFileRecoveryServiceCommonErrorCode.ERRCODE_COMMON_FILE_DELETE).ToString();
+                tmp_msg.message = HARecFileRecoveryServiceCommonErrorCode.ERRCODE_COMMON_FILE_DELETE.ToString();
                 RecFileRecoveryController.Inst.SEND_REDISMESSAGE(tmp_msg);
             }
         }
@@ -729,7 +729,7 @@ namespace HARecFileRecoveryService
             {
                 tmp_msg.srcKey = this.configuration.ClientAddress;
                 tmp_msg.destKey = this.socketController.connectIP;
-                tmp_msg.message = ((int)HARecFileRecoveryServiceCommonErrorCode.ERRCODE_COMMON_FILE_CREATE).ToString();
+                tmp_msg.message = HARecFileRecoveryServiceCommonErrorCode.ERRCODE_COMMON_FILE_CREATE.ToString();
                 RecFileRecoveryController.Inst.SEND_REDISMESSAGE(tmp_msg);
             }
         }
@@ -752,7 +752,7 @@ namespace HARecFileRecoveryService
             {
                 tmp_msg.srcKey = this.configuration.ClientAddress;
                 tmp_msg.destKey = this.socketController.connectIP;
-                tmp_msg.message = ((int)HARecFileRecoveryServiceCommonErrorCode.ERRCODE_COMMON_NOTEXIST_DRIVE).ToString();
+                tmp_msg.message = HARecFileRecoveryServiceCommonErrorCode.ERRCODE_COMMON_NOTEXIST_DRIVE.ToString();
                 RecFileRecoveryController.Inst.SEND_REDISMESSAGE(tmp_msg);
             }
         }

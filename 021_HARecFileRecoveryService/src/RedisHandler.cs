@@ -104,7 +104,7 @@ namespace HARecFileRecoveryService
 
             RedisVisitorDispose();
 
-            redisVisitor = new RedisVisitor(host, (int)port);
+            redisVisitor = new RedisVisitor(host, port);
         }
 
         private void RedisVisitorDispose()

@@ -47,7 +47,7 @@ namespace HARecFileRecoveryService
                 socketController = null;
             }
 
-            socketController = (StandbySocketController)new StandbySocketController();
+            socketController = new StandbySocketController();
         }
 
         public override void SchedulerStart(bool bUseDueTime = false)
@@ -92,7 +92,7 @@ namespace HARecFileRecoveryService
         private void Action_RECOVERY_START(object data, string extra = null)
         {
             if (socketController == null)
-                socketController = (ActiveSocketController)new ActiveSocketController();
+                socketController = new ActiveSocketController();
 
             socketController.InitConfiguration();
 
