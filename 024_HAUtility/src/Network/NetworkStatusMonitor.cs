@@ -113,8 +113,8 @@ namespace HAUtility.Network
             // Each token is one adapter key to watch; duplicate tokens are checked only once.
             String[] tokenArray = NetworkConfigurator.GetParsingArray(nicKeyList);
 
+            Dictionary<String, NetworkConfigurator.NIC_STATUS> AllNICStatusDataCurrent = new Dictionary<string, NetworkConfigurator.NIC_STATUS>();
             Dictionary<String, NetworkConfigurator.NIC_STATUS> AllNICStatusDataPrevious = new Dictionary<string, NetworkConfigurator.NIC_STATUS>();
-            Dictionary<String, NetworkConfigurator.NIC_STATUS> AllNICStatusDataNextious = new Dictionary<string, NetworkConfigurator.NIC_STATUS>();
 
             Dictionary<String, NetworkConfigurator.NIC_STATUS> dicNICStatusData = new Dictionary<string, NetworkConfigurator.NIC_STATUS>();
 
@@ -130,10 +130,10 @@ namespace HAUtility.Network
             // changes made since startup.
             foreach (KeyValuePair<String, NetworkConfigurator.NIC_STATUS> pair in dicNICStatusData)
             {
-                if (!AllNICStatusDataPrevious.ContainsKey(pair.Key))
+                if (!AllNICStatusDataCurrent.ContainsKey(pair.Key))
                 {
+                    AllNICStatusDataCurrent.Add(pair.Key, pair.Value);
                     AllNICStatusDataPrevious.Add(pair.Key, pair.Value);
-                    AllNICStatusDataNextious.Add(pair.Key, pair.Value);
                 }
             }
 
@@ -151,43 +151,43 @@ namespace HAUtility.Network
                         }
                     }
 
-                    // The Previous map holds the newest reading and the Nextious map holds the
-                    // reading from the pass before, despite their names.
-                    AllNICStatusDataPrevious.Clear();
+                    // The Current map holds the newest reading and the Previous map holds the
+                    // reading from the pass before.
+                    AllNICStatusDataCurrent.Clear();
                     foreach (KeyValuePair<String, NetworkConfigurator.NIC_STATUS> dicItem in dicNICStatusData)
                     {
-                        if (!AllNICStatusDataPrevious.ContainsKey(dicItem.Key))
+                        if (!AllNICStatusDataCurrent.ContainsKey(dicItem.Key))
                         {
-                            AllNICStatusDataPrevious.Add(dicItem.Key, dicItem.Value);
+                            AllNICStatusDataCurrent.Add(dicItem.Key, dicItem.Value);
                         }
                     }
 
                     // 갱신된 상태를 체크하여 Callback 처리
-                    foreach (KeyValuePair<String, NetworkConfigurator.NIC_STATUS> item1 in AllNICStatusDataPrevious)
+                    foreach (KeyValuePair<String, NetworkConfigurator.NIC_STATUS> currentItem in AllNICStatusDataCurrent)
                     {
-                        foreach (KeyValuePair<String, NetworkConfigurator.NIC_STATUS> item2 in AllNICStatusDataNextious)
+                        foreach (KeyValuePair<String, NetworkConfigurator.NIC_STATUS> previousItem in AllNICStatusDataPrevious)
                         {
                             // Fires once per adapter whose status differs, e.g. one adapter going
                             // from up to down gives one call with its new status only; the adapter
                             // key is not passed to handlers.
-                            if ((item1.Key == item2.Key) && (item1.Value != item2.Value))
+                            if ((currentItem.Key == previousItem.Key) && (currentItem.Value != previousItem.Value))
                             {
                                 if (NICStatusChangedHandler != null)
                                 {
-                                    log.Debug(String.Format("[NetworkStatusMonitor] NICMonitor : Network Status Changed({0}) - {1} -> {2}", item1.Key, item2.Value, item1.Value));
-                                    NICStatusChangedHandler(item1.Value);
+                                    log.Debug(String.Format("[NetworkStatusMonitor] NICMonitor : Network Status Changed({0}) - {1} -> {2}", currentItem.Key, previousItem.Value, currentItem.Value));
+                                    NICStatusChangedHandler(currentItem.Value);
                                 }
                             }
                         }
                     }
 
                     // Copies the current reading so the next pass compares against it.
-                    AllNICStatusDataNextious.Clear();
-                    foreach (KeyValuePair<String, NetworkConfigurator.NIC_STATUS> item in AllNICStatusDataPrevious)
+                    AllNICStatusDataPrevious.Clear();
+                    foreach (KeyValuePair<String, NetworkConfigurator.NIC_STATUS> item in AllNICStatusDataCurrent)
                     {
-                        if (!AllNICStatusDataNextious.ContainsKey(item.Key))
+                        if (!AllNICStatusDataPrevious.ContainsKey(item.Key))
                         {
-                            AllNICStatusDataNextious.Add(item.Key, item.Value);
+                            AllNICStatusDataPrevious.Add(item.Key, item.Value);
                         }
                     }
 
