@@ -46,53 +46,53 @@ namespace HAClientUi
             object mgRValue = Registry.GetValue(mgRegPath, "Path", HAEnvironment.HA_HOME_PATH + @"\..\..\..\CALDAVIO\MediaGateway");
             object vmgRValue = Registry.GetValue(vmgRegPath, "Path", HAEnvironment.HA_HOME_PATH + @"\..\..\..\SVM\VMG");
 
-            string mgPathPath = "";
-            string vmgPathPath = "";
+            string mgExePath = "";
+            string vmgExePath = "";
             if (mgRValue != null)
             {
-                mgPathPath = mgRValue.ToString() + "\\MediaGatewayService.exe";
+                mgExePath = mgRValue.ToString() + "\\MediaGatewayService.exe";
             }
             else
             {
-                mgPathPath = HAEnvironment.HA_HOME_PATH + @"\..\..\..\CALDAVIO\MediaGateway\MediaGatewayService.exe";
+                mgExePath = HAEnvironment.HA_HOME_PATH + @"\..\..\..\CALDAVIO\MediaGateway\MediaGatewayService.exe";
             }
 
             if (vmgRValue != null)
             {
-                vmgPathPath = vmgRValue.ToString() + "\\VMG.exe";
+                vmgExePath = vmgRValue.ToString() + "\\VMG.exe";
             }
             else
             {
-                vmgPathPath = HAEnvironment.HA_HOME_PATH + @"\..\..\..\SVM\VMG\VMG.exe";
+                vmgExePath = HAEnvironment.HA_HOME_PATH + @"\..\..\..\SVM\VMG\VMG.exe";
             }
 
-            FileInfo mgInfo = new FileInfo(mgPathPath);
-            FileInfo vmgInfo = new FileInfo(vmgPathPath);
+            FileInfo mgInfo = new FileInfo(mgExePath);
+            FileInfo vmgInfo = new FileInfo(vmgExePath);
 
             // The names are joined with ", " only between items, e.g. "Recording Server, VMG" when
             // MediaGateway is missing. With none found the caution ends in an empty list.
-            string s = string.Empty;
+            string installedServices = string.Empty;
             if (dInfo.Exists)
             {
-                if (!s.Equals(string.Empty)) s += ", ";
-                s += "Recording Server";
+                if (!installedServices.Equals(string.Empty)) installedServices += ", ";
+                installedServices += "Recording Server";
             }
 
             if (mgInfo.Exists)
             {
-                if (!s.Equals(string.Empty)) s += ", ";
-                s += "MediaGateway";
+                if (!installedServices.Equals(string.Empty)) installedServices += ", ";
+                installedServices += "MediaGateway";
             }
 
             if (vmgInfo.Exists)
             {
-                if (!s.Equals(string.Empty)) s += ", ";
-                s += "VMG";
+                if (!installedServices.Equals(string.Empty)) installedServices += ", ";
+                installedServices += "VMG";
             }
 
             // The closing parenthesis is appended after the list, so the text for id 50 must end
             // in an opening parenthesis for the caution to read balanced.
-            labelCautionWriteTargetIP.Text = string.Format("{0}\n{1}{2})", caution, LangManager.TransLanguage(50), s);
+            labelCautionWriteTargetIP.Text = string.Format("{0}\n{1}{2})", caution, LangManager.TransLanguage(50), installedServices);
         }
 
         private void UpdateCheckTargetService()
@@ -356,8 +356,8 @@ namespace HAClientUi
                             // Each path is stored as its own line ending in CRLF. Removal below
                             // deletes exactly path plus CRLF, so an entry written without that
                             // ending is never removed.
-                            string t = File.ReadAllText(configTargetListPath) + strRSPath + "\r\n";
-                            File.WriteAllText(configTargetListPath, t);
+                            string targetList = File.ReadAllText(configTargetListPath) + strRSPath + "\r\n";
+                            File.WriteAllText(configTargetListPath, targetList);
 
                             // Only adding Recording Server restarts data recovery.
                             // InitDataRecovery adds its log columns again on every call.
@@ -368,16 +368,16 @@ namespace HAClientUi
                     {
                         if (!File.ReadAllText(configTargetListPath).Contains(strVMGPath))
                         {
-                            string t = File.ReadAllText(configTargetListPath) + strVMGPath + "\r\n";
-                            File.WriteAllText(configTargetListPath, t);
+                            string targetList = File.ReadAllText(configTargetListPath) + strVMGPath + "\r\n";
+                            File.WriteAllText(configTargetListPath, targetList);
                         }
                     }
                     else if (checkedListBoxTargetService.GetItemText(checkedListBoxTargetService.SelectedItem) == "MediaGateway")
                     {
                         if (!File.ReadAllText(configTargetListPath).Contains(strMGPath))
                         {
-                            string t = File.ReadAllText(configTargetListPath) + strMGPath + "\r\n";
-                            File.WriteAllText(configTargetListPath, t);
+                            string targetList = File.ReadAllText(configTargetListPath) + strMGPath + "\r\n";
+                            File.WriteAllText(configTargetListPath, targetList);
                         }
                     }
                     // The status rows are cleared and refilled from the next status updates, with
@@ -399,24 +399,24 @@ namespace HAClientUi
                     {
                         if (File.ReadAllText(configTargetListPath).Contains(strRSPath))
                         {
-                            string t = File.ReadAllText(configTargetListPath).Replace(strRSPath + "\r\n", "");
-                            File.WriteAllText(configTargetListPath, t);                            
+                            string targetList = File.ReadAllText(configTargetListPath).Replace(strRSPath + "\r\n", "");
+                            File.WriteAllText(configTargetListPath, targetList);                            
                         }
                     }
                     else if (checkedListBoxTargetService.GetItemText(checkedListBoxTargetService.SelectedItem) == "VMG (Virtual Matrix Gateway)")
                     {
                         if (File.ReadAllText(configTargetListPath).Contains(strVMGPath))
                         {
-                            string t = File.ReadAllText(configTargetListPath).Replace(strVMGPath + "\r\n", "");
-                            File.WriteAllText(configTargetListPath, t);                            
+                            string targetList = File.ReadAllText(configTargetListPath).Replace(strVMGPath + "\r\n", "");
+                            File.WriteAllText(configTargetListPath, targetList);                            
                         }
                     }
                     else if (checkedListBoxTargetService.GetItemText(checkedListBoxTargetService.SelectedItem) == "MediaGateway")
                     {
                         if (File.ReadAllText(configTargetListPath).Contains(strMGPath))
                         {
-                            string t = File.ReadAllText(configTargetListPath).Replace(strMGPath + "\r\n", "");
-                            File.WriteAllText(configTargetListPath, t);                         
+                            string targetList = File.ReadAllText(configTargetListPath).Replace(strMGPath + "\r\n", "");
+                            File.WriteAllText(configTargetListPath, targetList);                         
                         }
                     }
                     listViewTargetService.Items.Clear();
