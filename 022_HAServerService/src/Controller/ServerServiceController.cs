@@ -1079,8 +1079,8 @@ namespace HAServerService.Controller
                             log.Debug("[ServerServiceController] OnRequestActiveClientEnable : Known ActiveClient Enable Request..");
                             if (activeHAClient.State == HAClientState.FAILURE)
                             {
-                                Boolean res1 = true;
-                                HAClient standbyHAClient3 = null;
+                                Boolean standbyNotWaiting = true;
+                                HAClient replaceStandbyHAClient = null;
 
                                 if (string.IsNullOrEmpty(activeHAClient.ReplacementInfo.ReplaceClientId))
                                 {
@@ -1088,46 +1088,46 @@ namespace HAServerService.Controller
                                     this.clientData.RemoveFailoverRequest(IP);
                                     return;
                                 }
-                                else if (this.clientData.GetStandby(activeHAClient.ReplacementInfo.ReplaceClientId, out standbyHAClient3) == true)
+                                else if (this.clientData.GetStandby(activeHAClient.ReplacementInfo.ReplaceClientId, out replaceStandbyHAClient) == true)
                                 {
-                                    log.Debug(String.Format("[ServerServiceController] OnRequestActiveClientEnable : standbyClient.State:::{0}//HAClientState.WAITING::{1}", standbyHAClient3.State, HAClientState.WAITING));
-                                    if (standbyHAClient3.State == HAClientState.WAITING)
+                                    log.Debug(String.Format("[ServerServiceController] OnRequestActiveClientEnable : standbyClient.State:::{0}//HAClientState.WAITING::{1}", replaceStandbyHAClient.State, HAClientState.WAITING));
+                                    if (replaceStandbyHAClient.State == HAClientState.WAITING)
                                     {
-                                        res1 = false;
+                                        standbyNotWaiting = false;
                                     }
                                 }
 
-                                if (res1)
+                                if (standbyNotWaiting)
                                 {
                                     log.Debug(String.Format("[ServerServiceController] OnRequestActiveClientEnable : Search Standby Client({0})", activeHAClient.ReplacementInfo.ReplaceClientId));
                                     if (this.clientData.getUsingOtherActiveFailoverRequest(IP, activeHAClient.ReplacementInfo.ReplaceClientId) == false)
                                     {
-                                        if (this.clientData.GetStandby(activeHAClient.ReplacementInfo.ReplaceClientId, out standbyHAClient3) == true)
+                                        if (this.clientData.GetStandby(activeHAClient.ReplacementInfo.ReplaceClientId, out replaceStandbyHAClient) == true)
                                         {
                                             activeHAClient.SetWaitingState(HAClientState.DISABLE);
                                             log.Debug(String.Format("[ServerServiceController] OnRequestActiveClientEnable : Active({0}) State Chagne Disable -> Waiting(Active)", activeHAClient.ControlAddress));
 
-                                            if (standbyHAClient3.State == HAClientState.FAKEACTIVE)
+                                            if (replaceStandbyHAClient.State == HAClientState.FAKEACTIVE)
                                             {
                                                 log.Debug(String.Format("[ServerServiceController] OnRequestActiveClientEnable : Search Standby Client({0}) - Success", activeHAClient.ReplacementInfo.ReplaceClientId));
-                                                log.Debug(String.Format("[ServerServiceController] OnRequestActiveClientEnable : Standby({0}) State Chagne FakeActive -> Waiting(Standby)", standbyHAClient3.ControlAddress));
-                                                standbyHAClient3.SetWaitingState(HAClientState.STANDBY);
+                                                log.Debug(String.Format("[ServerServiceController] OnRequestActiveClientEnable : Standby({0}) State Chagne FakeActive -> Waiting(Standby)", replaceStandbyHAClient.ControlAddress));
+                                                replaceStandbyHAClient.SetWaitingState(HAClientState.STANDBY);
                                                 res = new MESSAGE_RESPONSE(RESPONSE_TYPE.WAIT); //once action : activeclient enable  
                                             }
-                                            else if (standbyHAClient3.State == HAClientState.STANDBY)
+                                            else if (replaceStandbyHAClient.State == HAClientState.STANDBY)
                                             {
                                                 log.Debug(String.Format("[ServerServiceController] OnRequestActiveClientEnable : Search Standby Client({0}) - Success", activeHAClient.ReplacementInfo.ReplaceClientId));
-                                                log.Debug(String.Format("[ServerServiceController] OnRequestActiveClientEnable : Standby({0}) State Already Standby, Approval Active Enable", standbyHAClient3.ControlAddress));
+                                                log.Debug(String.Format("[ServerServiceController] OnRequestActiveClientEnable : Standby({0}) State Already Standby, Approval Active Enable", replaceStandbyHAClient.ControlAddress));
                                                 res = new MESSAGE_RESPONSE(RESPONSE_TYPE.OK, true);
                                             }
-                                            else if (standbyHAClient3.State == HAClientState.FAILURE)
+                                            else if (replaceStandbyHAClient.State == HAClientState.FAILURE)
                                             {
-                                                log.Debug(String.Format("[ServerServiceController] OnRequestActiveClientEnable : Standby({0}) State Disable(FakeActive Failure), Approval Active Enable", standbyHAClient3.ControlAddress));
+                                                log.Debug(String.Format("[ServerServiceController] OnRequestActiveClientEnable : Standby({0}) State Disable(FakeActive Failure), Approval Active Enable", replaceStandbyHAClient.ControlAddress));
                                                 res = new MESSAGE_RESPONSE(RESPONSE_TYPE.OK, true);
                                             }
                                             else
                                             {
-                                                log.Error(String.Format("[ServerServiceController] OnRequestActiveClientEnable : Search Standby Client({0}) State Control Failed[{1}]", standbyHAClient3.ControlAddress, standbyHAClient3.State));
+                                                log.Error(String.Format("[ServerServiceController] OnRequestActiveClientEnable : Search Standby Client({0}) State Control Failed[{1}]", replaceStandbyHAClient.ControlAddress, replaceStandbyHAClient.State));
                                             }
                                         }
                                         else
@@ -1167,13 +1167,13 @@ namespace HAServerService.Controller
                             log.Debug("[ServerServiceController] OnRequestActiveClientEnable : New ActiveClient Enable Request..");
                             // find faked record for switching or new registration
 
-                            bool res2 = false;
+                            bool usedByStandby = false;
                             string standbyKey = null;
 
                             // 1. check key was already used for standby
-                            res2 = this.clientData.ContainReplaceIdInStandbyClients(IP, out standbyKey);
+                            usedByStandby = this.clientData.ContainReplaceIdInStandbyClients(IP, out standbyKey);
                             // 2. check key was used for faking standby for this active
-                            if (res2 == false)
+                            if (usedByStandby == false)
                             {
                                 // 3. register active
                                 this.clientData.AddActive(IP, new HAClient(IP, serviceAddress, serviceSubnet, HAClientState.DISABLE, HAClientState.NULL, clientNetworkCardMAC));
@@ -1293,10 +1293,10 @@ namespace HAServerService.Controller
                     requestMessage.MessageResponse = res;
                     if (res.ResponseType == RESPONSE_TYPE.OK || res.ResponseType == RESPONSE_TYPE.WAIT)
                     {
-                        HAClient standbyHAClient2 = null;
-                        if (this.clientData.GetStandby(IP, out standbyHAClient2) == true)
+                        HAClient standbyHAClient = null;
+                        if (this.clientData.GetStandby(IP, out standbyHAClient) == true)
                         {
-                            this.operationComposite.Enable(standbyHAClient2, requestMessage);
+                            this.operationComposite.Enable(standbyHAClient, requestMessage);
                         }
                     }
                     else if (res.ResponseType == RESPONSE_TYPE.ERROR)
