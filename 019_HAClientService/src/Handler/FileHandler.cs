@@ -361,19 +361,19 @@ namespace HAClientService.Handler
                 // FileShare.ReadWrite allows reading while another process has the file open for
                 // writing.
                 StreamReader tempStream = new StreamReader(new FileStream(HAEnvironment.CLIENT_TARGETSERVICE_PATH, System.IO.FileMode.Open, System.IO.FileAccess.Read, FileShare.ReadWrite), System.Text.Encoding.Default);
-                String line1;
-                while ((line1 = tempStream.ReadLine()) != null)
+                String folderPath;
+                while ((folderPath = tempStream.ReadLine()) != null)
                 {
                     // Client 로 부터 싶은 File List Target Code, Source Std Configuration, Source User Configuration
-                    if (line1 != null && line1.Length > 0)
+                    if (folderPath != null && folderPath.Length > 0)
                     {
-                        DirectoryInfo di = new DirectoryInfo(line1);
+                        DirectoryInfo di = new DirectoryInfo(folderPath);
 
-                        log.Debug(string.Format("[FileHandler] LoadFileList : Alloc streamReader 1 - exist folder {0}///{1}", line1, di.Exists));
+                        log.Debug(string.Format("[FileHandler] LoadFileList : Alloc streamReader 1 - exist folder {0}///{1}", folderPath, di.Exists));
                         // A folder without ReplicationFile.ini throws here and stops the whole
                         // load in the catch below.
                         if (di.Exists)
-                            fileStreams.Add(new StreamReader(new FileStream(line1 + "\\ReplicationFile.ini", System.IO.FileMode.Open, System.IO.FileAccess.Read, FileShare.Read), System.Text.Encoding.Default));
+                            fileStreams.Add(new StreamReader(new FileStream(folderPath + "\\ReplicationFile.ini", System.IO.FileMode.Open, System.IO.FileAccess.Read, FileShare.Read), System.Text.Encoding.Default));
                     }
 
                 }
