@@ -1198,10 +1198,10 @@ namespace HAClientService.Handler
             using (ManagementObject service = new ManagementObject(wmiPath))
             {
                 ManagementBaseObject _inParams = null;
-                int tryCount2 = 0;
+                int paramsTryCount = 0;
                 // GetMethodParameters is retried up to six times, one second apart; if it never
                 // succeeds, no change is attempted and nothing is logged beyond the retries.
-                while (_inParams == null && tryCount2 <= 5)
+                while (_inParams == null && paramsTryCount <= 5)
                 {
                     try
                     {
@@ -1209,9 +1209,9 @@ namespace HAClientService.Handler
                     }
                     catch
                     {
-                        tryCount2++;
+                        paramsTryCount++;
                         Thread.Sleep(1000);
-                        log.Error(string.Format("[TargetServiceHandler] SetServiceStartTypeByObject : service.GetMethodParameters retry:{0}", tryCount2));
+                        log.Error(string.Format("[TargetServiceHandler] SetServiceStartTypeByObject : service.GetMethodParameters retry:{0}", paramsTryCount));
                     }
                 }
                 if (_inParams != null)
