@@ -925,23 +925,23 @@ namespace HARecFileRecoveryService
             string[] drivers = driver_list.Split(',');
             foreach (string drv in drivers)
             {
-                string drv2 = drv.Trim();
+                string driveLetter = drv.Trim();
                 foreach (DriveInfo driver in drives)
                 {
                     // Only the first character of DriveInfo.Name, such as "D" in "D:\", is
                     // compared, ignoring case.
-                    if (String.Compare(drv2, driver.Name.Substring(0, 1), true) == 0)
+                    if (String.Compare(driveLetter, driver.Name.Substring(0, 1), true) == 0)
                     {//< 모니터 할 드라이브가 있으면
                         bExistDriverInfo = true;
-                        if(!RecFileManager.Inst.beAbleHDD(drv2))
+                        if(!RecFileManager.Inst.beAbleHDD(driveLetter))
                         {
-                            string info = string.Format("{0}: Driver Disk Full", drv2);
+                            string info = string.Format("{0}: Driver Disk Full", driveLetter);
                             LOG.Debug("[CheckHDDInfo] " + info);
                             break;
                         }
                         else
                         {
-                            string info = string.Format("{0}: Driver Recovery Possible", drv2);
+                            string info = string.Format("{0}: Driver Recovery Possible", driveLetter);
                             LOG.Debug("[CheckHDDInfo] " + info);
                             return true;
                         }
