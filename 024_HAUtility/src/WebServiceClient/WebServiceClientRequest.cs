@@ -260,57 +260,57 @@ namespace HAUtility.WebServiceClient
             }
 
             // 1. EventMessage 모듈을 만든다.
-            WebServiceStubDll.EventMessageStubModel eventMessage1 = new WebServiceStubDll.EventMessageStubModel();
+            WebServiceStubDll.EventMessageStubModel eventMessageModel = new WebServiceStubDll.EventMessageStubModel();
 
             // 2. Operation Code는 이벤트 레포팅(0xA1)으로 한다. 
-            eventMessage1.Operation = 0xA1;
+            eventMessageModel.Operation = 0xA1;
 
             // 3. Event Type을 정한다.
             long EventCode = Convert.ToInt32(eventType);
             // eventType must be a decimal integer string within Int32 range. Otherwise
             // Convert.ToInt32 throws here, outside the try block, and the exception reaches the
             // caller.
-            eventMessage1.Type = EventCode;
+            eventMessageModel.Type = EventCode;
 
             // 4. Event Classification name을 정한다.
-            eventMessage1.Classification = eventName;
+            eventMessageModel.Classification = eventName;
 
             // 5. Event Name을 정한다.
             WebServiceStubDll.EvtMsgParam evtParam = new WebServiceStubDll.EvtMsgParam();
             evtParam.Key = "message";
             evtParam.Value = eventMessage;
-            eventMessage1.Parameter.Add(evtParam);
+            eventMessageModel.Parameter.Add(evtParam);
 
             // 6. Event MetaInfo를 만든다.
             EventMetaInfo metaInfo = new EventMetaInfo();
-            // metaInfo is filled in but never attached to eventMessage1; only the "message"
+            // metaInfo is filled in but never attached to eventMessageModel; only the "message"
             // parameter carries the text.
             metaInfo.Message = eventMessage;
 
             // 7. Event Status을 정한다.
-            eventMessage1.Status = 2;
+            eventMessageModel.Status = 2;
 
             // 8. Event SourceType을 정한다.
-            eventMessage1.SourceType = 7000;
+            eventMessageModel.SourceType = 7000;
 
-            eventMessage1.SourceID = CALDAVIO_UID;
+            eventMessageModel.SourceID = CALDAVIO_UID;
 
             // 9. Event SourceParentUID을 정한다.
-            eventMessage1.SourceParentID = CALDAVIO_PID;
+            eventMessageModel.SourceParentID = CALDAVIO_PID;
 
             // 10. Evnet OccurrenceTime을 정한다.
             DateTime dt = DateTime.UtcNow;
             // DateTime.UtcNow and the epoch are both UTC, so the difference is the Unix time in
             // seconds.
             DateTime time = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
-            eventMessage1.OccurrenceTime = Convert.ToInt64((dt - time).TotalSeconds);
+            eventMessageModel.OccurrenceTime = Convert.ToInt64((dt - time).TotalSeconds);
 
 
 
             HTTP_STATUS_CODE status;
             try
             {
-                status = m_WebServiceStub.POST_EVENT(eventMessage1);
+                status = m_WebServiceStub.POST_EVENT(eventMessageModel);
             }
             catch (Exception ex)
             {
