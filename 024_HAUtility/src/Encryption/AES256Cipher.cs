@@ -40,8 +40,7 @@ namespace HAUtility.Encryption
                     xBuff = ms.ToArray();
                 }
 
-                String Output = Convert.ToBase64String(xBuff);
-                return Output;
+                return Convert.ToBase64String(xBuff);
             }
             catch (Exception)
             {
@@ -81,8 +80,7 @@ namespace HAUtility.Encryption
                     xBuff = ms.ToArray();
                 }
 
-                String Output = Encoding.UTF8.GetString(xBuff);
-                return Output;
+                return Encoding.UTF8.GetString(xBuff);
             }
             catch (Exception)
             {

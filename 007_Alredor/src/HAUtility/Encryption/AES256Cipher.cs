@@ -30,8 +30,7 @@ namespace HAUtility.Encryption
                     }
                     xBuff = ms.ToArray();
                 }
-                string Output = Convert.ToBase64String(xBuff);
-                return Output;
+                return Convert.ToBase64String(xBuff);
             }
             catch (Exception)
             {
@@ -61,8 +60,7 @@ namespace HAUtility.Encryption
                     }
                     xBuff = ms.ToArray();
                 }
-                string Output = Encoding.UTF8.GetString(xBuff);
-                return Output;
+                return Encoding.UTF8.GetString(xBuff);
 
             }
             catch (Exception)
