@@ -53,8 +53,7 @@ namespace HAUtility.Redis
                 return null;
 
             // Lists every key in the current database, not just this component's keys.
-            List<string> ret = client.GetAllKeys();
-            return ret;
+            return client.GetAllKeys();
         }
 
         /// <summary>

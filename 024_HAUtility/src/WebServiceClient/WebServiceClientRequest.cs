@@ -673,8 +673,7 @@ namespace HAUtility.WebServiceClient
                 {
                     Stream responseReceivedData = response.GetResponseStream();
                     responseStream = new StreamReader(responseReceivedData);
-                    string jsonStr = responseStream.ReadToEnd();
-                    return jsonStr;
+                    return responseStream.ReadToEnd();
 
                 }
                 else

@@ -22,8 +22,7 @@ namespace HAUtility.WebServiceClient
         static byte[] StringToUTF8ByteArray(string xml)
         {
             UTF8Encoding encoding = new UTF8Encoding();
-            byte[] byteArray = encoding.GetBytes(xml);
-            return byteArray;
+            return encoding.GetBytes(xml);
         }
 
         /// <summary>
