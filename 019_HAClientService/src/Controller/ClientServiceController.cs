@@ -1851,8 +1851,7 @@ namespace HAClientService.Controller
                         // A failed unregistration, including an already disabled node or a down
                         // client NIC, falls back to a local forced disable. The response is NONE
                         // either way.
-                        bool result = RequestUnregisteration();
-                        if (result == false)
+                        if (RequestUnregisteration() == false)
                         {
                             DisableState(HAClientDisableMode.DISABLE, true);
                         }
@@ -2289,8 +2288,7 @@ namespace HAClientService.Controller
                 {
                     log.Debug(string.Format("[ClientServiceController] OnTargetServiceConfigurationChanged : worker.UpdateFiles( {0}, {1}, {2} )",
                     configuration.GetAllTargetAddress(), configuration.ServerAddress, configuration.ServerPort));
-                    bool result = worker.UpdateFiles(configuration.GetAllTargetAddress(), configuration.ServerAddress, configuration.ServerPort);
-                    if (result == true)
+                    if (worker.UpdateFiles(configuration.GetAllTargetAddress(), configuration.ServerAddress, configuration.ServerPort) == true)
                     {
                         OnTargetServiceFileListChanged(worker.filePath + "|CONFIG_FILE|Synced");
                     }
