@@ -224,16 +224,16 @@ namespace HARecFileRecoveryService
             // range is popped.
             this.socketController.connectIP = recovery.ip;
 
-            string tmp1 = string.Format("Ip:{0}, StartTime:{1}, EndTime:{2}", recovery.ip, recovery.sDate, recovery.eDate);
-            LOG.Debug("[Action_RECFILES_INFO_REQ] " + tmp1);
+            string logMsg = string.Format("Ip:{0}, StartTime:{1}, EndTime:{2}", recovery.ip, recovery.sDate, recovery.eDate);
+            LOG.Debug("[Action_RECFILES_INFO_REQ] " + logMsg);
 
             // A non-empty return means the request failed. The response otherwise arrives later as
             // RECFILES_INFO_RES.
             string err = this.socketController.Request(SocketController.SOKDET_REQ_MSG.REQ_RECFILES_INFO_REQ, recovery);
             if (!String.IsNullOrEmpty(err))
             {
-                string tmp = string.Format("[Action_RECFILES_INFO_REQ] Request Fail - {0}", err);
-                RecFileRecoveryController.Inst.ERROR_ACTION(SchedulerError.ERR_NO_RESPONSE, recovery, tmp);
+                string errMsg = string.Format("[Action_RECFILES_INFO_REQ] Request Fail - {0}", err);
+                RecFileRecoveryController.Inst.ERROR_ACTION(SchedulerError.ERR_NO_RESPONSE, recovery, errMsg);
 
                 SetStep(SchedulerStep.RECFILES_INFO_REQ);
                 SchedulerStart();
@@ -371,16 +371,16 @@ namespace HARecFileRecoveryService
                 return;
             }
 
-            string tmp1 = string.Format("Ip:{0}, FileName:{1}", socketController.connectIP, info.standbyName);
-            LOG.Debug("[Action_RECFILE_REQ] " + tmp1);
+            string logMsg = string.Format("Ip:{0}, FileName:{1}", socketController.connectIP, info.standbyName);
+            LOG.Debug("[Action_RECFILE_REQ] " + logMsg);
 
             // The remote request is sent only after the local file is open, because the chunks
             // that follow are written into that stream.
             string err1 = this.socketController.Request(SocketController.SOKDET_REQ_MSG.REQ_RECFILE_REQ, info);
             if (!String.IsNullOrEmpty(err1))
             {
-                string tmp = string.Format("[Action_RECFILE_REQ] Request Fail - {0}", err1);
-                RecFileRecoveryController.Inst.ERROR_ACTION(SchedulerError.ERR_NO_RESPONSE, info, tmp);
+                string errMsg = string.Format("[Action_RECFILE_REQ] Request Fail - {0}", err1);
+                RecFileRecoveryController.Inst.ERROR_ACTION(SchedulerError.ERR_NO_RESPONSE, info, errMsg);
 
                 SetStep(SchedulerStep.RECFILE_REQ);
                 SchedulerStart();
@@ -388,12 +388,12 @@ namespace HARecFileRecoveryService
             }
 
             // The progress message is sent only after the request was accepted.
-            RECOVERY_REDIS_MESSAGE tmp_msg = RECFILERECOVERY_REDIS_MESSAGE_MANAGER.Get(HAUtility.HAEnvironment.HA_EVENT_RECOVERY_ACTIVE_REQUEST);
-            if (tmp_msg != null)
+            RECOVERY_REDIS_MESSAGE sendMessage = RECFILERECOVERY_REDIS_MESSAGE_MANAGER.Get(HAUtility.HAEnvironment.HA_EVENT_RECOVERY_ACTIVE_REQUEST);
+            if (sendMessage != null)
             {
-                tmp_msg.srcKey = this.configuration.ClientAddress;
-                tmp_msg.destKey = this.socketController.connectIP;
-                RecFileRecoveryController.Inst.SEND_REDISMESSAGE(tmp_msg);
+                sendMessage.srcKey = this.configuration.ClientAddress;
+                sendMessage.destKey = this.socketController.connectIP;
+                RecFileRecoveryController.Inst.SEND_REDISMESSAGE(sendMessage);
             }
         }
 
@@ -456,9 +456,9 @@ namespace HARecFileRecoveryService
             if (!String.IsNullOrEmpty(err))
             {
                 //< 에러
-                string tmp = string.Format("[Action_RECFILE_TRANSLATION_REQ] FileName:{0}({1}) - {2}"
+                string errMsg = string.Format("[Action_RECFILE_TRANSLATION_REQ] FileName:{0}({1}) - {2}"
                     , transdata.activeName, transdata.buffIndex, err);
-                RecFileRecoveryController.Inst.ERROR_ACTION(SchedulerError.ERR_TRANSLATION_DISCONNECTED, transdata, tmp);
+                RecFileRecoveryController.Inst.ERROR_ACTION(SchedulerError.ERR_TRANSLATION_DISCONNECTED, transdata, errMsg);
 
                 //< 다음시간 복구 요청
                 SetStep(SchedulerStep.RECFILE_REQ);
@@ -516,9 +516,9 @@ namespace HARecFileRecoveryService
                     if (!String.IsNullOrEmpty(err))
                     {
                         //< 에러
-                        string tmp = string.Format("[Action_RECFILE_TRANSLATION_RES] File Write Fail - FileName:{0}({1}) - {2}"
+                        string errMsg = string.Format("[Action_RECFILE_TRANSLATION_RES] File Write Fail - FileName:{0}({1}) - {2}"
                             , transdata.activeName, transdata.buffIndex, err);
-                        RecFileRecoveryController.Inst.ERROR_ACTION(SchedulerError.ERR_FILE_OPEN, data, tmp);
+                        RecFileRecoveryController.Inst.ERROR_ACTION(SchedulerError.ERR_FILE_OPEN, data, errMsg);
 
                         //< 저장화일 정리
                         RecvFileController.Inst.Init();
@@ -539,8 +539,8 @@ namespace HARecFileRecoveryService
             }
 
             //< 에러
-            string err2 = string.Format("[Action_RECFILE_TRANSLATION_RES] {0}({1}) Buffer Index Error", transdata.activeName, transdata.buffIndex);
-            RecFileRecoveryController.Inst.ERROR_ACTION(SchedulerError.ERR_TRANSLATION_DISCONNECTED, data, err2);
+            string bufferIndexErrMsg = string.Format("[Action_RECFILE_TRANSLATION_RES] {0}({1}) Buffer Index Error", transdata.activeName, transdata.buffIndex);
+            RecFileRecoveryController.Inst.ERROR_ACTION(SchedulerError.ERR_TRANSLATION_DISCONNECTED, data, bufferIndexErrMsg);
 
             //< 다음시간 복구 요청
             SetStep(SchedulerStep.RECFILE_REQ);
@@ -555,19 +555,19 @@ namespace HARecFileRecoveryService
             {
                 // The success message is sent before the standby is told, and it goes out even if
                 // that request then fails.
-                RECOVERY_REDIS_MESSAGE tmp_msg = RECFILERECOVERY_REDIS_MESSAGE_MANAGER.Get(HAUtility.HAEnvironment.HA_EVENT_RECOVERY_ACTIVE_SUCCEED);
-                if (tmp_msg != null)
+                RECOVERY_REDIS_MESSAGE sendMessage = RECFILERECOVERY_REDIS_MESSAGE_MANAGER.Get(HAUtility.HAEnvironment.HA_EVENT_RECOVERY_ACTIVE_SUCCEED);
+                if (sendMessage != null)
                 {
-                    tmp_msg.srcKey = this.configuration.ClientAddress;
-                    tmp_msg.destKey = this.socketController.connectIP;
-                    RecFileRecoveryController.Inst.SEND_REDISMESSAGE(tmp_msg);
+                    sendMessage.srcKey = this.configuration.ClientAddress;
+                    sendMessage.destKey = this.socketController.connectIP;
+                    RecFileRecoveryController.Inst.SEND_REDISMESSAGE(sendMessage);
                 }
             }
             string err = this.socketController.Request(SocketController.SOKDET_REQ_MSG.REQ_RECFILE_SUCCESS, data);
             if (!String.IsNullOrEmpty(err))
             {
-                string tmp = string.Format("[Action_RECFILE_SUCCESS_REQ] Request Fail - {0}", err);
-                RecFileRecoveryController.Inst.ERROR_ACTION(SchedulerError.ERR_NO_RESPONSE, data, tmp);
+                string errMsg = string.Format("[Action_RECFILE_SUCCESS_REQ] Request Fail - {0}", err);
+                RecFileRecoveryController.Inst.ERROR_ACTION(SchedulerError.ERR_NO_RESPONSE, data, errMsg);
 
                 SetStep(SchedulerStep.RECFILE_REQ);
                 SchedulerStart();
@@ -620,19 +620,19 @@ namespace HARecFileRecoveryService
             // stop and asks the standby to stop.
             SetStep(SchedulerStep.NONE);
 
-            RECOVERY_REDIS_MESSAGE tmp_msg = RECFILERECOVERY_REDIS_MESSAGE_MANAGER.Get(HAUtility.HAEnvironment.HA_EVENT_RECOVERY_ACTIVE_STOP_USER);
-            if (tmp_msg != null)
+            RECOVERY_REDIS_MESSAGE sendMessage = RECFILERECOVERY_REDIS_MESSAGE_MANAGER.Get(HAUtility.HAEnvironment.HA_EVENT_RECOVERY_ACTIVE_STOP_USER);
+            if (sendMessage != null)
             {
-                tmp_msg.srcKey = this.configuration.ClientAddress;
-                tmp_msg.destKey = this.socketController.connectIP;
-                RecFileRecoveryController.Inst.SEND_REDISMESSAGE(tmp_msg);
+                sendMessage.srcKey = this.configuration.ClientAddress;
+                sendMessage.destKey = this.socketController.connectIP;
+                RecFileRecoveryController.Inst.SEND_REDISMESSAGE(sendMessage);
             }
 
             string err = this.socketController.Request(SocketController.SOKDET_REQ_MSG.REQ_RECOVERY_STOP, data);
             if(!String.IsNullOrEmpty(err))
             {
-                string tmp = string.Format("[Action_RECOVERY_DOSTOP] Request Fail - {0}", err);
-                RecFileRecoveryController.Inst.ERROR_ACTION(SchedulerError.ERR_NO_RESPONSE, data, tmp);
+                string errMsg = string.Format("[Action_RECOVERY_DOSTOP] Request Fail - {0}", err);
+                RecFileRecoveryController.Inst.ERROR_ACTION(SchedulerError.ERR_NO_RESPONSE, data, errMsg);
             }            
         }
 
@@ -668,125 +668,125 @@ namespace HARecFileRecoveryService
             if (error_fn == null)
                 return;
 
-            string tmp = string.Format("[{0}] {1}"
+            string logMsg = string.Format("[{0}] {1}"
                 , error.ToString(), extra);
-            LOG.Debug(tmp);
+            LOG.Debug(logMsg);
             error_fn(data, extra);
         }
 
         private void ErrorAction_ERR_NOTEXIST_FILE(object data, string extra = null)
         {
-            RECOVERY_REDIS_MESSAGE tmp_msg = RECFILERECOVERY_REDIS_MESSAGE_MANAGER.Get(HAUtility.HAEnvironment.HA_EVENT_RECOVERY_STANDBY_FAIL_NOTEXISTFILE);
-            if (tmp_msg != null)
+            RECOVERY_REDIS_MESSAGE sendMessage = RECFILERECOVERY_REDIS_MESSAGE_MANAGER.Get(HAUtility.HAEnvironment.HA_EVENT_RECOVERY_STANDBY_FAIL_NOTEXISTFILE);
+            if (sendMessage != null)
             {
-                tmp_msg.srcKey = this.configuration.ClientAddress;
-                tmp_msg.destKey = this.socketController.connectIP;
-                RecFileRecoveryController.Inst.SEND_REDISMESSAGE(tmp_msg);
+                sendMessage.srcKey = this.configuration.ClientAddress;
+                sendMessage.destKey = this.socketController.connectIP;
+                RecFileRecoveryController.Inst.SEND_REDISMESSAGE(sendMessage);
             }
         }
 
         private void ErrorAction_ERR_NOTEXIST_FILES(object data, string extra = null)
         {
-            RECOVERY_REDIS_MESSAGE tmp_msg = RECFILERECOVERY_REDIS_MESSAGE_MANAGER.Get(HAUtility.HAEnvironment.HA_EVENT_RECOVERY_STANDBY_FAIL_NOTEXISTFILE);
-            if (tmp_msg != null)
+            RECOVERY_REDIS_MESSAGE sendMessage = RECFILERECOVERY_REDIS_MESSAGE_MANAGER.Get(HAUtility.HAEnvironment.HA_EVENT_RECOVERY_STANDBY_FAIL_NOTEXISTFILE);
+            if (sendMessage != null)
             {
-                tmp_msg.srcKey = this.configuration.ClientAddress;
-                tmp_msg.destKey = this.socketController.connectIP;
-                RecFileRecoveryController.Inst.SEND_REDISMESSAGE(tmp_msg);
+                sendMessage.srcKey = this.configuration.ClientAddress;
+                sendMessage.destKey = this.socketController.connectIP;
+                RecFileRecoveryController.Inst.SEND_REDISMESSAGE(sendMessage);
             }
         }
 
         private void ErrorAction_ERR_FILE_OPEN(object data, string extra = null)
         {
-            RECOVERY_REDIS_MESSAGE tmp_msg = RECFILERECOVERY_REDIS_MESSAGE_MANAGER.Get(HAUtility.HAEnvironment.HA_EVENT_RECOVERY_COMMON_FAIL);
-            if (tmp_msg != null)
+            RECOVERY_REDIS_MESSAGE sendMessage = RECFILERECOVERY_REDIS_MESSAGE_MANAGER.Get(HAUtility.HAEnvironment.HA_EVENT_RECOVERY_COMMON_FAIL);
+            if (sendMessage != null)
             {
-                tmp_msg.srcKey = this.configuration.ClientAddress;
-                tmp_msg.destKey = this.socketController.connectIP;
+                sendMessage.srcKey = this.configuration.ClientAddress;
+                sendMessage.destKey = this.socketController.connectIP;
                 // The common-fail event carries a numeric error code as a decimal string that
                 // tells the failure kinds apart.
-                tmp_msg.message = HARecFileRecoveryServiceCommonErrorCode.ERRCODE_COMMON_FILE_OPEN.ToString();
-                RecFileRecoveryController.Inst.SEND_REDISMESSAGE(tmp_msg);
+                sendMessage.message = HARecFileRecoveryServiceCommonErrorCode.ERRCODE_COMMON_FILE_OPEN.ToString();
+                RecFileRecoveryController.Inst.SEND_REDISMESSAGE(sendMessage);
             }
         }
 
         private void ErrorAction_ERR_FILE_DELETE(object data, string extra = null)
         {
-            RECOVERY_REDIS_MESSAGE tmp_msg = RECFILERECOVERY_REDIS_MESSAGE_MANAGER.Get(HAUtility.HAEnvironment.HA_EVENT_RECOVERY_COMMON_FAIL);
-            if (tmp_msg != null)
+            RECOVERY_REDIS_MESSAGE sendMessage = RECFILERECOVERY_REDIS_MESSAGE_MANAGER.Get(HAUtility.HAEnvironment.HA_EVENT_RECOVERY_COMMON_FAIL);
+            if (sendMessage != null)
             {
-                tmp_msg.srcKey = this.configuration.ClientAddress;
-                tmp_msg.destKey = this.socketController.connectIP;
-                tmp_msg.message = HARecFileRecoveryServiceCommonErrorCode.ERRCODE_COMMON_FILE_DELETE.ToString();
-                RecFileRecoveryController.Inst.SEND_REDISMESSAGE(tmp_msg);
+                sendMessage.srcKey = this.configuration.ClientAddress;
+                sendMessage.destKey = this.socketController.connectIP;
+                sendMessage.message = HARecFileRecoveryServiceCommonErrorCode.ERRCODE_COMMON_FILE_DELETE.ToString();
+                RecFileRecoveryController.Inst.SEND_REDISMESSAGE(sendMessage);
             }
         }
 
         private void ErrorAction_ERR_FILE_CREATE(object data, string extra = null)
         {
-            RECOVERY_REDIS_MESSAGE tmp_msg = RECFILERECOVERY_REDIS_MESSAGE_MANAGER.Get(HAUtility.HAEnvironment.HA_EVENT_RECOVERY_COMMON_FAIL);
-            if (tmp_msg != null)
+            RECOVERY_REDIS_MESSAGE sendMessage = RECFILERECOVERY_REDIS_MESSAGE_MANAGER.Get(HAUtility.HAEnvironment.HA_EVENT_RECOVERY_COMMON_FAIL);
+            if (sendMessage != null)
             {
-                tmp_msg.srcKey = this.configuration.ClientAddress;
-                tmp_msg.destKey = this.socketController.connectIP;
-                tmp_msg.message = HARecFileRecoveryServiceCommonErrorCode.ERRCODE_COMMON_FILE_CREATE.ToString();
-                RecFileRecoveryController.Inst.SEND_REDISMESSAGE(tmp_msg);
+                sendMessage.srcKey = this.configuration.ClientAddress;
+                sendMessage.destKey = this.socketController.connectIP;
+                sendMessage.message = HARecFileRecoveryServiceCommonErrorCode.ERRCODE_COMMON_FILE_CREATE.ToString();
+                RecFileRecoveryController.Inst.SEND_REDISMESSAGE(sendMessage);
             }
         }
 
         private void ErrorAction_ERR_DRIVE_SETTINGINFO(object data, string extra = null)
         {
-            RECOVERY_REDIS_MESSAGE tmp_msg = RECFILERECOVERY_REDIS_MESSAGE_MANAGER.Get(HAUtility.HAEnvironment.HA_EVENT_RECOVERY_NO_SETTING_RESTORE_DISK);
-            if (tmp_msg != null)
+            RECOVERY_REDIS_MESSAGE sendMessage = RECFILERECOVERY_REDIS_MESSAGE_MANAGER.Get(HAUtility.HAEnvironment.HA_EVENT_RECOVERY_NO_SETTING_RESTORE_DISK);
+            if (sendMessage != null)
             {
-                tmp_msg.srcKey = this.configuration.ClientAddress;
-                tmp_msg.destKey = this.socketController.connectIP;
-                RecFileRecoveryController.Inst.SEND_REDISMESSAGE(tmp_msg);
+                sendMessage.srcKey = this.configuration.ClientAddress;
+                sendMessage.destKey = this.socketController.connectIP;
+                RecFileRecoveryController.Inst.SEND_REDISMESSAGE(sendMessage);
             }
         }
 
         private void ErrorAction_ERR_NOTEXIST_DRIVE(object data, string extra = null)
         {
-            RECOVERY_REDIS_MESSAGE tmp_msg = RECFILERECOVERY_REDIS_MESSAGE_MANAGER.Get(HAUtility.HAEnvironment.HA_EVENT_RECOVERY_COMMON_FAIL);
-            if (tmp_msg != null)
+            RECOVERY_REDIS_MESSAGE sendMessage = RECFILERECOVERY_REDIS_MESSAGE_MANAGER.Get(HAUtility.HAEnvironment.HA_EVENT_RECOVERY_COMMON_FAIL);
+            if (sendMessage != null)
             {
-                tmp_msg.srcKey = this.configuration.ClientAddress;
-                tmp_msg.destKey = this.socketController.connectIP;
-                tmp_msg.message = HARecFileRecoveryServiceCommonErrorCode.ERRCODE_COMMON_NOTEXIST_DRIVE.ToString();
-                RecFileRecoveryController.Inst.SEND_REDISMESSAGE(tmp_msg);
+                sendMessage.srcKey = this.configuration.ClientAddress;
+                sendMessage.destKey = this.socketController.connectIP;
+                sendMessage.message = HARecFileRecoveryServiceCommonErrorCode.ERRCODE_COMMON_NOTEXIST_DRIVE.ToString();
+                RecFileRecoveryController.Inst.SEND_REDISMESSAGE(sendMessage);
             }
         }
 
         private void ErrorAction_ERR_HDD_FULL(object data, string extra = null)
         {
-            RECOVERY_REDIS_MESSAGE tmp_msg = RECFILERECOVERY_REDIS_MESSAGE_MANAGER.Get(HAUtility.HAEnvironment.HA_EVENT_RECOVERY_ACTIVE_FAIL_DISKFULL);
-            if (tmp_msg != null)
+            RECOVERY_REDIS_MESSAGE sendMessage = RECFILERECOVERY_REDIS_MESSAGE_MANAGER.Get(HAUtility.HAEnvironment.HA_EVENT_RECOVERY_ACTIVE_FAIL_DISKFULL);
+            if (sendMessage != null)
             {
-                tmp_msg.srcKey = this.configuration.ClientAddress;
-                tmp_msg.destKey = this.socketController.connectIP;
-                RecFileRecoveryController.Inst.SEND_REDISMESSAGE(tmp_msg);
+                sendMessage.srcKey = this.configuration.ClientAddress;
+                sendMessage.destKey = this.socketController.connectIP;
+                RecFileRecoveryController.Inst.SEND_REDISMESSAGE(sendMessage);
             }
         }
 
         private void ErrorAction_ERR_TRANSLATION_DISCONNECTED(object data, string extra = null)
         {
-            RECOVERY_REDIS_MESSAGE tmp_msg = RECFILERECOVERY_REDIS_MESSAGE_MANAGER.Get(HAUtility.HAEnvironment.HA_EVENT_RECOVERY_ACTIVE_FAIL_DISCONNECT);
-            if (tmp_msg != null)
+            RECOVERY_REDIS_MESSAGE sendMessage = RECFILERECOVERY_REDIS_MESSAGE_MANAGER.Get(HAUtility.HAEnvironment.HA_EVENT_RECOVERY_ACTIVE_FAIL_DISCONNECT);
+            if (sendMessage != null)
             {
-                tmp_msg.srcKey = this.configuration.ClientAddress;
-                tmp_msg.destKey = this.socketController.connectIP;
-                RecFileRecoveryController.Inst.SEND_REDISMESSAGE(tmp_msg);
+                sendMessage.srcKey = this.configuration.ClientAddress;
+                sendMessage.destKey = this.socketController.connectIP;
+                RecFileRecoveryController.Inst.SEND_REDISMESSAGE(sendMessage);
             }
         }
 
         private void ErrorAction_ERR_NO_RESPONSE(object data, string extra = null)
         {
-            RECOVERY_REDIS_MESSAGE tmp_msg = RECFILERECOVERY_REDIS_MESSAGE_MANAGER.Get(HAUtility.HAEnvironment.HA_EVENT_RECOVERY_ACTIVE_FAIL_NORESPONSE);
-            if (tmp_msg != null)
+            RECOVERY_REDIS_MESSAGE sendMessage = RECFILERECOVERY_REDIS_MESSAGE_MANAGER.Get(HAUtility.HAEnvironment.HA_EVENT_RECOVERY_ACTIVE_FAIL_NORESPONSE);
+            if (sendMessage != null)
             {
-                tmp_msg.srcKey = this.configuration.ClientAddress;
-                tmp_msg.destKey = this.socketController.connectIP;
-                RecFileRecoveryController.Inst.SEND_REDISMESSAGE(tmp_msg);
+                sendMessage.srcKey = this.configuration.ClientAddress;
+                sendMessage.destKey = this.socketController.connectIP;
+                RecFileRecoveryController.Inst.SEND_REDISMESSAGE(sendMessage);
             }
         }
 
@@ -901,8 +901,8 @@ namespace HARecFileRecoveryService
                 int i = 0;
                 for (; i < 25; i++)
                 {
-                    string tmp = string.Format("Driver Info Check({0})", i);
-                    LOG.Debug("[CheckHDDInfo] " + tmp);
+                    string logMsg = string.Format("Driver Info Check({0})", i);
+                    LOG.Debug("[CheckHDDInfo] " + logMsg);
                     Thread.Sleep(1000);
                     driver_list = RecFileManager.Inst.GetRSDataRootDirvers();
                     if (!String.IsNullOrEmpty(driver_list))
@@ -971,8 +971,8 @@ namespace HARecFileRecoveryService
             // later tick.
             if (RecFileRecoveryController.Inst.IsBusyStandby(standbyIp))
             {
-                string tmp = string.Format("Standby({0}) is Busy", standbyIp);
-                LOG.Debug("[Action_RECFILES_INFO_REQ] " + tmp);
+                string logMsg = string.Format("Standby({0}) is Busy", standbyIp);
+                LOG.Debug("[Action_RECFILES_INFO_REQ] " + logMsg);
                 return false;
             }
 
