@@ -186,12 +186,12 @@ namespace HAClientUi
 
 		public dele_PipeMessage GetPipeMessageFunc(RECFILERECOVERY_PIPE_MESSAGE_TYPE msg)
 		{
-			dele_PipeMessage msgFuncss = null;
+			dele_PipeMessage msgFunc = null;
 			// Unknown message types give null; the dictionary must have been built by
 			// createPipeMessageFunctionDictionary first or this throws.
-			pipeMessageFunc.TryGetValue(msg, out msgFuncss);
+			pipeMessageFunc.TryGetValue(msg, out msgFunc);
 
-			return msgFuncss;
+			return msgFunc;
 		}
 
 		private void createPipeMessageFunctionDictionary()
