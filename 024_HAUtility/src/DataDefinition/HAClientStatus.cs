@@ -45,15 +45,15 @@ namespace HAUtility.DataDefinition
         {
             get
             {
-                bool isTrue = false;
+                bool locked = false;
                 try
                 {
-                    System.Threading.Monitor.Enter(lockStatus, ref isTrue);
+                    System.Threading.Monitor.Enter(lockStatus, ref locked);
                     return _State;
                 }
                 finally
                 {
-                    if (isTrue)
+                    if (locked)
                     {
                         System.Threading.Monitor.Exit(lockStatus);
                     }
@@ -62,10 +62,10 @@ namespace HAUtility.DataDefinition
             // 대기 모드로 판단된다면, 다음 상태를 수정.
             set
             {
-                bool isTrue = false;
+                bool locked = false;
                 try
                 {
-                    System.Threading.Monitor.Enter(lockStatus, ref isTrue); //동기화시킴.. 쓰레드끼리 접근 못하게..
+                    System.Threading.Monitor.Enter(lockStatus, ref locked); //동기화시킴.. 쓰레드끼리 접근 못하게..
                     // Setting State directly while WAITING drops the pending waiting state.
                     if (_State == HAClientState.WAITING)
                     {
@@ -85,7 +85,7 @@ namespace HAUtility.DataDefinition
                 }
                 finally
                 {
-                    if (isTrue)
+                    if (locked)
                     {
                         System.Threading.Monitor.Exit(lockStatus); //Release Lock
                     }
@@ -100,10 +100,10 @@ namespace HAUtility.DataDefinition
         /// </summary>
         public void SetWaitingState(HAClientState waitingState)
         {
-            bool isTrue = false;
+            bool locked = false;
             try
             {
-                System.Threading.Monitor.Enter(lockStatus, ref isTrue);
+                System.Threading.Monitor.Enter(lockStatus, ref locked);
                 switch (waitingState)
                 {
                     case HAClientState.NULL:
@@ -121,7 +121,7 @@ namespace HAUtility.DataDefinition
             }
             finally
             {
-                if (isTrue)
+                if (locked)
                 {
                     System.Threading.Monitor.Exit(lockStatus); //Release Lock
                 }
@@ -131,15 +131,15 @@ namespace HAUtility.DataDefinition
         {
             get
             {
-                bool isTrue = false;
+                bool locked = false;
                 try
                 {
-                    System.Threading.Monitor.Enter(lockStatus, ref isTrue);
+                    System.Threading.Monitor.Enter(lockStatus, ref locked);
                     return _WaitingState;
                 }
                 finally
                 {
-                    if (isTrue)
+                    if (locked)
                     {
                         System.Threading.Monitor.Exit(lockStatus);
                     }
@@ -152,15 +152,15 @@ namespace HAUtility.DataDefinition
         {
             get
             {
-                bool isTrue = false;
+                bool locked = false;
                 try
                 {
-                    System.Threading.Monitor.Enter(lockStatus, ref isTrue);
+                    System.Threading.Monitor.Enter(lockStatus, ref locked);
                     return _OldState;
                 }
                 finally
                 {
-                    if (isTrue)
+                    if (locked)
                     {
                         System.Threading.Monitor.Exit(lockStatus);
                     }
@@ -174,10 +174,10 @@ namespace HAUtility.DataDefinition
         /// </summary>
         public void UpdateState()
         {
-            bool isTrue = false;
+            bool locked = false;
             try
             {
-                System.Threading.Monitor.Enter(lockStatus, ref isTrue);
+                System.Threading.Monitor.Enter(lockStatus, ref locked);
                 if (_State == HAClientState.WAITING && _WaitingState != HAClientState.NULL)
                 {
                     _State = _WaitingState;
@@ -186,7 +186,7 @@ namespace HAUtility.DataDefinition
             }
             finally
             {
-                if (isTrue)
+                if (locked)
                 {
                     System.Threading.Monitor.Exit(lockStatus); //Release Lock
                 }
@@ -198,15 +198,15 @@ namespace HAUtility.DataDefinition
         {
             get
             {
-                bool isTrue = false;
+                bool locked = false;
                 try
                 {
-                    System.Threading.Monitor.Enter(lockStatus, ref isTrue);
+                    System.Threading.Monitor.Enter(lockStatus, ref locked);
                     return _ErrInfo;
                 }
                 finally
                 {
-                    if (isTrue)
+                    if (locked)
                     {
                         System.Threading.Monitor.Exit(lockStatus);
                     }
@@ -214,15 +214,15 @@ namespace HAUtility.DataDefinition
             }
             set
             {
-                bool isTrue = false;
+                bool locked = false;
                 try
                 {
-                    System.Threading.Monitor.Enter(lockStatus, ref isTrue);
+                    System.Threading.Monitor.Enter(lockStatus, ref locked);
                     _ErrInfo = value;
                 }
                 finally
                 {
-                    if (isTrue)
+                    if (locked)
                     {
                         System.Threading.Monitor.Exit(lockStatus); //Release Lock
                     }

@@ -50,15 +50,15 @@ namespace HAUtility.DataDefinition
         {
             get
             {
-                bool isTrue = false;
+                bool locked = false;
                 try
                 {
-                    System.Threading.Monitor.Enter(lockStatus, ref isTrue);
+                    System.Threading.Monitor.Enter(lockStatus, ref locked);
                     return _State;
                 }
                 finally
                 {
-                    if (isTrue)
+                    if (locked)
                     {
                         System.Threading.Monitor.Exit(lockStatus);
                     }
@@ -67,10 +67,10 @@ namespace HAUtility.DataDefinition
             // 대기 모드로 판단된다면, 다음 상태를 수정.
             set
             {
-                bool isTrue = false;
+                bool locked = false;
                 try
                 {
-                    System.Threading.Monitor.Enter(lockStatus, ref isTrue); //동기화시킴.. 쓰레드끼리 접근 못하게..
+                    System.Threading.Monitor.Enter(lockStatus, ref locked); //동기화시킴.. 쓰레드끼리 접근 못하게..
                     // Setting State directly while WAITING drops the pending waiting state.
                     if (_State == HAServerState.WAITING)
                     {
@@ -90,7 +90,7 @@ namespace HAUtility.DataDefinition
                 }
                 finally
                 {
-                    if (isTrue)
+                    if (locked)
                     {
                         System.Threading.Monitor.Exit(lockStatus); //Release Lock
                     }
@@ -104,10 +104,10 @@ namespace HAUtility.DataDefinition
         /// </summary>
         public void SetWaitingState(HAServerState waitingState)
         {
-            bool isTrue = false;
+            bool locked = false;
             try
             {
-                System.Threading.Monitor.Enter(lockStatus, ref isTrue);
+                System.Threading.Monitor.Enter(lockStatus, ref locked);
                 switch (waitingState)
                 {
                     case HAServerState.NULL:
@@ -125,7 +125,7 @@ namespace HAUtility.DataDefinition
             }
             finally
             {
-                if (isTrue)
+                if (locked)
                 {
                     System.Threading.Monitor.Exit(lockStatus); //Release Lock
                 }
@@ -136,15 +136,15 @@ namespace HAUtility.DataDefinition
         {
             get
             {
-                bool isTrue = false;
+                bool locked = false;
                 try
                 {
-                    System.Threading.Monitor.Enter(lockStatus, ref isTrue);
+                    System.Threading.Monitor.Enter(lockStatus, ref locked);
                     return _WaitingState;
                 }
                 finally
                 {
-                    if (isTrue)
+                    if (locked)
                     {
                         System.Threading.Monitor.Exit(lockStatus);
                     }
@@ -157,15 +157,15 @@ namespace HAUtility.DataDefinition
         {
             get
             {
-                bool isTrue = false;
+                bool locked = false;
                 try
                 {
-                    System.Threading.Monitor.Enter(lockStatus, ref isTrue);
+                    System.Threading.Monitor.Enter(lockStatus, ref locked);
                     return _OldState;
                 }
                 finally
                 {
-                    if (isTrue)
+                    if (locked)
                     {
                         System.Threading.Monitor.Exit(lockStatus);
                     }
@@ -178,10 +178,10 @@ namespace HAUtility.DataDefinition
         /// </summary>
         public void UpdateState()
         {
-            bool isTrue = false;
+            bool locked = false;
             try
             {
-                System.Threading.Monitor.Enter(lockStatus, ref isTrue);
+                System.Threading.Monitor.Enter(lockStatus, ref locked);
                 if (_State == HAServerState.WAITING && _WaitingState != HAServerState.NULL)
                 {
                     _State = _WaitingState;
@@ -190,7 +190,7 @@ namespace HAUtility.DataDefinition
             }
             finally
             {
-                if (isTrue)
+                if (locked)
                 {
                     System.Threading.Monitor.Exit(lockStatus); //Release Lock
                 }
@@ -204,15 +204,15 @@ namespace HAUtility.DataDefinition
         {
             get
             {
-                bool isTrue = false;
+                bool locked = false;
                 try
                 {
-                    System.Threading.Monitor.Enter(lockStatus, ref isTrue);
+                    System.Threading.Monitor.Enter(lockStatus, ref locked);
                     return _ErrInfo;
                 }
                 finally
                 {
-                    if (isTrue)
+                    if (locked)
                     {
                         System.Threading.Monitor.Exit(lockStatus);
                     }
@@ -220,15 +220,15 @@ namespace HAUtility.DataDefinition
             }
             set
             {
-                bool isTrue = false;
+                bool locked = false;
                 try
                 {
-                    System.Threading.Monitor.Enter(lockStatus, ref isTrue);
+                    System.Threading.Monitor.Enter(lockStatus, ref locked);
                     _ErrInfo = value;
                 }
                 finally
                 {
-                    if (isTrue)
+                    if (locked)
                     {
                         System.Threading.Monitor.Exit(lockStatus); //Release Lock
                     }
