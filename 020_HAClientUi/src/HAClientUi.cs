@@ -110,10 +110,10 @@ namespace HAClientUi
             // HARecFileRecoveryService process gets one second to exit on its own, then is killed.
             if (!File.ReadAllText(configTargetListPath).Contains(strRSPath))
             {
-                Process[] hARFMS = Process.GetProcessesByName("HARecFileRecoveryService");
-                if (hARFMS.Length > 0)
+                Process[] recFileRecoveryProcesses = Process.GetProcessesByName("HARecFileRecoveryService");
+                if (recFileRecoveryProcesses.Length > 0)
                 {
-                    foreach (Process p in hARFMS)
+                    foreach (Process p in recFileRecoveryProcesses)
                     {
                         if (!p.HasExited)
                         {
