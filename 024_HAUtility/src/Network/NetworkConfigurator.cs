@@ -176,15 +176,15 @@ namespace HAUtility.Network
 
                     foreach (byte bytNum in addressBytes)
                     {
-                        int giNum = Convert.ToInt32(bytNum);
+                        int byteValue = Convert.ToInt32(bytNum);
 
                         if (bFirst)
                         {
                             // The zero branch and the "{0:X2}" branch give the same two
                             // characters, because X2 already pads zero to "00".
-                            if (giNum != 0)
+                            if (byteValue != 0)
                             {
-                                strAddr += string.Format("{0:X2}", giNum);
+                                strAddr += string.Format("{0:X2}", byteValue);
                             }
                             else
                             {
@@ -193,9 +193,9 @@ namespace HAUtility.Network
                         }
                         else
                         {
-                            if (giNum != 0)
+                            if (byteValue != 0)
                             {
-                                strAddr += HAEnvironment.DELIMITER_MAC_NUMBER + string.Format("{0:X2}", giNum);
+                                strAddr += HAEnvironment.DELIMITER_MAC_NUMBER + string.Format("{0:X2}", byteValue);
                             }
                             else
                             {

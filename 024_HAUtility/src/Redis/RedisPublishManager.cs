@@ -221,11 +221,11 @@ namespace HAUtility.Redis
         {
             try
             {
-                ModuleStatus status_d = (ModuleStatus)status;
+                ModuleStatus targetStatus = (ModuleStatus)status;
 
-                if (Status == status_d) return;
+                if (Status == targetStatus) return;
 
-                if ((status_d == ModuleStatus.Stopped) && (redisPublisher == null))
+                if ((targetStatus == ModuleStatus.Stopped) && (redisPublisher == null))
                 {
                     Status = ModuleStatus.Stopped;
 
@@ -239,11 +239,11 @@ namespace HAUtility.Redis
                     return;
                 }
 
-                if (status_d == redisPublisher.GetStatus)
+                if (targetStatus == redisPublisher.GetStatus)
                 {
-                    Status = status_d;
+                    Status = targetStatus;
 
-                    log.Debug($"[RedisPublishManager] CheckModulesStatus : Modules Status Changed - {status_d}");
+                    log.Debug($"[RedisPublishManager] CheckModulesStatus : Modules Status Changed - {targetStatus}");
 
                     if (CheckModulesStatusTimer != null)
                     {
@@ -267,7 +267,7 @@ namespace HAUtility.Redis
                         log.Debug($"[RedisPublishManager] CheckModulesStatus : {errorMessage}");
 
                         // Start timeouts report ERROR_0004 and Stop timeouts report ERROR_0005.
-                        if (status_d == ModuleStatus.Started)
+                        if (targetStatus == ModuleStatus.Started)
                         {
                             errorCallback(new ErrorInfo(ERROR_CODE.ERROR_0004, ErrorMessageType.STRING, errorMessage));
                         }
