@@ -1425,9 +1425,9 @@ namespace HAClientService.Controller
             // restart NIC monitoring
             try
             {
-                string nicmonstr = configuration.GetAllTargetNetworCard() + HAEnvironment.DELIMITER + configuration.ClientNetworkCard;
+                string nicKeyList = configuration.GetAllTargetNetworCard() + HAEnvironment.DELIMITER + configuration.ClientNetworkCard;
                 networkStatusMonitor.StopNICMonitorThread();
-                networkStatusMonitor.StartNICMonitorThread(nicmonstr);
+                networkStatusMonitor.StartNICMonitorThread(nicKeyList);
                 // The handler is added again on every config change, while Stop removes it only
                 // once. Extra subscriptions can deliver each NIC event more than once.
                 networkStatusMonitor.OnNICStatusChange += new OnNICStatusChangeEventHandler(OnNICStatusChange);
@@ -2084,13 +2084,13 @@ namespace HAClientService.Controller
                         return;
                     }
 
-                    string lastest_e = errorInfo.GetErrorMessage();
+                    string latestErrorMessage = errorInfo.GetErrorMessage();
                     // A clone is stored, so later changes to the queued instance do not affect the
                     // status sent to the UI.
                     clientStatus.ErrInfo = (ErrorInfo)errorInfo.Clone();
                     pipeHandler.SendToUi(PIPE_CLIENT_MESSAGE_TYPE.SERVICE_NOTIFY_STATUS_UPDATED, clientStatus);
                     log.Debug(string.Format("[ClientSerivceController] OnErrorStatus : SendToUi[SERVICE_NOTIFY_STATUS_UPDATED, {0}]", clientStatus.ErrInfo.errorType));
-                    log.Error(string.Format("[ClientSerivceController] OnErrorStatus :{0}", lastest_e));
+                    log.Error(string.Format("[ClientSerivceController] OnErrorStatus :{0}", latestErrorMessage));
 
                     // Only these codes force DISABLE_BY_REPAIRING. Other errors are only reported
                     // to the UI.
