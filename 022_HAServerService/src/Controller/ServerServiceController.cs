@@ -1782,9 +1782,9 @@ namespace HAServerService.Controller
                     {
                         if (this.clientData.ContainsFailoverRequest(activeClient.ControlAddress) == false)
                         {
-                            FailoverRequestData failayoveRequestData = new FailoverRequestData(
+                            FailoverRequestData failoverRequestData = new FailoverRequestData(
                                 activeClient.ControlAddress, standbyClientForFailover.ControlAddress, GetNowTime());
-                            this.clientData.AddFailoverRequest(activeClient.ControlAddress, failayoveRequestData);
+                            this.clientData.AddFailoverRequest(activeClient.ControlAddress, failoverRequestData);
                             this.operationComposite.FailoverRequest(activeClient, standbyClientForFailover);
                         }
                     }
@@ -1793,9 +1793,9 @@ namespace HAServerService.Controller
                         log.Debug("[ServerServiceController] FailoverRequest : standbyClientForFailover is null start");
                         if (this.clientData.ContainsFailoverRequest(activeClient.ControlAddress) == false)
                         {
-                            FailoverRequestData failayoveRequestData = new FailoverRequestData(
+                            FailoverRequestData failoverRequestData = new FailoverRequestData(
                                 activeClient.ControlAddress, null, GetNowTime());
-                            this.clientData.AddFailoverRequest(activeClient.ControlAddress, failayoveRequestData);
+                            this.clientData.AddFailoverRequest(activeClient.ControlAddress, failoverRequestData);
                             this.operationComposite.FailoverRequest(activeClient,null);
 
 
