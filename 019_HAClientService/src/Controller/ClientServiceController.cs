@@ -1145,8 +1145,8 @@ namespace HAClientService.Controller
         {
             // The recovery-service watchdog runs only when the RecordingServer folder exists at
             // construction.
-            DirectoryInfo d = new DirectoryInfo(HAEnvironment.RECORDINGSERVER_FOLDER);
-            if (d.Exists == true)
+            DirectoryInfo recordingServerFolder = new DirectoryInfo(HAEnvironment.RECORDINGSERVER_FOLDER);
+            if (recordingServerFolder.Exists == true)
                 StartRecoveryServiceCheck();
 
             // wait up to 15 seconds for the client UI process
