@@ -304,7 +304,7 @@ namespace HAUtility.Redis
         /// </summary>
         private void PublishTimeout(object obj)
         {
-            RedisMessageInfo redisMessageInfo_o = (RedisMessageInfo)obj;
+            RedisMessageInfo timeoutMessageInfo = (RedisMessageInfo)obj;
 
             lock (lockPublishMessage)
             {
@@ -312,19 +312,19 @@ namespace HAUtility.Redis
                 {
                     if (publishMessages != null && publishMessages.Count > 0)
                     {
-                        RedisMessageInfo redisMessageInfo_d;
+                        RedisMessageInfo publishedMessageInfo;
 
                         // The lookup goes by message Id, so a timeout for a message already
                         // cleared by a reply does nothing.
-                        if (publishMessages.TryGetValue(redisMessageInfo_o.redis_message.Id, out redisMessageInfo_d))
+                        if (publishMessages.TryGetValue(timeoutMessageInfo.redis_message.Id, out publishedMessageInfo))
                         {
-                            log.Debug($"[RedisPublishManager] PublishTimeout : RedisMessage Timeout -> {redisMessageInfo_d.redis_message.Id} / {redisMessageInfo_d.redis_message.MessageType}");
-                            redisMessageInfo_d.isTimeout = true;
-                            redisMessageInfo_d.TimeoutTimerStop();
+                            log.Debug($"[RedisPublishManager] PublishTimeout : RedisMessage Timeout -> {publishedMessageInfo.redis_message.Id} / {publishedMessageInfo.redis_message.MessageType}");
+                            publishedMessageInfo.isTimeout = true;
+                            publishedMessageInfo.TimeoutTimerStop();
 
                             if (errorCallback != null)
                             {
-                                errorCallback(new ErrorInfo(ERROR_CODE.ERROR_0017, ErrorMessageType.REDIS_MESSAGE, redisMessageInfo_d.redis_message));
+                                errorCallback(new ErrorInfo(ERROR_CODE.ERROR_0017, ErrorMessageType.REDIS_MESSAGE, publishedMessageInfo.redis_message));
                             }
                         }
                     }

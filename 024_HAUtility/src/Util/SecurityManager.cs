@@ -193,10 +193,10 @@ namespace HAUtility.Util
         /// <returns></returns>
         public static bool IsConsecutiveKey(string input, int count)
         {
-            string keys1 = "`1234567890-=\\ qwertyuiop[] asdfghjkl;' zxcvbnm,./"; // 전체 키배열
-            char[] cArray = keys1.ToArray();
+            string keys = "`1234567890-=\\ qwertyuiop[] asdfghjkl;' zxcvbnm,./"; // 전체 키배열
+            char[] cArray = keys.ToArray();
             Array.Reverse(cArray);
-            string keys2 = new string(cArray); //(역순으로 입력받은 원본키배열)
+            string reversedKeys = new string(cArray); //(역순으로 입력받은 원본키배열)
 
             int i;
             int length = 0;
@@ -220,7 +220,7 @@ namespace HAUtility.Util
             {
                 string sample = input.Substring(i, count);
 
-                if (keys1.Contains(sample) || keys2.Contains(sample))
+                if (keys.Contains(sample) || reversedKeys.Contains(sample))
                 {
                     return true;
                 }
