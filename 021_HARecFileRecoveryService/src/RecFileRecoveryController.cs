@@ -773,8 +773,7 @@ namespace HARecFileRecoveryService
                 // The code is matched against its decimal string form, so the message must carry
                 // exactly that number as text. A COMMON_FAIL with any other code clears the
                 // memory.
-                int ERRCODE_COMMON_NOTEXIST_DRIVE = HARecFileRecoveryServiceCommonErrorCode.ERRCODE_COMMON_NOTEXIST_DRIVE;
-                if (string.Compare(ERRCODE_COMMON_NOTEXIST_DRIVE.ToString(), messge.message, true) == 0)
+                if (string.Compare(HARecFileRecoveryServiceCommonErrorCode.ERRCODE_COMMON_NOTEXIST_DRIVE.ToString(), messge.message, true) == 0)
                 {
                     if (string.Compare(prevCALDAVIO_MESSAGE, messge.type, true) == 0)
                     {
