@@ -376,10 +376,10 @@ namespace HARecFileRecoveryService
 
             // The remote request is sent only after the local file is open, because the chunks
             // that follow are written into that stream.
-            string err1 = this.socketController.Request(SocketController.SOKDET_REQ_MSG.REQ_RECFILE_REQ, info);
-            if (!String.IsNullOrEmpty(err1))
+            string requestErr = this.socketController.Request(SocketController.SOKDET_REQ_MSG.REQ_RECFILE_REQ, info);
+            if (!String.IsNullOrEmpty(requestErr))
             {
-                string errMsg = string.Format("[Action_RECFILE_REQ] Request Fail - {0}", err1);
+                string errMsg = string.Format("[Action_RECFILE_REQ] Request Fail - {0}", requestErr);
                 RecFileRecoveryController.Inst.ERROR_ACTION(SchedulerError.ERR_NO_RESPONSE, info, errMsg);
 
                 SetStep(SchedulerStep.RECFILE_REQ);
