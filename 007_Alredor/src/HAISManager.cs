@@ -90,7 +90,7 @@ public class HAISManager
         try
         {
             sc = new ServiceController(serviceName);
-            string temp = sc.Status.ToString();
+            string status = sc.Status.ToString();
             printDebugMsg("[ISManager] Service Check Success " + serviceName);
             return 1;
         }
