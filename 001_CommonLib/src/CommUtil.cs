@@ -1145,8 +1145,8 @@ namespace CommonLib
             {
                 g_bPerformanceCounterAvailable = false;
                 Trace.WriteLine("[EXCEPTION] CommUtil.CheckSystemMemory : " + ex.Message);
-                // A counter failure lets the caller proceed, as the inline note says, rather than
-                // blocking on a missing counter.
+                // A counter failure lets the caller proceed rather than blocking on a missing
+                // counter.
                 return true;   // 에러 발생시 일단 계속 진행하도록 한다.
             }
 
