@@ -648,8 +648,7 @@ namespace CommonLib
             {
                 // A value that cannot be parsed as an int, or that overflows, also returns 0, so 0
                 // cannot be told apart from a failure.
-                int nValue = int.Parse(strValue);
-                return nValue;
+                return int.Parse(strValue);
             }
             catch (Exception ex)
             {
@@ -766,8 +765,7 @@ namespace CommonLib
 
                 SizeF size = g_TextGraph.MeasureString(text, font);
 				// The sizes are truncated, not rounded, when converted to int.
-				Size szRet = new Size((int)size.Width, (int)size.Height);
-				return szRet;               
+				return new Size((int)size.Width, (int)size.Height);
             }
             finally
             {
@@ -1374,8 +1372,7 @@ namespace CommonLib
         public static string ExtractFileName(string strFilePath)
         {
             // With no backslash present, the whole string is returned.
-            string strFileName = strFilePath.Substring(strFilePath.LastIndexOf(@"\") + 1);
-            return strFileName;
+            return strFilePath.Substring(strFilePath.LastIndexOf(@"\") + 1);
         }
 
         // NVR, VideoWall, Decoder Server 에서 주로 사용하므로 common 에서 한곳으로 모음
@@ -1949,8 +1946,7 @@ namespace CommonLib
         public static uint GetNextSeqID()
         {
             // The pre-increment makes the first ID 1. After uint.MaxValue it wraps to 0.
-            uint nbuf = ++g_nSeqID;
-            return nbuf;
+            return ++g_nSeqID;
         }
 
         public static string GenerateHttpAuthorization_V2(string tsm, string sessionID, string url, string time, string key, string userID)

@@ -1016,29 +1016,25 @@ namespace CommonLib
 		public static int SetSystemTimeFromNTP(string szServerName)
 		{
 			CTimeManager tman = new CTimeManager(szServerName);
-			int nRetval = tman.SetCurrentTimeFromNTP();
-			return nRetval;
+			return tman.SetCurrentTimeFromNTP();
 		}
 
 		public static int SetSystemTimeFromNTP()
 		{
 			CTimeManager tman = new CTimeManager();
-			int nRetval = tman.SetCurrentTimeFromNTP();
-			return nRetval;
+			return tman.SetCurrentTimeFromNTP();
 		}
 
 		public static DateTime GetNTPServerTime(string szServerName)
 		{
 			CTimeManager tman = new CTimeManager(szServerName);
-			DateTime dtServerTime = tman.GetNTPServerTime();
-			return dtServerTime;
+			return tman.GetNTPServerTime();
 		}
 
 		public static DateTime GetNTPServerTime()
 		{
 			CTimeManager timan = new CTimeManager();
-			DateTime dtServerTime = timan.GetNTPServerTime();
-			return dtServerTime;
+			return timan.GetNTPServerTime();
 		}
 
 		public static void SetTimeZone(ref SystemCfg Info)

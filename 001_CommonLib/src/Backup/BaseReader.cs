@@ -159,8 +159,7 @@ namespace CommonLib.Backup
             get
             {
                 // With no backslash, LastIndexOf gives -1, so Substring(0) returns the whole path.
-                String strFileName = m_strFilePath.Substring(m_strFilePath.LastIndexOf("\\") + 1);
-                return strFileName;
+                return m_strFilePath.Substring(m_strFilePath.LastIndexOf("\\") + 1);
             }
         }
 

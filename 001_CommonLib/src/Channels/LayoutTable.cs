@@ -132,8 +132,7 @@ namespace CommonLib.Channels
         /// </summary>
         public List<LayoutNode> GetChildNodes(Guid uuid)
         {
-            List<LayoutNode> list = List.FindAll(c => c.m_parentUuid == uuid);
-            return list;
+            return List.FindAll(c => c.m_parentUuid == uuid);
         }
 
         /// <summary>
@@ -145,8 +144,7 @@ namespace CommonLib.Channels
             {
                 lock (m_lstLayoutTable)
                 {
-                    List<LayoutNode> list = m_lstLayoutTable.Select(kv => kv.Value).ToList();
-                    return list;
+                    return m_lstLayoutTable.Select(kv => kv.Value).ToList();
                 }
             }
         }

@@ -184,8 +184,7 @@ namespace CommonLib.Channels
         /// </summary>
         public List<ChannelNode> GetChildNodes(Guid uuid)
         {
-            List<ChannelNode> list = List.FindAll(c => c.m_LParentUuid == uuid);
-            return list;
+            return List.FindAll(c => c.m_LParentUuid == uuid);
         }
 
         /// <summary>
@@ -197,8 +196,7 @@ namespace CommonLib.Channels
             {
                 lock (m_lstChannelTable)
                 {
-                    List<ChannelNode> list = m_lstChannelTable.Select(kv => kv.Value).ToList();
-                    return list;
+                    return m_lstChannelTable.Select(kv => kv.Value).ToList();
                 }
             }
         }

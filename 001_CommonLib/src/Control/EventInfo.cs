@@ -69,8 +69,7 @@ namespace CommonLib.Control
         /// </summary>
         public EventInfo Copy()
         {
-            EventInfo info = (EventInfo)MemberwiseClone();
-            return info;
+            return (EventInfo)MemberwiseClone();
         }
     }
 }

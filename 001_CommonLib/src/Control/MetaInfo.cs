@@ -60,8 +60,7 @@ namespace CommonLib.Control
         /// </summary>
         public MetaInfo Copy()
         {
-            MetaInfo copy = (MetaInfo)MemberwiseClone();            
-            return copy;
+            return (MetaInfo)MemberwiseClone();
         }
 
         /// <summary>

@@ -43,8 +43,7 @@ namespace CommonLib.Control
         /// </summary>
         public VAMMetaInfo Copy()
         {
-            VAMMetaInfo copy = (VAMMetaInfo)MemberwiseClone();
-            return copy;
+            return (VAMMetaInfo)MemberwiseClone();
         }
     }
 }
