@@ -545,8 +545,7 @@ namespace CommonMenuControlLib
             dt = dt.AddTicks(-300000000);//-30s
             // The result of SpecifyKind is discarded, so dt's Kind is unchanged.
             DateTime.SpecifyKind(dt, DateTimeKind.Local);
-            var SysTime = new SYSTEM_TIME(dt.Year, dt.Month, dt.Day, dt.Hour, dt.Minute, dt.Second, 0);
-            return SysTime;
+            return new SYSTEM_TIME(dt.Year, dt.Month, dt.Day, dt.Hour, dt.Minute, dt.Second, 0);
         }
 
         /// <summary>
@@ -555,8 +554,7 @@ namespace CommonMenuControlLib
         public static SYSTEM_TIME CovertSystemTime(string dateTime)
         {
             var dt = ConvertStringToDateTime(DATE_FORMAT_TYPE.DDMMYYYY, dateTime);
-            var SysTime = new SYSTEM_TIME(dt.Year, dt.Month, dt.Day, dt.Hour, dt.Minute, dt.Second, 0);
-            return SysTime;
+            return new SYSTEM_TIME(dt.Year, dt.Month, dt.Day, dt.Hour, dt.Minute, dt.Second, 0);
         }
     }
 }
