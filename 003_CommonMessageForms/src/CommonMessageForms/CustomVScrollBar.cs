@@ -530,8 +530,7 @@ namespace CommonMessageForms
                 PropertyDescriptor propDescriptor = TypeDescriptor.GetProperties(Component)["AutoSize"];
                 if (propDescriptor != null)
                 {
-                    bool autoSize = (bool)propDescriptor.GetValue(Component);
-                    if (autoSize)
+                    if ((bool)propDescriptor.GetValue(Component))
                         selectionRules = SelectionRules.Moveable | SelectionRules.Visible | SelectionRules.TopSizeable | SelectionRules.BottomSizeable;
                     else
                         selectionRules = SelectionRules.Moveable | SelectionRules.Visible | SelectionRules.TopSizeable | SelectionRules.BottomSizeable | SelectionRules.LeftSizeable | SelectionRules.RightSizeable;

@@ -245,8 +245,7 @@ namespace CommonMessageForms {
             // would leave a stray "\r" in front of the slash. For example, "a\r\nb\nc" becomes
             // "a/b/c".
             string position = m_strDescription.Replace("\r\n", "/");
-            string position2 = position.Replace("\n", "/");
-            return position2;
+            return position.Replace("\n", "/");
         }
 
         private void btn_Close_Click(object sender, EventArgs e) {

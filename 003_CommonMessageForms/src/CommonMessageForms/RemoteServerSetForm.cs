@@ -793,8 +793,7 @@ namespace CommonMessageForms
 
 		public int GetSelectedType() 
 		{
-			int selectedType = CommUtil.GetRegIntValueEx("COMMON", "SMSelectedType");
-			return selectedType;
+			return CommUtil.GetRegIntValueEx("COMMON", "SMSelectedType");
 		}
 
 		public string GetServerIP()

@@ -185,8 +185,7 @@ namespace CustomControls
                 // E.g. 300 px text of 30 characters in a 250 px column: average 10, count 5, so 30
                 // - 10 = 20 characters are kept.
                 int count = (int)((RectSize.Width - ContentLineWidth) / AvgWidth);
-                string Result = strContent.Substring(0, Math.Max(0, strContent.Length - (count + 5))) + "....";
-                return Result;
+                return strContent.Substring(0, Math.Max(0, strContent.Length - (count + 5))) + "....";
             }
             else
                 return strContent;
