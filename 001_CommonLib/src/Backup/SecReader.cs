@@ -828,8 +828,8 @@ namespace CommonLib.Backup
                     return;
                 }
 
-                byte[] buf2 = new byte[nSecHeaderLen];
-                m_fsReader.Read(buf2, 0, buf2.Length);
+                byte[] btSecHeader = new byte[nSecHeaderLen];
+                m_fsReader.Read(btSecHeader, 0, btSecHeader.Length);
 
 
                 m_fsReader.Read(tmpBuf, 0, 8);
@@ -1023,29 +1023,29 @@ namespace CommonLib.Backup
             m_fsReader.Read(tmpBuf, 0, 20);
             m_fsReader.Read(tmpBuf, 0, 20);
 
-            Int64 j = m_fsReader.Position;
+            Int64 curPosition = m_fsReader.Position;
 
             m_fsReader.Seek(-12L, SeekOrigin.End);
-            int v1 = m_fsReader.ReadByte();
+            int nMajorVer = m_fsReader.ReadByte();
             m_fsReader.Seek(-11L, SeekOrigin.End);
-            int v2 = m_fsReader.ReadByte();
+            int nMinorVer = m_fsReader.ReadByte();
 
 
-            if ((v1 > 1) || (v2 >= 7))
+            if ((nMajorVer > 1) || (nMinorVer >= 7))
             {
                 m_SecVer = 0x03;
 
-                m_fsReader.Position = j;
+                m_fsReader.Position = curPosition;
                 m_fsReader.Read(buf, 0, 1);
 
                 byte bEncrypt = buf[0];
                 m_bEncrypt = (bEncrypt != 0);
 
-				ReadPrivacyMaskIndex(j);
+				ReadPrivacyMaskIndex(curPosition);
             }
             else
             {
-                m_fsReader.Seek(j, SeekOrigin.Begin);
+                m_fsReader.Seek(curPosition, SeekOrigin.Begin);
                 if ((m_fsReader.Length - m_fsReader.Position) == 10)
                 {
                     m_SecVer = 0x01;
@@ -1216,7 +1216,7 @@ namespace CommonLib.Backup
                         if (m_bWrongPWD == false)
                         {
                             OpenSSLDecryptor openssldecryptor = new OpenSSLDecryptor();
-                            byte[] buf2 = openssldecryptor.OpenSSLDecrypt(buf, m_btPassword);
+                            byte[] btDecrypted = openssldecryptor.OpenSSLDecrypt(buf, m_btPassword);
 
                             if (m_header.MediaType == MEDIA_TYPE.VIDEO)
                             {
@@ -1226,7 +1226,7 @@ namespace CommonLib.Backup
                                     iFrame.m_nCodecType = m_header.CodecType;
                                     iFrame.m_tRecTime = m_header.RecTime;
                                     iFrame.m_nTimeStamp = (UInt32)m_header.TimeStamp;
-                                    iFrame.m_btFrame = buf2;
+                                    iFrame.m_btFrame = btDecrypted;
                                     ((VideoFrame)iFrame).m_nFrameType = m_header.FrameType;
                                     ((VideoFrame)iFrame).m_nWidth = (UInt16)(m_header.Width);
                                     ((VideoFrame)iFrame).m_nHeight = (UInt16)(m_header.Height);
@@ -1240,7 +1240,7 @@ namespace CommonLib.Backup
                                     iFrame = new AudioFrame();
                                     iFrame.m_nCodecType = m_header.CodecType;
                                     iFrame.m_nTimeStamp = (UInt32)m_header.TimeStamp;
-                                    iFrame.m_btFrame = buf2;
+                                    iFrame.m_btFrame = btDecrypted;
                                     if (CODEC_TYPE.G726_VER == m_header.CodecType)
                                     {
                                         ((AudioFrame)iFrame).m_nChannel = 1;
@@ -1331,7 +1331,7 @@ namespace CommonLib.Backup
                         if (m_bWrongPWD == false)
                         {
                             OpenSSLDecryptor openssldecryptor = new OpenSSLDecryptor();
-                            byte[] buf2 = openssldecryptor.OpenSSLDecrypt(buf, m_btPassword);
+                            byte[] btDecrypted = openssldecryptor.OpenSSLDecrypt(buf, m_btPassword);
 
                             if (m_header.MediaType == MEDIA_TYPE.VIDEO)
                             {
@@ -1341,7 +1341,7 @@ namespace CommonLib.Backup
                                     iFrame.m_nCodecType = m_header.CodecType;
                                     iFrame.m_tRecTime = m_header.RecTime;
                                     iFrame.m_nTimeStamp = (UInt32)m_header.TimeStamp;
-                                    iFrame.m_btFrame = buf2;
+                                    iFrame.m_btFrame = btDecrypted;
                                     ((VideoFrame)iFrame).m_nFrameType = m_header.FrameType;
                                     ((VideoFrame)iFrame).m_nWidth = (UInt16)(m_header.Width);
                                     ((VideoFrame)iFrame).m_nHeight = (UInt16)(m_header.Height);
@@ -1355,7 +1355,7 @@ namespace CommonLib.Backup
                                     iFrame = new AudioFrame();
                                     iFrame.m_nCodecType = m_header.CodecType;
                                     iFrame.m_nTimeStamp = (UInt32)m_header.TimeStamp;
-                                    iFrame.m_btFrame = buf2;
+                                    iFrame.m_btFrame = btDecrypted;
                                     if (CODEC_TYPE.G726_VER == m_header.CodecType)
                                     {
                                         ((AudioFrame)iFrame).m_nChannel = 1;
@@ -1720,13 +1720,13 @@ namespace CommonLib.Backup
 					{
 						return -1;
 					}
-					byte[] buf2 = new byte[length];
-					m_fsReader.Read(buf2, 0, buf2.Length);
+					byte[] btSecHeader = new byte[length];
+					m_fsReader.Read(btSecHeader, 0, btSecHeader.Length);
 
 					String strCheck = "quavilor backupviewer sec file";
 					m_btPassword = Encoding.UTF8.GetBytes(m_strPassword);
 					OpenSSLDecryptor openssldecryptor = new OpenSSLDecryptor();
-					byte[] btDecRslt = openssldecryptor.OpenSSLDecrypt(buf2, m_btPassword);
+					byte[] btDecRslt = openssldecryptor.OpenSSLDecrypt(btSecHeader, m_btPassword);
 					if (btDecRslt == null)
 					{
 						return -1;
