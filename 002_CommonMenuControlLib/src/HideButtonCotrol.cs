@@ -39,9 +39,9 @@ namespace CommonMenuControlLib
         /// "Below", "Side" and "Above" match, compared case-sensitively. Any other name leaves the
         /// designer's 17x9 right-arrow button unchanged, and a null name throws at Equals.
         /// </summary>
-        public void GetSrcName(string temp)
+        public void GetSrcName(string strSrcName)
         {
-            srcname = temp;
+            srcname = strSrcName;
             if (srcname.Equals("Below"))
             {
                 // Size, MaximumSize and MinimumSize are all set to the same value so layout cannot
