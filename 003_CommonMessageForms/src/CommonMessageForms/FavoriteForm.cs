@@ -72,27 +72,27 @@ namespace CommonMessageForms
         private void FavoriteForm_Paint(object sender, PaintEventArgs e)
         {
             // Drawing using SolidBrush
-            SolidBrush sbr = new SolidBrush(Color.FromArgb(179, 178, 178));
-            SolidBrush sbr1 = new SolidBrush(Color.FromArgb(220, 220, 220));
+            SolidBrush darkBrush = new SolidBrush(Color.FromArgb(179, 178, 178));
+            SolidBrush lightBrush = new SolidBrush(Color.FromArgb(220, 220, 220));
 
-            // Create pens using sbr
-            Pen pen = new Pen(sbr);
-            Pen pen1 = new Pen(sbr1);
+            // Create pens using the brushes
+            Pen darkPen = new Pen(darkBrush);
+            Pen lightPen = new Pen(lightBrush);
 
             Graphics g = CreateGraphics();
 
             // These two 1 px lines at Height-41 and Height-40 form a two-tone separator. It sits
             // just above the buttons, whose top is at Height-32.
-            g.DrawLine(pen, new Point(10, this.Height - 41), new Point(this.Width - 10, this.Height - 41));
-            g.DrawLine(pen1, new Point(10, this.Height - 40), new Point(this.Width - 10, this.Height - 40));
+            g.DrawLine(darkPen, new Point(10, this.Height - 41), new Point(this.Width - 10, this.Height - 41));
+            g.DrawLine(lightPen, new Point(10, this.Height - 40), new Point(this.Width - 10, this.Height - 40));
 
             g.Dispose();
 
-            pen.Dispose();
-            pen1.Dispose();
+            darkPen.Dispose();
+            lightPen.Dispose();
 
-            sbr.Dispose();
-            sbr1.Dispose();
+            darkBrush.Dispose();
+            lightBrush.Dispose();
         }
         #endregion
 

@@ -83,22 +83,22 @@ namespace CommonMessageForms
         /// </summary>
         private void FilePathForm_Paint(object sender, PaintEventArgs e)
         {
-            SolidBrush blueBrush1 = new SolidBrush(Color.FromArgb(179, 178, 178));
-            Pen LightPen1 = new Pen(blueBrush1);
+            SolidBrush darkBrush = new SolidBrush(Color.FromArgb(179, 178, 178));
+            Pen darkPen = new Pen(darkBrush);
 
-            SolidBrush blueBrush2 = new SolidBrush(Color.FromArgb(220, 220, 220));
-            Pen LightPen2 = new Pen(blueBrush2);
+            SolidBrush lightBrush = new SolidBrush(Color.FromArgb(220, 220, 220));
+            Pen lightPen = new Pen(lightBrush);
 
             // The Graphics, pens and brushes are created on every paint and disposed at the end of
             // it.
             Graphics g = this.CreateGraphics();
-            g.DrawLine(LightPen1, new Point(10, this.Height - 41), new Point(this.Width - 10, this.Height - 41));
-            g.DrawLine(LightPen2, new Point(10, this.Height - 40), new Point(this.Width - 10, this.Height - 40));
+            g.DrawLine(darkPen, new Point(10, this.Height - 41), new Point(this.Width - 10, this.Height - 41));
+            g.DrawLine(lightPen, new Point(10, this.Height - 40), new Point(this.Width - 10, this.Height - 40));
             g.Dispose();
-            LightPen1.Dispose();
-            LightPen2.Dispose();
-            blueBrush1.Dispose();
-            blueBrush2.Dispose();
+            darkPen.Dispose();
+            lightPen.Dispose();
+            darkBrush.Dispose();
+            lightBrush.Dispose();
 
             // Positions are reapplied on each paint, so layout follows the current Width and
             // Height rather than the designer coordinates.

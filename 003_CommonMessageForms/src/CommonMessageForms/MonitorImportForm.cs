@@ -118,10 +118,10 @@ namespace CommonMessageForms
 
     void MonitorImportForm_Paint(object sender, PaintEventArgs e)
     {
-      SolidBrush bb = new SolidBrush(Color.FromArgb(179, 178, 178));
-      Pen pp = new Pen(bb);
-      SolidBrush bb1 = new SolidBrush(Color.FromArgb(220, 220, 220));
-      Pen pp1 = new Pen(bb1);
+      SolidBrush darkBrush = new SolidBrush(Color.FromArgb(179, 178, 178));
+      Pen darkPen = new Pen(darkBrush);
+      SolidBrush lightBrush = new SolidBrush(Color.FromArgb(220, 220, 220));
+      Pen lightPen = new Pen(lightBrush);
       Graphics g;
 
       // The handler draws through a Graphics of its own, which it disposes along with both pens
@@ -129,14 +129,14 @@ namespace CommonMessageForms
       g = CreateGraphics();
       // Two one-pixel lines, a darker one at Height - 41 and a lighter one just below, sit above
       // the buttons that start at Height - 32, with 10 pixels of inset on each side.
-      g.DrawLine(pp, new Point(10, this.Height - 41), new Point(this.Width - 10, this.Height - 41));
-      g.DrawLine(pp1, new Point(10, this.Height - 40), new Point(this.Width - 10, this.Height - 40));
+      g.DrawLine(darkPen, new Point(10, this.Height - 41), new Point(this.Width - 10, this.Height - 41));
+      g.DrawLine(lightPen, new Point(10, this.Height - 40), new Point(this.Width - 10, this.Height - 40));
 
       g.Dispose();
-      pp.Dispose();
-      pp1.Dispose();
-      bb.Dispose();
-      bb1.Dispose();
+      darkPen.Dispose();
+      lightPen.Dispose();
+      darkBrush.Dispose();
+      lightBrush.Dispose();
     }
 
     void MonitorImportForm_Load(object sender, EventArgs e)

@@ -158,11 +158,11 @@ namespace CommonMessageForms
         /// </summary>
         void OneBtnForm_Paint(object sender, PaintEventArgs e)
         {
-            using (Pen drawPen1_1 = new Pen(Color.FromArgb(179, 178, 178)))
-            using (Pen drawPen1_2 = new Pen(Color.FromArgb(220, 220, 220)))
+            using (Pen darkPen = new Pen(Color.FromArgb(179, 178, 178)))
+            using (Pen lightPen = new Pen(Color.FromArgb(220, 220, 220)))
             {
-                e.Graphics.DrawLine(drawPen1_1, new Point(10, Height - 41), new Point(Width - 10, Height - 41));
-                e.Graphics.DrawLine(drawPen1_2, new Point(10, Height - 40), new Point(Width - 10, Height - 40));
+                e.Graphics.DrawLine(darkPen, new Point(10, Height - 41), new Point(Width - 10, Height - 41));
+                e.Graphics.DrawLine(lightPen, new Point(10, Height - 40), new Point(Width - 10, Height - 40));
             }
         }
 

@@ -76,23 +76,23 @@ namespace CommonMessageForms
 
         private void PasswordInputForm_Paint(object sender, PaintEventArgs e)
         {
-            var solidBrush1 = new SolidBrush(Color.FromArgb(179, 178, 178));
-            var pen1 = new Pen(solidBrush1);
-            var solidBrush2 = new SolidBrush(Color.FromArgb(220, 220, 220));
-            var pen2 = new Pen(solidBrush2);
+            var darkBrush = new SolidBrush(Color.FromArgb(179, 178, 178));
+            var darkPen = new Pen(darkBrush);
+            var lightBrush = new SolidBrush(Color.FromArgb(220, 220, 220));
+            var lightPen = new Pen(lightBrush);
             Graphics graphics = CreateGraphics();
 
             // The dark line at Height - 41 over the light line at Height - 40 draws an etched
             // separator just above the buttons, which start at Height - 32.
-            graphics.DrawLine(pen1, new Point(10, Height - 41), new Point(Width - 10, Height - 41));
-            graphics.DrawLine(pen2, new Point(10, Height - 40), new Point(Width - 10, Height - 40));
+            graphics.DrawLine(darkPen, new Point(10, Height - 41), new Point(Width - 10, Height - 41));
+            graphics.DrawLine(lightPen, new Point(10, Height - 40), new Point(Width - 10, Height - 40));
 
 
             graphics.Dispose();
-            pen1.Dispose();
-            pen2.Dispose();
-            solidBrush1.Dispose();
-            solidBrush2.Dispose();
+            darkPen.Dispose();
+            lightPen.Dispose();
+            darkBrush.Dispose();
+            lightBrush.Dispose();
         }
 
         public void btn_OK_MouseClick(object sender, MouseEventArgs e)

@@ -343,20 +343,20 @@ namespace CommonMessageForms
         void TwoBtnForm_Paint(object sender, PaintEventArgs e)
         {
             
-            SolidBrush drawfont1_1 = new SolidBrush(Color.FromArgb(179, 178, 178));
-            Pen drawPen1_1 = new Pen(drawfont1_1);
-            SolidBrush drawfont1_2 = new SolidBrush(Color.FromArgb(220, 220, 220));
-            Pen drawPen1_2 = new Pen(drawfont1_2);
+            SolidBrush darkBrush = new SolidBrush(Color.FromArgb(179, 178, 178));
+            Pen darkPen = new Pen(darkBrush);
+            SolidBrush lightBrush = new SolidBrush(Color.FromArgb(220, 220, 220));
+            Pen lightPen = new Pen(lightBrush);
 
             Graphics Gr = CreateGraphics();
 
-                Gr.DrawLine(drawPen1_1, new Point(10, Height - 41), new Point(Width - 10, Height - 41));
-                Gr.DrawLine(drawPen1_2, new Point(10, Height - 40), new Point(Width - 10, Height - 40));
+                Gr.DrawLine(darkPen, new Point(10, Height - 41), new Point(Width - 10, Height - 41));
+                Gr.DrawLine(lightPen, new Point(10, Height - 40), new Point(Width - 10, Height - 40));
                 Gr.Dispose();
-                drawPen1_1.Dispose();
-                drawPen1_2.Dispose();
-                drawfont1_1.Dispose();
-                drawfont1_2.Dispose();
+                darkPen.Dispose();
+                lightPen.Dispose();
+                darkBrush.Dispose();
+                lightBrush.Dispose();
 
             InitLocations();
         }
