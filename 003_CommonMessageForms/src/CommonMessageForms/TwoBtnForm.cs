@@ -272,8 +272,8 @@ namespace CommonMessageForms
 
         /// <summary>
         /// Hard-wraps lines wider than the space available, using the average character width. For
-        /// example, a 50-character line measuring 500 px with nMax 360 gives count 2, width2 11 and
-        /// count2 33, so the chunks are 33 and 17 characters.
+        /// example, a 50-character line measuring 500 px with nMax 360 gives lineCount 2, charWidth
+        /// 11 and charsPerLine 33, so the chunks are 33 and 17 characters.
         /// </summary>
         private void FillMessage()
         {
@@ -303,24 +303,24 @@ namespace CommonMessageForms
 
                 for (int i = 0; i < strbuf.Length; i++)
                 {
-                    Size size1 = CommUtil.MeasureString(strbuf[i], label_MessageText.Font);
-                    int Width1 = size1.Width;
+                    Size lineSize = CommUtil.MeasureString(strbuf[i], label_MessageText.Font);
+                    int lineWidth = lineSize.Width;
 
-                    if (Width1 > nMax) //한줄이 너무 길면 줄을 나눔
+                    if (lineWidth > nMax) //한줄이 너무 길면 줄을 나눔
                     {
-                        int count = ((Width1 / nMax) + 1);
-                        int width2 = Width1 / strbuf[i].Length + 1;
-                        int count2 = nMax / width2 + 1;
+                        int lineCount = ((lineWidth / nMax) + 1);
+                        int charWidth = lineWidth / strbuf[i].Length + 1;
+                        int charsPerLine = nMax / charWidth + 1;
 
-                        for (int j = 0; j < count; j++)
+                        for (int j = 0; j < lineCount; j++)
                         {
-                            if ((j + 1) * count2 >= strbuf[i].Length)
+                            if ((j + 1) * charsPerLine >= strbuf[i].Length)
                             {
-                                label_MessageText.Text = label_MessageText.Text + strbuf[i].Substring(j * count2, (strbuf[i].Length - j * count2)) + "\n";
+                                label_MessageText.Text = label_MessageText.Text + strbuf[i].Substring(j * charsPerLine, (strbuf[i].Length - j * charsPerLine)) + "\n";
                             }
                             else
                             {
-                                label_MessageText.Text = label_MessageText.Text + strbuf[i].Substring(j * count2, count2) + "\n";
+                                label_MessageText.Text = label_MessageText.Text + strbuf[i].Substring(j * charsPerLine, charsPerLine) + "\n";
                             }
                         }
                     }
