@@ -157,7 +157,7 @@ namespace CommonMessageForms {
 				CustomControls.CustomInfoListBoxItem httpPort = new CustomControls.CustomInfoListBoxItem(sbHTTPPort, DeviceInfo.NetInfo.GetPort(ADDRESS_TYPE.HTTP).ToString(), System.Drawing.Color.Black, false, 153, 23);
 				CustomControls.CustomInfoListBoxItem userId = new CustomControls.CustomInfoListBoxItem(sbUserID, DeviceInfo.NetInfo.m_strID, System.Drawing.Color.Black, false, 153, 23);
                 // A ninth row with fixed "Temp" text, added last.
-                CustomControls.CustomInfoListBoxItem name2 = new CustomControls.CustomInfoListBoxItem("Temp", "Temp", System.Drawing.Color.Black, false, 153, 23);
+                CustomControls.CustomInfoListBoxItem tempItem = new CustomControls.CustomInfoListBoxItem("Temp", "Temp", System.Drawing.Color.Black, false, 153, 23);
 
                 // The order of the Add calls sets the row order shown to the user.
                 DeviceInfoList.Items.Add(name);
@@ -168,7 +168,7 @@ namespace CommonMessageForms {
 				DeviceInfoList.Items.Add(devicePort);
 				DeviceInfoList.Items.Add(httpPort);
 				DeviceInfoList.Items.Add(userId);
-				DeviceInfoList.Items.Add(name2);
+				DeviceInfoList.Items.Add(tempItem);
             } else if (DeviceInfo != null) {
                 string sbAddrType = " - ";
                 string sbConnectInfo = " - ";
@@ -198,7 +198,7 @@ namespace CommonMessageForms {
                 CustomControls.CustomInfoListBoxItem deviceport;
                 CustomControls.CustomInfoListBoxItem httpport;
                 CustomControls.CustomInfoListBoxItem userid;
-                CustomControls.CustomInfoListBoxItem name2;
+                CustomControls.CustomInfoListBoxItem tempItem;
 
 				// DALBEREX DDNS의 경우 ip주소가 아닌 url주소가 맞음
 				if (DeviceInfo.NetInfo.m_nConnectType == CONNECT_TYPE.IP || DeviceInfo.NetInfo.m_nConnectType == CONNECT_TYPE.URL)
@@ -211,7 +211,7 @@ namespace CommonMessageForms {
 					deviceport = new CustomControls.CustomInfoListBoxItem(sbDevicePort, DeviceInfo.NetInfo.GetPort(ADDRESS_TYPE.TCP).ToString(), System.Drawing.Color.Black, false, 153, 23);
 					httpport = new CustomControls.CustomInfoListBoxItem(sbHTTPPort, DeviceInfo.NetInfo.GetPort(ADDRESS_TYPE.HTTP).ToString(), System.Drawing.Color.Black, false, 153, 23);
 					userid = new CustomControls.CustomInfoListBoxItem(sbUserID, DeviceInfo.NetInfo.m_strID, System.Drawing.Color.Black, false, 153, 23);
-					name2 = new CustomControls.CustomInfoListBoxItem("Temp", "Temp", System.Drawing.Color.Black, false, 153, 23);
+					tempItem = new CustomControls.CustomInfoListBoxItem("Temp", "Temp", System.Drawing.Color.Black, false, 153, 23);
 				}
 				else
 				{
@@ -224,7 +224,7 @@ namespace CommonMessageForms {
 					deviceport = new CustomControls.CustomInfoListBoxItem(sbDevicePort, DeviceInfo.NetInfo.GetPort(ADDRESS_TYPE.TCP).ToString(), System.Drawing.Color.Black, false, 153, 23);
 					httpport = new CustomControls.CustomInfoListBoxItem(sbHTTPPort, DeviceInfo.NetInfo.GetPort(ADDRESS_TYPE.HTTP).ToString(), System.Drawing.Color.Black, false, 153, 23);
 					userid = new CustomControls.CustomInfoListBoxItem(sbUserID, DeviceInfo.NetInfo.m_strID, System.Drawing.Color.Black, false, 153, 23);
-					name2 = new CustomControls.CustomInfoListBoxItem("Temp", "Temp", System.Drawing.Color.Black, false, 153, 23);
+					tempItem = new CustomControls.CustomInfoListBoxItem("Temp", "Temp", System.Drawing.Color.Black, false, 153, 23);
 				}
 
                 DeviceInfoList.Items.Add(name);
@@ -235,7 +235,7 @@ namespace CommonMessageForms {
                 DeviceInfoList.Items.Add(deviceport);
                 DeviceInfoList.Items.Add(httpport);
                 DeviceInfoList.Items.Add(userid);
-                DeviceInfoList.Items.Add(name2);
+                DeviceInfoList.Items.Add(tempItem);
             }
         }
 
