@@ -341,20 +341,20 @@ namespace CommonLib
                 return (Int32)(ts.Ticks / TimeSpan.TicksPerSecond);
             }
 
-            DateTime dt2 = dt;
+            DateTime dtUnspecified = dt;
             // A value marked Local is re-marked Unspecified. ConvertTimeToUtc with a custom zone
             // throws for Local kind unless that zone is the machine zone, so without this the
             // wall-clock value would not be read in m_TzInfo.
             if (dt.Kind == DateTimeKind.Local)
             {
-                dt2 = DateTime.SpecifyKind(dt, DateTimeKind.Unspecified);
+                dtUnspecified = DateTime.SpecifyKind(dt, DateTimeKind.Unspecified);
             }
 
-            DateTime dtUTC = ConvertTimeToUtc(dt2, m_TzInfo);
-            TimeSpan ts1 = dtUTC.Subtract(dtTime1970);
+            DateTime dtUTC = ConvertTimeToUtc(dtUnspecified, m_TzInfo);
+            TimeSpan tsFrom1970 = dtUTC.Subtract(dtTime1970);
 
             //Convert to seconds
-            return (Int32)(ts1.Ticks / TimeSpan.TicksPerMillisecond / 1000);
+            return (Int32)(tsFrom1970.Ticks / TimeSpan.TicksPerMillisecond / 1000);
         }
 
         /// <summary>
@@ -417,22 +417,22 @@ namespace CommonLib
             tmp = new DateTime(year, month, days);
             Convert.ToInt32(tmp.DayOfWeek);
             DateTime tempTime = tmpTime;
-            Int32 counter1 = 1;
-            Int32 counter2 = 0;
+            Int32 occurrence = 1;
+            Int32 dayOffset = 0;
             Int32 lastMatch = 0;
             for (int i = 0; i < days; i++)
             {
                 if (Convert.ToInt32((int)tempTime.DayOfWeek) == dayofweek)
                 {
-                    lastMatch = counter2;
-                    if (counter1 == week)
+                    lastMatch = dayOffset;
+                    if (occurrence == week)
                         break;
-                    counter1++;
+                    occurrence++;
                 }
                 tempTime = tempTime.AddDays(1);
-                counter2++;
+                dayOffset++;
             }
-            pos = (counter2 < days) ? counter2 : lastMatch;
+            pos = (dayOffset < days) ? dayOffset : lastMatch;
             tmpTime = tmpTime.AddDays(pos);
             tmpTime = tmpTime.AddHours(hour);
             return tmpTime;
