@@ -51,13 +51,13 @@ namespace LangLib
                     // SOLRALIXEnglish.xml under the UpdateServer folder.
                     filepath.Append("Language" + "\\" + "UpdateServer" + "\\" + "SOLRALIX{0}.xml");
 
-                    string AAA;
-                    AAA = filepath.ToString();
+                    string pathFormat;
+                    pathFormat = filepath.ToString();
 
                     //현재 언어 팩을 제거
                     var newDictionary = new Dictionary<string, string>();
                     //새로운 언어파일의 경로를 조합.
-                    var path = string.Format(AAA, value);
+                    var path = string.Format(pathFormat, value);
                     //새로운 언어 파일을 딕셔너리에 추가한다.
                     XDocument doc = XDocument.Load(path);
                     foreach (XElement node in doc.Elements().Nodes())
