@@ -249,7 +249,7 @@ namespace CommonLib.Control
         /// </summary>
         public new VideoInfo Copy()
         {
-            VideoInfo temp = (VideoInfo)this.MemberwiseClone();
+            VideoInfo copy = (VideoInfo)this.MemberwiseClone();
 
             List<CodecInfo> codecInfos = new List<CodecInfo>();
 
@@ -260,8 +260,8 @@ namespace CommonLib.Control
             }
             // Replaces the list reference that MemberwiseClone copied over; without this line both
             // objects would share one list.
-            temp.m_lstCodecInfo = codecInfos;
-            return temp;
+            copy.m_lstCodecInfo = codecInfos;
+            return copy;
         }
     }
 }
