@@ -96,7 +96,7 @@ namespace CommonLib.Backup
 					m_bFirstFrame = true;
 				}
 
-				m_fsWriter.Write(frame.m_btFrame, 0, (int)frame.m_btFrame.Length);
+				m_fsWriter.Write(frame.m_btFrame, 0, frame.m_btFrame.Length);
 				dataSize += frame.m_btFrame.Length;
 			}
 			catch (IOException e)
