@@ -108,12 +108,12 @@ namespace CommonUtil
 
             // The built-in Administrators SID is the same on every machine; translating it gives
             // this machine's group name.
-            System.Security.Principal.SecurityIdentifier s = new System.Security.Principal.SecurityIdentifier(System.Security.Principal.WellKnownSidType.BuiltinAdministratorsSid, null);
-            System.Security.Principal.NTAccount nt = s.Translate(typeof(System.Security.Principal.NTAccount)) as System.Security.Principal.NTAccount;
+            System.Security.Principal.SecurityIdentifier adminSid = new System.Security.Principal.SecurityIdentifier(System.Security.Principal.WellKnownSidType.BuiltinAdministratorsSid, null);
+            System.Security.Principal.NTAccount adminAccount = adminSid.Translate(typeof(System.Security.Principal.NTAccount)) as System.Security.Principal.NTAccount;
             string strLocalAdmin = null;
-            if (nt != null)
+            if (adminAccount != null)
             {
-                strLocalAdmin = nt.Value;
+                strLocalAdmin = adminAccount.Value;
             }
             if (strLocalAdmin != null)
             {
