@@ -135,7 +135,7 @@ namespace CommonMenuControlLib
                 XScreenCtrl.MenuEventArgs args,
                 Screen locatedScreen)
         {
-            XScreenCtrl.XScreen[] tmp = null;
+            XScreenCtrl.XScreen[] screens = null;
 
             // The screens are copied under the lock so the modal form work below runs without
             // holding it.
@@ -143,13 +143,13 @@ namespace CommonMenuControlLib
             {
                 if (Ref_lstscreen.Count == 0) return;
 
-                tmp = new XScreenCtrl.XScreen[Ref_lstscreen.Count];
-                Ref_lstscreen.CopyTo(tmp);
+                screens = new XScreenCtrl.XScreen[Ref_lstscreen.Count];
+                Ref_lstscreen.CopyTo(screens);
             }
 
-            // Unreachable: the early return inside the lock handles an empty list, and tmp is
+            // Unreachable: the early return inside the lock handles an empty list, and screens is
             // otherwise always assigned.
-            if (tmp == null) return;
+            if (screens == null) return;
 
             Camera cam = new Camera(Guid.Empty, Guid.Empty);
             Recorder recorder = new Recorder(Guid.Empty, Guid.Empty, RECORDER_TYPE.UNKNOWN);
@@ -175,13 +175,13 @@ namespace CommonMenuControlLib
 
                 ret_rec = Search_DeviceInfo(cam.ParentUuid, ref recorder);
 
-                for (int i = 0; i < tmp.Length; i++)
+                for (int i = 0; i < screens.Length; i++)
                 {
-                    if (tmp[i].bSelectedScreen)
+                    if (screens[i].bSelectedScreen)
                     {
                         // Tile_info is a field and is kept from the last call when no selected
                         // screen matches.
-                        Tile_info = tmp[i].GetTileStatusFromCamUID(cam.Uuid);
+                        Tile_info = screens[i].GetTileStatusFromCamUID(cam.Uuid);
                     }
                 }
 
@@ -246,11 +246,11 @@ namespace CommonMenuControlLib
             {
                 if (args.m_PbReader != null)
                 {
-                    for (int i = 0; i < tmp.Length; i++)
+                    for (int i = 0; i < screens.Length; i++)
                     {
-                        if (tmp[i].bSelectedScreen)
+                        if (screens[i].bSelectedScreen)
                         {
-                            Tile_info = tmp[i].GetTileStatusFromCamUID(args.m_PbReader.CamUuid);
+                            Tile_info = screens[i].GetTileStatusFromCamUID(args.m_PbReader.CamUuid);
                         }
                     }
 
