@@ -220,9 +220,7 @@ namespace XmlLib.FieldUtil
             int nHour = (int)FieldInfoUtil.GetValue<T>(src, "hourField");
             int nMinute = (int)FieldInfoUtil.GetValue<T>(src, "minuteField");
             int nSecond = (int)FieldInfoUtil.GetValue<T>(src, "secondField");
-            DateTime printCreateTimeRes = new DateTime(nYear, nMonth, nDay, nHour, nMinute, nSecond);
-
-            return printCreateTimeRes;
+            return new DateTime(nYear, nMonth, nDay, nHour, nMinute, nSecond);
         }
 
         #endregion
@@ -831,9 +829,7 @@ namespace XmlLib.FieldUtil
             if (!BitConverter.IsLittleEndian)
                 Array.Reverse(bXmlLength);
 
-            int nXMLByteLength = BitConverter.ToInt32(bXmlLength, 0);
-
-            return nXMLByteLength;
+            return BitConverter.ToInt32(bXmlLength, 0);
         }
 
         #endregion
