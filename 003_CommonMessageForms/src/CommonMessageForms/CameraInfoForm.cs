@@ -162,9 +162,7 @@ namespace CommonMessageForms
             // "a\r\nb\nc" gives "a/b/c". A null argument throws.
             string strTemp = m_strDescription.Replace("\r\n", "/");
 
-            string strResult = strTemp.Replace("\n", "/");
-
-            return strResult;
+            return strTemp.Replace("\n", "/");
         }
 
         private delegate void Del_UpdateVideoInfoToList();
