@@ -336,7 +336,7 @@ namespace CommonLib
         private DeviceIpScan Receive_AutoScanPacket()
         {
             IPEndPoint ipep = new IPEndPoint(IPAddress.Any, (int)DEF_VALUE.AUTOSCAN_CLIENT_MG_PORT);
-            EndPoint endpoint = (EndPoint)ipep;
+            EndPoint endpoint = ipep;
 
             // 1500 bytes covers one Ethernet-sized datagram.
             Byte[] buffer = new Byte[1500];

@@ -50,7 +50,7 @@ namespace CommonLib
             /// The array holds up to eight bytes, but only the first six are formatted as a MAC
             /// below.
             /// </summary>
-            [MarshalAs(UnmanagedType.ByValArray, SizeConst = (int)MAX_ADAPTER_ADDRESS_LENGTH)]
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = MAX_ADAPTER_ADDRESS_LENGTH)]
             public byte[] Address;
             public Int32 Index;
             public UInt32 Type;

@@ -28,7 +28,7 @@ namespace CommonLib
             m_bUseSSL = false;      // Default Value
             m_szErrorMessage = "";  // Default Value
 
-            m_Credential = (ICredentialsByHost)(CredentialCache.DefaultNetworkCredentials);
+            m_Credential = CredentialCache.DefaultNetworkCredentials;
         }
 
         /// <summary>

@@ -2139,7 +2139,7 @@ namespace CommonLib
 
         public static uint GetHighWord(uint n32)
         {
-            return (uint)((n32 & 0xFFFF0000) >> 16);
+            return (n32 & 0xFFFF0000) >> 16;
         }
 
         // Window Platform 순수 API

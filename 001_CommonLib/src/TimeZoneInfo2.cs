@@ -491,7 +491,7 @@ namespace CommonLib
         public int UseDaylightSavingTime()
         {
             // Returns 1 or 0 so the result can be compared like the integer fields.
-            return (Int32)Convert.ToInt32(m_TzInfo.SupportsDaylightSavingTime);
+            return Convert.ToInt32(m_TzInfo.SupportsDaylightSavingTime);
         }
         public String GetDSTStart()
         {

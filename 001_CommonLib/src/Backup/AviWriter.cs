@@ -26,7 +26,7 @@ namespace CommonLib.Backup
 
 		private static UInt32 FOURCC(char ch1, char ch2, char ch3, char ch4)
 		{
-			return (UInt32)(ch1 | ((UInt32)ch2 << 8) | ((UInt32)ch3 << 16) | ((UInt32)ch4 << 24));
+			return ch1 | ((UInt32)ch2 << 8) | ((UInt32)ch3 << 16) | ((UInt32)ch4 << 24);
 		}
 
 
@@ -856,7 +856,7 @@ namespace CommonLib.Backup
 			// 오디오용 Chunk
 			AVI_STREAM_HEADER StreamHeader = new AVI_STREAM_HEADER();
 			StreamHeader.fccType		    = FOURCC('a', 'u', 'd', 's');
-			StreamHeader.fccHandler = (uint)((m_nAudioCodec == CODEC_TYPE.PCM)          ? 0x0000:
+			StreamHeader.fccHandler = ((m_nAudioCodec == CODEC_TYPE.PCM)          ? 0x0000:
 									         ((m_nAudioCodec == CODEC_TYPE.PCM_WESP)    ? 0x0000:
 							                  ((m_nAudioCodec == CODEC_TYPE.IMA_ADPCM)  ? 0x0000:
 							                   ((m_nAudioCodec == CODEC_TYPE.G711_PENTA)  ? FOURCC('G','7','1','1') :
@@ -913,7 +913,7 @@ namespace CommonLib.Backup
 			waveformat.nSamplesPerSec	= nSamplesPerSecond;
 			waveformat.wBitsPerSample	= wBitsPerSample;
 			waveformat.nBlockAlign		= (ushort)((waveformat.nChannels * waveformat.wBitsPerSample + 7) / 8);
-			waveformat.nAvgBytesPerSec	= (uint)(waveformat.nSamplesPerSec * waveformat.nChannels * waveformat.wBitsPerSample / 8);
+			waveformat.nAvgBytesPerSec	= waveformat.nSamplesPerSec * waveformat.nChannels * waveformat.wBitsPerSample / 8;
 			waveformat.cbSize		= 0;	// For CODEC_TYPE.PCM
 
 			byte[] btBuffer2 = new byte[Marshal.SizeOf(typeof(AVI_WAVE_FORMAT))];

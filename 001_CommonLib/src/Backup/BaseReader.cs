@@ -25,7 +25,7 @@ namespace CommonLib.Backup
         /// </summary>
         protected Guid m_nCamUuid = Guid.NewGuid();
 
-        private static UInt32 g_NextDumpCamID = (UInt32)0x80000000;
+        private static UInt32 g_NextDumpCamID = 0x80000000;
 
         private static UInt32 GetNextDumpCamID()
         {
@@ -33,8 +33,8 @@ namespace CommonLib.Backup
             // 0xFFFFFFFF the counter wraps to 0, and the check below resets it to 0x80000000.
             g_NextDumpCamID++;
             // means that number is minus(under zero)
-            if (g_NextDumpCamID < (UInt32)0x80000000)
-                g_NextDumpCamID = (UInt32)0x80000000;
+            if (g_NextDumpCamID < 0x80000000)
+                g_NextDumpCamID = 0x80000000;
             return g_NextDumpCamID;
         }
 

@@ -128,7 +128,7 @@ namespace CommonLib.Backup
                 data.m_nBits = (ushort)bitDepth;
                 // Blocks are 1/20 second. For example, 8000 Hz, 1 channel, 16 bits gives 800
                 // bytes, or 50 ms.
-                data.m_btFrame = m_binReader.ReadBytes((int)(sampleRate * channels * bitDepth / 8 / 20));
+                data.m_btFrame = m_binReader.ReadBytes(sampleRate * channels * bitDepth / 8 / 20);
 
                 return data;
             }
@@ -161,7 +161,7 @@ namespace CommonLib.Backup
                 {
                     // The duration is used as 1000/ms, so it should divide 1000. For example, 50
                     // ms at 16000 Hz, 1 channel gives 1600 bytes.
-                    byte[] btTemp = m_binReader.ReadBytes((int)(sampleRate * channels * bitDepth / 8 / (1000 / nTargetDurationMilSec)));
+                    byte[] btTemp = m_binReader.ReadBytes(sampleRate * channels * bitDepth / 8 / (1000 / nTargetDurationMilSec));
                     short[] sTemp1 = new short[btTemp.Length / 2];
                     Buffer.BlockCopy(btTemp, 0, sTemp1, 0, btTemp.Length);
 

@@ -1516,7 +1516,7 @@ namespace CommonLib.Channels
                         userGroupParent = FindParentUserGroup(uuid);
                     if (userGroupParent != null)
                     {
-                        if (((userGroupParent as UserGroup).m_nPermission & (userGroup as UserGroup).m_nPermission & nPermission) == nPermission)
+                        if ((userGroupParent.m_nPermission & (userGroup as UserGroup).m_nPermission & nPermission) == nPermission)
                         {
                             return true;
                         }

@@ -19,7 +19,7 @@ namespace CommonLib.IManager
 		
 		public IManInput(IBaseMan IMan)
 		{ 
-			m_BaseMan = (IBaseMan)IMan; 
+			m_BaseMan = IMan; 
 		}
 
 		public virtual int OnMedia(MediaObj MedObj)

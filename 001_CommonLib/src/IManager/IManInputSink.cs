@@ -18,7 +18,7 @@ namespace CommonLib.IManager
 
 		public IManInputSink(IBaseMan IMan)
 		{
-			m_BaseMan = (IBaseMan)IMan;
+			m_BaseMan = IMan;
 		}
 
 		/// <summary>
