@@ -1030,7 +1030,7 @@ namespace CommonMenuControlLib
             m_LayoutPattern = layoutpattern;
             if (ItemClickEventHandler != null)
             {
-                ItemClickEventHandler((object)m_LayoutPattern, new System.EventArgs());
+                ItemClickEventHandler(m_LayoutPattern, new System.EventArgs());
             }
             if (Ref_lstscreen != null)
             {
