@@ -125,7 +125,7 @@ namespace CommonMessageForms
         public DialogResult ShowDialog()
         {
             // 0x0002 is the Win32 SWP_NOMOVE flag, which keeps the current position.
-            Win32API.SetWindowPos(this.Handle, (System.IntPtr)Win32API.HWND_TOPMOST, 0, 0, 0, 0, Win32API.SWP_NOSIZE | 0x0002);
+            Win32API.SetWindowPos(this.Handle, Win32API.HWND_TOPMOST, 0, 0, 0, 0, Win32API.SWP_NOSIZE | 0x0002);
             return base.ShowDialog();
         }
 
@@ -162,7 +162,7 @@ namespace CommonMessageForms
                 // ReleaseCapture frees the mouse from the title bar so that Windows takes the
                 // faked caption press and starts its own window drag while the left button is
                 // held.
-                Win32API.SendMessage(this.Handle, (int)Win32API.WM_NCLBUTTONDOWN, (int)Win32API.HT_CAPTION, 0);
+                Win32API.SendMessage(this.Handle, Win32API.WM_NCLBUTTONDOWN, Win32API.HT_CAPTION, 0);
             }
         }
 

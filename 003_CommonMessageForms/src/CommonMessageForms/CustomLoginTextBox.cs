@@ -169,7 +169,7 @@ namespace CommonMessageForms
 
         public CustomLoginTextBoxEx()
         {
-            this.Style = (int)GraphicStyle.Popup;
+            this.Style = GraphicStyle.Popup;
         }
 
 
@@ -185,7 +185,7 @@ namespace CommonMessageForms
                 _Sytle = value;
                 switch (_Sytle)
                 {
-                    case (int)GraphicStyle.Popup:
+                    case GraphicStyle.Popup:
                         this.BackgroundImageSet = new Image[] { global::CommonMessageForms.Properties.Resources.login_input_left, global::CommonMessageForms.Properties.Resources.login_input_center, global::CommonMessageForms.Properties.Resources.login_input_right, null };
                         break;
                 }

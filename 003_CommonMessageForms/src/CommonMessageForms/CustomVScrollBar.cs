@@ -336,12 +336,12 @@ namespace CommonMessageForms
             int nThumbMiddleWidth = ThumbMiddleImage.Width / 4;
             int nThumbBottomSpanWidth = ThumbBottomSpanImage.Width / 4;
             int nThumbBottomWidth = ThumbBottomImage.Width / 4;
-            int nBackX = ((Enabled) ? (int)_BackState : 3) * nBackWidth;
-            int nThumbTopX = ((Enabled) ? (int)_ThumbState : 3) * nThumbTopWidth;
-            int nThumbTopSpanX = ((Enabled) ? (int)_ThumbState : 3) * nThumbTopSpanWidth;
-            int nThumbMiddleX = ((Enabled) ? (int)_ThumbState : 3) * nThumbMiddleWidth;
-            int nThumbBottomSpanX = ((Enabled) ? (int)_ThumbState : 3) * nThumbBottomSpanWidth;
-            int nThumbbottomX = ((Enabled) ? (int)_ThumbState : 3) * nThumbBottomWidth;
+            int nBackX = ((Enabled) ? _BackState : 3) * nBackWidth;
+            int nThumbTopX = ((Enabled) ? _ThumbState : 3) * nThumbTopWidth;
+            int nThumbTopSpanX = ((Enabled) ? _ThumbState : 3) * nThumbTopSpanWidth;
+            int nThumbMiddleX = ((Enabled) ? _ThumbState : 3) * nThumbMiddleWidth;
+            int nThumbBottomSpanX = ((Enabled) ? _ThumbState : 3) * nThumbBottomSpanWidth;
+            int nThumbbottomX = ((Enabled) ? _ThumbState : 3) * nThumbBottomWidth;
 
             //DrawBackGraphic
             CustomControls.CustomCommonLib.DrawImage(g, ScrollAreaImage,

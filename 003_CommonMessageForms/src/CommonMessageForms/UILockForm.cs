@@ -41,7 +41,7 @@ namespace CommonMessageForms
             if (nMonitorIndex == 0)
             {
                 CommonLib.Channels.SystemInfo.Monitor monitor = sysInfo.m_Monitor[0];
-                int nScreenIndex = (int)monitor.m_nIndex;
+                int nScreenIndex = monitor.m_nIndex;
                 // Monitor indexes here are 1-based, so m_nIndex must be between 1 and the screen
                 // count or the lookup throws IndexOutOfRangeException.
                 ParentScreeen = Screen.AllScreens[nScreenIndex - 1];

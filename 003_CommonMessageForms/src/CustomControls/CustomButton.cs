@@ -336,10 +336,10 @@ namespace CustomControls
 
                 if (_UsingTextShadow)
                 {
-                    using (SolidBrush shadowTextBrush = new SolidBrush((Color)_ShadowForeColorSet[state]))
+                    using (SolidBrush shadowTextBrush = new SolidBrush(_ShadowForeColorSet[state]))
                         g.DrawString(this.Text, this.Font, shadowTextBrush, drawTextRectShadow);
                 }
-                using (SolidBrush textBrush = new SolidBrush((Color)_ForeColorSet[state]))
+                using (SolidBrush textBrush = new SolidBrush(_ForeColorSet[state]))
                     g.DrawString(this.Text, this.Font, textBrush, drawTextRect);
             }
         }

@@ -92,7 +92,7 @@ namespace CustomControls
                         int avgFlattenWidth = ContentTextSize.Width / (Item.ContentText.Length + 1) + 1;
                         // Characters per wrapped line, e.g. a 160 px column and 11 px average give
                         // 160 / 12 = 13; at least 1 so the loop always advances.
-                        int LetterCount = (int)(DescriptionRectLineWidth / (avgFlattenWidth + 1));
+                        int LetterCount = DescriptionRectLineWidth / (avgFlattenWidth + 1);
                         if (LetterCount < 1)
                             LetterCount = 1;
                         int startY = TempHeight + 5;
