@@ -55,7 +55,7 @@ namespace ElvoVio.Units
 			
 			// Uses whole hours only. For example, +9:00 gives -540, but +5:30 gives -300 because
 			// the 30 minutes are lost.
-			m_Bias = (((int)utcOffset.Hours)*-60);
+			m_Bias = (utcOffset.Hours*-60);
 			
 			// Daylight fields come from the start of daylight time and standard fields from its
 			// end, both in the current year.
@@ -65,7 +65,7 @@ namespace ElvoVio.Units
 			m_DaylightDay = time.Start.Day;
 			m_DaylightHour = time.Start.Hour;
 			// A one-hour delta gives -60. With no daylight time the delta is zero, so this is 0.
-			m_DaylightBias = (((int)time.Delta.Hours)*-60);
+			m_DaylightBias = (time.Delta.Hours*-60);
 			
 			m_StandardMonth= time.End.Month;
 			m_StandardDayOfweek= (Int64)time.End.DayOfWeek;
