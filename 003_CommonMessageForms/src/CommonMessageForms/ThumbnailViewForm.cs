@@ -86,7 +86,7 @@ namespace CommonMessageForms
                 Win32API.ReleaseCapture();
                 // WM_NCLBUTTONDOWN (0xA1) with HTCAPTION (2) makes Windows drag the borderless
                 // form as if its title bar were held. The mouse capture must be released first.
-                Win32API.SendMessage(this.Handle, 0xA1, 0x02, 0);
+                Win32API.SendMessage(this.Handle, Win32API.WM_NCLBUTTONDOWN, Win32API.HT_CAPTION, 0);
 
 
             }
