@@ -133,7 +133,7 @@ namespace CommonLib.Remoting
             OpenMemMap("NET-iware_Pro[SharedData]");
         }
 
-        private void ux()
+        private void Uninitialize()
         {
             CloseMemMap();
         }
