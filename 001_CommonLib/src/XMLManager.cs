@@ -532,7 +532,7 @@ namespace CommonLib
                     system.m_bEnableMiniMapMode = ConvertBoolean(GetTextFromNode(ref itemnode, "EnableMiniMapMode", system.m_bEnableMiniMapMode));
                     // On load, only values above 1 are reset to 0.5. Values below 0.3 pass through
                     // unchanged, unlike the check on save.
-                    system.m_fMiniMapSizeRatio = ConverFloat(GetTextFromNode(ref itemnode, "MiniMapSizeRatio", system.m_fMiniMapSizeRatio));
+                    system.m_fMiniMapSizeRatio = ConvertFloat(GetTextFromNode(ref itemnode, "MiniMapSizeRatio", system.m_fMiniMapSizeRatio));
                     if (system.m_fMiniMapSizeRatio > 1.0f)
                     {
                         system.m_fMiniMapSizeRatio = 0.5f;
@@ -1108,7 +1108,7 @@ namespace CommonLib
         /// 문자열을 Float 형식으로 변환함.
         /// </summary>
         /// <param name="str"></param>
-        private float ConverFloat(string str)
+        private float ConvertFloat(string str)
         {
             if (str == null || str.Equals(""))
                 return 0f;
@@ -1127,7 +1127,7 @@ namespace CommonLib
         {
             if (str == null || str.Equals(""))
                 return 0;
-            // Negative or non-numeric text throws here, unlike ConverFloat and ConvertGuid, which
+            // Negative or non-numeric text throws here, unlike ConvertFloat and ConvertGuid, which
             // fall back to a default.
             return Convert.ToUInt32(str);
         }
