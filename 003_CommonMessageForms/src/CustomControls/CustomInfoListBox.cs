@@ -127,7 +127,7 @@ namespace CustomControls
                             else
                             {
                                 int ContentLineWidth = this.Width - Item.SubjectWidth - 30;
-                                string Content = MeasualContentString(Item.ContentText, this.Font, ContentLineWidth);
+                                string Content = FitContentString(Item.ContentText, this.Font, ContentLineWidth);
                                 e.Graphics.DrawString(Content,
                                     this.Font,
                                     brush,
@@ -174,7 +174,7 @@ namespace CustomControls
         /// Returns the text unchanged when it fits, otherwise trims it using the average character
         /// width, drops five more characters and appends "....".
         /// </summary>
-        private string MeasualContentString(string strContent, Font ThisFont, int ContentLineWidth)
+        private string FitContentString(string strContent, Font ThisFont, int ContentLineWidth)
         {
             Size RectSize = new Size(0, 0);
             RectSize = CommUtil.MeasureString(strContent, ThisFont);
