@@ -52,8 +52,7 @@ namespace CommonLib.Control
         public UInt16 m_nFrameRateCount = 0;//M, 지원하는 Frame Rate list 갯수
 
         /// <summary>
-        /// Example from the existing note: at a 30 fps limit this ranges 0 to 30, at 60 fps 0 to
-        /// 60.
+        /// For example, at a 30 fps limit this ranges 0 to 30, at 60 fps 0 to 60.
         /// </summary>
         [Newtonsoft.Json.JsonPropertyAttribute("FrameRateValue")]
         [CommonLib.Json.MessageDistributor(CommonLib.Json.MessageType.ALL)]
