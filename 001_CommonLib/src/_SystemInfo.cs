@@ -395,9 +395,7 @@ namespace CommonLib
 		/// </summary>
 		public static int GetNicInfoList(ref List<NicInfo> lstNicInfo)
 		{
-			bool bIsExist = File.Exists(MSInfoManager.NICInfoPath) == true ? true : false;
-
-			if (bIsExist == true)
+			if (File.Exists(MSInfoManager.NICInfoPath))
 			{
 				string[] arInfo;
 				string[] arNic = File.ReadAllLines(MSInfoManager.NICInfoPath);
