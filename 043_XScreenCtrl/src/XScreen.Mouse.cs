@@ -9,7 +9,7 @@ namespace XScreenCtrl
 {
     /// <summary>
     /// The mouse handlers XScreen.Designer.cs wires (move, wheel, click, double click) and the
-    /// wheel-zoom timer that XScreen.2.cs creates: the map tile under the pointer gets the
+    /// wheel-zoom timer that XScreen.Initialize.cs creates: the map tile under the pointer gets the
     /// event; the wheel zooms the selected PTZ tile until the wheel rests.
     /// </summary>
     public partial class XScreen

@@ -43,7 +43,7 @@ namespace XScreenCtrl
         public GetPanoramaLayoutCamUID Dele_GetPanoramaLayoutCamUID;
         public Del_NotifyReceiveMedia del_OnNotifyReceiveMedia;
 
-        // the backing fields of the events in XScreen.15.cs (h..l), named as the callers use them
+        // the backing fields of the events in XScreen.PropertiesAndEvents.cs (h..l), named as the callers use them
         private NotifySelectedTile h;
         private NotifyPlaybackTime i;
         private NotifyMenuFunction j;
