@@ -763,7 +763,7 @@ namespace XScreenCtrl
             if (tile == null || tile.GetType() != typeof(Tile))
                 return;
 
-            if (this.j == null)
+            if (this.m_NotifyMenuFunction == null)
                 return;
 
             // The capture event carries screen, tile and camera IDs, with m_bCapture set to true.
@@ -773,7 +773,7 @@ namespace XScreenCtrl
             ee.m_nCamUID = tile.Status.m_CamUuid;
             ee.m_bCapture = true;
 
-            this.j.Invoke(this, ee);
+            this.m_NotifyMenuFunction.Invoke(this, ee);
         }
 
         #endregion

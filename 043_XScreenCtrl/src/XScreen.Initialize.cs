@@ -434,14 +434,14 @@ namespace XScreenCtrl
             if (DeleChangeList != null)
                 DeleChangeList = null;
 
-            if (h != null)
-                h = null;
+            if (m_NotifySelectedTileStatus != null)
+                m_NotifySelectedTileStatus = null;
 
-            if (j != null)
-                j = null;
+            if (m_NotifyMenuFunction != null)
+                m_NotifyMenuFunction = null;
 
-            if (k != null)
-                k = null;
+            if (m_NotifyAlarmInClick != null)
+                m_NotifyAlarmInClick = null;
 
             if (m_curZoomIn != null)
                 DestroyIcon(m_curZoomIn.Handle);

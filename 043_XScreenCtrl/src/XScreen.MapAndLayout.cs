@@ -129,13 +129,13 @@ namespace XScreenCtrl
 
                 case LANNORIA_CMD.MAP_RELAY_CLOSE:
                     {
-                        k(order.m_objData, order.Uuid, false);
+                        m_NotifyAlarmInClick(order.m_objData, order.Uuid, false);
                     }
                     break;
 
                 case LANNORIA_CMD.MAP_AI_OPEN:
                     {
-                        k(order.m_objData, order.Uuid, true);
+                        m_NotifyAlarmInClick(order.m_objData, order.Uuid, true);
                     }
                     break;
 
@@ -652,13 +652,13 @@ namespace XScreenCtrl
 
         public void CameraPropertie(Guid CamUID)
         {
-            if (j != null)
+            if (m_NotifyMenuFunction != null)
             {
                 MenuEventArgs m = new MenuEventArgs();
                 m.m_nScreenID = m_nScreenID;
                 m.m_nCamUID = CamUID;
                 m.m_bProperites = true;
-                j(this, m);
+                m_NotifyMenuFunction(this, m);
             }
         }
 

@@ -429,7 +429,7 @@ namespace XScreenCtrl
         {
             // The handler is read, checked for null and then invoked. OnPlaybackTimeInvoke below
             // skips the null check, so it throws when no handler is attached.
-            if (i != null)
+            if (m_NotifyPlaybackTime != null)
             {
                 PlaybackEventArgs m_PlaybackEventArgs = new PlaybackEventArgs();
 
@@ -437,7 +437,7 @@ namespace XScreenCtrl
                 m_PlaybackEventArgs.m_nMediaID  = nMediaID;
                 m_PlaybackEventArgs.m_tRecTime  = tRecTime;
 
-                i(this, m_PlaybackEventArgs);
+                m_NotifyPlaybackTime(this, m_PlaybackEventArgs);
             }
         }
 
@@ -449,7 +449,7 @@ namespace XScreenCtrl
             m_PlaybackEventArgs.m_nMediaID  = nMediaID;
             m_PlaybackEventArgs.m_tRecTime  = tRecTime;
             
-            i(this, m_PlaybackEventArgs);
+            m_NotifyPlaybackTime(this, m_PlaybackEventArgs);
         }
         #region 프레임 검색 코드
         private bool OnDecodedVideoFrame(uint nMediaID, ushort nWidth, ushort nHeight, CommonLib.SYSTEM_TIME tRecTime, byte[] btFrame)
@@ -458,7 +458,7 @@ namespace XScreenCtrl
             // attached and sends no frame.
             if (nMediaID == 0 && nWidth == 0 && nHeight == 0)
             {
-                if (l == null)
+                if (m_NotifyDecodedVideoFrame == null)
                 {
                     return false;
                 }
@@ -466,7 +466,7 @@ namespace XScreenCtrl
                 return true;
 
             }
-            if (l == null)
+            if (m_NotifyDecodedVideoFrame == null)
             {
                 return false;
             }
@@ -480,7 +480,7 @@ namespace XScreenCtrl
             decodedframeargs.m_tRecTime = tRecTime;
             decodedframeargs.m_btFrame = btFrame;
 
-            l(this, decodedframeargs);
+            m_NotifyDecodedVideoFrame(this, decodedframeargs);
 
 
 

@@ -35,7 +35,7 @@ namespace XScreenCtrl
 
             // Nothing is built when no one listens to the menu event; the event carries the
             // screen, tile and camera IDs, with one action flag set.
-            if (j == null)
+            if (m_NotifyMenuFunction == null)
                 return;
 
             MenuEventArgs argEvt = new MenuEventArgs();
@@ -43,7 +43,7 @@ namespace XScreenCtrl
             argEvt.m_nTileID = selectedTile.nTileID;
             argEvt.m_nCamUID = selectedTile.Status.m_CamUuid;
             argEvt.m_bPrint = true;
-            j(this, argEvt);
+            m_NotifyMenuFunction(this, argEvt);
         }
 
         private void Menu_Record_Click(object sender, EventArgs e)
@@ -52,7 +52,7 @@ namespace XScreenCtrl
             if (selectedTile == null || selectedTile.GetType() != typeof(Tile))
                 return;
 
-            if (j == null)
+            if (m_NotifyMenuFunction == null)
                 return;
 
             MenuEventArgs argEvt = new MenuEventArgs();
@@ -60,7 +60,7 @@ namespace XScreenCtrl
             argEvt.m_nTileID = selectedTile.nTileID;
             argEvt.m_nCamUID = selectedTile.Status.m_CamUuid;
             argEvt.m_bRecord = true;
-            j(this, argEvt);
+            m_NotifyMenuFunction(this, argEvt);
         }
 
         private void Menu_DeviceRecord_Click(object sender, EventArgs e)
@@ -96,7 +96,7 @@ namespace XScreenCtrl
             if (selectedTile == null || selectedTile.GetType() != typeof(Tile))
                 return;
 
-            if (j == null)
+            if (m_NotifyMenuFunction == null)
                 return;
 
             MenuEventArgs argEvt = new MenuEventArgs();
@@ -127,7 +127,7 @@ namespace XScreenCtrl
             }
 
             argEvt.m_tRecTime = dtDateTime;
-            j(this, argEvt);
+            m_NotifyMenuFunction(this, argEvt);
         }
 
         private void Menu_AspectRatio_Click(object sender, EventArgs e)
@@ -215,7 +215,7 @@ namespace XScreenCtrl
             if (selectedTile == null || selectedTile.GetType() != typeof(Tile))
                 return;
 
-            if (j == null)
+            if (m_NotifyMenuFunction == null)
                 return;
 
             MenuEventArgs argEvt = new MenuEventArgs();
@@ -230,7 +230,7 @@ namespace XScreenCtrl
                 argEvt.m_PbReader = ((Tile)selectedTile).PbReader;
             }
 
-            j(this, argEvt);
+            m_NotifyMenuFunction(this, argEvt);
         }
 
 		private void Menu_3X_Click(object sender, EventArgs e)

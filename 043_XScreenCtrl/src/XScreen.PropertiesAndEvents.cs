@@ -444,13 +444,13 @@ namespace XScreenCtrl
         {
             add
             {
-                NotifySelectedTile h = this.h;
+                NotifySelectedTile current = this.m_NotifySelectedTileStatus;
                 while (true)
                 {
-                    NotifySelectedTile tile2 = h;
-                    NotifySelectedTile tile3 = (NotifySelectedTile) Delegate.Combine(tile2, value);
-                    h = Interlocked.CompareExchange<NotifySelectedTile>(ref this.h, tile3, tile2);
-                    if (ReferenceEquals(h, tile2))
+                    NotifySelectedTile before = current;
+                    NotifySelectedTile after = (NotifySelectedTile) Delegate.Combine(before, value);
+                    current = Interlocked.CompareExchange<NotifySelectedTile>(ref this.m_NotifySelectedTileStatus, after, before);
+                    if (ReferenceEquals(current, before))
                     {
                         return;
                     }
@@ -458,13 +458,13 @@ namespace XScreenCtrl
             }
             remove
             {
-                NotifySelectedTile h = this.h;
+                NotifySelectedTile current = this.m_NotifySelectedTileStatus;
                 while (true)
                 {
-                    NotifySelectedTile tile2 = h;
-                    NotifySelectedTile tile3 = (NotifySelectedTile) Delegate.Remove(tile2, value);
-                    h = Interlocked.CompareExchange<NotifySelectedTile>(ref this.h, tile3, tile2);
-                    if (ReferenceEquals(h, tile2))
+                    NotifySelectedTile before = current;
+                    NotifySelectedTile after = (NotifySelectedTile) Delegate.Remove(before, value);
+                    current = Interlocked.CompareExchange<NotifySelectedTile>(ref this.m_NotifySelectedTileStatus, after, before);
+                    if (ReferenceEquals(current, before))
                     {
                         return;
                     }
@@ -476,13 +476,13 @@ namespace XScreenCtrl
         {
             add
             {
-                NotifyPlaybackTime i = this.i;
+                NotifyPlaybackTime current = this.m_NotifyPlaybackTime;
                 while (true)
                 {
-                    NotifyPlaybackTime time2 = i;
-                    NotifyPlaybackTime time3 = (NotifyPlaybackTime) Delegate.Combine(time2, value);
-                    i = Interlocked.CompareExchange<NotifyPlaybackTime>(ref this.i, time3, time2);
-                    if (ReferenceEquals(i, time2))
+                    NotifyPlaybackTime before = current;
+                    NotifyPlaybackTime after = (NotifyPlaybackTime) Delegate.Combine(before, value);
+                    current = Interlocked.CompareExchange<NotifyPlaybackTime>(ref this.m_NotifyPlaybackTime, after, before);
+                    if (ReferenceEquals(current, before))
                     {
                         return;
                     }
@@ -490,13 +490,13 @@ namespace XScreenCtrl
             }
             remove
             {
-                NotifyPlaybackTime i = this.i;
+                NotifyPlaybackTime current = this.m_NotifyPlaybackTime;
                 while (true)
                 {
-                    NotifyPlaybackTime time2 = i;
-                    NotifyPlaybackTime time3 = (NotifyPlaybackTime) Delegate.Remove(time2, value);
-                    i = Interlocked.CompareExchange<NotifyPlaybackTime>(ref this.i, time3, time2);
-                    if (ReferenceEquals(i, time2))
+                    NotifyPlaybackTime before = current;
+                    NotifyPlaybackTime after = (NotifyPlaybackTime) Delegate.Remove(before, value);
+                    current = Interlocked.CompareExchange<NotifyPlaybackTime>(ref this.m_NotifyPlaybackTime, after, before);
+                    if (ReferenceEquals(current, before))
                     {
                         return;
                     }
@@ -508,13 +508,13 @@ namespace XScreenCtrl
         {
             add
             {
-                NotifyMenuFunction j = this.j;
+                NotifyMenuFunction current = this.m_NotifyMenuFunction;
                 while (true)
                 {
-                    NotifyMenuFunction function2 = j;
-                    NotifyMenuFunction function3 = (NotifyMenuFunction) Delegate.Combine(function2, value);
-                    j = Interlocked.CompareExchange<NotifyMenuFunction>(ref this.j, function3, function2);
-                    if (ReferenceEquals(j, function2))
+                    NotifyMenuFunction before = current;
+                    NotifyMenuFunction after = (NotifyMenuFunction) Delegate.Combine(before, value);
+                    current = Interlocked.CompareExchange<NotifyMenuFunction>(ref this.m_NotifyMenuFunction, after, before);
+                    if (ReferenceEquals(current, before))
                     {
                         return;
                     }
@@ -522,13 +522,13 @@ namespace XScreenCtrl
             }
             remove
             {
-                NotifyMenuFunction j = this.j;
+                NotifyMenuFunction current = this.m_NotifyMenuFunction;
                 while (true)
                 {
-                    NotifyMenuFunction function2 = j;
-                    NotifyMenuFunction function3 = (NotifyMenuFunction) Delegate.Remove(function2, value);
-                    j = Interlocked.CompareExchange<NotifyMenuFunction>(ref this.j, function3, function2);
-                    if (ReferenceEquals(j, function2))
+                    NotifyMenuFunction before = current;
+                    NotifyMenuFunction after = (NotifyMenuFunction) Delegate.Remove(before, value);
+                    current = Interlocked.CompareExchange<NotifyMenuFunction>(ref this.m_NotifyMenuFunction, after, before);
+                    if (ReferenceEquals(current, before))
                     {
                         return;
                     }
@@ -540,13 +540,13 @@ namespace XScreenCtrl
         {
             add
             {
-                NotifyAlarmInClick k = this.k;
+                NotifyAlarmInClick current = this.m_NotifyAlarmInClick;
                 while (true)
                 {
-                    NotifyAlarmInClick click2 = k;
-                    NotifyAlarmInClick click3 = (NotifyAlarmInClick) Delegate.Combine(click2, value);
-                    k = Interlocked.CompareExchange<NotifyAlarmInClick>(ref this.k, click3, click2);
-                    if (ReferenceEquals(k, click2))
+                    NotifyAlarmInClick before = current;
+                    NotifyAlarmInClick after = (NotifyAlarmInClick) Delegate.Combine(before, value);
+                    current = Interlocked.CompareExchange<NotifyAlarmInClick>(ref this.m_NotifyAlarmInClick, after, before);
+                    if (ReferenceEquals(current, before))
                     {
                         return;
                     }
@@ -554,13 +554,13 @@ namespace XScreenCtrl
             }
             remove
             {
-                NotifyAlarmInClick k = this.k;
+                NotifyAlarmInClick current = this.m_NotifyAlarmInClick;
                 while (true)
                 {
-                    NotifyAlarmInClick click2 = k;
-                    NotifyAlarmInClick click3 = (NotifyAlarmInClick) Delegate.Remove(click2, value);
-                    k = Interlocked.CompareExchange<NotifyAlarmInClick>(ref this.k, click3, click2);
-                    if (ReferenceEquals(k, click2))
+                    NotifyAlarmInClick before = current;
+                    NotifyAlarmInClick after = (NotifyAlarmInClick) Delegate.Remove(before, value);
+                    current = Interlocked.CompareExchange<NotifyAlarmInClick>(ref this.m_NotifyAlarmInClick, after, before);
+                    if (ReferenceEquals(current, before))
                     {
                         return;
                     }
@@ -572,13 +572,13 @@ namespace XScreenCtrl
         {
             add
             {
-                NotifyDecodedVideoFrame l = this.l;
+                NotifyDecodedVideoFrame current = this.m_NotifyDecodedVideoFrame;
                 while (true)
                 {
-                    NotifyDecodedVideoFrame frame2 = l;
-                    NotifyDecodedVideoFrame frame3 = (NotifyDecodedVideoFrame) Delegate.Combine(frame2, value);
-                    l = Interlocked.CompareExchange<NotifyDecodedVideoFrame>(ref this.l, frame3, frame2);
-                    if (ReferenceEquals(l, frame2))
+                    NotifyDecodedVideoFrame before = current;
+                    NotifyDecodedVideoFrame after = (NotifyDecodedVideoFrame) Delegate.Combine(before, value);
+                    current = Interlocked.CompareExchange<NotifyDecodedVideoFrame>(ref this.m_NotifyDecodedVideoFrame, after, before);
+                    if (ReferenceEquals(current, before))
                     {
                         return;
                     }
@@ -586,13 +586,13 @@ namespace XScreenCtrl
             }
             remove
             {
-                NotifyDecodedVideoFrame l = this.l;
+                NotifyDecodedVideoFrame current = this.m_NotifyDecodedVideoFrame;
                 while (true)
                 {
-                    NotifyDecodedVideoFrame frame2 = l;
-                    NotifyDecodedVideoFrame frame3 = (NotifyDecodedVideoFrame) Delegate.Remove(frame2, value);
-                    l = Interlocked.CompareExchange<NotifyDecodedVideoFrame>(ref this.l, frame3, frame2);
-                    if (ReferenceEquals(l, frame2))
+                    NotifyDecodedVideoFrame before = current;
+                    NotifyDecodedVideoFrame after = (NotifyDecodedVideoFrame) Delegate.Remove(before, value);
+                    current = Interlocked.CompareExchange<NotifyDecodedVideoFrame>(ref this.m_NotifyDecodedVideoFrame, after, before);
+                    if (ReferenceEquals(current, before))
                     {
                         return;
                     }

@@ -237,8 +237,8 @@ namespace XScreenCtrl
                     if (tile.bSelected || tile.Status.m_bRecordStopNotify)
                     {
                         TileEventArgs args = new TileEventArgs(m_nScreenID, tile.Status);
-                        if (this.h != null)
-                            this.h(this, args);
+                        if (this.m_NotifySelectedTileStatus != null)
+                            this.m_NotifySelectedTileStatus(this, args);
                     }
                     else
                     {
@@ -246,8 +246,8 @@ namespace XScreenCtrl
                         if (selected != null)
                         {
                             TileEventArgs args = new TileEventArgs(m_nScreenID, selected.Status);
-                            if (this.h != null)
-                                this.h(this, args);
+                            if (this.m_NotifySelectedTileStatus != null)
+                                this.m_NotifySelectedTileStatus(this, args);
                         }
                     }
                 }

@@ -43,12 +43,12 @@ namespace XScreenCtrl
         public GetPanoramaLayoutCamUID Dele_GetPanoramaLayoutCamUID;
         public Del_NotifyReceiveMedia del_OnNotifyReceiveMedia;
 
-        // the backing fields of the events in XScreen.PropertiesAndEvents.cs (h..l), named as the callers use them
-        private NotifySelectedTile h;
-        private NotifyPlaybackTime i;
-        private NotifyMenuFunction j;
-        private NotifyAlarmInClick k;
-        private NotifyDecodedVideoFrame l;
+        // the backing fields of the events in XScreen.PropertiesAndEvents.cs
+        private NotifySelectedTile m_NotifySelectedTileStatus;
+        private NotifyPlaybackTime m_NotifyPlaybackTime;
+        private NotifyMenuFunction m_NotifyMenuFunction;
+        private NotifyAlarmInClick m_NotifyAlarmInClick;
+        private NotifyDecodedVideoFrame m_NotifyDecodedVideoFrame;
 
         #endregion
 
