@@ -16,61 +16,61 @@ namespace XScreenCtrl
             int count = 0;
             // A fresh native camera interface is created per call and released right after, so no
             // native handle outlives this method.
-            IntPtr zero = IMV_CreateCameraInterface();
-            if (zero == IntPtr.Zero)
+            IntPtr cameraInterface = IMV_CreateCameraInterface();
+            if (cameraInterface == IntPtr.Zero)
             {
                 // A failed interface creation reports zero lenses, the same as a library with no
                 // descriptions.
                 return 0;
             }
-            count = IMV_GetLensDescriptionCount(zero);
-            IMV_ReleaseCameraInterface(zero);
+            count = IMV_GetLensDescriptionCount(cameraInterface);
+            IMV_ReleaseCameraInterface(cameraInterface);
             return count;
         }
 
         public unsafe bool GetIMVLensDescription(int nLensDescIdx, ref string RPL, ref string Name)
         {
-            bool flag;
-            IntPtr ptr = IMV_CreateCameraInterface();
-            if (ptr == IntPtr.Zero)
+            bool bRet;
+            IntPtr cameraInterface = IMV_CreateCameraInterface();
+            if (cameraInterface == IntPtr.Zero)
             {
                 return false;
             }
-            int num = IMV_GetLensDescriptionCount(ptr);
+            int count = IMV_GetLensDescriptionCount(cameraInterface);
             // An index at or past the count returns false without touching RPL or Name. A negative
             // index is not rejected here and is passed through to the native call.
-            if ((num < 0) || (nLensDescIdx >= num))
+            if ((count < 0) || (nLensDescIdx >= count))
             {
-                flag = false;
+                bRet = false;
             }
             else
             {
                 // Each output buffer is 256 bytes and is pinned below so the native library can
                 // write into it directly.
-                byte[] buffer = new byte[0x100];
-                byte[] buffer2 = new byte[0x100];
+                byte[] rplBuffer = new byte[0x100];
+                byte[] nameBuffer = new byte[0x100];
                 int pLenRPL = 0;
                 int pLenName = 0;
-                fixed (byte* numRef = buffer)
+                fixed (byte* pRPLBuffer = rplBuffer)
                 {
-                    fixed (byte* numRef2 = buffer2)
+                    fixed (byte* pNameBuffer = nameBuffer)
                     {
-                        IntPtr ptr2 = new IntPtr((void*) numRef);
-                        IntPtr ptr3 = new IntPtr((void*) numRef2);
-                        IMV_GetLensDescription(ptr, nLensDescIdx, ptr2, ptr3, ref pLenRPL, ref pLenName);
+                        IntPtr pRPL = new IntPtr((void*) pRPLBuffer);
+                        IntPtr pName = new IntPtr((void*) pNameBuffer);
+                        IMV_GetLensDescription(cameraInterface, nLensDescIdx, pRPL, pName, ref pLenRPL, ref pLenName);
                     }
                 }
                 // The native call reports how many bytes it wrote; only that many are decoded, so
                 // trailing zeros in the 256-byte buffers are not part of the strings. A reported
                 // length above 256 makes GetString throw.
-                RPL = Encoding.ASCII.GetString(buffer, 0, pLenRPL);
-                Name = Encoding.ASCII.GetString(buffer2, 0, pLenName);
-                flag = true;
+                RPL = Encoding.ASCII.GetString(rplBuffer, 0, pLenRPL);
+                Name = Encoding.ASCII.GetString(nameBuffer, 0, pLenName);
+                bRet = true;
             }
             // The camera interface is released on both the success and the out-of-range path;
             // every created interface is released before returning.
-            IMV_ReleaseCameraInterface(ptr);
-            return flag;
+            IMV_ReleaseCameraInterface(cameraInterface);
+            return bRet;
         }
 
         public void UpdateFontColor()

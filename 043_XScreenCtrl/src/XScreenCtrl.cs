@@ -69,10 +69,10 @@ namespace XScreenCtrl
                     {
                         this.SetLayoutPattern(layout.m_nScreenMode, layoutPattern);
                         this.m_Params.nScreenMode = layout.m_nScreenMode;
-                        int index1 = 0;
-                        for (int index2 = 0; index2 < baseTileArray.Length; ++index2)
+                        int nSlotIndex = 0;
+                        for (int i = 0; i < baseTileArray.Length; ++i)
                         {
-                            BaseTile pTile = baseTileArray[index2];
+                            BaseTile pTile = baseTileArray[i];
                             if (((object)pTile).GetType() == typeof(MapTile))
                             {
                                 if (((MapTile)pTile).m_bMapCreated)
@@ -87,65 +87,65 @@ namespace XScreenCtrl
                                     // assigns the same camera to this slot. It is closed with the
                                     // fake flag only when the camera differs. An empty slot falls
                                     // through to a real close.
-                                    if (bFakeClose && layout.m_lstCamGUID[index1] != Guid.Empty)
+                                    if (bFakeClose && layout.m_lstCamGUID[nSlotIndex] != Guid.Empty)
                                     {
-                                        if (layout.m_lstCamGUID[index1] != ((Tile)pTile).nCamUID)
+                                        if (layout.m_lstCamGUID[nSlotIndex] != ((Tile)pTile).nCamUID)
                                             this.Req_MediaClose((Tile)pTile, true);
                                     }
                                     else
                                         this.Req_MediaClose((Tile)pTile, false);
                                 }
-                                // index1 counts only video tiles, not the map tile, so it stays
+                                // nSlotIndex counts only video tiles, not the map tile, so it stays
                                 // aligned with the layout's camera and profile lists. Both loops
                                 // must skip the same tiles, or slot N gets camera N+1.
-                                ++index1;
+                                ++nSlotIndex;
                             }
                         }
-                        int index3 = 0;
+                        int nOpenSlotIndex = 0;
                         // The pause sits between the close pass and the open pass, so the reopen
                         // requests follow the close requests rather than racing them.
                         Thread.Sleep(100);
-                        bool flag = false;
-                        for (int index2 = 0; index2 < baseTileArray.Length; ++index2)
+                        bool bSelectedFound = false;
+                        for (int i = 0; i < baseTileArray.Length; ++i)
                         {
-                            BaseTile baseTile = baseTileArray[index2];
+                            BaseTile baseTile = baseTileArray[i];
                             if (!(((object)baseTile).GetType() == typeof(MapTile)))
                             {
-                                int num = 0;
+                                int nRet = 0;
                                 // A tile is reopened only when the layout has a camera for its
                                 // slot and the tile is either closed or was only fake-closed in
                                 // the previous pass. A stream that was kept open because its
                                 // camera did not change is left as it is.
-                                if (layout.m_lstCamGUID[index3] != Guid.Empty && (!((Tile)baseTile).bMediaOpen || baseTile.Status.m_bFakeMediaClosed))
+                                if (layout.m_lstCamGUID[nOpenSlotIndex] != Guid.Empty && (!((Tile)baseTile).bMediaOpen || baseTile.Status.m_bFakeMediaClosed))
                                 {
-                                    num = this.Req_MediaOpen((Tile)baseTile, Guid.Empty, layout.m_lstCamGUID[index3], STREAM_TYPE.SUB, SYSTEM_TIME.Now, (string)null, -1, false, layout.m_lstProfileID[index3], 0U);
-                                    ((Tile)baseTile).bSaveProfile = layout.m_lstProfileID[index3] > 0U;
+                                    nRet = this.Req_MediaOpen((Tile)baseTile, Guid.Empty, layout.m_lstCamGUID[nOpenSlotIndex], STREAM_TYPE.SUB, SYSTEM_TIME.Now, (string)null, -1, false, layout.m_lstProfileID[nOpenSlotIndex], 0U);
+                                    ((Tile)baseTile).bSaveProfile = layout.m_lstProfileID[nOpenSlotIndex] > 0U;
                                 }
                                 // Result 1094 is the code that triggers the memory-full handling.
                                 // Opening stops at the first such tile, so the remaining tiles
                                 // stay closed and tiles after it are not counted or checked for
                                 // selection.
-                                if (1094 == num)
+                                if (1094 == nRet)
                                 {
                                     if (this.m_nViewerType == MAN_TYPE.LOCAL_VMD)
                                     {
-                                        this.Req_VMD_CameraResult(((BaseTile)baseTile).nTileID, Guid.Empty, layout.m_lstCamGUID[index3]);
+                                        this.Req_VMD_CameraResult(((BaseTile)baseTile).nTileID, Guid.Empty, layout.m_lstCamGUID[nOpenSlotIndex]);
                                         break;
                                     }
                                     this.MessageBoxSingleton(Language.GetInstance().GetText("IDS_CMS_WARNING"), Language.GetInstance().GetText("IDS_CMS_SYSTEM_MEMORY_FULL_WARNING").Replace("\\n", "\n"), "ERR_SYSTEM_MEMORY_FULL");
                                     break;
                                 }
-                                ++index3;
+                                ++nOpenSlotIndex;
                                 if (baseTile.bSelected)
                                 {
                                     this.NotifySelectedTileStatus(baseTile, false);
-                                    flag = true;
+                                    bSelectedFound = true;
                                 }
                             }
                         }
                         // When no video tile is marked selected, tile index 1 is selected. This
                         // only happens when there are at least three tiles.
-                        if (!flag && baseTileArray.Length > 2)
+                        if (!bSelectedFound && baseTileArray.Length > 2)
                         {
                             baseTileArray[1].bSelected = true;
                             this.NotifySelectedTileStatus(baseTileArray[1], false);
@@ -169,11 +169,11 @@ namespace XScreenCtrl
                         }
                         this.SetLayoutPattern(layout.m_nScreenMode, layoutPattern);
                         this.m_Params.nScreenMode = layout.m_nScreenMode;
-                        int index1 = 0;
-                        bool flag = false;
-                        for (int index2 = 0; index2 < baseTileArray.Length; ++index2)
+                        int nSlotIndex = 0;
+                        bool bSelectedFound = false;
+                        for (int i = 0; i < baseTileArray.Length; ++i)
                         {
-                            BaseTile pTile = baseTileArray[index2];
+                            BaseTile pTile = baseTileArray[i];
                             if (((object)pTile).GetType() == typeof(MapTile))
                             {
                                 // The map is created lazily on first use, then loaded from this
@@ -188,17 +188,17 @@ namespace XScreenCtrl
                             else
                             {
                                 // Only tiles placed on the current pattern get a camera, but
-                                // index1 still advances for unplaced tiles so slot numbering
+                                // nSlotIndex still advances for unplaced tiles so slot numbering
                                 // matches the layout lists.
                                 if (((BaseTile)pTile).bLocated)
                                 {
-                                    int num = 0;
-                                    if (layout.m_lstCamGUID[index1] != Guid.Empty)
+                                    int nRet = 0;
+                                    if (layout.m_lstCamGUID[nSlotIndex] != Guid.Empty)
                                     {
-                                        num = this.Req_MediaOpen((Tile)pTile, Guid.Empty, layout.m_lstCamGUID[index1], STREAM_TYPE.SUB, SYSTEM_TIME.Now, (string)null, -1, false, layout.m_lstProfileID[index1], 0U);
-                                        ((Tile)pTile).bSaveProfile = layout.m_lstProfileID[index1] > 0U;
+                                        nRet = this.Req_MediaOpen((Tile)pTile, Guid.Empty, layout.m_lstCamGUID[nSlotIndex], STREAM_TYPE.SUB, SYSTEM_TIME.Now, (string)null, -1, false, layout.m_lstProfileID[nSlotIndex], 0U);
+                                        ((Tile)pTile).bSaveProfile = layout.m_lstProfileID[nSlotIndex] > 0U;
                                     }
-                                    if (1094 == num)
+                                    if (1094 == nRet)
                                     {
                                         if (this.m_nViewerType == MAN_TYPE.LOCAL_VMD)
 #pragma warning disable CS0618 // 형식 또는 멤버는 사용되지 않습니다.
@@ -211,12 +211,12 @@ namespace XScreenCtrl
                                 if (pTile.bSelected)
                                 {
                                     this.NotifySelectedTileStatus(pTile, false);
-                                    flag = true;
+                                    bSelectedFound = true;
                                 }
-                                ++index1;
+                                ++nSlotIndex;
                             }
                         }
-                        if (!flag && baseTileArray.Length > 2)
+                        if (!bSelectedFound && baseTileArray.Length > 2)
                         {
                             baseTileArray[1].bSelected = true;
                             this.NotifySelectedTileStatus(baseTileArray[1], false);
@@ -224,9 +224,9 @@ namespace XScreenCtrl
                     }
                     else if (layout.m_nScreenMode == SCREEN_MODE.MAP_ONLY || layout.m_nScreenMode == SCREEN_MODE.PANORAMA)
                     {
-                        for (int index2 = 0; index2 < baseTileArray.Length; ++index2)
+                        for (int i = 0; i < baseTileArray.Length; ++i)
                         {
-                            BaseTile baseTile = baseTileArray[index2];
+                            BaseTile baseTile = baseTileArray[i];
                             if (((object)baseTile).GetType() == typeof(MapTile))
                                 ((MapTile)baseTile).bNowLoadRender = true;
                             else
@@ -278,8 +278,8 @@ namespace XScreenCtrl
         /// </summary>
         private Layout GetFirstLayoutOfMapGroup(Guid LayoutUID, ref List<Guid> lstLayoutUIDs)
         {
-            Layout obj1 = (Layout)null;
-            Layout layout1 = (Layout)null;
+            Layout firstLayout = (Layout)null;
+            Layout eventLayout = (Layout)null;
             MapTile mapTile = this.m_TileCenter.GetMapTile();
             if (mapTile != null)
             {
@@ -294,17 +294,17 @@ namespace XScreenCtrl
                             object config = this.m_DataCenter.GetConfig(layoutNode.m_Uuid);
                             if (config != null && config.GetType() == typeof(Layout))
                             {
-                                if (obj1 == null)
-                                    obj1 = (Layout)config;
+                                if (firstLayout == null)
+                                    firstLayout = (Layout)config;
                                 // The event match runs only until one layout is found, and it
                                 // checks only the first map of each child.
-                                if (layout1 == null && mapTile.m_dicEventID.Count > 0 && ((Layout)config).m_lstMap.Count > 0)
+                                if (eventLayout == null && mapTile.m_dicEventID.Count > 0 && ((Layout)config).m_lstMap.Count > 0)
                                 {
                                     for (int index = 0; index < ((Layout)config).m_lstMap[0].m_lstEntry.Count; ++index)
                                     {
                                         if (mapTile.m_dicEventID.ContainsKey(((Layout)config).m_lstMap[0].m_lstEntry[index].m_nEntryGUID))
                                         {
-                                            layout1 = (Layout)config;
+                                            eventLayout = (Layout)config;
                                             break;
                                         }
                                     }
@@ -315,12 +315,12 @@ namespace XScreenCtrl
                     }
                 }
             }
-            Layout layout2;
-            if (layout1 != null)
-                layout2 = layout1;
+            Layout chosenLayout;
+            if (eventLayout != null)
+                chosenLayout = eventLayout;
             else
-                layout2 = obj1;
-            return layout2;
+                chosenLayout = firstLayout;
+            return chosenLayout;
         }
 
         /// <summary>맵타일의 레이아웃 정보를 받아 설정 합니다.</summary>
@@ -380,22 +380,22 @@ namespace XScreenCtrl
         /// </summary>
         private void SetMapFreeStyleLayout(MapTile mapTile, Layout layout)
         {
-            for (int index1 = 0; index1 < mapTile.m_lstTileEntrys.Count; ++index1)
+            for (int i = 0; i < mapTile.m_lstTileEntrys.Count; ++i)
             {
-                int index2 = -1;
-                for (int index3 = 0; index3 < layout.m_lstCamGUID.Length; ++index3)
+                int nCamIndex = -1;
+                for (int j = 0; j < layout.m_lstCamGUID.Length; ++j)
                 {
-                    if (layout.m_lstCamGUID[index3] == mapTile.m_lstTileEntrys[index1].m_nEntryGUID)
+                    if (layout.m_lstCamGUID[j] == mapTile.m_lstTileEntrys[i].m_nEntryGUID)
                     {
-                        index2 = index3;
+                        nCamIndex = j;
                         break;
                     }
                 }
-                if (index2 >= 0)
+                if (nCamIndex >= 0)
                 {
                     MediaReq mediaReq = new MediaReq();
-                    mediaReq.Uuid = mapTile.m_lstTileEntrys[index1].m_nEntryGUID;
-                    mediaReq.m_nProfile = layout.m_lstProfileID[index2];
+                    mediaReq.Uuid = mapTile.m_lstTileEntrys[i].m_nEntryGUID;
+                    mediaReq.m_nProfile = layout.m_lstProfileID[nCamIndex];
                     mediaReq.m_nStreamType = STREAM_TYPE.SUB;
                     List<MediaReq> mediaReqList = new List<MediaReq>();
                     mediaReqList.Add(mediaReq);
@@ -404,10 +404,10 @@ namespace XScreenCtrl
                     if (tile != null)
                     {
                         Rectangle tileRect = ((BaseTile)tile).TileRect;
-                        tile.X3D = mapTile.m_lstTileEntrys[index1].m_fX;
-                        tile.Y3D = mapTile.m_lstTileEntrys[index1].m_fY;
-                        tile.Z3D = mapTile.m_lstTileEntrys[index1].m_fAngle;
-                        tile.fTileSizeRatio = mapTile.m_lstTileEntrys[index1].m_fSize;
+                        tile.X3D = mapTile.m_lstTileEntrys[i].m_fX;
+                        tile.Y3D = mapTile.m_lstTileEntrys[i].m_fY;
+                        tile.Z3D = mapTile.m_lstTileEntrys[i].m_fAngle;
+                        tile.fTileSizeRatio = mapTile.m_lstTileEntrys[i].m_fSize;
                         Point point = this.Get2DPointBy3DPointInMap(tile);
                         tileRect.X = point.X;
                         tileRect.Y = point.Y;
@@ -427,7 +427,7 @@ namespace XScreenCtrl
                         if (tileRect.Y + tileRect.Height > this.m_TileCenter.ScreenSize.Height)
                             tileRect.Y = this.m_TileCenter.ScreenSize.Height - tileRect.Height - 1;
                         ((BaseTile)tile).SetTileRect(tileRect, this.m_TileCenter.ScreenSize);
-                        tile.bSaveProfile = layout.m_lstProfileID[index2] > 0U;
+                        tile.bSaveProfile = layout.m_lstProfileID[nCamIndex] > 0U;
                     }
                     else
                         break;
