@@ -37,21 +37,21 @@ namespace XScreenCtrl
 			// Closing a different stream or camera first, or a hidden tile, turns it off.
 			bool bFakeToggle = true;
 			bool bPanoramaPtzCamera = false;
-			object obj = null;
-			obj = m_DataCenter.GetChannel(nCamUID);
-			if (obj != null)
+			object channel = null;
+			channel = m_DataCenter.GetChannel(nCamUID);
+			if (channel != null)
 			{
-				if (obj is Camera)
+				if (channel is Camera)
 				{
 					// Audio is refused before any request is built when the camera lacks the audio
 					// stream capability, so the tile's current media is left as it is.
-					if (nStreamType == STREAM_TYPE.STREAM_TYPE_AUDIO && (((Camera)obj).Capability & ENTITY_CAPABILITY.ECAP_AUDIO_STREAM) != ENTITY_CAPABILITY.ECAP_AUDIO_STREAM)
+					if (nStreamType == STREAM_TYPE.STREAM_TYPE_AUDIO && (((Camera)channel).Capability & ENTITY_CAPABILITY.ECAP_AUDIO_STREAM) != ENTITY_CAPABILITY.ECAP_AUDIO_STREAM)
 					{
 						nRet = (int)RES_CODE.ERR_MEDIA_NOT_FOUND;
 						return nRet;
 					}
 
-					if (((Camera)obj).ChannelSubType == CHANNEL_SUB_TYPE.PANORAMA_PTZ)
+					if (((Camera)channel).ChannelSubType == CHANNEL_SUB_TYPE.PANORAMA_PTZ)
 					{
 						bPanoramaPtzCamera = true;
 					}
@@ -231,8 +231,8 @@ namespace XScreenCtrl
 			// profile type and frame rate. They do not go through RequestEx.
 			if (bPanoramaPtzCamera)
 			{
-				mediaReq.m_nProfileType = ((PanoramaCamera)obj).m_nProfileType;
-				m_PanoramaViewMediator.MediaOpen(req, ((PanoramaCamera)obj).m_nFrameRate, tile.GetImageDevideValue);
+				mediaReq.m_nProfileType = ((PanoramaCamera)channel).m_nProfileType;
+				m_PanoramaViewMediator.MediaOpen(req, ((PanoramaCamera)channel).m_nFrameRate, tile.GetImageDevideValue);
 			}
 			else
 			{
@@ -442,13 +442,13 @@ namespace XScreenCtrl
 		private int Req_CamDefog_Set(Tile tile, DEFOG_MODE defogMode, int nLevel)
 		{
 			RequestObj req	= new RequestObj(REQ_TYPE.REQ_CONTROL_CAM_DEFOG);
-			DefogCtrl	obj	= new DefogCtrl();
-			obj.Uuid			= tile.nCamUID;
-			obj.ParentUuid		= tile.nDeviceUID;
-			obj.m_bGet			= false;
-			obj.m_nMode			= (uint)defogMode;
-			obj.m_nLevel		= (uint)nLevel;
-			req.m_lstData.Add(obj);
+			DefogCtrl	defogCtrl	= new DefogCtrl();
+			defogCtrl.Uuid			= tile.nCamUID;
+			defogCtrl.ParentUuid		= tile.nDeviceUID;
+			defogCtrl.m_bGet			= false;
+			defogCtrl.m_nMode			= (uint)defogMode;
+			defogCtrl.m_nLevel		= (uint)nLevel;
+			req.m_lstData.Add(defogCtrl);
 			RequestEx(ref req);
 			return 0;
 		}
@@ -460,13 +460,13 @@ namespace XScreenCtrl
 		private int Req_CamDefog_Get(Tile tile)
 		{
 			RequestObj req	= new RequestObj(REQ_TYPE.REQ_CONTROL_CAM_DEFOG);
-			DefogCtrl	obj	= new DefogCtrl();
-			obj.Uuid			= tile.nCamUID;
-			obj.ParentUuid		= tile.nDeviceUID;
-			obj.m_bGet			= true;
-			obj.m_nMode			= 0;
-			obj.m_nLevel		= 0;
-			req.m_lstData.Add(obj);
+			DefogCtrl	defogCtrl	= new DefogCtrl();
+			defogCtrl.Uuid			= tile.nCamUID;
+			defogCtrl.ParentUuid		= tile.nDeviceUID;
+			defogCtrl.m_bGet			= true;
+			defogCtrl.m_nMode			= 0;
+			defogCtrl.m_nLevel		= 0;
+			req.m_lstData.Add(defogCtrl);
 			req.m_nScreenID = m_nScreenID;
 			RequestEx(ref req);
 			return 0;
@@ -485,12 +485,12 @@ namespace XScreenCtrl
 			// The tile is found by camera UUID, not by tile ID. If no tile shows that camera, the
 			// menu is left unchanged.
 			DefogCtrl msg = (DefogCtrl)ResObj.m_lstData[0];
-			BaseTile obj = m_TileCenter.GetTileWithCamUID(msg.Uuid);
+			BaseTile tile = m_TileCenter.GetTileWithCamUID(msg.Uuid);
 
-			if (obj != null)
+			if (tile != null)
 			{
-				((Tile)obj).m_CamDefogMode = (DEFOG_MODE)msg.m_nMode;
-				((Tile)obj).m_nCamDefogLevel = msg.m_nLevel;
+				((Tile)tile).m_CamDefogMode = (DEFOG_MODE)msg.m_nMode;
+				((Tile)tile).m_nCamDefogLevel = msg.m_nLevel;
 
 				// All items are cleared first so that exactly one stays checked. A manual level
 				// outside 1 to 10 leaves none checked.
@@ -507,17 +507,17 @@ namespace XScreenCtrl
 				m_Menu_CamDefogManual_9.Checked = false;
 				m_Menu_CamDefogManual_10.Checked = false;
 
-				if ( ((Tile)obj).m_CamDefogMode == DEFOG_MODE.DEFOG_MODE_OFF )
+				if ( ((Tile)tile).m_CamDefogMode == DEFOG_MODE.DEFOG_MODE_OFF )
 				{
 					m_Menu_CamDefogOff.Checked = true;
 				}
-				else if ( ((Tile)obj).m_CamDefogMode == DEFOG_MODE.DEFOG_MODE_AUTO )
+				else if ( ((Tile)tile).m_CamDefogMode == DEFOG_MODE.DEFOG_MODE_AUTO )
 				{
 					m_Menu_CamDefogAuto.Checked = true;
 				}
-				else if (((Tile)obj).m_CamDefogMode == DEFOG_MODE.DEFOG_MODE_MANUAL)
+				else if (((Tile)tile).m_CamDefogMode == DEFOG_MODE.DEFOG_MODE_MANUAL)
 				{
-					switch (((Tile)obj).m_nCamDefogLevel)
+					switch (((Tile)tile).m_nCamDefogLevel)
 					{
 						case 1:
 							m_Menu_CamDefogManual_1.Checked = true;
@@ -591,12 +591,12 @@ namespace XScreenCtrl
 			// is not reapplied.
 			if (mediaReq.m_nStreamType == STREAM_TYPE.STREAM_TYPE_AUDIO)
 			{
-				BaseConfig obj1 = m_DataCenter.GetConfig(m_DataCenter.UserGroupUuid);
-				if (obj1 != null)
+				BaseConfig userGroupConfig = m_DataCenter.GetConfig(m_DataCenter.UserGroupUuid);
+				if (userGroupConfig != null)
 				{
-					if (obj1.GetType() == typeof(UserGroup))
+					if (userGroupConfig.GetType() == typeof(UserGroup))
 					{
-						((Tile)tile).SetUserCap(((UserGroup)obj1).m_nPermission);
+						((Tile)tile).SetUserCap(((UserGroup)userGroupConfig).m_nPermission);
 					}
 				}
 				if (tile.bSelected)
@@ -663,16 +663,16 @@ namespace XScreenCtrl
 						if (entity != null)
 							((Tile)tile).SetPlaybackEntityInfo(entity.m_nPlayCap, entity.m_nSpeedCap, entity.m_nSlowSpeedCap);
 
-						object obj1;
-						obj1 = null;
+						object parentChannel;
+						parentChannel = null;
 						// For playback, the status shown is that of the parent recorder when it is
 						// a Recorder.
-						obj1 = m_DataCenter.GetChannel(camera.ParentUuid);
-						if (obj1 != null)
+						parentChannel = m_DataCenter.GetChannel(camera.ParentUuid);
+						if (parentChannel != null)
 						{
-							if (obj1.GetType() == typeof(Recorder))
+							if (parentChannel.GetType() == typeof(Recorder))
 							{
-								nStatus = ((Recorder)obj1).Status;
+								nStatus = ((Recorder)parentChannel).Status;
 							}
 						}
 					}

@@ -447,10 +447,10 @@ namespace XScreenCtrl
                     }
                 }
 
-                MapTile tile1 = m_TileCenter.GetMapTile();
-                if (tile1 != null)
+                MapTile mapTile = m_TileCenter.GetMapTile();
+                if (mapTile != null)
                 {
-                    tile1.OnEvent(EvtObj);
+                    mapTile.OnEvent(EvtObj);
                 }
                 if (bRenderMiniMap && m_TileCenter.MiniMapTile != null)
                 {
