@@ -254,7 +254,7 @@ namespace XScreenCtrl
         /// </summary>
         private void Req_AutoLock(XTile.Tile tile, int X, int Y)
         {
-            if (((object)tile).GetType() == typeof(XTile.Tile))
+            if (tile.GetType() == typeof(XTile.Tile))
             {
                 if (tile.Status.m_bRealSize || tile.Status.m_bDigitalZoom)
                 {
@@ -417,7 +417,7 @@ namespace XScreenCtrl
                         XTile.BaseTile baseTile = m_TileCenter.GetTileWithCamUID(maskInfo.Uuid);
                         if (baseTile != null)
                         {
-                            if (((object)baseTile).GetType() == typeof(XTile.Tile))
+                            if (baseTile.GetType() == typeof(XTile.Tile))
                             {
                                 List<XTile.Figure> figureList = new List<XTile.Figure>();
 
@@ -438,7 +438,7 @@ namespace XScreenCtrl
                                     figureList.Add(figure);
                                 }
 
-                                ((XTile.Tile)((object)baseTile)).SetFigureList(figureList);
+                                ((XTile.Tile)baseTile).SetFigureList(figureList);
                             }
                         }
                     }
@@ -475,11 +475,11 @@ namespace XScreenCtrl
             }
             foreach (XTile.BaseTile baseTile in arrTile)
             {
-                if (((object)baseTile).GetType() != typeof(XTile.Tile)) continue;
-                if (!((XTile.Tile)(object)baseTile).bMediaOpen) continue;
-                if (((XTile.Tile)(object)baseTile).nCamUID == ivRuleInfo.Uuid)
+                if (baseTile.GetType() != typeof(XTile.Tile)) continue;
+                if (!((XTile.Tile)baseTile).bMediaOpen) continue;
+                if (((XTile.Tile)baseTile).nCamUID == ivRuleInfo.Uuid)
                 {
-                    ((XTile.Tile)(object)baseTile).SetIVRuleInfo(ivRuleInfo);
+                    ((XTile.Tile)baseTile).SetIVRuleInfo(ivRuleInfo);
                 }
             }
 
@@ -527,7 +527,7 @@ namespace XScreenCtrl
             if (baseTile == null)
                 return (int)CommonLib.RES_CODE.ERR_MEDIA_OPEN_ID_NOTFOUND;
 
-            if (((object)baseTile).GetType() != typeof(XTile.Tile))
+            if (baseTile.GetType() != typeof(XTile.Tile))
                 return (int)CommonLib.RES_CODE.ERR_MEDIA_OPEN_ID_NOTFOUND;
 
             if (mediaTalk.m_nControl == CommonLib.MEDIA_CONTROL.TALK_ON && resObj.m_nResCode == CommonLib.RES_CODE.SUCCESS)
@@ -537,18 +537,18 @@ namespace XScreenCtrl
                 CommonLib.Channels.Entities.TalkEntity talkEntity = resObj.m_lstData.Find(data => data.GetType() == typeof(CommonLib.Channels.Entities.TalkEntity)) as CommonLib.Channels.Entities.TalkEntity;
                 if (talkEntity != null)
                 {
-                    ((XTile.Tile)((object)baseTile)).SetTalkEntityInfo(talkEntity.m_nCodec, talkEntity.m_nSampleRate, talkEntity.m_nBitsPerSample, talkEntity.m_nChannel, talkEntity.m_nFrameSize);
+                    ((XTile.Tile)baseTile).SetTalkEntityInfo(talkEntity.m_nCodec, talkEntity.m_nSampleRate, talkEntity.m_nBitsPerSample, talkEntity.m_nChannel, talkEntity.m_nFrameSize);
                 }
-                ((XTile.Tile)((object)baseTile)).bMic = true;
-                if (!((XTile.Tile)((object)baseTile)).bMic)
+                ((XTile.Tile)baseTile).bMic = true;
+                if (!((XTile.Tile)baseTile).bMic)
                 {
-                    Req_MediaTalk((XTile.Tile)((object)baseTile), false);
+                    Req_MediaTalk((XTile.Tile)baseTile, false);
                     MessageBoxSingleton(CommonLib.Language.GetInstance().GetText("IDS_CMS_WARNING"), CommonLib.Language.GetInstance().GetText("IDS_CMS_MIC_CONNECT_ERR"), "ERR_MIC_FAILED");
                 }
             }
             else
             {
-                ((XTile.Tile)((object)baseTile)).bMic = false;
+                ((XTile.Tile)baseTile).bMic = false;
                 // Any non-success response, including a failed TALK_ON, ends with the mic marked
                 // off. The warning appears only on failure, not on a normal TALK_OFF.
                 if (resObj.m_nResCode != CommonLib.RES_CODE.SUCCESS)
@@ -594,12 +594,12 @@ namespace XScreenCtrl
             }
             foreach (XTile.BaseTile baseTile in arrTile)
             {
-                if (((object)baseTile).GetType() != typeof(XTile.Tile))
+                if (baseTile.GetType() != typeof(XTile.Tile))
                     continue;
 
-                if (((XTile.Tile)((object)baseTile)).nCamUID == mediaCtrl.Uuid)
+                if (((XTile.Tile)baseTile).nCamUID == mediaCtrl.Uuid)
                 {
-                    ((XTile.Tile)((object)baseTile)).bDeviceRecord = mediaCtrl.m_nControl == CommonLib.MEDIA_CONTROL.RECORD_ON ? true : false;
+                    ((XTile.Tile)baseTile).bDeviceRecord = mediaCtrl.m_nControl == CommonLib.MEDIA_CONTROL.RECORD_ON ? true : false;
                     if (baseTile.bSelected)
                     {
                         NotifySelectedTileStatus(baseTile);
@@ -626,12 +626,12 @@ namespace XScreenCtrl
             }
             foreach (XTile.BaseTile baseTile in arrTile)
             {
-                if (((object)baseTile).GetType() != typeof(XTile.Tile))
+                if (baseTile.GetType() != typeof(XTile.Tile))
                     continue;
 
-                if (((XTile.Tile)((object)baseTile)).nCamUID == mediaCtrl.Uuid)
+                if (((XTile.Tile)baseTile).nCamUID == mediaCtrl.Uuid)
                 {
-                    ((XTile.Tile)((object)baseTile)).bDeviceRecord = mediaCtrl.m_nControl == CommonLib.MEDIA_CONTROL.RECORD_ON ? true : false;
+                    ((XTile.Tile)baseTile).bDeviceRecord = mediaCtrl.m_nControl == CommonLib.MEDIA_CONTROL.RECORD_ON ? true : false;
                     if (baseTile.bSelected)
                     {
                         NotifySelectedTileStatus(baseTile);
@@ -844,18 +844,18 @@ namespace XScreenCtrl
         public void Request_verifySignature()
         {
             XTile.BaseTile tile = GetSelectedTile();
-            if (tile != null && ((object)tile).GetType() == typeof(XTile.Tile))
+            if (tile != null && tile.GetType() == typeof(XTile.Tile))
             {
-                ((XTile.Tile)((object)tile)).Request_verifySignature();
+                ((XTile.Tile)tile).Request_verifySignature();
             }
         }
 
         public void Cancel_verifySignature()
         {
             XTile.BaseTile tile = GetSelectedTile();
-            if (tile != null && ((object)tile).GetType() == typeof(XTile.Tile))
+            if (tile != null && tile.GetType() == typeof(XTile.Tile))
             {
-                ((XTile.Tile)((object)tile)).Cancel_verifySignature();
+                ((XTile.Tile)tile).Cancel_verifySignature();
             }
         }
 

@@ -46,7 +46,7 @@ namespace XScreenCtrl
             }
 
             // Get Device Status         
-            TileStatus status = ((BaseTile)_tile).Status;
+            TileStatus status = _tile.Status;
 
             // Get Screen Position
             Rectangle screenPos = this.RectangleToScreen(this.ClientRectangle);

@@ -21,24 +21,24 @@ namespace XScreenCtrl
             // the same condition GetRenderState reports as false.
             if (this.m_DxGraphics == null || this.m_DxGraphics.m_DxState == DxGraphics_State.RENDER_HOLD_REQ || this.m_DxGraphics.m_DxState == DxGraphics_State.RENDER_LESS)
                 return;
-            LogManager.OutputDebugString(LogManager.LOG_TYPE.MESSAGE, (object)this, "[XScreenCtrl / SetLayout()]", SUB_LOG_TYPE.NORMAL);
-            LogManager.OutputDebugString(LogManager.LOG_TYPE.MESSAGE, (object)this, "Layout UID: " + ((BaseObj)layout).Uuid.ToString(), SUB_LOG_TYPE.NORMAL);
-            LogManager.OutputDebugString(LogManager.LOG_TYPE.MESSAGE, (object)this, "Layout ScreenMode: " + ((object)layout.m_nScreenMode).ToString(), SUB_LOG_TYPE.NORMAL);
+            LogManager.OutputDebugString(LogManager.LOG_TYPE.MESSAGE, this, "[XScreenCtrl / SetLayout()]", SUB_LOG_TYPE.NORMAL);
+            LogManager.OutputDebugString(LogManager.LOG_TYPE.MESSAGE, this, "Layout UID: " + layout.Uuid.ToString(), SUB_LOG_TYPE.NORMAL);
+            LogManager.OutputDebugString(LogManager.LOG_TYPE.MESSAGE, this, "Layout ScreenMode: " + layout.m_nScreenMode.ToString(), SUB_LOG_TYPE.NORMAL);
             for (int index = 0; index < layout.m_lstCamGUID.Length; ++index)
-                LogManager.OutputDebugString(LogManager.LOG_TYPE.MESSAGE, (object)this, "Layout CamIndex: " + index.ToString() + " / Layout CamUID: " + layout.m_lstCamGUID[index].ToString(), SUB_LOG_TYPE.NORMAL);
+                LogManager.OutputDebugString(LogManager.LOG_TYPE.MESSAGE, this, "Layout CamIndex: " + index.ToString() + " / Layout CamUID: " + layout.m_lstCamGUID[index].ToString(), SUB_LOG_TYPE.NORMAL);
             try
             {
                 if (layout.m_nScreenMode == SCREEN_MODE.MAP_GROUP)
                 {
                     List<Guid> lstLayoutUIDs = new List<Guid>();
-                    Layout firstLayoutOfMapGroup = this.GetFirstLayoutOfMapGroup(((BaseObj)layout).Uuid, ref lstLayoutUIDs);
+                    Layout firstLayoutOfMapGroup = this.GetFirstLayoutOfMapGroup(layout.Uuid, ref lstLayoutUIDs);
                     if (firstLayoutOfMapGroup != null)
                     {
                         // The group is applied by recursing with its chosen first layout. This
                         // pass resets m_bLayoutGroupLoaded, so SetLayoutGroup must run afterwards
                         // to record the group. If no child layout is found, nothing changes.
                         this.SetLayout(firstLayoutOfMapGroup);
-                        this.SetLayoutGroup(((BaseObj)layout).Uuid, lstLayoutUIDs);
+                        this.SetLayoutGroup(layout.Uuid, lstLayoutUIDs);
                     }
                 }
                 else
@@ -49,8 +49,8 @@ namespace XScreenCtrl
                     // rendering stays frozen.
                     this.m_DxGraphics.HoldDisplay(true, false);
                     this.bRenderMiniMap = false;
-                    this.m_nLayoutUID = ((BaseObj)layout).Uuid;
-                    BaseTile[] baseTileArray = (BaseTile[])null;
+                    this.m_nLayoutUID = layout.Uuid;
+                    BaseTile[] baseTileArray = null;
                     // The list is copied under its lock so the loops below can call close and open
                     // without holding the lock. Tiles added or removed meanwhile are not seen by
                     // this pass.
@@ -73,14 +73,14 @@ namespace XScreenCtrl
                         for (int i = 0; i < baseTileArray.Length; ++i)
                         {
                             BaseTile pTile = baseTileArray[i];
-                            if (((object)pTile).GetType() == typeof(MapTile))
+                            if (pTile.GetType() == typeof(MapTile))
                             {
                                 if (((MapTile)pTile).m_bMapCreated)
                                     this.DisposeMapTile((MapTile)pTile);
                             }
                             else
                             {
-                                ((BaseTile)pTile).bHide = false;
+                                pTile.bHide = false;
                                 if (((Tile)pTile).bMediaOpen)
                                 {
                                     // With bFakeClose, a tile keeps its stream when the layout
@@ -109,7 +109,7 @@ namespace XScreenCtrl
                         for (int i = 0; i < baseTileArray.Length; ++i)
                         {
                             BaseTile baseTile = baseTileArray[i];
-                            if (!(((object)baseTile).GetType() == typeof(MapTile)))
+                            if (!(baseTile.GetType() == typeof(MapTile)))
                             {
                                 int nRet = 0;
                                 // A tile is reopened only when the layout has a camera for its
@@ -118,7 +118,7 @@ namespace XScreenCtrl
                                 // camera did not change is left as it is.
                                 if (layout.m_lstCamGUID[nOpenSlotIndex] != Guid.Empty && (!((Tile)baseTile).bMediaOpen || baseTile.Status.m_bFakeMediaClosed))
                                 {
-                                    nRet = this.Req_MediaOpen((Tile)baseTile, Guid.Empty, layout.m_lstCamGUID[nOpenSlotIndex], STREAM_TYPE.SUB, SYSTEM_TIME.Now, (string)null, -1, false, layout.m_lstProfileID[nOpenSlotIndex], 0U);
+                                    nRet = this.Req_MediaOpen((Tile)baseTile, Guid.Empty, layout.m_lstCamGUID[nOpenSlotIndex], STREAM_TYPE.SUB, SYSTEM_TIME.Now, null, -1, false, layout.m_lstProfileID[nOpenSlotIndex], 0U);
                                     ((Tile)baseTile).bSaveProfile = layout.m_lstProfileID[nOpenSlotIndex] > 0U;
                                 }
                                 // Result 1094 is the code that triggers the memory-full handling.
@@ -129,7 +129,7 @@ namespace XScreenCtrl
                                 {
                                     if (this.m_nViewerType == MAN_TYPE.LOCAL_VMD)
                                     {
-                                        this.Req_VMD_CameraResult(((BaseTile)baseTile).nTileID, Guid.Empty, layout.m_lstCamGUID[nOpenSlotIndex]);
+                                        this.Req_VMD_CameraResult(baseTile.nTileID, Guid.Empty, layout.m_lstCamGUID[nOpenSlotIndex]);
                                         break;
                                     }
                                     this.MessageBoxSingleton(Language.GetInstance().GetText("IDS_CMS_WARNING"), Language.GetInstance().GetText("IDS_CMS_SYSTEM_MEMORY_FULL_WARNING").Replace("\\n", "\n"), "ERR_SYSTEM_MEMORY_FULL");
@@ -158,11 +158,11 @@ namespace XScreenCtrl
                         // afterwards.
                         foreach (BaseTile baseTile in baseTileArray)
                         {
-                            if (((object)baseTile).GetType() == typeof(MapTile))
+                            if (baseTile.GetType() == typeof(MapTile))
                                 ((MapTile)baseTile).bNowLoadRender = true;
                             else
                             {
-                                ((BaseTile)baseTile).bHide = false;
+                                baseTile.bHide = false;
                                 if (((Tile)baseTile).bMediaOpen)
                                     this.Req_MediaClose((Tile)baseTile, false);
                             }
@@ -174,7 +174,7 @@ namespace XScreenCtrl
                         for (int i = 0; i < baseTileArray.Length; ++i)
                         {
                             BaseTile pTile = baseTileArray[i];
-                            if (((object)pTile).GetType() == typeof(MapTile))
+                            if (pTile.GetType() == typeof(MapTile))
                             {
                                 // The map is created lazily on first use, then loaded from this
                                 // layout. Event status is applied after the load so it targets the
@@ -190,12 +190,12 @@ namespace XScreenCtrl
                                 // Only tiles placed on the current pattern get a camera, but
                                 // nSlotIndex still advances for unplaced tiles so slot numbering
                                 // matches the layout lists.
-                                if (((BaseTile)pTile).bLocated)
+                                if (pTile.bLocated)
                                 {
                                     int nRet = 0;
                                     if (layout.m_lstCamGUID[nSlotIndex] != Guid.Empty)
                                     {
-                                        nRet = this.Req_MediaOpen((Tile)pTile, Guid.Empty, layout.m_lstCamGUID[nSlotIndex], STREAM_TYPE.SUB, SYSTEM_TIME.Now, (string)null, -1, false, layout.m_lstProfileID[nSlotIndex], 0U);
+                                        nRet = this.Req_MediaOpen((Tile)pTile, Guid.Empty, layout.m_lstCamGUID[nSlotIndex], STREAM_TYPE.SUB, SYSTEM_TIME.Now, null, -1, false, layout.m_lstProfileID[nSlotIndex], 0U);
                                         ((Tile)pTile).bSaveProfile = layout.m_lstProfileID[nSlotIndex] > 0U;
                                     }
                                     if (1094 == nRet)
@@ -227,11 +227,11 @@ namespace XScreenCtrl
                         for (int i = 0; i < baseTileArray.Length; ++i)
                         {
                             BaseTile baseTile = baseTileArray[i];
-                            if (((object)baseTile).GetType() == typeof(MapTile))
+                            if (baseTile.GetType() == typeof(MapTile))
                                 ((MapTile)baseTile).bNowLoadRender = true;
                             else
                             {
-                                ((BaseTile)baseTile).bHide = false;
+                                baseTile.bHide = false;
                                 if (((Tile)baseTile).bMediaOpen)
                                     this.Req_MediaClose((Tile)baseTile, false);
                             }
@@ -264,7 +264,7 @@ namespace XScreenCtrl
             }
             catch (Exception ex)
             {
-                LogManager.OutputDebugString(LogManager.LOG_TYPE.ERROR, (object)this, "[EXCEPTION] XScreen.SetLayout() : " + ex.Message + "\n" + ex.StackTrace);
+                LogManager.OutputDebugString(LogManager.LOG_TYPE.ERROR, this, "[EXCEPTION] XScreen.SetLayout() : " + ex.Message + "\n" + ex.StackTrace);
                 this.m_DxGraphics.ResumeDisplay();
             }
         }
@@ -278,8 +278,8 @@ namespace XScreenCtrl
         /// </summary>
         private Layout GetFirstLayoutOfMapGroup(Guid LayoutUID, ref List<Guid> lstLayoutUIDs)
         {
-            Layout firstLayout = (Layout)null;
-            Layout eventLayout = (Layout)null;
+            Layout firstLayout = null;
+            Layout eventLayout = null;
             MapTile mapTile = this.m_TileCenter.GetMapTile();
             if (mapTile != null)
             {
@@ -364,9 +364,9 @@ namespace XScreenCtrl
                 return;
             for (int index = 0; index < tileList.Count; ++index)
             {
-                if (((object)tileList[index]).GetType() == typeof(Tile) && !((BaseTile)(Tile)tileList[index]).bVisible)
+                if (tileList[index].GetType() == typeof(Tile) && !tileList[index].bVisible)
                 {
-                    ((BaseTile)(Tile)tileList[index]).bHide = false;
+                    tileList[index].bHide = false;
                     this.Req_MediaClose((Tile)tileList[index], false);
                 }
             }
@@ -403,7 +403,7 @@ namespace XScreenCtrl
                     Tile tile = (Tile)this.m_TileCenter.GetTile(mediaReqList[0].m_nTileID);
                     if (tile != null)
                     {
-                        Rectangle tileRect = ((BaseTile)tile).TileRect;
+                        Rectangle tileRect = tile.TileRect;
                         tile.X3D = mapTile.m_lstTileEntrys[i].m_fX;
                         tile.Y3D = mapTile.m_lstTileEntrys[i].m_fY;
                         tile.Z3D = mapTile.m_lstTileEntrys[i].m_fAngle;
@@ -426,7 +426,7 @@ namespace XScreenCtrl
                             tileRect.X = this.m_TileCenter.ScreenSize.Width - tileRect.Width - 1;
                         if (tileRect.Y + tileRect.Height > this.m_TileCenter.ScreenSize.Height)
                             tileRect.Y = this.m_TileCenter.ScreenSize.Height - tileRect.Height - 1;
-                        ((BaseTile)tile).SetTileRect(tileRect, this.m_TileCenter.ScreenSize);
+                        tile.SetTileRect(tileRect, this.m_TileCenter.ScreenSize);
                         tile.bSaveProfile = layout.m_lstProfileID[nCamIndex] > 0U;
                     }
                     else
@@ -452,7 +452,7 @@ namespace XScreenCtrl
             if (tile == null)
                 return;
             Point point = new Point(this.Width, this.Height);
-            Rectangle rect = new Rectangle(point.X, point.Y, ((BaseTile)tile).TileRect.Width, ((BaseTile)tile).TileRect.Height);
+            Rectangle rect = new Rectangle(point.X, point.Y, tile.TileRect.Width, tile.TileRect.Height);
             // On a panorama screen, the tile keeps its current size ratio. Otherwise the ratio is
             // reset to the configured default size before the rectangle is sized from it.
             if ((m_Params.nScreenType & SCREEN_TYPE.SCREEN_PANORAMA) == SCREEN_TYPE.SCREEN_PANORAMA)
@@ -466,10 +466,10 @@ namespace XScreenCtrl
                 rect.Width = this.m_TileCenter.BaseSizeTileInMap.Width * INI_VALUE.TILE_DEFAULT_SIZE_ON_MAP;
                 rect.Height = this.m_TileCenter.BaseSizeTileInMap.Height * INI_VALUE.TILE_DEFAULT_SIZE_ON_MAP;
             }
-            ((BaseTile)tile).SetTileRect(rect, this.m_TileCenter.ScreenSize);
+            tile.SetTileRect(rect, this.m_TileCenter.ScreenSize);
             tile.Set3DPointInMap(1000f, 0.0f, -1000f);
-            ((BaseTile)tile).bLocated = true;
-            ((BaseTile)tile).bVisible = true;
+            tile.bLocated = true;
+            tile.bVisible = true;
         }
 
         public void SetPanoramaMapImage(string PicFilePath)
