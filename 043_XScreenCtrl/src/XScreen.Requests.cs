@@ -702,7 +702,7 @@ namespace XScreenCtrl
 
 					// Profile info is taken from the response when it carries a VideoProfileInfo;
 					// otherwise it is asked for separately.
-					if (((long)tile.Status.m_nUnitCapV2 & 0x2000000) == 0x2000000)
+					if (((long)tile.Status.m_nUnitCapV2 & (long)ENTITY_CAPABILITY.VIDEO_MULTI_PROFILE) == (long)ENTITY_CAPABILITY.VIDEO_MULTI_PROFILE)
 					{
 						if (resObj.m_lstData.Exists((BaseObj data) =>
 										{
