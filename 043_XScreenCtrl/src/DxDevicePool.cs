@@ -170,8 +170,7 @@ namespace XScreenCtrl
         {
             try
             {
-                DxLibDirect3D.Format pixFormat = DxLibDirect3D.Format.X8R8G8B8;
-                return pixFormat;
+                return DxLibDirect3D.Format.X8R8G8B8;
             }
             catch (Exception ex)
             {
@@ -283,8 +282,7 @@ namespace XScreenCtrl
         {
             try
             {
-                ResultCode code = m_DxDevice.Reset(hControl == null ? m_hWindow.Handle: hControl.Handle, hControl == null ? m_hWindow.Width: hControl.Width, hControl == null ? m_hWindow.Height: hControl.Height);
-                return code;
+                return m_DxDevice.Reset(hControl == null ? m_hWindow.Handle: hControl.Handle, hControl == null ? m_hWindow.Width: hControl.Width, hControl == null ? m_hWindow.Height: hControl.Height);
             }
             catch (Exception ex)
             {

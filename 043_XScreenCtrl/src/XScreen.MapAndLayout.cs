@@ -239,8 +239,7 @@ namespace XScreenCtrl
                     {
                         // This calls the delegate without a null check, so a subscriber must be
                         // attached before GET_CHANGED_NAME is sent.
-                        string sName = DeleChangeIconName(order.m_strName);
-                        return sName;
+                        return DeleChangeIconName(order.m_strName);
                     }
 
                 case LANNORIA_CMD.GET_GPSDATA:

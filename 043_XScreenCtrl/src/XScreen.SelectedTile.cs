@@ -91,8 +91,7 @@ namespace XScreenCtrl
             if (tile == null)
                 return null;
 
-            TileStatus ts = tile.Status;
-            return ts;
+            return tile.Status;
         }
 
         public TileStatus GetTileStatusFromCamUID(Guid nCamUID)
