@@ -869,7 +869,7 @@ namespace XScreenCtrl
             {
                 m_Menu_Video_Profile.DropDownItems[0].Visible = true;
                 m_Menu_Video_Profile.DropDownItems[0].Enabled = selectedTile.Status.m_bSaveProfile;
-                //[#2890] 가진 프로파일이 1개일 경우 설정저장 클릭후 반영이 되지 않는 오류 수정
+                //가진 프로파일이 1개일 경우 설정저장 클릭후 반영이 되지 않는 오류 수정
                 if (!selectedTile.Status.m_bSaveProfile)
                 {
                     // The current profile number is used directly as a menu index, so the item for

@@ -37,7 +37,7 @@ namespace XScreenCtrl
                 case PLAYBACK_CONTROL.STOP:
                     if (tile.Status.m_nPbSpeed == 0)
                     {
-                        tile.Status.m_nPbSpeed = 1;    //When playback is stopped and forward is clicked, <speed> element is set to 1.  [NVMS-11717]
+                        tile.Status.m_nPbSpeed = 1;    //When playback is stopped and forward is clicked, <speed> element is set to 1.
                     }
                     break;
                 // In PLAY the regular speed capability is used. In SLOW or PAUSE the slow
@@ -482,7 +482,7 @@ namespace XScreenCtrl
                         if (bSelectedScreen && (m_Params.nScreenType & SCREEN_TYPE.NODE) != SCREEN_TYPE.NODE && ((long)selectTile.Status.m_nChannelSubType & 32L) == 32L
                             && ((m_Params.nScreenMode != SCREEN_MODE.PLAYBACK && m_Params.nScreenMode != SCREEN_MODE.NAME_SEARCH) || selectTile.bAreaZoom))
                         {
-                            //[CGP-2195] Fisheye ScreenType(-t fisheye) 단일 tile을 화면에 꽉차게 만들 고 ,또 그 후에 tile들이 PTZ가 되면
+                            //Fisheye ScreenType(-t fisheye) 단일 tile을 화면에 꽉차게 만들 고 ,또 그 후에 tile들이 PTZ가 되면
                             //레이아웃에 맞춰 tile의 fisheye가 되는 문제가 있습니다.[6350803]
                             if (mouseMgrTile != null && mouseMgrTile.GetType() == typeof(Tile) && selectTile.nTileID == mouseMgrTile.nTileID)
                             {
@@ -532,7 +532,7 @@ namespace XScreenCtrl
                             && m_Params.nScreenMode != SCREEN_MODE.PLAYBACK && m_Params.nScreenMode != SCREEN_MODE.NAME_SEARCH
                             && mouseMgrTile != null && mouseMgrTile.GetType() == typeof(Tile) && selectTile.nTileID == mouseMgrTile.nTileID)
                         {
-                            //[CGP-2195] Fisheye ScreenType(-t fisheye) 단일 tile을 화면에 꽉차게 만들 고 ,또 그 후에 tile들이 PTZ가 되면
+                            //Fisheye ScreenType(-t fisheye) 단일 tile을 화면에 꽉차게 만들 고 ,또 그 후에 tile들이 PTZ가 되면
                             //레이아웃에 맞춰 tile의 fisheye가 되는 문제가 있습니다.[6350803]
                             m_MouseLDownRegion = selectTile.FindRegion(mousePoint.X, mousePoint.Y);
 
@@ -650,14 +650,14 @@ namespace XScreenCtrl
 
                                 else if (bSelectedScreen && (m_Params.nScreenType & SCREEN_TYPE.NODE) != SCREEN_TYPE.NODE && !selectTile.Status.m_bFishEyeDewarpOn && (m_Params.nScreenMode != SCREEN_MODE.PLAYBACK && m_Params.nScreenMode != SCREEN_MODE.NAME_SEARCH)
                                     && ((PROFILE_CAPABILITIES_EXT)((Tile)mouseMgrTile).Status.m_nProfileCap & PROFILE_CAPABILITIES_EXT.SUPPORT_MULTI_VIEW_DEVICE) == PROFILE_CAPABILITIES_EXT.SUPPORT_MULTI_VIEW_DEVICE
-                                    && ((Tile)mouseMgrTile).Status.m_nCameraViewMode == CAMERA_VIEW_MODE._nCamera_2PtzView)  //DCS-1012
+                                    && ((Tile)mouseMgrTile).Status.m_nCameraViewMode == CAMERA_VIEW_MODE._nCamera_2PtzView)
                                 {
                                     // The 2-PTZ view is a 2x2 grid. Bottom adds 2 and right adds
                                     // 1, so the index runs from 1 to 4. A bottom-right click gives
                                     // 1 + 2 + 1 = 4, which is beyond the 0..2 range the inline
                                     // note lists.
                                     m_nSubViewIndex = (uint)1;    //0 : Fisheye, 1: 1st PTZ, 2: 2nd PTZ
-                                    if (e.Y >= (((Tile)mouseMgrTile).DispRect.Y + ((Tile)mouseMgrTile).DispRect.Height / 2))    //CGP-2501 : Bottom part
+                                    if (e.Y >= (((Tile)mouseMgrTile).DispRect.Y + ((Tile)mouseMgrTile).DispRect.Height / 2))    //Bottom part
                                     {
                                         m_nSubViewIndex += 2;
                                     }
@@ -805,7 +805,7 @@ namespace XScreenCtrl
             else
             {
                 fisheyeTile.m_FilterMgr.m_Fisheye.m_nDisplayIndex = 0;
-                if (pos.Y >= fisheyeTile.DispRect.Y + fisheyeTile.DispRect.Height / 2)  //CGP-2501 : Bottom part
+                if (pos.Y >= fisheyeTile.DispRect.Y + fisheyeTile.DispRect.Height / 2)  //Bottom part
                 {
                     fisheyeTile.m_FilterMgr.m_Fisheye.m_nDisplayIndex += 2;
                 }
@@ -815,7 +815,7 @@ namespace XScreenCtrl
                     fisheyeTile.m_FilterMgr.m_Fisheye.m_nDisplayIndex += 1;
                 }
 
-                //NVMS-12323 while configuring Dewarp, invalid PTZ occurs -2)
+                //while configuring Dewarp, invalid PTZ occurs -2)
                 if (fisheyeTile.m_FilterMgr.m_Fisheye.m_ViewType != DEWARP_VIEWMODE_TYPE.CORRIDOR)
                 {
                     // The double-panorama modes shift the quadrant index down by 1 or 2. A
