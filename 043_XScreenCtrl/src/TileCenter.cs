@@ -1450,7 +1450,7 @@ namespace XScreenCtrl
                         break;
                     case MINIMAP_POSITION.RIGHT_BOTTOM:
                         rect.X = maptile.TileRect.X + maptile.TileRect.Width - rect.Width - 60;
-                        rect.Y = maptile.TileRect.Y + maptile.TileRect.Height - (int)rect.Height - 60;
+                        rect.Y = maptile.TileRect.Y + maptile.TileRect.Height - rect.Height - 60;
                         break;
                     case MINIMAP_POSITION.LEFT_TOP:
                         rect.X = maptile.TileRect.X + 60;
@@ -1907,7 +1907,7 @@ namespace XScreenCtrl
                                 }
                                 else
                                 {
-                                    int nDiff = (tile.m_nAvgReceivedFPS_calc / m_nMiliSecInTile) - (int)tile.m_nAvgReceivedFPS;
+                                    int nDiff = (tile.m_nAvgReceivedFPS_calc / m_nMiliSecInTile) - tile.m_nAvgReceivedFPS;
                                     if (Math.Abs(nDiff) <= 1)
                                     {
                                         tile.m_nAvgReceivedFPS = tile.m_nAvgReceivedFPS_calc / m_nMiliSecInTile;

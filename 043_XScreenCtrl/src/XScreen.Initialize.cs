@@ -366,7 +366,7 @@ namespace XScreenCtrl
 
             if (this.ParentForm != null)
             {
-                ((System.Windows.Forms.Form)this.ParentForm).FormClosing -= this.ParentForm_FormClosing;
+                this.ParentForm.FormClosing -= this.ParentForm_FormClosing;
             }
 
             if (m_TileCenter != null)

@@ -64,7 +64,7 @@ namespace XScreenCtrl
 				return 1046;	//ERR_INVALID_REQUEST
 			}
 
-			XTile.BaseTile tl = (XTile.BaseTile)tile;
+			XTile.BaseTile tl = tile;
 
 			XTile.Tile oldtile = null;
 

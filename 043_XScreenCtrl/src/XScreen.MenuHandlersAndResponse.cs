@@ -378,7 +378,7 @@ namespace XScreenCtrl
             {
                 for(int i = 0; i < lst.Count; i++)
                 {   
-                    BaseTile selectedTile = (BaseTile)lst[i];
+                    BaseTile selectedTile = lst[i];
                     if (selectedTile == null || selectedTile.GetType() != typeof(Tile))
                         continue;
 
@@ -394,7 +394,7 @@ namespace XScreenCtrl
             {
                 for(int i = 0; i < lst.Count; i++)
                 {   
-                    BaseTile selectedTile = (BaseTile)lst[i];
+                    BaseTile selectedTile = lst[i];
                     if (selectedTile == null || selectedTile.GetType() != typeof(Tile))
                         continue;
                     
@@ -436,7 +436,7 @@ namespace XScreenCtrl
             {
                 for(int i = 0; i < lst.Count; i++)
                 {   
-                    BaseTile selectedTile = (BaseTile)lst[i];
+                    BaseTile selectedTile = lst[i];
                     if (selectedTile == null || selectedTile.GetType() != typeof(Tile))
                         continue;
 
@@ -452,7 +452,7 @@ namespace XScreenCtrl
             {
                 for(int i = 0; i < lst.Count; i++)
                 {   
-                    BaseTile selectedTile = (BaseTile)lst[i];
+                    BaseTile selectedTile = lst[i];
                     if (selectedTile == null || selectedTile.GetType() != typeof(Tile))
                         continue;
                     
@@ -640,7 +640,7 @@ namespace XScreenCtrl
                         break;
 
                     PtzCtrl ptz = (PtzCtrl)ResObj.m_lstData[0];
-                    Tile tile = (Tile)m_TileCenter.GetTileWithCamUID(ptz.Uuid);
+                    Tile tile = m_TileCenter.GetTileWithCamUID(ptz.Uuid);
 
                     // Only a preset reply for preset index 0 on a known tile counts as a home
                     // position; any other PTZ reply is ignored.

@@ -90,7 +90,7 @@ namespace XScreenCtrl
                                 }
                                 // A zoom rectangle drawn during the drag is cleared because the
                                 // release ended on the map tile, not on the camera.
-                                if (((XTile.BaseTile)((XTile.Tile)selectedCameraTile)).bDigitalZoom || ((XTile.BaseTile)((XTile.Tile)selectedCameraTile)).bAreaZoom)
+                                if (((XTile.Tile)selectedCameraTile).bDigitalZoom || ((XTile.Tile)selectedCameraTile).bAreaZoom)
                                 {
                                     ((XTile.Tile)selectedCameraTile).SetAreaZoomRect(0, 0, 0, 0, false);
                                     if (m_curOld != null)
@@ -171,7 +171,7 @@ namespace XScreenCtrl
                             {
                                 bool bNeedCancelAreaZoom = false;
 
-                                if (((XTile.BaseTile)((XTile.Tile)tileSelected)).bAreaZoom)
+                                if (((XTile.Tile)tileSelected).bAreaZoom)
                                 {
                                     // Area zoom is cancelled when the release lands outside any
                                     // tile or on a different camera tile. A release on a map tile
@@ -187,7 +187,7 @@ namespace XScreenCtrl
                                 // selection.
                                 var nResult = IMV_XScreen_MouseUp((XTile.Tile)tileSelected, bNeedCancelAreaZoom);
 
-                                if (((XTile.BaseTile)((XTile.Tile)tileSelected)).bDigitalZoom || ((XTile.BaseTile)((XTile.Tile)tileSelected)).bAreaZoom)
+                                if (((XTile.Tile)tileSelected).bDigitalZoom || ((XTile.Tile)tileSelected).bAreaZoom)
                                 {
                                     ((XTile.Tile)tileSelected).SetAreaZoomRect(0, 0, 0, 0, false);
                                     if (nResult < 0)
@@ -196,9 +196,9 @@ namespace XScreenCtrl
                                         // 1280x960: 1280*3 = 960*4 = 3840) or a 5:4 image
                                         // (1280x1024: 1280*4 = 1024*5 = 5120) gets the lens
                                         // message. Any other ratio gets the ratio message.
-                                        if (((XTile.BaseTile)((XTile.Tile)tileSelected)).Status.m_nImgWidth * 3 == ((XTile.BaseTile)((XTile.Tile)tileSelected)).Status.m_nImgHeight * 4)
+                                        if (((XTile.Tile)tileSelected).Status.m_nImgWidth * 3 == ((XTile.Tile)tileSelected).Status.m_nImgHeight * 4)
                                             MessageBoxEx("Warning", CommonLib.Language.GetInstance().GetText("IDS_CMS_NOT_PANO_CHECK_LENS"));
-                                        else if (((XTile.BaseTile)((XTile.Tile)tileSelected)).Status.m_nImgWidth * 4 == ((XTile.BaseTile)((XTile.Tile)tileSelected)).Status.m_nImgHeight * 5)
+                                        else if (((XTile.Tile)tileSelected).Status.m_nImgWidth * 4 == ((XTile.Tile)tileSelected).Status.m_nImgHeight * 5)
                                             MessageBoxEx("Warning", CommonLib.Language.GetInstance().GetText("IDS_CMS_NOT_PANO_CHECK_LENS"));
                                         else
                                             MessageBoxEx("Warning", CommonLib.Language.GetInstance().GetText("IDS_CMS_NOT_PANO_CHECK_RATIO"));
@@ -224,7 +224,7 @@ namespace XScreenCtrl
 
                         // Only area zoom changes the cursor during the drag, so only area zoom
                         // restores it.
-                        if (((XTile.BaseTile)((XTile.Tile)tileSelected)).bAreaZoom)
+                        if (((XTile.Tile)tileSelected).bAreaZoom)
                         {
                             if (m_curOld != null)
                                 this.Cursor = m_curOld;
@@ -272,7 +272,7 @@ namespace XScreenCtrl
                                     }
                                 }
 
-                                if (((XTile.BaseTile)((XTile.Tile)tileSelected)).bDigitalZoom || ((XTile.BaseTile)((XTile.Tile)tileSelected)).bAreaZoom)
+                                if (((XTile.Tile)tileSelected).bDigitalZoom || ((XTile.Tile)tileSelected).bAreaZoom)
                                 {
                                     ((XTile.Tile)tileSelected).SetAreaZoomRect(0, 0, 0, 0, false);
                                 }
@@ -289,7 +289,7 @@ namespace XScreenCtrl
                             }
                         }
 
-                        if (((XTile.BaseTile)((XTile.Tile)tileSelected)).bAreaZoom)
+                        if (((XTile.Tile)tileSelected).bAreaZoom)
                         {
                             if (m_curOld != null)
                                 this.Cursor = m_curOld;
@@ -316,12 +316,12 @@ namespace XScreenCtrl
                 {
                     if (tileSelected != null)
                     {
-                        if (((XTile.BaseTile)((XTile.Tile)tileSelected)).bDigitalZoom || ((XTile.BaseTile)((XTile.Tile)tileSelected)).bAreaZoom)
+                        if (((XTile.Tile)tileSelected).bDigitalZoom || ((XTile.Tile)tileSelected).bAreaZoom)
                         {
                             ((XTile.Tile)tileSelected).SetAreaZoomRect(0, 0, 0, 0, false);
                         }
 
-                        if (((XTile.BaseTile)((XTile.Tile)tileSelected)).bAreaZoom)
+                        if (((XTile.Tile)tileSelected).bAreaZoom)
                         {
                             if (m_curOld != null)
                                 this.Cursor = m_curOld;
@@ -345,7 +345,7 @@ namespace XScreenCtrl
                 // with no zoom active, swaps the two tiles.
                 if (tileSelected.nTileID != tileByMouse.nTileID)
                 {
-                    if ((((XTile.BaseTile)((XTile.Tile)tileSelected)).bDigitalZoom || ((XTile.BaseTile)((XTile.Tile)tileSelected)).bAreaZoom))
+                    if ((((XTile.Tile)tileSelected).bDigitalZoom || ((XTile.Tile)tileSelected).bAreaZoom))
                     {
                         ((XTile.Tile)tileSelected).SetAreaZoomRect(0, 0, 0, 0, false);
                     }
@@ -357,7 +357,7 @@ namespace XScreenCtrl
                         }
 
                     }
-                    if ((((XTile.BaseTile)((XTile.Tile)tileSelected)).bDigitalZoom || ((XTile.BaseTile)((XTile.Tile)tileSelected)).bAreaZoom))
+                    if ((((XTile.Tile)tileSelected).bDigitalZoom || ((XTile.Tile)tileSelected).bAreaZoom))
                     {
                         if (m_curOld != null)
                             this.Cursor = m_curOld;
@@ -380,7 +380,7 @@ namespace XScreenCtrl
                     int nMovedWidth = ptLocation.X - m_ptMouseLDown.X;
                     int nMovedHeight = ptLocation.Y - m_ptMouseLDown.Y;
 
-                    if (((XTile.BaseTile)((XTile.Tile)tileSelected)).bAreaZoom)
+                    if (((XTile.Tile)tileSelected).bAreaZoom)
                     {
                         if (m_MouseLDownRegion == REGION_TYPE.IMV_SELECT) /* imv select */
                         {
@@ -394,7 +394,7 @@ namespace XScreenCtrl
 
                             // A full-screen tile fills the whole control, so the client area is
                             // the reference rectangle instead of the tile rect.
-                            rcDest = tileByMouse.Status.m_bFullScreen ? this.ClientRectangle : (((XTile.BaseTile)((XTile.Tile)tileSelected)).TileRect);
+                            rcDest = tileByMouse.Status.m_bFullScreen ? this.ClientRectangle : (((XTile.Tile)tileSelected).TileRect);
                             // Corners are scaled into a 640x480 space. For example, with the tile
                             // at left 100 and width 320, x = 260 gives (260-100)*640/320 = 320.
                             Req_PtzAreaZoom((XTile.Tile)tileSelected, (ptNew.X - rcDest.Left) * 640 / rcDest.Width, (ptNew.Y - rcDest.Top) * 480 / rcDest.Height, (ptNew.X + Math.Abs(nMovedWidth) - rcDest.Left) * 640 / Math.Abs(rcDest.Width), (ptNew.Y + Math.Abs(nMovedHeight) - rcDest.Top) * 480 / Math.Abs(rcDest.Height));
@@ -408,7 +408,7 @@ namespace XScreenCtrl
                             m_ptMouseLDown.Y = 0;
                         }
                     }
-                    else if (((XTile.BaseTile)((XTile.Tile)tileSelected)).bDigitalZoom || ((XTile.Tile)tileSelected).bRealSize) /* digital zoom */
+                    else if (((XTile.Tile)tileSelected).bDigitalZoom || ((XTile.Tile)tileSelected).bRealSize) /* digital zoom */
                     {
                         // Only a drag down and to the right draws a digital zoom box. Any other
                         // direction clears the rectangle.
@@ -420,7 +420,7 @@ namespace XScreenCtrl
 
                                 // Height-to-width ratio of the tile, used so the zoom box keeps
                                 // the tile's shape.
-                                var nRadioH = (float)((XTile.BaseTile)((XTile.Tile)tileSelected)).TileRect.Height / (float)((XTile.BaseTile)((XTile.Tile)tileSelected)).TileRect.Width;
+                                var nRadioH = (float)((XTile.Tile)tileSelected).TileRect.Height / (float)((XTile.Tile)tileSelected).TileRect.Width;
 
                                 ptNew = new Point((nMovedWidth > 0 ? m_ptMouseLDown.X : ptLocation.X), (nMovedHeight > 0 ? m_ptMouseLDown.Y : ptLocation.Y));
 
@@ -432,7 +432,7 @@ namespace XScreenCtrl
 
                                 // Real-size view takes part in the drag but sets no zoom box. Only
                                 // digital zoom sets one and reports the new tile status.
-                                if (((XTile.Tile)tileSelected).bRealSize == false && ((XTile.BaseTile)((XTile.Tile)tileSelected)).bDigitalZoom)
+                                if (((XTile.Tile)tileSelected).bRealSize == false && ((XTile.Tile)tileSelected).bDigitalZoom)
                                 {
                                     ((XTile.Tile)tileSelected).SetAreaZoomRect(ptNew.X, ptNew.Y, nMovedWidth, nMovedHeight, true);
                                     NotifySelectedTileStatus((XTile.Tile)tileSelected, true);

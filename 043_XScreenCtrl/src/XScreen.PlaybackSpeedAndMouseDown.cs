@@ -656,7 +656,7 @@ namespace XScreenCtrl
                                     // 1, so the index runs from 1 to 4. A bottom-right click gives
                                     // 1 + 2 + 1 = 4, which is beyond the 0..2 range the inline
                                     // note lists.
-                                    m_nSubViewIndex = (uint)1;    //0 : Fisheye, 1: 1st PTZ, 2: 2nd PTZ
+                                    m_nSubViewIndex = 1;    //0 : Fisheye, 1: 1st PTZ, 2: 2nd PTZ
                                     if (e.Y >= (((Tile)mouseMgrTile).DispRect.Y + ((Tile)mouseMgrTile).DispRect.Height / 2))    //Bottom part
                                     {
                                         m_nSubViewIndex += 2;
@@ -669,7 +669,7 @@ namespace XScreenCtrl
                                 }
                                 else
                                 {
-                                    m_nSubViewIndex = (uint)0;     //0 : Fisheye, 1: 1st PTZ, 2: 2nd PTZ 
+                                    m_nSubViewIndex = 0;     //0 : Fisheye, 1: 1st PTZ, 2: 2nd PTZ 
                                 }
 
                                 ((Tile)mouseMgrTile).ArrowStatus = m_MouseLDownRegion;

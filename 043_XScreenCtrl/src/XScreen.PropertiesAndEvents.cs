@@ -55,8 +55,8 @@ namespace XScreenCtrl
                 {
                     fixed (byte* pNameBuffer = nameBuffer)
                     {
-                        IntPtr pRPL = new IntPtr((void*) pRPLBuffer);
-                        IntPtr pName = new IntPtr((void*) pNameBuffer);
+                        IntPtr pRPL = new IntPtr(pRPLBuffer);
+                        IntPtr pName = new IntPtr(pNameBuffer);
                         IMV_GetLensDescription(cameraInterface, nLensDescIdx, pRPL, pName, ref pLenRPL, ref pLenName);
                     }
                 }

@@ -111,7 +111,7 @@ namespace XScreenCtrl
                 }
                 else if (obj is Camera)
                 {
-                    Tile tile = (Tile)m_TileCenter.GetTileWithCamUID(((Camera)obj).Uuid);
+                    Tile tile = m_TileCenter.GetTileWithCamUID(((Camera)obj).Uuid);
                     if (tile != null)
                     {
                         tile.Status.m_nUnitCapV2 = ((Camera)obj).Capability;
@@ -541,7 +541,7 @@ namespace XScreenCtrl
                 // against it being something else.
                 lock (m_TileCenter.TileList)
                 {
-                    tile = (BaseTile)m_TileCenter.TileList[0];
+                    tile = m_TileCenter.TileList[0];
                 }
                 if (tile.GetType() == typeof(MapTile))
                 {
@@ -554,7 +554,7 @@ namespace XScreenCtrl
             }
             if (EvtObj.m_nCommand == EVENT_TYPE.MEDIA_REQUEST_RESULT)
             {
-                Tile SelectedTile = (Tile)m_TileCenter.GetTileWithCamUID(EvtObj.m_Uuid);
+                Tile SelectedTile = m_TileCenter.GetTileWithCamUID(EvtObj.m_Uuid);
                 tile = SelectedTile;
                 if (SelectedTile != null)
                 {

@@ -286,7 +286,7 @@ namespace XScreenCtrl
                 List<BaseConfig> configList = this.m_DataCenter.GetConfigList(CONFIGURATION_TYPE.CONF_TYPE_LAYOUT);
                 if (configList != null && configList.Count == 1)
                 {
-                    LayoutTable layoutList = this.m_DataCenter.GetLayoutList(((BaseObj)configList[0]).Uuid);
+                    LayoutTable layoutList = this.m_DataCenter.GetLayoutList(configList[0].Uuid);
                     foreach (LayoutTable.LayoutNode layoutNode in layoutList.List)
                     {
                         if (layoutNode.m_parentUuid == LayoutUID)
