@@ -767,13 +767,13 @@ namespace XScreenCtrl
                 return;
 
             // The capture event carries screen, tile and camera IDs, with m_bCapture set to true.
-            MenuEventArgs ee = new MenuEventArgs();
-            ee.m_nScreenID = m_nScreenID;
-            ee.m_nTileID = tile.nTileID;
-            ee.m_nCamUID = tile.Status.m_CamUuid;
-            ee.m_bCapture = true;
+            MenuEventArgs argEvt = new MenuEventArgs();
+            argEvt.m_nScreenID = m_nScreenID;
+            argEvt.m_nTileID = tile.nTileID;
+            argEvt.m_nCamUID = tile.Status.m_CamUuid;
+            argEvt.m_bCapture = true;
 
-            this.m_NotifyMenuFunction.Invoke(this, ee);
+            this.m_NotifyMenuFunction.Invoke(this, argEvt);
         }
 
         #endregion

@@ -38,9 +38,9 @@ namespace XScreenCtrl
 
                 // The order is boxed into the argument array, so whatever the UI-thread pass
                 // writes into order.m_objData or order.Uuid does not reach the caller's variable.
-                DeleReq_MapOrderToXScreen ci = new DeleReq_MapOrderToXScreen(Req_MapOrderToXScreen);
-                object[] obj = new object[1] { order };
-                this.Invoke(ci, obj);
+                DeleReq_MapOrderToXScreen del = new DeleReq_MapOrderToXScreen(Req_MapOrderToXScreen);
+                object[] args = new object[1] { order };
+                this.Invoke(del, args);
                 // A caller on a worker thread always gets null here, even for commands that return
                 // a value on the UI thread.
                 return null;
@@ -653,11 +653,11 @@ namespace XScreenCtrl
         {
             if (m_NotifyMenuFunction != null)
             {
-                MenuEventArgs m = new MenuEventArgs();
-                m.m_nScreenID = m_nScreenID;
-                m.m_nCamUID = CamUID;
-                m.m_bProperites = true;
-                m_NotifyMenuFunction(this, m);
+                MenuEventArgs argEvt = new MenuEventArgs();
+                argEvt.m_nScreenID = m_nScreenID;
+                argEvt.m_nCamUID = CamUID;
+                argEvt.m_bProperites = true;
+                m_NotifyMenuFunction(this, argEvt);
             }
         }
 

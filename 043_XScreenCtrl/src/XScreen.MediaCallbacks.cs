@@ -537,7 +537,7 @@ namespace XScreenCtrl
                 tArrangeGap = 200;
             }
 
-            StreamWriter f = null;
+            StreamWriter perfWriter = null;
 
             try
             {
@@ -554,8 +554,8 @@ namespace XScreenCtrl
                     CommonLib.SYSTEM_TIME time = CommonLib.SYSTEM_TIME.Now;
                     string strShortCutDate = string.Format("{0:d02}{1:d02}{2:d02} {3:d02}{4:d02}{5:d02}", time.wYear, time.wMonth, time.wDay, time.wHour, time.wMinute, time.wSecond);
                     string m_strDBPath = CommonLib.CommUtil.GetDBPath();
-                    f = new StreamWriter(m_strDBPath + "\\" + strShortCutDate + "_" + m_nScreenID + ".csv");
-                    f.WriteLine("StartPresent,EndPresent,StartDraw,EndDraw");
+                    perfWriter = new StreamWriter(m_strDBPath + "\\" + strShortCutDate + "_" + m_nScreenID + ".csv");
+                    perfWriter.WriteLine("StartPresent,EndPresent,StartDraw,EndDraw");
                 }
                 while (m_bRenderThread)
                 {
@@ -669,9 +669,9 @@ namespace XScreenCtrl
                                 tDraw2 = timeGetTime();
                                 Thread.Sleep(1);
                             }
-                            if (CommonLib.INI_VALUE.bRenderPerfMode == true && f != null)
+                            if (CommonLib.INI_VALUE.bRenderPerfMode == true && perfWriter != null)
                             {
-                                f.WriteLine(tPresent.ToString() + "," + tPresent2.ToString() + "," + tDraw.ToString() + "," + tDraw2.ToString());
+                                perfWriter.WriteLine(tPresent.ToString() + "," + tPresent2.ToString() + "," + tDraw.ToString() + "," + tDraw2.ToString());
                             }
                         }
 
@@ -715,10 +715,10 @@ namespace XScreenCtrl
                     m_hRenderThread.Start();
                 }
             }
-            if (f != null)
+            if (perfWriter != null)
             {
-                f.Close();
-                f = null;
+                perfWriter.Close();
+                perfWriter = null;
             }
         }
 

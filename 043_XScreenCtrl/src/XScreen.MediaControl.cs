@@ -943,10 +943,10 @@ namespace XScreenCtrl
 		{
 			if (this.InvokeRequired)
 			{
-				Delegate p = new DeleResScreenCapture(ResScreenCapture);
+				Delegate del = new DeleResScreenCapture(ResScreenCapture);
 				// Marshals onto the UI thread. Because the array goes through Invoke as an object
 				// array, replacing it in the handler does not reach the caller's array.
-				this.Invoke(p, new object[] { arrBitmap });
+				this.Invoke(del, new object[] { arrBitmap });
 			}
 			else
 			{
@@ -963,15 +963,15 @@ namespace XScreenCtrl
 		/// <param name="tRecTime"></param>
 		public void GetSelectedTileCaptureImage(ref int nWidth, ref int nHeight, ref byte[] btFrame, ref CommonLib.SYSTEM_TIME tRecTime)
 		{
-			XTile.BaseTile c = m_TileCenter.GetSelectedTile();
+			XTile.BaseTile tile = m_TileCenter.GetSelectedTile();
 
-			if (c == null)
+			if (tile == null)
 			{
 				return;
 			}
 			else
 			{
-				if ((c).GetType() != typeof(XTile.Tile))
+				if ((tile).GetType() != typeof(XTile.Tile))
 				{
 					return;
 				}
@@ -979,9 +979,9 @@ namespace XScreenCtrl
 
 			// The record time is read before the capture, so it may not match the captured frame
 			// exactly.
-			tRecTime = ((XTile.Tile)c).tRecTime;
+			tRecTime = ((XTile.Tile)tile).tRecTime;
 
-			((XTile.Tile)c).GetCaptureImage(ref nWidth, ref nHeight, ref btFrame);
+			((XTile.Tile)tile).GetCaptureImage(ref nWidth, ref nHeight, ref btFrame);
 		}
 
 		public bool ToggleFlipTile(uint nTileID)
