@@ -1787,9 +1787,7 @@ namespace XScreenCtrl
 
         private uint GetCpuUsage()
         {
-            uint Perf = 50;
-
-            return Perf;
+            return 50;
         }
 
         /// <summary>

@@ -516,9 +516,7 @@ namespace XScreenCtrl
         /// </summary>
         int IMV_XScreen_MouseUp(XTile.Tile imvTile, bool bNeedAreaZoomCancel)
         {
-            var nResult = imvTile.m_FilterMgr.m_ImmerVision.IMV_MouseUp(m_ImvSelectRect.left - imvTile.DispRect.X, m_ImvSelectRect.top - imvTile.DispRect.Y, m_ImvSelectRect.right - imvTile.DispRect.X, m_ImvSelectRect.bottom - imvTile.DispRect.Y, imvTile.DispRect, bNeedAreaZoomCancel);
-
-            return nResult;
+            return imvTile.m_FilterMgr.m_ImmerVision.IMV_MouseUp(m_ImvSelectRect.left - imvTile.DispRect.X, m_ImvSelectRect.top - imvTile.DispRect.Y, m_ImvSelectRect.right - imvTile.DispRect.X, m_ImvSelectRect.bottom - imvTile.DispRect.Y, imvTile.DispRect, bNeedAreaZoomCancel);
         }
 
         void Fisheye_XScreen_MouseUp(XTile.Tile fisheyeTile)
