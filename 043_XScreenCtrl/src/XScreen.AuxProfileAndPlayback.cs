@@ -185,7 +185,7 @@ namespace XScreenCtrl
                 }
 
                 // external aux control capability
-                if (((long)tile.Status.m_nUnitCapV2 & 0x8000000000L) == 0x8000000000L)
+                if (((long)tile.Status.m_nUnitCapV2 & (long)ENTITY_CAPABILITY.EXTERNAL_AUX_CONTROL) == (long)ENTITY_CAPABILITY.EXTERNAL_AUX_CONTROL)
                 {
                     bReturn = true;
                     m_Menu_ExtAux.Enabled = true;

@@ -151,7 +151,7 @@ namespace XScreenCtrl
                 {
                     // Outside video search, bit 32 of the channel sub-type sends the release to
                     // the panoramic lens handler instead of the plain tile logic.
-                    if ((((int)m_Params.nScreenType & (int)(SCREEN_TYPE.VIDEO_SEARCH)) != (int)(SCREEN_TYPE.VIDEO_SEARCH)) && (((long)tileSelected.Status.m_nChannelSubType & 32L) == 32L))
+                    if ((((int)m_Params.nScreenType & (int)(SCREEN_TYPE.VIDEO_SEARCH)) != (int)(SCREEN_TYPE.VIDEO_SEARCH)) && (((long)tileSelected.Status.m_nChannelSubType & (long)CommonLib.Channels.CHANNEL_SUB_TYPE.CAMERA_IMMERVISION) == (long)CommonLib.Channels.CHANNEL_SUB_TYPE.CAMERA_IMMERVISION))
                     {
                         // With no region pressed, the lens handler takes the release as a view
                         // drag, and nothing else applies.
@@ -483,7 +483,7 @@ namespace XScreenCtrl
 
                 tileSelected = m_TileCenter.GetSelectedTile();
                 if (((tileSelected != null) && (tileSelected.GetType() == typeof(XTile.Tile)))
-                    && ((((int)m_Params.nScreenType & (int)(SCREEN_TYPE.VIDEO_SEARCH)) != (int)(SCREEN_TYPE.VIDEO_SEARCH)) && (((long)tileSelected.Status.m_nChannelSubType & 32L) == 32L))
+                    && ((((int)m_Params.nScreenType & (int)(SCREEN_TYPE.VIDEO_SEARCH)) != (int)(SCREEN_TYPE.VIDEO_SEARCH)) && (((long)tileSelected.Status.m_nChannelSubType & (long)CommonLib.Channels.CHANNEL_SUB_TYPE.CAMERA_IMMERVISION) == (long)CommonLib.Channels.CHANNEL_SUB_TYPE.CAMERA_IMMERVISION))
                     )
                 {
                     // The panoramic handler also sees right releases. A result above 15 ends

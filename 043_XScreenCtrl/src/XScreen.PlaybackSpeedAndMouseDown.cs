@@ -479,7 +479,7 @@ namespace XScreenCtrl
                         // Bit 32 of the channel subtype selects the IMV path. In PLAYBACK or
                         // NAME_SEARCH it applies only during area zoom. Either way, it needs the
                         // screen to be selected and not a NODE screen.
-                        if (bSelectedScreen && (m_Params.nScreenType & SCREEN_TYPE.NODE) != SCREEN_TYPE.NODE && ((long)selectTile.Status.m_nChannelSubType & 32L) == 32L
+                        if (bSelectedScreen && (m_Params.nScreenType & SCREEN_TYPE.NODE) != SCREEN_TYPE.NODE && ((long)selectTile.Status.m_nChannelSubType & (long)CHANNEL_SUB_TYPE.CAMERA_IMMERVISION) == (long)CHANNEL_SUB_TYPE.CAMERA_IMMERVISION
                             && ((m_Params.nScreenMode != SCREEN_MODE.PLAYBACK && m_Params.nScreenMode != SCREEN_MODE.NAME_SEARCH) || selectTile.bAreaZoom))
                         {
                             //Fisheye ScreenType(-t fisheye) 단일 tile을 화면에 꽉차게 만들 고 ,또 그 후에 tile들이 PTZ가 되면

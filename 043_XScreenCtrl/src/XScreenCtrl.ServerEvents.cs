@@ -130,7 +130,7 @@ namespace XScreenCtrl
                             // Bit 32 of the screen type switches IMV off even on an IMV camera, so
                             // the flag is set first and then masked by the screen type; reordering
                             // these two lines changes the result.
-                            tile.m_bEnableIMV = ((int)m_Params.nScreenType & (int)SCREEN_TYPE.MAP) != (int)SCREEN_TYPE.MAP && tile.m_bEnableIMV;
+                            tile.m_bEnableIMV = ((int)m_Params.nScreenType & 32) != 32 && tile.m_bEnableIMV;
                             tile.bAreaZoom = false;
                         }
                         else if ((tile.Status.m_nChannelSubType & CHANNEL_SUB_TYPE.IMV) == CHANNEL_SUB_TYPE.IMV
@@ -148,8 +148,8 @@ namespace XScreenCtrl
                             tile.Status.m_bIVRuleInfo = false;
                             // Fisheye dewarping is disabled when screen type bit 32 or bit 8 is
                             // set, and enabled otherwise.
-                            bool bEnableFisheye = (((int)m_Params.nScreenType & (int)SCREEN_TYPE.MAP) == (int)SCREEN_TYPE.MAP) ? false :
-                                (((int)m_Params.nScreenType & (int)SCREEN_TYPE.PLAYBACK) == (int)SCREEN_TYPE.PLAYBACK) ? false : true;
+                            bool bEnableFisheye = (((int)m_Params.nScreenType & 32) == 32) ? false :
+                                (((int)m_Params.nScreenType & 8) == 8) ? false : true;
                             // Dewarp state is only touched when the enable flag actually changes,
                             // so repeated camera updates do not reset a dewarp choice the user
                             // already made.
