@@ -405,19 +405,19 @@ namespace XScreenCtrl
             lock(this.m_TileCenter.TileList)
                 tiles = this.m_TileCenter.TileList.ToArray();
 
-            foreach(BaseTile t in tiles)
+            foreach(BaseTile baseTile in tiles)
             {
-                if(t.GetType() != typeof(Tile))
+                if(baseTile.GetType() != typeof(Tile))
                     continue;
 
                 // When starting, the selected tile is skipped so it is not stopped here; when
                 // stopping, it is stopped in this loop and again below.
-                if (bRecord && tile.nTileID == t.nTileID)
+                if (bRecord && tile.nTileID == baseTile.nTileID)
                     continue;
 
-                Tile p = (Tile)t;
+                Tile eachTile = (Tile)baseTile;
                 
-                if(p.bRecord)
+                if(eachTile.bRecord)
                 {
                     if (bMsgBox)
                     {
@@ -425,20 +425,20 @@ namespace XScreenCtrl
                         {
                             // Audio turned on for recording is turned off with it, unless the
                             // speaker is using it.
-                            if (p.bAudioReq && !p.bSpeaker)
-                                Req_MediaListen(p, false);
-                            p.MediaRecord(false, "", "", "", "", "", nRecType, nDuration);
-                            InsertLogRecordStop(p);
+                            if (eachTile.bAudioReq && !eachTile.bSpeaker)
+                                Req_MediaListen(eachTile, false);
+                            eachTile.MediaRecord(false, "", "", "", "", "", nRecType, nDuration);
+                            InsertLogRecordStop(eachTile);
                         }
                         else
-                            return t.Status;
+                            return baseTile.Status;
                     }
                     else
                     {
-                        if (p.bAudioReq && !p.bSpeaker)
-                            Req_MediaListen(p, false);
-                        p.MediaRecord(false, "", "", "", "", "", nRecType, nDuration);
-                        InsertLogRecordStop(p);
+                        if (eachTile.bAudioReq && !eachTile.bSpeaker)
+                            Req_MediaListen(eachTile, false);
+                        eachTile.MediaRecord(false, "", "", "", "", "", nRecType, nDuration);
+                        InsertLogRecordStop(eachTile);
                     }
                 }
             }
