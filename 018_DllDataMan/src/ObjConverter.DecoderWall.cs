@@ -9,8 +9,8 @@ namespace DllDataMan
     public partial class ObjConverter
     {
         #region Convert to Object
-        // ConvertWallMonitor .. ConvertTileSpot repeat the converters of ObjConverter.2.cs
-        // (ConvertStubModelTo*, which also null-check the ids); one copy is built, callers use .2's.
+        // ConvertWallMonitor .. ConvertTileSpot repeat the converters of ObjConverter.VideoWall.cs
+        // (ConvertStubModelTo*, which also null-check the ids); one copy is built, callers use those.
 #if OBJCONVERTER_REPEATED_CONVERTERS
 
         /// <summary>
