@@ -88,9 +88,9 @@ namespace DllDataMan
 				else
 				{
 					stream = httpWebResponse.GetResponseStream();
-					StreamReader streamReader2 = new StreamReader(stream);
-					strResponseBuffer = streamReader2.ReadToEnd();
-					streamReader2.Close();
+					StreamReader streamReader = new StreamReader(stream);
+					strResponseBuffer = streamReader.ReadToEnd();
+					streamReader.Close();
 				}
 				httpWebResponse.Close();
 				if (stream != null)
@@ -109,19 +109,19 @@ namespace DllDataMan
 					stream.Close();
 				}
 				LogManager.OutputDebugString((byte)1, this, string.Format("####[{0}]{1} : {2} ", httpWebRequest.Method, strURL, ex.Message), SUB_LOG_TYPE.ERROR);
-				int num = 0;
+				int nErrorCode = 0;
 				if (ex.Response != null)
 				{
 					Stream responseStream = ex.Response.GetResponseStream();
-					StreamReader streamReader3 = new StreamReader(responseStream);
-					strResponseBuffer = streamReader3.ReadToEnd();
+					StreamReader streamReader = new StreamReader(responseStream);
+					strResponseBuffer = streamReader.ReadToEnd();
 					if (responseStream != null)
 					{
 						responseStream.Close();
 					}
-					if (streamReader3 != null)
+					if (streamReader != null)
 					{
-						streamReader3.Close();
+						streamReader.Close();
 					}
 					TsmResponseStubModel tsmResponseStubModel = null;
 					try
@@ -137,28 +137,28 @@ namespace DllDataMan
 					}
 					// The error code is split on '-' and its last piece is parsed. For example
 					// "ERR-401" gives 401, and an unparsable piece gives 4143.
-					string[] array = tsmResponseStubModel.code.Split(new char[]
+					string[] codeParts = tsmResponseStubModel.code.Split(new char[]
 					{
 						'-'
 					});
-					int num2;
-					if (!int.TryParse(array[array.Length - 1], out num2))
+					int nCode;
+					if (!int.TryParse(codeParts[codeParts.Length - 1], out nCode))
 					{
 						return 4143;
 					}
-					num = num2;
+					nErrorCode = nCode;
 					// 401 and 601 both map to 4143, the same code used when no error reply arrives
 					// at all.
-					if (num == 401 || num == 601)
+					if (nErrorCode == 401 || nErrorCode == 601)
 					{
 						return 4143;
 					}
 				}
 				else
 				{
-					num = 4143;
+					nErrorCode = 4143;
 				}
-				return num;
+				return nErrorCode;
 			}
 			// An empty reply after a success is reported as a failure.
 			if (strResponseBuffer.Length == 0)
@@ -222,9 +222,9 @@ namespace DllDataMan
 				else
 				{
 					stream = httpWebResponse.GetResponseStream();
-					StreamReader streamReader2 = new StreamReader(stream);
-					strResponseBuffer = streamReader2.ReadToEnd();
-					streamReader2.Close();
+					StreamReader streamReader = new StreamReader(stream);
+					strResponseBuffer = streamReader.ReadToEnd();
+					streamReader.Close();
 				}
 				httpWebResponse.Close();
 				if (stream != null)
@@ -382,12 +382,12 @@ namespace DllDataMan
 			}
 			catch (WebException ex)
 			{
-				int num = 1091;
+				int nStatusCode = 1091;
 				if (ex.Response != null)
 				{
 					// The HTTP status of the error reply is taken as the code, and 1091 is kept
 					// when no reply came.
-					num = (int)((HttpWebResponse)ex.Response).StatusCode;
+					nStatusCode = (int)((HttpWebResponse)ex.Response).StatusCode;
 					ex.Response.Close();
 				}
 				if (httpWebResponse != null)
@@ -400,7 +400,7 @@ namespace DllDataMan
 				}
 				LogManager.OutputDebugString((byte)1, this, string.Format("####[{0}]{1} : {2} ", httpWebRequest.Method, strURL, ex.Message), SUB_LOG_TYPE.ERROR);
 				// Status 805 is the only one that maps to 516. Every other failure gives 1091.
-				if (num == 805)
+				if (nStatusCode == 805)
 				{
 					return 516;
 				}
@@ -464,15 +464,15 @@ namespace DllDataMan
 				{
 					stream.Close();
 				}
-				int num = 1091;
+				int nStatusCode = 1091;
 				if (ex.Response != null)
 				{
-					num = (int)((HttpWebResponse)ex.Response).StatusCode;
+					nStatusCode = (int)((HttpWebResponse)ex.Response).StatusCode;
 					ex.Response.Close();
 				}
 				LogManager.OutputDebugString((byte)1, this, string.Format("####[{0}]{1} : {2} ", httpWebRequest.Method, strURL, ex.Message), SUB_LOG_TYPE.ERROR);
 				// Unlike the login call, the raw HTTP status is returned to the caller here.
-				return num;
+				return nStatusCode;
 			}
 			if (strResponseBuffer.Length == 0)
 			{
@@ -540,10 +540,10 @@ namespace DllDataMan
 				{
 					stream.Close();
 				}
-				int num = 1091;
+				int nStatusCode = 1091;
 				if (ex.Response != null)
 				{
-					num = (int)((HttpWebResponse)ex.Response).StatusCode;
+					nStatusCode = (int)((HttpWebResponse)ex.Response).StatusCode;
 				}
 				// Approval URLs map custom statuses: 701 gives 4097, 703 gives 4096 and 711 gives
 				// 4132. No reply, or any other status, gives 65535.
@@ -574,13 +574,13 @@ namespace DllDataMan
 				{
 					// On 704 or 705 the reply buffer gets the LockTime header, and MissCount
 					// becomes the failure count, or 0 when that header is absent.
-					if (num == 704 || num == 705)
+					if (nStatusCode == 704 || nStatusCode == 705)
 					{
 						strResponseBuffer = ((HttpWebResponse)ex.Response).Headers["LockTime"];
-						string text = ((HttpWebResponse)ex.Response).Headers["MissCount"];
-						if (text != null)
+						string strMissCount = ((HttpWebResponse)ex.Response).Headers["MissCount"];
+						if (strMissCount != null)
 						{
-							nLogInFailCnt = uint.Parse(text);
+							nLogInFailCnt = uint.Parse(strMissCount);
 						}
 						else
 						{
@@ -588,7 +588,7 @@ namespace DllDataMan
 						}
 					}
 					LogManager.OutputDebugString((byte)1, this, string.Format("####[{0}]{1} : {2} ", httpWebRequest.Method, strURL, ex.Message), SUB_LOG_TYPE.ERROR);
-					return num;
+					return nStatusCode;
 				}
 			}
 			// An approval answered with 200 succeeds even when its body is empty.
