@@ -634,21 +634,21 @@ namespace DllDataMan
             {
                 return lstRetrun;
             }
-            Recorder com = ObjConverter.ConvertRecorder(recorderModel);
+            Recorder recorder = ObjConverter.ConvertRecorder(recorderModel);
             // Extension recorders are treated as server-based and installed.
-            if(((BaseUnit)com).Extension == true)
+            if(((BaseUnit)recorder).Extension == true)
             {
-                com.RecorderType = RECORDER_TYPE.ServerBase;
-                ((BaseUnit)com).Status = ENTITY_STATUS.INSTALL;
+                recorder.RecorderType = RECORDER_TYPE.ServerBase;
+                ((BaseUnit)recorder).Status = ENTITY_STATUS.INSTALL;
             }
-            lstRetrun.Add(com);
+            lstRetrun.Add(recorder);
 
-            BaseChannel com2 = null;
+            BaseChannel baseChannel = null;
             List<BaseObj> lstChannel = new List<BaseObj>();
             List<BaseObj> lstEntity = new List<BaseObj>();
 
             List<ChannelStubModel> channelListModel = new List<ChannelStubModel>();
-            HTTP_STATUS_CODE HttpStatus2 = m_WebServiceStub.GET_CHANNELV2_LIST(((BaseObj)com).Uuid.ToString(), ref channelListModel);
+            HTTP_STATUS_CODE HttpStatus2 = m_WebServiceStub.GET_CHANNELV2_LIST(((BaseObj)recorder).Uuid.ToString(), ref channelListModel);
 
             if (HttpStatus2 == HTTP_STATUS_CODE.HTTP_OK)
             {
@@ -657,30 +657,30 @@ namespace DllDataMan
                 {
                     if (channel.type == (int)UNIT_TYPE.CAMERA)
                     {
-                        com2 = ObjConverter.convertCamera(channel);
-                        com2.ParentUuid = ((BaseObj)com).Uuid;
-                        lstChannel.Add(com2);
+                        baseChannel = ObjConverter.convertCamera(channel);
+                        baseChannel.ParentUuid = ((BaseObj)recorder).Uuid;
+                        lstChannel.Add(baseChannel);
 
                         List<BaseEntity> tempEntity = ObjConverter.ConvertEntityList(channel.EntityList);
                         lstEntity.AddRange(tempEntity);
                     }
                     else if (channel.type == (int)UNIT_TYPE.SENSOR)
                     {
-                        com2 = ObjConverter.convertSensor(channel);
-                        com2.ParentUuid = ((BaseObj)com).Uuid;
-                        lstChannel.Add(com2);
+                        baseChannel = ObjConverter.convertSensor(channel);
+                        baseChannel.ParentUuid = ((BaseObj)recorder).Uuid;
+                        lstChannel.Add(baseChannel);
                     }
                     else if (channel.type == (int)UNIT_TYPE.RELAY)
                     {
-                        com2 = ObjConverter.convertRelay(channel);
-                        com2.ParentUuid = ((BaseObj)com).Uuid;
-                        lstChannel.Add(com2);
+                        baseChannel = ObjConverter.convertRelay(channel);
+                        baseChannel.ParentUuid = ((BaseObj)recorder).Uuid;
+                        lstChannel.Add(baseChannel);
                     }
                     else if (channel.type == (int)UNIT_TYPE.EPOS)
                     {
-                        com2 = ObjConverter.convertEpos(channel);
-                        com2.ParentUuid = ((BaseObj)com).Uuid;
-                        lstChannel.Add(com2);
+                        baseChannel = ObjConverter.convertEpos(channel);
+                        baseChannel.ParentUuid = ((BaseObj)recorder).Uuid;
+                        lstChannel.Add(baseChannel);
                     }
                 }
 
