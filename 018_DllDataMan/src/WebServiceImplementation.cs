@@ -386,26 +386,22 @@ namespace DllDataMan
 
         public int PUT_COMPONENT(Guid uid, WebServiceStubDll.ComponentStubModel component)
         {
-            int ret = (int)m_WebServiceStub.PUT_COMPONENT(uid, component);
-            return ret;
+            return (int)m_WebServiceStub.PUT_COMPONENT(uid, component);
         }
 
         public int PATCH_COMPONENT(Guid uid, WebServiceStubDll.ComponentStubModel component)
         {
-            int ret = (int)m_WebServiceStub.PATCH_COMPONENT(uid, component);
-            return ret;
+            return (int)m_WebServiceStub.PATCH_COMPONENT(uid, component);
         }
 
         public int PUT_SERVER(Guid uid, WebServiceStubDll.ComponentStubModel component)
         {
-            int ret = (int)m_WebServiceStub.PUT_SERVER(uid, component);
-            return ret;
+            return (int)m_WebServiceStub.PUT_SERVER(uid, component);
         }
 
         public int PATCH_SERVER(Guid uid, WebServiceStubDll.ComponentStubModel component)
         {
-            int ret = (int)m_WebServiceStub.PATCH_SERVER(uid, component);
-            return ret;
+            return (int)m_WebServiceStub.PATCH_SERVER(uid, component);
         }
 
         public int PUT_COMPONENT_DDNS(Guid uid, string ddns_type, ref WebServiceStubDll.DDNSStubModel ddns, ref WebServiceStubDll.DDNSStubModel response)
