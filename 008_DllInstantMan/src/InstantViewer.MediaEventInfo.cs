@@ -128,13 +128,13 @@ namespace DllInstantMan
 				}
 				// Metadata comes from the popup's POS channel first, then from the current log's
 				// channel. At most one of them is opened.
-				if (m_DataCenter.GetChannel(m_CurInsPopUpInfo.nPosID) as Epos is Epos epos2)
+				if (m_DataCenter.GetChannel(m_CurInsPopUpInfo.nPosID) as Epos is Epos posEpos)
 				{
-					Req_MetaDataOpen(epos2, mediaReq.m_nStreamType, mediaReq.m_nTrackID);
+					Req_MetaDataOpen(posEpos, mediaReq.m_nStreamType, mediaReq.m_nTrackID);
 				}
-				else if (m_CurrentLog != null && m_DataCenter.GetChannel(m_CurrentLog.Uuid) as Epos is Epos epos3)
+				else if (m_CurrentLog != null && m_DataCenter.GetChannel(m_CurrentLog.Uuid) as Epos is Epos logEpos)
 				{
-					Req_MetaDataOpen(epos3, mediaReq.m_nStreamType, mediaReq.m_nTrackID);
+					Req_MetaDataOpen(logEpos, mediaReq.m_nStreamType, mediaReq.m_nTrackID);
 				}
 			}
 			return 0;
@@ -158,13 +158,13 @@ namespace DllInstantMan
 
 		public void DoVideoExport(bool bRecord)
 		{
-			string m_strCamId = "";
-			string text = "";
+			string strCamName = "";
+			string strPassword = "";
 			// The user password is passed to the recorder only when secure backup passwords are
 			// turned on. Otherwise an empty string goes through.
 			if (m_DataCenter.SysInfo.m_bSecBackupPassword)
 			{
-				text = m_InsXScreen.strUserPassword;
+				strPassword = m_InsXScreen.strUserPassword;
 			}
 			Win32API.GetDiskFreeSpaceEx(m_DataCenter.SysInfo.m_strRecordPath, out var _, out var _, out var _);
 			TileStatus selectedTileStatus = m_InsXScreen.GetSelectedTileStatus();
@@ -176,21 +176,21 @@ namespace DllInstantMan
 				return;
 			}
 			string deviceName = GetDeviceName(selectedTileStatus.m_DeviceUuid, bUseNameExt: false);
-			string text2;
+			string strFileName;
 			if (!m_DataCenter.SysInfo.m_bViewCamName2)
 			{
-				m_strCamId = selectedTileStatus.m_strCamName;
-				text2 = $"{deviceName}_{selectedTileStatus.m_strCamName}";
+				strCamName = selectedTileStatus.m_strCamName;
+				strFileName = $"{deviceName}_{selectedTileStatus.m_strCamName}";
 			}
 			else
 			{
-				m_strCamId = selectedTileStatus.m_strCamName2;
-				text2 = $"{deviceName}_{selectedTileStatus.m_strCamName2}";
+				strCamName = selectedTileStatus.m_strCamName2;
+				strFileName = $"{deviceName}_{selectedTileStatus.m_strCamName2}";
 			}
 			// Every character Windows forbids in a file name becomes a dot, because device and
 			// camera names are used verbatim in the export file name. For example
 			// "NVR1_Door:1/East" becomes "NVR1_Door.1.East".
-			text2 = text2.Replace("\\", ".").Replace("/", ".").Replace(":", ".")
+			strFileName = strFileName.Replace("\\", ".").Replace("/", ".").Replace(":", ".")
 				.Replace("*", ".")
 				.Replace("?", ".")
 				.Replace("\"", ".")
@@ -201,17 +201,17 @@ namespace DllInstantMan
 			// none.
 			if (m_DataCenter.SysInfo.m_nRecFileType == RECORD_FILE_TYPE.AVI_FILE)
 			{
-				text2 = $"{text2}.avi";
+				strFileName = $"{strFileName}.avi";
 			}
 			else if (m_DataCenter.SysInfo.m_nRecFileType == RECORD_FILE_TYPE.SEC_FILE)
 			{
-				text2 = $"{text2}.sec";
+				strFileName = $"{strFileName}.sec";
 			}
 			if (bRecord)
 			{
 				CommonFunction.SetInitPath(m_DataCenter.SysInfo.m_strRecordPath);
 			}
-			m_InsXScreen.SetRecord_SelectedTile(bRecord, m_DataCenter.SysInfo.m_strRecordPath, text2, deviceName, m_strCamId, text, m_DataCenter.SysInfo.m_nRecFileType, m_DataCenter.SysInfo.m_nRecordDuration, false, false);
+			m_InsXScreen.SetRecord_SelectedTile(bRecord, m_DataCenter.SysInfo.m_strRecordPath, strFileName, deviceName, strCamName, strPassword, m_DataCenter.SysInfo.m_nRecFileType, m_DataCenter.SysInfo.m_nRecordDuration, false, false);
 		}
 
 		private void ZoomInBt_Click(object sender, EventArgs e)
@@ -238,10 +238,10 @@ namespace DllInstantMan
 			tileStatus = m_InsXScreen.GetSelectedTileStatus();
 			if (tileStatus != null)
 			{
-				float num = CommonFunction.GetZoomValue(tileStatus.m_fDzRatio, bIsZoomIn);
-				m_InsXScreen.SetDigitalZoom_SelectedTile(true, false, ref num);
-				ZoomInBt.ToolTipText = $"[{CommonLanguage.GetText("IDS_CMS_SCREEN_ZOOMIN")}] {CommonLanguage.GetText("IDS_CMS_SCRREN_NOWPECENT")} {num:0.0}";
-				ZoomOutBt.ToolTipText = $"[{CommonLanguage.GetText("IDS_CMS_SCREEN_ZOOMOUT")}] {CommonLanguage.GetText("IDS_CMS_SCRREN_NOWPECENT")} {num:0.0}";
+				float fRatio = CommonFunction.GetZoomValue(tileStatus.m_fDzRatio, bIsZoomIn);
+				m_InsXScreen.SetDigitalZoom_SelectedTile(true, false, ref fRatio);
+				ZoomInBt.ToolTipText = $"[{CommonLanguage.GetText("IDS_CMS_SCREEN_ZOOMIN")}] {CommonLanguage.GetText("IDS_CMS_SCRREN_NOWPECENT")} {fRatio:0.0}";
+				ZoomOutBt.ToolTipText = $"[{CommonLanguage.GetText("IDS_CMS_SCREEN_ZOOMOUT")}] {CommonLanguage.GetText("IDS_CMS_SCRREN_NOWPECENT")} {fRatio:0.0}";
 			}
 		}
 
@@ -364,9 +364,9 @@ namespace DllInstantMan
 					{
 						if (initValue != "")
 						{
-							string[] array = initValue.Split(',');
-							base.Width = Convert.ToInt32(array[0]);
-							base.Height = Convert.ToInt32(array[1]);
+							string[] sizeValues = initValue.Split(',');
+							base.Width = Convert.ToInt32(sizeValues[0]);
+							base.Height = Convert.ToInt32(sizeValues[1]);
 						}
 						else
 						{
@@ -395,14 +395,14 @@ namespace DllInstantMan
 					CreatEPOSPanel(bEPos: false);
 				}
 				m_bCreateTSEventControl = false;
-				string initValue2 = UI_INI_CONFIG.GetInitValue("InstantViewer", "InstantViewerSize");
+				string initValue = UI_INI_CONFIG.GetInitValue("InstantViewer", "InstantViewerSize");
 				try
 				{
-					if (initValue2 != "")
+					if (initValue != "")
 					{
-						string[] array2 = initValue2.Split(',');
-						base.Width = Convert.ToInt32(array2[0]);
-						base.Height = Convert.ToInt32(array2[1]);
+						string[] sizeValues = initValue.Split(',');
+						base.Width = Convert.ToInt32(sizeValues[0]);
+						base.Height = Convert.ToInt32(sizeValues[1]);
 					}
 					else
 					{
@@ -555,12 +555,12 @@ namespace DllInstantMan
 		public void SetEeventInfoText(Log log)
 		{
 			EventInfo eventInfo = m_DataCenter.EvtTable.Get(log.m_nType);
-			string text = "";
+			string strDescription = "";
 			if (eventInfo != null)
 			{
 				// Type 9101 lists the POS's linked camera names after the log message, for example
 				// "msg(Cam1,Cam2)". If the POS has no cameras, the description stays empty.
-				if ((int)log.m_nType == 9101)
+				if (log.m_nType == LOG_TYPE.EPOS_OCCUR)
 				{
 					if (GetUnit(log.Uuid) as Epos is Epos epos && epos.m_lstCameraGuid.Count > 0)
 					{
@@ -578,16 +578,16 @@ namespace DllInstantMan
 								stringBuilder.Append(camera.Name);
 							}
 						}
-						text = $"{log.m_strLogMsg}({stringBuilder.ToString()})";
+						strDescription = $"{log.m_strLogMsg}({stringBuilder.ToString()})";
 					}
 				}
 				else
 				{
-					text = eventInfo.m_strDescription;
-					ParseMqEvent.GetDescription(log.m_evtExtraInfo as MQ_Event, ref text);
+					strDescription = eventInfo.m_strDescription;
+					ParseMqEvent.GetDescription(log.m_evtExtraInfo as MQ_Event, ref strDescription);
 				}
 			}
-			m_lbDescription.Text = $"{m_InstantLanguage.strlbDescription} : {text}";
+			m_lbDescription.Text = $"{m_InstantLanguage.strlbDescription} : {strDescription}";
 			m_lbTime.Text = $"{m_InstantLanguage.strOccurTime} : {log.m_tTime:yyyy-MM-dd HH:mm:ss}";
 			m_lbStatus.Text = $"{m_InstantLanguage.strlbStatus} : {GetStatusText(log.m_nStatus)}";
 			// A device time of zero is shown as "-".
@@ -603,14 +603,13 @@ namespace DllInstantMan
 				// Without a time zone it is read as local time.
 				if (deviceTzi != null)
 				{
-					DateTime dateTime2 = CommUtil.ConvertTimeTToDateTime((uint)log.m_nDeviceTime, DateTimeKind.Utc);
+					DateTime utcTime = CommUtil.ConvertTimeTToDateTime((uint)log.m_nDeviceTime, DateTimeKind.Utc);
 					TimeZoneInfo timeZoneInfo = deviceTzi.GetTimeZoneInfo();
-					dateTime = TimeZoneInfo.ConvertTime(dateTime2, timeZoneInfo);
+					dateTime = TimeZoneInfo.ConvertTime(utcTime, timeZoneInfo);
 				}
 				else
 				{
-					DateTime dateTime3 = CommUtil.ConvertTimeTToDateTime((uint)log.m_nDeviceTime, DateTimeKind.Local);
-					dateTime = dateTime3;
+					dateTime = CommUtil.ConvertTimeTToDateTime((uint)log.m_nDeviceTime, DateTimeKind.Local);
 				}
 				m_lbDeviceTime.Text = $"{m_InstantLanguage.strlbDeviceTime} : {dateTime:yyyy-MM-dd HH:mm:ss}";
 			}
@@ -659,7 +658,7 @@ namespace DllInstantMan
 				m_lbConfirmTime.Text = $"{m_InstantLanguage.strConfirmTime} :              -";
 				// For type 3209 the description is shown even when unconfirmed, and the device is
 				// named with its address.
-				if ((int)log.m_nType == 3209)
+				if (log.m_nType == LOG_TYPE.RAID_ERROR)
 				{
 					m_txtComfirmMsg.Text = log.m_strDescription;
 				}
@@ -668,7 +667,7 @@ namespace DllInstantMan
 					m_txtComfirmMsg.Text = "";
 				}
 			}
-			if ((int)log.m_nType == 3209)
+			if (log.m_nType == LOG_TYPE.RAID_ERROR)
 			{
 				m_lbDeviceName.Text = $"{m_InstantLanguage.strDevice} : {GetDeviceName(log.Uuid, bUseNameExt: true)}";
 				return;
@@ -680,7 +679,7 @@ namespace DllInstantMan
 				{
 					m_lbDeviceName.Text = $"{m_InstantLanguage.strDevice} : {GetDeviceName(log.m_DeviceUuid, bUseNameExt: true)}";
 				}
-				else if ((int)eventInfo2.m_nUnitType == 273)
+				else if (eventInfo2.m_nUnitType == UNIT_TYPE.HA_SERVER)
 				{
 					m_lbDeviceName.Text = $"{m_InstantLanguage.strDevice} : HA Server";
 				}
