@@ -263,7 +263,7 @@ namespace DllInstantMan
 			EventInfo eventInfo = m_DataCenter.EvtTable.Get(log.m_nType);
 			// Log types below 10000 that come from resource units or unit type 273 are not
 			// forwarded to the screen.
-			if (eventInfo != null && (uint)log.m_nType < 10000u && (eventInfo.m_nUnitType == UNIT_TYPE.UNIT_TYPE_RESOURCE || (int)eventInfo.m_nUnitType == 273))
+			if (eventInfo != null && (uint)log.m_nType < 10000u && (eventInfo.m_nUnitType == UNIT_TYPE.UNIT_TYPE_RESOURCE || eventInfo.m_nUnitType == UNIT_TYPE.HA_SERVER))
 			{
 				return;
 			}
