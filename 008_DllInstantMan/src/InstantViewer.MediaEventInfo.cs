@@ -295,7 +295,7 @@ namespace DllInstantMan
 			{
 				// Unit types 259 and 260 use the TS event panel at the saved size, or 640x520 when
 				// no size is saved.
-				if ((int)m_DataCenter.EvtTable.Get(InsPopupInfo.log.m_nType).m_nUnitType == 259 || (int)m_DataCenter.EvtTable.Get(InsPopupInfo.log.m_nType).m_nUnitType == 260)
+				if (m_DataCenter.EvtTable.Get(InsPopupInfo.log.m_nType).m_nUnitType == UNIT_TYPE.ACS || m_DataCenter.EvtTable.Get(InsPopupInfo.log.m_nType).m_nUnitType == UNIT_TYPE.DOOR)
 				{
 					if (!m_bCreateTSEventControl)
 					{
