@@ -322,7 +322,7 @@ namespace DllDataMan
                     // Action unit type 6000 maps to a RelayAction and 4000 to a CameraAction. The
                     // reverse conversion assigns the same two codes, and any other unit type is
                     // dropped from the output.
-                    if ((int)action.m_nUnitType == 6000)
+                    if (action.m_nUnitType == CommonLib.LOG_TYPE.ALARM_OUT)
                     {
                         WebServiceStubDll.ActionListStubModel.AlarmOutActionStubModel alarmOutAction = new WebServiceStubDll.ActionListStubModel.AlarmOutActionStubModel();
                         alarmOutAction.WorkflowUID = eventActionTable.Uuid.ToString();
@@ -331,7 +331,7 @@ namespace DllDataMan
 
                         eventActionModel.ActionList.AlarmOutAction.Add(alarmOutAction);
                     }
-                    else if ((int)action.m_nUnitType == 4000)
+                    else if (action.m_nUnitType == CommonLib.LOG_TYPE.CAMERA)
                     {
                         WebServiceStubDll.ActionListStubModel.CameraActionStubModel cameraAction = new WebServiceStubDll.ActionListStubModel.CameraActionStubModel();
                         cameraAction.WorkflowUID = eventActionTable.Uuid.ToString();
@@ -426,7 +426,7 @@ namespace DllDataMan
                                 CommonLib.Channels.EventActionTable.RelayAction alarmOut = new CommonLib.Channels.EventActionTable.RelayAction();
                                 alarmOut.m_Uuid = new Guid(alarmoutAction.TargetUID);
                                 alarmOut.m_bUse = alarmoutAction.bAlarmOutEnable != 0 ? true : false;
-                                alarmOut.m_nUnitType = (CommonLib.LOG_TYPE)6000;
+                                alarmOut.m_nUnitType = CommonLib.LOG_TYPE.ALARM_OUT;
 
                                 eventActionTable.m_lstAction.Add(alarmOut);
                             }
@@ -461,7 +461,7 @@ namespace DllDataMan
                                 camera.m_nRecordingTime = (uint)cameraAction.eventRecordTimeSec;
                                 camera.m_bRecording = cameraAction.eventRecordTimeSec != 0 ? true : false;
                                 camera.m_bRecordingStop = cameraAction.bRecordingStop != 0 ? true : false;
-                                camera.m_nUnitType = (CommonLib.LOG_TYPE)4000;
+                                camera.m_nUnitType = CommonLib.LOG_TYPE.CAMERA;
 
                                 eventActionTable.m_lstAction.Add(camera);
                             }
