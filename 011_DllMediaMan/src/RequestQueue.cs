@@ -106,8 +106,8 @@ namespace DllMediaMan
                             break;
                         case REQ_TYPE.CONFIG_GET://72:
                             // This checks the sub-command on the request object, not on the token.
-                            if ((int)token.m_ReqObj.m_nSubCommand == 10080 || (int)token.m_ReqObj.m_nSubCommand == 10081
-                                || (int)token.m_ReqObj.m_nSubCommand == 12000)
+                            if (token.m_ReqObj.m_nSubCommand == SUB_REQ_TYPE.MS_SYSTEM_INIT || token.m_ReqObj.m_nSubCommand == SUB_REQ_TYPE.MS_SYSTEM_IMPORT
+                                || token.m_ReqObj.m_nSubCommand == SUB_REQ_TYPE.MS_CAMERA_IMPORT)
                             {
                                 nTimeout = 600000;
                             }
