@@ -115,14 +115,14 @@ namespace DllVmdAgentMan
                     }
                     else
                     {
-                        foreach (BaseObj obj2 in token.m_ReqObj.m_lstData)
+                        foreach (BaseObj obj in token.m_ReqObj.m_lstData)
                         {
-                            if (typeof(CameraItem) == obj2.GetType())
+                            if (typeof(CameraItem) == obj.GetType())
                             {
-                                if ((((CameraItem)obj2).m_nMonitorIndex == nMonitorIndex) && (((CameraItem)obj2).m_CameraUuid == nCamUUID))
+                                if ((((CameraItem)obj).m_nMonitorIndex == nMonitorIndex) && (((CameraItem)obj).m_CameraUuid == nCamUUID))
                                 {
 
-                                    if (((CameraItem)obj2).m_nMonitorIndex == nMonitorIndex)
+                                    if (((CameraItem)obj).m_nMonitorIndex == nMonitorIndex)
                                     {
                                         this.m_lstToken.RemoveAt(i);
                                         return token.m_ReqObj;
@@ -132,15 +132,15 @@ namespace DllVmdAgentMan
                                 }
                             }
 
-                            if (typeof(MonitorLayoutInfo) == obj2.GetType())
+                            if (typeof(MonitorLayoutInfo) == obj.GetType())
                             {
-                                if (((MonitorLayoutInfo)obj2).m_nMonitorIndex == nMonitorIndex)
+                                if (((MonitorLayoutInfo)obj).m_nMonitorIndex == nMonitorIndex)
                                 {
-                                    BaseConfig config = this.m_DataCenter.GetConfig(((MonitorLayoutInfo)obj2).m_nMonitorItemUUID);
+                                    BaseConfig config = this.m_DataCenter.GetConfig(((MonitorLayoutInfo)obj).m_nMonitorItemUUID);
                                     if (typeof(Layout) == config.GetType())
                                     {
-                                        Guid[] m_lstCamGUID = ((Layout)config).m_lstCamGUID;
-                                        IEnumerable<Guid> enumerable = from element in m_lstCamGUID
+                                        Guid[] camGuids = ((Layout)config).m_lstCamGUID;
+                                        IEnumerable<Guid> enumerable = from element in camGuids
                                                                        where element == nCamUUID
                                                                        select element;
                                         // The first element found means the layout contains the
@@ -154,22 +154,22 @@ namespace DllVmdAgentMan
                                 }
                                 continue;
                             }
-                            if (typeof(MonitorLayoutInfoEx) == obj2.GetType())
+                            if (typeof(MonitorLayoutInfoEx) == obj.GetType())
                             {
-                                if (((MonitorLayoutInfoEx)obj2).m_nMonitorIndex != nMonitorIndex)
+                                if (((MonitorLayoutInfoEx)obj).m_nMonitorIndex != nMonitorIndex)
                                 {
                                     continue;
                                 }
-                                BaseConfig config2 = this.m_DataCenter.GetConfig(((MonitorLayoutInfoEx)obj2).m_nMonitorLayoutUUID);
-                                if (typeof(Layout) != config2.GetType())
+                                BaseConfig config = this.m_DataCenter.GetConfig(((MonitorLayoutInfoEx)obj).m_nMonitorLayoutUUID);
+                                if (typeof(Layout) != config.GetType())
                                 {
                                     continue;
                                 }
-                                Guid[] guidArray3 = ((Layout)config2).m_lstCamGUID;
-                                IEnumerable<Guid> enumerable2 = from element in guidArray3
+                                Guid[] camGuids = ((Layout)config).m_lstCamGUID;
+                                IEnumerable<Guid> enumerable = from element in camGuids
                                                                 where element == nCamUUID
                                                                 select element;
-                                foreach (Guid guid2 in enumerable2)
+                                foreach (Guid guid in enumerable)
                                 {
                                     this.m_lstToken.RemoveAt(i);
                                     return token.m_ReqObj;
@@ -202,8 +202,8 @@ namespace DllVmdAgentMan
                 uint tickCount = Win32API.GetTickCount();
                 for (int i = this.m_lstToken.Count - 1; i >= 0; i--)
                 {
-                    ReqToken token2 = this.m_lstToken[i];
-                    if ((tickCount - token2.m_tRegTick) > 10000.0)
+                    ReqToken token = this.m_lstToken[i];
+                    if ((tickCount - token.m_tRegTick) > 10000.0)
                     {
                         this.m_lstToken.RemoveAt(i);
                     }
