@@ -94,10 +94,10 @@ namespace DllVmdAgentMan
                 }
                 else if (nic.Contains("."))
                 {
-                    List<string> list2 = CommUtil.GetIPAddressList();
+                    List<string> ipAddressList = CommUtil.GetIPAddressList();
                     // A dotted address is rejected when the host reports no addresses at all,
                     // unless it is the loopback address.
-                    if ((list2.Count == 0) && (nic != "127.0.0.1"))
+                    if ((ipAddressList.Count == 0) && (nic != "127.0.0.1"))
                     {
                         return false;
                     }
@@ -175,12 +175,12 @@ namespace DllVmdAgentMan
         {
             try
             {
-                int num = Marshal.SizeOf(typeof(CS_AUTOSCAN_PACKET));
-                IntPtr ptr = Marshal.AllocHGlobal(num);
+                int nRecvSize = Marshal.SizeOf(typeof(CS_AUTOSCAN_PACKET));
+                IntPtr ptr = Marshal.AllocHGlobal(nRecvSize);
                 // abytData must hold at least SizeOf(CS_AUTOSCAN_PACKET) bytes. With the receive
                 // buffer that means the struct has to fit within 1024 bytes, or Marshal.Copy
                 // throws.
-                Marshal.Copy(abytData, 0, ptr, num);
+                Marshal.Copy(abytData, 0, ptr, nRecvSize);
                 CS_AUTOSCAN_PACKET structure = (CS_AUTOSCAN_PACKET)Marshal.PtrToStructure(ptr, typeof(CS_AUTOSCAN_PACKET));
                 Marshal.FreeHGlobal(ptr);
 
