@@ -288,17 +288,17 @@ namespace DllMediaMan
                             return;
                         }
 
-                        IntPtr ptr2 = Marshal.AllocHGlobal(nBodySize);
-                        Marshal.Copy(buffer, nHeaderSize, ptr2, nBodySize);
-                        CS_LOGIN_PACKET packet2 = (CS_LOGIN_PACKET)Marshal.PtrToStructure(ptr2, typeof(CS_LOGIN_PACKET));
-                        Marshal.FreeHGlobal(ptr2);
+                        IntPtr loginPtr = Marshal.AllocHGlobal(nBodySize);
+                        Marshal.Copy(buffer, nHeaderSize, loginPtr, nBodySize);
+                        CS_LOGIN_PACKET loginPacket = (CS_LOGIN_PACKET)Marshal.PtrToStructure(loginPtr, typeof(CS_LOGIN_PACKET));
+                        Marshal.FreeHGlobal(loginPtr);
 
                         LogInMedia logInMedia = new LogInMedia();
                         logInMedia.Uuid = m_Uuid;
-                        logInMedia.m_strID = packet2.strID;
-                        logInMedia.m_strPassword = packet2.strPassword;
-                        logInMedia.m_nSessType = packet2.nSessType;
-                        logInMedia.m_nParentSessID = packet2.nParentSessID;
+                        logInMedia.m_strID = loginPacket.strID;
+                        logInMedia.m_strPassword = loginPacket.strPassword;
+                        logInMedia.m_nSessType = loginPacket.nSessType;
+                        logInMedia.m_nParentSessID = loginPacket.nParentSessID;
                                                               
                         RequestObj reqObj = new RequestObj(REQ_TYPE.MEDIA);
                         reqObj.m_nSeqID = header.nSeqID;
@@ -327,17 +327,17 @@ namespace DllMediaMan
                 }
                 else if (header.nBodyType == CS_PACKET_TYPE.MEDIA)
                 {
-                    int nHeaderSize2 = Marshal.SizeOf(typeof(CS_MEDIA_HEADER_PACKET_EX));
+                    int nMediaHeaderSize = Marshal.SizeOf(typeof(CS_MEDIA_HEADER_PACKET_EX));
 
-                    IntPtr ptr3 = Marshal.AllocHGlobal(nHeaderSize2);
-                    Marshal.Copy(buffer, nHeaderSize, ptr3, nHeaderSize2);
-                    CS_MEDIA_HEADER_PACKET_EX header2 = (CS_MEDIA_HEADER_PACKET_EX)Marshal.PtrToStructure(ptr3, typeof(CS_MEDIA_HEADER_PACKET_EX));
-                    Marshal.FreeHGlobal(ptr3);
+                    IntPtr mediaPtr = Marshal.AllocHGlobal(nMediaHeaderSize);
+                    Marshal.Copy(buffer, nHeaderSize, mediaPtr, nMediaHeaderSize);
+                    CS_MEDIA_HEADER_PACKET_EX mediaHeader = (CS_MEDIA_HEADER_PACKET_EX)Marshal.PtrToStructure(mediaPtr, typeof(CS_MEDIA_HEADER_PACKET_EX));
+                    Marshal.FreeHGlobal(mediaPtr);
 
 
-                    if (header2.nMediaType == MEDIA_TYPE.VIDEO && header2.nWidth * header2.nHeight > 15000000)         // 6000 x 2500 = 15,000,000
+                    if (mediaHeader.nMediaType == MEDIA_TYPE.VIDEO && mediaHeader.nWidth * mediaHeader.nHeight > 15000000)         // 6000 x 2500 = 15,000,000
                     {
-                        Trace.WriteLine("[EXCEPTION] MediaSession.OnReceived : Wrong Video Frame Width: " + header2.nWidth + " / Wrong Video Frame Height: " + header2.nHeight);
+                        Trace.WriteLine("[EXCEPTION] MediaSession.OnReceived : Wrong Video Frame Width: " + mediaHeader.nWidth + " / Wrong Video Frame Height: " + mediaHeader.nHeight);
                         return;
                     }
 
@@ -352,86 +352,86 @@ namespace DllMediaMan
 
                     mediaObj.m_nSessID = header.nSessID;
 
-                    mediaObj.m_nMediaID = header2.nMediaID;
-                    mediaObj.m_nMediaControlID = header2.nMediaCtrlSeqID;
-                    mediaObj.m_Uuid = header2.uuid;
-                    mediaObj.m_nStreamType = header2.nStreamType;
-                    mediaObj.m_nViewMode = header2.nViewMode;
+                    mediaObj.m_nMediaID = mediaHeader.nMediaID;
+                    mediaObj.m_nMediaControlID = mediaHeader.nMediaCtrlSeqID;
+                    mediaObj.m_Uuid = mediaHeader.uuid;
+                    mediaObj.m_nStreamType = mediaHeader.nStreamType;
+                    mediaObj.m_nViewMode = mediaHeader.nViewMode;
                     
-                    if (header2.nMediaType == MEDIA_TYPE.VIDEO)
+                    if (mediaHeader.nMediaType == MEDIA_TYPE.VIDEO)
                     {
                         baseFrame = new VideoFrame();
-                        baseFrame.m_nSequence = header2.nSequence;
-                        baseFrame.m_tRecTime = header2.tRecTime;
-                        baseFrame.m_nTimeStamp = header2.nTimeStamp;
-                        baseFrame.m_nCodecType = (MEDIA_CODEC_TYPE)header2.nCodecType;
-                        ((VideoFrame)baseFrame).m_nFrameType = (FRAME_TYPE)header2.nFrameType;
-                        ((VideoFrame)baseFrame).m_nIGroupCount = header2.nIGroupCount;
-                        ((VideoFrame)baseFrame).m_nPGroupCount = header2.nPGroupCount;
-                        ((VideoFrame)baseFrame).m_nFrameRate = header2.nFrameRate;
-                        ((VideoFrame)baseFrame).m_nWidth = header2.nWidth;
-                        ((VideoFrame)baseFrame).m_nHeight = header2.nHeight;
-                        ((VideoFrame)baseFrame).m_bATCEnable = (header2.nATCEnable == 1) ? true : false;
+                        baseFrame.m_nSequence = mediaHeader.nSequence;
+                        baseFrame.m_tRecTime = mediaHeader.tRecTime;
+                        baseFrame.m_nTimeStamp = mediaHeader.nTimeStamp;
+                        baseFrame.m_nCodecType = (MEDIA_CODEC_TYPE)mediaHeader.nCodecType;
+                        ((VideoFrame)baseFrame).m_nFrameType = (FRAME_TYPE)mediaHeader.nFrameType;
+                        ((VideoFrame)baseFrame).m_nIGroupCount = mediaHeader.nIGroupCount;
+                        ((VideoFrame)baseFrame).m_nPGroupCount = mediaHeader.nPGroupCount;
+                        ((VideoFrame)baseFrame).m_nFrameRate = mediaHeader.nFrameRate;
+                        ((VideoFrame)baseFrame).m_nWidth = mediaHeader.nWidth;
+                        ((VideoFrame)baseFrame).m_nHeight = mediaHeader.nHeight;
+                        ((VideoFrame)baseFrame).m_bATCEnable = (mediaHeader.nATCEnable == 1) ? true : false;
                     }
-                    else if (header2.nMediaType == MEDIA_TYPE.AUDIO)
+                    else if (mediaHeader.nMediaType == MEDIA_TYPE.AUDIO)
                     { 
                         baseFrame = new AudioFrame();
-                        baseFrame.m_nSequence = header2.nSequence;
-                        baseFrame.m_tRecTime = header2.tRecTime;
-                        baseFrame.m_nTimeStamp = header2.nTimeStamp;
-                        baseFrame.m_nCodecType = (MEDIA_CODEC_TYPE)header2.nCodecType;
-                        ((AudioFrame)baseFrame).m_nChannel = (int)header2.nChannel;
-                        ((AudioFrame)baseFrame).m_nSampling = header2.nSampling;
-                        ((AudioFrame)baseFrame).m_nBits = header2.nBits;
+                        baseFrame.m_nSequence = mediaHeader.nSequence;
+                        baseFrame.m_tRecTime = mediaHeader.tRecTime;
+                        baseFrame.m_nTimeStamp = mediaHeader.nTimeStamp;
+                        baseFrame.m_nCodecType = (MEDIA_CODEC_TYPE)mediaHeader.nCodecType;
+                        ((AudioFrame)baseFrame).m_nChannel = (int)mediaHeader.nChannel;
+                        ((AudioFrame)baseFrame).m_nSampling = mediaHeader.nSampling;
+                        ((AudioFrame)baseFrame).m_nBits = mediaHeader.nBits;
                     }
-                    else if (header2.nMediaType == MEDIA_TYPE.JPG_IMAGE)
+                    else if (mediaHeader.nMediaType == MEDIA_TYPE.JPG_IMAGE)
                     {
                         baseFrame = new VideoFrame(MEDIA_TYPE.JPG_IMAGE);
-                        baseFrame.m_nSequence = header2.nSequence;
-                        baseFrame.m_tRecTime = header2.tRecTime;
-                        baseFrame.m_nTimeStamp = header2.nTimeStamp;
-                        baseFrame.m_nCodecType = (MEDIA_CODEC_TYPE)header2.nCodecType;
+                        baseFrame.m_nSequence = mediaHeader.nSequence;
+                        baseFrame.m_tRecTime = mediaHeader.tRecTime;
+                        baseFrame.m_nTimeStamp = mediaHeader.nTimeStamp;
+                        baseFrame.m_nCodecType = (MEDIA_CODEC_TYPE)mediaHeader.nCodecType;
                     }
-                    else if (header2.nMediaType == MEDIA_TYPE.FILE_TMNAIL)
+                    else if (mediaHeader.nMediaType == MEDIA_TYPE.FILE_TMNAIL)
                     {
                         baseFrame = new VideoFrame(MEDIA_TYPE.FILE_TMNAIL);
-                        baseFrame.m_nSequence = header2.nSequence;
-                        baseFrame.m_tRecTime = header2.tRecTime;
-                        baseFrame.m_nTimeStamp = header2.nTimeStamp;
-                        baseFrame.m_nCodecType = (MEDIA_CODEC_TYPE)header2.nCodecType;
+                        baseFrame.m_nSequence = mediaHeader.nSequence;
+                        baseFrame.m_tRecTime = mediaHeader.tRecTime;
+                        baseFrame.m_nTimeStamp = mediaHeader.nTimeStamp;
+                        baseFrame.m_nCodecType = (MEDIA_CODEC_TYPE)mediaHeader.nCodecType;
                     }
-                    else if (header2.nMediaType == MEDIA_TYPE.FILE_ZVIDEO)
+                    else if (mediaHeader.nMediaType == MEDIA_TYPE.FILE_ZVIDEO)
                     {
                         baseFrame = new VideoFrame(MEDIA_TYPE.FILE_ZVIDEO);
-                        baseFrame.m_nSequence = header2.nSequence;
-                        baseFrame.m_tRecTime = header2.tRecTime;
-                        baseFrame.m_nTimeStamp = header2.nTimeStamp;
-                        baseFrame.m_nCodecType = (MEDIA_CODEC_TYPE)header2.nCodecType;
+                        baseFrame.m_nSequence = mediaHeader.nSequence;
+                        baseFrame.m_tRecTime = mediaHeader.tRecTime;
+                        baseFrame.m_nTimeStamp = mediaHeader.nTimeStamp;
+                        baseFrame.m_nCodecType = (MEDIA_CODEC_TYPE)mediaHeader.nCodecType;
                     }
-                    else if (header2.nMediaType == MEDIA_TYPE.FILE_ZAUDIO)
+                    else if (mediaHeader.nMediaType == MEDIA_TYPE.FILE_ZAUDIO)
                     {
                         baseFrame = new VideoFrame(MEDIA_TYPE.FILE_ZAUDIO);
-                        baseFrame.m_nSequence = header2.nSequence;
-                        baseFrame.m_tRecTime = header2.tRecTime;
-                        baseFrame.m_nTimeStamp = header2.nTimeStamp;
-                        baseFrame.m_nCodecType = (MEDIA_CODEC_TYPE)header2.nCodecType;
+                        baseFrame.m_nSequence = mediaHeader.nSequence;
+                        baseFrame.m_tRecTime = mediaHeader.tRecTime;
+                        baseFrame.m_nTimeStamp = mediaHeader.nTimeStamp;
+                        baseFrame.m_nCodecType = (MEDIA_CODEC_TYPE)mediaHeader.nCodecType;
                     }
-                    else if (header2.nMediaType == MEDIA_TYPE.EVENT || header2.nMediaType == MEDIA_TYPE.TEXT || header2.nMediaType == MEDIA_TYPE.POSLOG)
+                    else if (mediaHeader.nMediaType == MEDIA_TYPE.EVENT || mediaHeader.nMediaType == MEDIA_TYPE.TEXT || mediaHeader.nMediaType == MEDIA_TYPE.POSLOG)
                     {
-                        baseFrame = new MetaFrame((MEDIA_TYPE)header2.nMediaType);
-                        baseFrame.m_nSequence = header2.nSequence;
-                        baseFrame.m_tRecTime = header2.tRecTime;
-                        baseFrame.m_nTimeStamp = header2.nTimeStamp;
-                        baseFrame.m_nCodecType = (MEDIA_CODEC_TYPE)header2.nCodecType;
+                        baseFrame = new MetaFrame((MEDIA_TYPE)mediaHeader.nMediaType);
+                        baseFrame.m_nSequence = mediaHeader.nSequence;
+                        baseFrame.m_tRecTime = mediaHeader.tRecTime;
+                        baseFrame.m_nTimeStamp = mediaHeader.nTimeStamp;
+                        baseFrame.m_nCodecType = (MEDIA_CODEC_TYPE)mediaHeader.nCodecType;
                     }
 
                     
-                    if (header2.nXmlExtPktLen == 0)
+                    if (mediaHeader.nXmlExtPktLen == 0)
                     {
-                        if (baseFrame != null && header.nBodySize - nHeaderSize2 > 0)
+                        if (baseFrame != null && header.nBodySize - nMediaHeaderSize > 0)
                         {
-                            baseFrame.m_btFrame = new byte[header.nBodySize - nHeaderSize2];
-                            Buffer.BlockCopy(buffer, nHeaderSize + nHeaderSize2, baseFrame.m_btFrame, 0, baseFrame.nLength);
+                            baseFrame.m_btFrame = new byte[header.nBodySize - nMediaHeaderSize];
+                            Buffer.BlockCopy(buffer, nHeaderSize + nMediaHeaderSize, baseFrame.m_btFrame, 0, baseFrame.nLength);
                         }
 
                     }
@@ -441,15 +441,15 @@ namespace DllMediaMan
                         // META DATA
                         ///////////////////////////////////////////////////////////////////////////////////
                         byte[] btXmlLenth = new byte[4];
-                        Buffer.BlockCopy(buffer, nHeaderSize + nHeaderSize2, btXmlLenth, 0, 4);
+                        Buffer.BlockCopy(buffer, nHeaderSize + nMediaHeaderSize, btXmlLenth, 0, 4);
                         int nXmlLength = GetXmlLength(btXmlLenth);
-                        if (nXmlLength < 0 || nXmlLength > header.nBodySize - nHeaderSize2 - btXmlLenth.Length)
+                        if (nXmlLength < 0 || nXmlLength > header.nBodySize - nMediaHeaderSize - btXmlLenth.Length)
                         {
                             Trace.WriteLine("[EXCEPTION] MediaSession.OnReceived : Wrong Xml Length: " + nXmlLength);
                             return;
                         }
                         byte[] btXmlData = new byte[nXmlLength];
-                        Buffer.BlockCopy(buffer, nHeaderSize + nHeaderSize2 + btXmlLenth.Length, btXmlData, 0, nXmlLength);
+                        Buffer.BlockCopy(buffer, nHeaderSize + nMediaHeaderSize + btXmlLenth.Length, btXmlData, 0, nXmlLength);
 
                         String metadata = Encoding.ASCII.GetString(btXmlData);
 
@@ -466,10 +466,10 @@ namespace DllMediaMan
 
                             mediaObj.m_MetaInfo.m_btMetaData = btXmlData;
 
-                            if (baseFrame != null && nHeaderSize + header.nBodySize - (nHeaderSize + nHeaderSize2 + btXmlLenth.Length + btXmlData.Length) > 0)
+                            if (baseFrame != null && nHeaderSize + header.nBodySize - (nHeaderSize + nMediaHeaderSize + btXmlLenth.Length + btXmlData.Length) > 0)
                             {
-                                baseFrame.m_btFrame = new byte[(nHeaderSize + header.nBodySize - (nHeaderSize + nHeaderSize2 + btXmlLenth.Length + btXmlData.Length))];
-                                Buffer.BlockCopy(buffer, nHeaderSize + nHeaderSize2 + btXmlLenth.Length + btXmlData.Length, baseFrame.m_btFrame, 0, baseFrame.m_btFrame.Length);
+                                baseFrame.m_btFrame = new byte[(nHeaderSize + header.nBodySize - (nHeaderSize + nMediaHeaderSize + btXmlLenth.Length + btXmlData.Length))];
+                                Buffer.BlockCopy(buffer, nHeaderSize + nMediaHeaderSize + btXmlLenth.Length + btXmlData.Length, baseFrame.m_btFrame, 0, baseFrame.m_btFrame.Length);
                             }
                         }
                     }
