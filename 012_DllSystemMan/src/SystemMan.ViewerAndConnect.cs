@@ -32,12 +32,12 @@ namespace DllSystemMan
                 {
                     switch (pShowViewer.m_nManType)
                     {
-                        case (MAN_TYPE)MAN_TYPE.MG_CONTROL:
-                        case (MAN_TYPE)MAN_TYPE.MG_MONITORING:
-                        case (MAN_TYPE)MAN_TYPE.MG_PLAYBACK:
-                        case (MAN_TYPE)MAN_TYPE.MG_EVENT_MONITORING:
-                        case (MAN_TYPE)MAN_TYPE.MG_EVENT_PLAYBACK:
-                        case (MAN_TYPE)MAN_TYPE.MG_DECODER:
+                        case MAN_TYPE.MG_CONTROL:
+                        case MAN_TYPE.MG_MONITORING:
+                        case MAN_TYPE.MG_PLAYBACK:
+                        case MAN_TYPE.MG_EVENT_MONITORING:
+                        case MAN_TYPE.MG_EVENT_PLAYBACK:
+                        case MAN_TYPE.MG_DECODER:
                             // When a sink already exists the window is restored and brought to
                             // front, and the request ends with ALREADY_EXIST_WND instead of
                             // creating a second window of this type.
@@ -81,27 +81,27 @@ namespace DllSystemMan
                             // Reached after a new main viewer is created, or when a sink exists
                             // but its target is not a form; the main viewer and event controller
                             // are informed in both cases.
-                            EventObj pEvtObj1 = new EventObj((EVENT_TYPE)EVENT_TYPE.SLAVE_STATUS);
+                            EventObj pEvtObj1 = new EventObj(EVENT_TYPE.SLAVE_STATUS);
                             pEvtObj1.m_lstData.Add(pShowViewer);
 
-                            OnEventEx(pEvtObj1, new List<MAN_TYPE>() { (MAN_TYPE)MAN_TYPE.MG_MVIEWER, (MAN_TYPE)MAN_TYPE.MG_EVENTCONTROLLER });
+                            OnEventEx(pEvtObj1, new List<MAN_TYPE>() { MAN_TYPE.MG_MVIEWER, MAN_TYPE.MG_EVENTCONTROLLER });
                             break;
 
-                        case (MAN_TYPE)MAN_TYPE.MG_NVIEWER:
-                        case (MAN_TYPE)MAN_TYPE.MG_REVIEWER:
-                        case (MAN_TYPE)MAN_TYPE.MG_CONTROLLER:
+                        case MAN_TYPE.MG_NVIEWER:
+                        case MAN_TYPE.MG_REVIEWER:
+                        case MAN_TYPE.MG_CONTROLLER:
                             if ((pInputSink = GetInputSink(pShowViewer.m_nManType)) != null)
                             {
                                 BaseFormMan pFormMan = pInputSink.DestMan as BaseFormMan;
 
                                 // A controller window is not restored or activated here; it gets a
                                 // SLAVE_STATUS event and handles showing itself.
-                                if (pShowViewer.m_nManType == (MAN_TYPE)MAN_TYPE.MG_CONTROLLER)
+                                if (pShowViewer.m_nManType == MAN_TYPE.MG_CONTROLLER)
                                 {
-                                    EventObj pEvtObj2 = new EventObj((EVENT_TYPE)EVENT_TYPE.SLAVE_STATUS);
+                                    EventObj pEvtObj2 = new EventObj(EVENT_TYPE.SLAVE_STATUS);
                                     pEvtObj2.m_lstData.Add(pShowViewer);
 
-                                    OnEventEx(pEvtObj2, new List<MAN_TYPE>() { (MAN_TYPE)MAN_TYPE.MG_CONTROLLER });
+                                    OnEventEx(pEvtObj2, new List<MAN_TYPE>() { MAN_TYPE.MG_CONTROLLER });
                                 }
                                 else if (pFormMan != null)
                                 {
@@ -137,7 +137,7 @@ namespace DllSystemMan
 
                                 CreateFormMan(pShowViewer.m_nManType, ptNewLocation);
 
-                                if (pShowViewer.m_nManType == (MAN_TYPE)MAN_TYPE.MG_NVIEWER)
+                                if (pShowViewer.m_nManType == MAN_TYPE.MG_NVIEWER)
                                 {
                                     // Only the N-viewer writes a log entry on open, and it does
                                     // the same on close below.
@@ -148,7 +148,7 @@ namespace DllSystemMan
                             nRetValue = OnResponse(ReqObj);
                             break;
 
-                        case (MAN_TYPE)MAN_TYPE.MG_MASTERSEARCHMAN:
+                        case MAN_TYPE.MG_MASTERSEARCHMAN:
                             if ((pInputSink = GetInputSink(pShowViewer.m_nManType)) != null)
                             {
                                 BaseFormMan FormMan = pInputSink.DestMan as BaseFormMan;
@@ -172,10 +172,10 @@ namespace DllSystemMan
                                 }
 
                                 // SearchMan에게 Main Window를 Disable 시키도록 한다.
-                                EventObj pEvtObj2 = new EventObj((EVENT_TYPE)EVENT_TYPE.SLAVE_STATUS);
+                                EventObj pEvtObj2 = new EventObj(EVENT_TYPE.SLAVE_STATUS);
                                 pEvtObj2.m_lstData.Add(pShowViewer);
 
-                                OnEventEx(pEvtObj2, new List<MAN_TYPE>() { (MAN_TYPE)MAN_TYPE.MG_MASTERSEARCHMAN });
+                                OnEventEx(pEvtObj2, new List<MAN_TYPE>() { MAN_TYPE.MG_MASTERSEARCHMAN });
                             }
                             else
                             {
@@ -202,12 +202,12 @@ namespace DllSystemMan
 
                     switch (pShowViewer.m_nManType)
                     {
-                        case (MAN_TYPE)MAN_TYPE.MG_CONTROL:
-                        case (MAN_TYPE)MAN_TYPE.MG_MONITORING:
-                        case (MAN_TYPE)MAN_TYPE.MG_PLAYBACK:
-                        case (MAN_TYPE)MAN_TYPE.MG_EVENT_MONITORING:
-                        case (MAN_TYPE)MAN_TYPE.MG_EVENT_PLAYBACK:
-                        case (MAN_TYPE)MAN_TYPE.MG_DECODER:
+                        case MAN_TYPE.MG_CONTROL:
+                        case MAN_TYPE.MG_MONITORING:
+                        case MAN_TYPE.MG_PLAYBACK:
+                        case MAN_TYPE.MG_EVENT_MONITORING:
+                        case MAN_TYPE.MG_EVENT_PLAYBACK:
+                        case MAN_TYPE.MG_DECODER:
                             // A main viewer is treated as the last one when exactly one view
                             // manager remains and the service is not already stopped; only then is
                             // the user asked to exit the program instead of just closing the
@@ -222,7 +222,7 @@ namespace DllSystemMan
                                 TwoBtnForm form = new TwoBtnForm("Exit Program", MSG_IMAGE_TYPE.MI_EXCLAMATION, MSG_FORM_TYPE.MF_YESNO, screen);
                                 // A decoder window asks to exit the program, while every other
                                 // main viewer type asks to exit the console.
-                                if (pShowViewer.m_nManType == (MAN_TYPE)MAN_TYPE.MG_DECODER)
+                                if (pShowViewer.m_nManType == MAN_TYPE.MG_DECODER)
                                 {
                                     form.MessageText = Language.GetInstance().GetText("IDS_CMS_EXIT_PROGRAM");
                                 }
@@ -237,13 +237,13 @@ namespace DllSystemMan
                                     {
                                         m_nStatus = SERVICE_STATUS.STT_ST; // System Man은 Stop 상태가 된다.
 
-                                        RequestObj pReqObj2 = new RequestObj((REQ_TYPE)REQ_TYPE.SERVICE_STOP);
+                                        RequestObj pReqObj2 = new RequestObj(REQ_TYPE.SERVICE_STOP);
                                         pReqObj2.m_nSeqID = GetNextSeqID();
 
                                         // Stops the transaction side only when the service was
                                         // still running; when the status is some other non-stopped
                                         // value, only the local status below is set to stop.
-                                        RequestEx(ref pReqObj2, (MAN_TYPE)MAN_TYPE.MG_TRANSACTION);
+                                        RequestEx(ref pReqObj2, MAN_TYPE.MG_TRANSACTION);
                                     }
 
                                     // The stop status is set again here so that it holds whether
@@ -282,22 +282,22 @@ namespace DllSystemMan
                             DeleteViewMan(pShowViewer.m_nManType);
                             // The event controller is told to change only once neither a
                             // monitoring nor a playback viewer remains open.
-                            if (GetInputSink((MAN_TYPE)MAN_TYPE.MG_MONITORING) == null &&
-                                GetInputSink((MAN_TYPE)MAN_TYPE.MG_PLAYBACK) == null)
+                            if (GetInputSink(MAN_TYPE.MG_MONITORING) == null &&
+                                GetInputSink(MAN_TYPE.MG_PLAYBACK) == null)
                             {
-                                EventObj pEvtObj1 = new EventObj((EVENT_TYPE)EVENT_TYPE.EVENTCONTROLLER_EVENT, (SUB_EVENT_TYPE)SUB_EVENT_TYPE.EVENTCONTROLLER_CHANGE_E);
-                                OnEventEx(pEvtObj1, new List<MAN_TYPE>() { (MAN_TYPE)MAN_TYPE.MG_EVENTCONTROLLER });
+                                EventObj pEvtObj1 = new EventObj(EVENT_TYPE.EVENTCONTROLLER_EVENT, SUB_EVENT_TYPE.EVENTCONTROLLER_CHANGE_E);
+                                OnEventEx(pEvtObj1, new List<MAN_TYPE>() { MAN_TYPE.MG_EVENTCONTROLLER });
                             }
                             break;
 
-                        case (MAN_TYPE)MAN_TYPE.MG_NVIEWER:
-                        case (MAN_TYPE)MAN_TYPE.MG_REVIEWER:
-                        case (MAN_TYPE)MAN_TYPE.MG_CONTROLLER:
+                        case MAN_TYPE.MG_NVIEWER:
+                        case MAN_TYPE.MG_REVIEWER:
+                        case MAN_TYPE.MG_CONTROLLER:
                             nRetValue = OnResponse(ReqObj);
 
                             DeleteViewMan(pShowViewer.m_nManType);
 
-                            if (pShowViewer.m_nManType == (MAN_TYPE)MAN_TYPE.MG_NVIEWER)
+                            if (pShowViewer.m_nManType == MAN_TYPE.MG_NVIEWER)
                             {
                                 InsertLog(ReqObj);
                             }
@@ -357,12 +357,12 @@ namespace DllSystemMan
             BaseUnit pChannel = ReqObj.m_lstData[0] as BaseUnit;
             if (pChannel == null) return (int)RES_CODE.INVALID_PARAM;
 
-            if (ReqObj.m_nCommand == (REQ_TYPE)REQ_TYPE.DEVICE_GET || ReqObj.m_nCommand == (REQ_TYPE)REQ_TYPE.DEVICE_SEARCH)
+            if (ReqObj.m_nCommand == REQ_TYPE.DEVICE_GET || ReqObj.m_nCommand == REQ_TYPE.DEVICE_SEARCH)
             {
-                return RequestEx(ref ReqObj, (MAN_TYPE)MAN_TYPE.MG_VSCONTAINER);
+                return RequestEx(ref ReqObj, MAN_TYPE.MG_VSCONTAINER);
             }
 
-            if (ReqObj.m_nCommand == (REQ_TYPE)REQ_TYPE.DEVICE_AUTHORITY_CHANGE || ReqObj.m_nCommand == (REQ_TYPE)REQ_TYPE.DEVICE_AUTHORITY_SEARCH)
+            if (ReqObj.m_nCommand == REQ_TYPE.DEVICE_AUTHORITY_CHANGE || ReqObj.m_nCommand == REQ_TYPE.DEVICE_AUTHORITY_SEARCH)
             {
                 // Authority changes are copied into the stored channel instance rather than
                 // replacing it, so other holders of that object see the new values.
@@ -403,7 +403,7 @@ namespace DllSystemMan
 
                 // Channels that are neither recorders nor cameras are not updated here but are
                 // still forwarded.
-                return RequestEx(ref ReqObj, (MAN_TYPE)MAN_TYPE.MG_VSCONTAINER);
+                return RequestEx(ref ReqObj, MAN_TYPE.MG_VSCONTAINER);
             }
 
             // Only get, search and the two authority commands are accepted; anything else is
@@ -417,7 +417,7 @@ namespace DllSystemMan
             MAN_TYPE pTransferer = ResObj.PeekLastManType();
 
             // DEVICE_GET
-            if (ResObj.m_nCommand == (REQ_TYPE)REQ_TYPE.DEVICE_GET &&
+            if (ResObj.m_nCommand == REQ_TYPE.DEVICE_GET &&
                 (ResObj.m_nSubCommand == SUB_REQ_TYPE.REQ_DEVICE_GET_REC_ALL || ResObj.m_nSubCommand == SUB_REQ_TYPE.REQ_DEVICE_GET_CAM_ALL))
             {
                 if (ResObj.m_nResCode == RES_CODE.NONE)
@@ -604,12 +604,12 @@ namespace DllSystemMan
                 // Status를 Ready로 초기화
                 if (ResObj.m_nResCode == RES_CODE.NONE)
                 {
-                    m_MedProvider.ChangeMediaStatus(lstMediaData, (EVENT_TYPE)EVENT_TYPE.CAMERA_READY);
+                    m_MedProvider.ChangeMediaStatus(lstMediaData, EVENT_TYPE.CAMERA_READY);
                 }
                 else
                 {
                     // Any failure code marks the affected cameras busy rather than ready.
-                    m_MedProvider.ChangeMediaStatus(lstMediaData, (EVENT_TYPE)EVENT_TYPE.CAMERA_BUSY);
+                    m_MedProvider.ChangeMediaStatus(lstMediaData, EVENT_TYPE.CAMERA_BUSY);
 
                     if (ResObj.m_lstData.Count > 0 && ResObj.m_lstData[0].GetType() == typeof(Recorder))
                     {
@@ -622,7 +622,7 @@ namespace DllSystemMan
                         // authority agent with a positive authority.
                         if (agent != null && agent.Authority > 0)
                         {
-                            RequestObj req = new RequestObj((REQ_TYPE)REQ_TYPE.MAN_SHOW_MANAGER, (SUB_REQ_TYPE)SUB_REQ_TYPE.SREQ_NEW);
+                            RequestObj req = new RequestObj(REQ_TYPE.MAN_SHOW_MANAGER, SUB_REQ_TYPE.SREQ_NEW);
                             SearchAuthority pAuth = new SearchAuthority();
 
                             pAuth.Uuid = pRecorder.Uuid;
@@ -651,7 +651,7 @@ namespace DllSystemMan
             // Log items go only to event monitoring, and no channel updates are made for them.
             if (EvtObj.m_lstData.Count > 0 && EvtObj.m_lstData[0].GetType() == typeof(Log))
             {
-                return OnEventEx(EvtObj, new List<MAN_TYPE>() { (MAN_TYPE)MAN_TYPE.MG_EVENT_MONITORING });
+                return OnEventEx(EvtObj, new List<MAN_TYPE>() { MAN_TYPE.MG_EVENT_MONITORING });
             }
 
             if (EvtObj.m_lstData.Count > 0) // BaseChannel Notify
@@ -729,7 +729,7 @@ namespace DllSystemMan
                     return data is Camera && ((data as Camera).Status & ENTITY_STATUS.ES_READY) == ENTITY_STATUS.ES_READY;
                 });
 
-                m_MedProvider.ChangeMediaStatus(lstMediaData, (EVENT_TYPE)EVENT_TYPE.CAMERA_READY);
+                m_MedProvider.ChangeMediaStatus(lstMediaData, EVENT_TYPE.CAMERA_READY);
 
                 // Status를 Ready로 초기화
                 List<BaseObj> lstEposMediaData = EvtObj.m_lstData.FindAll(delegate(BaseObj data)
@@ -737,7 +737,7 @@ namespace DllSystemMan
                     return data is Epos && ((data as Epos).Status & ENTITY_STATUS.ES_READY) == ENTITY_STATUS.ES_READY;
                 });
 
-                m_MedProvider.ChangeMediaStatus(lstEposMediaData, (EVENT_TYPE)EVENT_TYPE.CAMERA_READY);
+                m_MedProvider.ChangeMediaStatus(lstEposMediaData, EVENT_TYPE.CAMERA_READY);
             }
             else if (EvtObj.m_nSubCommand == SUB_EVENT_TYPE.DEVICE_DEL_REC) // Recorder Notify
             {
