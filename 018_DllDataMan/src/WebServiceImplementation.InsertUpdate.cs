@@ -24,7 +24,7 @@ namespace DllDataMan
         {
             // A null object is rejected before GetType() so the type dispatch below never sees
             // null.
-            if ((object)Obj == null)
+            if (Obj == null)
             {
                 return (int)ExceptionCode.EX_FAIL;
             }

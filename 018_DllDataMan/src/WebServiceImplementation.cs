@@ -807,7 +807,7 @@ namespace DllDataMan
         {
             if (CallBack != null)
             {
-                TriggerCallback(CallBack, (int)INFO_CALLBACK_TYPE.EXPORT_FILE_DOWNLOAD, (uint)100, (e.Error != null || e.Cancelled) ? (int)WEBSERVER_RESULT.ERROR_DB_EXPORT : (int)WEBSERVER_RESULT.OK);
+                TriggerCallback(CallBack, (int)INFO_CALLBACK_TYPE.EXPORT_FILE_DOWNLOAD, 100, (e.Error != null || e.Cancelled) ? (int)WEBSERVER_RESULT.ERROR_DB_EXPORT : (int)WEBSERVER_RESULT.OK);
             }
         }
 
@@ -838,11 +838,11 @@ namespace DllDataMan
                         string result = System.Text.Encoding.UTF8.GetString(e.Result);
                         nResult = GetImportResult(result);
                     }
-                    TriggerCallback(CallBack, (int)INFO_CALLBACK_TYPE.IMPORT_FILE_UPLOAD, (uint)100, (int)nResult);
+                    TriggerCallback(CallBack, (int)INFO_CALLBACK_TYPE.IMPORT_FILE_UPLOAD, 100, (int)nResult);
                 }
                 catch (Exception)
                 {
-                    TriggerCallback(CallBack, (int)INFO_CALLBACK_TYPE.IMPORT_FILE_UPLOAD, (uint)100, (int)WEBSERVER_RESULT.ERROR_DB_IMPORT);
+                    TriggerCallback(CallBack, (int)INFO_CALLBACK_TYPE.IMPORT_FILE_UPLOAD, 100, (int)WEBSERVER_RESULT.ERROR_DB_IMPORT);
                     return;
                 }
             }
