@@ -638,7 +638,7 @@ namespace DllTSMan
                 default:
                     break;
             }
-            return (int)0;
+            return 0;
         }
 
         /// <summary>
