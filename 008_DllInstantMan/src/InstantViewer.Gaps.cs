@@ -52,7 +52,7 @@ namespace DllInstantMan
         {
             base.OnLoad(e);
             m_InsXScreen.Initialize(m_xScreenID, 0, Del_Request, 1, SCREEN_TYPE.eST_Normal, MAN_TYPE.MAN_INSTANT_EVENT,
-                (icon, buttons, strTitle, strMessage, b1, b2, strKey, screen) => { System.Diagnostics.Trace.WriteLine(strTitle + ": " + strMessage); return false; });
+                (icon, buttons, strTitle, strMessage, bModal, bSingleton, strKey, screen) => { System.Diagnostics.Trace.WriteLine(strTitle + ": " + strMessage); return false; });
             m_InsXScreen.SetLayoutPattern(SCREEN_MODE.TILE, LAYOUT_PATTERN.TILE_1_1);
         }
 

@@ -93,7 +93,7 @@ namespace DllVmdViewMan
 
         /// <summary>The wall shows no dialogs: a tile's message is written to the trace and not confirmed.</summary>
         private bool ShowMessage(MessageBoxIcon icon, MessageBoxButtons buttons, string strTitle, string strMessage,
-            bool b1, bool b2, string strKey, Screen screen)
+            bool bModal, bool bSingleton, string strKey, Screen screen)
         {
             System.Diagnostics.Trace.WriteLine(string.Format("[VMD {0}] {1}: {2}", m_nMonitorIndex, strTitle, strMessage));
             return false;
