@@ -266,7 +266,7 @@ namespace DllInstantMan
             // full snapshot of the window state.
             lock (m_CloseLocker)
             {
-                if (b != null)
+                if (m_CloseEvent != null)
                 {
                     CloseInfo info = new CloseInfo();
 
@@ -307,7 +307,7 @@ namespace DllInstantMan
 
                     // The callback gets the screen id, order, location slot, playback camera and
                     // final size, so the owner can reuse or restore this slot.
-                    b.Invoke(info, e);
+                    m_CloseEvent.Invoke(info, e);
                 }
             }
         }

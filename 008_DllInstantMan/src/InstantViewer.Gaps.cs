@@ -35,7 +35,7 @@ namespace DllInstantMan
         private delegate void DeleChangeUI(bool bEPos);
 
         /// <summary>CloseEvent's subscribers.</summary>
-        private EventHandler b;
+        private EventHandler m_CloseEvent;
         private readonly object m_CloseLocker = new object();
         private Control dalbeRexTitle = null;
         private Point m_ptDragStart;

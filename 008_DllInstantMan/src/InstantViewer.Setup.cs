@@ -47,18 +47,18 @@ namespace DllInstantMan
         
         private Point m_ptInitBtLocation = Point.Empty;
         /// <summary>
-        /// Subscriptions are forwarded to the delegate field b, so callers attach to the same
+        /// Subscriptions are forwarded to the delegate field m_CloseEvent, so callers attach to the same
         /// invocation list that field holds.
         /// </summary>
         public event EventHandler CloseEvent
         {
             add
             {
-                b += value;
+                m_CloseEvent += value;
             }
             remove
             {
-                b -= value;
+                m_CloseEvent -= value;
             }
         }
         /// <summary>
