@@ -43,8 +43,8 @@ namespace DllDataMan
             }
 
             EventActionListStubModel eventActionListStubModel = ObjConverter.ConvertEventActionTable(eventAction);
-            HTTP_STATUS_CODE hTTP_STATUS_CODE = m_WebServiceStub.PUT_EVENTACTION_TABLE(eventActionListStubModel);
-            if (hTTP_STATUS_CODE == HTTP_STATUS_CODE.HTTP_OK)
+            HTTP_STATUS_CODE HttpStatus = m_WebServiceStub.PUT_EVENTACTION_TABLE(eventActionListStubModel);
+            if (HttpStatus == HTTP_STATUS_CODE.HTTP_OK)
             {
                 return ERROR_CODE.ERR_SUCCESS;
             }
@@ -56,17 +56,17 @@ namespace DllDataMan
         /// </summary>
         public int LogQueryExcute(ref LogQuery logQuery)
         {
-           HTTP_STATUS_CODE hTTP_STATUS_CODE = 0;
+           HTTP_STATUS_CODE HttpStatus = 0;
             WorkFlowMessageStubModel workFlowMessageStubModel = new WorkFlowMessageStubModel();
             if (logQuery.m_bHistory)
             {
-                hTTP_STATUS_CODE = m_WebServiceStub.GET_EVENT_SEARCH_HISTORY(logQuery.m_nLogUID, ref workFlowMessageStubModel);
+                HttpStatus = m_WebServiceStub.GET_EVENT_SEARCH_HISTORY(logQuery.m_nLogUID, ref workFlowMessageStubModel);
             }
             else
             {
                 string xmlString = "";
                 LogQueryStubModel logQueryStubModel = ObjConverter.convert(logQuery);
-                hTTP_STATUS_CODE = m_WebServiceStub.POST_EVENT_SEARCH(logQueryStubModel, ref workFlowMessageStubModel, ref xmlString);
+                HttpStatus = m_WebServiceStub.POST_EVENT_SEARCH(logQueryStubModel, ref workFlowMessageStubModel, ref xmlString);
                 // The XML report text is only kept for report queries, and the history path never
                 // fills it.
                 if (logQuery.m_bReport)
@@ -75,7 +75,7 @@ namespace DllDataMan
                     logQuery.m_xmlBuffer = xmlString;
                 }
             }
-            if (hTTP_STATUS_CODE == HTTP_STATUS_CODE.HTTP_OK)
+            if (HttpStatus == HTTP_STATUS_CODE.HTTP_OK)
             {
                 ObjConverter.ConvertEventMessageList(workFlowMessageStubModel,ref logQuery);
                 return  ERROR_CODE.ERR_SUCCESS;
@@ -93,8 +93,8 @@ namespace DllDataMan
             eventActionQueryStubModel.Type = (int)logInfo.m_nType;
             eventActionQueryStubModel.SourceID = logInfo.Uuid.ToString();
             EventActionListStubModel eventActionInfo = new EventActionListStubModel();
-            HTTP_STATUS_CODE hTTP_STATUS_CODE = m_WebServiceStub.GET_EVENTACTION_TABLE(eventActionQueryStubModel, ref eventActionInfo);
-            if (hTTP_STATUS_CODE == HTTP_STATUS_CODE.HTTP_OK)
+            HTTP_STATUS_CODE HttpStatus = m_WebServiceStub.GET_EVENTACTION_TABLE(eventActionQueryStubModel, ref eventActionInfo);
+            if (HttpStatus == HTTP_STATUS_CODE.HTTP_OK)
             {
                 List<EventActionTable> objList = ObjConverter.ConvertEventActionTable(eventActionInfo);
                 lstEventAction.AddRange(objList);
@@ -322,8 +322,8 @@ namespace DllDataMan
         public void GetCameraTypeList(ref CameraType cameraTypeInfo)
         {
             TypeConfigStubModel model = new TypeConfigStubModel();
-            HTTP_STATUS_CODE hTTP_STATUS_CODE = m_WebServiceStub.GET_TYPE_CONFIG(1, ref model);
-            if (hTTP_STATUS_CODE == HTTP_STATUS_CODE.HTTP_OK)
+            HTTP_STATUS_CODE HttpStatus = m_WebServiceStub.GET_TYPE_CONFIG(1, ref model);
+            if (HttpStatus == HTTP_STATUS_CODE.HTTP_OK)
             {
                 ObjConverter.ConvertCameraType(model,ref cameraTypeInfo);
             }
@@ -332,8 +332,8 @@ namespace DllDataMan
         public void GetConfirmTypeList(ref ConfirmType confirmTypeInfo)
         {
             TypeConfigStubModel model = new TypeConfigStubModel();
-            HTTP_STATUS_CODE hTTP_STATUS_CODE = m_WebServiceStub.GET_TYPE_CONFIG(2, ref model);
-            if (hTTP_STATUS_CODE == HTTP_STATUS_CODE.HTTP_OK)
+            HTTP_STATUS_CODE HttpStatus = m_WebServiceStub.GET_TYPE_CONFIG(2, ref model);
+            if (HttpStatus == HTTP_STATUS_CODE.HTTP_OK)
             {
                 ObjConverter.ConvertConfirmType(model, ref confirmTypeInfo);
             }
@@ -391,8 +391,8 @@ namespace DllDataMan
         {
             List<BaseObj> FavoriteInfoList = new List<BaseObj>();
             FavoriteListStubModel favoriteInfo = new FavoriteListStubModel();
-            HTTP_STATUS_CODE hTTP_STATUS_CODE = m_WebServiceStub.GET_FAVORITE(nUID, ref favoriteInfo);
-            if (hTTP_STATUS_CODE == HTTP_STATUS_CODE.HTTP_OK && favoriteInfo != null)
+            HTTP_STATUS_CODE HttpStatus = m_WebServiceStub.GET_FAVORITE(nUID, ref favoriteInfo);
+            if (HttpStatus == HTTP_STATUS_CODE.HTTP_OK && favoriteInfo != null)
             {
                 List<Favorite> list = ObjConverter.ConvertFavorite(favoriteInfo);
                 FavoriteInfoList.AddRange(list);
@@ -409,8 +409,8 @@ namespace DllDataMan
         {
             List<BaseObj> layoutInfoList = new List<BaseObj>();
             LayoutListStubModel layoutInfo = new LayoutListStubModel();
-            HTTP_STATUS_CODE hTTP_STATUS_CODE = m_WebServiceStub.GET_LAYOUT_LIST(nUID, ref layoutInfo);
-            if (hTTP_STATUS_CODE != HTTP_STATUS_CODE.HTTP_OK)
+            HTTP_STATUS_CODE HttpStatus = m_WebServiceStub.GET_LAYOUT_LIST(nUID, ref layoutInfo);
+            if (HttpStatus != HTTP_STATUS_CODE.HTTP_OK)
             {
                 return null;
             }
@@ -443,8 +443,8 @@ namespace DllDataMan
         {
             List<BaseObj> layoutInfoList = new List<BaseObj>();
             LayoutListStubModel model = new LayoutListStubModel();
-            HTTP_STATUS_CODE hTTP_STATUS_CODE = m_WebServiceStub.GET_LAYOUT_LIST(Guid.Empty, ref model);
-            if (hTTP_STATUS_CODE != HTTP_STATUS_CODE.HTTP_OK)
+            HTTP_STATUS_CODE HttpStatus = m_WebServiceStub.GET_LAYOUT_LIST(Guid.Empty, ref model);
+            if (HttpStatus != HTTP_STATUS_CODE.HTTP_OK)
             {
                 return null;
             }
@@ -461,8 +461,8 @@ namespace DllDataMan
         {
             List<BaseObj> layoutInfoList = new List<BaseObj>();
             LayoutListStubModel model = new LayoutListStubModel();
-            HTTP_STATUS_CODE hTTP_STATUS_CODE = m_WebServiceStub.GET_LAYOUT(nUID, ref model);
-            if (hTTP_STATUS_CODE != HTTP_STATUS_CODE.HTTP_OK)
+            HTTP_STATUS_CODE HttpStatus = m_WebServiceStub.GET_LAYOUT(nUID, ref model);
+            if (HttpStatus != HTTP_STATUS_CODE.HTTP_OK)
             {
                 return false;
             }
@@ -487,15 +487,15 @@ namespace DllDataMan
         {
             List<BaseObj> layoutInfoList = new List<BaseObj>();
             LayoutListStubModel layoutInfo = new LayoutListStubModel();
-            HTTP_STATUS_CODE hTTP_STATUS_CODE = m_WebServiceStub.GET_LAYOUT(nLayOutUID, ref layoutInfo);
-            if (hTTP_STATUS_CODE != HTTP_STATUS_CODE.HTTP_OK)
+            HTTP_STATUS_CODE HttpStatus = m_WebServiceStub.GET_LAYOUT(nLayOutUID, ref layoutInfo);
+            if (HttpStatus != HTTP_STATUS_CODE.HTTP_OK)
             {
                 return null;
             }
             
             LayoutListStubModel panoramaLayoutInfo = new LayoutListStubModel();
-            hTTP_STATUS_CODE = m_WebServiceStub.GET_LAYOUT_PANORAMA(nLayOutUID, ref panoramaLayoutInfo);
-            if (hTTP_STATUS_CODE != HTTP_STATUS_CODE.HTTP_OK)
+            HttpStatus = m_WebServiceStub.GET_LAYOUT_PANORAMA(nLayOutUID, ref panoramaLayoutInfo);
+            if (HttpStatus != HTTP_STATUS_CODE.HTTP_OK)
             {
                 return null;
             }
@@ -608,7 +608,7 @@ namespace DllDataMan
         {
             LayoutListStubModel maplayoutInfo = new LayoutListStubModel();
             Layout layoutInfoStub = (Layout)layoutInfo;
-            HTTP_STATUS_CODE hTTP_STATUS_CODE = m_WebServiceStub.GET_LAYOUT_MAP(layoutInfo.Uuid, ref maplayoutInfo);
+            HTTP_STATUS_CODE HttpStatus = m_WebServiceStub.GET_LAYOUT_MAP(layoutInfo.Uuid, ref maplayoutInfo);
             // The map files are downloaded before the status check, and never during initial
             // loading. They are saved to paths taken from the caller's layout, m_lstMap[0], not
             // from the response.
@@ -618,7 +618,7 @@ namespace DllDataMan
                 SelectMapImage(((Layout)layoutInfo).Uuid, ((Layout)layoutInfo).m_lstMap[0].m_strMapImagePath);
                 SelectMapEntryImage(((Layout)layoutInfo).Uuid, ((Layout)layoutInfo).m_lstMap[0].m_strIconCabPath);
             }
-            if (hTTP_STATUS_CODE != HTTP_STATUS_CODE.HTTP_OK)
+            if (HttpStatus != HTTP_STATUS_CODE.HTTP_OK)
             {
                 LogLib.LogManager.OutputDebugString(LogType.LOG_TYPE_INFO, this, String.Format("----------SelectMapInfo fail!!!---------------"));
                 return ;
@@ -641,8 +641,8 @@ namespace DllDataMan
             LogMessageStubModel messageInfo = ObjConverter.ConvertLogMessage(log_type, sourceType, uid, device_uid, class_name, keyword, description, local_time, log_status);
 
 
-            HTTP_STATUS_CODE hTTP_STATUS_CODE = m_WebServiceStub.POST_LOG_MESSAGE(messageInfo);
-            if (hTTP_STATUS_CODE == HTTP_STATUS_CODE.HTTP_OK)
+            HTTP_STATUS_CODE HttpStatus = m_WebServiceStub.POST_LOG_MESSAGE(messageInfo);
+            if (HttpStatus == HTTP_STATUS_CODE.HTTP_OK)
             {
                 return 0;
             }
@@ -772,8 +772,8 @@ namespace DllDataMan
         {
             PresetGroupCtrl lstPreset = null;
             PresetGroupListStubModel presetGroupInfo = new PresetGroupListStubModel();
-            HTTP_STATUS_CODE hTTP_STATUS_CODE = m_WebServiceStub.GET_PRESET_GROUP(Uuid, ref presetGroupInfo);
-            if (hTTP_STATUS_CODE == HTTP_STATUS_CODE.HTTP_OK)
+            HTTP_STATUS_CODE HttpStatus = m_WebServiceStub.GET_PRESET_GROUP(Uuid, ref presetGroupInfo);
+            if (HttpStatus == HTTP_STATUS_CODE.HTTP_OK)
             {
                 lstPreset = ObjConverter.ConvertPresetGroup(presetGroupInfo);
             }
@@ -783,8 +783,8 @@ namespace DllDataMan
         public int UpdatePresetGroup(PresetGroupCtrl obj)
         {
             PresetGroupListStubModel presetGroupinfo = ObjConverter.ConvertPresetGroup(obj);
-            HTTP_STATUS_CODE hTTP_STATUS_CODE = m_WebServiceStub.PUT_PRESET_GROUP(presetGroupinfo);
-            if (hTTP_STATUS_CODE == HTTP_STATUS_CODE.HTTP_OK)
+            HTTP_STATUS_CODE HttpStatus = m_WebServiceStub.PUT_PRESET_GROUP(presetGroupinfo);
+            if (HttpStatus == HTTP_STATUS_CODE.HTTP_OK)
             {
                 return ERROR_CODE.ERR_SUCCESS;
             }
@@ -806,8 +806,8 @@ namespace DllDataMan
         {
             ComponentStubModel model = ObjConverter.convert((DecoderServer)Obj);
             RegisterResStubModel registerResStubModel = null;
-            HTTP_STATUS_CODE hTTP_STATUS_CODE = m_WebServiceStub.POST_COMPONENT_WITHOUT_SERVER(model, ref registerResStubModel);
-            if (hTTP_STATUS_CODE == HTTP_STATUS_CODE.HTTP_OK && registerResStubModel != null)
+            HTTP_STATUS_CODE HttpStatus = m_WebServiceStub.POST_COMPONENT_WITHOUT_SERVER(model, ref registerResStubModel);
+            if (HttpStatus == HTTP_STATUS_CODE.HTTP_OK && registerResStubModel != null)
             {
                 Obj.Uuid = new Guid(registerResStubModel.guid);
                 return ERROR_CODE.ERR_SUCCESS;
