@@ -438,9 +438,9 @@ namespace DllDataMan
                 // unavailable.
                 if (webExcep.Response != null)
                 {
-                    int nTempResponse = (int)((HttpWebResponse)webExcep.Response).StatusCode;
+                    int nStatusCode = (int)((HttpWebResponse)webExcep.Response).StatusCode;
                     webExcep.Response.Close();
-                    if (nTempResponse == 412)
+                    if (nStatusCode == 412)
                     {
                         return (int)WEB_SERVER_ERROR.E_CODE_ERROR_REQUESTED_ID_IS_REGISTERED;
                     }
@@ -515,7 +515,7 @@ namespace DllDataMan
                 }
 
                 LogManager.OutputDebugString(CommonData.E_LOG_FILE_INDEX.E_LOG_DATAMAN, this, "####[" + oHttpWebRequest.Method + "]" + strURL + " : " + webExcep.Message + " ", SUB_LOG_TYPE.E_LOG_ERROR);
-                int temp = 0;
+                int nStatusCode = 0;
 
                 // The HTTP status is read from the failed response and compared to numeric values
                 // of the WEB_SERVER_ERROR codes. One status asks the caller to restart the model
@@ -523,13 +523,13 @@ namespace DllDataMan
                 // response, is unavailable.
                 if (webExcep.Response != null)
                 {
-                    temp = (int)((HttpWebResponse)webExcep.Response).StatusCode;
+                    nStatusCode = (int)((HttpWebResponse)webExcep.Response).StatusCode;
                     webExcep.Response.Close();
 
-                    if (temp == (int)WEB_SERVER_ERROR.E_CODE_JSON_RESTART)
+                    if (nStatusCode == (int)WEB_SERVER_ERROR.E_CODE_JSON_RESTART)
                         return (int)WEB_SERVER_ERROR.E_CODE_ERROR_MODEL_RESTART_REQUIRED;
 
-                    if (temp == (int)WEB_SERVER_ERROR.E_CODE_CALDAVIO_UNAUTHORIZED)
+                    if (nStatusCode == (int)WEB_SERVER_ERROR.E_CODE_CALDAVIO_UNAUTHORIZED)
                         return (int)WEB_SERVER_ERROR.E_CODE_ERROR_MODEL_RELOADING;
                 }
 
@@ -767,7 +767,7 @@ namespace DllDataMan
                 LogManager.OutputDebugString(CommonData.E_LOG_FILE_INDEX.E_LOG_DATAMAN, this, "####[" + oHttpWebRequest.Method + "]" + strURL + " : " + webExcep.Message + " ", SUB_LOG_TYPE.E_LOG_ERROR);
                 if (webExcep.Response != null)
                 {
-                    int temp = (int)((HttpWebResponse)webExcep.Response).StatusCode;
+                    int nStatusCode = (int)((HttpWebResponse)webExcep.Response).StatusCode;
                     webExcep.Response.Close();
                 }
 
@@ -833,7 +833,7 @@ namespace DllDataMan
                 LogManager.OutputDebugString(CommonData.E_LOG_FILE_INDEX.E_LOG_DATAMAN, this, "####[" + oHttpWebRequest.Method + "]" + strURL + " : " + webExcep.Message + " ", SUB_LOG_TYPE.E_LOG_ERROR);
                 if (webExcep.Response != null)
                 {
-                    int temp = (int)((HttpWebResponse)webExcep.Response).StatusCode;
+                    int nStatusCode = (int)((HttpWebResponse)webExcep.Response).StatusCode;
                     webExcep.Response.Close();
                 }
 
@@ -1032,27 +1032,27 @@ namespace DllDataMan
                 }
 
                 LogManager.OutputDebugString(CommonData.E_LOG_FILE_INDEX.E_LOG_DATAMAN, this, "####[" + oHttpWebRequest.Method + "]" + strURL + " : " + webExcep.Message + " ", SUB_LOG_TYPE.E_LOG_ERROR);
-                int temp = 0;
+                int nStatusCode = 0;
 
                 // A 401 or 601 status means an invalid cookie. Any other HTTP status falls through
                 // and is returned as its raw number, e.g. 500, so callers may receive plain HTTP
                 // codes.
                 if (webExcep.Response != null)
                 {
-                    temp = (int)((HttpWebResponse)webExcep.Response).StatusCode;
+                    nStatusCode = (int)((HttpWebResponse)webExcep.Response).StatusCode;
                     webExcep.Response.Close();
 
-                    if (temp == 401 || temp == 601)
+                    if (nStatusCode == 401 || nStatusCode == 601)
                     {
                         return (int)WEB_SERVER_ERROR.E_SERVER_FEDE_INVALID_COOKIE;
                     }
                 }
                 else
                 {
-                    temp = (int)WEB_SERVER_ERROR.E_SERVER_FEDE_INVALID_COOKIE;
+                    nStatusCode = (int)WEB_SERVER_ERROR.E_SERVER_FEDE_INVALID_COOKIE;
                 }
 
-                return (int)temp;
+                return nStatusCode;
             }
             // An empty body is reported as an invalid cookie here, not as server unavailable.
             if (strResponseBuffer.Length == 0)
@@ -1151,27 +1151,27 @@ namespace DllDataMan
                 }
 
                 LogManager.OutputDebugString(CommonData.E_LOG_FILE_INDEX.E_LOG_DATAMAN, this, "####[" + oHttpWebRequest.Method + "]" + strURL + " : " + webExcep.Message + " ", SUB_LOG_TYPE.E_LOG_ERROR);
-                int temp = 0;
+                int nStatusCode = 0;
 
                 // As in the POST overload, 401 or 601 become the invalid-cookie code and any other
                 // HTTP status is returned as its raw number.
                 if (webExcep.Response != null)
                 {
-                    temp = (int)((HttpWebResponse)webExcep.Response).StatusCode;
+                    nStatusCode = (int)((HttpWebResponse)webExcep.Response).StatusCode;
                     webExcep.Response.Close();
 
-                    if (temp == 401 || temp == 601)
+                    if (nStatusCode == 401 || nStatusCode == 601)
                     {
                         return (int)WEB_SERVER_ERROR.E_SERVER_FEDE_INVALID_COOKIE;
                     }
 
-                    return (int)temp;
+                    return nStatusCode;
                 }
 
                 // This point is reached only when the server gave no response, which is reported
                 // as an invalid cookie.
-                temp = (int)WEB_SERVER_ERROR.E_SERVER_FEDE_INVALID_COOKIE;
-                return (int)temp;
+                nStatusCode = (int)WEB_SERVER_ERROR.E_SERVER_FEDE_INVALID_COOKIE;
+                return nStatusCode;
             }
             // An empty body is treated as an invalid cookie, matching the POST overload.
             if (strResponseBuffer.Length == 0)
