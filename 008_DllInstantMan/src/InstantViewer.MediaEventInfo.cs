@@ -146,12 +146,12 @@ namespace DllInstantMan
 			{
 				// The stream type has to match the one the metadata was opened with: playback when
 				// the popup is in playback mode, otherwise the basic live stream.
-				STREAM_TYPE m_nStreamType = STREAM_TYPE.BasicMediaStream;
+				STREAM_TYPE streamType = STREAM_TYPE.BasicMediaStream;
 				if (m_CurInsPopUpInfo.bPlayBack)
 				{
-					m_nStreamType = STREAM_TYPE.PlaybackStream;
+					streamType = STREAM_TYPE.PlaybackStream;
 				}
-				Req_MetaDataClose(epos, m_nStreamType, -1);
+				Req_MetaDataClose(epos, streamType, -1);
 			}
 			return 0;
 		}
@@ -693,12 +693,12 @@ namespace DllInstantMan
 				BaseUnit channel = m_DataCenter.GetChannel(log.Uuid);
 				// For unknown event types the parent is looked up only when the channel is a
 				// camera. Otherwise an empty Guid gives an empty device name.
-				Guid empty = Guid.Empty;
+				Guid parentUuid = Guid.Empty;
 				if (channel != null && channel is Camera { } camera)
 				{
-					empty = camera.ParentUuid;
+					parentUuid = camera.ParentUuid;
 				}
-				m_lbDeviceName.Text = $"{m_InstantLanguage.strDevice} : {GetDeviceName(empty, bUseNameExt: false)}_{GetCameraName(log.Uuid)}";
+				m_lbDeviceName.Text = $"{m_InstantLanguage.strDevice} : {GetDeviceName(parentUuid, bUseNameExt: false)}_{GetCameraName(log.Uuid)}";
 			}
 		}
 
