@@ -636,10 +636,10 @@ namespace DllDataMan
             }
             Recorder recorder = ObjConverter.ConvertRecorder(recorderModel);
             // Extension recorders are treated as server-based and installed.
-            if(((BaseUnit)recorder).Extension == true)
+            if(recorder.Extension == true)
             {
                 recorder.RecorderType = RECORDER_TYPE.ServerBase;
-                ((BaseUnit)recorder).Status = ENTITY_STATUS.INSTALL;
+                recorder.Status = ENTITY_STATUS.INSTALL;
             }
             lstRetrun.Add(recorder);
 
@@ -648,7 +648,7 @@ namespace DllDataMan
             List<BaseObj> lstEntity = new List<BaseObj>();
 
             List<ChannelStubModel> channelListModel = new List<ChannelStubModel>();
-            HTTP_STATUS_CODE HttpStatus2 = m_WebServiceStub.GET_CHANNELV2_LIST(((BaseObj)recorder).Uuid.ToString(), ref channelListModel);
+            HTTP_STATUS_CODE HttpStatus2 = m_WebServiceStub.GET_CHANNELV2_LIST(recorder.Uuid.ToString(), ref channelListModel);
 
             if (HttpStatus2 == HTTP_STATUS_CODE.HTTP_OK)
             {
@@ -658,7 +658,7 @@ namespace DllDataMan
                     if (channel.type == (int)UNIT_TYPE.CAMERA)
                     {
                         baseChannel = ObjConverter.convertCamera(channel);
-                        baseChannel.ParentUuid = ((BaseObj)recorder).Uuid;
+                        baseChannel.ParentUuid = recorder.Uuid;
                         lstChannel.Add(baseChannel);
 
                         List<BaseEntity> tempEntity = ObjConverter.ConvertEntityList(channel.EntityList);
@@ -667,19 +667,19 @@ namespace DllDataMan
                     else if (channel.type == (int)UNIT_TYPE.SENSOR)
                     {
                         baseChannel = ObjConverter.convertSensor(channel);
-                        baseChannel.ParentUuid = ((BaseObj)recorder).Uuid;
+                        baseChannel.ParentUuid = recorder.Uuid;
                         lstChannel.Add(baseChannel);
                     }
                     else if (channel.type == (int)UNIT_TYPE.RELAY)
                     {
                         baseChannel = ObjConverter.convertRelay(channel);
-                        baseChannel.ParentUuid = ((BaseObj)recorder).Uuid;
+                        baseChannel.ParentUuid = recorder.Uuid;
                         lstChannel.Add(baseChannel);
                     }
                     else if (channel.type == (int)UNIT_TYPE.EPOS)
                     {
                         baseChannel = ObjConverter.convertEpos(channel);
-                        baseChannel.ParentUuid = ((BaseObj)recorder).Uuid;
+                        baseChannel.ParentUuid = recorder.Uuid;
                         lstChannel.Add(baseChannel);
                     }
                 }
