@@ -919,12 +919,12 @@ namespace DllDataMan
 
             string strMKXP = m_strHttp + m_WebServerURL + ":" + m_nV1Port + "/v2/federation/sites/sync";
 
-            FederationSiteInfo temp = (FederationSiteInfo)Obj;
+            FederationSiteInfo siteInfo = (FederationSiteInfo)Obj;
             FederationSyncStubModel federationRequestData = new FederationSyncStubModel();
             
-            federationRequestData.UID = ((BaseObj)temp).Uuid.ToString();
-            federationRequestData.ParentUID = ((BaseObj)temp).ParentUuid.ToString();
-            federationRequestData.Type = (int)temp.ConfigType;
+            federationRequestData.UID = siteInfo.Uuid.ToString();
+            federationRequestData.ParentUID = siteInfo.ParentUuid.ToString();
+            federationRequestData.Type = (int)siteInfo.ConfigType;
             
 
             string strJson = JsonConvert.SerializeObject(federationRequestData);
