@@ -884,11 +884,11 @@ namespace DllDataMan
 
             string strMKXP = m_strHttp + m_WebServerURL + ":" + m_nV1Port + "/v2/federation/requests/" + Obj.Uuid.ToString();
 
-            FederationSiteRequestInfo temp = (FederationSiteRequestInfo)Obj;
+            FederationSiteRequestInfo requestInfo = (FederationSiteRequestInfo)Obj;
             FederationRequestStubModel federationRequestData = new FederationRequestStubModel();
 
-            federationRequestData.status = (int)temp.m_fedStatus;
-            federationRequestData.note = temp.m_note;
+            federationRequestData.status = (int)requestInfo.m_fedStatus;
+            federationRequestData.note = requestInfo.m_note;
 
             string strJson = JsonConvert.SerializeObject(federationRequestData);
             byte[] postData = Encoding.UTF8.GetBytes(strJson);
@@ -990,8 +990,8 @@ namespace DllDataMan
             List<BaseObj> retList = new List<BaseObj>();
             foreach (FederationsiteStubModel federation in federationList)
             {
-                FederationSiteInfo temp = ObjConverter.ConvertFederationSite(federation);
-                retList.Add(temp);
+                FederationSiteInfo siteInfo = ObjConverter.ConvertFederationSite(federation);
+                retList.Add(siteInfo);
             }
 
             return retList;
@@ -1010,13 +1010,13 @@ namespace DllDataMan
 
             string strMKXP = m_strHttp + m_WebServerURL + ":" + m_nV1Port + "/v2/federation/requests/" + ((FederationSiteRequestInfo)Obj).m_id;
 
-            FederationSiteRequestInfo temp = (FederationSiteRequestInfo)Obj;
+            FederationSiteRequestInfo requestInfo = (FederationSiteRequestInfo)Obj;
             FederationRequestStubModel federationRequestData = new FederationRequestStubModel();
            
 
 
-            federationRequestData.status = (int)temp.m_fedStatus;
-            federationRequestData.note = temp.m_note;
+            federationRequestData.status = (int)requestInfo.m_fedStatus;
+            federationRequestData.note = requestInfo.m_note;
            
             
             string strJson = JsonConvert.SerializeObject(federationRequestData, new JsonSerializerSettings { NullValueHandling = NullValueHandling.Ignore });
@@ -1083,8 +1083,8 @@ namespace DllDataMan
             List<BaseObj> retList = new List<BaseObj>();
             foreach (FederationRequestStubModel federation in federationList.request)
             {
-                FederationSiteRequestInfo temp = ObjConverter.ConvertFederationRequest(federation);
-                retList.Add(temp);
+                FederationSiteRequestInfo requestInfo = ObjConverter.ConvertFederationRequest(federation);
+                retList.Add(requestInfo);
             }
 
             return retList;
@@ -1113,8 +1113,8 @@ namespace DllDataMan
             List<BaseObj> retList = new List<BaseObj>();
             foreach (FederationEventFilterStubModel federation in federationList)
             {
-                FederationEventInfo temp = ObjConverter.ConvertFederationEvent(federation);
-                retList.Add(temp);
+                FederationEventInfo eventInfo = ObjConverter.ConvertFederationEvent(federation);
+                retList.Add(eventInfo);
             }
 
             return retList;
