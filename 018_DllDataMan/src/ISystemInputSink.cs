@@ -18,8 +18,7 @@ namespace DllDataMan
     /// </summary>
     override public int Request(ref CommonLib.RequestObj ReqObj)
     {
-      int nRetVal = m_BaseMan.Request(ref ReqObj);
-      return nRetVal;
+      return m_BaseMan.Request(ref ReqObj);
     }
   }
 }
