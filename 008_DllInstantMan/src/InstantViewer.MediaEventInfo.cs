@@ -436,7 +436,7 @@ namespace DllInstantMan
 			// For type 5001 or manual popups the cameras keep their given order. Automatic popups
 			// reverse the list in place, which also changes the caller's list, and then select the
 			// last combo entry.
-			if (InsPopupInfo.log.m_nType == (LOG_TYPE)5001 || !InsPopupInfo.bAuto)
+			if (InsPopupInfo.log.m_nType == LOG_TYPE.ALARM_IN || !InsPopupInfo.bAuto)
 			{
 				GetLinkedCameraName(InsPopupInfo.ActionCamList);
 				SetCamreaCombo(m_LinkedCamList);
