@@ -31,7 +31,7 @@ namespace DllDataMan
 
 				SpotListStubModel spotList_ret = new SpotListStubModel();
 				nResult = (int)m_WebServiceStub.GET_SPOT_LIST(Uuid.ToString(), "monitor", "", "deep", ref spotList_ret);
-				if (nResult == 200)
+				if (nResult == (int)HTTP_STATUS_CODE.HTTP_OK)
 				{
 					if (spotList_ret != null && spotList_ret.SpotList != null)
 					{
@@ -53,7 +53,7 @@ namespace DllDataMan
 
 				SpotStubModel spot_ret = new SpotStubModel();
 				nResult = (int)m_WebServiceStub.GET_SPOT(ParentUuid.ToString(), Uuid.ToString(), "deep", ref spot_ret);
-				if (nResult == 200 && spot_ret != null)
+				if (nResult == (int)HTTP_STATUS_CODE.HTTP_OK && spot_ret != null)
 				{
 					BaseObj obj = ObjConverter.ConvertStubModelToMonitorSpot(spot_ret);
 					spotList.Add(obj);
@@ -79,7 +79,7 @@ namespace DllDataMan
 
 				SpotListStubModel spotList_ret = new SpotListStubModel();
 				nResult = (int)m_WebServiceStub.GET_SPOT_LIST(Uuid.ToString(), "wall", "", "deep", ref spotList_ret);
-				if (nResult == 200)
+				if (nResult == (int)HTTP_STATUS_CODE.HTTP_OK)
 				{
 					if (spotList_ret != null && spotList_ret.SpotList != null)
 					{
@@ -101,7 +101,7 @@ namespace DllDataMan
 
 				SpotStubModel spot_ret = new SpotStubModel();
 				nResult = (int)m_WebServiceStub.GET_SPOT(ParentUuid.ToString(), Uuid.ToString(), "deep", ref spot_ret);
-				if (nResult == 200 && spot_ret != null)
+				if (nResult == (int)HTTP_STATUS_CODE.HTTP_OK && spot_ret != null)
 				{
 					BaseObj obj = ObjConverter.ConvertStubModelToWallSpot(spot_ret);
 					spotList.Add(obj);
@@ -126,7 +126,7 @@ namespace DllDataMan
 				List<BaseObj> spotList = new List<BaseObj>();
 				SpotListStubModel spotList_ret = new SpotListStubModel();
 				nResult = (int)m_WebServiceStub.GET_SPOT_LIST(Uuid.ToString(), "tile", "", "deep", ref spotList_ret);
-				if (nResult == 200)
+				if (nResult == (int)HTTP_STATUS_CODE.HTTP_OK)
 				{
 					if (spotList_ret != null && spotList_ret.SpotList != null)
 					{
@@ -147,7 +147,7 @@ namespace DllDataMan
 				List<BaseObj> spotList = new List<BaseObj>();
 				SpotStubModel spot_ret = new SpotStubModel();
 				nResult = (int)m_WebServiceStub.GET_SPOT(ParentuUuid.ToString(), Uuid.ToString(), "deep", ref spot_ret);
-				if (nResult == 200 && spot_ret != null)
+				if (nResult == (int)HTTP_STATUS_CODE.HTTP_OK && spot_ret != null)
 				{
 					BaseObj obj = ObjConverter.ConvertStubModelToTileSpot(spot_ret);
 					spotList.Add(obj);
@@ -172,7 +172,7 @@ namespace DllDataMan
 				List<BaseObj> layoutList = new List<BaseObj>();
 				SequenceListStubModel layoutList_ret = new SequenceListStubModel();
                 nResult = (int)m_WebServiceStub.GET_SEQUENCE_LIST(Uuid.ToString(), "monitor", "", "deep", ref layoutList_ret);
-				if (nResult == 200)
+				if (nResult == (int)HTTP_STATUS_CODE.HTTP_OK)
 				{
 					if (layoutList_ret != null && layoutList_ret.LayoutList != null)
 					{
@@ -193,7 +193,7 @@ namespace DllDataMan
 
 			SequenceStubModel layout_ret = new SequenceStubModel();
 			nResult = (int)m_WebServiceStub.GET_SEQUENCE(ParentUuid.ToString(), Uuid.ToString(), "deep", ref layout_ret);
-			if (nResult == 200 && layout_ret != null)
+			if (nResult == (int)HTTP_STATUS_CODE.HTTP_OK && layout_ret != null)
 			{
 				BaseObj obj = ObjConverter.ConvertStubModelToMonitorSequence(layout_ret);
 				l_monitorSeq.Add(obj);

@@ -480,7 +480,7 @@ namespace WebServiceStubDll
                 rsStream = webResponse.GetResponseStream();
 
                 iReturnCode = (int)webResponse.StatusCode;
-                if(iReturnCode == 200){
+                if(iReturnCode == (int)HTTP_STATUS_CODE.HTTP_OK){
                     if (strURL.Contains("/V1/Session"))
                         m_strSession = "";
                 }
