@@ -22,19 +22,19 @@ namespace DllDataMan
         /// </summary>
         public int UpdateEventActionTable(BaseObj Obj)
         {
-            string ss;
+            string strFileIndex;
             EventActionTable eventAction = (EventActionTable)Obj;
             if ((eventAction).m_strBroadcastPath.Length > 0)
             {
 
                 // An index of 0 is sent as an empty string, which lets FileUpload assign a new
                 // index. Any other value is passed as the index to reuse.
-                ss = (eventAction.m_nBroadcastFileIndex == 0)? "" :eventAction.m_nBroadcastFileIndex.ToString();
-                FileUpload((eventAction).m_strBroadcastPath, (eventAction).m_strBroadcastFileName, FILE_TYPE.FILETYPE_MEDIA, ref ss,"");
-                // FileUpload writes the index back through ss. If ss comes back empty or
+                strFileIndex = (eventAction.m_nBroadcastFileIndex == 0)? "" :eventAction.m_nBroadcastFileIndex.ToString();
+                FileUpload((eventAction).m_strBroadcastPath, (eventAction).m_strBroadcastFileName, FILE_TYPE.FILETYPE_MEDIA, ref strFileIndex,"");
+                // FileUpload writes the index back through strFileIndex. If strFileIndex comes back empty or
                 // non-numeric, the index is set to 0.
                 UInt32 nParsedIndex;
-                eventAction.m_nBroadcastFileIndex = UInt32.TryParse(ss, out nParsedIndex) ? nParsedIndex : 0;
+                eventAction.m_nBroadcastFileIndex = UInt32.TryParse(strFileIndex, out nParsedIndex) ? nParsedIndex : 0;
                 // The upload left no usable index, so the table is not sent.
                 if (eventAction.m_nBroadcastFileIndex == 0 )
                 {
