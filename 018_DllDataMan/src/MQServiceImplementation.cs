@@ -853,33 +853,28 @@ namespace DllDataMan
                             String strTemp = "";
                             // Known parameter keys override fields set above. userID and subType
                             // take precedence over the top-level values.
-                            bool bTemp = evt.Parameter.TryGetValue("message", out strTemp);
-                            if (bTemp)
+                            if (evt.Parameter.TryGetValue("message", out strTemp))
                             {
                                 log.m_strLogMsg = string.Format("{0}", strTemp);
                             }
 
-                            bTemp = evt.Parameter.TryGetValue("elementID", out strTemp);
-                            if (bTemp)
+                            if (evt.Parameter.TryGetValue("elementID", out strTemp))
                             {
                                 log.m_nElementID = new Guid(strTemp);
                             }
 
-                            bTemp = evt.Parameter.TryGetValue("userID", out strTemp);
-                            if (bTemp)
+                            if (evt.Parameter.TryGetValue("userID", out strTemp))
                             {
                                 log.m_strUser = string.Format("{0}", strTemp);
                             }
 
-                            bTemp = evt.Parameter.TryGetValue("subType", out strTemp);
-                            if (bTemp)
+                            if (evt.Parameter.TryGetValue("subType", out strTemp))
                             {
                                 // subType and playtime must be plain unsigned integers. Any other
                                 // text makes Parse throw, and the whole event is dropped.
                                 log.m_nSubLogType = uint.Parse(strTemp);
                             }
-                            bTemp = evt.Parameter.TryGetValue("playtime", out strTemp);
-                            if (bTemp)
+                            if (evt.Parameter.TryGetValue("playtime", out strTemp))
                             {
                                 log.PlayTimeTick = UInt64.Parse(strTemp);
                             }
