@@ -806,7 +806,7 @@ namespace DllDataMan
             m_WebServiceStub.PUT_MANAGEMENTSERVER(managementServer);
 
             int nStatus = 0;
-            nRet = UpdateDDNS(((BaseComponent)mgmt).NetInfo.m_strDdnsID, ((BaseComponent)mgmt).NetInfo.m_bUseDdns, ref nStatus);
+            nRet = UpdateDDNS(mgmt.NetInfo.m_strDdnsID, mgmt.NetInfo.m_bUseDdns, ref nStatus);
 
             if (nRet == 0)
             {
