@@ -18,7 +18,7 @@ namespace VMM
 		/// <summary>Asks the owner for the layout item of a camera group placed on monitor MonitorIndex.</summary>
 		public event AddCameraGroupMonitorLayoutEventHandler AddCameraGroupMonitorLayout;
 
-		// backing fields of WallLayoutCellClick / MonitorLayoutCellClick (ucSpreadSheet.3)
+		// backing fields of WallLayoutCellClick / MonitorLayoutCellClick (ucSpreadSheet.MultiSetAndCellClick.xaml.cs)
 		private WallLayoutCellClickEventHandler mp;
 		private MonitorLayoutCellClickEventHandler mq;
 
