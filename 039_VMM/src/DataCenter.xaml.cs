@@ -104,7 +104,7 @@ namespace VMM
                             case CONFIGURATION_TYPE.WALL_LAYOUT:
                                 {
                                     //Video Wall Layout
-                                    WallLayout wallLayoutInfo = (object)obj as WallLayout;
+                                    WallLayout wallLayoutInfo = obj as WallLayout;
                                     if (null == wallLayoutInfo)
                                     {
                                         continue;
@@ -150,7 +150,7 @@ namespace VMM
                             case CONFIGURATION_TYPE.WALL_SPOT:
                                 {
                                     //Video Wall Spot
-                                    WallSpot wallSpotInfo = (object)obj as WallSpot;
+                                    WallSpot wallSpotInfo = obj as WallSpot;
                                     if (null == wallSpotInfo)
                                     {
                                         continue;
@@ -197,7 +197,7 @@ namespace VMM
                             case CONFIGURATION_TYPE.MONITOR_SPOT:
                                 {
                                     //Monitor Spot
-                                    MonitorSpot monitorSpotInfo = (object)obj as MonitorSpot;
+                                    MonitorSpot monitorSpotInfo = obj as MonitorSpot;
                                     if (null == monitorSpotInfo)
                                     {
                                         continue;
@@ -220,7 +220,7 @@ namespace VMM
                             case CONFIGURATION_TYPE.MONITOR_TILE_SPOT:
                                 {
                                     //Monitor Tile Spot
-                                    TileSpot monitorTileSpotInfo = (object)obj as TileSpot;
+                                    TileSpot monitorTileSpotInfo = obj as TileSpot;
                                     if (null == monitorTileSpotInfo)
                                     {
                                         continue;
@@ -243,7 +243,7 @@ namespace VMM
                             case CONFIGURATION_TYPE.MONITOR_SEQUENCE:
                                 {
                                     //Monitor Sequence
-                                    MonitorSequence monitorSequenceInfo = (object)obj as MonitorSequence;
+                                    MonitorSequence monitorSequenceInfo = obj as MonitorSequence;
                                     if (null == monitorSequenceInfo)
                                     {
                                         continue;
@@ -277,7 +277,7 @@ namespace VMM
                             case CHANNEL_TYPE.SITE:
                                 {
                                     //Site
-                                    Site siteInfo = (object)obj as Site;
+                                    Site siteInfo = obj as Site;
                                     if (null == siteInfo)
                                     {
                                         continue;
@@ -300,7 +300,7 @@ namespace VMM
                             case CHANNEL_TYPE.CAMERA:
                                 {
                                     //Camera
-                                    Camera cameraInfo = (object)obj as Camera;
+                                    Camera cameraInfo = obj as Camera;
                                     if (null == cameraInfo)
                                     {
                                         continue;
@@ -323,7 +323,7 @@ namespace VMM
                             case CHANNEL_TYPE.SENSOR:
                                 {
                                     //AlarmIn
-                                    Sensor alarmInInfo = (object)obj as Sensor;
+                                    Sensor alarmInInfo = obj as Sensor;
                                     if (null == alarmInInfo)
                                     {
                                         continue;
@@ -346,7 +346,7 @@ namespace VMM
                             case CHANNEL_TYPE.RELAY:
                                 {
                                     //AlarmOut
-                                    Relay alarmOutInfo = (object)obj as Relay;
+                                    Relay alarmOutInfo = obj as Relay;
                                     lock (m_dicAlarmOutLock)
                                     {
                                         if (m_dicAlarmOut.ContainsKey(alarmOutInfo.Uuid) == true)
@@ -383,7 +383,7 @@ namespace VMM
                             case CHANNEL_TYPE.MANAGEMENT_SERVER:
                                 {
                                     //mgmt ServerInfo
-                                    ManagementServer mgmtServerInfo = (object)obj as ManagementServer;
+                                    ManagementServer mgmtServerInfo = obj as ManagementServer;
                                     if (null == mgmtServerInfo)
                                     {
                                         continue;
@@ -398,7 +398,7 @@ namespace VMM
                             case CHANNEL_TYPE.VIDEO_MANAGEMENT_GATEWAY:
                                 {
                                     //VMG
-                                    Vmg vmgInfo = (object)obj as Vmg;
+                                    Vmg vmgInfo = obj as Vmg;
                                     if (null == vmgInfo)
                                     {
                                         continue;
@@ -421,7 +421,7 @@ namespace VMM
                             case CHANNEL_TYPE.DECODER_SERVER:
                                 {
                                     //DecoderServer
-                                    DecoderServer decoderServerInfo = (object)obj as DecoderServer;
+                                    DecoderServer decoderServerInfo = obj as DecoderServer;
                                     if (null == decoderServerInfo)
                                     {
                                         continue;
@@ -472,7 +472,7 @@ namespace VMM
                             case CHANNEL_TYPE.STORAGE_SERVER:
                                 {
                                     //StorageServer
-                                    Recorder storageServerInfo = (object)obj as Recorder;
+                                    Recorder storageServerInfo = obj as Recorder;
                                     if (null == storageServerInfo)
                                     {
                                         continue;
