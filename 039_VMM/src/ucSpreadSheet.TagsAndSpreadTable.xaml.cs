@@ -234,7 +234,7 @@ namespace VMM
 
             // Cover and monitor-layout spreads, like the navigator, write an empty string, so they
             // clear any text already in the cell.
-            m_fpSpreadWall_Sheet1.Cells[row, col].Value = (object)strResult;
+            m_fpSpreadWall_Sheet1.Cells[row, col].Value = strResult;
         }
 
 
