@@ -803,8 +803,7 @@ namespace VMM
         }
         private string GetVMDIndex(WINUNIT winUnit)
         {
-            string vmdInfo = "";
-            return vmdInfo;
+            return "";
         }
 
         private void SetImportedIPWallLayout(List<TARGETSOURCEINFO> dicTargetSourceInfo)

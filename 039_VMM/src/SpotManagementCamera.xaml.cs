@@ -341,8 +341,7 @@ namespace VMM
                 site.Children = new ObservableCollection<VMM.Infrastructure.EnhancedTreeViewItem>(site.Children.OrderBy(c =>
                 {
                     CommonLib.BaseObj bottomUnit = ((VMM.Model.UnitModel)c).Unit;
-                    int nSort =  0; 
-                    return nSort;
+                    return 0;
                 }).ToList());
             }
 

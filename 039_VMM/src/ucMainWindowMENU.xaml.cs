@@ -41,8 +41,7 @@ namespace VMM
         {
             this.wallMode = _wallMode;
             WallModeUuid = _wallMode.Uuid;
-            bool k = Convert.ToBoolean(strUseUID);
-            if (k)
+            if (Convert.ToBoolean(strUseUID))
             {
                 // For example, a name "Lobby" gives "Lobby(" followed by the hyphenated Guid and
                 // ")".

@@ -465,8 +465,7 @@ layout.m_nScreenMode == SCREEN_MODE.SCREEN_MODE_MAP_FIT)
                     // subscribed and returns true.
                     if (this.CheckCellLock != null)
                     {
-                        bool flag = CheckCellLock();
-                        if (flag == false)
+                        if (CheckCellLock() == false)
                             return;
 
                         if (this.CameratoMonitorLayoutDrop != null)
