@@ -1497,9 +1497,9 @@ namespace VMM
                                     recorder.RecorderType == CommonLib.Channels.RECORDER_TYPE.VIRTUAL_EMAP ||
                                     recorder.RecorderType == CommonLib.Channels.RECORDER_TYPE.VIRTUAL_RS)
                                 {
-                                    int a = item.Name.IndexOf("(");
-                                    int b = item.Name.IndexOf(")");
-                                    devicename = item.Name.Substring(a + 1, b - a - 1);
+                                    int nOpenIndex = item.Name.IndexOf("(");
+                                    int nCloseIndex = item.Name.IndexOf(")");
+                                    devicename = item.Name.Substring(nOpenIndex + 1, nCloseIndex - nOpenIndex - 1);
                                     bFind = true;
                                 }
                             }
@@ -1544,9 +1544,9 @@ namespace VMM
                                     recorder.RecorderType == CommonLib.Channels.RECORDER_TYPE.VIRTUAL_EMAP ||
                                     recorder.RecorderType == CommonLib.Channels.RECORDER_TYPE.VIRTUAL_RS)
                             {
-                                int a = item.Name.IndexOf("(");
-                                int b = item.Name.IndexOf(")");
-                                devicename = item.Name.Substring(a + 1, b - a - 1);
+                                int nOpenIndex = item.Name.IndexOf("(");
+                                int nCloseIndex = item.Name.IndexOf(")");
+                                devicename = item.Name.Substring(nOpenIndex + 1, nCloseIndex - nOpenIndex - 1);
                                 bFind = true;
                             }
                         }
