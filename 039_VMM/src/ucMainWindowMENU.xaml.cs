@@ -111,11 +111,11 @@ namespace VMM
             
             // NewValue is null when the selection is cleared, and subscribers then receive null.
             // Both tree views share this handler.
-            var v = e.NewValue as TreeViewItem;
+            var selectedItem = e.NewValue as TreeViewItem;
    
             
             if (SelectedItemChanged != null)
-                SelectedItemChanged ( v );
+                SelectedItemChanged ( selectedItem );
                 
         }
 
