@@ -76,7 +76,7 @@ namespace VMM
         
         //이벤트 델리게이트 멤버 변수 선언
         public delegate void WallComboItemEventHandler(WallComboItem item);
-        private WallComboItemEventHandler me = null;
+        private WallComboItemEventHandler selectedItemChangedHandler = null;
      
         //이벤트 추가/삭제 접근자 선언
         public event WallComboItemEventHandler SelectedItemChanged
@@ -86,24 +86,24 @@ namespace VMM
             // lost.
             add
             {
-                var handler = me;
+                var handler = selectedItemChangedHandler;
                 WallComboItemEventHandler comparand;
                 do
                 {
                     comparand = handler;
-                    WallComboItemEventHandler value2 = (WallComboItemEventHandler)Delegate.Combine(comparand, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref me, value2, comparand);
+                    WallComboItemEventHandler newHandler = (WallComboItemEventHandler)Delegate.Combine(comparand, value);
+                    handler = System.Threading.Interlocked.CompareExchange(ref selectedItemChangedHandler, newHandler, comparand);
                 } while (handler != comparand);
             }
             remove
             {
-                var handler = me;
+                var handler = selectedItemChangedHandler;
                 WallComboItemEventHandler comparand;
                 do
                 {
                     comparand = handler;
-                    WallComboItemEventHandler value2 = (WallComboItemEventHandler)Delegate.Remove(comparand, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref me, value2, comparand);
+                    WallComboItemEventHandler newHandler = (WallComboItemEventHandler)Delegate.Remove(comparand, value);
+                    handler = System.Threading.Interlocked.CompareExchange(ref selectedItemChangedHandler, newHandler, comparand);
 
                 } while (handler != comparand);
             }
@@ -164,9 +164,9 @@ namespace VMM
             {
                 selectedWallComboItem = e.AddedItems[0] as WallComboItem;
 
-                if (me != null)
+                if (selectedItemChangedHandler != null)
                 {
-                    me(selectedWallComboItem);
+                    selectedItemChangedHandler(selectedWallComboItem);
                 }
             }
         }
