@@ -767,13 +767,13 @@ namespace VMM
         /// </summary>
         public event WallLayoutCellClickEventHandler WallLayoutCellClick
         {
-            add { mp += value; }
-            remove { mp -= value; }
+            add { wallLayoutCellClickHandler += value; }
+            remove { wallLayoutCellClickHandler -= value; }
         }
         public event MonitorLayoutCellClickEventHandler MonitorLayoutCellClick
         {
-            add { mq += value; }
-            remove { mq -= value; }
+            add { monitorLayoutCellClickHandler += value; }
+            remove { monitorLayoutCellClickHandler -= value; }
         }
         #endregion
 
@@ -856,7 +856,7 @@ namespace VMM
 
 
                 #region Process Object Cell TAG -> Layout or Layout Tree event-hanDling
-                if (mp != null)
+                if (wallLayoutCellClickHandler != null)
                 {
                     MonitorTile mTile = GetMonitorTileTag(nSelectedRow, nSelectedColumn);
                     if (mTile != null)
@@ -865,15 +865,15 @@ namespace VMM
                         // see it.
                         mTile.nRow = (uint)nSelectedRow;
                         mTile.nColumn = (uint)nSelectedColumn;
-                        mp(mTile);
+                        wallLayoutCellClickHandler(mTile);
                     }
                 }
-                if (mq != null)
+                if (monitorLayoutCellClickHandler != null)
                 {
                     MLTile mTile = GetMLTileTag(nSelectedRow, nSelectedColumn);
                     if (mTile != null)
                     {
-                        mq(mTile);
+                        monitorLayoutCellClickHandler(mTile);
                     }
                 }
                 #endregion Process Object Cell Tag -> Layout or Layout Tree event-hanDling

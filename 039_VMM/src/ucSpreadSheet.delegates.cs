@@ -19,8 +19,8 @@ namespace VMM
 		public event AddCameraGroupMonitorLayoutEventHandler AddCameraGroupMonitorLayout;
 
 		// backing fields of WallLayoutCellClick / MonitorLayoutCellClick (ucSpreadSheet.MultiSetAndCellClick.xaml.cs)
-		private WallLayoutCellClickEventHandler mp;
-		private MonitorLayoutCellClickEventHandler mq;
+		private WallLayoutCellClickEventHandler wallLayoutCellClickHandler;
+		private MonitorLayoutCellClickEventHandler monitorLayoutCellClickHandler;
 
 		/// <summary>Raised once the sheet is hosted and sized: the views build their tables here.</summary>
 		public event InitSpreadEventHandler InitSpread;
