@@ -86,11 +86,11 @@ namespace VMM
 		// @ Event
 		// 1) Guideline 변경 이벤트.
 		public delegate void SetGuidLineEventHandler(int row, int col);
-		private event SetGuidLineEventHandler tl;
+		private event SetGuidLineEventHandler setGuidLineHandler;
 		public event SetGuidLineEventHandler SetGuidLine
 		{
-			add { tl += value; }
-			remove { tl -= value; }
+			add { setGuidLineHandler += value; }
+			remove { setGuidLineHandler -= value; }
 		}
 
 
@@ -107,7 +107,7 @@ namespace VMM
 			if (!Int32.TryParse(textboxRow.Text, out row) || !Int32.TryParse(textboxColumn.Text, out col))
 				return;
 
-			tl(row, col);
+			setGuidLineHandler(row, col);
 		}
 
         private void buttonClose_Click(object sender, RoutedEventArgs e)
