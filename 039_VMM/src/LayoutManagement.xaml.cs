@@ -33,32 +33,32 @@ namespace VMM
         {
             add
             {
-                WallLayouSelectEventHandler Handler = wallLayoutSelectChangedHandler;
+                WallLayouSelectEventHandler handler = wallLayoutSelectChangedHandler;
                 WallLayouSelectEventHandler original;
                 do
                 {
-                    original = Handler;
-                    WallLayouSelectEventHandler handler2 = (WallLayouSelectEventHandler)Delegate.Combine(original, value);
+                    original = handler;
+                    WallLayouSelectEventHandler newHandler = (WallLayouSelectEventHandler)Delegate.Combine(original, value);
                     // Publishes the combined delegate only if no other thread changed the field
                     // since it was read. Otherwise the returned current value becomes the new
                     // starting point and the loop retries, so concurrent subscriptions are never
                     // lost.
-                    Handler = Interlocked.CompareExchange(ref wallLayoutSelectChangedHandler, handler2, original);
-                } while (!ReferenceEquals(Handler, original));
+                    handler = Interlocked.CompareExchange(ref wallLayoutSelectChangedHandler, newHandler, original);
+                } while (!ReferenceEquals(handler, original));
             }
 
             remove
             {
-                WallLayouSelectEventHandler Handler = wallLayoutSelectChangedHandler;
+                WallLayouSelectEventHandler handler = wallLayoutSelectChangedHandler;
                 WallLayouSelectEventHandler original;
                 do
                 {
-                    original = Handler;
+                    original = handler;
                     // Removing a handler that is not subscribed leaves the list unchanged, and
                     // removing the last one sets the field to null.
-                    WallLayouSelectEventHandler handler2 = (WallLayouSelectEventHandler)Delegate.Remove(original, value);
-                    Handler = Interlocked.CompareExchange(ref wallLayoutSelectChangedHandler, handler2, original);
-                } while (!ReferenceEquals(Handler, original));
+                    WallLayouSelectEventHandler newHandler = (WallLayouSelectEventHandler)Delegate.Remove(original, value);
+                    handler = Interlocked.CompareExchange(ref wallLayoutSelectChangedHandler, newHandler, original);
+                } while (!ReferenceEquals(handler, original));
             }
         }
 
