@@ -491,8 +491,8 @@ namespace VMM
                                         // The newest node is taken to be the last one in the tree.
                                         // ContainerFromIndex returns null while containers are not
                                         // generated yet, and then nothing is selected.
-                                        var obj2 = MonitorSpotTree.ItemContainerGenerator.ContainerFromIndex(MonitorSpotTree.Items.Count - 1);
-                                        TreeViewItem item = obj2 as TreeViewItem;
+                                        var container = MonitorSpotTree.ItemContainerGenerator.ContainerFromIndex(MonitorSpotTree.Items.Count - 1);
+                                        TreeViewItem item = container as TreeViewItem;
                                         if (item != null)
                                         {
                                             item.IsSelected = true;
@@ -535,8 +535,8 @@ namespace VMM
                             //선택된 노드를 재선정하기 위해
                             if (MonitorSpotNodeCollection.Count > i)
                             {
-                                var obj = MonitorSpotTree.ItemContainerGenerator.ContainerFromIndex(i);
-                                TreeViewItem item = obj as TreeViewItem;
+                                var container = MonitorSpotTree.ItemContainerGenerator.ContainerFromIndex(i);
+                                TreeViewItem item = container as TreeViewItem;
                                 if (item != null)
                                 {
                                     item.IsSelected = true;
@@ -544,8 +544,8 @@ namespace VMM
                             }
                             else if (MonitorSpotNodeCollection.Count == i)
                             {
-                                var obj = MonitorSpotTree.ItemContainerGenerator.ContainerFromIndex(i - 1);
-                                TreeViewItem item = obj as TreeViewItem;
+                                var container = MonitorSpotTree.ItemContainerGenerator.ContainerFromIndex(i - 1);
+                                TreeViewItem item = container as TreeViewItem;
                                 if (item != null)
                                 {
                                     item.IsSelected = true;
@@ -553,8 +553,8 @@ namespace VMM
                             }
                             else if (MonitorSpotNodeCollection.Count > 0)
                             {
-                                var obj = MonitorSpotTree.ItemContainerGenerator.ContainerFromIndex(0);
-                                TreeViewItem item = obj as TreeViewItem;
+                                var container = MonitorSpotTree.ItemContainerGenerator.ContainerFromIndex(0);
+                                TreeViewItem item = container as TreeViewItem;
                                 if (item != null)
                                 {
                                     item.IsSelected = true;
