@@ -121,8 +121,8 @@ namespace VMM
         /// <summary>
         /// Hands out ids from draggedCamerasUIDList in row-major order, starting at the selected
         /// cell, ncameraCount ids per eligible tile. Locked cells, tiles with a zero source index,
-        /// and tiles that are not wall monitors receive nothing. Decoder type 1 tiles also receive
-        /// nothing when the pattern is above 1.
+        /// and tiles that are not wall monitors receive nothing. HW_DECODER tiles also receive
+        /// nothing when the pattern is above SQURE_2X2.
         /// </summary>
         public void SetCameraGroupMonitorLayout(CommonLib.LAYOUT_PATTERN LayoutPattern, System.Guid[] UuidList, int ncameraCount, string strWLName)
         {
@@ -149,7 +149,7 @@ namespace VMM
                     {
                         MonitorTile MLTile = GetMonitorTileTag(r, c);
 
-                        if (MLTile != null && MLTile.nDecoderType == (DECODER_TYPE)1 && (int)LayoutPattern > 1)
+                        if (MLTile != null && MLTile.nDecoderType == DECODER_TYPE.HW_DECODER && (int)LayoutPattern > (int)LAYOUT_PATTERN.SQURE_2X2)
                         {
                             bDecoder = true;
                             break;
@@ -207,9 +207,9 @@ namespace VMM
 
                         if (monitorTile.nSourceIndex != 0 && monitorTile.nDeviceType == CommonLib.SVM_DEVICE_TYPE.WALL_MONITOR)
                         {
-                            if (monitorTile.nDecoderType == (DECODER_TYPE)1 && ((int)LayoutPattern > 1))
+                            if (monitorTile.nDecoderType == DECODER_TYPE.HW_DECODER && ((int)LayoutPattern > (int)LAYOUT_PATTERN.SQURE_2X2))
                             {
-                                // When the pattern is above 1, decoder type 1 tiles are skipped
+                                // When the pattern is above SQURE_2X2, HW_DECODER tiles are skipped
                                 // even after a Yes answer. The prompt only decides whether the
                                 // other tiles are assigned.
                                 continue;
@@ -425,9 +425,9 @@ namespace VMM
                     {
                         isOverlappedContent = CheckMousePointerLocation(gFirst_cursorPositionX, gFirst_cursorPositionY, cellTurned.Row, cellTurned.Column);
                         CellRange merged_cellrange = m_fpSpreadWall_Sheet1.GetSpanCell(cellTurned.Row, cellTurned.Column);
-                        // On wall types 2 and 4, a start cell inside any span always takes the
+                        // On MATRIX_WALL and MONITORMERGEWALL walls, a start cell inside any span always takes the
                         // swap path.
-                        if ((pWallDevice.m_nWallType == (CommonLib.WALL_TYPE)2 || pWallDevice.m_nWallType == (CommonLib.WALL_TYPE)4) && merged_cellrange != null)
+                        if ((pWallDevice.m_nWallType == CommonLib.WALL_TYPE.MATRIX_WALL || pWallDevice.m_nWallType == CommonLib.WALL_TYPE.MONITORMERGEWALL) && merged_cellrange != null)
                         {
                             isOverlappedContent = true;
                         }
@@ -503,9 +503,9 @@ namespace VMM
                     }
                     #region MERGE or LOCK
                     // Merge path: the selected range becomes one span. It runs for
-                    // WALL_NONE_SPREAD. On wall types 2 and 4 it also runs when the click did not
+                    // WALL_NONE_SPREAD. On MATRIX_WALL and MONITORMERGEWALL walls it also runs when the click did not
                     // start in a span and the release did not take the swap path.
-                    if (spreadType == SPREAD_TYPE.WALL_NONE_SPREAD || (!(isOverlappedContent) && bMergepossible && ((pWallDevice.m_nWallType == (CommonLib.WALL_TYPE)2 || pWallDevice.m_nWallType == (CommonLib.WALL_TYPE)4))))
+                    if (spreadType == SPREAD_TYPE.WALL_NONE_SPREAD || (!(isOverlappedContent) && bMergepossible && ((pWallDevice.m_nWallType == CommonLib.WALL_TYPE.MATRIX_WALL || pWallDevice.m_nWallType == CommonLib.WALL_TYPE.MONITORMERGEWALL))))
                     {
                         if (e.Button == System.Windows.Forms.MouseButtons.Left)
                         {
@@ -588,10 +588,10 @@ namespace VMM
                             else
                             {
                                 #region WALLLAYOUT_UNASSIGNED_SPREAD, WALLLAYOUT_NAVIGATOR
-                                // On the other sheets, cells merge only for wall type 1. The
+                                // On the other sheets, cells merge only for MONITORWALL walls. The
                                 // release must not be on a spanned cell, and the pointer check
                                 // must report no overlap.
-                                if (pWallDevice.m_nWallType == (CommonLib.WALL_TYPE)1)
+                                if (pWallDevice.m_nWallType == CommonLib.WALL_TYPE.MONITORWALL)
                                 {
 
                                     for (int sRow = cellTurned.Row; sRow < cellTurned.Row + cellTurned.RowCount; sRow++)
