@@ -427,9 +427,9 @@ namespace VMM
 
                     // when it is modified Layout and setting realcastlayout already it is popup.
                     if (dataCenter.CheckItemInWallMode(tempRealCastLayouts.m_LastWallModeType, tempRealCastLayouts.m_LastWallModeUuid,
-                        CONFIGURATION_TYPE.TYPE_VIDEOWALL_MONITOR_LAYOUT, OldLayout.Uuid) == (RES_CODE)0)
+                        CONFIGURATION_TYPE.TYPE_VIDEOWALL_MONITOR_LAYOUT, OldLayout.Uuid) == RES_CODE.SUCCESS)
                     {
-                        // When CheckItemInWallMode returns (RES_CODE)0, the user must confirm.
+                        // When CheckItemInWallMode returns SUCCESS, the user must confirm.
                         // Answering No returns with nothing changed.
                         if (new popupMessageBoxYesNo().ShowDialog(MESSAGEBOX_TITLE.WALL, language.GetText("IDS_SVM_MSG_SET_OBJECT_ON_WALLMODE"), this) == System.Windows.MessageBoxResult.Yes)
                         {
