@@ -1092,42 +1092,42 @@ namespace VMM
         {
             // Bits 0 to 12 map one-to-one to the general events, in the same order as
             // GetEventFlag.
-            IsAudioDetecting = ((nEventFlag & (ulong)1) == (ulong)1);            
-            IsMotionDetecting = ((nEventFlag & (ulong)2) == (ulong)2);
-            IsVideoLoss = ((nEventFlag & (ulong)4) == (ulong)4);
+            IsAudioDetecting = ((nEventFlag & 1) == 1);            
+            IsMotionDetecting = ((nEventFlag & 2) == 2);
+            IsVideoLoss = ((nEventFlag & 4) == 4);
             // Bit 8 only sets IsAlarm for a moment. Its fan-out is overwritten by the per-alarm
             // lines below, so the final IsAlarm is the OR of bits 47 to 62. For example, a flag of
             // 8 alone ends with IsAlarm false.
-            IsAlarm = ((nEventFlag & (ulong)8) == (ulong)8);
-            IsPassing = ((nEventFlag & (ulong)16) == (ulong)16);
-            IsEntering = ((nEventFlag & (ulong)32) == (ulong)32);
-            IsExiting = ((nEventFlag & (ulong)64) == (ulong)64);
-            IsIVDetect = ((nEventFlag & (ulong)128) == (ulong)128);
-            IsAppearDisappear = ((nEventFlag & (ulong)256) == (ulong)256);
-            IsSceneChange = ((nEventFlag & (ulong)512) == (ulong)512);
-            IsTracking = ((nEventFlag & (ulong)1024) == (ulong)1024);
-            IsFaceDetecting = ((nEventFlag & (ulong)2048) == (ulong)2048);
-            IsDefocus = ((nEventFlag & (ulong)4096) == (ulong)4096);
+            IsAlarm = ((nEventFlag & 8) == 8);
+            IsPassing = ((nEventFlag & 16) == 16);
+            IsEntering = ((nEventFlag & 32) == 32);
+            IsExiting = ((nEventFlag & 64) == 64);
+            IsIVDetect = ((nEventFlag & 128) == 128);
+            IsAppearDisappear = ((nEventFlag & 256) == 256);
+            IsSceneChange = ((nEventFlag & 512) == 512);
+            IsTracking = ((nEventFlag & 1024) == 1024);
+            IsFaceDetecting = ((nEventFlag & 2048) == 2048);
+            IsDefocus = ((nEventFlag & 4096) == 4096);
 
             // Must run after the IsAlarm line above. If these ran first, the IsAlarm fan-out would
             // copy bit 8 over all 16 sub-alarms. Example: with only 0x1000000000000000 set,
             // IsAlarm3 ends true and so does IsAlarm.
-            IsAlarm1 = ((nEventFlag & (ulong)4611686018427387904) == (ulong)4611686018427387904);
-            IsAlarm2 = ((nEventFlag & (ulong)2305843009213693952) == (ulong)2305843009213693952);
-            IsAlarm3 = ((nEventFlag & (ulong)1152921504606846976) == (ulong)1152921504606846976);
-            IsAlarm4 = ((nEventFlag & (ulong)576460752303423488) == (ulong)576460752303423488);
-            IsAlarm5 = ((nEventFlag & (ulong)288230376151711744) == (ulong)288230376151711744);
-            IsAlarm6 = ((nEventFlag & (ulong)144115188075855872) == (ulong)144115188075855872);
-            IsAlarm7 = ((nEventFlag & (ulong)72057594037927936) == (ulong)72057594037927936);
-            IsAlarm8 = ((nEventFlag & (ulong)36028797018963968) == (ulong)36028797018963968);
-            IsAlarm9 = ((nEventFlag & (ulong)18014398509481984) == (ulong)18014398509481984);
-            IsAlarm10 = ((nEventFlag & (ulong)9007199254740992) == (ulong)9007199254740992);
-            IsAlarm11 = ((nEventFlag & (ulong)4503599627370496) == (ulong)4503599627370496);
-            IsAlarm12 = ((nEventFlag & (ulong)2251799813685248) == (ulong)2251799813685248);
-            IsAlarm13 = ((nEventFlag & (ulong)1125899906842624) == (ulong)1125899906842624);
-            IsAlarm14 = ((nEventFlag & (ulong)562949953421312) == (ulong)562949953421312);
-            IsAlarm15 = ((nEventFlag & (ulong)281474976710656) == (ulong)281474976710656);
-            IsAlarm16 = ((nEventFlag & (ulong)140737488355328) == (ulong)140737488355328);
+            IsAlarm1 = ((nEventFlag & 4611686018427387904) == 4611686018427387904);
+            IsAlarm2 = ((nEventFlag & 2305843009213693952) == 2305843009213693952);
+            IsAlarm3 = ((nEventFlag & 1152921504606846976) == 1152921504606846976);
+            IsAlarm4 = ((nEventFlag & 576460752303423488) == 576460752303423488);
+            IsAlarm5 = ((nEventFlag & 288230376151711744) == 288230376151711744);
+            IsAlarm6 = ((nEventFlag & 144115188075855872) == 144115188075855872);
+            IsAlarm7 = ((nEventFlag & 72057594037927936) == 72057594037927936);
+            IsAlarm8 = ((nEventFlag & 36028797018963968) == 36028797018963968);
+            IsAlarm9 = ((nEventFlag & 18014398509481984) == 18014398509481984);
+            IsAlarm10 = ((nEventFlag & 9007199254740992) == 9007199254740992);
+            IsAlarm11 = ((nEventFlag & 4503599627370496) == 4503599627370496);
+            IsAlarm12 = ((nEventFlag & 2251799813685248) == 2251799813685248);
+            IsAlarm13 = ((nEventFlag & 1125899906842624) == 1125899906842624);
+            IsAlarm14 = ((nEventFlag & 562949953421312) == 562949953421312);
+            IsAlarm15 = ((nEventFlag & 281474976710656) == 281474976710656);
+            IsAlarm16 = ((nEventFlag & 140737488355328) == 140737488355328);
 
         }
 
@@ -1169,69 +1169,69 @@ namespace VMM
             // flag.
             ulong nEventFLAG = 0;
             if (IsAudioDetecting)
-                nEventFLAG |= (ulong)1;
+                nEventFLAG |= 1;
             if (IsMotionDetecting)
-                nEventFLAG |= (ulong)2;
+                nEventFLAG |= 2;
             if (IsVideoLoss)
-                nEventFLAG |= (ulong)4;
+                nEventFLAG |= 4;
             // IsAlarm is true whenever any sub-alarm is true, so bit 8 is set whenever one of bits
             // 47 to 62 is set. A flag from here therefore round-trips through SetEventFlag
             // unchanged.
             if (IsAlarm)
-                nEventFLAG |= (ulong)8;
+                nEventFLAG |= 8;
             if (IsPassing)
-                nEventFLAG |= (ulong)16;
+                nEventFLAG |= 16;
             if (IsEntering)
-                nEventFLAG |= (ulong)32;
+                nEventFLAG |= 32;
             if (IsExiting)
-                nEventFLAG |= (ulong)64;
+                nEventFLAG |= 64;
             if (IsIVDetect)
-                nEventFLAG |= (ulong)128;
+                nEventFLAG |= 128;
             if (IsAppearDisappear)
-                nEventFLAG |= (ulong)256;
+                nEventFLAG |= 256;
             if (IsSceneChange)
-                nEventFLAG |= (ulong)512;
+                nEventFLAG |= 512;
             if (IsTracking)
-                nEventFLAG |= (ulong)1024;
+                nEventFLAG |= 1024;
             if (IsFaceDetecting)
-                nEventFLAG |= (ulong)2048;
+                nEventFLAG |= 2048;
             if (IsDefocus)
-                nEventFLAG |= (ulong)4096;
+                nEventFLAG |= 4096;
 
             // Same bit positions as SetEventFlag and SetEventDisble. Changing one requires
             // changing all three, or the round trip breaks.
             if (IsAlarm1)
-                nEventFLAG |= (ulong)4611686018427387904;
+                nEventFLAG |= 4611686018427387904;
             if (IsAlarm2)
-                nEventFLAG |= (ulong)2305843009213693952;
+                nEventFLAG |= 2305843009213693952;
             if (IsAlarm3)
-                nEventFLAG |= (ulong)1152921504606846976;
+                nEventFLAG |= 1152921504606846976;
             if (IsAlarm4)
-                nEventFLAG |= (ulong)576460752303423488;
+                nEventFLAG |= 576460752303423488;
             if (IsAlarm5)
-                nEventFLAG |= (ulong)288230376151711744;
+                nEventFLAG |= 288230376151711744;
             if (IsAlarm6)
-                nEventFLAG |= (ulong)144115188075855872;
+                nEventFLAG |= 144115188075855872;
             if (IsAlarm7)
-                nEventFLAG |= (ulong)72057594037927936;
+                nEventFLAG |= 72057594037927936;
             if (IsAlarm8)
-                nEventFLAG |= (ulong)36028797018963968;
+                nEventFLAG |= 36028797018963968;
             if (IsAlarm9)
-                nEventFLAG |= (ulong)18014398509481984;
+                nEventFLAG |= 18014398509481984;
             if (IsAlarm10)
-                nEventFLAG |= (ulong)9007199254740992;
+                nEventFLAG |= 9007199254740992;
             if (IsAlarm11)
-                nEventFLAG |= (ulong)4503599627370496;
+                nEventFLAG |= 4503599627370496;
             if (IsAlarm12)
-                nEventFLAG |= (ulong)2251799813685248;
+                nEventFLAG |= 2251799813685248;
             if (IsAlarm13)
-                nEventFLAG |= (ulong)1125899906842624;
+                nEventFLAG |= 1125899906842624;
             if (IsAlarm14)
-                nEventFLAG |= (ulong)562949953421312;
+                nEventFLAG |= 562949953421312;
             if (IsAlarm15)
-                nEventFLAG |= (ulong)281474976710656;
+                nEventFLAG |= 281474976710656;
             if (IsAlarm16)
-                nEventFLAG |= (ulong)140737488355328;
+                nEventFLAG |= 140737488355328;
             return nEventFLAG;
         }
 
@@ -1241,7 +1241,7 @@ namespace VMM
         /// </summary>
         public void SetAlarmEventEnable(ulong nEventFlag)
         {
-            if ((nEventFlag & (ulong)8) == (ulong)8) IsAlarmEnable = true;
+            if ((nEventFlag & 8) == 8) IsAlarmEnable = true;
         }
         /// <summary>
         /// Only clears enables. A set bit disables its event, and a clear bit leaves the current
@@ -1250,39 +1250,39 @@ namespace VMM
         /// </summary>
         public void SetEventDisble(ulong nEventFlag)
         {
-            if ((nEventFlag & (ulong)1) == (ulong)1) IsAudioDetectingEnable = false;            
-            if ((nEventFlag & (ulong)2) == (ulong)2) IsMotionDetectingEnable = false;
-            if ((nEventFlag & (ulong)4) == (ulong)4) IsVideoLossEnable = false;
+            if ((nEventFlag & 1) == 1) IsAudioDetectingEnable = false;            
+            if ((nEventFlag & 2) == 2) IsMotionDetectingEnable = false;
+            if ((nEventFlag & 4) == 4) IsVideoLossEnable = false;
             // Bit 8 clears only the combined alarm enable. The per-alarm enables are cleared only
             // by their own bits below.
-            if ((nEventFlag & (ulong)8) == (ulong)8) IsAlarmEnable = false;
-            if ((nEventFlag & (ulong)16) == (ulong)16) IsPassingEnable = false;
-            if ((nEventFlag & (ulong)32) == (ulong)32) IsEnteringEnable = false;
-            if ((nEventFlag & (ulong)64) == (ulong)64) IsExitingEnable = false;
-            if ((nEventFlag & (ulong)128) == (ulong)128) IsIVDetectEnable = false;
-            if ((nEventFlag & (ulong)256) == (ulong)256) IsAppearDisappearEnable = false;
-            if ((nEventFlag & (ulong)512) == (ulong)512) IsSceneChangeEnable = false;
-            if ((nEventFlag & (ulong)1024) == (ulong)1024) IsTrackingEnable = false;
-            if ((nEventFlag & (ulong)2048) == (ulong)2048) IsFaceDetectingEnable = false;
-            if ((nEventFlag & (ulong)4096) == (ulong)4096) IsDefocusEnable = false;
+            if ((nEventFlag & 8) == 8) IsAlarmEnable = false;
+            if ((nEventFlag & 16) == 16) IsPassingEnable = false;
+            if ((nEventFlag & 32) == 32) IsEnteringEnable = false;
+            if ((nEventFlag & 64) == 64) IsExitingEnable = false;
+            if ((nEventFlag & 128) == 128) IsIVDetectEnable = false;
+            if ((nEventFlag & 256) == 256) IsAppearDisappearEnable = false;
+            if ((nEventFlag & 512) == 512) IsSceneChangeEnable = false;
+            if ((nEventFlag & 1024) == 1024) IsTrackingEnable = false;
+            if ((nEventFlag & 2048) == 2048) IsFaceDetectingEnable = false;
+            if ((nEventFlag & 4096) == 4096) IsDefocusEnable = false;
 
             // Bit 62 for alarm 1 down to bit 47 for alarm 16, matching the active-alarm table.
-            if ((nEventFlag & (ulong)4611686018427387904) == (ulong)4611686018427387904) IsAlarmEnable1 = false;
-            if ((nEventFlag & (ulong)2305843009213693952) == (ulong)2305843009213693952) IsAlarmEnable2 = false;
-            if ((nEventFlag & (ulong)1152921504606846976) == (ulong)1152921504606846976) IsAlarmEnable3 = false;
-            if ((nEventFlag & (ulong)576460752303423488) == (ulong)576460752303423488) IsAlarmEnable4 = false;
-            if ((nEventFlag & (ulong)288230376151711744) == (ulong)288230376151711744) IsAlarmEnable5 = false;
-            if ((nEventFlag & (ulong)144115188075855872) == (ulong)144115188075855872) IsAlarmEnable6 = false;
-            if ((nEventFlag & (ulong)72057594037927936) == (ulong)72057594037927936) IsAlarmEnable7 = false;
-            if ((nEventFlag & (ulong)36028797018963968) == (ulong)36028797018963968) IsAlarmEnable8 = false;
-            if ((nEventFlag & (ulong)18014398509481984) == (ulong)18014398509481984) IsAlarmEnable9 = false;
-            if ((nEventFlag & (ulong)9007199254740992) == (ulong)9007199254740992) IsAlarmEnable10 = false;
-            if ((nEventFlag & (ulong)4503599627370496) == (ulong)4503599627370496) IsAlarmEnable11 = false;
-            if ((nEventFlag & (ulong)2251799813685248) == (ulong)2251799813685248) IsAlarmEnable12 = false;
-            if ((nEventFlag & (ulong)1125899906842624) == (ulong)1125899906842624) IsAlarmEnable13 = false;
-            if ((nEventFlag & (ulong)562949953421312) == (ulong)562949953421312) IsAlarmEnable14 = false;
-            if ((nEventFlag & (ulong)281474976710656) == (ulong)281474976710656) IsAlarmEnable15 = false;
-            if ((nEventFlag & (ulong)140737488355328) == (ulong)140737488355328) IsAlarmEnable16 = false;
+            if ((nEventFlag & 4611686018427387904) == 4611686018427387904) IsAlarmEnable1 = false;
+            if ((nEventFlag & 2305843009213693952) == 2305843009213693952) IsAlarmEnable2 = false;
+            if ((nEventFlag & 1152921504606846976) == 1152921504606846976) IsAlarmEnable3 = false;
+            if ((nEventFlag & 576460752303423488) == 576460752303423488) IsAlarmEnable4 = false;
+            if ((nEventFlag & 288230376151711744) == 288230376151711744) IsAlarmEnable5 = false;
+            if ((nEventFlag & 144115188075855872) == 144115188075855872) IsAlarmEnable6 = false;
+            if ((nEventFlag & 72057594037927936) == 72057594037927936) IsAlarmEnable7 = false;
+            if ((nEventFlag & 36028797018963968) == 36028797018963968) IsAlarmEnable8 = false;
+            if ((nEventFlag & 18014398509481984) == 18014398509481984) IsAlarmEnable9 = false;
+            if ((nEventFlag & 9007199254740992) == 9007199254740992) IsAlarmEnable10 = false;
+            if ((nEventFlag & 4503599627370496) == 4503599627370496) IsAlarmEnable11 = false;
+            if ((nEventFlag & 2251799813685248) == 2251799813685248) IsAlarmEnable12 = false;
+            if ((nEventFlag & 1125899906842624) == 1125899906842624) IsAlarmEnable13 = false;
+            if ((nEventFlag & 562949953421312) == 562949953421312) IsAlarmEnable14 = false;
+            if ((nEventFlag & 281474976710656) == 281474976710656) IsAlarmEnable15 = false;
+            if ((nEventFlag & 140737488355328) == 140737488355328) IsAlarmEnable16 = false;
 
         }
 
