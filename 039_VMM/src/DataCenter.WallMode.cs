@@ -67,7 +67,7 @@ namespace VMM
                 return false;
             }
 
-            VideoWall oldWallDevicePair = m_dicWallDevice[newWallDevice.Uuid].DeepCopy() as VideoWall;
+            VideoWall oldWallDevicePair = m_dicWallDevice[newWallDevice.Uuid].DeepCopy();
 
             // Only the last wall mode type and uuid are compared. Any other difference between the
             // two walls does not affect the result.
@@ -97,7 +97,7 @@ namespace VMM
                     // NO_EXIST for every type. The other modes check the type first.
                     if (m_dicWallLayout.ContainsKey(nWallModeItemUID))
                     {
-                        WallLayout wl = m_dicWallLayout[nWallModeItemUID].DeepCopy() as WallLayout;
+                        WallLayout wl = m_dicWallLayout[nWallModeItemUID].DeepCopy();
                         if (itemTypetoCheck == CONFIGURATION_TYPE.WALL_LAYOUT)
                         {
                             if (nUIDtoCheck == nWallModeItemUID)
@@ -133,7 +133,7 @@ namespace VMM
                     {
                         if(m_dicWallSequence.ContainsKey(nWallModeItemUID))
                         {
-                            WallSequence wls = m_dicWallSequence[nWallModeItemUID].DeepCopy() as WallSequence;
+                            WallSequence wls = m_dicWallSequence[nWallModeItemUID].DeepCopy();
                             // The first matching step returns. A sequence with no steps, or with
                             // no match, gives WALL_MODE_UNCOMPATIBLE.
                             foreach(WallSequence.WallSequenceItem wlInfo in wls.m_lstWallSequenceItem)
@@ -159,7 +159,7 @@ namespace VMM
                     {
                         if (m_dicWallSpot.ContainsKey(nWallModeItemUID))
                         {
-                            WallSpot ws = m_dicWallSpot[nWallModeItemUID].DeepCopy() as WallSpot;
+                            WallSpot ws = m_dicWallSpot[nWallModeItemUID].DeepCopy();
                             // Same rule as the wall sequence case, but applied to the wall layout
                             // of each spot event.
                             foreach (WallSpot.WallSpotEvent wlInfo in ws.m_lstWallSpotEvent)
@@ -186,7 +186,7 @@ namespace VMM
                     {
                         if (m_dicMonitorSpot.ContainsKey(nWallModeItemUID))
                         {
-                            MonitorSpot ms = m_dicMonitorSpot[nWallModeItemUID].DeepCopy() as MonitorSpot;
+                            MonitorSpot ms = m_dicMonitorSpot[nWallModeItemUID].DeepCopy();
                             foreach (MonitorSpot.MonitorSpotEvent wlInfo in ms.m_lstMonitorSpotEvent)
                             {
                                 // The uuid is compared directly with each event's monitor layout
@@ -225,7 +225,7 @@ namespace VMM
             // An unknown layout uuid returns false.
             if (m_dicWallLayout.ContainsKey(nWLUuid))
             {
-                WallLayout wl = m_dicWallLayout[nWLUuid].DeepCopy() as WallLayout;
+                WallLayout wl = m_dicWallLayout[nWLUuid].DeepCopy();
 
                 foreach (WallLayout.WallLayoutItem wlItem in wl.m_lstWallLayoutItem)
                 {
@@ -243,7 +243,7 @@ namespace VMM
                         {
                             if (m_dicMonitorSequence.ContainsKey(wlItem.m_MonitorItemUuid))
                             {
-                                MonitorSequence ms = m_dicMonitorSequence[wlItem.m_MonitorItemUuid].DeepCopy() as MonitorSequence;
+                                MonitorSequence ms = m_dicMonitorSequence[wlItem.m_MonitorItemUuid].DeepCopy();
                                 foreach (MonitorSequence.MonitorSequenceItem mSequenceItem in ms.m_lstMonitorSequenceItem)
                                 {
                                     if (nMonitorItemUuid == mSequenceItem.m_MonitorLayoutUuid)
@@ -257,7 +257,7 @@ namespace VMM
                         {
                             if (m_dicMonitorSpot.ContainsKey(wlItem.m_MonitorItemUuid))
                             {
-                                MonitorSpot mspot = m_dicMonitorSpot[wlItem.m_MonitorItemUuid].DeepCopy() as MonitorSpot;
+                                MonitorSpot mspot = m_dicMonitorSpot[wlItem.m_MonitorItemUuid].DeepCopy();
                                 foreach (MonitorSpot.MonitorSpotEvent mspotEventItem in mspot.m_lstMonitorSpotEvent)
                                 {
                                     if (mspotEventItem.m_MonitorLayoutUuid == nMonitorItemUuid)
@@ -287,7 +287,7 @@ namespace VMM
             {
                 if (m_dicSiteTable.ContainsKey(guid))
                 {
-                    return m_dicSiteTable[guid].DeepCopy() as SiteTable;
+                    return m_dicSiteTable[guid].DeepCopy();
                 }
 
                 return null;
@@ -307,7 +307,7 @@ namespace VMM
             {
                 if (m_dicLayoutAssign.ContainsKey(guid))
                 {
-                    return m_dicLayoutAssign[guid].DeepCopy() as LayoutTable;
+                    return m_dicLayoutAssign[guid].DeepCopy();
                 }
 
                 return null;
