@@ -598,7 +598,7 @@ namespace VMM
             LogManager.OutputDebugString("[성능측정] RefreshCameraTreeView 시작 : " + DateTime.Now.Ticks);
             long beginTime = DateTime.Now.Ticks;
 
-            List<BaseObj> objs = (List<BaseObj>)dataCenter.SelectAllItems();
+            List<BaseObj> objs = dataCenter.SelectAllItems();
             // AllItems is the same list as objs, so the in-place RemoveAll calls below decide what
             // the tree shows.
             IEnumerable<BaseObj> AllItems = objs;

@@ -107,11 +107,11 @@ namespace VMM
 		/// </summary>
 		private double ConvertSizeX_UItoOriginal(double XorWidth)
 		{
-			return XorWidth * ((double)m_nOriginalResolution.Width / (double)((FormManagementView)ucipwallsheet).ViewSize.Width);
+			return XorWidth * ((double)m_nOriginalResolution.Width / ucipwallsheet.ViewSize.Width);
 		}
 		private double ConvertSizeY_UItoOriginal(double YorHeight)
 		{
-			return YorHeight * ((double)m_nOriginalResolution.Height / (double)((FormManagementView)ucipwallsheet).ViewSize.Height);
+			return YorHeight * ((double)m_nOriginalResolution.Height / ucipwallsheet.ViewSize.Height);
 		}
 
 
@@ -121,11 +121,11 @@ namespace VMM
 		/// </summary>
 		private double ConvertSizeX_OriginaltoUI(double XorWidth)
 		{
-			return XorWidth * ((double)((FormManagementView)ucipwallsheet).ViewSize.Width / (double)m_nOriginalResolution.Width);
+			return XorWidth * (ucipwallsheet.ViewSize.Width / (double)m_nOriginalResolution.Width);
 		}
 		private double ConvertSizeY_OriginaltoUI(double YorHeight)
 		{
-			return YorHeight * ((double)((FormManagementView)ucipwallsheet).ViewSize.Height / (double)m_nOriginalResolution.Height);
+			return YorHeight * (ucipwallsheet.ViewSize.Height / (double)m_nOriginalResolution.Height);
 		}
 
 

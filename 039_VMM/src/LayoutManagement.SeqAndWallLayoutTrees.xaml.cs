@@ -601,7 +601,7 @@ namespace VMM
                                 {
                                     foreach (Guid k in monitorTile.layoutCameraGroup.m_arrCamUuid)
                                     {
-                                        Guid id = (Guid)k;
+                                        Guid id = k;
                                         cameraInLayout.Add(id);
                                     }
                                 }
@@ -614,7 +614,7 @@ namespace VMM
                                 {
                                     foreach (Guid g in find.m_arrCamUuid)
                                     {
-                                        Guid id = (Guid)g;
+                                        Guid id = g;
                                         cameraInLayout.Add(id);
                                     }
                                 }

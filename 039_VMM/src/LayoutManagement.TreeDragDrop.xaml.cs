@@ -198,7 +198,7 @@ namespace VMM
                             // array must hold at least that many slots.
                             if (nIndex < DEF_VALUE.MAX_SCREEN_TILE_NUM)
                             {
-                                draggedCamerasUIDList[nIndex] = (Guid)cam.Uuid;
+                                draggedCamerasUIDList[nIndex] = cam.Uuid;
                                 nIndex++;
                             }
                         }
@@ -734,7 +734,7 @@ namespace VMM
             buttonDeleteMonitorLayout.Focusable = false;
             CommonLib.Language lang = CommonLib.Language.GetInstance();
             bool bInherit = false;
-            ObservableCollection<object> testUnitModels = treeviewMonitorLayout.SelectedItems as ObservableCollection<object>;
+            ObservableCollection<object> testUnitModels = treeviewMonitorLayout.SelectedItems;
 
             // Nothing selected means no prompt and no alert.
             if (treeviewMonitorLayout.SelectedItem == null)

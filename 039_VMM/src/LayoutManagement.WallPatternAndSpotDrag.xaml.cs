@@ -82,7 +82,7 @@ namespace VMM
                                 int dwCol = zoomArea.Column + 1;
                                 ra.strZoomArea = "Z," + dwRow + "," + dwCol + "," + zoomArea.RowCount + "," + zoomArea.ColumnCount + ",";
 
-                                MonitorTile mt = ucspread.GetMonitorTileTag((int)r, (int)c);
+                                MonitorTile mt = ucspread.GetMonitorTileTag(r, c);
                                 if (mt != null)
                                 {
                                     // When the visited cell has a tile, the source type is read
@@ -107,11 +107,11 @@ namespace VMM
                         }
 
                         //MonitorLayoutItem 설정
-                        if (ucspread.GetMonitorTileTag((int)r, (int)c) != null)
+                        if (ucspread.GetMonitorTileTag(r, c) != null)
                         {
                             WallLayout.WallLayoutItem wallLayoutItem = new WallLayout.WallLayoutItem();
 
-                            MonitorTile mt = ucspread.GetMonitorTileTag((int)r, (int)c);
+                            MonitorTile mt = ucspread.GetMonitorTileTag(r, c);
                             Layout lay = dataCenter.SelectItem(CONFIGURATION_TYPE.LAYOUT, mt.LayoutItemUuid) as CommonLib.Channels.Layout;
 
                             // A camera-group tile whose stored layout is missing, or is no longer
@@ -205,7 +205,7 @@ namespace VMM
 
                 // This counts the '#'-separated parts: the whole-grid region plus one per span.
                 // Two spans give 3.
-                int nRangeAreaCount = (int)strMonitorTileInfo.Split('#').GetLength(0);
+                int nRangeAreaCount = strMonitorTileInfo.Split('#').GetLength(0);
 
                 // The final pattern is "ports,rows,cols,areas@map@tiles". Take a 6-port wall with
                 // a 2x2 grid holding source indexes 3, empty, 5 and 1, and no spans. It reads
