@@ -1037,7 +1037,7 @@ layout.m_nScreenMode == SCREEN_MODE.SCREEN_MODE_MAP_FIT)
                 }
 
                 // LIC장비 수량 체크
-                if ((long)pWallDevice.m_nLicenseChannel < appendMonitorCount)
+                if (pWallDevice.m_nLicenseChannel < appendMonitorCount)
                 {
                     popupAlert.Instance().ShowDialog(MESSAGEBOX_TITLE.MESSAGEBOX_TITLE_ERROR, CommonLib.Language.GetInstance().GetText("IDS_SVM_LICENSE_CHANNEL_FULL"), this);
                     return;

@@ -743,7 +743,7 @@ namespace VMM
                                                 configeml.Name = configeml.Name + "_" + (nItemCount + 1);
                                                 configeml.m_nScreenMode = SCREEN_MODE.SPLIT_SCREEN;
 
-                                                cellType.LayoutItemUuid = AddCameraGroupMonitorLayout(configeml, (uint)(nItemCount + 1));
+                                                cellType.LayoutItemUuid = AddCameraGroupMonitorLayout(configeml, nItemCount + 1);
                                                 cellType.nItemType = MONITOR_ITEM_TYPE.CUSTOM;
                                             }
                                         }

@@ -107,11 +107,11 @@ namespace VMM
 
                     SetNormalPatternLabel(g_nMLRow, g_nMLCol, layout, nTileNumber);
                 }
-                else if (((int)layout.m_nPattern >= 12) && layout != null && ((CommonLib.LAYOUT_PATTERN)layout.m_nPattern != LAYOUT_PATTERN.CUSTOM_5_7))
+                else if (((int)layout.m_nPattern >= 12) && layout != null && (layout.m_nPattern != LAYOUT_PATTERN.CUSTOM_5_7))
                 {
                     SetCustomPatternLabel(g_nMLRow, g_nMLCol, layout, g_nMergedRow, g_nMergedCol, g_nMergedRowSpan, g_nMergedColSpan, nTileNumber);
                 }
-                else if ((layout != null) && ((CommonLib.LAYOUT_PATTERN)layout.m_nPattern == LAYOUT_PATTERN.CUSTOM_5_7))
+                else if ((layout != null) && (layout.m_nPattern == LAYOUT_PATTERN.CUSTOM_5_7))
                 {
                     SetCustomPatternLabel2(g_nMLRow, g_nMLCol, layout, nTileNumber);
                 }
@@ -835,7 +835,7 @@ namespace VMM
             }
 
             // Cell mousepoint
-            m_fpSpreadWallCursorPoint = new System.Windows.Point((double)e.X, (double)e.Y);
+            m_fpSpreadWallCursorPoint = new System.Windows.Point(e.X, e.Y);
 
             nSelectedRow = e.Row;
             nSelectedColumn = e.Column;

@@ -442,16 +442,16 @@ namespace VMM
                 {
                     if (imgFalse == 0)
                     {
-                        multiOption.Picture.True = (Image)imgAlarm;
+                        multiOption.Picture.True = imgAlarm;
                     }
                     else
                     {
-                        multiOption.Picture.False = (Image)imgAlarm;
+                        multiOption.Picture.False = imgAlarm;
                     }
                 }
                 else
                 {
-                    multiOption.Picture.False = (Image)imgAlarm;
+                    multiOption.Picture.False = imgAlarm;
                 }
             }
             catch (Exception e)
@@ -712,10 +712,10 @@ namespace VMM
                 uint cellHeight = spreadHeight / nRow;
 
                 for (int i = 0; i < nCol; i++)
-                    m_fpSpreadWall.ActiveSheet.Columns[i].Width = (float)cellWidth;
+                    m_fpSpreadWall.ActiveSheet.Columns[i].Width = cellWidth;
 
                 for (int i = 0; i < nRow; i++)
-                    m_fpSpreadWall.ActiveSheet.Rows[i].Height = (float)cellHeight;
+                    m_fpSpreadWall.ActiveSheet.Rows[i].Height = cellHeight;
 
                 m_fpSpreadWall_Sheet1.OperationMode = OperationMode.ReadOnly;
 

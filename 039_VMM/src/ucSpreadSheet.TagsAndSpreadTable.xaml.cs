@@ -757,8 +757,8 @@ namespace VMM
                 //prevent Right click
                 this.m_fpSpreadWall.MouseUp -= m_fpSpreadWall_MouseUp;
 
-                uint rowCnt = (uint)wallDevice.m_nRow;
-                uint colCnt = (uint)wallDevice.m_nColumn;
+                uint rowCnt = wallDevice.m_nRow;
+                uint colCnt = wallDevice.m_nColumn;
 
                 uint MaxCount = 0;
                 uint remainRowCount = 0;
