@@ -344,7 +344,7 @@ namespace VMM
                                                           ((DecoderMonitor)f.Unit).m_nDecoderMonitorIndex == unit.m_nDecoderMonitorIndex).FirstOrDefault();
                 if (monitor != null)
                 {
-                    assignedrootItem.Children.Add(monitor as EnhancedTreeViewItem);
+                    assignedrootItem.Children.Add(monitor);
                     glstDecoderMonitor.Remove(monitor);
                 }
             }
@@ -566,7 +566,7 @@ namespace VMM
                         {
                             foreach (DecoderMonitor item in decoderSource.m_lstDecoderMonitor)
                             {
-                                targetList.Add(item as DecoderMonitor);
+                                targetList.Add(item);
                             }
                         }
                     }
@@ -674,9 +674,9 @@ namespace VMM
                     // is shown and nothing is assigned.
                     assignedLicenseChannel = assignedLicenseChannel + nByteDecoderCount;
                     // The uint and int operands are both widened to long before comparing.
-                    if ((uint)selectedWallComboItem.wallDevice.m_nLicenseChannel < assignedLicenseChannel)
+                    if (selectedWallComboItem.wallDevice.m_nLicenseChannel < assignedLicenseChannel)
                     {
-                        popupAlert.Instance().ShowDialog((MESSAGEBOX_TITLE)MESSAGEBOX_TITLE.tlt_WARNING, CommonLib.Language.GetInstance().GetText("IDS_SVM_LICENSE_CHANNEL_FULL"), this);
+                        popupAlert.Instance().ShowDialog(MESSAGEBOX_TITLE.tlt_WARNING, CommonLib.Language.GetInstance().GetText("IDS_SVM_LICENSE_CHANNEL_FULL"), this);
                         return;
                     }
 
@@ -686,8 +686,8 @@ namespace VMM
                     // The fill runs row-major from the hit cell, wrapping to column 0 of the next
                     // row. In a 2x3 grid, three monitors dropped at (0,2) land at (0,2), (1,0) and
                     // (1,1). Targets left over when the grid ends are not placed.
-                    int j = (int)(hitTest.ViewportInfo.Column);
-                    for (int i = (int)(hitTest.ViewportInfo.Row); i < ucspread.RowCount; ++i)
+                    int j = hitTest.ViewportInfo.Column;
+                    for (int i = hitTest.ViewportInfo.Row; i < ucspread.RowCount; ++i)
                     {
                         for (; j < ucspread.ColumnCount; ++j)
                         {

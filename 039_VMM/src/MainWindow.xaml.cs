@@ -2976,7 +2976,7 @@ namespace VMM
 						{
 							foreach (VideoWall wall in walllist)
 							{
-								VideoWall tempwall = wall as VideoWall;
+								VideoWall tempwall = wall;
 								if (tempwall != null && !dicLastWallInfo.ContainsKey(tempwall.Uuid))
 								{
 									dicLastWallInfo.Add(tempwall.Uuid, new WallInfo(tempwall.Uuid, tempwall.m_LastWallModeType, tempwall.m_LastWallModeUuid));
@@ -3024,7 +3024,7 @@ namespace VMM
 		{
 			CommonLib.Language lang = CommonLib.Language.GetInstance();
 
-			BaseConfig update = config as BaseConfig;
+			BaseConfig update = config;
 			VideoWall parentSvrMatix = null;
 			switch (update.ConfigType)
 			{

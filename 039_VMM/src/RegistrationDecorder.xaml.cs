@@ -279,20 +279,20 @@ namespace VMM
                         //IFrame 셋팅
                         if (iframe >= 16 && iframe <= 64)
                         {
-                                decimalupdownIFrame.Value = (decimal)iframe;
+                                decimalupdownIFrame.Value = iframe;
                         }
 
                         //해상도 셋팅
                         decimalupdownLowResolution.Maximum = 64;       //Maximum 초기화
                         if (lowResolution >= 1 && lowResolution <= 64)
                         {
-                            decimalupdownLowResolution.Value = (decimal)lowResolution;
+                            decimalupdownLowResolution.Value = lowResolution;
                         }
 
                         //버퍼 타임 셋팅
                         if (videoBuffer >= 100 && videoBuffer <= 1000)
                         {
-                                decimalupdownVideoBuffer.Value = (decimal)videoBuffer;
+                                decimalupdownVideoBuffer.Value = videoBuffer;
                         }
 
                         //Show Cuda Decoder Option 셋팅
@@ -327,7 +327,7 @@ namespace VMM
                         //Cuda Decoder Option 셋팅
                         if (cudaDecoderCnt >= 2 && cudaDecoderCnt <= 36)
                         {
-                            decimalupdownCudaOption.Value = (decimal)cudaDecoderCnt;
+                            decimalupdownCudaOption.Value = cudaDecoderCnt;
                         }
                     }
                     // for mini decoder(SPD-500)
@@ -349,7 +349,7 @@ namespace VMM
                         decimalupdownLowResolution.Maximum = 16;       //Maximum 초기화
                         if (lowResolution >= 1 && lowResolution <= 16)
                         {
-                            decimalupdownLowResolution.Value = (decimal)lowResolution;
+                            decimalupdownLowResolution.Value = lowResolution;
                         }
 
                         //버퍼 타임 셋팅

@@ -98,7 +98,7 @@ namespace VMM
         public void RefreshTreeView()
         {
             //Select all objects
-            IEnumerable<BaseObj> items = dataCenter.SelectAllItems() as IEnumerable<BaseObj>;
+            IEnumerable<BaseObj> items = dataCenter.SelectAllItems();
 
             linearDevices = new SortedList<Guid, List<UnitModel>>();
 
@@ -410,7 +410,7 @@ namespace VMM
                     UInt32 nColumn = 0;
                     bool bSuccess = false;
 
-                    wallDevice.m_nWallType = (CommonLib.WALL_TYPE)getWallType();
+                    wallDevice.m_nWallType = getWallType();
                     if (!UInt32.TryParse(textboxRow.Text, out nRow) || nRow == 0)
                     {
                         popupAlert alert = popupAlert.Instance();
@@ -425,7 +425,7 @@ namespace VMM
                         return;
                     }
 
-                    if ((Int64)(nRow * nColumn) > NUM_MAX_MONITOR_IN_A_WALL)
+                    if (nRow * nColumn > NUM_MAX_MONITOR_IN_A_WALL)
                     {
                         popupAlert alert = popupAlert.Instance();
                         alert.ShowDialog(MESSAGEBOX_TITLE.ERROR, language.GetText("IDS_SVM_MSG_MAX_MONITOR_48"), this);
@@ -777,7 +777,7 @@ namespace VMM
                 return;
             }
 
-            if ((Int64)(nRow * nColumn) > NUM_MAX_MONITOR_IN_A_WALL)
+            if (nRow * nColumn > NUM_MAX_MONITOR_IN_A_WALL)
             {
                 popupAlert alert = popupAlert.Instance();
                 alert.ShowDialog(MESSAGEBOX_TITLE.ERROR, language.GetText("IDS_SVM_MSG_MAX_MONITOR_48"), this);
@@ -786,7 +786,7 @@ namespace VMM
 
             wallDevice.m_nRow = nRow;
             wallDevice.m_nColumn = nColumn;
-            wallDevice.m_nWallType = (CommonLib.WALL_TYPE)getWallType();
+            wallDevice.m_nWallType = getWallType();
             ucspread.MakeSpreadTable(SPREAD_TYPE.WALL_NONE_SPREAD, wallDevice, int.Parse(textboxRow.Text), int.Parse(textboxColumn.Text));
         }
 
@@ -958,7 +958,7 @@ namespace VMM
                             return;
                         }
 
-                        if ((Int64)(newWall.m_nRow * newWall.m_nColumn) > NUM_MAX_MONITOR_IN_A_WALL)
+                        if (newWall.m_nRow * newWall.m_nColumn > NUM_MAX_MONITOR_IN_A_WALL)
                         {
                             popupAlert alert = popupAlert.Instance();
                             alert.ShowDialog(MESSAGEBOX_TITLE.ERROR, language.GetText("IDS_SVM_MSG_MAX_MONITOR_48"), this);

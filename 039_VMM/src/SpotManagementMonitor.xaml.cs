@@ -740,7 +740,7 @@ namespace VMM
                 {
                     for (int col = 0; col < m_selectedWall.wallDevice.m_nColumn; col++)
                     {
-                        MonitorTile tag = (MonitorTile)ucSpread.GetMonitorTileTag(row, col);
+                        MonitorTile tag = ucSpread.GetMonitorTileTag(row, col);
                         bool isChecked = false;
 
                         if (monitorString.ContainsKey(tag.nWallMonitorIndex))
@@ -898,7 +898,7 @@ namespace VMM
             {
                 for (int j = 0; j < m_selectedWall.wallDevice.m_nColumn; j++)
                 {
-                    var tile = (MonitorTile)ucSpread.GetMonitorTileTag(i, j);
+                    var tile = ucSpread.GetMonitorTileTag(i, j);
                     // Tiles sharing a wall monitor index produce one token. The first such tile in
                     // row-major order decides whether it is "L" (checked) or "X".
                     if (!channelModel.ContainsKey(tile.nWallMonitorIndex))
@@ -2095,7 +2095,7 @@ namespace VMM
             // still checked.
             if (selectedDeviceModel != null && selectedDeviceModel.Uuid == deleteItem.m_EventSenderUuid)
             {
-                var eventtype = LstInputDeviceEvenType.FirstOrDefault(x => (x as EventTypeTreeItemModel).LogType == deleteItem.m_nEventFlag) as EventTypeTreeItemModel;
+                var eventtype = LstInputDeviceEvenType.FirstOrDefault(x => x.LogType == deleteItem.m_nEventFlag);
                 if (eventtype != null)
                 {
                     eventtype.IsChecked = false;

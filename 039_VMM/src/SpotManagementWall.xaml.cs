@@ -365,7 +365,7 @@ namespace VMM
                         {
                             foreach (WallSpotEvent item in SpotEvents)
                             {
-                                WallSpotEvent Event = (WallSpotEvent)item;
+                                WallSpotEvent Event = item;
                                 if ((Event.m_nWallLayoutUuid != WLItem.WLInfo.Uuid) || (Event.m_MonitorLayoutUuid != nMLUID))
                                 {
                                     CamItem.SetEventDisble(Event.m_nEventFlag);
@@ -389,7 +389,7 @@ namespace VMM
                             {
                                 foreach (var sanobject in lstBaseUnitSensor)
                                 {
-                                    var sensoritem = (BaseUnit)sanobject;
+                                    var sensoritem = sanobject;
                                     if (selectedDevice.Uuid == sensoritem.ParentUuid)
                                     {
                                         var item = sensoritem as CommonLib.Channels.Sensor;
@@ -451,7 +451,7 @@ namespace VMM
                                 {
                                     foreach (WallSpotEvent item in SpotEvents)
                                     {
-                                        WallSpotEvent Event = (WallSpotEvent)item;
+                                        WallSpotEvent Event = item;
                                         if ((Event.m_nWallLayoutUuid != WLItem.WLInfo.Uuid) || (Event.m_MonitorLayoutUuid != nMLUID))
                                         {
                                             CamItem.SetEventDisble(Event.m_nEventFlag);
@@ -471,7 +471,7 @@ namespace VMM
                                     {
                                         foreach (var sanobject in lstBaseUnitSensor)
                                         {
-                                            var sensoritem = (BaseUnit)sanobject;
+                                            var sensoritem = sanobject;
                                             if (selectedDevice.Uuid == sensoritem.ParentUuid)
                                             {
                                                 var item = sensoritem as CommonLib.Channels.Sensor;
@@ -918,7 +918,7 @@ namespace VMM
 
                             foreach (WallLayoutGridItem item in WallLayoutItemCollection)
                             {
-                                WallLayoutGridItem wallLayoutItem = (WallLayoutGridItem)item;
+                                WallLayoutGridItem wallLayoutItem = item;
                                 if (wallLayoutItem.WLInfo.Uuid == wallLayout.Uuid)
                                 {
                                     // A layout that changed to SEQUENCE leaves the list, since
@@ -956,7 +956,7 @@ namespace VMM
                                 // example, removing #2 of 4 turns #3 and #4 into #2 and #3.
                                 foreach (WallLayoutGridItem item in WallLayoutItemCollection)
                                 {
-                                    WallLayoutGridItem LayoutItem = (WallLayoutGridItem)item;
+                                    WallLayoutGridItem LayoutItem = item;
                                     if (LayoutItem.Number > deletedItemNumber)
                                     {
                                         LayoutItem.Number--;
@@ -1022,7 +1022,7 @@ namespace VMM
                     bRemoveItem = false;
                     foreach (WallLayoutGridItem item in WallLayoutItemCollection)
                     {
-                        WallLayoutGridItem wallLayoutItem = (WallLayoutGridItem)item;
+                        WallLayoutGridItem wallLayoutItem = item;
                         if (wallLayoutItem.WLInfo.Uuid == EvtObj.Uuid)
                         {
                             bRemoveItem = true;
@@ -1047,7 +1047,7 @@ namespace VMM
 
                         foreach (WallLayoutGridItem item in WallLayoutItemCollection)
                         {
-                            WallLayoutGridItem LayoutItem = (WallLayoutGridItem)item;
+                            WallLayoutGridItem LayoutItem = item;
                             if (LayoutItem.Number > deletedItemNumber)
                             {
                                 LayoutItem.Number--;
@@ -1114,7 +1114,7 @@ namespace VMM
                             bool exist = false;
                             foreach (WallSpotNodeItem item in WallSpotNodeCollection)
                             {
-                                WallSpotNodeItem spotItem = (WallSpotNodeItem)item;
+                                WallSpotNodeItem spotItem = item;
                                 if (spotItem.WSpotInfo.Uuid == spotInfo.Uuid)
                                 {
                                     exist = true;
@@ -1152,7 +1152,7 @@ namespace VMM
                     bool bRemoveItem = false;
                     foreach (WallSpotNodeItem item in WallSpotNodeCollection)
                     {
-                        WallSpotNodeItem spotItem = (WallSpotNodeItem)item;
+                        WallSpotNodeItem spotItem = item;
                         if (spotItem.WSpotInfo.Uuid == deletedSpotInfo.Uuid)
                         {
                             bRemoveItem = true;
@@ -1420,7 +1420,7 @@ namespace VMM
             WLDataGrid.SelectedIndex = -1;
             foreach (WallLayoutGridItem GridItem in WallLayoutItemCollection)
             {
-                WallLayoutGridItem WLItem = (WallLayoutGridItem)GridItem;
+                WallLayoutGridItem WLItem = GridItem;
                 WLItem.IsSelected = false;
             }
             if (selectedItem != null && WallLayoutItemCollection.Count > 0)
@@ -1439,7 +1439,7 @@ namespace VMM
                 // A wall layout row is marked when the spot has any event for it, camera or input.
                 foreach (WallLayoutGridItem GridItem in WallLayoutItemCollection)
                 {
-                    WallLayoutGridItem WLItem = (WallLayoutGridItem)GridItem;
+                    WallLayoutGridItem WLItem = GridItem;
                     foreach (CommonLib.Channels.WallSpot.WallSpotEvent SpotEvent in CurrentSpotEventList)
                     {
                         if (SpotEvent.m_nWallLayoutUuid.Equals(WLItem.WLInfo.Uuid))
@@ -2155,7 +2155,7 @@ namespace VMM
                     {
                         foreach (CameraGridItem item in CameraItemCollection)
                         {
-                            CameraGridItem Camera = (CameraGridItem)item;
+                            CameraGridItem Camera = item;
 
                             // While alarms are on, alarmed cameras whose names contain the
                             // recorder name keep the dual flag enabled, and the rest have it
@@ -2203,7 +2203,7 @@ namespace VMM
                         // name gets the dual flag back.
                         foreach (CameraGridItem item in CameraItemCollection)
                         {
-                            CameraGridItem Camera = (CameraGridItem)item;
+                            CameraGridItem Camera = item;
 
                             if (Camera.Name.Contains(strRecName))
                                 Camera.SetAlarmEventEnable((ulong)SVMEventFlags.SVME_RECORDER_DUAL_CHECKED);

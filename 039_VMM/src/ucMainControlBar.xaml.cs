@@ -836,7 +836,7 @@ namespace VMM
                     // another type throws InvalidCastException.
                     foreach (VideoWall wall in lstWallDevice)
                     {
-                        lstWall.Add(wall as VideoWall);
+                        lstWall.Add(wall);
                     }
 
                     RefreshComboBox(lstWall);
