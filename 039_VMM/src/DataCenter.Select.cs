@@ -429,11 +429,11 @@ namespace VMM
             // channel types are skipped, as are entries whose Uuid is not in m_dicCamera. An entry
             // listed twice is added twice.
             List<CommonLib.Channels.Camera> cameraList = new List<CommonLib.Channels.Camera>();
-            CommonLib.Channels.SiteTable table1 = userGroup != null ? GetSiteTable(currentUserUuid) : null;
+            CommonLib.Channels.SiteTable siteTable = userGroup != null ? GetSiteTable(currentUserUuid) : null;
             // A null site table means the result holds no cameras.
-            if (table1 != null)
+            if (siteTable != null)
             {
-                foreach (var item in table1.List)
+                foreach (var item in siteTable.List)
                 {
                     // Both enum values are compared as ints because m_nChannelType is cast before
                     // the comparison.
