@@ -717,11 +717,11 @@ namespace VMM
                 {
                     if (model.Parent != null)
                     {
-                        UnitModel site1 = model.Parent as UnitModel;
-                        if (site1 != null)
+                        UnitModel parentSite = model.Parent as UnitModel;
+                        if (parentSite != null)
                         {
-                            _siteToDevices[site1].Remove(model);
-                            site1.Children.Remove(model);
+                            _siteToDevices[parentSite].Remove(model);
+                            parentSite.Children.Remove(model);
                             // Removing the recorder can leave its site with no children, so empty
                             // sites are pruned next.
                             DeleteSiteNode();

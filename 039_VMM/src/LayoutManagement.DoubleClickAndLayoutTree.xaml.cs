@@ -576,8 +576,8 @@ namespace VMM
 
                     for (int u = 0; u < model.Children.Count; u++)
                     {
-                        UnitModel model2 = (UnitModel)model.Children[u];
-                        model2.Parent = model;
+                        UnitModel childModel = (UnitModel)model.Children[u];
+                        childModel.Parent = model;
                     }
 
                     // Removing the key means each parent's collection is handed out once.
