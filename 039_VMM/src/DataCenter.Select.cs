@@ -435,9 +435,7 @@ namespace VMM
             {
                 foreach (var item in siteTable.List)
                 {
-                    // Both enum values are compared as ints because m_nChannelType is cast before
-                    // the comparison.
-                    if ((int)item.m_nChannelType == (int)CommonLib.CHANNEL_TYPE.CHANNELTYPE_CAMERA)
+                    if (item.m_nChannelType == CommonLib.CHANNEL_TYPE.CHANNELTYPE_CAMERA)
                     {
                         if (this.m_dicCamera.ContainsKey(item.m_Uuid))
                         {
