@@ -960,7 +960,7 @@ namespace VMM
                 //장비 RUN/STOP상태 표시 동기화
                 //UI를 Refresh 필요!
                 case EVENT_TYPE.EVENT_TYPE_STOP_SVM_PROCESS:
-                    if ((int)EvtObj.m_nSubCommand == (int)SUB_EVENT_TYPE.SUB_EVENT_TYPE_STOP_VMG_PROCESS)
+                    if (EvtObj.m_nSubCommand == SUB_EVENT_TYPE.SUB_EVENT_TYPE_STOP_VMG_PROCESS)
                     {
                         foreach (VMM.Infrastructure.EnhancedTreeViewItem _item in DecoderObjects)
                         {
@@ -988,7 +988,7 @@ namespace VMM
                     break;
 
                 case EVENT_TYPE.EVENT_TYPE_RUN_SVM_PROCESS:
-                    if ((int)EvtObj.m_nSubCommand == (int)SUB_EVENT_TYPE.SUB_EVENT_TYPE_RUN_VMG_PROCESS)
+                    if (EvtObj.m_nSubCommand == SUB_EVENT_TYPE.SUB_EVENT_TYPE_RUN_VMG_PROCESS)
                     {
                         foreach (VMM.Infrastructure.EnhancedTreeViewItem _item in DecoderObjects)
                         {
@@ -1428,7 +1428,7 @@ namespace VMM
                         // Only the VMG connect reply is handled. On success the scan list is
                         // cleared and a new scan starts when a VMG is selected; on either result
                         // both Add buttons are enabled again.
-                        if ((int)ResObj.m_nSubCommand == (int)SUB_REQ_TYPE.SUB_CONNECT_VMG)
+                        if (ResObj.m_nSubCommand == SUB_REQ_TYPE.SUB_CONNECT_VMG)
                         {
                             if (ResObj.m_nResCode == RES_CODE.SCC_SUCCESS)
                             {
