@@ -392,10 +392,10 @@ namespace VMM
 						{
 							// ContainerFromIndex returns null while WPF has not yet generated the
 							// container for a just-added item. The selection is then skipped.
-							var item2 = treeviewSequence.ItemContainerGenerator.ContainerFromIndex(treeviewSequence.Items.Count - 1) as TreeViewItem;
-							if (item2 != null)
+							var lastItem = treeviewSequence.ItemContainerGenerator.ContainerFromIndex(treeviewSequence.Items.Count - 1) as TreeViewItem;
+							if (lastItem != null)
 							{
-								item2.IsSelected = true;
+								lastItem.IsSelected = true;
 							}
 						}
 					}
