@@ -1434,7 +1434,7 @@ namespace VMM
                     selectedML.IsSelected = isAllUnchecked;
 
                     DependencyObject dep = sender as DependencyObject;
-                    CameraGridItem item1 = null;
+                    CameraGridItem rowItem = null;
                     if (dep != null)
                     {
                         while (dep != null && !(dep is DataGridRow))
@@ -1443,7 +1443,7 @@ namespace VMM
                         }
                         if (dep != null)
                         {
-                            item1 = ((DataGridRow)dep).Item as CameraGridItem;
+                            rowItem = ((DataGridRow)dep).Item as CameraGridItem;
                         }
                     }
 
@@ -1451,7 +1451,7 @@ namespace VMM
 
                     if (cell.Column.SortMemberPath == "IsAlarm")
                     {
-                        DEviceAlarmChanged(false, selectedML.MLInfo.Uuid, item1.CamUID);
+                        DEviceAlarmChanged(false, selectedML.MLInfo.Uuid, rowItem.CamUID);
                     }
                 }
             }
@@ -2005,15 +2005,15 @@ namespace VMM
                 SpotEventGridItem spotItem = null;
 
                 // The remaining rows are renumbered from 1, skipping the one about to be removed.
-                foreach (SpotEventGridItem item1 in SpotEventItemCollection)
+                foreach (SpotEventGridItem spotEventItem in SpotEventItemCollection)
                 {
-                    if (item1.m_EventSenderUuid == selectedDeviceModel.Uuid && item1.m_nEventFlag == item.LogType)
+                    if (spotEventItem.m_EventSenderUuid == selectedDeviceModel.Uuid && spotEventItem.m_nEventFlag == item.LogType)
                     {
-                        spotItem = item1;
+                        spotItem = spotEventItem;
                     }
                     else
                     {
-                        item1.Number = i++;
+                        spotEventItem.Number = i++;
                     }
                 }
                 if (spotItem != null)
