@@ -651,11 +651,11 @@ namespace VMM
 				{
 					
 					// Each row offers only NORMAL-type layouts that belong to the selected wall.
-					var list2 = wallLayoutList.FindAll(x=> x.m_WallUuid == SelectedWallDevice.Uuid);
+					var wallLayoutListOfWall = wallLayoutList.FindAll(x=> x.m_WallUuid == SelectedWallDevice.Uuid);
 
 					if (m_WallLayoutSeq != null)
 					{
-						if(list2!= null)
+						if(wallLayoutListOfWall!= null)
 						{
 							// The grid always gets 100 rows, one per order 1..100; i is 0-based
 							// while orders are 1-based. A row with no stored item gets duration -1
@@ -663,9 +663,9 @@ namespace VMM
 							for (int i = 0; i < 100; i++)
 							{
 								WallSequence.WallSequenceItem runner = m_WallLayoutSeq.m_lstWallSequenceItem.Find(x => x.m_nOrder == i + 1);
-								if (list2 != null && runner != null)
+								if (wallLayoutListOfWall != null && runner != null)
 								{
-									SequenceItemCollection.Add(new SequenceItem((uint)(i + 1), list2, (int)runner.m_nDuration, runner.m_WallLayoutUuid));
+									SequenceItemCollection.Add(new SequenceItem((uint)(i + 1), wallLayoutListOfWall, (int)runner.m_nDuration, runner.m_WallLayoutUuid));
 									if (m_dicDataGridItem.ContainsKey((uint)(i + 1)))
 									{
 										m_dicDataGridItem[(uint)(i + 1)].m_nOrder = (uint)(i + 1);
@@ -680,9 +680,9 @@ namespace VMM
 									}
 
 								}
-								else if (list2 != null)
+								else if (wallLayoutListOfWall != null)
 								{
-									SequenceItemCollection.Add(new SequenceItem((uint)(i + 1), list2, -1, Guid.Empty));
+									SequenceItemCollection.Add(new SequenceItem((uint)(i + 1), wallLayoutListOfWall, -1, Guid.Empty));
 								}
 								else
 								{
