@@ -1186,14 +1186,14 @@ namespace VMM
                         UnitModel sel = treeviewDecoder.SelectedItem as UnitModel;
                         if (sel != null)
                         {
-                            UnitModel sel2 = sel.Copy();
+                            UnitModel dragUnitModel = sel.Copy();
 
                             foreach (UnitModel selecteditem in treeviewDecoder.SelectedItems)
                             {
-                                sel2.AddObjectData(selecteditem);
+                                dragUnitModel.AddObjectData(selecteditem);
                             }
 
-                            DragDrop.DoDragDrop(item, sel2, DragDropEffects.Move);
+                            DragDrop.DoDragDrop(item, dragUnitModel, DragDropEffects.Move);
                         }
                     }
                 }
