@@ -744,7 +744,7 @@ namespace VMM.Infrastructure
             // InvalidOperationException when nothing matches.
             UserGroup userGroup = units.First(x => x.GetType() == typeof(UserGroup)) as UserGroup;
 
-            IEnumerable<UnitModel> res2 = from e in units.OrderBy(e => e.Uuid)
+            IEnumerable<UnitModel> unitModels = from e in units.OrderBy(e => e.Uuid)
                                           where typeFilter.Exists(t => t == e.GetType())
                                           select new UnitModel(e);
 
