@@ -1043,7 +1043,7 @@ layout.m_nScreenMode == SCREEN_MODE.SCREEN_MODE_MAP_FIT)
                     return;
                 }
 
-                WallMonitor viewMLTile1 = null;
+                WallMonitor wallMonitor = null;
                 i = startRow;
                 int dropcount = 0;
                 for (; i < m_fpSpreadWall_Sheet1.RowCount; i++)
@@ -1057,9 +1057,9 @@ layout.m_nScreenMode == SCREEN_MODE.SCREEN_MODE_MAP_FIT)
                             Debug.WriteLine("[Error]Target Monitor Tile is null");
                         }
 
-                        viewMLTile1 = (WallMonitor)m_fpSpreadWall_Sheet1.Cells[i, startCol].Tag;
+                        wallMonitor = (WallMonitor)m_fpSpreadWall_Sheet1.Cells[i, startCol].Tag;
 
-                        if (viewMLTile1 != null)
+                        if (wallMonitor != null)
                         {
                             UInt32 monitorIndex = 0;
                             String strName = "";
@@ -1086,31 +1086,31 @@ layout.m_nScreenMode == SCREEN_MODE.SCREEN_MODE_MAP_FIT)
                                 // values are written after whatever it changes.
                                 ClearAssignedWallMonitor(server.Uuid, monitorIndex);
 
-                                viewMLTile1.m_DecoderUuid = server.Uuid;
-                                viewMLTile1.m_nDecoderMonitorIndex = monitorIndex;
+                                wallMonitor.m_DecoderUuid = server.Uuid;
+                                wallMonitor.m_nDecoderMonitorIndex = monitorIndex;
 
                                 // A tile with a wall monitor index uses that index as its source
                                 // index. A tile whose wall monitor index is 0 keeps its old source
                                 // index.
-                                if(viewMLTile1.m_nWallMonitorIndex != 0)
+                                if(wallMonitor.m_nWallMonitorIndex != 0)
                                 {
-                                    viewMLTile1.m_nSourceIndex = viewMLTile1.m_nWallMonitorIndex;
+                                    wallMonitor.m_nSourceIndex = wallMonitor.m_nWallMonitorIndex;
                                 }
                             
-                                viewMLTile1.m_strSourceName = strName;
-                                viewMLTile1.m_nMonitorSourceType = SVM_DEVICE_TYPE.SVM_DEVICE_TYPE_DECODER;
+                                wallMonitor.m_strSourceName = strName;
+                                wallMonitor.m_nMonitorSourceType = SVM_DEVICE_TYPE.SVM_DEVICE_TYPE_DECODER;
 
                                 // For wall types other than TWO, BIG and SEAMLESS, the cell text
                                 // is not rewritten and the tag is not replaced with a copy.
                                 if (pWallDevice.m_nWallType == WALL_TYPE.TWO || pWallDevice.m_nWallType == WALL_TYPE.BIG)
                                 {
-                                    SetCellText(SPREAD_TYPE.WALL_ASSIGNMENT_SPREAD, i, startCol, viewMLTile1.m_nWallMonitorIndex.ToString(), strName);
-                                    m_fpSpreadWall_Sheet1.Cells[i, startCol].Tag = viewMLTile1.Copy();
+                                    SetCellText(SPREAD_TYPE.WALL_ASSIGNMENT_SPREAD, i, startCol, wallMonitor.m_nWallMonitorIndex.ToString(), strName);
+                                    m_fpSpreadWall_Sheet1.Cells[i, startCol].Tag = wallMonitor.Copy();
                                 }
                                 else if (pWallDevice.m_nWallType == WALL_TYPE.SEAMLESS)
                                 {
-                                    SetCellText(SPREAD_TYPE.WALL_ASSIGNMENT_SPREAD, i, startCol, viewMLTile1.m_nSourceIndex.ToString(), strName);
-                                    m_fpSpreadWall_Sheet1.Cells[i, startCol].Tag = viewMLTile1.Copy();
+                                    SetCellText(SPREAD_TYPE.WALL_ASSIGNMENT_SPREAD, i, startCol, wallMonitor.m_nSourceIndex.ToString(), strName);
+                                    m_fpSpreadWall_Sheet1.Cells[i, startCol].Tag = wallMonitor.Copy();
                                 }
 
                                 dropcount++;
