@@ -368,15 +368,15 @@ namespace VMM
                     }
                 }
             }
-            List<WallLayoutNodeItem> wln1 = WallLayoutNodeCollection.ToList();
+            List<WallLayoutNodeItem> wallLayoutNodes = WallLayoutNodeCollection.ToList();
             List<WallLayoutNodeItem> searchedSortedWLN = new List<WallLayoutNodeItem>();
             List<WallLayoutNodeItem> lst = new List<WallLayoutNodeItem>();
-            if (wln1.Count > 0)
+            if (wallLayoutNodes.Count > 0)
             {
                 // Matching ignores case. An empty search box keeps every layout, since
                 // Contains("") is always true.
                 string searchWord = wallayoutSearchTextbox.Text.ToLower();
-                foreach(WallLayoutNodeItem it in wln1)
+                foreach(WallLayoutNodeItem it in wallLayoutNodes)
                 {
                     if (it.Text.ToLower().Contains(searchWord))
                     {
