@@ -837,8 +837,8 @@ namespace VMM
                 {
                     // m_lstData must hold at least one item, and the first must be a VideoWall.
                     // Otherwise the index or the cast throws before listeners are notified.
-                    VideoWall o = (VideoWall)EvtObj.m_lstData[0];
-                    m_nSelectedWallUuid = o.Uuid;
+                    VideoWall selectedWall = (VideoWall)EvtObj.m_lstData[0];
+                    m_nSelectedWallUuid = selectedWall.Uuid;
                 }
             }
             else if ((EvtObj.m_nCommand == EVENT_TYPE.EVENT_EVENTTABLE_GET || EvtObj.m_nCommand == EVENT_TYPE.EVENT_EVENTTABLE_SET ||

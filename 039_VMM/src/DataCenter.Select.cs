@@ -16,7 +16,7 @@ namespace VMM
         public System.Object SelectItemList(CommonLib.Channels.CONFIGURATION_TYPE UnitType, string type = "list")
         {
             List<CommonLib.Channels.BaseConfig> result = new List<CommonLib.Channels.BaseConfig>();
-            Dictionary<System.Guid, CommonLib.Channels.BaseConfig> result2 = new Dictionary<Guid, CommonLib.Channels.BaseConfig>();
+            Dictionary<System.Guid, CommonLib.Channels.BaseConfig> resultMap = new Dictionary<Guid, CommonLib.Channels.BaseConfig>();
             switch (UnitType)
             {
                 case CommonLib.Channels.CONFIGURATION_TYPE.CONFIGURATION_TYPE_FEDERATION_SITE_INFO:
@@ -38,9 +38,9 @@ namespace VMM
                             // never meets a duplicate here.
                             foreach (var item in m_dicFederationSite.Where(x => x.Key != Guid.Empty))
                             {
-                                result2.Add(item.Key, item.Value);
+                                resultMap.Add(item.Key, item.Value);
                             }
-                            return result2;
+                            return resultMap;
                         }
                     }
                 case CommonLib.Channels.CONFIGURATION_TYPE.CONFIGURATION_TYPE_USER_GROUP:
@@ -57,9 +57,9 @@ namespace VMM
                         {
                             foreach (var item in m_dicUserGroup.Where(x => x.Key != Guid.Empty))
                             {
-                                result2.Add(item.Key, item.Value);
+                                resultMap.Add(item.Key, item.Value);
                             }
-                            return result2;
+                            return resultMap;
                         }
                     }
                 case CommonLib.Channels.CONFIGURATION_TYPE.CONFIG_CHANNELTYPE_WALLLAYOUT:
@@ -78,9 +78,9 @@ namespace VMM
                         {
                             foreach (var item in m_dicWallLayout.Where(x => x.Key != Guid.Empty))
                             {
-                                result2.Add(item.Key, item.Value.DeepCopy());
+                                resultMap.Add(item.Key, item.Value.DeepCopy());
                             }
-                            return result2;
+                            return resultMap;
                         }
                     }
                 case CommonLib.Channels.CONFIGURATION_TYPE.CONFIG_CHANNELTYPE_VIDEOWALL_SEQUENCE:
@@ -97,9 +97,9 @@ namespace VMM
                         {
                             foreach (var item in m_dicWallSequence.Where(x => x.Key != Guid.Empty))
                             {
-                                result2.Add(item.Key, item.Value.DeepCopy());
+                                resultMap.Add(item.Key, item.Value.DeepCopy());
                             }
-                            return result2;
+                            return resultMap;
                         }
                     }
                 case CommonLib.Channels.CONFIGURATION_TYPE.CONFIG_CHANNELTYPE_WALLSPOT:
@@ -116,9 +116,9 @@ namespace VMM
                         {
                             foreach (var item in m_dicWallSpot.Where(x => x.Key != Guid.Empty))
                             {
-                                result2.Add(item.Key, item.Value.DeepCopy());
+                                resultMap.Add(item.Key, item.Value.DeepCopy());
                             }
-                            return result2;
+                            return resultMap;
                         }
                     }
                 case CommonLib.Channels.CONFIGURATION_TYPE.CONFIGURATION_TYPE_MONITOR_LAYOUT:
@@ -135,9 +135,9 @@ namespace VMM
                         {
                             foreach (var item in m_dicMonitorLayout.Where(x => x.Key != Guid.Empty))
                             {
-                                result2.Add(item.Key, item.Value.DeepCopy());
+                                resultMap.Add(item.Key, item.Value.DeepCopy());
                             }
-                            return result2;
+                            return resultMap;
                         }
                     }
                 case CommonLib.Channels.CONFIGURATION_TYPE.CONFIG_CHANNELTYPE_MONITORSPOT:
@@ -154,9 +154,9 @@ namespace VMM
                         {
                             foreach (var item in m_dicMonitorSpot.Where(x => x.Key != Guid.Empty))
                             {
-                                result2.Add(item.Key, item.Value.DeepCopy());
+                                resultMap.Add(item.Key, item.Value.DeepCopy());
                             }
-                            return result2;
+                            return resultMap;
                         }
                     }
                 case CommonLib.Channels.CONFIGURATION_TYPE.CONFIG_CHANNELTYPE_TILESPOT:
@@ -173,9 +173,9 @@ namespace VMM
                         {
                             foreach (var item in m_dicTileSpot.Where(x => x.Key != Guid.Empty))
                             {
-                                result2.Add(item.Key, item.Value.DeepCopy());
+                                resultMap.Add(item.Key, item.Value.DeepCopy());
                             }
-                            return result2;
+                            return resultMap;
                         }
                     }
                 case CommonLib.Channels.CONFIGURATION_TYPE.CONFIG_CHANNELTYPE_MONITOR_SEQUENCE:
@@ -192,9 +192,9 @@ namespace VMM
                         {
                             foreach (var item in m_dicMonitorSequence.Where(x => x.Key != Guid.Empty))
                             {
-                                result2.Add(item.Key, item.Value.DeepCopy());
+                                resultMap.Add(item.Key, item.Value.DeepCopy());
                             }
-                            return result2;
+                            return resultMap;
                         }
                     }
                 default:

@@ -111,7 +111,7 @@ namespace VMM
             m_dicSiteTable = new Dictionary<Guid, SiteTable>();
             m_dicLayoutAssignLock = new object();
             m_dicLayoutAssign = new Dictionary<Guid, LayoutTable>();
-            ManagementServer _temp = new ManagementServer(Guid.Empty, Guid.Empty);
+            ManagementServer emptyServer = new ManagementServer(Guid.Empty, Guid.Empty);
 
 
             m_dicAppLock = new object();
@@ -217,8 +217,8 @@ namespace VMM
         public object SelectItemList(CHANNEL_TYPE UnitType, string type = "list")
         {
 
-            List<BaseUnit> _temp_list = new List<BaseUnit>();
-            Dictionary<Guid, BaseUnit> _temp = new Dictionary<Guid, BaseUnit>();
+            List<BaseUnit> result = new List<BaseUnit>();
+            Dictionary<Guid, BaseUnit> resultMap = new Dictionary<Guid, BaseUnit>();
             switch (UnitType)
             {
                 //Site
@@ -234,9 +234,9 @@ namespace VMM
                             // This adds the stored Site instance itself, not a copy, so changes
                             // made by the caller show up in the store. The same holds for
                             // recorders, cameras, sensors and relays below.
-                            _temp_list.Add(item.Value);
+                            result.Add(item.Value);
                         }
-                        return _temp_list;
+                        return result;
                     }
                     else
                     {
@@ -246,9 +246,9 @@ namespace VMM
                         {
                             // Add cannot throw on a duplicate here because the keys come from a
                             // dictionary and are already unique.
-                            _temp.Add(item.Key, item.Value);
+                            resultMap.Add(item.Key, item.Value);
                         }
-                        return _temp;
+                        return resultMap;
                     }
                 //Vmg
                 case CHANNEL_TYPE.CH_VMG:
@@ -261,9 +261,9 @@ namespace VMM
                             // below use DeepCopy(). Keep the same method per type when editing a
                             // case, so each type's list and map forms return the same kind of
                             // object.
-                            _temp_list.Add(item.Value.Copy());
+                            result.Add(item.Value.Copy());
                         }
-                        return _temp_list;
+                        return result;
                     }
                     else
                     {
@@ -271,9 +271,9 @@ namespace VMM
                         var items = m_dicVmg.Where(x => x.Key != System.Guid.Empty);
                         foreach (KeyValuePair<Guid, Vmg> item in items)
                         {
-                            _temp.Add(item.Key, item.Value.Copy());
+                            resultMap.Add(item.Key, item.Value.Copy());
                         }
-                        return _temp;
+                        return resultMap;
                     }
                 //Decoder
                 case CHANNEL_TYPE.CH_DECODER:
@@ -282,9 +282,9 @@ namespace VMM
                         //Copy 떠서 넘기기
                         foreach (KeyValuePair<Guid, DecoderServer> item in m_dicDecoder)
                         {
-                            _temp_list.Add(item.Value.DeepCopy());
+                            result.Add(item.Value.DeepCopy());
                         }
-                        return _temp_list;
+                        return result;
                     }
                     else
                     {
@@ -292,9 +292,9 @@ namespace VMM
                         var items = m_dicDecoder.Where(x => x.Key != System.Guid.Empty);
                         foreach (KeyValuePair<Guid, DecoderServer> item in items)
                         {
-                            _temp.Add(item.Key, item.Value.DeepCopy());
+                            resultMap.Add(item.Key, item.Value.DeepCopy());
                         }
-                        return _temp;
+                        return resultMap;
                     }
                 //WallDevice
                 case CHANNEL_TYPE.CH_VIDEOWALL:
@@ -303,9 +303,9 @@ namespace VMM
                         //Copy 떠서 넘기기
                         foreach (KeyValuePair<Guid, VideoWall> item in m_dicWallDevice)
                         {
-                            _temp_list.Add(item.Value.DeepCopy());
+                            result.Add(item.Value.DeepCopy());
                         }
-                        return _temp_list;
+                        return result;
                     }
                     else
                     {
@@ -313,9 +313,9 @@ namespace VMM
                         var items = m_dicWallDevice.Where(x => x.Key != System.Guid.Empty);
                         foreach (KeyValuePair<Guid, VideoWall> item in items)
                         {
-                            _temp.Add(item.Key, item.Value.DeepCopy());
+                            resultMap.Add(item.Key, item.Value.DeepCopy());
                         }
-                        return _temp;
+                        return resultMap;
                     }
                 //Device
                 case CHANNEL_TYPE.CH_RECORDER:
@@ -324,9 +324,9 @@ namespace VMM
                         //Copy 떠서 넘기기
                         foreach (KeyValuePair<Guid, Recorder> item in m_dicDevice)
                         {
-                            _temp_list.Add(item.Value);
+                            result.Add(item.Value);
                         }
-                        return _temp_list;
+                        return result;
                     }
                     else
                     {
@@ -334,9 +334,9 @@ namespace VMM
                         var items = m_dicDevice.Where(x => x.Key != System.Guid.Empty);
                         foreach (KeyValuePair<Guid, Recorder> item in items)
                         {
-                            _temp.Add(item.Key, item.Value);
+                            resultMap.Add(item.Key, item.Value);
                         }
-                        return _temp;
+                        return resultMap;
                     }
                 //Camera
                 case CHANNEL_TYPE.CH_CAM:
@@ -345,9 +345,9 @@ namespace VMM
                         //Copy 떠서 넘기기
                         foreach (KeyValuePair<Guid, Camera> item in m_dicCamera)
                         {
-                            _temp_list.Add(item.Value);
+                            result.Add(item.Value);
                         }
-                        return _temp_list;
+                        return result;
                     }
                     else
                     {
@@ -355,9 +355,9 @@ namespace VMM
                         var items = m_dicCamera.Where(x => x.Key != System.Guid.Empty);
                         foreach (KeyValuePair<Guid, Camera> item in items)
                         {
-                            _temp.Add(item.Key, item.Value);
+                            resultMap.Add(item.Key, item.Value);
                         }
-                        return _temp;
+                        return resultMap;
                     }
                 //AlarmIn
                 case CHANNEL_TYPE.CH_ALARM_IN:
@@ -366,9 +366,9 @@ namespace VMM
                         //Copy 떠서 넘기기
                         foreach (KeyValuePair<Guid, Sensor> item in m_dicAlarmIn)
                         {
-                            _temp_list.Add(item.Value);
+                            result.Add(item.Value);
                         }
-                        return _temp_list;
+                        return result;
                     }
                     else
                     {
@@ -376,9 +376,9 @@ namespace VMM
                         var items = m_dicAlarmIn.Where(x => x.Key != System.Guid.Empty);
                         foreach (KeyValuePair<Guid, Sensor> item in items)
                         {
-                            _temp.Add(item.Key, item.Value);
+                            resultMap.Add(item.Key, item.Value);
                         }
-                        return _temp;
+                        return resultMap;
                     }
                 //AlarmOut
                 case CHANNEL_TYPE.CH_ALARM_OUT:
@@ -387,9 +387,9 @@ namespace VMM
                         //Copy 떠서 넘기기
                         foreach (KeyValuePair<Guid, Relay> item in m_dicAlarmOut)
                         {
-                            _temp_list.Add(item.Value);
+                            result.Add(item.Value);
                         }
-                        return _temp_list;
+                        return result;
                     }
                     else
                     {
@@ -397,9 +397,9 @@ namespace VMM
                         var items = m_dicAlarmOut.Where(x => x.Key != System.Guid.Empty);
                         foreach (KeyValuePair<Guid, Relay> item in items)
                         {
-                            _temp.Add(item.Key, item.Value);
+                            resultMap.Add(item.Key, item.Value);
                         }
-                        return _temp;
+                        return resultMap;
                     }
                 default:
                     return null;
