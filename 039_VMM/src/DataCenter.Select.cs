@@ -220,45 +220,37 @@ namespace VMM
             {
                 case CommonLib.CHANNEL_TYPE.CHANNEL_TYPE_SITE:
                     {
-                        CommonLib.Channels.Site result = this.m_dicSite.ContainsKey(Uuid) ? this.m_dicSite[Uuid] : null;
-                        return result;
+                        return this.m_dicSite.ContainsKey(Uuid) ? this.m_dicSite[Uuid] : null;
                     }
                 case CommonLib.CHANNEL_TYPE.CHANNEL_TYPE_VMS:
                     {
                         // This uses Copy() rather than DeepCopy(), unlike the decoder and wall
                         // cases below.
-                        CommonLib.Channels.Vmg result = this.m_dicVmg.ContainsKey(Uuid) ? this.m_dicVmg[Uuid].Copy() : null;
-                        return result;
+                        return this.m_dicVmg.ContainsKey(Uuid) ? this.m_dicVmg[Uuid].Copy() : null;
                     }
                 case CommonLib.CHANNEL_TYPE.CHANNEL_TYPE_DECODER:
                     {
-                        CommonLib.Channels.DecoderServer result = this.m_dicDecoder.ContainsKey(Uuid) ? this.m_dicDecoder[Uuid].DeepCopy() : null;
-                        return result;
+                        return this.m_dicDecoder.ContainsKey(Uuid) ? this.m_dicDecoder[Uuid].DeepCopy() : null;
                     }
                 case CommonLib.CHANNEL_TYPE.CHANNEL_TYPE_VIDEO_WALL:
                     {
-                        CommonLib.Channels.VideoWall result = this.m_dicWallDevice.ContainsKey(Uuid) ? this.m_dicWallDevice[Uuid].DeepCopy() : null;
-                        return result;
+                        return this.m_dicWallDevice.ContainsKey(Uuid) ? this.m_dicWallDevice[Uuid].DeepCopy() : null;
                     }
                 case CommonLib.CHANNEL_TYPE.CHANNEL_TYPE_DEVICE:
                     {
-                        CommonLib.Channels.Recorder result = this.m_dicDevice.ContainsKey(Uuid) ? this.m_dicDevice[Uuid] : null;
-                        return result;
+                        return this.m_dicDevice.ContainsKey(Uuid) ? this.m_dicDevice[Uuid] : null;
                     }
                 case CommonLib.CHANNEL_TYPE.CHANNELTYPE_CAMERA:
                     {
-                        CommonLib.Channels.Camera result = this.m_dicCamera.ContainsKey(Uuid) ? this.m_dicCamera[Uuid] : null;
-                        return result;
+                        return this.m_dicCamera.ContainsKey(Uuid) ? this.m_dicCamera[Uuid] : null;
                     }
                 case CommonLib.CHANNEL_TYPE.CHANNELTYPE_ALARM_IN:
                     {
-                        CommonLib.Channels.Sensor result = this.m_dicAlarmIn.ContainsKey(Uuid) ? this.m_dicAlarmIn[Uuid] : null;
-                        return result;
+                        return this.m_dicAlarmIn.ContainsKey(Uuid) ? this.m_dicAlarmIn[Uuid] : null;
                     }
                 case CommonLib.CHANNEL_TYPE.CHANNELTYPE_ALARM_OUT:
                     {
-                        CommonLib.Channels.Relay result = this.m_dicAlarmOut.ContainsKey(Uuid) ? this.m_dicAlarmOut[Uuid] : null;
-                        return result;
+                        return this.m_dicAlarmOut.ContainsKey(Uuid) ? this.m_dicAlarmOut[Uuid] : null;
                     }
                 default:
                     break;
@@ -275,48 +267,39 @@ namespace VMM
             {
                 case CommonLib.Channels.CONFIGURATION_TYPE.CONFIGURATION_TYPE_FEDERATION_SITE_INFO:
                     {
-                        CommonLib.Channels.FederationSiteInfo result = m_dicFederationSite.ContainsKey(Uuid) ? m_dicFederationSite[Uuid] : null;
-                        return result;
+                        return m_dicFederationSite.ContainsKey(Uuid) ? m_dicFederationSite[Uuid] : null;
                     }
                 case CommonLib.Channels.CONFIGURATION_TYPE.CONFIGURATION_TYPE_USER_GROUP:
                     {
-                        CommonLib.Channels.UserGroup result = this.m_dicUserGroup.ContainsKey(Uuid) ? this.m_dicUserGroup[Uuid] : null;
-                        return result;
+                        return this.m_dicUserGroup.ContainsKey(Uuid) ? this.m_dicUserGroup[Uuid] : null;
                     }
                 case CommonLib.Channels.CONFIGURATION_TYPE.CONFIG_CHANNELTYPE_WALLLAYOUT:
                     {
-                        CommonLib.Channels.WallLayout result = this.m_dicWallLayout.ContainsKey(Uuid) ? this.m_dicWallLayout[Uuid].DeepCopy() : null;
-                        return result;
+                        return this.m_dicWallLayout.ContainsKey(Uuid) ? this.m_dicWallLayout[Uuid].DeepCopy() : null;
                     }
                 case CommonLib.Channels.CONFIGURATION_TYPE.CONFIG_CHANNELTYPE_VIDEOWALL_SEQUENCE:
                     {
-                        CommonLib.Channels.WallSequence result = this.m_dicWallSequence.ContainsKey(Uuid) ? this.m_dicWallSequence[Uuid].DeepCopy() : null;
-                        return result;
+                        return this.m_dicWallSequence.ContainsKey(Uuid) ? this.m_dicWallSequence[Uuid].DeepCopy() : null;
                     }
                 case CommonLib.Channels.CONFIGURATION_TYPE.CONFIG_CHANNELTYPE_WALLSPOT:
                     {
-                        CommonLib.Channels.WallSpot result = this.m_dicWallSpot.ContainsKey(Uuid) ? this.m_dicWallSpot[Uuid].DeepCopy() : null;
-                        return result;
+                        return this.m_dicWallSpot.ContainsKey(Uuid) ? this.m_dicWallSpot[Uuid].DeepCopy() : null;
                     }
                 case CommonLib.Channels.CONFIGURATION_TYPE.CONFIG_CHANNELTYPE_MONITOR_SEQUENCE:
                     {
-                        CommonLib.Channels.MonitorSequence result = this.m_dicMonitorSequence.ContainsKey(Uuid) ? this.m_dicMonitorSequence[Uuid].DeepCopy() : null;
-                        return result;
+                        return this.m_dicMonitorSequence.ContainsKey(Uuid) ? this.m_dicMonitorSequence[Uuid].DeepCopy() : null;
                     }
                 case CommonLib.Channels.CONFIGURATION_TYPE.CONFIGURATION_TYPE_MONITOR_LAYOUT:
                     {
-                        CommonLib.Channels.Layout result = this.m_dicMonitorLayout.ContainsKey(Uuid) ? this.m_dicMonitorLayout[Uuid].DeepCopy() : null;
-                        return result;
+                        return this.m_dicMonitorLayout.ContainsKey(Uuid) ? this.m_dicMonitorLayout[Uuid].DeepCopy() : null;
                     }
                 case CommonLib.Channels.CONFIGURATION_TYPE.CONFIG_CHANNELTYPE_MONITORSPOT:
                     {
-                        CommonLib.Channels.MonitorSpot result = this.m_dicMonitorSpot.ContainsKey(Uuid) ? this.m_dicMonitorSpot[Uuid].DeepCopy() : null;
-                        return result;
+                        return this.m_dicMonitorSpot.ContainsKey(Uuid) ? this.m_dicMonitorSpot[Uuid].DeepCopy() : null;
                     }
                 case CommonLib.Channels.CONFIGURATION_TYPE.CONFIG_CHANNELTYPE_TILESPOT:
                     {
-                        CommonLib.Channels.TileSpot result = this.m_dicTileSpot.ContainsKey(Uuid) ? this.m_dicTileSpot[Uuid].DeepCopy() : null;
-                        return result;
+                        return this.m_dicTileSpot.ContainsKey(Uuid) ? this.m_dicTileSpot[Uuid].DeepCopy() : null;
                     }
             }
             return null;
