@@ -291,17 +291,13 @@ namespace VMM
         public MLTile GetSelectedMLTileTag()
         {
             // The selected cell's Tag must hold an MLTile or be empty.
-            MLTile tag = (MLTile)m_fpSpreadWall_Sheet1.Cells[nSelectedRow, nSelectedColumn].Tag;
-
-            return tag;
+            return (MLTile)m_fpSpreadWall_Sheet1.Cells[nSelectedRow, nSelectedColumn].Tag;
         }
 
         public WallMonitor GetWallMonitorTag(int iRow, int iColumn)
         {
             // The Tag must hold a WallMonitor or be empty.
-            WallMonitor tag = (WallMonitor)m_fpSpreadWall_Sheet1.Cells[iRow, iColumn].Tag;
-
-            return tag;
+            return (WallMonitor)m_fpSpreadWall_Sheet1.Cells[iRow, iColumn].Tag;
         }
         public MonitorTile GetMonitorTileTag(int iRow, int iColumn)//수정 20130227 에러발생 수정 
         {
@@ -314,17 +310,13 @@ namespace VMM
             {
                 return null;
             }
-            MonitorTile tag = (MonitorTile)m_fpSpreadWall_Sheet1.Cells[iRow, iColumn].Tag;
-
-            return tag;
+            return (MonitorTile)m_fpSpreadWall_Sheet1.Cells[iRow, iColumn].Tag;
         }
 
         public MLTile GetMLTileTag(int iRow, int iColumn)
         {
             // The Tag must hold an MLTile or be empty.
-            MLTile tag = (MLTile)m_fpSpreadWall_Sheet1.Cells[iRow, iColumn].Tag;
-
-            return tag;
+            return (MLTile)m_fpSpreadWall_Sheet1.Cells[iRow, iColumn].Tag;
         }
 
 
