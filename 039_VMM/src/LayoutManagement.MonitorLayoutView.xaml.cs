@@ -670,9 +670,7 @@ namespace VMM
 
         int GetPatternTileCount(LAYOUT_PATTERN LayoutPattern)
         {
-            int nTileCount = 0;
-
-            return nTileCount;
+            return 0;
         }
         /// <summary>
         /// Text and cell selection are cleared even when the view is hidden. Returns without

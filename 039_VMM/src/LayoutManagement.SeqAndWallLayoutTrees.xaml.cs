@@ -550,8 +550,7 @@ namespace VMM
 
         private List<TARGETSOURCEINFO> ConvertWallLayout2TARGETSRCINFO(WallLayout walllayout)
         {
-            List<TARGETSOURCEINFO> targetsrcs = new List<TARGETSOURCEINFO>();
-            return targetsrcs;
+            return new List<TARGETSOURCEINFO>();
 
         }
 
