@@ -1561,9 +1561,7 @@ namespace VMM
             DecoderTypeComboItem DecoderComboItemObject = comboManualDecoderType.SelectedItem as DecoderTypeComboItem;
             if (DecoderComboItemObject != null)
             {
-                DECODER_TYPE type = DecoderComboItemObject.GetComboType();
-
-                return type;
+                return DecoderComboItemObject.GetComboType();
             }
 
             return DECODER_TYPE.DECODER_TYPE_MGW;
