@@ -67,9 +67,7 @@ namespace VMM
             {
                 // With no selected layout, a false result means there is no wall layout to draw.
                 // The grid falls back to an unassigned table of m_nRow by m_nColumn cells.
-                bool bResult = ucspread.MakeWalllayoutSpreadTable(SPREAD_TYPE.WALLLAYOUT_SPREAD, ucSelectedWallDevice, null);
-
-                if (bResult == false)
+                if (ucspread.MakeWalllayoutSpreadTable(SPREAD_TYPE.WALLLAYOUT_SPREAD, ucSelectedWallDevice, null) == false)
                 {
                     ucspread.MakeSpreadTable(SPREAD_TYPE.WALLLAYOUT_UNASSIGNED_SPREAD, ucSelectedWallDevice, (int)ucSelectedWallDevice.m_nRow, (int)ucSelectedWallDevice.m_nColumn);
 

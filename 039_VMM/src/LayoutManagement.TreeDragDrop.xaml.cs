@@ -156,8 +156,7 @@ namespace VMM
                     }
                     else
                     {
-                        bool bret = ucspread.MakeWalllayoutSpreadTable(SPREAD_TYPE.WALLLAYOUT_SPREAD, ucSelectedWallDevice, null);
-                        if (bret == false)
+                        if (ucspread.MakeWalllayoutSpreadTable(SPREAD_TYPE.WALLLAYOUT_SPREAD, ucSelectedWallDevice, null) == false)
                         {
                             ucspread.MakeSpreadTable(SPREAD_TYPE.WALLLAYOUT_UNASSIGNED_SPREAD, ucSelectedWallDevice, (int)ucSelectedWallDevice.m_nRow, (int)ucSelectedWallDevice.m_nColumn);
                             showhideWallLayoutButton(false);
