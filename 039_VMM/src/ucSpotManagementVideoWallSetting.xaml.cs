@@ -33,9 +33,7 @@ namespace VMM
         public WallComboItem(VideoWall _wallDevice)
         {
             this.wallDevice = _wallDevice;
-            bool result = Convert.ToBoolean(strUseUID);
-
-            if (result)
+            if (Convert.ToBoolean(strUseUID))
             {
                 this.Text = _wallDevice.Name + "(" + _wallDevice.Uuid.ToString() + ")"; ;
             }
