@@ -315,11 +315,11 @@ namespace DllZalnoroProxy
         /// <summary>
         /// CMD Session을 Open 합니다. 
         /// </summary>
-        /// <param name="p">IP Address, p_2 = p_2 Port number</param>
+        /// <param name="strAddress">IP Address, nPort = Port number</param>
         /// <returns>none</returns>
         /// <remarks>none</remarks>
         /// <example>none</example>
-        internal int Connect(string p, ushort p_2)
+        internal int Connect(string strAddress, ushort nPort)
         {
             if (INI_VALUE.LOG_LEVEL > 2) { LogManager.OutputDebugString(String.Format("ZalnoroSession.Connect() - ++++++ENTER++++++")); }
             m_bStart = true;
@@ -329,11 +329,11 @@ namespace DllZalnoroProxy
             m_hCnxDoneEvent.Reset();
 
             m_ReqQueue.Clear();
-            innerAddress = p;
-            innerPort = p_2;
+            innerAddress = strAddress;
+            innerPort = nPort;
             Thread.Sleep(1);
 
-            int value = (int)base.Connect(p, p_2, null);
+            int value = base.Connect(strAddress, nPort, null);
 
             if (INI_VALUE.LOG_LEVEL > 2) { LogManager.OutputDebugString(String.Format("ZalnoroSession.Connect() - ++++++EXIT++++++")); }
 
@@ -456,11 +456,11 @@ namespace DllZalnoroProxy
                         UInt32 n = 0;
                         foreach (CSvmPattern i in ReqObj.m_lstData)
                         {
-                            SvmPattern refI = new SvmPattern();
-                            refI.nPattern = i.nPattern;
-                            refI.nSMIdx = i.nSMIdx;
-                            pkt.lstPattern[n++] = refI;
-                            if (INI_VALUE.LOG_LEVEL > 1) { LogManager.OutputDebugString("[SEND]ZalnoroSession.Request() - VMD Monitor(" + refI.nSMIdx.ToString() + ") Pattern(" + refI.nPattern + ")m_strAddress(" + m_strAddress + ")", SUB_LOG_TYPE.LOG_SEND); }
+                            SvmPattern pattern = new SvmPattern();
+                            pattern.nPattern = i.nPattern;
+                            pattern.nSMIdx = i.nSMIdx;
+                            pkt.lstPattern[n++] = pattern;
+                            if (INI_VALUE.LOG_LEVEL > 1) { LogManager.OutputDebugString("[SEND]ZalnoroSession.Request() - VMD Monitor(" + pattern.nSMIdx.ToString() + ") Pattern(" + pattern.nPattern + ")m_strAddress(" + m_strAddress + ")", SUB_LOG_TYPE.LOG_SEND); }
                         }
                         pkt.nListCount = n;
 
@@ -499,14 +499,14 @@ namespace DllZalnoroProxy
                         int n = 0;
                         foreach (MonitorOsdInfo i in ReqObj.m_lstData)
                         {
-                            structMonitorOsdInfo imsi = new structMonitorOsdInfo();
-                            imsi.strWallOsdFlag = i.strWallOsdFlag;
-                            imsi.m_nVmdMonitorIndex = i.m_nVmdMonitorIndex;
-                            imsi.m_nOsdTextSize = i.m_nOsdTextSize;
-                            imsi.m_nOsdIconSize = i.m_nOsdIconSize;
-                            imsi.m_nMapTileSize = i.m_nMapTileSize;
-                            pkt.m_lstMonitorOsdInfo[n++] = imsi;
-                            if (INI_VALUE.LOG_LEVEL > 1) { LogManager.OutputDebugString("[SEND]ZalnoroSession.Request() - VMD Monitor(" + imsi.m_nVmdMonitorIndex.ToString() + ") OSD FLAG(" + imsi.strWallOsdFlag + ")m_strAddress(" + m_strAddress + ")", SUB_LOG_TYPE.LOG_SEND); }
+                            structMonitorOsdInfo osdInfo = new structMonitorOsdInfo();
+                            osdInfo.strWallOsdFlag = i.strWallOsdFlag;
+                            osdInfo.m_nVmdMonitorIndex = i.m_nVmdMonitorIndex;
+                            osdInfo.m_nOsdTextSize = i.m_nOsdTextSize;
+                            osdInfo.m_nOsdIconSize = i.m_nOsdIconSize;
+                            osdInfo.m_nMapTileSize = i.m_nMapTileSize;
+                            pkt.m_lstMonitorOsdInfo[n++] = osdInfo;
+                            if (INI_VALUE.LOG_LEVEL > 1) { LogManager.OutputDebugString("[SEND]ZalnoroSession.Request() - VMD Monitor(" + osdInfo.m_nVmdMonitorIndex.ToString() + ") OSD FLAG(" + osdInfo.strWallOsdFlag + ")m_strAddress(" + m_strAddress + ")", SUB_LOG_TYPE.LOG_SEND); }
                         }
 
                         pkt.m_lstCount = n;
@@ -536,7 +536,7 @@ namespace DllZalnoroProxy
                     break;
 
                 case ZALNORO_REQ_TYPE.ZALNORO_CONNECT_DECODER:
-                    if (ReqObj.m_nSubCommand == SUB_REQ_TYPE.SUB_REQ_GENERAL && ((object)ReqObj.m_lstData[0]).GetType() == typeof(RegisterDevice))
+                    if (ReqObj.m_nSubCommand == SUB_REQ_TYPE.SUB_REQ_GENERAL && ReqObj.m_lstData[0].GetType() == typeof(RegisterDevice))
                     {
                         sPacket = new SC_HEADER_PACKET();
                         nHeaderSize = Marshal.SizeOf(typeof(SC_HEADER_PACKET));
@@ -570,7 +570,7 @@ namespace DllZalnoroProxy
                     sPacket.SetHeader((UInt32)0, CS_PACKET_TYPE.PT_REQUEST_MSG, ReqObj, Marshal.SizeOf(typeof(SC_DECODER_OPTION_PACKET)));
 
                     SC_DECODER_OPTION_PACKET pktSetDecOption = new SC_DECODER_OPTION_PACKET();
-                    if (typeof(VmdOption) == ((object)ReqObj.m_lstData[0]).GetType())
+                    if (typeof(VmdOption) == ReqObj.m_lstData[0].GetType())
                     {
                         VmdOption option = (VmdOption)ReqObj.m_lstData[0];
                         pktSetDecOption.m_nLowResolutionCount = option.m_nLowResolutionCount;
@@ -629,13 +629,13 @@ namespace DllZalnoroProxy
 
                                     if (i.m_arrTileFrameDrawType != null)
                                     {
-                                        string temp = "";
+                                        string drawTypes = "";
                                         foreach (FRAME_DRAW_TYPE type in i.m_arrTileFrameDrawType)
                                         {
                                             UInt32 dw = (UInt32)type;
-                                            temp += (" " + dw);
+                                            drawTypes += (" " + dw);
                                         }
-                                        LogManager.OutputDebugString("[SEND]ZalnoroSession.Request() - TILE DRAW TYPE(" + temp + ")m_strAddress(" + m_strAddress + ")", SUB_LOG_TYPE.LOG_SEND);
+                                        LogManager.OutputDebugString("[SEND]ZalnoroSession.Request() - TILE DRAW TYPE(" + drawTypes + ")m_strAddress(" + m_strAddress + ")", SUB_LOG_TYPE.LOG_SEND);
                                     }
                                     else
                                     {
@@ -654,7 +654,7 @@ namespace DllZalnoroProxy
 
                         SC_VMD_FULLSCREEN_PACKET pkt = new SC_VMD_FULLSCREEN_PACKET();
 
-                        if (typeof(VmdFullScreenInfo) == ((object)ReqObj.m_lstData[0]).GetType())
+                        if (typeof(VmdFullScreenInfo) == ReqObj.m_lstData[0].GetType())
                         {
                             VmdFullScreenInfo item = (VmdFullScreenInfo)ReqObj.m_lstData[0];
                             pkt.m_nMonitorIndex = item.m_nMonitorIndex;
@@ -698,10 +698,10 @@ namespace DllZalnoroProxy
 
                         // 데이터가 바이트 작업을 요구해서. 헤더도 마샬링을 통해서 바이트화 시킴.
                         byte[] headerBytes = new byte[headerSize];
-                        IntPtr p = Marshal.AllocHGlobal(headerSize);
-                        Marshal.StructureToPtr(header, p, false);
-                        Marshal.Copy(p, headerBytes, 0, headerSize);
-                        Marshal.FreeHGlobal(p);
+                        IntPtr headerPtr = Marshal.AllocHGlobal(headerSize);
+                        Marshal.StructureToPtr(header, headerPtr, false);
+                        Marshal.Copy(headerPtr, headerBytes, 0, headerSize);
+                        Marshal.FreeHGlobal(headerPtr);
 
                         // 헤더와 데이터 합체.
                         byte[] WholeBuffer = new byte[headerSize + dataBuffer.Length];
@@ -831,10 +831,10 @@ namespace DllZalnoroProxy
 
             // 데이터가 바이트 작업을 요구해서. 헤더도 마샬링을 통해서 바이트화 시킴.
             byte[] headerBytes = new byte[headerSize];
-            IntPtr p2 = Marshal.AllocHGlobal(headerSize);
-            Marshal.StructureToPtr(header, p2, false);
-            Marshal.Copy(p2, headerBytes, 0, headerSize);
-            Marshal.FreeHGlobal(p2);
+            IntPtr headerPtr = Marshal.AllocHGlobal(headerSize);
+            Marshal.StructureToPtr(header, headerPtr, false);
+            Marshal.Copy(headerPtr, headerBytes, 0, headerSize);
+            Marshal.FreeHGlobal(headerPtr);
 
             // 헤더와 데이터 합체.
             byte[] WholeBuffer = new byte[headerSize + dataBuffer.Length];
@@ -851,12 +851,12 @@ namespace DllZalnoroProxy
                     {
 
 
-                        string temp = "";
-                        foreach (var b in p.VideoList)
+                        string camUids = "";
+                        foreach (var video in p.VideoList)
                         {
-                            temp += " " + b.CameraUuid;
+                            camUids += " " + video.CameraUuid;
                         }
-                        LogManager.OutputDebugString("[SEND]ZalnoroSession.Request() - CamUID:" + temp + " m_strAddress(" + m_strAddress + ")", SUB_LOG_TYPE.LOG_SEND);
+                        LogManager.OutputDebugString("[SEND]ZalnoroSession.Request() - CamUID:" + camUids + " m_strAddress(" + m_strAddress + ")", SUB_LOG_TYPE.LOG_SEND);
                         LogManager.OutputDebugString("[SEND]ZalnoroSession.Request() - MonitorIndex: " + p.MonitorIndex + " m_strAddress(" + m_strAddress + ")", SUB_LOG_TYPE.LOG_SEND);
                         LogManager.OutputDebugString("[SEND]ZalnoroSession.Request() - Pattern: " + p.TilePattern + " m_strAddress(" + m_strAddress + ")", SUB_LOG_TYPE.LOG_SEND);
                     }
