@@ -152,10 +152,10 @@ namespace DllIPVProxy
             int r_size = Marshal.SizeOf(typeof(HEADER_PACKET));
 
             byte[] bData = new byte[Header.Size];
-            IntPtr xPtr2 = Marshal.AllocHGlobal(Header.Size);
-            Marshal.Copy(packet.Buffer, 8, xPtr2, Header.Size);
-            Marshal.Copy(xPtr2, bData, 0, Header.Size);
-            Marshal.FreeHGlobal(xPtr2);
+            IntPtr dataPtr = Marshal.AllocHGlobal(Header.Size);
+            Marshal.Copy(packet.Buffer, 8, dataPtr, Header.Size);
+            Marshal.Copy(dataPtr, bData, 0, Header.Size);
+            Marshal.FreeHGlobal(dataPtr);
 
             //byte[] to string conversion
             string strMsg = Encoding.Default.GetString(bData);
@@ -569,7 +569,7 @@ namespace DllIPVProxy
         }
 
         //서버 Connect IPV Proxy 생성시 수행
-        internal int Connect(string p, UInt16 p_2)
+        internal int Connect(string strAddress, UInt16 nPort)
         {
             m_bStart = true;
             m_nRemoteStatus = REMOTE_STAT.STAT_CONNECTING;
@@ -578,16 +578,14 @@ namespace DllIPVProxy
             m_dicReqQueue.Clear();
 
             // inner ip & port  
-            innerAddress = p;
-            innerPort = p_2;
+            innerAddress = strAddress;
+            innerPort = nPort;
 
             // 잠시 대기 - 서버에 다시 붙을 시간을 벌어주자...
             Thread.Sleep(1);
 
             // Connect
-            int ret = base.Connect(p, p_2, null);
-
-            return ret;
+            return base.Connect(strAddress, nPort, null);
         }
 
         //접속 종료 함수
@@ -878,8 +876,8 @@ namespace DllIPVProxy
             BeginSend(packet, true);
 
             //thread로 처리
-            Thread battery_thread = new Thread(new ParameterizedThreadStart(TimeoutThread));
-            battery_thread.Start(ReqObj.m_nSeqID);
+            Thread timeout_thread = new Thread(new ParameterizedThreadStart(TimeoutThread));
+            timeout_thread.Start(ReqObj.m_nSeqID);
 
             return CommDef.ERR_OK;
         }
@@ -888,8 +886,8 @@ namespace DllIPVProxy
         private void TimeoutThread(Object SeqID)
         {
             Thread.Sleep(5000);
-            uint SeqID2 = (uint)SeqID;
-            RequestObj ReqObj = GetRequestQueueData((UInt64)SeqID2, true);
+            uint nSeqID = (uint)SeqID;
+            RequestObj ReqObj = GetRequestQueueData((UInt64)nSeqID, true);
             if (null == ReqObj) 
             {
                 return;
@@ -908,23 +906,23 @@ namespace DllIPVProxy
             byte[] bPacket = new byte[8 + size];
 
             // type값 집어넣기
-            IntPtr xPtr = Marshal.AllocHGlobal(8);
-            Marshal.StructureToPtr(type, xPtr, false);
-            Marshal.Copy(xPtr, bPacket, 0, 4);
-            Marshal.FreeHGlobal(xPtr);
+            IntPtr typePtr = Marshal.AllocHGlobal(8);
+            Marshal.StructureToPtr(type, typePtr, false);
+            Marshal.Copy(typePtr, bPacket, 0, 4);
+            Marshal.FreeHGlobal(typePtr);
             
             // size값 집어넣기
-            IntPtr xPtr1 = Marshal.AllocHGlobal(8);
-            Marshal.StructureToPtr(size, xPtr1, false);
-            Marshal.Copy(xPtr1, bPacket, 4, 4);
-            Marshal.FreeHGlobal(xPtr1);
+            IntPtr sizePtr = Marshal.AllocHGlobal(8);
+            Marshal.StructureToPtr(size, sizePtr, false);
+            Marshal.Copy(sizePtr, bPacket, 4, 4);
+            Marshal.FreeHGlobal(sizePtr);
 
 
             // 문자열값 집어넣기            
-            IntPtr xPtr2 = Marshal.AllocHGlobal(size);
-            Marshal.Copy(bData, 0, xPtr2, size);
-            Marshal.Copy(xPtr2, bPacket, 8, size);
-            Marshal.FreeHGlobal(xPtr2);
+            IntPtr dataPtr = Marshal.AllocHGlobal(size);
+            Marshal.Copy(bData, 0, dataPtr, size);
+            Marshal.Copy(dataPtr, bPacket, 8, size);
+            Marshal.FreeHGlobal(dataPtr);
 
 
             // 리턴
