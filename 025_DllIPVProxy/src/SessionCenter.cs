@@ -47,13 +47,13 @@ namespace DllIPVProxy
                 EventObj evt = new EventObj(
                     EVENT_TYPE.EVT_STATE_CHANGED,
                     SUB_EVENT_TYPE.SUBEVT_DEVICE_AGENT);
-                IPVideoWall obj = new IPVideoWall();
-                obj.UID = ((ControlSession)session).nUID;
+                IPVideoWall wall = new IPVideoWall();
+                wall.UID = ((ControlSession)session).nUID;
                 // Uuid is taken from a new IPVideoWall object, not from the session.
-                evt.Uuid = obj.Uuid;
+                evt.Uuid = wall.Uuid;
                 evt.m_nSessID = ((ControlSession)session).nUID;
                 evt.m_nResCode = (RES_CODE)nErrCode;
-                evt.m_lstData.Add(obj);
+                evt.m_lstData.Add(wall);
                 D_OnEvent(evt);
             }
         }
