@@ -622,7 +622,7 @@ namespace ServiceManager
         }
         private bool SaveVMGInformation()
         {
-            int tmp = 0;
+            int smPort = 0;
             try
             {
                 int durationSec = Convert.ToInt32(this.textBox_VMGAliveCheckDuration.Text);
@@ -649,11 +649,11 @@ namespace ServiceManager
                     MessageBox.Show("Invalid IP format!!");
                     return false;
                 }
-                int.TryParse(this.textBoxVmgSMPort.Text, out tmp);
+                int.TryParse(this.textBoxVmgSMPort.Text, out smPort);
 
-                // TryParse leaves tmp at 0 on bad text, which fails the range check below 1. The
+                // TryParse leaves smPort at 0 on bad text, which fails the range check below 1. The
                 // port box's five-character limit keeps the text within int range.
-                if (tmp < 1 || tmp > 65535)
+                if (smPort < 1 || smPort > 65535)
                 {
                     MessageBox.Show("Invalid port!!");
                     return false;
@@ -684,7 +684,7 @@ namespace ServiceManager
             }
 
             INI_VALUE.SetIniValue("SM_ADDRESS", textBoxVmgSMAddress.Text);
-            INI_VALUE.SetIniValue("SM_PORT", tmp.ToString());
+            INI_VALUE.SetIniValue("SM_PORT", smPort.ToString());
             if (this.radioButton_VMGCheckerEnable.Checked)
             {
                 INI_VALUE.SetIniValue("USE_VMG_ALIVE_CHECK", "on");
@@ -838,7 +838,7 @@ namespace ServiceManager
         }
         private bool SaveVMDInformation()
         {
-            int tmp = 0;
+            int smPort = 0;
             try
             {
                 int durationSec = Convert.ToInt32(this.textBox_VMDAliveCheckDuration.Text);
@@ -862,9 +862,9 @@ namespace ServiceManager
                     MessageBox.Show("Invalid IP format!!");
                     return false;
                 }
-                int.TryParse(this.textBoxVmdSMPort.Text, out tmp);
+                int.TryParse(this.textBoxVmdSMPort.Text, out smPort);
 
-                if (tmp < 1 || tmp > 65535)
+                if (smPort < 1 || smPort > 65535)
                 {
                     MessageBox.Show("Invalid port!!");
                     return false;
@@ -898,7 +898,7 @@ namespace ServiceManager
             }
 
             vru.WriteVMDReg("SMAddress", this.textBoxVmdSMAddress.Text);
-            vru.WriteVMDReg("SMPort", tmp);
+            vru.WriteVMDReg("SMPort", smPort);
             if (this.radioButton_VMDCheckerEnable.Checked)
             {
                 vru.WriteVMDReg("useVMDAliveCheck", "on");
