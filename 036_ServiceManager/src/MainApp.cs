@@ -674,10 +674,9 @@ namespace ServiceManager
 
                 if (proc.Length > 0)
                 {
-                    Process[] array = proc;
-                    for (int i = 0; i < array.Length; i++)
+                    for (int i = 0; i < proc.Length; i++)
                     {
-                        Process process = array[i];
+                        Process process = proc[i];
                         process.Kill();
                     }
                 }
@@ -888,10 +887,9 @@ namespace ServiceManager
 
                 if (proc.Length > 0)
                 {
-                    Process[] array = proc;
-                    for (int i = 0; i < array.Length; i++)
+                    for (int i = 0; i < proc.Length; i++)
                     {
-                        Process process = array[i];
+                        Process process = proc[i];
                         process.Kill();
                     }
                 }
