@@ -201,21 +201,21 @@ namespace DllDeviceMan
         /// <returns></returns>
         public int DeleteObject(BaseUnit unit)
         {
-            BaseUnit temp = null;
+            BaseUnit storedUnit = null;
             byte[] OID = null; ;
             byte[] TmpOID = null;
 
             // Initialize Field
-            temp = null; TmpOID = null;
+            storedUnit = null; TmpOID = null;
 
             Monitor.Enter(m_lstUnit);
             OID = CommUtil.GetOIDFromBaseUnit(unit);
             // Removing inside the foreach only works because the method returns right after,
             // before the enumerator moves on.
-            foreach (BaseUnit tempUnit in m_lstUnit)
+            foreach (BaseUnit listUnit in m_lstUnit)
             {
-                temp = tempUnit;
-                TmpOID = CommUtil.GetOIDFromBaseUnit(temp);
+                storedUnit = listUnit;
+                TmpOID = CommUtil.GetOIDFromBaseUnit(storedUnit);
 
                 // Units without an OID are skipped. If the passed unit has no OID, nothing matches
                 // and -1 is returned.
@@ -225,7 +225,7 @@ namespace DllDeviceMan
                 // An exact OID match including MAC, while UpdateObject matches without MAC.
                 if (DeviceCenter.CompareOID(OID, TmpOID) == 0)
                 {
-                    m_lstUnit.Remove(temp);
+                    m_lstUnit.Remove(storedUnit);
                     Monitor.Exit(m_lstUnit);
 
                     return 0;
@@ -255,18 +255,18 @@ namespace DllDeviceMan
             byte[] OID = null;
             byte[] TmpOID = null;
 
-            BaseUnit temp = null;
-            BaseUnit tempUnit = null;
+            BaseUnit storedUnit = null;
+            BaseUnit newUnit = null;
 
             Monitor.Enter(m_lstUnit);
 
             OID = CommUtil.GetOIDFromBaseUnit(unit);
 
-            foreach (BaseUnit tempUnit2 in m_lstUnit)
+            foreach (BaseUnit listUnit in m_lstUnit)
             {
-                temp = tempUnit2;
+                storedUnit = listUnit;
 
-                TmpOID = CommUtil.GetOIDFromBaseUnit(temp);
+                TmpOID = CommUtil.GetOIDFromBaseUnit(storedUnit);
 
                 if (OID == null || TmpOID == null)
                 {
@@ -278,18 +278,18 @@ namespace DllDeviceMan
                 {
                     // The stored entry is replaced as a whole, not merged with the old one.
                     if (unit.GetType() == typeof(VideoWall))
-                        tempUnit = ((VideoWall)unit).DeepCopy();
+                        newUnit = ((VideoWall)unit).DeepCopy();
                     else if (unit.GetType() == typeof(DecoderServer))
-                        tempUnit = ((DecoderServer)unit).DeepCopy();
+                        newUnit = ((DecoderServer)unit).DeepCopy();
                     else if (unit.GetType() == typeof(DecoderMonitor))
-                        tempUnit = ((DecoderMonitor)unit).Copy();
+                        newUnit = ((DecoderMonitor)unit).Copy();
                     else
-                        tempUnit = unit;
+                        newUnit = unit;
 
                     // Changing the list during the foreach is fine only because return follows
                     // before the enumerator advances.
                     m_lstUnit.RemoveAt(i);
-                    m_lstUnit.Insert(i, tempUnit);
+                    m_lstUnit.Insert(i, newUnit);
 
                     Monitor.Exit(m_lstUnit);
                     return 0;
