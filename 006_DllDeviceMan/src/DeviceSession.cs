@@ -78,7 +78,7 @@ namespace DllDeviceMan
         /// </param>
         public void AddObject(CommonLib.BaseUnit unit)
         {
-            CommonLib.BaseUnit temp = null;
+            CommonLib.BaseUnit newUnit = null;
 
             // The lock stays held across UpdateObject, which enters the same monitor again;
             // Monitor is reentrant, so this does not deadlock.
@@ -95,15 +95,15 @@ namespace DllDeviceMan
             // The types are matched exactly, so a subclass of these types falls to the last branch
             // and is stored by reference.
             if (unit.GetType() == typeof(VideoWall))
-                temp = ((VideoWall)unit).DeepCopy();
+                newUnit = ((VideoWall)unit).DeepCopy();
             else if (unit.GetType() == typeof(DecoderServer))
-                temp = ((DecoderServer)unit).DeepCopy();
+                newUnit = ((DecoderServer)unit).DeepCopy();
             else if (unit.GetType() == typeof(DecoderMonitor))
-                temp = ((DecoderMonitor)unit).Copy();
+                newUnit = ((DecoderMonitor)unit).Copy();
             else
-                temp = unit;
+                newUnit = unit;
 
-            m_lstUnit.Add(temp);
+            m_lstUnit.Add(newUnit);
             Monitor.Exit(m_lstUnit);
         }
 
@@ -117,23 +117,23 @@ namespace DllDeviceMan
             byte[] btUnitOID = null;
 
             Monitor.Enter(m_lstUnit);
-            foreach (BaseUnit temp in m_lstUnit)
+            foreach (BaseUnit listUnit in m_lstUnit)
             {
                 // Units without an "OID" entry can never match and are skipped.
-                if (!temp.m_lstTempParam.ContainsKey("OID"))
+                if (!listUnit.m_lstTempParam.ContainsKey("OID"))
                     continue;
 
                 // A fresh 10-byte buffer for each unit keeps one unit's OID from carrying over
                 // into the next comparison.
                 btUnitOID = new byte[10];
-                CommUtil.ConvertstrOIDTbyteOID(ref btUnitOID, temp.m_lstTempParam["OID"]);
+                CommUtil.ConvertstrOIDTbyteOID(ref btUnitOID, listUnit.m_lstTempParam["OID"]);
 
                 // CompareOID returns 0 on a match. The MAC part counts here, unlike in
                 // GetObjectWithoutMAC.
                 if (DeviceCenter.CompareOID(btOID, btUnitOID) == 0)
                 {
                     Monitor.Exit(m_lstUnit);
-                    return temp;
+                    return listUnit;
                 }
             }
 
@@ -154,13 +154,13 @@ namespace DllDeviceMan
         public CommonLib.BaseUnit GetObject(Guid Uuid)
         {
             Monitor.Enter(m_lstUnit);
-            foreach (BaseUnit temp in m_lstUnit)
+            foreach (BaseUnit listUnit in m_lstUnit)
             {
                 // The first unit in list order with this Uuid wins.
-                if(temp.Uuid == Uuid)
+                if(listUnit.Uuid == Uuid)
                 {
                     Monitor.Exit(m_lstUnit);
-                    return temp;
+                    return listUnit;
                 }
             }
 
@@ -178,15 +178,15 @@ namespace DllDeviceMan
             byte[] btUnitOID = null;
 
             Monitor.Enter(m_lstUnit);
-            foreach (BaseUnit temp in m_lstUnit)
+            foreach (BaseUnit listUnit in m_lstUnit)
             {
-                btUnitOID = CommUtil.GetOIDFromBaseUnit(temp);
+                btUnitOID = CommUtil.GetOIDFromBaseUnit(listUnit);
 
                 // Units whose OIDs differ only in the MAC part match here.
                 if (DeviceCenter.CompareOIDWithoutMAC(btOID, btUnitOID) == 0)
                 {
                     Monitor.Exit(m_lstUnit);
-                    return temp;
+                    return listUnit;
                 }
             }
 
