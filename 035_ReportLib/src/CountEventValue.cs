@@ -86,17 +86,17 @@ namespace ReportLib
             m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strTemp, LOG_TYPE.LOG_TYPE_AUDIO_LEVEL_DETECT));
                         
             // 장치/카메라/감지(인지) / Video Loss
-            List<LOG_TYPE> lst_LogType = new List<LOG_TYPE>();           
+            List<LOG_TYPE> lstSignalLogType = new List<LOG_TYPE>();           
             // This bucket matches all five signal detect, restore and not-detect types, so they
             // are counted together.
-            lst_LogType.Add(LOG_TYPE.LOG_TYPE_CAMERA_SIGNAL_DETECT);
-            lst_LogType.Add(LOG_TYPE.LOG_TYPE_CAMERA_SIGNAL_DETECT_RESTORE);
-            lst_LogType.Add(LOG_TYPE.LOG_TYPE_CAMERA_SIGNAL_DETECT_RESTORE_MANUAL);
-            lst_LogType.Add(LOG_TYPE.LOG_TYPE_CAMERA_SIGNAL_NOTDETECT);
-            lst_LogType.Add(LOG_TYPE.LOG_TYPE_CAMERA_SIGNAL_NOTDETECT_MANUAL);
+            lstSignalLogType.Add(LOG_TYPE.LOG_TYPE_CAMERA_SIGNAL_DETECT);
+            lstSignalLogType.Add(LOG_TYPE.LOG_TYPE_CAMERA_SIGNAL_DETECT_RESTORE);
+            lstSignalLogType.Add(LOG_TYPE.LOG_TYPE_CAMERA_SIGNAL_DETECT_RESTORE_MANUAL);
+            lstSignalLogType.Add(LOG_TYPE.LOG_TYPE_CAMERA_SIGNAL_NOTDETECT);
+            lstSignalLogType.Add(LOG_TYPE.LOG_TYPE_CAMERA_SIGNAL_NOTDETECT_MANUAL);
             // The group is named after the first type in the list, LOG_TYPE_CAMERA_SIGNAL_DETECT.
             strTemp = DataCenter.GetInstance().EvtTable.Get(LOG_TYPE.LOG_TYPE_CAMERA_SIGNAL_DETECT).m_strName;            
-            m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strTemp, lst_LogType));
+            m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strTemp, lstSignalLogType));
 
             // 장치/카메라(VA)/passing
             strTemp = DataCenter.GetInstance().EvtTable.Get(LOG_TYPE.LOG_TYPE_VA_PASSING).m_strName;
@@ -136,35 +136,35 @@ namespace ReportLib
             
             //-----------------------------------------------------------            
             // Camera System            
-            List<LOG_TYPE> lst_LogType2 = new List<LOG_TYPE>();
+            List<LOG_TYPE> lstCameraSystemLogType = new List<LOG_TYPE>();
             // These camera operation types share one bucket. Any type not listed here is matched
             // only through the fallback in AddLog.
-            lst_LogType2.Add(LOG_TYPE.LOG_TYPE_CAMERA_CONNECTED);
-            lst_LogType2.Add(LOG_TYPE.LOG_TYPE_CAMERA_NOT_CONNECTED);
-            lst_LogType2.Add(LOG_TYPE.LOG_TYPE_CAMERA_GET_SNAPSHOT);
-            lst_LogType2.Add(LOG_TYPE.LOG_TYPE_CAMERA_PTZ_CONTROLLED);
-            lst_LogType2.Add(LOG_TYPE.LOG_TYPE_CAMERA_COMMAND_CONTROLLED);
-            lst_LogType2.Add(LOG_TYPE.LOG_TYPE_CAMERA_CONFIG_MODIFY_SUCCESS);
-            lst_LogType2.Add(LOG_TYPE.LOG_TYPE_ENCODING_CHANGED);
-            lst_LogType2.Add(LOG_TYPE.LOG_TYPE_CAMERA_CONFIG_MODIFY_FAIL);
-            lst_LogType2.Add(LOG_TYPE.LOG_TYPE_CAMERA_CONFIG_READ_FAIL);
-            lst_LogType2.Add(LOG_TYPE.LOG_TYPE_CAMERA_REBOOT);
-            lst_LogType2.Add(LOG_TYPE.LOG_TYPE_CAMERA_REBOOT_FAIL);
-            lst_LogType2.Add(LOG_TYPE.LOG_TYPE_CAMERA_FIRMWARE_UPGRADE_FAIL);
-            lst_LogType2.Add(LOG_TYPE.LOG_TYPE_CAMERA_FIRMWARE_UPGRADE);
-            lst_LogType2.Add(LOG_TYPE.LOG_TYPE_CAMERA_RECORD_START);
-            lst_LogType2.Add(LOG_TYPE.LOG_TYPE_CAMERA_RECORD_STOP);
-            lst_LogType2.Add(LOG_TYPE.LOG_TYPE_CAMERA_RECORD_FAIL);
-            lst_LogType2.Add(LOG_TYPE.LOG_TYPE_CAMERA_STORAGE_FULL);
-            lst_LogType2.Add(LOG_TYPE.LOG_TYPE_CAMERA_STORAGE_ERROR);
-            lst_LogType2.Add(LOG_TYPE.LOG_TYPE_CAMERA_STREAM_START);
-            lst_LogType2.Add(LOG_TYPE.LOG_TYPE_CAMERA_STREAM_FAIL);
-            lst_LogType2.Add(LOG_TYPE.LOG_TYPE_CAMERA_STREAM_STOP);
+            lstCameraSystemLogType.Add(LOG_TYPE.LOG_TYPE_CAMERA_CONNECTED);
+            lstCameraSystemLogType.Add(LOG_TYPE.LOG_TYPE_CAMERA_NOT_CONNECTED);
+            lstCameraSystemLogType.Add(LOG_TYPE.LOG_TYPE_CAMERA_GET_SNAPSHOT);
+            lstCameraSystemLogType.Add(LOG_TYPE.LOG_TYPE_CAMERA_PTZ_CONTROLLED);
+            lstCameraSystemLogType.Add(LOG_TYPE.LOG_TYPE_CAMERA_COMMAND_CONTROLLED);
+            lstCameraSystemLogType.Add(LOG_TYPE.LOG_TYPE_CAMERA_CONFIG_MODIFY_SUCCESS);
+            lstCameraSystemLogType.Add(LOG_TYPE.LOG_TYPE_ENCODING_CHANGED);
+            lstCameraSystemLogType.Add(LOG_TYPE.LOG_TYPE_CAMERA_CONFIG_MODIFY_FAIL);
+            lstCameraSystemLogType.Add(LOG_TYPE.LOG_TYPE_CAMERA_CONFIG_READ_FAIL);
+            lstCameraSystemLogType.Add(LOG_TYPE.LOG_TYPE_CAMERA_REBOOT);
+            lstCameraSystemLogType.Add(LOG_TYPE.LOG_TYPE_CAMERA_REBOOT_FAIL);
+            lstCameraSystemLogType.Add(LOG_TYPE.LOG_TYPE_CAMERA_FIRMWARE_UPGRADE_FAIL);
+            lstCameraSystemLogType.Add(LOG_TYPE.LOG_TYPE_CAMERA_FIRMWARE_UPGRADE);
+            lstCameraSystemLogType.Add(LOG_TYPE.LOG_TYPE_CAMERA_RECORD_START);
+            lstCameraSystemLogType.Add(LOG_TYPE.LOG_TYPE_CAMERA_RECORD_STOP);
+            lstCameraSystemLogType.Add(LOG_TYPE.LOG_TYPE_CAMERA_RECORD_FAIL);
+            lstCameraSystemLogType.Add(LOG_TYPE.LOG_TYPE_CAMERA_STORAGE_FULL);
+            lstCameraSystemLogType.Add(LOG_TYPE.LOG_TYPE_CAMERA_STORAGE_ERROR);
+            lstCameraSystemLogType.Add(LOG_TYPE.LOG_TYPE_CAMERA_STREAM_START);
+            lstCameraSystemLogType.Add(LOG_TYPE.LOG_TYPE_CAMERA_STREAM_FAIL);
+            lstCameraSystemLogType.Add(LOG_TYPE.LOG_TYPE_CAMERA_STREAM_STOP);
 
             // The name joins two localized words with a space because no single event table entry
             // covers the group.
             strTemp = Language.GetInstance().GetText("IDS_CMS_CAMERA") + " " + Language.GetInstance().GetText("IDS_CMS_SYSTEM");
-            m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strTemp,lst_LogType2));
+            m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strTemp,lstCameraSystemLogType));
                        
             // HA
             strTemp = Language.GetInstance().GetText("IDS_CMS_HA");
@@ -172,43 +172,43 @@ namespace ReportLib
             // unit. If the table has none, the list is empty and the bucket matches nothing
             // directly.
             List<EventInfo> iLstEventInfo = DataCenter.GetInstance().EvtTable.GetList(UNIT_TYPE.UNIT_TYPE_HA_SENSOR_INPUT);
-            List<LOG_TYPE> lstLogType = new List<LOG_TYPE>();
+            List<LOG_TYPE> lstHaLogType = new List<LOG_TYPE>();
             for (int i = 0; i < iLstEventInfo.Count; i++)
             {
-                lstLogType.Add(iLstEventInfo[i].m_nLogType);
+                lstHaLogType.Add(iLstEventInfo[i].m_nLogType);
             }
             // The type list is built at Init time, so event table entries added later are not
             // picked up until Init runs again.
-            m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strTemp, lstLogType));
+            m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strTemp, lstHaLogType));
                         
             // Access
             strTemp = Language.GetInstance().GetText("IDS_CMS_ACCESS_CONTROL");
             // This clears the list returned for the HA unit before the variable is pointed at the
-            // access control list. lstLogType already holds copies of the LOG_TYPE values, so the
+            // access control list. lstHaLogType already holds copies of the LOG_TYPE values, so the
             // HA bucket keeps its types.
             iLstEventInfo.Clear();           
             // The Access bucket holds every type the event table lists for the access control
             // unit.
             iLstEventInfo = DataCenter.GetInstance().EvtTable.GetList(UNIT_TYPE.UNIT_TYPE_ACCESS_CONTROL);
-            List<LOG_TYPE> lstLogType2 = new List<LOG_TYPE>();
+            List<LOG_TYPE> lstAccessLogType = new List<LOG_TYPE>();
             for (int i = 0; i < iLstEventInfo.Count; i++)
             {
-                lstLogType2.Add(iLstEventInfo[i].m_nLogType);
+                lstAccessLogType.Add(iLstEventInfo[i].m_nLogType);
             }
-            m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strTemp, lstLogType2));
+            m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strTemp, lstAccessLogType));
                         
             // Door
             strTemp = Language.GetInstance().GetText("IDS_CMS_DOOR");
             iLstEventInfo.Clear();
             // The Door bucket holds every type the event table lists for the door unit.
             iLstEventInfo = DataCenter.GetInstance().EvtTable.GetList(UNIT_TYPE.UNIT_TYPE_DOOR);
-            List<LOG_TYPE> lstLogType3 = new List<LOG_TYPE>();
+            List<LOG_TYPE> lstDoorLogType = new List<LOG_TYPE>();
             for (int i = 0; i < iLstEventInfo.Count; i++)
             {
-                lstLogType3.Add(iLstEventInfo[i].m_nLogType);
+                lstDoorLogType.Add(iLstEventInfo[i].m_nLogType);
             }
 
-            m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strTemp, lstLogType3));
+            m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strTemp, lstDoorLogType));
                         
             // VA_ZONE_DWELLTIME
             strTemp = DataCenter.GetInstance().EvtTable.Get(LOG_TYPE.LOG_TYPE_VA_ZONE_DWELLTIME).m_strName;
@@ -221,20 +221,20 @@ namespace ReportLib
             // Intrusion Detect
             strTemp = Language.GetInstance().GetText("IDS_CMS_ID_SYSTEM");
             // Detect and not-detect are counted in the same bucket.
-            List<LOG_TYPE> lstLogType4 = new List<LOG_TYPE>();
-            lstLogType4.Add(LOG_TYPE.LOG_TYPE_MW_PIR_DETECT);
-            lstLogType4.Add(LOG_TYPE.LOG_TYPE_MW_PIR_NOT_DETECT);                   
-            m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strTemp, lstLogType4));            
+            List<LOG_TYPE> lstIntrusionLogType = new List<LOG_TYPE>();
+            lstIntrusionLogType.Add(LOG_TYPE.LOG_TYPE_MW_PIR_DETECT);
+            lstIntrusionLogType.Add(LOG_TYPE.LOG_TYPE_MW_PIR_NOT_DETECT);                   
+            m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strTemp, lstIntrusionLogType));            
                         
             // Epos
             strTemp = "EPOS";
             iLstEventInfo.Clear();
             iLstEventInfo = DataCenter.GetInstance().EvtTable.GetList(UNIT_TYPE.UNIT_TYPE_EPOS);
-            List<LOG_TYPE> lstLogType5 = new List<LOG_TYPE>();
+            List<LOG_TYPE> lstEposLogType = new List<LOG_TYPE>();
             // The bucket matches only LOG_TYPE_EPOS. The list fetched just above is not used to
             // fill it.
-            lstLogType5.Add(LOG_TYPE.LOG_TYPE_EPOS);
-            m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strTemp, lstLogType5));
+            lstEposLogType.Add(LOG_TYPE.LOG_TYPE_EPOS);
+            m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strTemp, lstEposLogType));
                         
             // Defocused
             strTemp = DataCenter.GetInstance().EvtTable.Get(LOG_TYPE.LOG_TYPE_DEFOCUSED_DETECT).m_strName;
@@ -255,14 +255,14 @@ namespace ReportLib
             m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strTemp, LOG_TYPE.LOG_TYPE_VA_CROWD_DETECTION));
            
             // VA_LOITERING
-            List<LOG_TYPE> lstLogType7 = new List<LOG_TYPE>();
+            List<LOG_TYPE> lstLoiteringLogType = new List<LOG_TYPE>();
             // Both loitering variants share one bucket.
-            lstLogType7.Add(LOG_TYPE.LOG_TYPE_VA_LOITERING);
-            lstLogType7.Add(LOG_TYPE.LOG_TYPE_VA_IV_LOITERING);
+            lstLoiteringLogType.Add(LOG_TYPE.LOG_TYPE_VA_LOITERING);
+            lstLoiteringLogType.Add(LOG_TYPE.LOG_TYPE_VA_IV_LOITERING);
             // The name is taken from the IV variant, even though the plain variant is listed
             // first.
             strTemp = DataCenter.GetInstance().EvtTable.Get(LOG_TYPE.LOG_TYPE_VA_IV_LOITERING).m_strName;
-            m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strTemp, lstLogType7));
+            m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strTemp, lstLoiteringLogType));
                         
             // VA_OCCUPANCY
             strTemp = DataCenter.GetInstance().EvtTable.Get(LOG_TYPE.LOG_TYPE_VA_OCCUPANCY).m_strName;
@@ -286,14 +286,14 @@ namespace ReportLib
                        
             // Intercom (변경 시 반드시 Category Search Bar Form과 함께 검토해볼 것)
             strTemp = "Intercom";
-            List<LOG_TYPE> lstLogType6 = new List<LOG_TYPE>();
-            lstLogType6.Add(LOG_TYPE.LOG_TYPE_INTERCOM_CALL);
-            lstLogType6.Add(LOG_TYPE.LOG_TYPE_INTERCOM_ANSWER);
-            lstLogType6.Add(LOG_TYPE.LOG_TYPE_INTERCOM_END);
-            lstLogType6.Add(LOG_TYPE.LOG_TYPE_INTERCOM_ENDING);
-            lstLogType6.Add(LOG_TYPE.LOG_TYPE_INTERCOM_CALLING);
-            lstLogType6.Add(LOG_TYPE.LOG_TYPE_INTERCOM_ANSWERING);
-            m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strTemp, lstLogType6));
+            List<LOG_TYPE> lstIntercomLogType = new List<LOG_TYPE>();
+            lstIntercomLogType.Add(LOG_TYPE.LOG_TYPE_INTERCOM_CALL);
+            lstIntercomLogType.Add(LOG_TYPE.LOG_TYPE_INTERCOM_ANSWER);
+            lstIntercomLogType.Add(LOG_TYPE.LOG_TYPE_INTERCOM_END);
+            lstIntercomLogType.Add(LOG_TYPE.LOG_TYPE_INTERCOM_ENDING);
+            lstIntercomLogType.Add(LOG_TYPE.LOG_TYPE_INTERCOM_CALLING);
+            lstIntercomLogType.Add(LOG_TYPE.LOG_TYPE_INTERCOM_ANSWERING);
+            m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strTemp, lstIntercomLogType));
 
             // VA_FOG_DETECTION
             strTemp = DataCenter.GetInstance().EvtTable.Get(LOG_TYPE.LOG_TYPE_VA_FOG_DETECTION).m_strName;
