@@ -420,18 +420,18 @@ namespace DllIPVProxy
             lock (m_lockReqQueue)
             {
                 RequestObj ReqObj = null;
-                WrapperReqWinCreate data;
-                WrapperReqNetPcCreate data2;
+                WrapperReqWinCreate winCreate;
+                WrapperReqNetPcCreate netPcCreate;
                 foreach (var item in m_dicReqQueue)
                 {
                     if (REQ_TYPE.DATA_REQ_WIN_CREATE == item.Value.m_nCommand)
                     {
-                        data = item.Value.m_lstData[0] as WrapperReqWinCreate;
-                        if (null != data && name.Replace("\\", "/") == data.reqwincreate.path &&
-                            (int)x == data.reqwincreate.x &&
-                            (int)y == data.reqwincreate.y &&
-                            (int)width == data.reqwincreate.width &&
-                            (int)height == data.reqwincreate.height)
+                        winCreate = item.Value.m_lstData[0] as WrapperReqWinCreate;
+                        if (null != winCreate && name.Replace("\\", "/") == winCreate.reqwincreate.path &&
+                            (int)x == winCreate.reqwincreate.x &&
+                            (int)y == winCreate.reqwincreate.y &&
+                            (int)width == winCreate.reqwincreate.width &&
+                            (int)height == winCreate.reqwincreate.height)
                         {
                             ReqObj = (RequestObj)item.Value;
                             break;
@@ -439,8 +439,8 @@ namespace DllIPVProxy
                     }
                     else if (REQ_TYPE.DATA_REQ_NETPC_CREATE == item.Value.m_nCommand)
                     {
-                        data2 = item.Value.m_lstData[0] as WrapperReqNetPcCreate;
-                        if (null != data2 && name == data2.reqnetpccreate.name)
+                        netPcCreate = item.Value.m_lstData[0] as WrapperReqNetPcCreate;
+                        if (null != netPcCreate && name == netPcCreate.reqnetpccreate.name)
                         {
                             ReqObj = (RequestObj)item.Value;
                             break;
@@ -453,9 +453,9 @@ namespace DllIPVProxy
         }
 
         //응답 xml Data 처리
-        int OnResponse(RequestObj ResObj1)
+        int OnResponse(RequestObj ResObj)
         {
-            RequestObj ReqObj = ResObj1;
+            RequestObj ReqObj = ResObj;
 
             //Request 타입 별로 분류 처리
             switch (ReqObj.m_nCommand)
@@ -489,8 +489,8 @@ namespace DllIPVProxy
         int OnEvent(EventObj EvtObj)
         {
             //Event 타입 별로 분류 처리
-            WrapperSendWinCreate data;
-            WrapperSendWinDestroy data2;
+            WrapperSendWinCreate winCreate;
+            WrapperSendWinDestroy winDestroy;
             switch (EvtObj.m_nCommand)
             {
                 case EVENT_TYPE.EVT_CONNECT:
@@ -507,15 +507,15 @@ namespace DllIPVProxy
                     D_OnEvent(EvtObj);
                     break;
                 case EVENT_TYPE.EVT_DATA_IPV_SEND_WIN_CREATE:
-                    data = EvtObj.m_lstData[0] as WrapperSendWinCreate;
-                    if (null != data)
+                    winCreate = EvtObj.m_lstData[0] as WrapperSendWinCreate;
+                    if (null != winCreate)
                     {
                         D_OnEvent(EvtObj);
                     }
                     break;
                 case EVENT_TYPE.EVT_DATA_IPV_SEND_WIN_DESTROY:
-                    data2 = EvtObj.m_lstData[0] as WrapperSendWinDestroy;
-                    if (null != data2)
+                    winDestroy = EvtObj.m_lstData[0] as WrapperSendWinDestroy;
+                    if (null != winDestroy)
                     {
                         D_OnEvent(EvtObj);
                     }
@@ -627,16 +627,16 @@ namespace DllIPVProxy
                     }
                     break;
                 case REQ_TYPE.DATA_REQ_SERVER_INFO:
-                    byte[] bData2 = xmlMaker.MakeServerInfoData(new reqServerInfo(), false);
-                    int type2 = (int)IPV_REQ_TYPE.IPV_SERVER_INFO_REQ;
-                    bTemp = Binary_StructuresToBytes(type2, bData2);
+                    byte[] bServerInfoData = xmlMaker.MakeServerInfoData(new reqServerInfo(), false);
+                    int serverInfoType = (int)IPV_REQ_TYPE.IPV_SERVER_INFO_REQ;
+                    bTemp = Binary_StructuresToBytes(serverInfoType, bServerInfoData);
 
                     SetRequestQueueData(ReqObj);
                     break;
                 case REQ_TYPE.DATA_REQ_UNIT_LIST:
-                    byte[] bData3 = xmlMaker.MakeUnitListData(new reqUnitList(), false);
-                    int type3 = (int)IPV_REQ_TYPE.IPV_UNIT_LIST_REQ;
-                    bTemp = Binary_StructuresToBytes(type3, bData3);
+                    byte[] bUnitListData = xmlMaker.MakeUnitListData(new reqUnitList(), false);
+                    int unitListType = (int)IPV_REQ_TYPE.IPV_UNIT_LIST_REQ;
+                    bTemp = Binary_StructuresToBytes(unitListType, bUnitListData);
 
                     SetRequestQueueData(ReqObj);
                     break;
@@ -648,9 +648,9 @@ namespace DllIPVProxy
                         if (null != _reqWinTop)
                         {
                             _reqWinTop.hwndSpecified = true;
-                            byte[] bData7 = xmlMaker.MakeWinTopData(_reqWinTop, false);
-                            int type7 = (int)IPV_REQ_TYPE.IPV_WIN_TOP;
-                            bTemp = Binary_StructuresToBytes(type7, bData7);
+                            byte[] bData = xmlMaker.MakeWinTopData(_reqWinTop, false);
+                            int type = (int)IPV_REQ_TYPE.IPV_WIN_TOP;
+                            bTemp = Binary_StructuresToBytes(type, bData);
 
                             SetRequestQueueData(ReqObj);
                         }
@@ -663,9 +663,9 @@ namespace DllIPVProxy
                         if (null != _reqWinMinimize)
                         {
                             _reqWinMinimize.hwndSpecified = true;
-                            byte[] bData7 = xmlMaker.MakeWinMinimizeData(_reqWinMinimize, false);
-                            int type7 = (int)IPV_REQ_TYPE.IPV_WIN_MINIMIZE_REQ;
-                            bTemp = Binary_StructuresToBytes(type7, bData7);
+                            byte[] bData = xmlMaker.MakeWinMinimizeData(_reqWinMinimize, false);
+                            int type = (int)IPV_REQ_TYPE.IPV_WIN_MINIMIZE_REQ;
+                            bTemp = Binary_StructuresToBytes(type, bData);
 
                             SetRequestQueueData(ReqObj);
                         }
@@ -678,9 +678,9 @@ namespace DllIPVProxy
                         if (null != _reqWinMaximize)
                         {
                             _reqWinMaximize.hwndSpecified = true;
-                            byte[] bData7 = xmlMaker.MakeWinMaximizeData(_reqWinMaximize, false);
-                            int type7 = (int)IPV_REQ_TYPE.IPV_WIN_MAXIMIZE_REQ;
-                            bTemp = Binary_StructuresToBytes(type7, bData7);
+                            byte[] bData = xmlMaker.MakeWinMaximizeData(_reqWinMaximize, false);
+                            int type = (int)IPV_REQ_TYPE.IPV_WIN_MAXIMIZE_REQ;
+                            bTemp = Binary_StructuresToBytes(type, bData);
 
                             SetRequestQueueData(ReqObj);
                         }
@@ -693,9 +693,9 @@ namespace DllIPVProxy
                         if (null != _reqWinRestore)
                         {
                             _reqWinRestore.hwndSpecified = true;
-                            byte[] bData7 = xmlMaker.MakeWinRestoreData(_reqWinRestore, false);
-                            int type7 = (int)IPV_REQ_TYPE.IPV_WIN_RESTORE_REQ;
-                            bTemp = Binary_StructuresToBytes(type7, bData7);
+                            byte[] bData = xmlMaker.MakeWinRestoreData(_reqWinRestore, false);
+                            int type = (int)IPV_REQ_TYPE.IPV_WIN_RESTORE_REQ;
+                            bTemp = Binary_StructuresToBytes(type, bData);
 
                             SetRequestQueueData(ReqObj);
                         }
@@ -708,18 +708,18 @@ namespace DllIPVProxy
                         if (null != _reqWinClose)
                         {
                             _reqWinClose.hwndSpecified = true;
-                            byte[] bData7 = xmlMaker.MakeWinCloseData(_reqWinClose, false);
-                            int type7 = (int)IPV_REQ_TYPE.IPV_WIN_CLOSE_REQ;
-                            bTemp = Binary_StructuresToBytes(type7, bData7);
+                            byte[] bData = xmlMaker.MakeWinCloseData(_reqWinClose, false);
+                            int type = (int)IPV_REQ_TYPE.IPV_WIN_CLOSE_REQ;
+                            bTemp = Binary_StructuresToBytes(type, bData);
 
                             SetRequestQueueData(ReqObj);
                         }
                     }
                     break;
                 case REQ_TYPE.DATA_REQ_WIN_CLEAR:
-                    byte[] bData9 = xmlMaker.MakeClearData(new reqClear(), false);
-                    int type9 = (int)IPV_REQ_TYPE.IPV_WIN_CLEAR_REQ;
-                    bTemp = Binary_StructuresToBytes(type9, bData9);
+                    byte[] bClearData = xmlMaker.MakeClearData(new reqClear(), false);
+                    int clearType = (int)IPV_REQ_TYPE.IPV_WIN_CLEAR_REQ;
+                    bTemp = Binary_StructuresToBytes(clearType, bClearData);
 
                     SetRequestQueueData(ReqObj);
                     break;
@@ -734,9 +734,9 @@ namespace DllIPVProxy
                             _reqWinMove.ySpecified = true;
                             _reqWinMove.widthSpecified = true;
                             _reqWinMove.heightSpecified = true;
-                            byte[] bData7 = xmlMaker.MakeWinMoveData(_reqWinMove, false);
-                            int type7 = (int)IPV_REQ_TYPE.IPV_WIN_MOVE_REQ;
-                            bTemp = Binary_StructuresToBytes(type7, bData7);
+                            byte[] bData = xmlMaker.MakeWinMoveData(_reqWinMove, false);
+                            int type = (int)IPV_REQ_TYPE.IPV_WIN_MOVE_REQ;
+                            bTemp = Binary_StructuresToBytes(type, bData);
                         }
                     }
                     break;
@@ -752,9 +752,9 @@ namespace DllIPVProxy
                                 _reqWinCreate.widthSpecified = true;
                                 _reqWinCreate.xSpecified = true;
                                 _reqWinCreate.ySpecified = true;
-                                byte[] bData10 = xmlMaker.MakeWinCreateData(_reqWinCreate, false);
-                                int type10 = (int)IPV_REQ_TYPE.IPV_WIN_CREATE_REQ;
-                                bTemp = Binary_StructuresToBytes(type10, bData10);
+                                byte[] bData = xmlMaker.MakeWinCreateData(_reqWinCreate, false);
+                                int type = (int)IPV_REQ_TYPE.IPV_WIN_CREATE_REQ;
+                                bTemp = Binary_StructuresToBytes(type, bData);
 
                                 SetRequestQueueData(ReqObj);
                             }
