@@ -344,7 +344,7 @@ namespace DllIPVProxy
         {
             if (!m_dicReqQueue.ContainsKey(ReqObj.m_nSeqID))
             {
-                m_dicReqQueue.Add(ReqObj.m_nSeqID, (RequestObj)ReqObj);
+                m_dicReqQueue.Add(ReqObj.m_nSeqID, ReqObj);
                 return true;
             }
             else
@@ -362,7 +362,7 @@ namespace DllIPVProxy
                 {
                     if (item.Value.m_nCommand == rEQ_TYPE)
                     {
-                        ReqObj = (RequestObj)item.Value;
+                        ReqObj = item.Value;
                         break;
                     }
                 }
@@ -382,7 +382,7 @@ namespace DllIPVProxy
                     {
                         if (item.Value.m_nSeqID == hwnd)
                         {
-                            ReqObj = (RequestObj)item.Value;
+                            ReqObj = item.Value;
                             break;
                         }
                     }
@@ -404,7 +404,7 @@ namespace DllIPVProxy
                             data = item.Value.m_lstData[0] as WrapperReqWinClose;
                             if (null != data && data.reqwinclose.hwnd == hwnd)
                             {
-                                ReqObj = (RequestObj)item.Value;
+                                ReqObj = item.Value;
                                 break;
                             }
                         }
@@ -433,7 +433,7 @@ namespace DllIPVProxy
                             (int)width == winCreate.reqwincreate.width &&
                             (int)height == winCreate.reqwincreate.height)
                         {
-                            ReqObj = (RequestObj)item.Value;
+                            ReqObj = item.Value;
                             break;
                         }
                     }
@@ -442,7 +442,7 @@ namespace DllIPVProxy
                         netPcCreate = item.Value.m_lstData[0] as WrapperReqNetPcCreate;
                         if (null != netPcCreate && name == netPcCreate.reqnetpccreate.name)
                         {
-                            ReqObj = (RequestObj)item.Value;
+                            ReqObj = item.Value;
                             break;
                         }
                     }
