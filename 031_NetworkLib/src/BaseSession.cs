@@ -241,16 +241,16 @@ namespace NetworkLib
             //----------------------------------
             if ( nPacketLength > 0 )
             {
-                RecvPacket packet2 = packet.ExtractPacketBuffer(nPacketLength);
-                if (packet2 == null) {
+                RecvPacket extractedPacket = packet.ExtractPacketBuffer(nPacketLength);
+                if (extractedPacket == null) {
                     return null;
                 }
-                packet2.PacketLength = nPacketLength;
+                extractedPacket.PacketLength = nPacketLength;
                 // Reset so that the next IsDoneRecvPacket call starts measuring the following
                 // packet.
                 packet.PacketLength = 0;
                 //---------------------
-                return packet2;
+                return extractedPacket;
             }
             return null;
         }
@@ -1273,8 +1273,8 @@ namespace NetworkLib
                 { // WSAEMSGSIZE (10040) : 데이터그램이 너무 커서 내부 버퍼에 맞지 않아 잘라 보냈습니다..
                     Util.OutputDebugString(string.Format("[EXCEPTION] BaseSession::AC_BeginReceive[SID({0}),IP({1}:{2}),PtclType({3}),ErrCode({4})] : MessageSize Over on Multicast", m_nSessID, m_strAddress, GetConnectPort(), m_nPtclType, e.ErrorCode));
                     EndPoint EP = new IPEndPoint(IPAddress.Any, GetConnectPort());
-                    RecvPacket packet2 = new RecvPacket(m_Sock, MIN_BUFFER_SIZE, EP);
-                    BeginReceive(packet2);
+                    RecvPacket newPacket = new RecvPacket(m_Sock, MIN_BUFFER_SIZE, EP);
+                    BeginReceive(newPacket);
                 }
                 else
                 {
