@@ -449,50 +449,50 @@ namespace ServiceManager
             int nPivotQueue = 0;
             for (int i = 0; i < HistoryQueue.Count; i++)
             {
-                string szToken = m_strVersion.ToLower().Trim();
+                string szCurVersion = m_strVersion.ToLower().Trim();
                 string[] sTestToken;
                 string[] sVerToken;
 
-                sVerToken = szToken.Split(new char[] { '_' });
+                sVerToken = szCurVersion.Split(new char[] { '_' });
                 if (sVerToken.Length > 0)
                 {
                     sTestToken = sVerToken[0].Split(new char[] { '.' });
                     if (sTestToken.Length == 2)
                     {
-                        szToken = "";
+                        szCurVersion = "";
 
                         sVerToken[0] += ".0";
 
                         for (int j = 0; j < sVerToken.Length; j++)
                         {
-                            szToken += sVerToken[j];
-                            if (j != sVerToken.Length - 1) szToken += "_";
+                            szCurVersion += sVerToken[j];
+                            if (j != sVerToken.Length - 1) szCurVersion += "_";
                         }
                     }
                 }
 
                 string[] sToken = HistoryQueue[i].Split(ClassDefine.UPDATE_DELIMETER);
 
-                string szToken2 = sToken[0].ToLower().Trim();
-                sVerToken = szToken2.Split(new char[] { '_' });
+                string szHistoryVersion = sToken[0].ToLower().Trim();
+                sVerToken = szHistoryVersion.Split(new char[] { '_' });
                 if (sVerToken.Length > 0)
                 {
                     sTestToken = sVerToken[0].Split(new char[] { '.' });
                     if (sTestToken.Length == 2)
                     {
-                        szToken2 = "";
+                        szHistoryVersion = "";
 
                         sVerToken[0] += ".0";
 
                         for (int j = 0; j < sVerToken.Length; j++)
                         {
-                            szToken2 += sVerToken[j];
-                            if (j != sVerToken.Length - 1) szToken2 += "_";
+                            szHistoryVersion += sVerToken[j];
+                            if (j != sVerToken.Length - 1) szHistoryVersion += "_";
                         }
                     }
                 }
 
-                int nResult = CompareVersionString(szToken, szToken2);
+                int nResult = CompareVersionString(szCurVersion, szHistoryVersion);
                 if (nResult < 0)
                 {
                     fForce = (sToken[3].ToUpper() == "Y") ? true : false;
