@@ -607,7 +607,7 @@ namespace DllIPVProxy
             SendPacket packet = null;
 
             //연결 상태 체크
-            if (!IsConnected) return 513;
+            if (!IsConnected) return (int)RES_CODE.ERR_NOTCONNECT;
 
             //Request type 별 처리
             switch (ReqObj.m_nCommand)
