@@ -536,10 +536,10 @@ namespace DllZalnoroProxy
             // exception.
             if (ReqObj.m_nSubCommand == SUB_REQ_TYPE.REQ_VMDSTATUS)
             {
-                var tvu = (DecoderServer)ReqObj.m_lstData[0];
-                m_SessCenter.DeleteZalnoroDecoder(tvu.Uuid);
-                if (m_dicDecoder.ContainsKey(tvu.Uuid))
-                    m_dicDecoder.Remove(tvu.Uuid);
+                var decoder = (DecoderServer)ReqObj.m_lstData[0];
+                m_SessCenter.DeleteZalnoroDecoder(decoder.Uuid);
+                if (m_dicDecoder.ContainsKey(decoder.Uuid))
+                    m_dicDecoder.Remove(decoder.Uuid);
             }
             return _OnResponse(ReqObj);
         }
@@ -550,9 +550,9 @@ namespace DllZalnoroProxy
             {
                 // This cast uses "as", so a response whose first item is not a decoder leaves the
                 // cache untouched. An empty data list still throws.
-                var tvu = ResObj.m_lstData[0] as DecoderServer;
-                if (tvu != null && m_dicDecoder.ContainsKey(tvu.Uuid))
-                    m_dicDecoder.Remove(tvu.Uuid);
+                var decoder = ResObj.m_lstData[0] as DecoderServer;
+                if (decoder != null && m_dicDecoder.ContainsKey(decoder.Uuid))
+                    m_dicDecoder.Remove(decoder.Uuid);
             }
             return _OnResponse(ResObj);
         }
@@ -645,18 +645,18 @@ namespace DllZalnoroProxy
                     if (ResObj.m_lstData.Count > 0 && ResObj.m_lstData[0].GetType() == typeof(DecoderServer))
                     {
                         DecoderServer decoderInfo = ResObj.m_lstData[0] as DecoderServer;
-                        DecoderServer tvu = null;
+                        DecoderServer cachedDecoder = null;
                         if (decoderInfo != null)
                         {
                             // An unregistered decoder returns -1 before the log at the exit of
                             // this method and before _OnResponse.
                             if (!m_dicDecoder.ContainsKey(decoderInfo.Uuid))
                                 return -1;
-                            tvu = m_dicDecoder[decoderInfo.Uuid];
-                            tvu.m_nMaxMonitorCnt = decoderInfo.m_nMaxMonitorCnt;
-                            tvu.NetInfo.m_strMacAddress = decoderInfo.NetInfo.m_strMacAddress;
+                            cachedDecoder = m_dicDecoder[decoderInfo.Uuid];
+                            cachedDecoder.m_nMaxMonitorCnt = decoderInfo.m_nMaxMonitorCnt;
+                            cachedDecoder.NetInfo.m_strMacAddress = decoderInfo.NetInfo.m_strMacAddress;
                             ResObj.m_lstData.Clear();
-                            ResObj.m_lstData.Add(tvu);
+                            ResObj.m_lstData.Add(cachedDecoder);
 
                             _OnResponse(ResObj);
                         }
