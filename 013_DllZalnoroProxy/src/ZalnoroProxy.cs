@@ -17,7 +17,7 @@ namespace DllZalnoroProxy
         private DeleOnEvent _OnEvent;
         private DeleOnResponse _OnResponse;
         private int m_nSSessionId;
-        private object _value;
+        private object _itemData;
         ISystemInputSink m_ISystemSink;
         SessionCenter m_SessCenter;
         Dictionary<Guid, DecoderServer> m_dicDecoder;
@@ -335,8 +335,8 @@ namespace DllZalnoroProxy
         public int GetSessionId() { return m_nSSessionId; }
         private void SetSessionId(int nSession) { m_nSSessionId = nSession; }
 
-        public void SetItemData(object value) { _value = value; }
-        public object GetItemData() { return _value; }
+        public void SetItemData(object value) { _itemData = value; }
+        public object GetItemData() { return _itemData; }
 
         public SVM_ERROR SVM_GetLastError() { return m_LastError; }
 
