@@ -153,11 +153,11 @@ namespace ServiceManager
             {
                 if (process.MainWindowHandle.ToInt32() != 0)
                 {
-                    string str = process.MainWindowTitle;
+                    string title = process.MainWindowTitle;
                     // The closing parenthesis keeps port 80 from matching a title with
                     // VMDPORT(800). Only processes with a main window are searched, and the first
                     // match wins.
-                    if (str.Contains("VMDPORT(" + port.ToString() + ")"))
+                    if (title.Contains("VMDPORT(" + port.ToString() + ")"))
                     {
                         return process.Id;
                     }

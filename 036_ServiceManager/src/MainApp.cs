@@ -912,17 +912,17 @@ namespace ServiceManager
         }
         private bool IsIPAddress(string AddressFormatString)
         {
-            string[] str = AddressFormatString.Split(new char[] { '.' });
+            string[] parts = AddressFormatString.Split(new char[] { '.' });
 
-            if (str.Length != 4)  // should be only 4-part
+            if (parts.Length != 4)  // should be only 4-part
                 return false;
 
-            foreach (string s in str)
+            foreach (string part in parts)
             {
                 int i;
                 // Comparing the length of the parsed number with the part rejects leading zeros,
                 // signs and spaces, which int.TryParse would otherwise accept.
-                if (!(int.TryParse(s, out i) && i.ToString().Length.Equals(s.Length) && i >= 0 && i <= 255))
+                if (!(int.TryParse(part, out i) && i.ToString().Length.Equals(part.Length) && i >= 0 && i <= 255))
                 {
                     return false;
                 }

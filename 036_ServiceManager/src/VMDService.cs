@@ -160,9 +160,9 @@ namespace ServiceManager
         private bool IsVMDAlive()
         {
             SVMRegistryUtil util = SVMRegistryUtil.Instance;
-            string s = util.ReadVMDReg("LastCheckTicks");
+            string aliveTimeStr = util.ReadVMDReg("LastCheckTicks");
 
-            long ticks = 0;
+            long aliveTime = 0;
 
             // 600000000 ticks = 60 s (a tick is 100 ns).
             if (DateTime.Now.Ticks - m_ProcessStartTime < 600000000)
@@ -177,10 +177,10 @@ namespace ServiceManager
                 // 실행중이면 무조건 true 를 리턴함
                 return true;
             }
-            else if ( s != null && Int64.TryParse( s, out ticks ))
+            else if ( aliveTimeStr != null && Int64.TryParse( aliveTimeStr, out aliveTime ))
             {
                 // 300000000 ticks = 30 s.
-                if ( DateTime.Now.Ticks - ticks < 300000000 )
+                if ( DateTime.Now.Ticks - aliveTime < 300000000 )
                 {
                     return true;
                 }
