@@ -92,14 +92,14 @@ namespace DllIPVProxy
             ivwInfo =ReqObj.m_lstData[0] as IPVideoWall ;
             if (ivwInfo == null)
                 return RES_CODE.NEOE_ERROR;
-            System.Net.IPAddress i;
-            if (!System.Net.IPAddress.TryParse(ivwInfo.Address, out i))
+            System.Net.IPAddress address;
+            if (!System.Net.IPAddress.TryParse(ivwInfo.Address, out address))
                 return RES_CODE.NEOE_INVALID_DEV_IP;
-            UInt16 u;
+            UInt16 port;
             // Port is an Int32, so this rejects negatives and values above 65535 before the
             // (ushort) cast in SessionCenter; for example 70000 fails here instead of wrapping to
             // 4464.
-            if (!UInt16.TryParse(ivwInfo.Port.ToString (), out u))
+            if (!UInt16.TryParse(ivwInfo.Port.ToString (), out port))
                 return RES_CODE.NEOE_INVALID_DEV_PORT;
             lock (m_dicRequestConnectionLock)
             {
