@@ -52,7 +52,7 @@ namespace DllIPVProxy
         {
             lock (m_lstToken)
             {
-                UInt32 nTemp = Win32API.GetTickCount();
+                UInt32 nNowTick = Win32API.GetTickCount();
                 for (int i = 0; i < m_lstToken.Count; i++)
                 {
                     ReqToken token = m_lstToken[i];
@@ -70,7 +70,7 @@ namespace DllIPVProxy
                         iTimeOut = 600000;
                     // Unsigned subtraction keeps the age correct across the GetTickCount wrap at
                     // 2^32 ms (about 49.7 days).
-                    if ((nTemp - token.m_tRegTick) > (UInt32)iTimeOut)
+                    if ((nNowTick - token.m_tRegTick) > (UInt32)iTimeOut)
                     {
                         m_lstToken.RemoveAt(i);
                         // Steps the index back so the element moved into slot i is still checked
