@@ -72,8 +72,8 @@ namespace DllDeviceMan
                 CloseMediaSession(session.m_nMediaID);
 
             // Get Device Session
-            Guid g = MedReq.ParentUuid;
-            dSession = m_DevCenter.GetDeviceSession(g);
+            Guid parentUuid = MedReq.ParentUuid;
+            dSession = m_DevCenter.GetDeviceSession(parentUuid);
 
             // Add an new media session
             Monitor.Enter(m_lstMediaSess);
