@@ -826,7 +826,7 @@ namespace ReportLib
         /// <summary>
         /// The first entry decides the unit type used for grouping. IsLogType checks every entry.
         /// </summary>
-        List<LOG_TYPE> m_nLogType = new List<LOG_TYPE>();
+        List<LOG_TYPE> m_lstLogType = new List<LOG_TYPE>();
         /// <summary>
         /// Wraps a single log type, so the list always has exactly one entry.
         /// </summary>
@@ -839,7 +839,7 @@ namespace ReportLib
             m_nAbnormal = nAbnormal;
             m_nEtc = Etc;
             m_strEventName = EventName;
-            m_nLogType.Add(nLogType);
+            m_lstLogType.Add(nLogType);
         }
 
         /// <summary>
@@ -858,7 +858,7 @@ namespace ReportLib
             m_strEventName = EventName;
             for (int i=0; i<nLogType.Count; i++)
             {
-                m_nLogType.Add(nLogType[i]);
+                m_lstLogType.Add(nLogType[i]);
             }
         }
 
@@ -875,7 +875,7 @@ namespace ReportLib
         /// </summary>
         public bool IsLogType(LOG_TYPE nLogType)
         {
-            if (m_nLogType.Contains(nLogType))
+            if (m_lstLogType.Contains(nLogType))
             {
                 return true;
             }
@@ -888,9 +888,9 @@ namespace ReportLib
         /// </summary>
         public LOG_TYPE GetUnitType()
         {
-            if (m_nLogType.Count != 0)
+            if (m_lstLogType.Count != 0)
             {
-                return m_nLogType[0];
+                return m_lstLogType[0];
             }
             return (LOG_TYPE)0;
         }
