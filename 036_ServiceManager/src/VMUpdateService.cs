@@ -291,7 +291,7 @@ namespace ServiceManager
                 return;
             }
 
-            bool fFlag = false;
+            bool fCheckDue = false;
             DateTime dtToday = DateTime.Now;
             string szToday = dtToday.ToString("yyyyMMddHHmm00");
 
@@ -313,24 +313,24 @@ namespace ServiceManager
                 {
                     case 1:
                         if (szToday.Substring(8, 4).CompareTo(szCheckTime.Substring(0, 4)) == 0)
-                            fFlag = true;
+                            fCheckDue = true;
                         break;
                     case 2:
                         if ((int)dtToday.DayOfWeek == Convert.ToInt32(szCheckPeriod) - 1)
                         {
                             if (szToday.Substring(8, 4).CompareTo(szCheckTime.Substring(0, 4)) == 0)
-                                fFlag = true;
+                                fCheckDue = true;
                         }
                         break;
                     case 3:
                         if (dtToday.Day == Convert.ToInt32(szCheckPeriod))
                         {
                             if (szToday.Substring(8, 4).CompareTo(szCheckTime.Substring(0, 4)) == 0)
-                                fFlag = true;
+                                fCheckDue = true;
                         }
                         break;
                     case 4:
-                        fFlag = true;
+                        fCheckDue = true;
                         break;
                     default:
                         break;
@@ -343,7 +343,7 @@ namespace ServiceManager
                 return;
             }
 
-            if (fFlag)
+            if (fCheckDue)
             {
                 CheckUpdateInformation(true);
                 SolralixInfoManager.IniWriteValue(SolralixInfoManager.UpdateSession, "LastCheckCycle", "szUpdate");
