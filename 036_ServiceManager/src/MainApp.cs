@@ -305,8 +305,8 @@ namespace ServiceManager
             Icon = i;
 
             // start Vmd Service
-            SVMRegistryUtil r = SVMRegistryUtil.Instance;
-            string path = r.ReadVMDReg("Path");
+            SVMRegistryUtil regUtil = SVMRegistryUtil.Instance;
+            string path = regUtil.ReadVMDReg("Path");
             if (path != null)
             {
                 vmdServer = new VMDService();
@@ -321,7 +321,7 @@ namespace ServiceManager
             Thread.Sleep(5000);
 
             // start Vmg Servcie
-            path = r.ReadVMGReg("Path");
+            path = regUtil.ReadVMGReg("Path");
             if (path != null)
             {
                 vmgServer = new VMGService();
