@@ -60,20 +60,14 @@ namespace DllDeviceMan
 
         public override int OnResponse(RequestObj ResObj)
         {
-            int nRet;
-
             REQ_TYPE request = ResObj.m_nCommand;
 
-            nRet = OnResponseEx(ResObj);
-
-            return nRet;
+            return OnResponseEx(ResObj);
         }
 
         public override int OnEvent(EventObj EvtObj)
         {
-            IManInputSink Receiver = null;
-
-            Receiver = m_ISystemSink;
+            IManInputSink Receiver = m_ISystemSink;
             if (Receiver == null)
             {
                 // Events arriving before a system sink is set, or after Release, are dropped with
@@ -86,9 +80,7 @@ namespace DllDeviceMan
 
         public override int OnMedia(MediaObj MedObj)
         {
-            IManInputSink Receiver = null;
-
-            Receiver = m_ISystemSink;
+            IManInputSink Receiver = m_ISystemSink;
             if (Receiver == null)
             {
                 return 1077;
@@ -102,7 +94,6 @@ namespace DllDeviceMan
             int nRet;
             IManInputSink Receiver = null;
             MAN_TYPE nNextMan = default(MAN_TYPE);
-            Receiver = null;
             try
             {
                 // A negative result means no module is left on the requestor chain, so the reply
@@ -187,8 +178,7 @@ namespace DllDeviceMan
 
         public void AC_OnResponse(IAsyncResult ar)
         {
-            RequestObj ResObj = null;
-            ResObj = (RequestObj)ar.AsyncState;
+            RequestObj ResObj = (RequestObj)ar.AsyncState;
         }
 
         public void Release()
@@ -228,9 +218,7 @@ namespace DllDeviceMan
 
 
             //Send the info back through up-stream
-            int nRet = OnResponseEx(ReqObj);
-
-            return nRet;
+            return OnResponseEx(ReqObj);
         }
 
         protected int Req_ServiceStop(RequestObj ReqObj)
@@ -238,9 +226,7 @@ namespace DllDeviceMan
             StopService();
 
             //Send the info back through up-stream
-            int nRet = OnResponseEx(ReqObj);
-
-            return nRet;
+            return OnResponseEx(ReqObj);
         }
 
         protected int Req_AddObject(RequestObj ReqObj)
@@ -363,9 +349,7 @@ namespace DllDeviceMan
 
         protected int Req_GetObject(RequestObj ReqObj)
         {
-            int nRet = OnResponse(ReqObj);
-
-            return nRet;
+            return OnResponse(ReqObj);
         }
 
         protected int Req_DeviceAutoScan(RequestObj ReqObj)
