@@ -121,7 +121,7 @@ namespace DllDeviceMan
             {
                 // Any exception from popping or forwarding becomes this code and does not
                 // propagate to the caller.
-                nRet = 65535;
+                nRet = (int)RES_CODE.ERR_UNKNOWN;
             }
 
             return nRet;
