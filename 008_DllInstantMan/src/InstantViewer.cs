@@ -183,7 +183,7 @@ namespace DllInstantMan
 
                 m_nCurTrackId = time.m_nTrackID;
 
-                // #423: 이벤트가 발생하지 않은 경우 이벤트 시점의 영상이 재생되도록 처리
+                // 이벤트가 발생하지 않은 경우 이벤트 시점의 영상이 재생되도록 처리
                 if (time.m_lstRecData.Count != 0)
                 {
                     bool isRecorded = false;
@@ -213,7 +213,7 @@ namespace DllInstantMan
                         else
                             Start(m_CurInsPopUpInfo.m_nPlayBackUID, m_CurInsPopUpInfo.log.m_nLogID, m_CurInsPopUpInfo.PlaybackTimestamp);
 
-                        //#756 - 타임라인 마지막 부분일 경우 팝업시간에서 post time만큼 더해서 설정하여  반복재생 데이타가 생기도록 변경.
+                        //타임라인 마지막 부분일 경우 팝업시간에서 post time만큼 더해서 설정하여  반복재생 데이타가 생기도록 변경.
                         SYSTEM_TIME AvaliableEndTime = m_CurInsPopUpInfo.EventOccurTime.AddSeconds(PlayerTimeLine.TimeLineCtrl.POST_TIME);
                         m_EndRepeatTime = PlayerTimeLine.TimeLineCtrl.GetAvaliableEndRepeatTime(AvaliableEndTime);
                     }
@@ -236,7 +236,7 @@ namespace DllInstantMan
                             // Transfer도 기록이 존재하지 않는 경우 마지막 30초를 재생한다.
                             Start(m_CurInsPopUpInfo.m_nPlayBackUID, m_CurInsPopUpInfo.log.m_nLogID, recent_Rec.m_tEnd.AddSeconds(-30));
 
-                        // #423: TrackID가 겹친 경우 겹친 TrackID의 마지막 구간만 repeat 할 수 있도록 함
+                        // TrackID가 겹친 경우 겹친 TrackID의 마지막 구간만 repeat 할 수 있도록 함
                         if (PlayerTimeLine.TimeLineCtrl.IsExistRecData())
                             m_btnRepeatPlay.Enabled = true;
                         else
@@ -262,7 +262,7 @@ namespace DllInstantMan
         }
 
         /// <summary>
-        /// #423: Popup 조회한 영상이 기록되어 있는지 확인 
+        /// Popup 조회한 영상이 기록되어 있는지 확인 
         /// </summary>
         /// <param name="lstRecord"></param>
         /// <param name="playbacktime"></param>
@@ -337,7 +337,7 @@ namespace DllInstantMan
                 // Records the time this playback was asked to start at.
                 InitialPlayTime = playbacktime;
 
-                //#433 - 이벤트 팝업에서 해당 이벤트를 더블 클릭했을 때 이벤트 시점의 영상이 재생되도록 변경
+                //이벤트 팝업에서 해당 이벤트를 더블 클릭했을 때 이벤트 시점의 영상이 재생되도록 변경
                 m_InsXScreen.MediaOpen_FromEmptyTile(ref lstMedia);
             }
         }
@@ -360,7 +360,7 @@ namespace DllInstantMan
                 lstMedia.Add(mediaInfo);
                 InitialPlayTime = playbacktime;
 
-                //#433 - 이벤트 팝업에서 해당 이벤트를 더블 클릭했을 때 이벤트 시점의 영상이 재생되도록 변경
+                //이벤트 팝업에서 해당 이벤트를 더블 클릭했을 때 이벤트 시점의 영상이 재생되도록 변경
                 m_InsXScreen.MediaOpen_FromEmptyTile(ref lstMedia);
             }
         }
@@ -375,7 +375,7 @@ namespace DllInstantMan
             SearchTime time = ResObj.m_lstData[0] as SearchTime;
             if (time != null)
             {
-                //#615 - 코드 단순화
+                //코드 단순화
                 int nDay = 0;
 
                 if (time.m_aCalendar != null)
@@ -387,7 +387,7 @@ namespace DllInstantMan
 
                     if (nDay != 0) // 이벤트 시간에 영상이 존재하는 경우
                     {
-                        //#412 - 타임라인 자동 시작 시간이 설정되지 않는 문제
+                        //타임라인 자동 시작 시간이 설정되지 않는 문제
                         SYSTEM_TIME StartTime = new SYSTEM_TIME(m_CurInsPopUpInfo.PlaybackTimestamp.wYear, m_CurInsPopUpInfo.PlaybackTimestamp.wMonth, nDay, 0, 0, 0, 0);
                         SYSTEM_TIME EndTime = new SYSTEM_TIME(m_CurInsPopUpInfo.PlaybackTimestamp.wYear, m_CurInsPopUpInfo.PlaybackTimestamp.wMonth, nDay, 23, 59, 59, 0);
 
@@ -400,7 +400,7 @@ namespace DllInstantMan
                     }
                     else
                     {
-                        //#488 - 해당 월의 영상은 존재하지만 이벤트가 발생한 시간에 영상이 없는 경우 예외 처리
+                        //해당 월의 영상은 존재하지만 이벤트가 발생한 시간에 영상이 없는 경우 예외 처리
                         //이벤트가 발생한 시간이 기록되지 않은 경우 예외 처리 추가. 예외 처리 되지 않은 경우 타임라인 영상 및 타임라인이 정상 표시되지 않음 
                         m_btnRepeatPlay.Enabled = false;
                         // With the range cleared, the overlap combo handler ignores selection
@@ -411,7 +411,7 @@ namespace DllInstantMan
                         Start(m_CurInsPopUpInfo.m_nPlayBackUID, m_CurInsPopUpInfo.log.m_nLogID, m_CurInsPopUpInfo.PlaybackTimestamp);
                     }
                 }
-                //#615 -  end
+                //end
             }
         }
 
@@ -637,7 +637,7 @@ namespace DllInstantMan
         {
             SYSTEM_TIME endTime;
             int nMaxDays = getMonthDays(m_CurInsPopUpInfo.PlaybackTimestamp.wYear, m_CurInsPopUpInfo.PlaybackTimestamp.wMonth);
-            //#615 - 코드 단순화
+            //코드 단순화
             if (nMaxDays == 0 || 
                 (m_CurInsPopUpInfo.PlaybackTimestamp.wYear == 0 && m_CurInsPopUpInfo.PlaybackTimestamp.wMonth == 0 && m_CurInsPopUpInfo.PlaybackTimestamp.wDay == 0))
                 return new SYSTEM_TIME();
@@ -680,7 +680,7 @@ namespace DllInstantMan
         {
             _ = m_CurInsPopUpInfo.PlaybackTimestamp;
 
-            //#615 - 코드 단순화
+            //코드 단순화
             SYSTEM_TIME startDate = GetStartTime();
             SYSTEM_TIME endDate = GetEndTime();
 
@@ -710,7 +710,7 @@ namespace DllInstantMan
                     Del_Request(ref reqObj);
                 }
             }
-            //#615 -  end
+            //end
         }
 
         #endregion
@@ -726,7 +726,7 @@ namespace DllInstantMan
                 nScaleMode = 7;
 
 
-            //#397: InstantPlayer 타임라인 Zoom In 시 Move 허용
+            //InstantPlayer 타임라인 Zoom In 시 Move 허용
             this.PlayerTimeLine.TimeLineCtrl.SetTimeScaleMode(nScaleMode);
             // Entering modes 6 or 7 moves the timeline location down. Zooming out to 4 or 5 moves
             // it back up.
@@ -763,7 +763,7 @@ namespace DllInstantMan
             }
             else
             {
-                // #467: ComboBox 초기화 전 현재 Index를 기억하여 "Recovery Empty Space" 이벤트 시 앞의 영상이 재생되는 문제 개선
+                // ComboBox 초기화 전 현재 Index를 기억하여 "Recovery Empty Space" 이벤트 시 앞의 영상이 재생되는 문제 개선
                 int nSelectedIndex = 0;
                 // Keeps the previous choice across the rebuild. A value of -1 or nothing selected
                 // falls back to index 0.

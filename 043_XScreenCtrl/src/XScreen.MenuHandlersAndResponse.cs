@@ -472,7 +472,7 @@ namespace XScreenCtrl
         /// </summary>
         int Request(ref RequestObj ReqObj)
         {
-            if (RequestEx != null) //CHK_083
+            if (RequestEx != null)
                 return RequestEx(ref ReqObj);
             else
                 return 0;
@@ -514,7 +514,7 @@ namespace XScreenCtrl
                     if (bRenderMiniMap && m_TileCenter.MiniMapTile != null)
                         m_TileCenter.MiniMapTile.OnResponse(ResObj);
                     break; 
-                // [CHK162] 단일화면에서 xview에서 카메라를 삭제한 경우 맵타일을 갱신해준다.
+                // 단일화면에서 xview에서 카메라를 삭제한 경우 맵타일을 갱신해준다.
                 case REQ_TYPE.SETTING:
                     // Holds the display while the map and minimap remove the deleted camera, so no
                     // frame is drawn part-way through the change. ResumeDisplay must follow on
@@ -864,7 +864,7 @@ namespace XScreenCtrl
                 }
             }
 
-            //[Express200] 익스프레스 모드에서 프로파일메뉴가 Disabled 된다.2011.04.26 =====
+            //익스프레스 모드에서 프로파일메뉴가 Disabled 된다.2011.04.26 =====
             if ((m_Params.nScreenType & SCREEN_TYPE.XPRESS_MODE) == SCREEN_TYPE.XPRESS_MODE)
             {
                 m_Menu_Video_Profile.DropDownItems[0].Visible = true;

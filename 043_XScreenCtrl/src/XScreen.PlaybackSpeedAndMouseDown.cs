@@ -483,7 +483,7 @@ namespace XScreenCtrl
                             && ((m_Params.nScreenMode != SCREEN_MODE.PLAYBACK && m_Params.nScreenMode != SCREEN_MODE.NAME_SEARCH) || selectTile.bAreaZoom))
                         {
                             //Fisheye ScreenType(-t fisheye) 단일 tile을 화면에 꽉차게 만들 고 ,또 그 후에 tile들이 PTZ가 되면
-                            //레이아웃에 맞춰 tile의 fisheye가 되는 문제가 있습니다.[6350803]
+                            //레이아웃에 맞춰 tile의 fisheye가 되는 문제가 있습니다.
                             if (mouseMgrTile != null && mouseMgrTile.GetType() == typeof(Tile) && selectTile.nTileID == mouseMgrTile.nTileID)
                             {
                                 // Arrow regions send pan or tilt and record the arrow for drawing.
@@ -533,7 +533,7 @@ namespace XScreenCtrl
                             && mouseMgrTile != null && mouseMgrTile.GetType() == typeof(Tile) && selectTile.nTileID == mouseMgrTile.nTileID)
                         {
                             //Fisheye ScreenType(-t fisheye) 단일 tile을 화면에 꽉차게 만들 고 ,또 그 후에 tile들이 PTZ가 되면
-                            //레이아웃에 맞춰 tile의 fisheye가 되는 문제가 있습니다.[6350803]
+                            //레이아웃에 맞춰 tile의 fisheye가 되는 문제가 있습니다.
                             m_MouseLDownRegion = selectTile.FindRegion(mousePoint.X, mousePoint.Y);
 
                             if (mouseMgrTile.Status.m_nStreamType == STREAM_TYPE.LIVE || mouseMgrTile.Status.m_nStreamType == STREAM_TYPE.TREND)

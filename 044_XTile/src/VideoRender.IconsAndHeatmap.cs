@@ -154,7 +154,7 @@ namespace XTile
                         fIndex += 18;
                     }
 
-                    // (ACE-7002) separation Video Analytic icon (IV/VA/FD)
+                    // separation Video Analytic icon (IV/VA/FD)
                     if ((m_rStatus.m_bIV || m_rStatus.m_bVA || m_rStatus.m_bFog) && (int)(fIndex * m_fOSD_Icon_Size) < nRightSpace)
                     {
                         fog_matrix.Translation(fStart_x + fIndex * m_fOSD_Icon_Size, nYoffset, 0);
@@ -352,7 +352,7 @@ namespace XTile
                             fIndex2 += 18;
                         }
 
-                        // func: (ACE-7002) separation Video Analytic icon (IV/VA/FD)
+                        // func: separation Video Analytic icon (IV/VA/FD)
                         if (m_rStatus.m_bIV || m_rStatus.m_bVA || m_rStatus.m_bFog)
                         {
                             if ((int)(fIndex2 * m_fOSD_Icon_Size) < nRightSpace)

@@ -66,7 +66,7 @@ namespace HAServerService.Handler
             // FAILURE_TIME and RECOVERY_TIME already recorded.
             if (!existKey)
             {
-                //NTOS-1287 기동 필드명 추가
+                //기동 필드명 추가
                 radisDBClient.SetEntryInHash(haclient.ControlAddress, "REPLACE", "");
                 radisDBClient.SetEntryInHash(haclient.ControlAddress, "FAILURE_TIME", "");
                 radisDBClient.SetEntryInHash(haclient.ControlAddress, "RECOVERY_TIME", "");
@@ -235,7 +235,7 @@ namespace HAServerService.Handler
             {
                 radisDBClient.SetEntryInHash(activeClient.ControlAddress, "STATE", "Active");
                 radisDBClient.SetEntryInHash(activeClient.ControlAddress, "RECOVERY_TIME", DateTime.UtcNow.ToString("yyyyMMddHHmmss000"));
-                //NTOS-1297 정상으로 전환후 Enable 지우지 못하는 부분 설정: true로 변경
+                //정상으로 전환후 Enable 지우지 못하는 부분 설정: true로 변경
                 radisDBClient.SetEntryInHash(activeClient.ControlAddress, "ISHA_ENABLE", "true");
             }
             else
@@ -248,7 +248,7 @@ namespace HAServerService.Handler
                 radisDBClient.SetEntryInHash(standbyClient.ControlAddress, "STATE", "Standby");
                 // Clearing REPLACE ends the pairing that FailoverSuccess recorded on the other
                 // client's key.
-                radisDBClient.SetEntryInHash(standbyClient.ControlAddress, "REPLACE", ""); //NTOS-1098
+                radisDBClient.SetEntryInHash(standbyClient.ControlAddress, "REPLACE", "");
             }
 
             // The read-back below needs the active client's key, so it is skipped when there is

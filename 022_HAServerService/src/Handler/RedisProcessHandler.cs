@@ -135,7 +135,7 @@ namespace HAServerService.Handler
                     }
 
                     log.Debug("[RedisProcessHandler] StopRedisServer : Redis-Process Exited");
-                    //NTOS-3409 Redis Shutdown 이후 Stop 신호 무시
+                    //Redis Shutdown 이후 Stop 신호 무시
                     if (this.redisProcess != null)
                     {
                         log.Debug("[RedisProcessHandler] StopRedisServer : Remove ExitEvent Handler");
@@ -159,7 +159,7 @@ namespace HAServerService.Handler
                 log.Error(String.Format("[RedisProcessHandler] StopRedisServer : Exception - {0}", e.Message));
             }
 
-            //NTOS-3217 Redis 두개 올라오는 현상
+            //Redis 두개 올라오는 현상
             try
             {
                 // Redis 프로세스가 실행중인지 확인
