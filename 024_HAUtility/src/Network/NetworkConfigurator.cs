@@ -1068,7 +1068,7 @@ namespace HAUtility.Network
         /// </summary>
         public static Boolean DisplayUnicastAddresses(string ip)
         {
-            Boolean aa = true;
+            Boolean noDuplicate = true;
             log.Debug("[NetworkConfigurator] DisplayUnicastAddresses ############ start ##############");
             // Unlike GetNetworkInterfaces, this call is not wrapped, so an enumeration failure
             // propagates to the AddIPOne catch as ERROR_INNER_OPERATION.
@@ -1090,17 +1090,17 @@ namespace HAUtility.Network
                         log.Debug(String.Format("[NetworkConfigurator] DisplayUnicastAddresses ######## Duplicate Address Detection .......... : {0}", address.DuplicateAddressDetectionState));
                         if (address.DuplicateAddressDetectionState.ToString() == "Duplicate")
                         {
-                            aa = false;
+                            noDuplicate = false;
                             // The break leaves only the current adapter's loop. Later adapters are
-                            // still scanned, but aa stays false.
+                            // still scanned, but noDuplicate stays false.
                             break;
                         }
                     }
                 }
 
             }
-            log.Debug(String.Format("[NetworkConfigurator] DisplayUnicastAddresses ############ end ##############rtnValue::{0}", aa));
-            return aa;
+            log.Debug(String.Format("[NetworkConfigurator] DisplayUnicastAddresses ############ end ##############rtnValue::{0}", noDuplicate));
+            return noDuplicate;
         }
 
         /// <summary>
