@@ -984,7 +984,7 @@ namespace HAClientService.Handler
         /// </summary>
         private void LoadServiceList()
         {
-            string strTemp = null;
+            string line = null;
 
             FileStream istrm = null;
             StreamReader sr = null;
@@ -1053,31 +1053,31 @@ namespace HAClientService.Handler
             // blocks other writers for the life of the process.
             foreach (StreamReader actSR in srReader)
             {
-                while ((strTemp = actSR.ReadLine()) != null)
+                while ((line = actSR.ReadLine()) != null)
                 {
                     // Headers must match exactly, including case and without surrounding
                     // whitespace; any other line is treated as an entry of the current section.
-                    if (strTemp == "[Service Start]")
+                    if (line == "[Service Start]")
                     {
                         itemIndex = 1;
                     }
-                    else if (strTemp == "[Service Stop]")
+                    else if (line == "[Service Stop]")
                     {
                         itemIndex = 2;
                     }
-                    else if (strTemp == "[Command Line Service Start]")
+                    else if (line == "[Command Line Service Start]")
                     {
                         itemIndex = 3;
                     }
-                    else if (strTemp == "[Command Line Service Stop]")
+                    else if (line == "[Command Line Service Stop]")
                     {
                         itemIndex = 4;
                     }
-                    else if (strTemp == "[Command Line Initialization]")
+                    else if (line == "[Command Line Initialization]")
                     {
                         itemIndex = 5;
                     }
-                    else if (strTemp == "[Command Line Termination]")
+                    else if (line == "[Command Line Termination]")
                     {
                         itemIndex = 6;
                     }
@@ -1085,24 +1085,24 @@ namespace HAClientService.Handler
                     {
                         // Blank lines are skipped; lines made only of whitespace are not, and
                         // become entries.
-                        if (strTemp == "")
+                        if (line == "")
                         {
                             continue;
                         }
                         if ((itemIndex == 1) || (itemIndex == 2))
                         {
-                            log.Debug(string.Format("[TargetServiceHandler] ServiceStatusController : serviceName {0}// {1}", strTemp, DoesServiceExist(strTemp)));
+                            log.Debug(string.Format("[TargetServiceHandler] ServiceStatusController : serviceName {0}// {1}", line, DoesServiceExist(line)));
                             // Only service entries are checked against the installed services;
                             // missing ones are reported as LoadFailed and left out. Command lines
                             // are never validated.
-                            if (DoesServiceExist(strTemp) == false)
+                            if (DoesServiceExist(line) == false)
                             {
                                 if (itemIndex == 1)
                                 {
-                                    fileMessageListener.OnTargetServiceFileListChanged(strTemp + "|START_SERVICE|LoadFailed");
+                                    fileMessageListener.OnTargetServiceFileListChanged(line + "|START_SERVICE|LoadFailed");
                                 }
                                 else
-                                { fileMessageListener.OnTargetServiceFileListChanged(strTemp + "|STOP_SERVICE|LoadFailed"); }
+                                { fileMessageListener.OnTargetServiceFileListChanged(line + "|STOP_SERVICE|LoadFailed"); }
                                 continue;
                             }
                         }
@@ -1111,33 +1111,33 @@ namespace HAClientService.Handler
                         switch (itemIndex)
                         {
                             case 1:
-                                servicesToStart.Add(strTemp);
-                                fileMessageListener.OnTargetServiceFileListChanged(strTemp + "|START_SERVICE|Loaded");
+                                servicesToStart.Add(line);
+                                fileMessageListener.OnTargetServiceFileListChanged(line + "|START_SERVICE|Loaded");
                                 break;
 
                             case 2:
-                                servicesToStop.Add(strTemp);
-                                fileMessageListener.OnTargetServiceFileListChanged(strTemp + "|STOP_SERVICE|Loaded");
+                                servicesToStop.Add(line);
+                                fileMessageListener.OnTargetServiceFileListChanged(line + "|STOP_SERVICE|Loaded");
                                 break;
 
                             case 3:
-                                commandToStart.Add(strTemp);
-                                fileMessageListener.OnTargetServiceFileListChanged(strTemp + "|START_COMMAND|Loaded");
+                                commandToStart.Add(line);
+                                fileMessageListener.OnTargetServiceFileListChanged(line + "|START_COMMAND|Loaded");
                                 break;
 
                             case 4:
-                                commandToStop.Add(strTemp);
-                                fileMessageListener.OnTargetServiceFileListChanged(strTemp + "|STOP_COMMAND|Loaded");
+                                commandToStop.Add(line);
+                                fileMessageListener.OnTargetServiceFileListChanged(line + "|STOP_COMMAND|Loaded");
                                 break;
 
                             case 5:
-                                commandToInitialization.Add(strTemp);
-                                fileMessageListener.OnTargetServiceFileListChanged(strTemp + "|INIT_COMMAND|Loaded");
+                                commandToInitialization.Add(line);
+                                fileMessageListener.OnTargetServiceFileListChanged(line + "|INIT_COMMAND|Loaded");
                                 break;
 
                             case 6:
-                                commandToTermination.Add(strTemp);
-                                fileMessageListener.OnTargetServiceFileListChanged(strTemp + "|FINISH_COMMAND|Loaded");
+                                commandToTermination.Add(line);
+                                fileMessageListener.OnTargetServiceFileListChanged(line + "|FINISH_COMMAND|Loaded");
                                 break;
                             default:
                                 break;
