@@ -55,11 +55,11 @@ namespace PipeLibrary
 
                 formatterTemp.Serialize(memorystreamTemp, obj);
 
-                byte[] bT = new byte[memorystreamTemp.Length];
+                byte[] bytes = new byte[memorystreamTemp.Length];
 
-                Buffer.BlockCopy(memorystreamTemp.GetBuffer(), 0, bT, 0, bT.Length);
+                Buffer.BlockCopy(memorystreamTemp.GetBuffer(), 0, bytes, 0, bytes.Length);
 
-                return bT;
+                return bytes;
             }
 
             /// <summary>
