@@ -194,7 +194,7 @@ namespace HAUtility.Redis
                     log.Debug("[RedisPublisher] Publish : RedisPublisher is not started, End Publish ");
                     // OnErrorStatus is invoked without a null check, so the constructor must
                     // receive a non-null callback.
-                    OnErrorStatus(new ErrorInfo(ERROR_CODE.ERROR_0006, ErrorMessageType.STRING, LangManager.TransLanguage(1006)));
+                    OnErrorStatus(new ErrorInfo(ERROR_CODE.ERROR_0006, ErrorMessageType.STRING, LangManager.TransLanguage((int)ERROR_CODE.ERROR_0006)));
                     return false;
                 }
 
