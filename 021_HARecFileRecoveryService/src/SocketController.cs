@@ -235,9 +235,7 @@ namespace HARecFileRecoveryService
             
             // Replies go to whichever socket last sent a request; if none has arrived yet,
             // workSocket is null.
-            string result = socketListener.Send(workSocket, new SocketData((byte)cmd, data));
-
-            return result;
+            return socketListener.Send(workSocket, new SocketData((byte)cmd, data));
         }
 
 
