@@ -530,10 +530,10 @@ namespace HARecFileRecoveryService
                     }
 
                     //< 요청
-                    RecFileTranslationData sdata = new RecFileTranslationData(transdata);
-                    sdata.buffSize = 0;
-                    sdata.buffIndex = sdata.buffIndex + 1;
-                    RecFileRecoveryController.Inst.ACTION(SchedulerAction.RECFILE_TRANSLATION_REQ, sdata);
+                    RecFileTranslationData nextTransdata = new RecFileTranslationData(transdata);
+                    nextTransdata.buffSize = 0;
+                    nextTransdata.buffIndex = nextTransdata.buffIndex + 1;
+                    RecFileRecoveryController.Inst.ACTION(SchedulerAction.RECFILE_TRANSLATION_REQ, nextTransdata);
                     return;
                 }
             }

@@ -83,13 +83,13 @@ namespace HARecFileRecoveryService
       
             try
             {
-                byte[] bufferTemp = new byte[SocketDef.SOCKETBUFFER_SIZE];
+                byte[] readBuffer = new byte[SocketDef.SOCKETBUFFER_SIZE];
                 // nRead is 0 at end of file, giving an empty buff; callers use that to detect the
                 // end.
-                nRead = binaryReader.Read(bufferTemp, 0, bufferTemp.Length);
+                nRead = binaryReader.Read(readBuffer, 0, readBuffer.Length);
                 dest.buff = new byte[nRead];
 
-                Buffer.BlockCopy(bufferTemp, 0, dest.buff, 0, nRead);
+                Buffer.BlockCopy(readBuffer, 0, dest.buff, 0, nRead);
 
                 dest.buffSize = nRead;
                 // translationLength accumulates across calls, e.g. chunks of 8192 and 1000 bytes

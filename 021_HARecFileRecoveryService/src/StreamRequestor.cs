@@ -36,22 +36,22 @@ namespace HARecFileRecoveryService
 
             NetworkStream ns = tcpClient.GetStream();
 
-            int tmpLength = 0;
+            int readLength = 0;
             for (int i = 0; i < 3; i++)
             {
-                try { tmpLength = ns.Read(data, 0, length); }
+                try { readLength = ns.Read(data, 0, length); }
                 catch (Exception ex)
                 {
                     {
                         LOG.Error("[HARecFileRecovery][StreamListener][Read] Fail : " + i + ex.ToString());
                     }
-                    tmpLength = -1;
+                    readLength = -1;
                     continue;
                 }
                 break;
             }
 
-            return tmpLength;
+            return readLength;
         }
 
         public void Dispose()
