@@ -389,10 +389,10 @@ namespace HAUtility.Configuration
             {
                 Password = AES256Cipher.Encrypt(password, HAEnvironment.AES256_CIPHER_KEY);
 
-                ERROR_CODE errorCodeTemp = UpdateConfiguration(false);
+                ERROR_CODE firstWriteResult = UpdateConfiguration(false);
                 // Retries a failed write once. When the first write succeeds, the strength result
                 // is returned unchanged.
-                if (ERROR_CODE.ERROR_0000 != errorCodeTemp)
+                if (ERROR_CODE.ERROR_0000 != firstWriteResult)
                 {
                     errorCode = UpdateConfiguration(false);
                 }
@@ -648,11 +648,11 @@ namespace HAUtility.Configuration
                     // Applied before validating, so invalid data is loaded anyway.
                     SetConfigData(serializedData);
 
-                    bool validationTemp = Validate();
+                    bool isValid = Validate();
 
-                    if (validation && !validationTemp)
+                    if (validation && !isValid)
                     {
-                        log.Debug(string.Format("[ClientConfigurationHandler] LoadConfiguration : Not Ok.. - {0}", validationTemp));
+                        log.Debug(string.Format("[ClientConfigurationHandler] LoadConfiguration : Not Ok.. - {0}", isValid));
                         retErrorCode = ERROR_CODE.ERROR_0028;
                     }
                 }
