@@ -148,9 +148,9 @@ namespace HAUtility.SolralixInfo
         {
             // A missing key or file gives "", the default passed below. Values longer than 1999
             // characters are cut, because the buffer also holds the terminating null.
-            StringBuilder temp = new StringBuilder(2000);
-            GetPrivateProfileString(Section, Key, "", temp, 2000, SolralixInfoPath);
-            return temp.ToString();
+            StringBuilder value = new StringBuilder(2000);
+            GetPrivateProfileString(Section, Key, "", value, 2000, SolralixInfoPath);
+            return value.ToString();
         }
 
         /// <summary>
@@ -162,9 +162,9 @@ namespace HAUtility.SolralixInfo
         /// <returns></returns>
         public static string IniReadValue(string Section, string Key, string avsPath)
         {
-            StringBuilder temp = new StringBuilder(2000);
-            GetPrivateProfileString(Section, Key, "", temp, 2000, avsPath);
-            return temp.ToString();
+            StringBuilder value = new StringBuilder(2000);
+            GetPrivateProfileString(Section, Key, "", value, 2000, avsPath);
+            return value.ToString();
         }
 
         #endregion
