@@ -314,8 +314,8 @@ namespace HAUtility.WebServiceClient
             }
             catch (Exception ex)
             {
-                string strTmp = string.Format("{0} - {1} - {2} - {3}", ex.Message, eventType, eventName, eventMessage);
-                log.Error(string.Format("[WebServiceClientRequest] ReqCALDAVIOEvent : Exception - {0}", strTmp));
+                string errorDetail = string.Format("{0} - {1} - {2} - {3}", ex.Message, eventType, eventName, eventMessage);
+                log.Error(string.Format("[WebServiceClientRequest] ReqCALDAVIOEvent : Exception - {0}", errorDetail));
                 return false;
             }
 
@@ -369,7 +369,7 @@ namespace HAUtility.WebServiceClient
             {
 
                 // Request Http 패킷을 문자열로 변환해본다. 
-                string s = Encoding.UTF8.GetString(requestContents, 0, requestContents.Length);
+                string requestText = Encoding.UTF8.GetString(requestContents, 0, requestContents.Length);
 
 
                 request = (HttpWebRequest)WebRequest.Create(URL);
@@ -527,31 +527,31 @@ namespace HAUtility.WebServiceClient
         public void EventRequest(string SMAddress, int SMPort, string eventType, string eventName, string eventMessage)
         {
             // Event Message Data 담을 전용 Class Model
-            EventMessage em = new EventMessage();
+            EventMessage eventMessageModel = new EventMessage();
             // As in ReqCALDAVIOEvent, a non-numeric eventType throws here, before the try block.
             long EventCode = Convert.ToInt32(eventType);
-            em.Type = EventCode;
-            em.Classification = eventName;
-            MetaInfo mf = new MetaInfo();
-            mf.Message = eventMessage;
-            em.MetaInfo = mf;
-            em.Status = 2;
-            em.SourceType = 7000;
+            eventMessageModel.Type = EventCode;
+            eventMessageModel.Classification = eventName;
+            MetaInfo metaInfo = new MetaInfo();
+            metaInfo.Message = eventMessage;
+            eventMessageModel.MetaInfo = metaInfo;
+            eventMessageModel.Status = 2;
+            eventMessageModel.SourceType = 7000;
             // SourceID is the numeric LoginUID from LoginRequest, unlike ReqCALDAVIOEvent, which uses
             // the string CALDAVIO_UID.
-            em.SourceID = LoginUID;
-            em.SourceParentID = 0x02;   // Router=T-SPM
+            eventMessageModel.SourceID = LoginUID;
+            eventMessageModel.SourceParentID = 0x02;   // Router=T-SPM
 
             DateTime dt = DateTime.UtcNow;
             DateTime time = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
 
-            em.OccurrenceTime = Convert.ToInt64((dt - time).TotalSeconds);
+            eventMessageModel.OccurrenceTime = Convert.ToInt64((dt - time).TotalSeconds);
 
             // 서버에 전송할 Content(Event Message)를 Serialize한다.
-            byte[] requestContents = Encoding.UTF8.GetBytes(em.Serialize());
+            byte[] requestContents = Encoding.UTF8.GetBytes(eventMessageModel.Serialize());
 
             // Request Http 패킷을 문자열로 변환해본다. 
-            string s = Encoding.UTF8.GetString(requestContents, 0, requestContents.Length);
+            string requestText = Encoding.UTF8.GetString(requestContents, 0, requestContents.Length);
 
 
             HttpWebRequest request = null;
@@ -654,7 +654,7 @@ namespace HAUtility.WebServiceClient
             {
 
                 // Request Http 패킷을 문자열로 변환해본다. 
-                string s = Encoding.UTF8.GetString(requestContents, 0, requestContents.Length);
+                string requestText = Encoding.UTF8.GetString(requestContents, 0, requestContents.Length);
 
                 request = (HttpWebRequest)WebRequest.Create(URL);
                 request.Credentials = CredentialCache.DefaultCredentials;
