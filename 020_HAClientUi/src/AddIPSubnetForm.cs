@@ -66,8 +66,8 @@ namespace HAClientUi
             // give 2 against 1, and nothing is checked.
             if (ipList.Length != subnetList.Length)
             {
-                string temp = HAUtility.LangLib.LangManager.TransLanguage(1028); // IP count is different with subnet count.
-                MessageBox.Show(temp);
+                string message = HAUtility.LangLib.LangManager.TransLanguage(1028); // IP count is different with subnet count.
+                MessageBox.Show(message);
                 return;
             }
 
