@@ -317,10 +317,10 @@ namespace HAUtility.Configuration
                     this.SetConfigData(tempConfigData);
                     // Invalid values are still applied; with validation off, the caller must
                     // repair them.
-                    bool ret = this.Validate();
-                    if ( validation == true  && ret == false)
+                    bool isValid = this.Validate();
+                    if ( validation == true  && isValid == false)
                     {
-                        LOG.Debug(string.Format("[RecoveryConfigurationHandler] LoadConfiguration : Not Ok.. - {0}", ret));
+                        LOG.Debug(string.Format("[RecoveryConfigurationHandler] LoadConfiguration : Not Ok.. - {0}", isValid));
                         // Incorrect config
                         errCode = ERROR_CODE.ERROR_0028;
                     }
