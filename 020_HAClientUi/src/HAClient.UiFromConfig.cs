@@ -677,8 +677,8 @@ namespace HAClientUi
             int selected_index = this.comboBoxClientNetworkCard.SelectedIndex;
             string selected_nic_name;
             int rowIndex = 0;
-            bool checkCell1 = false;
-            bool checkCell2= false;
+            bool isTargetAddress = false;
+            bool isClientAddress= false;
             // The NICs are walked by dictionary key 0, 1, 2 and so on, and the walk stops at the
             // first missing key. It relies on clientNICList keys being the consecutive combo-box
             // indices filled in UpdateUIFromConfigFile.
@@ -701,9 +701,9 @@ namespace HAClientUi
                                 // comboBoxClientAddress on the NIC selected in
                                 // comboBoxClientNetworkCard.
                                 if (selected_index == j && a == comboBoxClientAddress.Text)
-                                    checkCell2 = true;
+                                    isClientAddress = true;
                                 else
-                                    checkCell2 = false;
+                                    isClientAddress = false;
                                                                 
                                 // In active mode a row is marked as a target address when it
                                 // equals any entry in the delimited target-address text. If the
@@ -722,26 +722,26 @@ namespace HAClientUi
                                     {
                                         targetAddr = textBoxTargetAddress.Text.Split(HAEnvironment.DELIMITER_IP_ADDRESS.ToCharArray());
                                     }
-                                    // The loop breaks on the first match, so checkCell1 stays
+                                    // The loop breaks on the first match, so isTargetAddress stays
                                     // true. With no match it ends false, and an empty list leaves
                                     // the previous value.
                                     foreach (string ip in targetAddr)
                                     {
                                         if (ip == a)
                                         {
-                                            checkCell1 = true;
+                                            isTargetAddress = true;
                                             break;
                                         }
                                         else
                                         {
-                                            checkCell1 = false;
+                                            isTargetAddress = false;
                                         }
                                     }
                                 }
                                 
                                 // A row is emitted only for addresses that are the client address
                                 // or a target address, unless expandIPList asks for every address.
-                                if (checkCell1 || checkCell2 || this.expandIPList)
+                                if (isTargetAddress || isClientAddress || this.expandIPList)
                                 {
                                     object row = null;
                                     // This scan of earlier rows finds the last non-null entry, but
@@ -760,13 +760,13 @@ namespace HAClientUi
                                    // row and then the first address row are written.
                                    if (rowIndex > 0 && dataGridViewIPTable.Rows[rowIndex - 1].Cells[0].Tag == (object)selected_nic_name)
                                     {
-                                        if (checkCell2)
+                                        if (isClientAddress)
                                         {
-                                                dataGridRows.SetValue(new object[] { selected_nic_name, a, "Check", checkCell2, checkCell1, null }, rowIndex);
+                                                dataGridRows.SetValue(new object[] { selected_nic_name, a, "Check", isClientAddress, isTargetAddress, null }, rowIndex);
                                         }
                                         else
                                         {
-                                                dataGridRows.SetValue(new object[] { selected_nic_name, a, "-", checkCell2, checkCell1, null }, rowIndex);
+                                                dataGridRows.SetValue(new object[] { selected_nic_name, a, "-", isClientAddress, isTargetAddress, null }, rowIndex);
                                         }
 
                                         dataGridViewIPTable.Rows.Add((object[])dataGridRows.GetValue(rowIndex));
@@ -776,7 +776,7 @@ namespace HAClientUi
                                             dataGridViewIPTable.Rows[rowIndex].Cells[2].Style = cellStyle_Faraway;
                                             dataGridViewIPTable.Rows[rowIndex].Cells[2].ReadOnly = true;
                                         }
-                                        if (radioButtonStandby.Checked || checkCell2)
+                                        if (radioButtonStandby.Checked || isClientAddress)
                                         {
                                             dataGridViewIPTable.Rows[rowIndex].Cells[4].Style = cellStyle_Faraway;
                                             dataGridViewIPTable.Rows[rowIndex].Cells[4].ReadOnly = true;
@@ -797,11 +797,11 @@ namespace HAClientUi
                                                 // suffix that is stripped here for the group header
                                                 // row; a name shorter than 19 characters makes
                                                 // Remove throw ArgumentOutOfRangeException.
-                                                dataGridRows.SetValue(new object[] { selected_nic_name.Remove(selected_nic_name.Length - 19), "", "Refresh", checkCell2, true, null }, rowIndex);
+                                                dataGridRows.SetValue(new object[] { selected_nic_name.Remove(selected_nic_name.Length - 19), "", "Refresh", isClientAddress, true, null }, rowIndex);
                                             }
                                             else
                                             {
-                                                dataGridRows.SetValue(new object[] { selected_nic_name.Remove(selected_nic_name.Length - 19), "", "Refresh", checkCell2, false, null }, rowIndex);
+                                                dataGridRows.SetValue(new object[] { selected_nic_name.Remove(selected_nic_name.Length - 19), "", "Refresh", isClientAddress, false, null }, rowIndex);
                                             }
                                         }
                                         else
@@ -809,7 +809,7 @@ namespace HAClientUi
                                             // In active mode the header row becomes an "Add IP"
                                             // link. Its target cell is made read-only below
                                             // because a header has no address.
-                                            dataGridRows.SetValue(new object[] { selected_nic_name.Remove(selected_nic_name.Length - 19), "Add IP", "Add", checkCell2, false, null }, rowIndex);
+                                            dataGridRows.SetValue(new object[] { selected_nic_name.Remove(selected_nic_name.Length - 19), "Add IP", "Add", isClientAddress, false, null }, rowIndex);
                                         }
                                         dataGridViewIPTable.Rows.Add((object[])dataGridRows.GetValue(rowIndex));
 
@@ -830,17 +830,17 @@ namespace HAClientUi
                                         dataGridViewIPTable.Rows[rowIndex].Cells[5].Style.Font = new Font("Tahoma", 8, FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
                                         
                                         rowIndex++;
-                                        if (checkCell2)
+                                        if (isClientAddress)
                                         {
                                             // The first address row of a new group shows only the
                                             // last 19 characters of the NIC name, the same suffix
                                             // the header row dropped; names shorter than 19
                                             // characters throw here.
-                                            dataGridRows.SetValue(new Object[] { selected_nic_name.Substring(selected_nic_name.Length-19), a, "Check", checkCell2, checkCell1, null }, rowIndex);
+                                            dataGridRows.SetValue(new Object[] { selected_nic_name.Substring(selected_nic_name.Length-19), a, "Check", isClientAddress, isTargetAddress, null }, rowIndex);
                                         }
                                         else
                                         {
-                                            dataGridRows.SetValue(new object[] { selected_nic_name.Substring(selected_nic_name.Length - 19), a, "-", checkCell2, checkCell1, null }, rowIndex);
+                                            dataGridRows.SetValue(new object[] { selected_nic_name.Substring(selected_nic_name.Length - 19), a, "-", isClientAddress, isTargetAddress, null }, rowIndex);
                                         }
 
                                         dataGridViewIPTable.Rows.Add((object[])dataGridRows.GetValue(rowIndex));
@@ -856,7 +856,7 @@ namespace HAClientUi
                                         dataGridViewIPTable.Rows[rowIndex].Cells[0].Style.SelectionForeColor = Color.FromArgb(0, 0, 0);
                                         dataGridViewIPTable.Rows[rowIndex].Cells[1].Style.Font = new Font("Tahoma", 8, FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
                                         dataGridViewIPTable.Rows[rowIndex].Cells[5].Style.Font = new Font("Tahoma", 8, FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-                                        if (radioButtonStandby.Checked || checkCell2)
+                                        if (radioButtonStandby.Checked || isClientAddress)
                                         {
                                             dataGridViewIPTable.Rows[rowIndex].Cells[4].Style = cellStyle_Faraway;
                                             dataGridViewIPTable.Rows[rowIndex].Cells[4].ReadOnly = true;
