@@ -573,10 +573,10 @@ namespace HAClientUi
             this.textBoxTargetAddress.Text = targetNic1IPSubnetList.ToIPString();
             targetNic1Subnet = targetNic1IPSubnetList.ToSubnetString();
 
-            // addIps2 is a working copy. Addresses already shown as rows for this card are blanked
+            // newAddIps is a working copy. Addresses already shown as rows for this card are blanked
             // in it, so only addresses that are new get inserted below.
             var addIps = targetNic1IPSubnetList.ToIPString().Split(HAEnvironment.DELIMITER_IP_ADDRESS.ToCharArray());
-            var addIps2 = targetNic1IPSubnetList.ToIPString().Split(HAEnvironment.DELIMITER_IP_ADDRESS.ToCharArray());
+            var newAddIps = targetNic1IPSubnetList.ToIPString().Split(HAEnvironment.DELIMITER_IP_ADDRESS.ToCharArray());
 
             foreach (DataGridViewRow row in dataGridViewIPTable.Rows)
             {
@@ -592,11 +592,11 @@ namespace HAClientUi
                         {
                             row.Cells[4].Value = true;
                             int count = 0;
-                            foreach (string setAddIP in addIps2)
+                            foreach (string setAddIP in newAddIps)
                             {
-                                if ((string)addIps2.GetValue(count) == addIp)
+                                if ((string)newAddIps.GetValue(count) == addIp)
                                 {
-                                    addIps2.SetValue("", count);
+                                    newAddIps.SetValue("", count);
                                 }
                                 count++;
                             }
@@ -607,7 +607,7 @@ namespace HAClientUi
                     // stops after the first card row because the row collection changed.
                     if (IsTheSameDownCellValue(0, row.Cells[0].RowIndex) == false)
                     {
-                        foreach (string addIp in addIps2)
+                        foreach (string addIp in newAddIps)
                         {
                             if (addIp != "")
                             {
