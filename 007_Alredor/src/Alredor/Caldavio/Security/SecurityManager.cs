@@ -215,7 +215,7 @@ namespace Alredor.Caldavio.Security
             string virtualKeyboardLowercaseTyperwriter = "`1234567890-=\\ qwertyuiop[] asdfghjkl;' zxcvbnm,./";
             char[] revCharArr = virtualKeyboardLowercaseTyperwriter.ToArray();
             Array.Reverse(revCharArr);
-            string virtualKeyboardLowercaseTyperwriter2 = new string(revCharArr);
+            string reversedVirtualKeyboardLowercaseTyperwriter = new string(revCharArr);
 
             int inx; // 연속된 문자열 분석 for문에서 사용
             int inputLength = 0;  // 입력된 문자열 길이 저장하기
@@ -238,10 +238,10 @@ namespace Alredor.Caldavio.Security
             for (inx = 0; inx <= (inputLength - count); inx++)
             {
                 // for문 1회 분석 문자열을 index문자부터 잘라서
-                string A = input.Substring(inx, count);
+                string sample = input.Substring(inx, count);
 
                 // 외부 배열 문자열에 해당 문자가 포함되어 있으면 결과 값을 true로 반환함
-                if ((virtualKeyboardLowercaseTyperwriter.Contains(A)) || (virtualKeyboardLowercaseTyperwriter2.Contains(A)))
+                if ((virtualKeyboardLowercaseTyperwriter.Contains(sample)) || (reversedVirtualKeyboardLowercaseTyperwriter.Contains(sample)))
                 {
                     return true;
                 }
