@@ -218,18 +218,18 @@ namespace HAClientUi
 		public void OnPipeMessageFromRecFileRecovery(byte[] message)
 		{
 			MemoryStream syncStream = new MemoryStream(message);
-			BinaryFormatter bin = new BinaryFormatter();
-			bin.Binder = new RecFileRecoveryMessageBinder();
+			BinaryFormatter formatter = new BinaryFormatter();
+			formatter.Binder = new RecFileRecoveryMessageBinder();
 			// A payload that is not a RECFILERECOVERY_MESSAGE throws InvalidCastException here.
-			RECFILERECOVERY_MESSAGE m = (RECFILERECOVERY_MESSAGE)bin.Deserialize(syncStream);
+			RECFILERECOVERY_MESSAGE pipeMessage = (RECFILERECOVERY_MESSAGE)formatter.Deserialize(syncStream);
 
-			dele_PipeMessage dele = GetPipeMessageFunc(m.GetMessageType());
+			dele_PipeMessage dele = GetPipeMessageFunc(pipeMessage.GetMessageType());
 			if (dele == null)
 			{
 				return;
 			}
 
-			dele(m);
+			dele(pipeMessage);
 		}
 
 		public void RecvPipe_MESSAGE_NONE(RECFILERECOVERY_MESSAGE message)
@@ -269,9 +269,9 @@ namespace HAClientUi
 					}
 
 					// Keeps the last three path segments for display, or all of a shorter path.
-					string[] delimit = targetfile.Split(new char[] { '\\' });
-					int first = Math.Max(0, delimit.Length - 3);
-					logItem.name = string.Join("\\", delimit, first, delimit.Length - first);
+					string[] pathParts = targetfile.Split(new char[] { '\\' });
+					int first = Math.Max(0, pathParts.Length - 3);
+					logItem.name = string.Join("\\", pathParts, first, pathParts.Length - first);
 				}
 				else
 				{
@@ -296,9 +296,9 @@ namespace HAClientUi
 						targetfile = fileInfo.activeName;
 					}
 
-					string[] delimit = targetfile.Split(new char[] { '\\' });
-					int first = Math.Max(0, delimit.Length - 3);
-					logItem.name = string.Join("\\", delimit, first, delimit.Length - first);
+					string[] pathParts = targetfile.Split(new char[] { '\\' });
+					int first = Math.Max(0, pathParts.Length - 3);
+					logItem.name = string.Join("\\", pathParts, first, pathParts.Length - first);
 				}
 				else
 				{
@@ -442,9 +442,9 @@ namespace HAClientUi
 				targetfile = fileInfo.activeName;
 			}
 
-			string[] delimit = targetfile.Split(new char[] { '\\' });
-			int first = Math.Max(0, delimit.Length - 3);
-			logItem.name = string.Join("\\", delimit, first, delimit.Length - first);
+			string[] pathParts = targetfile.Split(new char[] { '\\' });
+			int first = Math.Max(0, pathParts.Length - 3);
+			logItem.name = string.Join("\\", pathParts, first, pathParts.Length - first);
 
 			SetFileName(logItem.name);
 			SetRecoveryState(REOCVERY_CONTROL_STATE.RCS_RECOVERY);
