@@ -2195,13 +2195,13 @@ namespace HAClientService.Controller
         private ERROR_CODE AllNetworkAvailable()
         {
             ERROR_CODE error = ERROR_CODE.ERROR_0000;
-            Dictionary<string, NetworkConfigurator.NIC_STATUS> statuses1, statuses2;
+            Dictionary<string, NetworkConfigurator.NIC_STATUS> clientNICStatuses, targetNICStatuses;
             try
             {
                 if (string.IsNullOrEmpty(configuration.ClientNetworkCard) == false)
                 {
-                    NetworkConfigurator.GetNICStatus(configuration.ClientNetworkCard, out statuses1);
-                    foreach (KeyValuePair<string, NetworkConfigurator.NIC_STATUS> pair in statuses1)
+                    NetworkConfigurator.GetNICStatus(configuration.ClientNetworkCard, out clientNICStatuses);
+                    foreach (KeyValuePair<string, NetworkConfigurator.NIC_STATUS> pair in clientNICStatuses)
                     {
                         if (pair.Value != NetworkConfigurator.NIC_STATUS.Up)
                         {
@@ -2235,8 +2235,8 @@ namespace HAClientService.Controller
             {
                 if (string.IsNullOrEmpty(configuration.TargetNetworkCard1) == false)
                 {
-                    NetworkConfigurator.GetNICStatus(configuration.TargetNetworkCard1, out statuses2);
-                    foreach (KeyValuePair<string, NetworkConfigurator.NIC_STATUS> pair in statuses2)
+                    NetworkConfigurator.GetNICStatus(configuration.TargetNetworkCard1, out targetNICStatuses);
+                    foreach (KeyValuePair<string, NetworkConfigurator.NIC_STATUS> pair in targetNICStatuses)
                     {
                         if (pair.Value != NetworkConfigurator.NIC_STATUS.Up)
                         {
