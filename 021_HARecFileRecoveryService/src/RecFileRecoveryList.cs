@@ -227,8 +227,7 @@ namespace HARecFileRecoveryService
         /// <returns>ini 파일 경로</returns>
         public string GetIniPath(string ip, string sTDate)
         {
-            string iniFile = rootPath + @"\" + ip + "_" + sTDate + ".ini";
-            return iniFile;
+            return rootPath + @"\" + ip + "_" + sTDate + ".ini";
         }
 
         /// <summary>

@@ -82,9 +82,7 @@ namespace HAUtility.Network
                 // ArgumentOutOfRangeException. Callers must pass keys built by MakeNICKey.
                 int lastIndex = nicKey.LastIndexOf('(');            
 
-                string name = nicKey.Substring(0, lastIndex);
-                
-                return name;                
+                return nicKey.Substring(0, lastIndex);                
             }
             else
             {

@@ -62,9 +62,7 @@ namespace HAUtility.Redis
                     string fileName = Path.GetFileName(path);
                     string destPath = Path.Combine(HAEnvironment.CLIENT_BACKUP_FILE_PATH, fileName);
                     Copy(path, destPath); // 내부 로컬용 File.Copy 사용하면, 파일이 잠김 상태일 시, Copy 시 복사가 안됨(Permission Denied) - Copy->File.open으로 수행됨.
-                    byte[] bytesData = File.ReadAllBytes(destPath);
-
-                    return bytesData;
+                    return File.ReadAllBytes(destPath);
                 }
                 catch (Exception e)
                 {
