@@ -60,7 +60,7 @@ namespace HARecFileRecoveryService
             }
 
             string result = string.Empty;
-            for (int i = 0; i < 3; i++)
+            for (int i = 0; i < SocketDef.REPEAT_COUNT; i++)
             {
                 try
                 {

@@ -37,7 +37,7 @@ namespace HARecFileRecoveryService
             NetworkStream ns = tcpClient.GetStream();
 
             int readLength = 0;
-            for (int i = 0; i < 3; i++)
+            for (int i = 0; i < SocketDef.REPEAT_COUNT; i++)
             {
                 try { readLength = ns.Read(data, 0, length); }
                 catch (Exception ex)
