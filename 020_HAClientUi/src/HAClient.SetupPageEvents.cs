@@ -351,21 +351,21 @@ namespace HAClientUi
                     byte[] macAddress = sourceNIC.GetPhysicalAddress().GetAddressBytes();
                     string macaddress = NetworkConfigurator.ConvertBytesToMACString(macAddress);
 
-                    string combTxt = NetworkConfigurator.MakeNICKey(sourceNIC.Description, macaddress);
-                    int index = comboBoxClientNetworkCard.Items.Add(combTxt);
-                    clientNICList.Add(index, combTxt);
+                    string nicKey = NetworkConfigurator.MakeNICKey(sourceNIC.Description, macaddress);
+                    int index = comboBoxClientNetworkCard.Items.Add(nicKey);
+                    clientNICList.Add(index, nicKey);
 
                     // Keeps the previous choice visible if that card still exists after the
                     // rebuild.
-                    if (selectedNIC == combTxt)
-                        comboBoxClientNetworkCard.Text = combTxt;
+                    if (selectedNIC == nicKey)
+                        comboBoxClientNetworkCard.Text = nicKey;
 
                     // Widens the drop-down to about 7 pixels per character so long card names are
                     // not cut off. For example, a 40-character key needs 280 pixels. The width
                     // only grows, never shrinks.
                     int widthOfText = 0;
-                    if (widthOfText == 0 || widthOfText < (combTxt.Length * 7))
-                        widthOfText = combTxt.Length * 7;
+                    if (widthOfText == 0 || widthOfText < (nicKey.Length * 7))
+                        widthOfText = nicKey.Length * 7;
                     if (widthOfText != 0)
                     {
                         if (comboBoxClientNetworkCard.DropDownWidth < widthOfText)
@@ -414,16 +414,16 @@ namespace HAClientUi
                     byte[] macAddress = sourceNIC.GetPhysicalAddress().GetAddressBytes();
                     string macaddress = NetworkConfigurator.ConvertBytesToMACString(macAddress);
 
-                    string combTxt = NetworkConfigurator.MakeNICKey(sourceNIC.Description, macaddress);
-                    int index = comboBoxTargetNetworkCard.Items.Add(combTxt);
-                    targetNICList.Add(index, combTxt);
+                    string nicKey = NetworkConfigurator.MakeNICKey(sourceNIC.Description, macaddress);
+                    int index = comboBoxTargetNetworkCard.Items.Add(nicKey);
+                    targetNICList.Add(index, nicKey);
 
-                    if (selectedNIC == combTxt)
-                        comboBoxTargetNetworkCard.Text = combTxt;
+                    if (selectedNIC == nicKey)
+                        comboBoxTargetNetworkCard.Text = nicKey;
 
                     int widthOfText = 0;
-                    if (widthOfText == 0 || widthOfText < (combTxt.Length * 7))
-                        widthOfText = combTxt.Length * 7;
+                    if (widthOfText == 0 || widthOfText < (nicKey.Length * 7))
+                        widthOfText = nicKey.Length * 7;
                     if (widthOfText != 0)
                     {
                         if (comboBoxTargetNetworkCard.DropDownWidth < widthOfText)
@@ -485,19 +485,19 @@ namespace HAClientUi
                     byte[] macAddress = sourceNIC.GetPhysicalAddress().GetAddressBytes();
                     string macaddress = NetworkConfigurator.ConvertBytesToMACString(macAddress);
 
-                    string combTxt = NetworkConfigurator.MakeNICKey(sourceNIC.Description, macaddress);
+                    string nicKey = NetworkConfigurator.MakeNICKey(sourceNIC.Description, macaddress);
 
-                    if (string.Compare(combTxt, comboBoxTargetNetworkCard.Text) != 0)
+                    if (string.Compare(nicKey, comboBoxTargetNetworkCard.Text) != 0)
                     {
-                        int index = comboBoxTargetNetworkCard2.Items.Add(combTxt);
-                        target2NICList.Add(index, combTxt);
+                        int index = comboBoxTargetNetworkCard2.Items.Add(nicKey);
+                        target2NICList.Add(index, nicKey);
 
-                        if (selectedNIC == combTxt)
-                            comboBoxTargetNetworkCard2.Text = combTxt;
+                        if (selectedNIC == nicKey)
+                            comboBoxTargetNetworkCard2.Text = nicKey;
 
                         int widthOfText = 0;
-                        if (widthOfText == 0 || widthOfText < (combTxt.Length * 7))
-                            widthOfText = combTxt.Length * 7;
+                        if (widthOfText == 0 || widthOfText < (nicKey.Length * 7))
+                            widthOfText = nicKey.Length * 7;
                         if (widthOfText != 0)
                         {
                             if (comboBoxTargetNetworkCard2.DropDownWidth < widthOfText)
