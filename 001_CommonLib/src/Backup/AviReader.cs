@@ -334,14 +334,14 @@ namespace CommonLib.Backup
             AVI_HEADER s = new AVI_HEADER();
             // Marshalling the bytes into the struct relies on the field order and sizes above
             // matching the file layout.
-            byte[] bTemp = new byte[Marshal.SizeOf(typeof(AVI_HEADER))];
-            IntPtr tmpbuff = Marshal.AllocHGlobal((Marshal.SizeOf(typeof(AVI_HEADER))));
+            byte[] btBuffer = new byte[Marshal.SizeOf(typeof(AVI_HEADER))];
+            IntPtr intpBuffer = Marshal.AllocHGlobal((Marshal.SizeOf(typeof(AVI_HEADER))));
 
-            m_fsReader.Read(bTemp, 0, bTemp.Length);
-            Marshal.Copy(bTemp, 0, tmpbuff, bTemp.Length);
+            m_fsReader.Read(btBuffer, 0, btBuffer.Length);
+            Marshal.Copy(btBuffer, 0, intpBuffer, btBuffer.Length);
 
-            s = (AVI_HEADER)Marshal.PtrToStructure(tmpbuff, typeof(AVI_HEADER));
-            Marshal.FreeHGlobal(tmpbuff);
+            s = (AVI_HEADER)Marshal.PtrToStructure(intpBuffer, typeof(AVI_HEADER));
+            Marshal.FreeHGlobal(intpBuffer);
 
             m_nWidth = (int)s.dwWidth;
             m_nHeight = (int)s.dwHeight;
@@ -364,14 +364,14 @@ namespace CommonLib.Backup
             int ckSize = ReadInt32();
 
             AVI_STREAM_HEADER s = new AVI_STREAM_HEADER();
-            byte[] bTemp = new byte[Marshal.SizeOf(typeof(AVI_STREAM_HEADER))];
+            byte[] btBuffer = new byte[Marshal.SizeOf(typeof(AVI_STREAM_HEADER))];
 
-            m_fsReader.Read(bTemp, 0, bTemp.Length);
+            m_fsReader.Read(btBuffer, 0, btBuffer.Length);
 
-            IntPtr tmpbuff = Marshal.AllocHGlobal((Marshal.SizeOf(typeof(AVI_STREAM_HEADER))));
-            Marshal.Copy(bTemp, 0, tmpbuff, bTemp.Length);
-            s = (AVI_STREAM_HEADER)Marshal.PtrToStructure(tmpbuff, typeof(AVI_STREAM_HEADER));
-            Marshal.FreeHGlobal(tmpbuff);
+            IntPtr intpBuffer = Marshal.AllocHGlobal((Marshal.SizeOf(typeof(AVI_STREAM_HEADER))));
+            Marshal.Copy(btBuffer, 0, intpBuffer, btBuffer.Length);
+            s = (AVI_STREAM_HEADER)Marshal.PtrToStructure(intpBuffer, typeof(AVI_STREAM_HEADER));
+            Marshal.FreeHGlobal(intpBuffer);
 
             if (s.fccType != FOURCC('v', 'i', 'd', 's'))
             {
@@ -400,12 +400,12 @@ namespace CommonLib.Backup
             ChunkSize = ReadInt32();
 
             AVI_BITMAP_INFO_HEADER biFormat = new AVI_BITMAP_INFO_HEADER();
-            bTemp = new byte[Marshal.SizeOf(typeof(AVI_BITMAP_INFO_HEADER))];
-            m_fsReader.Read(bTemp, 0, bTemp.Length);
-            tmpbuff = Marshal.AllocHGlobal((Marshal.SizeOf(typeof(AVI_BITMAP_INFO_HEADER))));
-            Marshal.Copy(bTemp, 0, tmpbuff, bTemp.Length);
-            biFormat = (AVI_BITMAP_INFO_HEADER)Marshal.PtrToStructure(tmpbuff, typeof(AVI_BITMAP_INFO_HEADER));
-            Marshal.FreeHGlobal(tmpbuff);
+            btBuffer = new byte[Marshal.SizeOf(typeof(AVI_BITMAP_INFO_HEADER))];
+            m_fsReader.Read(btBuffer, 0, btBuffer.Length);
+            intpBuffer = Marshal.AllocHGlobal((Marshal.SizeOf(typeof(AVI_BITMAP_INFO_HEADER))));
+            Marshal.Copy(btBuffer, 0, intpBuffer, btBuffer.Length);
+            biFormat = (AVI_BITMAP_INFO_HEADER)Marshal.PtrToStructure(intpBuffer, typeof(AVI_BITMAP_INFO_HEADER));
+            Marshal.FreeHGlobal(intpBuffer);
 
             m_nWidth = biFormat.biWidth;
             m_nHeight = biFormat.biHeight;
@@ -450,14 +450,14 @@ namespace CommonLib.Backup
             }
 
             int ckSize = ReadInt32();
-            byte[] temp = new byte[Marshal.SizeOf(typeof(AVI_STREAM_HEADER))];
+            byte[] btBuffer = new byte[Marshal.SizeOf(typeof(AVI_STREAM_HEADER))];
 
-            m_fsReader.Read(temp, 0, temp.Length);
+            m_fsReader.Read(btBuffer, 0, btBuffer.Length);
             AVI_STREAM_HEADER s = new AVI_STREAM_HEADER();
-            IntPtr tmpBuff = Marshal.AllocHGlobal((Marshal.SizeOf(typeof(AVI_STREAM_HEADER))));
-            Marshal.Copy(temp, 0, tmpBuff, temp.Length);
-            s = (AVI_STREAM_HEADER)Marshal.PtrToStructure(tmpBuff, typeof(AVI_STREAM_HEADER));
-            Marshal.FreeHGlobal(tmpBuff);
+            IntPtr intpBuffer = Marshal.AllocHGlobal((Marshal.SizeOf(typeof(AVI_STREAM_HEADER))));
+            Marshal.Copy(btBuffer, 0, intpBuffer, btBuffer.Length);
+            s = (AVI_STREAM_HEADER)Marshal.PtrToStructure(intpBuffer, typeof(AVI_STREAM_HEADER));
+            Marshal.FreeHGlobal(intpBuffer);
 
             if (s.fccType != FOURCC('t', 'x', 't', 's'))
             {
@@ -490,14 +490,14 @@ namespace CommonLib.Backup
             uint Info = ReadFOURCC();
             ChunkSize = ReadInt32();
 
-            byte[] temp = new byte[Marshal.SizeOf(typeof(AVI_STREAM_HEADER))];
+            byte[] btBuffer = new byte[Marshal.SizeOf(typeof(AVI_STREAM_HEADER))];
 
-            m_fsReader.Read(temp, 0, temp.Length);
+            m_fsReader.Read(btBuffer, 0, btBuffer.Length);
             AVI_STREAM_HEADER s = new AVI_STREAM_HEADER();
-            IntPtr tmpBuff = Marshal.AllocHGlobal((Marshal.SizeOf(typeof(AVI_STREAM_HEADER))));
-            Marshal.Copy(temp, 0, tmpBuff, temp.Length);
-            s = (AVI_STREAM_HEADER)Marshal.PtrToStructure(tmpBuff, typeof(AVI_STREAM_HEADER));
-            Marshal.FreeHGlobal(tmpBuff);
+            IntPtr intpBuffer = Marshal.AllocHGlobal((Marshal.SizeOf(typeof(AVI_STREAM_HEADER))));
+            Marshal.Copy(btBuffer, 0, intpBuffer, btBuffer.Length);
+            s = (AVI_STREAM_HEADER)Marshal.PtrToStructure(intpBuffer, typeof(AVI_STREAM_HEADER));
+            Marshal.FreeHGlobal(intpBuffer);
 
             if (s.fccType != FOURCC('a', 'u', 'd', 's'))
             {
@@ -514,12 +514,12 @@ namespace CommonLib.Backup
             ChunkSize = ReadInt32();
 
             AVI_WAVE_FORMAT wave = new AVI_WAVE_FORMAT();
-            temp = new byte[Marshal.SizeOf(typeof(AVI_WAVE_FORMAT))];
-            m_fsReader.Read(temp, 0, Math.Min(temp.Length, ClampChunkLength(ChunkSize)));
-            tmpBuff = Marshal.AllocHGlobal((Marshal.SizeOf(typeof(AVI_WAVE_FORMAT))));
-            Marshal.Copy(temp, 0, tmpBuff, temp.Length);
-            wave = (AVI_WAVE_FORMAT)Marshal.PtrToStructure(tmpBuff, typeof(AVI_WAVE_FORMAT));
-            Marshal.FreeHGlobal(tmpBuff);
+            btBuffer = new byte[Marshal.SizeOf(typeof(AVI_WAVE_FORMAT))];
+            m_fsReader.Read(btBuffer, 0, Math.Min(btBuffer.Length, ClampChunkLength(ChunkSize)));
+            intpBuffer = Marshal.AllocHGlobal((Marshal.SizeOf(typeof(AVI_WAVE_FORMAT))));
+            Marshal.Copy(btBuffer, 0, intpBuffer, btBuffer.Length);
+            wave = (AVI_WAVE_FORMAT)Marshal.PtrToStructure(intpBuffer, typeof(AVI_WAVE_FORMAT));
+            Marshal.FreeHGlobal(intpBuffer);
 
             // Several tags have the same value, so the first match in this chain wins: 0x11 always
             // gives ADPCM and 0x14 always gives G723.
@@ -538,8 +538,8 @@ namespace CommonLib.Backup
             if (Marshal.SizeOf(typeof(AVI_WAVE_FORMAT)) < ChunkSize)
             {
                 ChunkSize -= Marshal.SizeOf(typeof(AVI_WAVE_FORMAT));
-                byte[] tmp = new byte[ClampChunkLength(ChunkSize)];
-                m_fsReader.Read(tmp, 0, tmp.Length);
+                byte[] btSkip = new byte[ClampChunkLength(ChunkSize)];
+                m_fsReader.Read(btSkip, 0, btSkip.Length);
             }
             m_nCurPosition = m_fsReader.Position;
         }
@@ -623,8 +623,8 @@ namespace CommonLib.Backup
                 return;
             }
 
-            byte[] temp = new byte[ClampChunkLength(nLength)];
-            m_fsReader.Read(temp, 0, temp.Length);
+            byte[] btSkip = new byte[ClampChunkLength(nLength)];
+            m_fsReader.Read(btSkip, 0, btSkip.Length);
 
             m_nCurPosition = m_fsReader.Position;
         }
@@ -650,8 +650,8 @@ namespace CommonLib.Backup
             if (ChunkID == FOURCC('I', 'N', 'F', 'O'))
             {
                 nLength -= 4;
-                byte[] temp = new byte[ClampChunkLength(nLength)];
-                m_fsReader.Read(temp, 0, temp.Length);
+                byte[] btSkip = new byte[ClampChunkLength(nLength)];
+                m_fsReader.Read(btSkip, 0, btSkip.Length);
 
                 m_nCurPosition = m_fsReader.Position;
             }
@@ -713,9 +713,9 @@ namespace CommonLib.Backup
                             ((VideoFrame)frame).m_nFrameType =  FRAME_TYPE.I_FRAME;
                         }
                         m_nlstChunkVideoIdx++;
-                        byte[] bTemp = new byte[ClampChunkLength(nLength)];
-                        m_fsReader.Read(bTemp, 0, bTemp.Length);
-                        frame.m_btFrame = bTemp;
+                        byte[] btFrame = new byte[ClampChunkLength(nLength)];
+                        m_fsReader.Read(btFrame, 0, btFrame.Length);
+                        frame.m_btFrame = btFrame;
 
                         // Time is based on 30 frames per second from the frame count. For example,
                         // frame 108000 gives 01:00:00. From 24 hours on the DateTime constructor
@@ -747,8 +747,8 @@ namespace CommonLib.Backup
                         nLength = ReadInt32();	// Chunk-size
 
                         // Only the first 32 bytes of a text chunk are skipped, whatever its size.
-                        byte[] bTemp = new byte[32];
-                        m_fsReader.Read(bTemp, 0, bTemp.Length);
+                        byte[] btSkip = new byte[32];
+                        m_fsReader.Read(btSkip, 0, btSkip.Length);
                     }
                     else if ((ChunkID == FOURCC('0', '0', 'w', 'b')) ||
                             (ChunkID == FOURCC('0', '1', 'w', 'b')) ||
@@ -759,12 +759,12 @@ namespace CommonLib.Backup
                         frame = new AudioFrame();
                         frame.m_nCodecType = m_nAudioCodec;
 
-                        byte[] bTemp = new byte[ClampChunkLength(nLength)];
-                        m_fsReader.Read(bTemp, 0, bTemp.Length);
+                        byte[] btFrame = new byte[ClampChunkLength(nLength)];
+                        m_fsReader.Read(btFrame, 0, btFrame.Length);
 
                         // Audio frames get no timestamp here.
                         frame.m_nTimeStamp = 0;
-                        frame.m_btFrame = bTemp;
+                        frame.m_btFrame = btFrame;
                         if (m_bFirstFrame && (nMediaType == MEDIA_TYPE.AUDIO || nMediaType == MEDIA_TYPE.NONE))
                         {
                             m_nCurPosition = m_fsReader.Position;
