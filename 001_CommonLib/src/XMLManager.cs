@@ -115,9 +115,9 @@ namespace CommonLib
                         foreach (BaseXMLElement item in m_listMonitorBuf)
                         {
                             xmlWriter.WriteStartElement(item.SubElementName);			// <Monitor>
-                            foreach (DictionaryEntry item2 in item.m_listXMLElement)
+                            foreach (DictionaryEntry entry in item.m_listXMLElement)
                             {
-                                xmlWriter.WriteElementString(item2.Key.ToString(), item2.Value.ToString());
+                                xmlWriter.WriteElementString(entry.Key.ToString(), entry.Value.ToString());
                             }
                             xmlWriter.WriteEndElement();				// </Monitor>
                         }
@@ -721,7 +721,7 @@ namespace CommonLib
         /// <returns>Layout list</returns>
         public List<BaseConfig> SelectLayoutList()
         {
-            List<BaseConfig> list = new List<BaseConfig>();
+            List<BaseConfig> lstLayout = new List<BaseConfig>();
             XmlNode itemnode = null;
             try
             {
@@ -749,16 +749,16 @@ namespace CommonLib
                         Guid.TryParse(strTemp, out guidTemp);
                         layout.m_lstCamGUID[i] = guidTemp;
                     }
-                    list.Add(layout);
+                    lstLayout.Add(layout);
                 }
             }
             catch (Exception ex)
             {
 
                 Trace.WriteLine("[XMLConsole] SelectLayoutList " + ex.Message);
-                return list;
+                return lstLayout;
             }
-            return list;
+            return lstLayout;
         }
 
         /// <summary>
@@ -835,7 +835,7 @@ namespace CommonLib
         /// <param name="ElementName">선택할 XML Element이름</param>
         private XmlNode Select(string ElementName)
         {
-            XmlNode list = null;
+            XmlNode ListElement = null;
             // Every access reloads the file under this lock, so each call sees what is on disk,
             // and changes made by the previous call are already saved.
             lock (this)
@@ -844,14 +844,14 @@ namespace CommonLib
                 {
                     m_XMLDoc = ReadXML();
                     XmlElement RootElement = m_XMLDoc.DocumentElement;
-                    list = RootElement.SelectSingleNode(ElementName);
+                    ListElement = RootElement.SelectSingleNode(ElementName);
                 }
                 catch (Exception ex)
                 {
                     Trace.WriteLine("[XMLConsole] Select " + ex.Message);
                 }
             }
-            return list;
+            return ListElement;
         }
         /// <summary>
         /// Returns the first entry in the section whose CompareName child text equals RelateValue
@@ -912,11 +912,11 @@ namespace CommonLib
                     XmlNode ListElement = RootElement.SelectSingleNode(InputXMLElement.ElementName);		///Elements 
 
                     XmlNode childnode = m_XMLDoc.CreateNode(XmlNodeType.Element, InputXMLElement.SubElementName, "");	///Element 안에 Unit존재
-                    foreach (DictionaryEntry items in InputXMLElement.m_listXMLElement)
+                    foreach (DictionaryEntry item in InputXMLElement.m_listXMLElement)
                     {
                         {
-                            XmlElement xmlitems = m_XMLDoc.CreateElement(items.Key.ToString());
-                            xmlitems.InnerText = items.Value.ToString();
+                            XmlElement xmlitems = m_XMLDoc.CreateElement(item.Key.ToString());
+                            xmlitems.InnerText = item.Value.ToString();
                             childnode.AppendChild(xmlitems);
                         }
                     }
