@@ -408,34 +408,34 @@ namespace CommonLib
         /// </summary>
         public DateTime convert_time_dayofeweek(int year, int month, int week, int dayofweek, int hour, int min)
         {
-            DateTime tmpTime = new DateTime(year, month, 1, 0, 0, 0);
+            DateTime targetTime = new DateTime(year, month, 1, 0, 0, 0);
             Int32 pos = 0;
             Int32 dayindex = 0;
-            DateTime tmp = new DateTime(year, month, 1);
-            Convert.ToInt32(tmp.DayOfWeek);
+            DateTime monthEdge = new DateTime(year, month, 1);
+            Convert.ToInt32(monthEdge.DayOfWeek);
             Int32 days = DateTime.DaysInMonth(year, month);
-            tmp = new DateTime(year, month, days);
-            Convert.ToInt32(tmp.DayOfWeek);
-            DateTime tempTime = tmpTime;
+            monthEdge = new DateTime(year, month, days);
+            Convert.ToInt32(monthEdge.DayOfWeek);
+            DateTime curDay = targetTime;
             Int32 occurrence = 1;
             Int32 dayOffset = 0;
             Int32 lastMatch = 0;
             for (int i = 0; i < days; i++)
             {
-                if (Convert.ToInt32((int)tempTime.DayOfWeek) == dayofweek)
+                if (Convert.ToInt32((int)curDay.DayOfWeek) == dayofweek)
                 {
                     lastMatch = dayOffset;
                     if (occurrence == week)
                         break;
                     occurrence++;
                 }
-                tempTime = tempTime.AddDays(1);
+                curDay = curDay.AddDays(1);
                 dayOffset++;
             }
             pos = (dayOffset < days) ? dayOffset : lastMatch;
-            tmpTime = tmpTime.AddDays(pos);
-            tmpTime = tmpTime.AddHours(hour);
-            return tmpTime;
+            targetTime = targetTime.AddDays(pos);
+            targetTime = targetTime.AddHours(hour);
+            return targetTime;
         }
         public Boolean CheckDstDuplicateRange(DateTime curTime)
         {
