@@ -32,15 +32,15 @@ namespace CommonLib
 			object done;
 			if (copied.TryGetValue(obj, out done)) return done;
 
-			Array array = obj as Array;
-			if (array != null)
+			Array srcArray = obj as Array;
+			if (srcArray != null)
 			{
-				Array copy = (Array)array.Clone();
+				Array copy = (Array)srcArray.Clone();
 				copied[obj] = copy;
 				Type elem = type.GetElementType();
-				if (!elem.IsPrimitive && !elem.IsEnum && elem != typeof(string) && array.Rank == 1)
+				if (!elem.IsPrimitive && !elem.IsEnum && elem != typeof(string) && srcArray.Rank == 1)
 					for (int i = 0; i < copy.Length; i++)
-						copy.SetValue(Copy(array.GetValue(i), copied), i);
+						copy.SetValue(Copy(srcArray.GetValue(i), copied), i);
 				return copy;
 			}
 
