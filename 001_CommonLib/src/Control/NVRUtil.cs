@@ -57,11 +57,11 @@ namespace CommonLib.Control
             if (byteOID.GetLength(0) == 10)
             {
                 StringBuilder strFormat = new StringBuilder();
-                string str;
+                string strHex;
                 for (int i = 0; i < 10; i++)
                 {
-                    str = string.Format("{0:X2}", byteOID[i]);
-                    strFormat.Append(str);
+                    strHex = string.Format("{0:X2}", byteOID[i]);
+                    strFormat.Append(strHex);
                 }
                 strOID = strFormat.ToString();
             }
