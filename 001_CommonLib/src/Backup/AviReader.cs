@@ -589,7 +589,7 @@ namespace CommonLib.Backup
                     AVI_CHUNK AviChunk = new AVI_CHUNK();
 
                     ChunkID = ReadFOURCC();
-                    AviChunk.bKeyFrame = ReadInt32() == 0x10 ? true : false;
+                    AviChunk.bKeyFrame = ReadInt32() == (int)AVI_FLAG.IF_KEYFRAME ? true : false;
                     AviChunk.nOffset = ReadInt32();
                     AviChunk.nFrameSize = ReadInt32();
 

@@ -974,7 +974,7 @@ namespace CommonLib.Backup
 				else if (idx.strType == "01wb")
 					MakeByteFOURCC('0', '1', 'w', 'b', ref btBuffer, 0);
 
-				MakeByteInt32((idx.bKeyFrame == true) ? 0x00000010 : 0x00000000, ref btBuffer, 4);
+				MakeByteInt32((idx.bKeyFrame == true) ? (int)AVI_FLAG.IF_KEYFRAME : (int)AVI_FLAG.NONE, ref btBuffer, 4);
 				MakeByteInt32(idx.nOffset, ref btBuffer, 8);
 				MakeByteInt32(idx.nFrameSize, ref btBuffer, 12);
 
