@@ -160,9 +160,9 @@ namespace CommonLib.Backup
 
 			// A path like "D:\" splits into "D:" and "", so the file goes directly under the drive
 			// root without a doubled separator.
-			string[] lstTempString = strPath.Split('\\');
-			string strDriveName = lstTempString[0] + "\\";
-			if (lstTempString.Length == 2 && lstTempString[1] == "")
+			string[] strDirs = strPath.Split('\\');
+			string strDriveName = strDirs[0] + "\\";
+			if (strDirs.Length == 2 && strDirs[1] == "")
 			{
 				strPath = strDriveName + strFileName;
 			}

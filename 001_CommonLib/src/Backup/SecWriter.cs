@@ -247,13 +247,13 @@ namespace CommonLib.Backup
             strFileName = strFileName.Replace(">", ".");
             strFileName = strFileName.Replace("|", ".");
 
-            string[] b = strPath.Split('\\');
+            string[] strDirs = strPath.Split('\\');
 
-            string strDic = b[0] + "\\";
+            string strDic = strDirs[0] + "\\";
 
             // A drive root such as "D:\" splits into {"D:", ""}. In that case the name is joined
             // to "D:\" directly, so the path never gets a doubled backslash.
-            if (b.Length == 2 && b[1] == "")
+            if (strDirs.Length == 2 && strDirs[1] == "")
             {
                 strPath = strDic + strFileName;
             }
@@ -300,11 +300,11 @@ namespace CommonLib.Backup
             strFileName = strFileName.Replace(">", ".");
             strFileName = strFileName.Replace("|", ".");
 
-            string[] b = strPath.Split('\\');
+            string[] strDirs = strPath.Split('\\');
 
-            string strDic = b[0] + "\\";
+            string strDic = strDirs[0] + "\\";
 
-            if (b.Length == 2 && b[1] == "")
+            if (strDirs.Length == 2 && strDirs[1] == "")
             {
                 strPath = strDic + strFileName;
             }
