@@ -1273,13 +1273,13 @@ namespace CommonLib.Control
         {
             lock (m_lstEventInfo)
             {
-                EventInfo evtInfo2 = null;
+                EventInfo evtExisting = null;
                 // The key is taken from the object's own m_nLogType. The object is stored by
                 // reference, not copied, so later changes made by the caller show up in the table.
                 // A null argument throws here, before the lock body can add anything.
-                m_lstEventInfo.TryGetValue(evtInfo.m_nLogType, out evtInfo2);
+                m_lstEventInfo.TryGetValue(evtInfo.m_nLogType, out evtExisting);
 
-                if (evtInfo2 != null)
+                if (evtExisting != null)
                     return false;
 
                 // After this point the caller and the table share the same EventInfo instance.
