@@ -193,15 +193,15 @@ namespace CommonLib
 
                 float width = 2.0f;
                 Pen pen = new Pen(Color.FromArgb(255,255,0,0), width);
-                Pen pen2 = new Pen(Color.FromArgb(255,0,255,0), width);
-                Pen pen3 = new Pen(Color.FromArgb(255, 0, 0, 255), width);
+                Pen hoverPen = new Pen(Color.FromArgb(255,0,255,0), width);
+                Pen selectedPen = new Pen(Color.FromArgb(255, 0, 0, 255), width);
 
                 // Hover takes precedence over selection: green when hovered, blue when selected,
                 // red otherwise.
                 if (m_bOvered == true)
-                    g.DrawRectangle(pen2, drawRect);
+                    g.DrawRectangle(hoverPen, drawRect);
                 else if (m_bSeleted == true)
-                    g.DrawRectangle(pen3, drawRect);
+                    g.DrawRectangle(selectedPen, drawRect);
                 else
                     g.DrawRectangle(pen, drawRect);
 
