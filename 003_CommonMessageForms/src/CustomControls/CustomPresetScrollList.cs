@@ -282,13 +282,13 @@ namespace CustomControls
             CommonLib.Control.PtzCtrl.ListItem FirePresetItem = new CommonLib.Control.PtzCtrl.ListItem();
             FirePresetItem.m_nIndex = PresetItem.UID;
             FirePresetItem.m_strName = PresetItem.ItemText;
-            EventArgs event3 = new EventArgs();
+            EventArgs presetArgs = new EventArgs();
             EventHandler handler = OnAddPreset;
             if (handler != null)
             {
                 // The sender is the ListItem carrying the UID and the new name, not this control.
                 // Handlers must cast sender to read them.
-                handler(FirePresetItem, event3);
+                handler(FirePresetItem, presetArgs);
             }
 			PresetItem = null;
 			// Sorting runs after the host is notified, so a newly added item moves to its UID
