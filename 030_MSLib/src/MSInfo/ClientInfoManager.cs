@@ -88,15 +88,15 @@ namespace MSLib.MSInfo
         /// </summary>
         public static string IniReadValue(string Section, string Key)
         {
-            StringBuilder temp = new StringBuilder(2 * 1000);
-            ClientInfoManager.GetPrivateProfileString(Section, Key, "", temp, 2 * 1000, ClientInfoManager.ClientInfoPath);
-            return temp.ToString();
+            StringBuilder retVal = new StringBuilder(2 * 1000);
+            ClientInfoManager.GetPrivateProfileString(Section, Key, "", retVal, 2 * 1000, ClientInfoManager.ClientInfoPath);
+            return retVal.ToString();
         }
         public static string IniReadValue(string Section, string Key, string avsPath)
         {
-            StringBuilder temp = new StringBuilder(2 * 1000);
-            ClientInfoManager.GetPrivateProfileString(Section, Key, "", temp, 2 * 1000, avsPath);
-            return temp.ToString();
+            StringBuilder retVal = new StringBuilder(2 * 1000);
+            ClientInfoManager.GetPrivateProfileString(Section, Key, "", retVal, 2 * 1000, avsPath);
+            return retVal.ToString();
         }
     }
 }
