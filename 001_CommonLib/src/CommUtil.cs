@@ -1646,20 +1646,20 @@ namespace CommonLib
         // NX, VX, DX, KX
         public static long ConvertDateTimeToTimeT(DateTime dt)
         {
-            TimeSpan den = dt.Subtract(new DateTime(1970, 1, 1, 0, 0, 0, 0));// 동안(duration)
+            TimeSpan tsFrom1970 = dt.Subtract(new DateTime(1970, 1, 1, 0, 0, 0, 0));// 동안(duration)
             
             if (dt.Kind == DateTimeKind.Utc)
             {
                 // The cast to int limits the result to seconds that fit in 32 bits.
-                return (int)(den.Ticks / TimeSpan.TicksPerSecond);
+                return (int)(tsFrom1970.Ticks / TimeSpan.TicksPerSecond);
             }
             else
             {
                 // Local and Unspecified values are both treated as local time and shifted by the
                 // current machine zone's offset at that instant. For example, 09:00 at UTC+9 gives
                 // the same result as 00:00 UTC.
-                TimeSpan offend = TimeZone.CurrentTimeZone.GetUtcOffset(dt);
-                return (int)((den.Ticks - offend.Ticks) / TimeSpan.TicksPerSecond);
+                TimeSpan tsUtcOffset = TimeZone.CurrentTimeZone.GetUtcOffset(dt);
+                return (int)((tsFrom1970.Ticks - tsUtcOffset.Ticks) / TimeSpan.TicksPerSecond);
             }
         }
 
@@ -1683,9 +1683,9 @@ namespace CommonLib
         {
             // The DateTime Kind is ignored here. The wall-clock fields are counted from the epoch
             // as they are.
-            TimeSpan den = dt.Subtract(new DateTime(1970, 1, 1, 0, 0, 0, 0));// 동안(duration)
+            TimeSpan tsFrom1970 = dt.Subtract(new DateTime(1970, 1, 1, 0, 0, 0, 0));// 동안(duration)
 
-            return (int)(den.Ticks / TimeSpan.TicksPerSecond);   // 동안을 초로 바꿈
+            return (int)(tsFrom1970.Ticks / TimeSpan.TicksPerSecond);   // 동안을 초로 바꿈
         }
 
         // 플랫폼
