@@ -217,10 +217,10 @@ namespace CommonLib
             SYSTEM_TIME nTime = new SYSTEM_TIME(year, month, 1, 0, 0, 0, 1);
             int diff = 0;
 
-            DateTime tempTime = new DateTime(year, month, 1);
-            int tempDOW = Convert.ToInt32(tempTime.DayOfWeek);
+            DateTime dtFirstDay = new DateTime(year, month, 1);
+            int nFirstDayOfWeek = Convert.ToInt32(dtFirstDay.DayOfWeek);
 
-            SYSTEM_TIME nTemp = nTime;
+            SYSTEM_TIME nCurDay = nTime;
             // desired weekday 1st Sun ~ 5th sun
             int desired_week = 1;
             int date_count = 0;
@@ -230,7 +230,7 @@ namespace CommonLib
             // weekday.
             for (int i = 0; i < 35; i++)
             {
-                if ((int)nTemp.ToDateTime().DayOfWeek == dayofweek)
+                if ((int)nCurDay.ToDateTime().DayOfWeek == dayofweek)
                 {
                     if (desired_week == week)
                     {
@@ -242,12 +242,12 @@ namespace CommonLib
                     }
                 }
 
-                nTemp = nTemp.AddSeconds(24 * 60 * 60);
+                nCurDay = nCurDay.AddSeconds(24 * 60 * 60);
                 date_count++;
             }
 
             // Last 5th weekday setting
-            if (nTemp.wMonth != nTime.wMonth)
+            if (nCurDay.wMonth != nTime.wMonth)
             {
                 diff = date_count - 7;
             }
