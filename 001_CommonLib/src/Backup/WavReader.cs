@@ -162,31 +162,31 @@ namespace CommonLib.Backup
                     // The duration is used as 1000/ms, so it should divide 1000. For example, 50
                     // ms at 16000 Hz, 1 channel gives 1600 bytes.
                     byte[] btTemp = m_binReader.ReadBytes(sampleRate * channels * bitDepth / 8 / (1000 / nTargetDurationMilSec));
-                    short[] sTemp1 = new short[btTemp.Length / 2];
-                    Buffer.BlockCopy(btTemp, 0, sTemp1, 0, btTemp.Length);
+                    short[] sSrcSamples = new short[btTemp.Length / 2];
+                    Buffer.BlockCopy(btTemp, 0, sSrcSamples, 0, btTemp.Length);
 
-                    short[] sTemp2 = new short[nTargetSampleRate / (1000 / nTargetDurationMilSec) * channels];
+                    short[] sDstSamples = new short[nTargetSampleRate / (1000 / nTargetDurationMilSec) * channels];
                     int i = 0;
                     // Step in source frames is scaled by 10000 to keep four decimals. For
                     // example, 16000 to 8000 gives 20000, so every second frame is kept.
                     int rate = (sampleRate * 10000) / nTargetSampleRate;
-                    for (i = 0; i < sTemp2.Length; i++)
+                    for (i = 0; i < sDstSamples.Length; i++)
                     {
                         int pos = (((i / channels) * rate) / 10000) * channels + (i % channels);
                         // A short last read ends the output early, and only the i samples filled
                         // are returned.
-                        if (pos >= sTemp1.Length)
+                        if (pos >= sSrcSamples.Length)
                         {
                             break;
                         }
                         else
                         {
-                            sTemp2[i] = sTemp1[pos];
+                            sDstSamples[i] = sSrcSamples[pos];
                         }
                     }
 
                     btTemp = new byte[i * 2];
-                    Buffer.BlockCopy(sTemp2, 0, btTemp, 0, btTemp.Length);
+                    Buffer.BlockCopy(sDstSamples, 0, btTemp, 0, btTemp.Length);
 
                     AudioFrame data = null;
                     data = new AudioFrame();
