@@ -1008,9 +1008,9 @@ namespace CommonLib.Backup
 
             while (m_fsReader.Position < (nIndexStartPos + nIndexLength))
             {
-                byte[] btTmp = new byte[Marshal.SizeOf(typeof(SEC_TIME_INDEX))];
-                m_fsReader.Read(btTmp, 0, btTmp.Length);
-                GCHandle handle = GCHandle.Alloc(btTmp, GCHandleType.Pinned);
+                byte[] btIndex = new byte[Marshal.SizeOf(typeof(SEC_TIME_INDEX))];
+                m_fsReader.Read(btIndex, 0, btIndex.Length);
+                GCHandle handle = GCHandle.Alloc(btIndex, GCHandleType.Pinned);
                 SEC_TIME_INDEX iIndex = (SEC_TIME_INDEX)Marshal.PtrToStructure(handle.AddrOfPinnedObject(), typeof(SEC_TIME_INDEX));
                 handle.Free();
 
@@ -1096,15 +1096,15 @@ namespace CommonLib.Backup
             m_lstIFrameIndex.Clear();
             while (m_fsReader.Position < (nIndexStartPos + nIndexLength))
             {
-                byte[] btTmp = new byte[Marshal.SizeOf(typeof(SEC_IFRAME_INDEX))];
-                n = m_fsReader.Read(btTmp, 0, btTmp.Length);
+                byte[] btIndex = new byte[Marshal.SizeOf(typeof(SEC_IFRAME_INDEX))];
+                n = m_fsReader.Read(btIndex, 0, btIndex.Length);
                 if(n == 0)
                 {
                     // remote test 중 crash, index 파일에 이상이 있음.
                     // 이런 경우 loop를 빠져나감.
                     break;
                 }
-                GCHandle handle = GCHandle.Alloc(btTmp, GCHandleType.Pinned);
+                GCHandle handle = GCHandle.Alloc(btIndex, GCHandleType.Pinned);
                 SEC_IFRAME_INDEX iIndex = (SEC_IFRAME_INDEX)Marshal.PtrToStructure(handle.AddrOfPinnedObject(), typeof(SEC_IFRAME_INDEX));
                 handle.Free();
 
