@@ -273,7 +273,7 @@ namespace CommonLib.Backup
 		{
 			try
 			{
-				int nTempCount = 0;
+				int nDummyCount = 0;
 				int nFrameCount = 0;
 
 				lock (this)
@@ -391,9 +391,9 @@ namespace CommonLib.Backup
 					// 비디오가 5초간 들어오지 않았다면?
 					if (frame.m_nTimeStamp - m_nLastTimeStamp > 5000) //5초
 					{
-						nTempCount = m_nFrameRate - (m_nPoleVideoCount % m_nFrameRate);
-						WriteVideoDumyFrame(FRAME_TYPE.I_FRAME, nTempCount);
-						nTempCount = 0;
+						nDummyCount = m_nFrameRate - (m_nPoleVideoCount % m_nFrameRate);
+						WriteVideoDumyFrame(FRAME_TYPE.I_FRAME, nDummyCount);
+						nDummyCount = 0;
 						m_nPoleVideoCount = 0;
 						m_nPoleTimeStamp = frame.m_nTimeStamp;
 						m_nLastTimeStamp = frame.m_nTimeStamp;
@@ -403,17 +403,17 @@ namespace CommonLib.Backup
 					int nFrameRate = m_nFrameRate;
 
 					// 밀린 프레임 수신 얼마나 밀렸는지 체크
-					nTempCount = (int)(((frame.m_nTimeStamp - m_nPoleTimeStamp) * nFrameRate) / 1000) - m_nPoleVideoCount;
+					nDummyCount = (int)(((frame.m_nTimeStamp - m_nPoleTimeStamp) * nFrameRate) / 1000) - m_nPoleVideoCount;
 					nFrameCount = 1;
 					// A lag of more than one second of frames makes the text loop below run once
 					// more per whole second of lag, so each skipped second can still get a
 					// timestamp entry.
-					if (nTempCount > nFrameRate)
-						nFrameCount += nTempCount / nFrameRate;
+					if (nDummyCount > nFrameRate)
+						nFrameCount += nDummyCount / nFrameRate;
 
 					// 프레임을 매꾸고 다시 복구 해줌
-					WriteVideoDumyFrame(FRAME_TYPE.I_FRAME, nTempCount);
-					nTempCount = 0;
+					WriteVideoDumyFrame(FRAME_TYPE.I_FRAME, nDummyCount);
+					nDummyCount = 0;
 
 					// 비디오 프레임 시작위치 보정
 					int nSkipFrameSize = 0;
@@ -949,12 +949,12 @@ namespace CommonLib.Backup
 		private void MakeStreamDataTail()
 		{
 			// 남은 프레임을 매꿈
-			int nTempCount;
+			int nDummyCount;
 			// On close, pads the last second up to a whole multiple of the frame rate. When the
 			// count is already a multiple, a full second of empty frames is added, because the
 			// result is m_nFrameRate rather than 0.
-			nTempCount = m_nFrameRate - (m_nPoleVideoCount % m_nFrameRate);
-			WriteVideoDumyFrame(FRAME_TYPE.I_FRAME, nTempCount);
+			nDummyCount = m_nFrameRate - (m_nPoleVideoCount % m_nFrameRate);
+			WriteVideoDumyFrame(FRAME_TYPE.I_FRAME, nDummyCount);
 		}
 
 		private void MakeIndexEntries()
