@@ -511,8 +511,8 @@ namespace CommonLib.Channels
                 UnitNode root = GetChannelNode(uuid);
                 if (root != null)
                 {
-                    List<BaseUnit> lstTemp = GetSubChannelsAsTree(root);
-                    lstChannel.AddRange(from e in lstTemp where e.Uuid != uuid select e);
+                    List<BaseUnit> lstSubTree = GetSubChannelsAsTree(root);
+                    lstChannel.AddRange(from e in lstSubTree where e.Uuid != uuid select e);
                 }
             }
         }
@@ -537,8 +537,8 @@ namespace CommonLib.Channels
                 UnitNode root = GetChannelNode(uuid);
                 if (root != null)
                 {
-                    List<BaseUnit> lstTemp = GetSubChannelsAsTree(root);
-                    lstChannel.AddRange(from e in lstTemp where e.Uuid != uuid && types.Exists(t => t == e.ChannelType) select e);
+                    List<BaseUnit> lstSubTree = GetSubChannelsAsTree(root);
+                    lstChannel.AddRange(from e in lstSubTree where e.Uuid != uuid && types.Exists(t => t == e.ChannelType) select e);
                 }
             }
         }
@@ -1335,8 +1335,8 @@ namespace CommonLib.Channels
                 ConfigNode root = GetConfigNode(uuid);
                 if (root != null)
                 {
-                    List<BaseConfig> lstTemp = GetSubConfigsAsTree(root);
-                    lstConfig.AddRange(from e in lstTemp where e.Uuid != uuid select e);
+                    List<BaseConfig> lstSubTree = GetSubConfigsAsTree(root);
+                    lstConfig.AddRange(from e in lstSubTree where e.Uuid != uuid select e);
                 }
             }
         }
@@ -1360,8 +1360,8 @@ namespace CommonLib.Channels
                 ConfigNode root = GetConfigNode(uuid);
                 if (root != null)
                 {
-                    List<BaseConfig> lstTemp = GetSubConfigsAsTree(root);
-                    lstConfig.AddRange(from e in lstTemp where e.Uuid != uuid && types.Exists(t => t == e.ConfigType) select e);
+                    List<BaseConfig> lstSubTree = GetSubConfigsAsTree(root);
+                    lstConfig.AddRange(from e in lstSubTree where e.Uuid != uuid && types.Exists(t => t == e.ConfigType) select e);
                 }
             }
         }
