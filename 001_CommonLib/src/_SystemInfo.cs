@@ -490,10 +490,10 @@ namespace CommonLib
 			{
 				while (lstNicInfo[0].m_strIPAddress == "0.0.0.0")
 				{
-					NicInfo Temp = lstNicInfo[0];
+					NicInfo firstNic = lstNicInfo[0];
 					for (int i = 0; i < nCount - 1; i++)
 						lstNicInfo[i] = lstNicInfo[i + 1];
-					lstNicInfo[nCount - 1] = Temp;
+					lstNicInfo[nCount - 1] = firstNic;
 					nTryCount++;
 
 					if (nTryCount >= nCount)
