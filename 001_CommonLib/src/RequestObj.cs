@@ -63,8 +63,8 @@ namespace CommonLib
         {
             RequestObj retRequest = (RequestObj)MemberwiseClone();
 
-            Stack<Requestor> tempStack = new Stack<Requestor>(m_Requestor.ToArray());
-            retRequest.m_Requestor = new Stack<Requestor>(tempStack.ToArray());
+            Stack<Requestor> reversedStack = new Stack<Requestor>(m_Requestor.ToArray());
+            retRequest.m_Requestor = new Stack<Requestor>(reversedStack.ToArray());
 
             return retRequest;
         }
