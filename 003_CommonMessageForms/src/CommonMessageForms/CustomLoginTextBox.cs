@@ -74,39 +74,39 @@ namespace CommonMessageForms
         protected override void OnPaint(PaintEventArgs e)
         {
 
-            int TempXstart = 0;
+            int srcX = 0;
             // BackgroundImageSet needs at least three images before the first paint; the left and
             // right frames keep their natural width and the centre fills the remainder, e.g. 200
             // px wide with 8 px caps leaves 184.
-            int TempOneWidth = BackgroundImageSet[0].Width / 4;        //first 
-            int TempThereWidth = BackgroundImageSet[2].Width / 4;      //third
-            int TempTwoWidth = this.Width - (TempOneWidth + TempThereWidth);      //Between
+            int leftWidth = BackgroundImageSet[0].Width / 4;        //first 
+            int rightWidth = BackgroundImageSet[2].Width / 4;      //third
+            int middleWidth = this.Width - (leftWidth + rightWidth);      //Between
 
-            int TempX = 0;
-            int TempY = 0;
+            int destX = 0;
+            int destY = 0;
 
-            TempXstart = TempOneWidth;
-            int TempEnd = TempOneWidth + TempTwoWidth;
+            srcX = leftWidth;
+            int rightStart = leftWidth + middleWidth;
 
             //first BackgroundImage
-            TempXstart = ((BackgroundImageSet[0].Width / 4) * state);
+            srcX = ((BackgroundImageSet[0].Width / 4) * state);
             CustomControls.CustomCommonLib.DrawImage(e.Graphics, BackgroundImageSet[0],
-                TempX, TempY, TempOneWidth, this.Height,
-                TempXstart, 0, BackgroundImageSet[0].Width / 4, BackgroundImageSet[0].Height
+                destX, destY, leftWidth, this.Height,
+                srcX, 0, BackgroundImageSet[0].Width / 4, BackgroundImageSet[0].Height
             );
 
             //Between BackgroundImage
-            TempXstart = ((BackgroundImageSet[1].Width / 4) * state);
+            srcX = ((BackgroundImageSet[1].Width / 4) * state);
             CustomControls.CustomCommonLib.DrawImage(e.Graphics, BackgroundImageSet[1],
-                TempX + TempOneWidth, TempY, TempTwoWidth, this.Height,
-                TempXstart, 0, BackgroundImageSet[1].Width / 4, BackgroundImageSet[1].Height
+                destX + leftWidth, destY, middleWidth, this.Height,
+                srcX, 0, BackgroundImageSet[1].Width / 4, BackgroundImageSet[1].Height
             );
 
             //third BackgroundImage
-            TempXstart = ((BackgroundImageSet[2].Width / 4) * state);
+            srcX = ((BackgroundImageSet[2].Width / 4) * state);
             CustomControls.CustomCommonLib.DrawImage(e.Graphics, BackgroundImageSet[2],
-                TempX + TempEnd, TempY, TempThereWidth, this.Height,
-                TempXstart, 0, BackgroundImageSet[2].Width / 4, BackgroundImageSet[2].Height
+                destX + rightStart, destY, rightWidth, this.Height,
+                srcX, 0, BackgroundImageSet[2].Width / 4, BackgroundImageSet[2].Height
             );
 
             base.OnPaint(e);
