@@ -33,8 +33,8 @@ namespace CustomControls
         protected override void OnPaint(PaintEventArgs e)
         {
             CustomInfoListBoxItem Item;
-            int TempHeight = 0;
-            bool TempBool = false;
+            int rowTop = 0;
+            bool borderDrawn = false;
 
             ///////////////////////
             //Draw Subject and Content
@@ -50,7 +50,7 @@ namespace CustomControls
                     {
                         e.Graphics.FillRectangle(brush,
                             0,
-                            TempHeight,
+                            rowTop,
                             this.Width, 50);
                     }
                     using (Pen p = new Pen(Color.FromArgb(143, 143, 143), 1))
@@ -63,14 +63,14 @@ namespace CustomControls
                     }
                     // Each row takes one separator pixel plus its ItemHeight; ThisHeight adds one
                     // more for the bottom border.
-                    TempHeight++;
-                    TempHeight += Item.ItemHeight;
-                    ThisHeight = TempHeight + 1;
-                    TempBool = true;
+                    rowTop++;
+                    rowTop += Item.ItemHeight;
+                    ThisHeight = rowTop + 1;
+                    borderDrawn = true;
                 }
                 else
                 {
-                    TempHeight++;
+                    rowTop++;
 
                     //subject
                     using (SolidBrush brush = new SolidBrush(System.Drawing.Color.Black))
@@ -78,7 +78,7 @@ namespace CustomControls
                         e.Graphics.DrawString(Item.SubjectText,
                             SubjectFont,
                             brush,
-                            15, TempHeight + (Item.ItemHeight - this.Font.Size) / 2
+                            15, rowTop + (Item.ItemHeight - this.Font.Size) / 2
                             );
                     }
                     //content
@@ -95,7 +95,7 @@ namespace CustomControls
                         int LetterCount = DescriptionRectLineWidth / (avgFlattenWidth + 1);
                         if (LetterCount < 1)
                             LetterCount = 1;
-                        int startY = TempHeight + 5;
+                        int startY = rowTop + 5;
                         int startPos = 0;
                         using (SolidBrush brush = new SolidBrush(System.Drawing.Color.Black))
                         {
@@ -121,7 +121,7 @@ namespace CustomControls
                                     this.Font,
                                     brush,
                                     Item.SubjectWidth + 15,
-                                    TempHeight + ((Item.ItemHeight - (12 * Split.Length)) / 2)
+                                    rowTop + ((Item.ItemHeight - (12 * Split.Length)) / 2)
                                     );
                             }
                             else
@@ -131,7 +131,7 @@ namespace CustomControls
                                 e.Graphics.DrawString(Content,
                                     this.Font,
                                     brush,
-                                    Item.SubjectWidth + 15, TempHeight + (Item.ItemHeight - this.Font.Size) / 2
+                                    Item.SubjectWidth + 15, rowTop + (Item.ItemHeight - this.Font.Size) / 2
                                     );
                             }
 
@@ -142,13 +142,13 @@ namespace CustomControls
                     if (i != 0)
                     {
                         using (Pen p = new Pen(Color.FromArgb(197, 197, 197), 1))
-                            e.Graphics.DrawLine(p, new Point(0, TempHeight - 1), new Point(this.Width, TempHeight - 1));
+                            e.Graphics.DrawLine(p, new Point(0, rowTop - 1), new Point(this.Width, rowTop - 1));
                     }
                     using (Pen p = new Pen(Color.FromArgb(197, 197, 197), 1))
-                        e.Graphics.DrawLine(p, new Point(Item.SubjectWidth, TempHeight - 1), new Point(Item.SubjectWidth, TempHeight + Item.ItemHeight - 1));
+                        e.Graphics.DrawLine(p, new Point(Item.SubjectWidth, rowTop - 1), new Point(Item.SubjectWidth, rowTop + Item.ItemHeight - 1));
 
-                    TempHeight += Item.ItemHeight;
-                    ThisHeight = TempHeight + 1;
+                    rowTop += Item.ItemHeight;
+                    ThisHeight = rowTop + 1;
                 }
             }
             // Only the first paint sets the size, to a fixed width of 433 and the computed height;
@@ -158,7 +158,7 @@ namespace CustomControls
                 this.Size = new Size(433, ThisHeight);
                 FixSize = true;
             }
-            if (TempBool == false)
+            if (borderDrawn == false)
             {
                 using (Pen p = new Pen(Color.FromArgb(143, 143, 143), 1))
                 {
