@@ -100,12 +100,12 @@ namespace CommonMessageForms
             {
                 // Minimum is capped at the current Maximum, so Minimum <= Maximum always holds; to
                 // raise both, set Maximum first.
-                int nTemp = (_Maximum < value) ? _Maximum : value;
+                int nMinimum = (_Maximum < value) ? _Maximum : value;
 
-                if (_Minimum == nTemp)
+                if (_Minimum == nMinimum)
                     return;
 
-                _Minimum = nTemp;
+                _Minimum = nMinimum;
                 Invalidate();
             }
         }
@@ -120,12 +120,12 @@ namespace CommonMessageForms
             set
             {
                 // Maximum is raised to the current Minimum when lower, keeping Minimum <= Maximum.
-                int nTemp = (_Minimum > value) ? _Minimum : value;
+                int nMaximum = (_Minimum > value) ? _Minimum : value;
 
-                if (_Maximum == nTemp)
+                if (_Maximum == nMaximum)
                     return;
 
-                _Maximum = nTemp;
+                _Maximum = nMaximum;
                 Invalidate();
             }
         }
