@@ -1211,13 +1211,13 @@ namespace CommonLib
             // strOID unchanged, yet the method still returns true.
             if (byteOID.GetLength(0) == 10)
             {
-                StringBuilder strOIDTmp = new StringBuilder();
+                StringBuilder sbOID = new StringBuilder();
                 for (int i = 0; i < 10; i++)
                 {
-                    string value = string.Format("{0:X2}", byteOID[i]);
-                    strOIDTmp.Append(value);
+                    string strHex = string.Format("{0:X2}", byteOID[i]);
+                    sbOID.Append(strHex);
                 }
-                strOID = strOIDTmp.ToString();
+                strOID = sbOID.ToString();
             }
             return true;
         }
@@ -1231,8 +1231,8 @@ namespace CommonLib
                 byteOID = new byte[10];
                 for (int i=0,j=0; i<20;)
                 {
-                    string strTemp = strOID.Substring(i, 2);
-                    byteOID[j] = byte.Parse(strTemp, System.Globalization.NumberStyles.HexNumber);
+                    string strHex = strOID.Substring(i, 2);
+                    byteOID[j] = byte.Parse(strHex, System.Globalization.NumberStyles.HexNumber);
                     i += 2;
                     j+=1;
                 }

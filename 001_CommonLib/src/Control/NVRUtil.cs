@@ -56,14 +56,14 @@ namespace CommonLib.Control
         {
             if (byteOID.GetLength(0) == 10)
             {
-                StringBuilder strFormat = new StringBuilder();
+                StringBuilder sbOID = new StringBuilder();
                 string strHex;
                 for (int i = 0; i < 10; i++)
                 {
                     strHex = string.Format("{0:X2}", byteOID[i]);
-                    strFormat.Append(strHex);
+                    sbOID.Append(strHex);
                 }
-                strOID = strFormat.ToString();
+                strOID = sbOID.ToString();
             }
             return true;
         }
@@ -77,11 +77,11 @@ namespace CommonLib.Control
             if (!string.IsNullOrEmpty(strOID) && strOID.Length == 20)
             {
                 byteOID = new byte[10];
-                string strformat;
+                string strHex;
                 for (int i = 0, j = 0; i < 20; i += 2, j++)
                 {
-                    strformat = strOID.Substring(i, 2);
-                    byteOID[j] = byte.Parse(strformat, System.Globalization.NumberStyles.HexNumber);
+                    strHex = strOID.Substring(i, 2);
+                    byteOID[j] = byte.Parse(strHex, System.Globalization.NumberStyles.HexNumber);
                 }
             }
             return true;
