@@ -744,10 +744,10 @@ namespace CommonLib
                     layout.m_nPattern = (LAYOUT_PATTERN)ConvertInt32(GetTextFromNode(ref itemnode, "PatternID", layout.m_nPattern));
                     for (int i = 0; i < layout.m_lstCamGUID.Length; i++)
                     {
-                        string strTemp = GetTextFromNode(ref itemnode, "CamUID" + (i + 1).ToString(), 0);
-                        Guid guidTemp = new Guid();
-                        Guid.TryParse(strTemp, out guidTemp);
-                        layout.m_lstCamGUID[i] = guidTemp;
+                        string strCamUID = GetTextFromNode(ref itemnode, "CamUID" + (i + 1).ToString(), 0);
+                        Guid guidCam = new Guid();
+                        Guid.TryParse(strCamUID, out guidCam);
+                        layout.m_lstCamGUID[i] = guidCam;
                     }
                     lstLayout.Add(layout);
                 }
