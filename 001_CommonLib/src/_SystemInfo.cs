@@ -129,7 +129,7 @@ namespace CommonLib
 		/// </summary>
 		public static int GetRegistryInfo(ref RegInfo Info)
 		{
-			string	strTemp = "";
+			string	strValue = "";
 			Vendor	xVendor = null;
 			RegistryKey	rkVendorPath = null;
 			RegistryKey	rkVendor = null;
@@ -156,9 +156,9 @@ namespace CommonLib
 				Info.m_lstDeviceID.Clear();
 				Info.m_lstVendor.Clear();
 
-				// strTemp starts as "", so this branch is always taken and the else branch never
+				// strValue starts as "", so this branch is always taken and the else branch never
 				// runs.
-				if (strTemp != null)
+				if (strValue != null)
 				{
 					szPath = DEF_NETWORK.XNS_REG_SHORT_PATH + @"\Device ID";
 					rkDeviceID = Registry.LocalMachine.OpenSubKey(szPath, false);
@@ -207,60 +207,60 @@ namespace CommonLib
 							rkVendor = rkDevice.OpenSubKey(szDevice);
 							if (rkVendor != null)
 							{
-								strTemp = rkVendor.GetValue("Device ID", "No Value").ToString();
+								strValue = rkVendor.GetValue("Device ID", "No Value").ToString();
 								// A device with no "Device ID" value is skipped entirely and never
 								// added to the list.
-								if (strTemp == "No Value")
+								if (strValue == "No Value")
 									continue;
-								xVendor.m_nDeviceID = Int32.Parse(strTemp);
+								xVendor.m_nDeviceID = Int32.Parse(strValue);
 
 								// Optional values fall back to 0 or "" when absent, so consumers
 								// never see the "No Value" sentinel.
-								strTemp = rkVendor.GetValue("ExistMAC", "No Value").ToString();
-								if (strTemp != "No Value")
-									xVendor.m_nExistMAC = Int32.Parse(strTemp);
+								strValue = rkVendor.GetValue("ExistMAC", "No Value").ToString();
+								if (strValue != "No Value")
+									xVendor.m_nExistMAC = Int32.Parse(strValue);
 								else
 									xVendor.m_nExistMAC = 0;
 
-								strTemp = rkVendor.GetValue("Update", "No Value").ToString();
-								if (strTemp != "No Value")
-									xVendor.m_nUpdate = Int32.Parse(strTemp);
+								strValue = rkVendor.GetValue("Update", "No Value").ToString();
+								if (strValue != "No Value")
+									xVendor.m_nUpdate = Int32.Parse(strValue);
 								else
 									xVendor.m_nUpdate = 0;
 
-								strTemp = rkVendor.GetValue("Address Type", "No Value").ToString();
-								if (strTemp != "No Value")
-									xVendor.m_strAddressType = strTemp;
+								strValue = rkVendor.GetValue("Address Type", "No Value").ToString();
+								if (strValue != "No Value")
+									xVendor.m_strAddressType = strValue;
 								else
 									xVendor.m_strAddressType = "";
 
-								strTemp = rkVendor.GetValue("IP", "No Value").ToString();
-								if (strTemp != "No Value")
-									xVendor.m_strIP = strTemp;
+								strValue = rkVendor.GetValue("IP", "No Value").ToString();
+								if (strValue != "No Value")
+									xVendor.m_strIP = strValue;
 								else
 									xVendor.m_strIP = "";
 
-								strTemp = rkVendor.GetValue("URL", "No Value").ToString();
-								if (strTemp != "No Value")
-									xVendor.m_strURL = strTemp;
+								strValue = rkVendor.GetValue("URL", "No Value").ToString();
+								if (strValue != "No Value")
+									xVendor.m_strURL = strValue;
 								else
 									xVendor.m_strURL = "";
 
-								strTemp = rkVendor.GetValue("Quavilor DDNS", "No Value").ToString();
-								if (strTemp != "No Value")
-									xVendor.m_strQuavilorDDNS = strTemp;
+								strValue = rkVendor.GetValue("Quavilor DDNS", "No Value").ToString();
+								if (strValue != "No Value")
+									xVendor.m_strQuavilorDDNS = strValue;
 								else
 									xVendor.m_strQuavilorDDNS = "";
 
-								strTemp = rkVendor.GetValue("dalbeRex DDNS", "No Value").ToString();
-								if (strTemp != "No Value")
-									xVendor.m_striPOLiSDDNS = strTemp;
+								strValue = rkVendor.GetValue("dalbeRex DDNS", "No Value").ToString();
+								if (strValue != "No Value")
+									xVendor.m_striPOLiSDDNS = strValue;
 								else
 									xVendor.m_striPOLiSDDNS = "";
 
-								strTemp = rkVendor.GetValue("SUNAPI", "No Value").ToString();
-								if (strTemp != "No Value")
-									xVendor.m_nSupportSUNAPI = Int32.Parse(strTemp);
+								strValue = rkVendor.GetValue("SUNAPI", "No Value").ToString();
+								if (strValue != "No Value")
+									xVendor.m_nSupportSUNAPI = Int32.Parse(strValue);
 								else
 									xVendor.m_nSupportSUNAPI = 0;
 							}
