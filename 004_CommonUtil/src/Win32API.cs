@@ -139,7 +139,7 @@ namespace CommonUtil
                 // Level 1 lays the buffer out as LOCALGROUP_MEMBERS_INFO_1 records; the maximum
                 // preferred length asks for every member in one buffer, which NetApiBufferFree
                 // must release.
-                uint nRet1 = Win32API.NetLocalGroupGetMembers(IntPtr.Zero,
+                uint nRetMembers = Win32API.NetLocalGroupGetMembers(IntPtr.Zero,
                     localgroupinfo.lpszGroupName,
                     1,
                     ref localGroupUsers,
@@ -150,8 +150,8 @@ namespace CommonUtil
 
                 for (int j = 0; j < totalGroupusEntries; j++)
                 {
-                    long itemptr1 = localGroupUsers.ToInt64() + LOCALGROUP_MEMBERS_INFO_SIZE * j;
-                    Win32API.LOCALGROUP_MEMBERS_INFO_1 localgroupusersinfo = (Win32API.LOCALGROUP_MEMBERS_INFO_1)Marshal.PtrToStructure(new IntPtr(itemptr1), typeof(Win32API.LOCALGROUP_MEMBERS_INFO_1));
+                    long memberptr = localGroupUsers.ToInt64() + LOCALGROUP_MEMBERS_INFO_SIZE * j;
+                    Win32API.LOCALGROUP_MEMBERS_INFO_1 localgroupusersinfo = (Win32API.LOCALGROUP_MEMBERS_INFO_1)Marshal.PtrToStructure(new IntPtr(memberptr), typeof(Win32API.LOCALGROUP_MEMBERS_INFO_1));
                     string strGroup = Marshal.PtrToStringAuto(localgroupusersinfo.lgrmi1_name);
 
                     if (strGroup == strUserName)
