@@ -172,11 +172,11 @@ namespace CommonLib
             m_nDaylightBias = tzInfo.DaylightBias;
             
             int nBias = tzInfo.Bias / -60;
-            // The minute part takes the sign of the hour part so that new TimeSpan(nBias, nBias1,
+            // The minute part takes the sign of the hour part so that new TimeSpan(nBias, nBiasMinute,
             // 0) adds up correctly. Hours -3 with minutes -30 gives -3:30, where +30 would give
             // -2:30.
-            int nBias1 = (nBias >= 0)?Math.Abs(tzInfo.Bias % 60):Math.Abs(tzInfo.Bias % 60) * -1;
-            String name = System.String.Format("(GMT{0}{1:d02}:{2:d02})", (nBias >= 0)?"+":"-", Math.Abs(nBias), Math.Abs(nBias1));
+            int nBiasMinute = (nBias >= 0)?Math.Abs(tzInfo.Bias % 60):Math.Abs(tzInfo.Bias % 60) * -1;
+            String name = System.String.Format("(GMT{0}{1:d02}:{2:d02})", (nBias >= 0)?"+":"-", Math.Abs(nBias), Math.Abs(nBiasMinute));
             try
             {
                 // A zero month on either date means the zone has no daylight-saving rule, so the
@@ -224,17 +224,17 @@ namespace CommonLib
 
                     // The id is the same "Standard Time" for every instance. Only the display name
                     // carries the offset, and GetBias parses that text back out.
-                    m_TzInfo = TimeZoneInfo.CreateCustomTimeZone("Standard Time", new TimeSpan(nBias, nBias1, 0), name, "Standard Time", "Daylight Time", adjustmentRule);
+                    m_TzInfo = TimeZoneInfo.CreateCustomTimeZone("Standard Time", new TimeSpan(nBias, nBiasMinute, 0), name, "Standard Time", "Daylight Time", adjustmentRule);
                 }
                 else
                 {
-                    m_TzInfo = TimeZoneInfo.CreateCustomTimeZone("Standard Time", new TimeSpan(nBias, nBias1, 0), name, "Standard Time");
+                    m_TzInfo = TimeZoneInfo.CreateCustomTimeZone("Standard Time", new TimeSpan(nBias, nBiasMinute, 0), name, "Standard Time");
                 }					
             }
             catch(Exception ex)
             {
                 Trace.WriteLine("[EXCEPTION TimeZoneInfo2.SetTimeZoneInfo : " + ex.Message);
-                m_TzInfo = TimeZoneInfo.CreateCustomTimeZone("Standard Time", new TimeSpan(nBias, nBias1, 0), name, "Standard Time");
+                m_TzInfo = TimeZoneInfo.CreateCustomTimeZone("Standard Time", new TimeSpan(nBias, nBiasMinute, 0), name, "Standard Time");
             }
         }
 
