@@ -331,7 +331,7 @@ namespace CommonLib.Backup
             uint ckid = ReadFOURCC();
             int ckSize = ReadInt32();
 
-            AVI_HEADER s = new AVI_HEADER();
+            AVI_HEADER Header = new AVI_HEADER();
             // Marshalling the bytes into the struct relies on the field order and sizes above
             // matching the file layout.
             byte[] btBuffer = new byte[Marshal.SizeOf(typeof(AVI_HEADER))];
@@ -340,12 +340,12 @@ namespace CommonLib.Backup
             m_fsReader.Read(btBuffer, 0, btBuffer.Length);
             Marshal.Copy(btBuffer, 0, intpBuffer, btBuffer.Length);
 
-            s = (AVI_HEADER)Marshal.PtrToStructure(intpBuffer, typeof(AVI_HEADER));
+            Header = (AVI_HEADER)Marshal.PtrToStructure(intpBuffer, typeof(AVI_HEADER));
             Marshal.FreeHGlobal(intpBuffer);
 
-            m_nWidth = (int)s.dwWidth;
-            m_nHeight = (int)s.dwHeight;
-            m_dwTotalFrames = s.dwTotalFrames;
+            m_nWidth = (int)Header.dwWidth;
+            m_nHeight = (int)Header.dwHeight;
+            m_dwTotalFrames = Header.dwTotalFrames;
 
             m_nCurPosition = m_fsReader.Position;
         }
@@ -363,38 +363,38 @@ namespace CommonLib.Backup
             uint ckID = ReadFOURCC();
             int ckSize = ReadInt32();
 
-            AVI_STREAM_HEADER s = new AVI_STREAM_HEADER();
+            AVI_STREAM_HEADER StreamHeader = new AVI_STREAM_HEADER();
             byte[] btBuffer = new byte[Marshal.SizeOf(typeof(AVI_STREAM_HEADER))];
 
             m_fsReader.Read(btBuffer, 0, btBuffer.Length);
 
             IntPtr intpBuffer = Marshal.AllocHGlobal((Marshal.SizeOf(typeof(AVI_STREAM_HEADER))));
             Marshal.Copy(btBuffer, 0, intpBuffer, btBuffer.Length);
-            s = (AVI_STREAM_HEADER)Marshal.PtrToStructure(intpBuffer, typeof(AVI_STREAM_HEADER));
+            StreamHeader = (AVI_STREAM_HEADER)Marshal.PtrToStructure(intpBuffer, typeof(AVI_STREAM_HEADER));
             Marshal.FreeHGlobal(intpBuffer);
 
-            if (s.fccType != FOURCC('v', 'i', 'd', 's'))
+            if (StreamHeader.fccType != FOURCC('v', 'i', 'd', 's'))
             {
                 return;
             }
 
             // The handler sets a first guess; the strf compression code read below replaces it,
             // and so do the size values.
-            m_nVideoCodec = (s.fccHandler == FOURCC('m', 'j', 'p', 'g')) ? CODEC_TYPE.MJPG :
-                            (s.fccHandler == FOURCC('m', 'j', 'p', 'g')) ? CODEC_TYPE.MPEG2 :
-                            (s.fccHandler == FOURCC('d', 'i', 'v', 'x')) ? CODEC_TYPE.MPEG4 :
-                            (s.fccHandler == FOURCC('x', 'v', 'i', 'd')) ? CODEC_TYPE.MPEG4_10 :
-                            (s.fccHandler == FOURCC('h', '2', '6', '4')) ? CODEC_TYPE.H264 :
-                            (s.fccHandler == FOURCC('a', 'v', 'c', '1')) ? CODEC_TYPE.H264 :
-                            (s.fccHandler == FOURCC('h', '2', '6', '5')) ? CODEC_TYPE.H265 :
+            m_nVideoCodec = (StreamHeader.fccHandler == FOURCC('m', 'j', 'p', 'g')) ? CODEC_TYPE.MJPG :
+                            (StreamHeader.fccHandler == FOURCC('m', 'j', 'p', 'g')) ? CODEC_TYPE.MPEG2 :
+                            (StreamHeader.fccHandler == FOURCC('d', 'i', 'v', 'x')) ? CODEC_TYPE.MPEG4 :
+                            (StreamHeader.fccHandler == FOURCC('x', 'v', 'i', 'd')) ? CODEC_TYPE.MPEG4_10 :
+                            (StreamHeader.fccHandler == FOURCC('h', '2', '6', '4')) ? CODEC_TYPE.H264 :
+                            (StreamHeader.fccHandler == FOURCC('a', 'v', 'c', '1')) ? CODEC_TYPE.H264 :
+                            (StreamHeader.fccHandler == FOURCC('h', '2', '6', '5')) ? CODEC_TYPE.H265 :
 							CODEC_TYPE.NONE;
 
             // Stream length is counted in frames, and GetTimeIndexInfo uses it as the time line
             // end.
-            m_dwDuration = s.dwLength;
+            m_dwDuration = StreamHeader.dwLength;
 
-            m_nWidth = s.rcRight;
-            m_nHeight = s.rcBottom;
+            m_nWidth = StreamHeader.rcRight;
+            m_nHeight = StreamHeader.rcBottom;
 
             ChunkID = ReadFOURCC();
             ChunkSize = ReadInt32();
@@ -453,13 +453,13 @@ namespace CommonLib.Backup
             byte[] btBuffer = new byte[Marshal.SizeOf(typeof(AVI_STREAM_HEADER))];
 
             m_fsReader.Read(btBuffer, 0, btBuffer.Length);
-            AVI_STREAM_HEADER s = new AVI_STREAM_HEADER();
+            AVI_STREAM_HEADER StreamHeader = new AVI_STREAM_HEADER();
             IntPtr intpBuffer = Marshal.AllocHGlobal((Marshal.SizeOf(typeof(AVI_STREAM_HEADER))));
             Marshal.Copy(btBuffer, 0, intpBuffer, btBuffer.Length);
-            s = (AVI_STREAM_HEADER)Marshal.PtrToStructure(intpBuffer, typeof(AVI_STREAM_HEADER));
+            StreamHeader = (AVI_STREAM_HEADER)Marshal.PtrToStructure(intpBuffer, typeof(AVI_STREAM_HEADER));
             Marshal.FreeHGlobal(intpBuffer);
 
-            if (s.fccType != FOURCC('t', 'x', 't', 's'))
+            if (StreamHeader.fccType != FOURCC('t', 'x', 't', 's'))
             {
                 return;
             }
@@ -493,22 +493,22 @@ namespace CommonLib.Backup
             byte[] btBuffer = new byte[Marshal.SizeOf(typeof(AVI_STREAM_HEADER))];
 
             m_fsReader.Read(btBuffer, 0, btBuffer.Length);
-            AVI_STREAM_HEADER s = new AVI_STREAM_HEADER();
+            AVI_STREAM_HEADER StreamHeader = new AVI_STREAM_HEADER();
             IntPtr intpBuffer = Marshal.AllocHGlobal((Marshal.SizeOf(typeof(AVI_STREAM_HEADER))));
             Marshal.Copy(btBuffer, 0, intpBuffer, btBuffer.Length);
-            s = (AVI_STREAM_HEADER)Marshal.PtrToStructure(intpBuffer, typeof(AVI_STREAM_HEADER));
+            StreamHeader = (AVI_STREAM_HEADER)Marshal.PtrToStructure(intpBuffer, typeof(AVI_STREAM_HEADER));
             Marshal.FreeHGlobal(intpBuffer);
 
-            if (s.fccType != FOURCC('a', 'u', 'd', 's'))
+            if (StreamHeader.fccType != FOURCC('a', 'u', 'd', 's'))
             {
                 return;
             }
 
             // The handler guess is replaced by the wave format tag below.
-            m_nAudioCodec = (s.fccHandler == 0) ? CODEC_TYPE.MULAW :
-                            (s.fccHandler == FOURCC('G', '7', '1', '1')) ? CODEC_TYPE.G711 :
-                            (s.fccHandler == FOURCC('G', '7', '2', '3')) ? CODEC_TYPE.G723 :
-                            (s.fccHandler == FOURCC('G', '7', '2', '6')) ? CODEC_TYPE.G726 : CODEC_TYPE.NONE;
+            m_nAudioCodec = (StreamHeader.fccHandler == 0) ? CODEC_TYPE.MULAW :
+                            (StreamHeader.fccHandler == FOURCC('G', '7', '1', '1')) ? CODEC_TYPE.G711 :
+                            (StreamHeader.fccHandler == FOURCC('G', '7', '2', '3')) ? CODEC_TYPE.G723 :
+                            (StreamHeader.fccHandler == FOURCC('G', '7', '2', '6')) ? CODEC_TYPE.G726 : CODEC_TYPE.NONE;
 
             uint ckid = ReadFOURCC();
             ChunkSize = ReadInt32();
