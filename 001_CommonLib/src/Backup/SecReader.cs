@@ -1066,13 +1066,13 @@ namespace CommonLib.Backup
         {   //IFrameIndex가 파일 끝에서 순차적으로 2이상의 값을 가지면 IFrameIndex로 인식한다.
             //인덱스 파일 끝에서 5번째 바이트
             byte[] buf = new byte[5];            
-            Int32 n = 0;
+            Int32 nRead = 0;
 
             Int64 nIndexStartPos = 0;
             Int64 nIndexLength = 0;
 
             m_fsReader.Seek(-(5), SeekOrigin.End);
-            n = m_fsReader.Read(buf, 0, buf.Length);
+            nRead = m_fsReader.Read(buf, 0, buf.Length);
 
             nIndexStartPos = ((buf[0] & 0x7f) << 25)
                                     | (buf[1] << 17)
@@ -1086,7 +1086,7 @@ namespace CommonLib.Backup
             }
             //Index 시작 위치
             m_fsReader.Seek(nIndexStartPos, SeekOrigin.Begin);
-            n = m_fsReader.Read(buf, 0, buf.Length);
+            nRead = m_fsReader.Read(buf, 0, buf.Length);
             nIndexLength = ((buf[0] & 0x7f) << 25)
                                     | (buf[1] << 17)
                                     | ((buf[2] & 0x7f) << 10)
@@ -1097,8 +1097,8 @@ namespace CommonLib.Backup
             while (m_fsReader.Position < (nIndexStartPos + nIndexLength))
             {
                 byte[] btIndex = new byte[Marshal.SizeOf(typeof(SEC_IFRAME_INDEX))];
-                n = m_fsReader.Read(btIndex, 0, btIndex.Length);
-                if(n == 0)
+                nRead = m_fsReader.Read(btIndex, 0, btIndex.Length);
+                if(nRead == 0)
                 {
                     // remote test 중 crash, index 파일에 이상이 있음.
                     // 이런 경우 loop를 빠져나감.
