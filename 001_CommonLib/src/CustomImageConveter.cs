@@ -29,9 +29,9 @@ namespace CommonLib
             Bitmap nowBitmap = bit;
             Graphics g = Graphics.FromImage(nowBitmap);
 
-            Brush b = new SolidBrush(textColor);
-            FontFamily f = new FontFamily("Tahoma");
-            Font textFont = new Font(f, nFontSize, fontStyle, GraphicsUnit.Pixel);
+            Brush textBrush = new SolidBrush(textColor);
+            FontFamily fontFamily = new FontFamily("Tahoma");
+            Font textFont = new Font(fontFamily, nFontSize, fontStyle, GraphicsUnit.Pixel);
 
             // Line height in pixels used for all vertical placement.
             int nfontsize = (int)textFont.GetHeight();
@@ -119,16 +119,16 @@ namespace CommonLib
                     if ((Option & 0x0004) == 0)
                         continue;
                 }
-                g.DrawString(txtString, textFont, b, new PointF(X, height_Top));
+                g.DrawString(txtString, textFont, textBrush, new PointF(X, height_Top));
             }
             g.DrawImage(nowBitmap, new System.Drawing.Point(0, 0));
            
             if (textFont != null)
                 textFont.Dispose();
-            if (b != null)
-                b.Dispose();
-            if (f != null)
-                f.Dispose();
+            if (textBrush != null)
+                textBrush.Dispose();
+            if (fontFamily != null)
+                fontFamily.Dispose();
             if (g != null)
                 g.Dispose();
             if (bDobuleHeight)
