@@ -67,10 +67,10 @@ namespace MSLib.Units
         /// </summary>
         public void AddUnitStatus(int status)
         {
-            int iOld = m_nStatus;
+            int prevStatus = m_nStatus;
             m_nStatus |= status;
             if (m_nType == UNIT_TYPE.CAMERA)
-                SOLRALIXDebug.WriteLine(String.Format(" Unit.AddUnitStatus {0} [{1}.{2}] ", this.m_strName, iOld, m_nStatus), "NULL", "NULL", 2);
+                SOLRALIXDebug.WriteLine(String.Format(" Unit.AddUnitStatus {0} [{1}.{2}] ", this.m_strName, prevStatus, m_nStatus), "NULL", "NULL", 2);
         }
 
         /// <summary>
@@ -79,10 +79,10 @@ namespace MSLib.Units
         /// </summary>
         public void SubtractUnitStatus(int status)
         {
-            int iOld = m_nStatus;
+            int prevStatus = m_nStatus;
             m_nStatus &= ~status;
             if (m_nType == UNIT_TYPE.CAMERA)
-                SOLRALIXDebug.WriteLine(String.Format(" Unit.SubtractUnitStatus {0} [{1}.{2}] ", this.m_strName, iOld, m_nStatus), "NULL", "NULL", 2);
+                SOLRALIXDebug.WriteLine(String.Format(" Unit.SubtractUnitStatus {0} [{1}.{2}] ", this.m_strName, prevStatus, m_nStatus), "NULL", "NULL", 2);
         }
 
         public String Name
