@@ -73,9 +73,9 @@ namespace ElvoVio.Units
 			m_StandardHour= time.End.Hour;
 			m_StandardBias= 0;
 			
-			Int64 tmpBiasMinute = m_Bias * 60;
+			Int64 biasSeconds = m_Bias * 60;
 			
-			m_Bias = tmpBiasMinute/60;
+			m_Bias = biasSeconds/60;
 		}
 	}
 }
