@@ -259,7 +259,7 @@ namespace CommonMenuControlLib
 
             switch (m.Msg)
             {
-                case 6: //WM_ACTIVATE = 6;
+                case Win32API.WM_ACTIVATE: //WM_ACTIVATE = 6;
                     if (m.WParam == (IntPtr)WA_INACTIVE)
                     {
                         Close();
