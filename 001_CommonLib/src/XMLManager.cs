@@ -915,9 +915,9 @@ namespace CommonLib
                     foreach (DictionaryEntry item in InputXMLElement.m_listXMLElement)
                     {
                         {
-                            XmlElement xmlitems = m_XMLDoc.CreateElement(item.Key.ToString());
-                            xmlitems.InnerText = item.Value.ToString();
-                            childnode.AppendChild(xmlitems);
+                            XmlElement xmlItem = m_XMLDoc.CreateElement(item.Key.ToString());
+                            xmlItem.InnerText = item.Value.ToString();
+                            childnode.AppendChild(xmlItem);
                         }
                     }
                     ListElement.AppendChild(childnode);
@@ -960,9 +960,9 @@ namespace CommonLib
                                     }
                                     else
                                     {
-                                        XmlElement xmlitems = m_XMLDoc.CreateElement("element", item.Key.ToString(), "");
-                                        xmlitems.InnerText = item.Value.ToString();
-                                        newnode.AppendChild(xmlitems);
+                                        XmlElement xmlItem = m_XMLDoc.CreateElement("element", item.Key.ToString(), "");
+                                        xmlItem.InnerText = item.Value.ToString();
+                                        newnode.AppendChild(xmlItem);
                                     }
                                 }
                             }
