@@ -2207,16 +2207,16 @@ namespace CommonLib
                 return null;
             }
 
-            CommonLib.Control.Log tempLog = new CommonLib.Control.Log();
-            tempLog.m_nType = logType;
+            CommonLib.Control.Log newLog = new CommonLib.Control.Log();
+            newLog.m_nType = logType;
             // The message is only the timestamp as "yyyy-MM-dd HH:mm:ss", followed by a trailing
             // space.
-            tempLog.m_strLogMsg = String.Format("{0:d04}-{1:d02}-{2:d02} {3:d02}:{4:d02}:{5:d02} ", sytTime.wYear, sytTime.wMonth, sytTime.wDay, sytTime.wHour, sytTime.wMinute, sytTime.wSecond);
-            tempLog.Uuid = nUID;
-            tempLog.ParentUuid = nDevUID;
+            newLog.m_strLogMsg = String.Format("{0:d04}-{1:d02}-{2:d02} {3:d02}:{4:d02}:{5:d02} ", sytTime.wYear, sytTime.wMonth, sytTime.wDay, sytTime.wHour, sytTime.wMinute, sytTime.wSecond);
+            newLog.Uuid = nUID;
+            newLog.ParentUuid = nDevUID;
             RequestObj reqObj = new RequestObj();
             reqObj.m_nCommand = REQ_TYPE.LOG_INSERT;
-            reqObj.m_lstData.Add(tempLog);
+            reqObj.m_lstData.Add(newLog);
 
             return reqObj;
         }
