@@ -438,19 +438,19 @@ namespace CommonLib.Backup
 					}
 
 					// 프레임 1개 쓰기 ('00dc' : 비디오, '01wb' : 오디오)
-					byte[] btTemp = new byte[8+((frame.m_btFrame.Length - nSkipFrameSize + 3) & ~0x03)]; //Read/Write시 4바이트 크기에 맞게 읽고 쓰기 해서 4바이트로 align 시켜 줘야 함
-					System.Buffer.BlockCopy(frame.m_btFrame, nSkipFrameSize, btTemp, 8, (frame.m_btFrame.Length - nSkipFrameSize));
-					MakeByteFOURCC('0', '0', 'd', 'c', ref btTemp, 0);
-					MakeByteInt32(btTemp.Length - 8, ref btTemp, 4);
+					byte[] btChunk = new byte[8+((frame.m_btFrame.Length - nSkipFrameSize + 3) & ~0x03)]; //Read/Write시 4바이트 크기에 맞게 읽고 쓰기 해서 4바이트로 align 시켜 줘야 함
+					System.Buffer.BlockCopy(frame.m_btFrame, nSkipFrameSize, btChunk, 8, (frame.m_btFrame.Length - nSkipFrameSize));
+					MakeByteFOURCC('0', '0', 'd', 'c', ref btChunk, 0);
+					MakeByteInt32(btChunk.Length - 8, ref btChunk, 4);
 
 					AVI_CHUNK idx = new AVI_CHUNK();
 					idx.strType = "00dc";
 					idx.bKeyFrame = (frame.m_nFrameType == FRAME_TYPE.I_FRAME) ? true : false;
-					idx.nFrameSize = btTemp.Length - 8;
+					idx.nFrameSize = btChunk.Length - 8;
 					idx.nOffset = GetCurrentOffset();
 					m_lstChunk.Add(idx);
 
-					m_fsWriter.Write(btTemp, 0, btTemp.Length);
+					m_fsWriter.Write(btChunk, 0, btChunk.Length);
 
 					m_nVideoCount++;
 					m_nPoleVideoCount++;
@@ -477,16 +477,16 @@ namespace CommonLib.Backup
 								// The text payload is a fixed 32 bytes. The 19-character timestamp
 								// is followed by zeros, which keeps the offset arithmetic 4-byte
 								// aligned.
-								btTemp = new byte[8+32];
-								System.Buffer.BlockCopy(btTime, 0, btTemp, 8, btTime.Length);
+								btChunk = new byte[8+32];
+								System.Buffer.BlockCopy(btTime, 0, btChunk, 8, btTime.Length);
 								// The text stream number is 02 when audio exists and 01 otherwise.
 								// This must match the stream order Close() writes into the header
 								// list.
 								if (m_bAudioExist)
-									MakeByteFOURCC('0', '2', 't', 'x', ref btTemp, 0);
+									MakeByteFOURCC('0', '2', 't', 'x', ref btChunk, 0);
 								else
-									MakeByteFOURCC('0', '1', 't', 'x', ref btTemp, 0);
-								MakeByteInt32(btTemp.Length - 8, ref btTemp, 4);
+									MakeByteFOURCC('0', '1', 't', 'x', ref btChunk, 0);
+								MakeByteInt32(btChunk.Length - 8, ref btChunk, 4);
 
 								idx = new AVI_CHUNK();
 								if (m_bAudioExist)
@@ -494,11 +494,11 @@ namespace CommonLib.Backup
 								else
 									idx.strType = "01tx";
 								idx.bKeyFrame = false;
-								idx.nFrameSize = btTemp.Length - 8;
+								idx.nFrameSize = btChunk.Length - 8;
 								idx.nOffset = GetCurrentOffset();
 								m_lstChunk.Add(idx);
 
-								m_fsWriter.Write(btTemp, 0, btTemp.Length);
+								m_fsWriter.Write(btChunk, 0, btChunk.Length);
 
 								m_tLastRecTime = frame.m_tRecTime;
 
@@ -571,10 +571,10 @@ namespace CommonLib.Backup
 					}
 
 					// 프레임 1개 쓰기
-					byte[] btTemp = new byte[8];
-					MakeByteFOURCC('0', '1', 'w', 'b', ref btTemp, 0);
-					MakeByteInt32(frame.m_btFrame.Length, ref btTemp, 4);
-					m_fsWriter.Write(btTemp, 0, btTemp.Length);
+					byte[] btChunk = new byte[8];
+					MakeByteFOURCC('0', '1', 'w', 'b', ref btChunk, 0);
+					MakeByteInt32(frame.m_btFrame.Length, ref btChunk, 4);
+					m_fsWriter.Write(btChunk, 0, btChunk.Length);
 
 					AVI_CHUNK idx = new AVI_CHUNK();
 					idx.strType = "01wb";
@@ -605,24 +605,24 @@ namespace CommonLib.Backup
 
 		private int WriteFOURCC(char ch1, char ch2, char ch3, char ch4)
 		{
-			byte[] btTemp = new byte[4];
-			btTemp[0] = (byte)ch1;
-			btTemp[1] = (byte)ch2;
-			btTemp[2] = (byte)ch3;
-			btTemp[3] = (byte)ch4;
-			m_fsWriter.Write(btTemp, 0, 4);
+			byte[] btFourCC = new byte[4];
+			btFourCC[0] = (byte)ch1;
+			btFourCC[1] = (byte)ch2;
+			btFourCC[2] = (byte)ch3;
+			btFourCC[3] = (byte)ch4;
+			m_fsWriter.Write(btFourCC, 0, 4);
 
 			return 4;
 		}
 
 		private void WriteInt32(int nParam)
 		{
-			byte[] btTemp = new byte[4];
-			btTemp[0] = (byte)(nParam & 0xFF);
-			btTemp[1] = (byte)((nParam >> 8) & 0xFF);
-			btTemp[2] = (byte)((nParam >> 16) & 0xFF);
-			btTemp[3] = (byte)((nParam >> 24) & 0xFF);
-			m_fsWriter.Write(btTemp, 0, 4);
+			byte[] btInt32 = new byte[4];
+			btInt32[0] = (byte)(nParam & 0xFF);
+			btInt32[1] = (byte)((nParam >> 8) & 0xFF);
+			btInt32[2] = (byte)((nParam >> 16) & 0xFF);
+			btInt32[3] = (byte)((nParam >> 24) & 0xFF);
+			m_fsWriter.Write(btInt32, 0, 4);
 		}
 
 		private void MakeByteFOURCC(char ch1, char ch2, char ch3, char ch4, ref byte[] btParam, int nStartIdx)
@@ -1009,10 +1009,10 @@ namespace CommonLib.Backup
 
 		private void WriteVideoDumyFrame(FRAME_TYPE nFrameType)
 		{
-			byte[] btTemp = new byte[(4 + 4)];
-			MakeByteFOURCC('0', '0', 'd', 'c', ref btTemp, 0);
-			MakeByteInt32(0, ref btTemp, 4);
-			m_fsWriter.Write(btTemp, 0, btTemp.Length);
+			byte[] btChunk = new byte[(4 + 4)];
+			MakeByteFOURCC('0', '0', 'd', 'c', ref btChunk, 0);
+			MakeByteInt32(0, ref btChunk, 4);
+			m_fsWriter.Write(btChunk, 0, btChunk.Length);
 
 			AVI_CHUNK idx = new AVI_CHUNK();
 			idx.strType = "00dc";
@@ -1032,11 +1032,11 @@ namespace CommonLib.Backup
 			if (nCount <= 0)
 				return;
 
-			byte[] btTemp = new byte[(4 + 4) * nCount];
+			byte[] btChunk = new byte[(4 + 4) * nCount];
 			for (int i = 0; i < nCount; i++)
 			{
-				MakeByteFOURCC('0', '0', 'd', 'c', ref btTemp, (4+4) * i);
-				MakeByteInt32(0, ref btTemp, (4+4) * i + 4);
+				MakeByteFOURCC('0', '0', 'd', 'c', ref btChunk, (4+4) * i);
+				MakeByteInt32(0, ref btChunk, (4+4) * i + 4);
 
 				AVI_CHUNK idx = new AVI_CHUNK();
 				idx.strType = "00dc";
@@ -1045,7 +1045,7 @@ namespace CommonLib.Backup
 				idx.nOffset = GetCurrentOffset();
 				m_lstChunk.Add(idx);
 			}
-			m_fsWriter.Write(btTemp, 0, btTemp.Length);
+			m_fsWriter.Write(btChunk, 0, btChunk.Length);
 
 			m_nVideoCount += nCount;
 			m_nPoleVideoCount += nCount;
