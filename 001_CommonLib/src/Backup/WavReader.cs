@@ -161,9 +161,9 @@ namespace CommonLib.Backup
                 {
                     // The duration is used as 1000/ms, so it should divide 1000. For example, 50
                     // ms at 16000 Hz, 1 channel gives 1600 bytes.
-                    byte[] btTemp = m_binReader.ReadBytes(sampleRate * channels * bitDepth / 8 / (1000 / nTargetDurationMilSec));
-                    short[] sSrcSamples = new short[btTemp.Length / 2];
-                    Buffer.BlockCopy(btTemp, 0, sSrcSamples, 0, btTemp.Length);
+                    byte[] btPcm = m_binReader.ReadBytes(sampleRate * channels * bitDepth / 8 / (1000 / nTargetDurationMilSec));
+                    short[] sSrcSamples = new short[btPcm.Length / 2];
+                    Buffer.BlockCopy(btPcm, 0, sSrcSamples, 0, btPcm.Length);
 
                     short[] sDstSamples = new short[nTargetSampleRate / (1000 / nTargetDurationMilSec) * channels];
                     int i = 0;
@@ -185,8 +185,8 @@ namespace CommonLib.Backup
                         }
                     }
 
-                    btTemp = new byte[i * 2];
-                    Buffer.BlockCopy(sDstSamples, 0, btTemp, 0, btTemp.Length);
+                    btPcm = new byte[i * 2];
+                    Buffer.BlockCopy(sDstSamples, 0, btPcm, 0, btPcm.Length);
 
                     AudioFrame data = null;
                     data = new AudioFrame();
@@ -195,7 +195,7 @@ namespace CommonLib.Backup
                     data.m_nChannel = (ushort)channels;
                     data.m_nSampling = (ushort)nTargetSampleRate;
                     data.m_nBits = (ushort)nTargetBitRate;
-                    data.m_btFrame = btTemp;
+                    data.m_btFrame = btPcm;
 
                     return data;
                 }
