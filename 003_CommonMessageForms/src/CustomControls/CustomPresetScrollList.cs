@@ -224,16 +224,16 @@ namespace CustomControls
 			// The new item must already be the last row, because the box is placed over row Count
 			// - 1.
 			PresetTextBox.Location = new Point(79, (ListControl.Items.Count - 1) * ListControl.ItemHeight + 1);
-			string str = "";
+			string strNumber = "";
 			if (!PresetItem.bUseAbsPTZ)
 			{
                 if (PresetItem.UID < 10)
 				{
-                    str = "0" + PresetItem.Index.ToString();
+                    strNumber = "0" + PresetItem.Index.ToString();
 				}
                 else if (PresetItem.UID >= 10 && PresetItem.UID < 100)
 				{
-                    str = PresetItem.Index.ToString();
+                    strNumber = PresetItem.Index.ToString();
 				}
 			}
             else
@@ -242,14 +242,14 @@ namespace CustomControls
                 // is set and the text is just "Preset ".
                 if (PresetItem.UID < 10)
                 {
-                    str = "0" + PresetItem.UID.ToString();
+                    strNumber = "0" + PresetItem.UID.ToString();
                 }
                 else if (PresetItem.UID >= 10 && PresetItem.UID < 100)
                 {
-                    str = PresetItem.UID.ToString();
+                    strNumber = PresetItem.UID.ToString();
                 }
             }
-            PresetTextBox.Text = "Preset " + str;
+            PresetTextBox.Text = "Preset " + strNumber;
 			PresetItem.ItemText = PresetTextBox.Text;
 			PresetTextBox.OnLostEdit += new EventHandler(PresetTextBox_OnLostEdit);
 			ListControl.SetSelectItem(ListControl.Items.Count - 1);
