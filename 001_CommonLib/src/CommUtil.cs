@@ -127,12 +127,12 @@ namespace CommonLib
             if (devTzi != null)
             {
                 TimeZoneInfo tz = devTzi.GetTimeZoneInfo();
-                TimeZoneInfo.AdjustmentRule[] ar = tz.GetAdjustmentRules();
+                TimeZoneInfo.AdjustmentRule[] adjustmentRules = tz.GetAdjustmentRules();
                 // Only the first adjustment rule is used, so zones whose DST rule changed across
                 // years resolve with that first rule for every nYear.
-                if (ar.Length > 0)
+                if (adjustmentRules.Length > 0)
                 {
-                    TimeZoneInfo.TransitionTime trans_time = ar[0].DaylightTransitionStart;
+                    TimeZoneInfo.TransitionTime trans_time = adjustmentRules[0].DaylightTransitionStart;
                     nStartTime = convert_time_dayofeweek(nYear, trans_time.Month, trans_time.Week, Convert.ToInt32(trans_time.DayOfWeek), trans_time.TimeOfDay.Hour, trans_time.TimeOfDay.Minute);
                 }
             }
@@ -164,10 +164,10 @@ namespace CommonLib
             if (devTzi != null) 
             {
                 TimeZoneInfo tz = devTzi.GetTimeZoneInfo();
-                TimeZoneInfo.AdjustmentRule[] ar = tz.GetAdjustmentRules();
-                if (ar.Length > 0)
+                TimeZoneInfo.AdjustmentRule[] adjustmentRules = tz.GetAdjustmentRules();
+                if (adjustmentRules.Length > 0)
                 {
-                    TimeZoneInfo.TransitionTime trans_time = ar[0].DaylightTransitionEnd;
+                    TimeZoneInfo.TransitionTime trans_time = adjustmentRules[0].DaylightTransitionEnd;
                     nEndTime = convert_time_dayofeweek(nYear, trans_time.Month, trans_time.Week, Convert.ToInt32(trans_time.DayOfWeek), trans_time.TimeOfDay.Hour, trans_time.TimeOfDay.Minute);
                 }
             }
@@ -1477,57 +1477,57 @@ namespace CommonLib
 
             JDay -= ((Year) * 365 + ((Year - 1) / 4) - ((Year - 1) / 100) + ((Year - 1) / 400));
 
-            int pm;
+            int nLeap;
 
-            if (Year % 400 == 0 || ((Year % 4 == 0) && (Year % 100 != 0))) pm = 1;
-            else pm = 0;
+            if (Year % 400 == 0 || ((Year % 4 == 0) && (Year % 100 != 0))) nLeap = 1;
+            else nLeap = 0;
 
             // A remainder of zero means the last day of the previous year, so the year is stepped
             // back and JDay becomes 365 or 366.
             if (JDay == 0)
             {
                 Year--;
-                JDay = 365 + pm;
+                JDay = 365 + nLeap;
             }
 
             SystemTime.wYear = (short)Year;
 
             if (JDay > 0)
             {
-                // This is a binary-style search over the cumulative month table. Row pm selects
+                // This is a binary-style search over the cumulative month table. Row nLeap selects
                 // the leap or common-year totals, and month m is the first one whose running total
                 // reaches JDay.
-                if (_TIME_MONTHDAY[pm, 4] >= JDay)
+                if (_TIME_MONTHDAY[nLeap, 4] >= JDay)
                 {
-                    if (_TIME_MONTHDAY[pm, 1] >= JDay)
+                    if (_TIME_MONTHDAY[nLeap, 1] >= JDay)
                         SystemTime.wMonth = 1;
-                    else if (_TIME_MONTHDAY[pm, 2] >= JDay)
+                    else if (_TIME_MONTHDAY[nLeap, 2] >= JDay)
                         SystemTime.wMonth = 2;
-                    else if (_TIME_MONTHDAY[pm, 3] >= JDay)
+                    else if (_TIME_MONTHDAY[nLeap, 3] >= JDay)
                         SystemTime.wMonth = 3;
                     else
                         SystemTime.wMonth = 4;
                 }
                 else
                 {
-                    if (_TIME_MONTHDAY[pm, 8] >= JDay)
+                    if (_TIME_MONTHDAY[nLeap, 8] >= JDay)
                     {
-                        if (_TIME_MONTHDAY[pm, 5] >= JDay)
+                        if (_TIME_MONTHDAY[nLeap, 5] >= JDay)
                             SystemTime.wMonth = 5;
-                        else if (_TIME_MONTHDAY[pm, 6] >= JDay)
+                        else if (_TIME_MONTHDAY[nLeap, 6] >= JDay)
                             SystemTime.wMonth = 6;
-                        else if (_TIME_MONTHDAY[pm, 7] >= JDay)
+                        else if (_TIME_MONTHDAY[nLeap, 7] >= JDay)
                             SystemTime.wMonth = 7;
                         else
                             SystemTime.wMonth = 8;
                     }
                     else
                     {
-                        if (_TIME_MONTHDAY[pm, 9] >= JDay)
+                        if (_TIME_MONTHDAY[nLeap, 9] >= JDay)
                             SystemTime.wMonth = 9;
-                        else if (_TIME_MONTHDAY[pm, 10] >= JDay)
+                        else if (_TIME_MONTHDAY[nLeap, 10] >= JDay)
                             SystemTime.wMonth = 10;
-                        else if (_TIME_MONTHDAY[pm, 11] >= JDay)
+                        else if (_TIME_MONTHDAY[nLeap, 11] >= JDay)
                             SystemTime.wMonth = 11;
                         else
                             SystemTime.wMonth = 12;
@@ -1536,7 +1536,7 @@ namespace CommonLib
             }
 
             // Subtracting the days before the month leaves the day of month, which is 1-based.
-            JDay -= _TIME_MONTHDAY[pm, SystemTime.wMonth - 1];
+            JDay -= _TIME_MONTHDAY[nLeap, SystemTime.wMonth - 1];
             SystemTime.wDay = (byte)JDay;
 
             SystemTime.wSecond = (byte)(Remaind % _TIME_MINUTE);
