@@ -319,7 +319,7 @@ namespace CommonLib.Backup
             m_nTrackID = nTrackID;
 
             int i, j;
-            privacy_masking_s s;
+            privacy_masking_s stMask;
             Point pt1;
             Point pt2;
             bool isFullLength;
@@ -408,7 +408,7 @@ namespace CommonLib.Backup
                 m_Sec.privacyMasking = new privacy_masking_s[50];
                 for (j = 0; j < numOfMasking; j++)
                 {
-                    s = new privacy_masking_s();
+                    stMask = new privacy_masking_s();
 
                     pt1 = maskingList[j].left_up;
                     pt2 = maskingList[j].right_down;
@@ -425,10 +425,10 @@ namespace CommonLib.Backup
                         // value above int.MaxValue throws OverflowException here instead of
                         // wrapping around.
                         nStartTimeT = (uint)CommonLib.CommUtil.ConvertDateTimeToLocalTimeT(start_time);
-                        s.start_time = Convert.ToInt32(nStartTimeT);
+                        stMask.start_time = Convert.ToInt32(nStartTimeT);
 
                         nEndTimeT = (uint)CommonLib.CommUtil.ConvertDateTimeToLocalTimeT(end_time);
-                        s.end_time = Convert.ToInt32(nEndTimeT);
+                        stMask.end_time = Convert.ToInt32(nEndTimeT);
                     }
 
                     // The corners are put in order so that x1<=x2 and y1<=y2 whichever way the
@@ -437,29 +437,29 @@ namespace CommonLib.Backup
                     if (pt1.X < pt2.X)
                     {
                         // The short casts drop the high bits of coordinates outside -32768..32767.
-                        s.x1 = (short)pt1.X;
-                        s.x2 = (short)pt2.X;
+                        stMask.x1 = (short)pt1.X;
+                        stMask.x2 = (short)pt2.X;
                     }
                     else
                     {
-                        s.x2 = (short)pt1.X;
-                        s.x1 = (short)pt2.X;
+                        stMask.x2 = (short)pt1.X;
+                        stMask.x1 = (short)pt2.X;
                     }
 
                     if (pt1.Y < pt2.Y)
                     {
-                        s.y1 = (short)pt1.Y;
-                        s.y2 = (short)pt2.Y;
+                        stMask.y1 = (short)pt1.Y;
+                        stMask.y2 = (short)pt2.Y;
                     }
                     else
                     {
-                        s.y2 = (short)pt1.Y;
-                        s.y1 = (short)pt2.Y;
+                        stMask.y2 = (short)pt1.Y;
+                        stMask.y1 = (short)pt2.Y;
                     }
 
-                    s.bAllTime = isFullLength;
+                    stMask.bAllTime = isFullLength;
 
-                    m_Sec.privacyMasking[j] = s;
+                    m_Sec.privacyMasking[j] = stMask;
                 }
 
                 m_Sec.nMaxWidth = 0;
@@ -534,8 +534,8 @@ namespace CommonLib.Backup
             {
                 for (int nMasCnt = 0; nMasCnt < numOfMasking; nMasCnt++)
                 {
-                    privacy_masking_s s;
-                    s = new privacy_masking_s();
+                    privacy_masking_s stMask;
+                    stMask = new privacy_masking_s();
 
                     Point pt1 = maskingList[nMasCnt].left_up;
                     Point pt2 = maskingList[nMasCnt].right_down;
@@ -547,37 +547,37 @@ namespace CommonLib.Backup
                         DateTime end_time = maskingList[nMasCnt].end_time.ToDateTime();
 
                         uint nStartTimeT = (uint)CommonLib.CommUtil.ConvertDateTimeToLocalTimeT(start_time);
-                        s.start_time = Convert.ToInt32(nStartTimeT);
+                        stMask.start_time = Convert.ToInt32(nStartTimeT);
 
                         uint nEndTimeT = (uint)CommonLib.CommUtil.ConvertDateTimeToLocalTimeT(end_time);
-                        s.end_time = Convert.ToInt32(nEndTimeT);
+                        stMask.end_time = Convert.ToInt32(nEndTimeT);
                     }
 
                     if (pt1.X < pt2.X)
                     {
-                        s.x1 = (short)pt1.X;
-                        s.x2 = (short)pt2.X;
+                        stMask.x1 = (short)pt1.X;
+                        stMask.x2 = (short)pt2.X;
                     }
                     else
                     {
-                        s.x2 = (short)pt1.X;
-                        s.x1 = (short)pt2.X;
+                        stMask.x2 = (short)pt1.X;
+                        stMask.x1 = (short)pt2.X;
                     }
 
                     if (pt1.Y < pt2.Y)
                     {
-                        s.y1 = (short)pt1.Y;
-                        s.y2 = (short)pt2.Y;
+                        stMask.y1 = (short)pt1.Y;
+                        stMask.y2 = (short)pt2.Y;
                     }
                     else
                     {
-                        s.y2 = (short)pt1.Y;
-                        s.y1 = (short)pt2.Y;
+                        stMask.y2 = (short)pt1.Y;
+                        stMask.y1 = (short)pt2.Y;
                     }
 
-                    s.bAllTime = isFullLength;
+                    stMask.bAllTime = isFullLength;
 
-                    m_Sec.privacyMasking[nMasCnt] = s;
+                    m_Sec.privacyMasking[nMasCnt] = stMask;
                 }
             }
             // The overload below must not reset privacyMasking, because the masks filled here
