@@ -113,12 +113,12 @@ namespace CommonMenuControlLib
             CommonLib.RequestObj _Req_GetEntity = new CommonLib.RequestObj();
             _Req_GetEntity.m_nCommand = CommonLib.REQ_TYPE.GET_FIRST_ENTITY_DETAIL_USE_STREAM_TYPE;
 
-            Guid enties_uuid = Guid.Empty;
-            enties_uuid = cam.GetEntityUuid(CommonLib.Channels.Entities.ENTITY_TYPE.LIVE_VIDEO);
+            Guid entityUuid = Guid.Empty;
+            entityUuid = cam.GetEntityUuid(CommonLib.Channels.Entities.ENTITY_TYPE.LIVE_VIDEO);
 
-            var EntityParm = new CommonLib.Channels.Entities.LiveVideoEntity(enties_uuid);
+            var EntityParm = new CommonLib.Channels.Entities.LiveVideoEntity(entityUuid);
 
-            EntityParm.Uuid = enties_uuid; //CameraUuid
+            EntityParm.Uuid = entityUuid; //CameraUuid
 
             _Req_GetEntity.m_lstData.Add(EntityParm);
             Del_Request(ref _Req_GetEntity);
