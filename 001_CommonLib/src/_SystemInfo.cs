@@ -1031,8 +1031,8 @@ namespace CommonLib
 
 		public static DateTime GetNTPServerTime()
 		{
-			CTimeManager timan = new CTimeManager();
-			return timan.GetNTPServerTime();
+			CTimeManager timeManager = new CTimeManager();
+			return timeManager.GetNTPServerTime();
 		}
 
 		public static void SetTimeZone(ref SystemCfg Info)
