@@ -210,11 +210,11 @@ namespace XScreenCtrl
             // 0/N = 0 and stay degenerate, so they still hide their tile.
             for (int i = 0; i < (nFirstRowCount * nSecondRowCount); i++)
             {
-                g_LayoutPos[12, i].TopLeft.X = (float)(g_LayoutPos[12, i].TopLeft.X) / (float)(nFirstRowCount);
-                g_LayoutPos[12, i].TopLeft.Y = (float)(g_LayoutPos[12, i].TopLeft.Y) / (float)(nSecondRowCount);
+                g_LayoutPos[12, i].TopLeft.X = g_LayoutPos[12, i].TopLeft.X / (float)(nFirstRowCount);
+                g_LayoutPos[12, i].TopLeft.Y = g_LayoutPos[12, i].TopLeft.Y / (float)(nSecondRowCount);
 
-                g_LayoutPos[12, i].BottomRight.X = (float)(g_LayoutPos[12, i].BottomRight.X) / (float)(nFirstRowCount);
-                g_LayoutPos[12, i].BottomRight.Y = (float)(g_LayoutPos[12, i].BottomRight.Y) / (float)(nSecondRowCount);
+                g_LayoutPos[12, i].BottomRight.X = g_LayoutPos[12, i].BottomRight.X / (float)(nFirstRowCount);
+                g_LayoutPos[12, i].BottomRight.Y = g_LayoutPos[12, i].BottomRight.Y / (float)(nSecondRowCount);
             }
 
             nFirstRowCount = 4;
@@ -231,11 +231,11 @@ namespace XScreenCtrl
 
             for (int i = 0; i < (nFirstRowCount * nSecondRowCount); i++)
             {
-                g_LayoutPos[13, i].TopLeft.X = (float)(g_LayoutPos[13, i].TopLeft.X) / (float)(nFirstRowCount);
-                g_LayoutPos[13, i].TopLeft.Y = (float)(g_LayoutPos[13, i].TopLeft.Y) / (float)(nSecondRowCount);
+                g_LayoutPos[13, i].TopLeft.X = g_LayoutPos[13, i].TopLeft.X / (float)(nFirstRowCount);
+                g_LayoutPos[13, i].TopLeft.Y = g_LayoutPos[13, i].TopLeft.Y / (float)(nSecondRowCount);
 
-                g_LayoutPos[13, i].BottomRight.X = (float)(g_LayoutPos[13, i].BottomRight.X) / (float)(nFirstRowCount);
-                g_LayoutPos[13, i].BottomRight.Y = (float)(g_LayoutPos[13, i].BottomRight.Y) / (float)(nSecondRowCount);
+                g_LayoutPos[13, i].BottomRight.X = g_LayoutPos[13, i].BottomRight.X / (float)(nFirstRowCount);
+                g_LayoutPos[13, i].BottomRight.Y = g_LayoutPos[13, i].BottomRight.Y / (float)(nSecondRowCount);
             }
 
             nFirstRowCount = 5;
@@ -254,11 +254,11 @@ namespace XScreenCtrl
 
             for (int i = 0; i < (nFirstRowCount * nSecondRowCount); i++)
             {
-                g_LayoutPos[14, i].TopLeft.X = (float)(g_LayoutPos[14, i].TopLeft.X) / (float)(nFirstRowCount);
-                g_LayoutPos[14, i].TopLeft.Y = (float)(g_LayoutPos[14, i].TopLeft.Y) / (float)(nSecondRowCount);
+                g_LayoutPos[14, i].TopLeft.X = g_LayoutPos[14, i].TopLeft.X / (float)(nFirstRowCount);
+                g_LayoutPos[14, i].TopLeft.Y = g_LayoutPos[14, i].TopLeft.Y / (float)(nSecondRowCount);
 
-                g_LayoutPos[14, i].BottomRight.X = (float)(g_LayoutPos[14, i].BottomRight.X) / (float)(nFirstRowCount);
-                g_LayoutPos[14, i].BottomRight.Y = (float)(g_LayoutPos[14, i].BottomRight.Y) / (float)(nSecondRowCount);
+                g_LayoutPos[14, i].BottomRight.X = g_LayoutPos[14, i].BottomRight.X / (float)(nFirstRowCount);
+                g_LayoutPos[14, i].BottomRight.Y = g_LayoutPos[14, i].BottomRight.Y / (float)(nSecondRowCount);
             }
 
             nFirstRowCount = 4;
@@ -279,11 +279,11 @@ namespace XScreenCtrl
 
             for (int i = 0; i < (nFirstRowCount * nSecondRowCount); i++)
             {
-                g_LayoutPos[15, i].TopLeft.X = (float)(g_LayoutPos[15, i].TopLeft.X) / (float)(nFirstRowCount);
-                g_LayoutPos[15, i].TopLeft.Y = (float)(g_LayoutPos[15, i].TopLeft.Y) / (float)(nSecondRowCount);
+                g_LayoutPos[15, i].TopLeft.X = g_LayoutPos[15, i].TopLeft.X / (float)(nFirstRowCount);
+                g_LayoutPos[15, i].TopLeft.Y = g_LayoutPos[15, i].TopLeft.Y / (float)(nSecondRowCount);
 
-                g_LayoutPos[15, i].BottomRight.X = (float)(g_LayoutPos[15, i].BottomRight.X) / (float)(nFirstRowCount);
-                g_LayoutPos[15, i].BottomRight.Y = (float)(g_LayoutPos[15, i].BottomRight.Y) / (float)(nSecondRowCount);
+                g_LayoutPos[15, i].BottomRight.X = g_LayoutPos[15, i].BottomRight.X / (float)(nFirstRowCount);
+                g_LayoutPos[15, i].BottomRight.Y = g_LayoutPos[15, i].BottomRight.Y / (float)(nSecondRowCount);
             }
 
             nFirstRowCount = 6;
@@ -304,11 +304,11 @@ namespace XScreenCtrl
 
             for (int i = 0; i < (nFirstRowCount * nSecondRowCount); i++)
             {
-                g_LayoutPos[16, i].TopLeft.X = (float)(g_LayoutPos[16, i].TopLeft.X) / (float)(nFirstRowCount);
-                g_LayoutPos[16, i].TopLeft.Y = (float)(g_LayoutPos[16, i].TopLeft.Y) / (float)(nSecondRowCount);
+                g_LayoutPos[16, i].TopLeft.X = g_LayoutPos[16, i].TopLeft.X / (float)(nFirstRowCount);
+                g_LayoutPos[16, i].TopLeft.Y = g_LayoutPos[16, i].TopLeft.Y / (float)(nSecondRowCount);
 
-                g_LayoutPos[16, i].BottomRight.X = (float)(g_LayoutPos[16, i].BottomRight.X) / (float)(nFirstRowCount);
-                g_LayoutPos[16, i].BottomRight.Y = (float)(g_LayoutPos[16, i].BottomRight.Y) / (float)(nSecondRowCount);
+                g_LayoutPos[16, i].BottomRight.X = g_LayoutPos[16, i].BottomRight.X / (float)(nFirstRowCount);
+                g_LayoutPos[16, i].BottomRight.Y = g_LayoutPos[16, i].BottomRight.Y / (float)(nSecondRowCount);
             }
 
             nFirstRowCount = 6;
@@ -329,11 +329,11 @@ namespace XScreenCtrl
 
             for (int i = 0; i < (nFirstRowCount * nSecondRowCount); i++)
             {
-                g_LayoutPos[17, i].TopLeft.X = (float)(g_LayoutPos[17, i].TopLeft.X) / (float)(nFirstRowCount);
-                g_LayoutPos[17, i].TopLeft.Y = (float)(g_LayoutPos[17, i].TopLeft.Y) / (float)(nSecondRowCount);
+                g_LayoutPos[17, i].TopLeft.X = g_LayoutPos[17, i].TopLeft.X / (float)(nFirstRowCount);
+                g_LayoutPos[17, i].TopLeft.Y = g_LayoutPos[17, i].TopLeft.Y / (float)(nSecondRowCount);
 
-                g_LayoutPos[17, i].BottomRight.X = (float)(g_LayoutPos[17, i].BottomRight.X) / (float)(nFirstRowCount);
-                g_LayoutPos[17, i].BottomRight.Y = (float)(g_LayoutPos[17, i].BottomRight.Y) / (float)(nSecondRowCount);
+                g_LayoutPos[17, i].BottomRight.X = g_LayoutPos[17, i].BottomRight.X / (float)(nFirstRowCount);
+                g_LayoutPos[17, i].BottomRight.Y = g_LayoutPos[17, i].BottomRight.Y / (float)(nSecondRowCount);
             }
 
 
@@ -360,11 +360,11 @@ namespace XScreenCtrl
 
             for (int i = 0; i < (nFirstRowCount * nSecondRowCount); i++)
             {
-                g_LayoutPos[18, i].TopLeft.X = (float)(g_LayoutPos[18, i].TopLeft.X) / (float)(nFirstRowCount);
-                g_LayoutPos[18, i].TopLeft.Y = (float)(g_LayoutPos[18, i].TopLeft.Y) / (float)(nSecondRowCount);
+                g_LayoutPos[18, i].TopLeft.X = g_LayoutPos[18, i].TopLeft.X / (float)(nFirstRowCount);
+                g_LayoutPos[18, i].TopLeft.Y = g_LayoutPos[18, i].TopLeft.Y / (float)(nSecondRowCount);
 
-                g_LayoutPos[18, i].BottomRight.X = (float)(g_LayoutPos[18, i].BottomRight.X) / (float)(nFirstRowCount);
-                g_LayoutPos[18, i].BottomRight.Y = (float)(g_LayoutPos[18, i].BottomRight.Y) / (float)(nSecondRowCount);
+                g_LayoutPos[18, i].BottomRight.X = g_LayoutPos[18, i].BottomRight.X / (float)(nFirstRowCount);
+                g_LayoutPos[18, i].BottomRight.Y = g_LayoutPos[18, i].BottomRight.Y / (float)(nSecondRowCount);
             }
 
             nFirstRowCount = 5;
@@ -391,11 +391,11 @@ namespace XScreenCtrl
 
             for (int i = 0; i < (nFirstRowCount * nSecondRowCount); i++)
             {
-                g_LayoutPos[19, i].TopLeft.X = (float)(g_LayoutPos[19, i].TopLeft.X) / (float)(nFirstRowCount);
-                g_LayoutPos[19, i].TopLeft.Y = (float)(g_LayoutPos[19, i].TopLeft.Y) / (float)(nSecondRowCount);
+                g_LayoutPos[19, i].TopLeft.X = g_LayoutPos[19, i].TopLeft.X / (float)(nFirstRowCount);
+                g_LayoutPos[19, i].TopLeft.Y = g_LayoutPos[19, i].TopLeft.Y / (float)(nSecondRowCount);
 
-                g_LayoutPos[19, i].BottomRight.X = (float)(g_LayoutPos[19, i].BottomRight.X) / (float)(nFirstRowCount);
-                g_LayoutPos[19, i].BottomRight.Y = (float)(g_LayoutPos[19, i].BottomRight.Y) / (float)(nSecondRowCount);
+                g_LayoutPos[19, i].BottomRight.X = g_LayoutPos[19, i].BottomRight.X / (float)(nFirstRowCount);
+                g_LayoutPos[19, i].BottomRight.Y = g_LayoutPos[19, i].BottomRight.Y / (float)(nSecondRowCount);
             }
 
             nFirstRowCount = 6;
@@ -426,11 +426,11 @@ namespace XScreenCtrl
 
             for (int i = 0; i < (nFirstRowCount * nSecondRowCount); i++)
             {
-                g_LayoutPos[20, i].TopLeft.X = (float)(g_LayoutPos[20, i].TopLeft.X) / (float)(nFirstRowCount);
-                g_LayoutPos[20, i].TopLeft.Y = (float)(g_LayoutPos[20, i].TopLeft.Y) / (float)(nSecondRowCount);
+                g_LayoutPos[20, i].TopLeft.X = g_LayoutPos[20, i].TopLeft.X / (float)(nFirstRowCount);
+                g_LayoutPos[20, i].TopLeft.Y = g_LayoutPos[20, i].TopLeft.Y / (float)(nSecondRowCount);
 
-                g_LayoutPos[20, i].BottomRight.X = (float)(g_LayoutPos[20, i].BottomRight.X) / (float)(nFirstRowCount);
-                g_LayoutPos[20, i].BottomRight.Y = (float)(g_LayoutPos[20, i].BottomRight.Y) / (float)(nSecondRowCount);
+                g_LayoutPos[20, i].BottomRight.X = g_LayoutPos[20, i].BottomRight.X / (float)(nFirstRowCount);
+                g_LayoutPos[20, i].BottomRight.Y = g_LayoutPos[20, i].BottomRight.Y / (float)(nSecondRowCount);
             }
 
             nFirstRowCount = 4;
@@ -446,11 +446,11 @@ namespace XScreenCtrl
 
             for (int i = 0; i < (nFirstRowCount * nSecondRowCount); i++)
             {
-                g_LayoutPos[21, i].TopLeft.X = (float)(g_LayoutPos[21, i].TopLeft.X) / (float)(nFirstRowCount);
-                g_LayoutPos[21, i].TopLeft.Y = (float)(g_LayoutPos[21, i].TopLeft.Y) / (float)(nSecondRowCount);
+                g_LayoutPos[21, i].TopLeft.X = g_LayoutPos[21, i].TopLeft.X / (float)(nFirstRowCount);
+                g_LayoutPos[21, i].TopLeft.Y = g_LayoutPos[21, i].TopLeft.Y / (float)(nSecondRowCount);
 
-                g_LayoutPos[21, i].BottomRight.X = (float)(g_LayoutPos[21, i].BottomRight.X) / (float)(nFirstRowCount);
-                g_LayoutPos[21, i].BottomRight.Y = (float)(g_LayoutPos[21, i].BottomRight.Y) / (float)(nSecondRowCount);
+                g_LayoutPos[21, i].BottomRight.X = g_LayoutPos[21, i].BottomRight.X / (float)(nFirstRowCount);
+                g_LayoutPos[21, i].BottomRight.Y = g_LayoutPos[21, i].BottomRight.Y / (float)(nSecondRowCount);
             }
 
             nFirstRowCount = 5;
@@ -466,11 +466,11 @@ namespace XScreenCtrl
 
             for (int i = 0; i < (nFirstRowCount * nSecondRowCount); i++)
             {
-                g_LayoutPos[22, i].TopLeft.X = (float)(g_LayoutPos[22, i].TopLeft.X) / (float)(nFirstRowCount);
-                g_LayoutPos[22, i].TopLeft.Y = (float)(g_LayoutPos[22, i].TopLeft.Y) / (float)(nSecondRowCount);
+                g_LayoutPos[22, i].TopLeft.X = g_LayoutPos[22, i].TopLeft.X / (float)(nFirstRowCount);
+                g_LayoutPos[22, i].TopLeft.Y = g_LayoutPos[22, i].TopLeft.Y / (float)(nSecondRowCount);
 
-                g_LayoutPos[22, i].BottomRight.X = (float)(g_LayoutPos[22, i].BottomRight.X) / (float)(nFirstRowCount);
-                g_LayoutPos[22, i].BottomRight.Y = (float)(g_LayoutPos[22, i].BottomRight.Y) / (float)(nSecondRowCount);
+                g_LayoutPos[22, i].BottomRight.X = g_LayoutPos[22, i].BottomRight.X / (float)(nFirstRowCount);
+                g_LayoutPos[22, i].BottomRight.Y = g_LayoutPos[22, i].BottomRight.Y / (float)(nSecondRowCount);
             }
 
             nFirstRowCount = 6;
@@ -488,11 +488,11 @@ namespace XScreenCtrl
 
             for (int i = 0; i < (nFirstRowCount * nSecondRowCount); i++)
             {
-                g_LayoutPos[23, i].TopLeft.X = (float)(g_LayoutPos[23, i].TopLeft.X) / (float)(nFirstRowCount);
-                g_LayoutPos[23, i].TopLeft.Y = (float)(g_LayoutPos[23, i].TopLeft.Y) / (float)(nSecondRowCount);
+                g_LayoutPos[23, i].TopLeft.X = g_LayoutPos[23, i].TopLeft.X / (float)(nFirstRowCount);
+                g_LayoutPos[23, i].TopLeft.Y = g_LayoutPos[23, i].TopLeft.Y / (float)(nSecondRowCount);
 
-                g_LayoutPos[23, i].BottomRight.X = (float)(g_LayoutPos[23, i].BottomRight.X) / (float)(nFirstRowCount);
-                g_LayoutPos[23, i].BottomRight.Y = (float)(g_LayoutPos[23, i].BottomRight.Y) / (float)(nSecondRowCount);
+                g_LayoutPos[23, i].BottomRight.X = g_LayoutPos[23, i].BottomRight.X / (float)(nFirstRowCount);
+                g_LayoutPos[23, i].BottomRight.Y = g_LayoutPos[23, i].BottomRight.Y / (float)(nSecondRowCount);
             }
         }
         public void StartVideoDecodingThread(int nThreadCount)
