@@ -748,16 +748,16 @@ namespace XScreenCtrl
 
             // Every item in m_lstData is cast to AnnouncementInfo. Its date is matched as a
             // "yyyyMMdd" string, for example "20240301", against each filled cell.
-            string[] s = new string[ResObj.m_lstData.Count];
+            string[] strDates = new string[ResObj.m_lstData.Count];
             for (int i = 0; i < ResObj.m_lstData.Count; i++)
             {
-                AnnouncementInfo file = (AnnouncementInfo)ResObj.m_lstData[i];
-                s[i] = file.m_strAnnouncementDate;
+                AnnouncementInfo announcement = (AnnouncementInfo)ResObj.m_lstData[i];
+                strDates[i] = announcement.m_strAnnouncementDate;
             }
 
             // Duplicate dates are removed, so a day with several announcements is matched only
             // once.
-            s = GetDistinctValues<string>(s);
+            strDates = GetDistinctValues<string>(strDates);
 
             //label 색 변경.....
             for (int i = 0; i < 42; i++)
@@ -769,13 +769,13 @@ namespace XScreenCtrl
                     string DayString = string.Format("{0:0000}-{1:00}-{2:00}", combo_Year1.GetSelectedItemText(), Convert.ToInt32(combo_Month1.GetSelectedItemText()), Convert.ToInt32(lb.Text));
                     DateTime selM_DateTime = DateTime.ParseExact(DayString, "yyyy-MM-dd", CultureInfo.InvariantCulture);
 
-                    for (int j = 0; j < s.Length; j++)
+                    for (int j = 0; j < strDates.Length; j++)
                     {
-                        if (s[j] == selM_DateTime.ToString("yyyyMMdd"))
+                        if (strDates[j] == selM_DateTime.ToString("yyyyMMdd"))
                         {
                             // The selected day keeps its bold font when it gets the notice
                             // background. Every other notice day is set back to regular weight.
-                            if (_m_selDate.ToString("yyyyMMdd") == s[j])
+                            if (_m_selDate.ToString("yyyyMMdd") == strDates[j])
                             {
                                 lb.Font = new Font(lb.Font.FontFamily, lb.Font.Size, FontStyle.Bold);
                                 lb.BackColor = NoticeBakColor;
@@ -810,13 +810,13 @@ namespace XScreenCtrl
             // This uses the same "yyyyMMdd" matching as SetNoticeExistsLabel. A day found here
             // gets NewNoticeBackColor, which replaces any notice background already set for that
             // day.
-            string[] s = new string[infoList.Count];
+            string[] strDates = new string[infoList.Count];
             for (int i = 0; i < infoList.Count; i++)
             {
-                s[i] = infoList[i].m_strAnnouncementDate;
+                strDates[i] = infoList[i].m_strAnnouncementDate;
             }
             
-            s = GetDistinctValues<string>(s);
+            strDates = GetDistinctValues<string>(strDates);
 
             //label 색 변경.....
             for (int i = 0; i < 42; i++)
@@ -828,11 +828,11 @@ namespace XScreenCtrl
                     string DayString = string.Format("{0:0000}-{1:00}-{2:00}", combo_Year1.GetSelectedItemText(), Convert.ToInt32(combo_Month1.GetSelectedItemText()), Convert.ToInt32(lb.Text));
                     DateTime selM_DateTime = DateTime.ParseExact(DayString, "yyyy-MM-dd", CultureInfo.InvariantCulture);
 
-                    for (int j = 0; j < s.Length; j++)
+                    for (int j = 0; j < strDates.Length; j++)
                     {
-                        if (s[j] == selM_DateTime.ToString("yyyyMMdd"))
+                        if (strDates[j] == selM_DateTime.ToString("yyyyMMdd"))
                         {
-                            if (_m_selDate.ToString("yyyyMMdd") == s[j])
+                            if (_m_selDate.ToString("yyyyMMdd") == strDates[j])
                             {
                                 lb.Font = new Font(lb.Font.FontFamily, lb.Font.Size, FontStyle.Bold);                                
                             }
