@@ -3446,11 +3446,11 @@ namespace LannoRia
         {
             float widthRatio = m_nMapImageWidth / (float)Math.Sqrt(36);
             float heightRatio = m_nMapImageHeight / (float)Math.Sqrt(36);
-            float tmp = widthRatio > heightRatio ? widthRatio : heightRatio;
+            float maxRatio = widthRatio > heightRatio ? widthRatio : heightRatio;
             float zoom = 1.0f;
-            if (tmp > 500)
+            if (maxRatio > 500)
             {
-                zoom = tmp / m_fTileSize;
+                zoom = maxRatio / m_fTileSize;
             }
             else
             {
