@@ -90,9 +90,9 @@ namespace XScreenCtrl
                     {
                         // This returns the channel directly and also stores it in the order. It
                         // works only because GETCAMERA is never marshalled.
-                        Object returnval1 = m_DataCenter.GetChannel(order.Uuid);
-                        order.m_objData = returnval1;
-                        return returnval1;
+                        Object returnval = m_DataCenter.GetChannel(order.Uuid);
+                        order.m_objData = returnval;
+                        return returnval;
                     }
                 case LANNORIA_CMD.GETCONFIG:
                     {
