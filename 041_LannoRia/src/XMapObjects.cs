@@ -1287,9 +1287,7 @@ namespace LannoRia
             float fOrgY = m_matPosition.M43;
             float fTarY = m_matPosition_sub.M43;
 
-            float dist = (float)Math.Sqrt(Math.Pow(fTarX - fOrgX, 2) + Math.Pow(fTarY - fOrgY, 2));
-
-            return dist;
+            return (float)Math.Sqrt(Math.Pow(fTarX - fOrgX, 2) + Math.Pow(fTarY - fOrgY, 2));
         }
         private float GetAngleToSubicon()
         {

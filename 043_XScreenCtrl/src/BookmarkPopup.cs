@@ -143,9 +143,7 @@ namespace XScreenCtrl
             DateTime tm = m_endTimePicker.GetTime();
             // Only hour, minute and second are taken from the time picker, so its own date part
             // and any milliseconds are dropped.
-            DateTime dtTime = new DateTime(dt.Year, dt.Month, dt.Day, tm.Hour, tm.Minute, tm.Second);
-
-            return dtTime;
+            return new DateTime(dt.Year, dt.Month, dt.Day, tm.Hour, tm.Minute, tm.Second);
         }
 
         /// <summary>
