@@ -263,15 +263,15 @@ namespace PanoramaView
                     for (int i = 0; i < mo.m_lstFrame.Count; i++)
                     {
                         VideoFrame vFrame = mo.m_lstFrame[i] as VideoFrame;
-                        VideoFrame vFrame2 = null;
+                        VideoFrame vFrameCopy = null;
 
                         if (vFrame != null)
                         {
-                            vFrame2 = vFrame.Copy();
+                            vFrameCopy = vFrame.Copy();
                         }
                         // Frames that are not VideoFrame instances are skipped and are left out of
                         // the stored result.
-                        if (vFrame2 == null)
+                        if (vFrameCopy == null)
                         {
                             continue;
                         }
@@ -280,18 +280,18 @@ namespace PanoramaView
                         // consistently with the generator's other use of that lock.
                         lock (m_parent.m_DecodingThreadLocker)
                         {
-                            nDevide = GetImageDevideValue(vFrame2.m_nWidth,
-                                      vFrame2.m_nHeight);
+                            nDevide = GetImageDevideValue(vFrameCopy.m_nWidth,
+                                      vFrameCopy.m_nHeight);
                         }
 
-                        byte[] decodedBytes = ExecuteDecoding(vFrame2.m_nCodecType, vFrame2.m_nWidth,
-                            vFrame2.m_nHeight, vFrame2.m_btFrame, vFrame2.m_nFrameType, nDevide);
-                        vFrame2.m_btFrame = decodedBytes;
+                        byte[] decodedBytes = ExecuteDecoding(vFrameCopy.m_nCodecType, vFrameCopy.m_nWidth,
+                            vFrameCopy.m_nHeight, vFrameCopy.m_btFrame, vFrameCopy.m_nFrameType, nDevide);
+                        vFrameCopy.m_btFrame = decodedBytes;
                         // The stored size is the scaled size that matches the decoded buffer. For
                         // example, 1920/2 gives 960, using integer division.
-                        vFrame2.m_nWidth = UInt16.Parse((vFrame2.m_nWidth / UInt16.Parse(nDevide.ToString())).ToString());
-                        vFrame2.m_nHeight = UInt16.Parse((vFrame2.m_nHeight / UInt16.Parse(nDevide.ToString())).ToString());
-                        lstDecodedFrames.Add(vFrame2);
+                        vFrameCopy.m_nWidth = UInt16.Parse((vFrameCopy.m_nWidth / UInt16.Parse(nDevide.ToString())).ToString());
+                        vFrameCopy.m_nHeight = UInt16.Parse((vFrameCopy.m_nHeight / UInt16.Parse(nDevide.ToString())).ToString());
+                        lstDecodedFrames.Add(vFrameCopy);
                     }
 
                     if (lstDecodedFrames.Count > 0)
