@@ -1834,14 +1834,14 @@ namespace LannoRia
         /// </summary>
         public DxVector3 GetClickedPosition(int mouseX, int mouseY)
         {
-            float nMX = 0.0f;
-            float nMY = 0.0f;
+            float fMX = 0.0f;
+            float fMY = 0.0f;
 
             // Pixel to normalized device coordinates, divided by the projection scale to give a
             // view-space direction. For example, width 800 and mouseX 600 give 2*600/800-1 = 0.5,
             // then 0.5 / M11.
-            nMX = (2.0f * mouseX / this.m_DxDeviceViewport.Width - 1) / this.m_DxDeviceProjectionMatix.M11;
-            nMY = (-2.0f * mouseY / this.m_DxDeviceViewport.Height + 1) / this.m_DxDeviceProjectionMatix.M22;
+            fMX = (2.0f * mouseX / this.m_DxDeviceViewport.Width - 1) / this.m_DxDeviceProjectionMatix.M11;
+            fMY = (-2.0f * mouseY / this.m_DxDeviceViewport.Height + 1) / this.m_DxDeviceProjectionMatix.M22;
 
             DxMatrix mCamera = new DxMatrix();
             float Determinant = 0.0f;
@@ -1851,9 +1851,9 @@ namespace LannoRia
 
             Ray mRay = new Ray();
             mRay.origin = new DxVector3(mCamera.M41, mCamera.M42, mCamera.M43);
-            mRay.direction = new DxVector3((nMX * mCamera.M11 + nMY * mCamera.M21 + 1.0f * mCamera.M31),
-                                        (nMX * mCamera.M12 + nMY * mCamera.M22 + 1.0f * mCamera.M32),
-                                        (nMX * mCamera.M13 + nMY * mCamera.M23 + 1.0f * mCamera.M33));
+            mRay.direction = new DxVector3((fMX * mCamera.M11 + fMY * mCamera.M21 + 1.0f * mCamera.M31),
+                                        (fMX * mCamera.M12 + fMY * mCamera.M22 + 1.0f * mCamera.M32),
+                                        (fMX * mCamera.M13 + fMY * mCamera.M23 + 1.0f * mCamera.M33));
 
             DxVector3 MaxPos = new DxVector3(mRay.direction.X, mRay.direction.Y, mRay.direction.Z);
             // Stretches the ray to 100000 units so the line segment passed to IntersectLine
@@ -1862,12 +1862,12 @@ namespace LannoRia
             MaxPos.Plus(MaxPos.PtrOutVector, mRay.origin.PtrOutVector);
 
             DxVector3 Pos = new DxVector3(MaxPos.X, MaxPos.Y, MaxPos.Z);
-            DxVector3 Temp0 = new DxVector3( 1.0f,  0.0f,  1.0f);
-            DxVector3 Temp1 = new DxVector3(-1.0f,  0.0f,  1.0f);
-            DxVector3 Temp2 = new DxVector3( 0.0f,  0.0f, -1.0f);
+            DxVector3 PlanePos0 = new DxVector3( 1.0f,  0.0f,  1.0f);
+            DxVector3 PlanePos1 = new DxVector3(-1.0f,  0.0f,  1.0f);
+            DxVector3 PlanePos2 = new DxVector3( 0.0f,  0.0f, -1.0f);
 
             DxPlane Plane = new DxPlane();
-            Plane.Set(Temp0, Temp1, Temp2);
+            Plane.Set(PlanePos0, PlanePos1, PlanePos2);
 
             DxVector3 PlaneCrossVector = new DxVector3();
             Plane.IntersectLine(mRay.origin.PtrOutVector, Pos.PtrOutVector, PlaneCrossVector.PtrOutVector);
@@ -1877,9 +1877,9 @@ namespace LannoRia
             mRay.direction.Dispose();
             MaxPos.Dispose();
             Pos.Dispose();
-            Temp0.Dispose();
-            Temp1.Dispose();
-            Temp2.Dispose();
+            PlanePos0.Dispose();
+            PlanePos1.Dispose();
+            PlanePos2.Dispose();
             Plane.Dispose();
             
             return PlaneCrossVector;
@@ -3383,12 +3383,12 @@ namespace LannoRia
         private void AlarmOutON_Strip_Click(object sender, EventArgs e)
         {
             RequestObj Req = new RequestObj();
-            AlarmOutCtrl Tmp = new AlarmOutCtrl();
-            Tmp.Uuid = this.ContextObjUID;
-            Tmp.m_nStatus = 1;
+            AlarmOutCtrl AlarmOut = new AlarmOutCtrl();
+            AlarmOut.Uuid = this.ContextObjUID;
+            AlarmOut.m_nStatus = 1;
 
             Req.m_nCommand = REQ_TYPE.TYPE_DEVICE_CONFIG;
-            Req.m_lstData.Add(Tmp);
+            Req.m_lstData.Add(AlarmOut);
             Req.m_nParam = 2;
             this.OnRequest(Req);
         }
@@ -3396,12 +3396,12 @@ namespace LannoRia
         private void AlarmOutOFF_Strip_Click(object sender, EventArgs e)
         {
             RequestObj Req = new RequestObj();
-            AlarmOutCtrl Tmp = new AlarmOutCtrl();
-            Tmp.Uuid = this.ContextObjUID;
-            Tmp.m_nStatus = 0;
+            AlarmOutCtrl AlarmOut = new AlarmOutCtrl();
+            AlarmOut.Uuid = this.ContextObjUID;
+            AlarmOut.m_nStatus = 0;
 
             Req.m_nCommand = REQ_TYPE.TYPE_DEVICE_CONFIG;
-            Req.m_lstData.Add(Tmp);
+            Req.m_lstData.Add(AlarmOut);
             Req.m_nParam = 2;
             this.OnRequest(Req);
         }
