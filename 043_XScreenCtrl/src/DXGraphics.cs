@@ -1973,10 +1973,10 @@ namespace XScreenCtrl
                     if (m_rTileCenter.nLayoutPattern == LAYOUT_PATTERN.LAYOUT_FULLSCREEN && m_rXScreen.bMergeEvent
                         && m_FullRect.Width != 0 && m_FullRect.Height != 0)
                     {
-                        BaseTile[] Temp = m_rTileCenter.TileList.ToArray();
-                        foreach (BaseTile tile_list in Temp)
+                        BaseTile[] arrBaseTile = m_rTileCenter.TileList.ToArray();
+                        foreach (BaseTile tile in arrBaseTile)
                         {
-                            if (tile_list.Status.m_bMediaOpen && tile_list.Status.m_nImgHeight > tile_list.Status.m_nImgWidth)
+                            if (tile.Status.m_bMediaOpen && tile.Status.m_nImgHeight > tile.Status.m_nImgWidth)
                             {
                                 _sourceRect.X = m_DispRect.Left * m_DispRect.Width / m_FullRect.Width;
                                 _sourceRect.Y = m_DispRect.Top * m_DispRect.Height / m_FullRect.Height;
