@@ -2672,7 +2672,7 @@ namespace XScreenCtrl
             foreach (Tile tile in tilestatus)
             {
                 // Video Server
-                Recorder vsTmp = (Recorder)EvtObj.m_lstData.Find(list => { return list.GetType() == typeof(Recorder) ? ((Recorder)list).Uuid == tile.nDeviceUID : false; });
+                Recorder vsTmp = (Recorder)EvtObj.m_lstData.Find(obj => { return obj.GetType() == typeof(Recorder) ? ((Recorder)obj).Uuid == tile.nDeviceUID : false; });
 
                 if (vsTmp != null)
                 {
@@ -2681,7 +2681,7 @@ namespace XScreenCtrl
                         tile.bConnect = true;
                         tile.bDisable = false;
 
-                        Camera cam = (Camera)EvtObj.m_lstData.Find(list => { return (list is Camera) ? ((Camera)list).Uuid == tile.nCamUID : false; });
+                        Camera cam = (Camera)EvtObj.m_lstData.Find(obj => { return (obj is Camera) ? ((Camera)obj).Uuid == tile.nCamUID : false; });
 
                         if (cam != null)
                         {

@@ -330,7 +330,7 @@ namespace XScreenCtrl
             {
                 // 녹화서버일 때
                 CommonLib.Channels.Recorder recorder = (CommonLib.Channels.Recorder)lstEvtData.Find(
-                    new Predicate<CommonLib.BaseObj>((CommonLib.BaseObj list) => list.GetType() == typeof(CommonLib.Channels.Recorder) ? ((CommonLib.Channels.Recorder)list).Uuid == tile.nDeviceUID : false));
+                    new Predicate<CommonLib.BaseObj>((CommonLib.BaseObj obj) => obj.GetType() == typeof(CommonLib.Channels.Recorder) ? ((CommonLib.Channels.Recorder)obj).Uuid == tile.nDeviceUID : false));
 
                 if (recorder != null)
                 {

@@ -512,7 +512,7 @@ namespace XScreenCtrl
             if(RecordTile != null && RecordTile.GetType() == typeof(Tile))
             {
                 // Matches only Recorder objects whose Uuid is the recording tile's device.
-                device = (Recorder)lstEvtObj.Find(list => list.GetType() == typeof(Recorder) ? (((Recorder)list).Uuid == ((Tile)RecordTile).nDeviceUID) : false);
+                device = (Recorder)lstEvtObj.Find(obj => obj.GetType() == typeof(Recorder) ? (((Recorder)obj).Uuid == ((Tile)RecordTile).nDeviceUID) : false);
 
                 if (device != null)
                 {
@@ -643,7 +643,7 @@ namespace XScreenCtrl
             // locally with no request sent.
             if (MicSeakerTile != null && MicSeakerTile.GetType() == typeof(Tile))
             {
-                device = (Recorder)lstEvtObj.Find(list => list.GetType() == typeof(Recorder) ? (((Recorder)list).Uuid == ((Tile)MicSeakerTile).nDeviceUID) : false);
+                device = (Recorder)lstEvtObj.Find(obj => obj.GetType() == typeof(Recorder) ? (((Recorder)obj).Uuid == ((Tile)MicSeakerTile).nDeviceUID) : false);
 
                 if (device != null)
                 {
