@@ -2672,9 +2672,9 @@ namespace XScreenCtrl
             foreach (Tile tile in tilestatus)
             {
                 // Video Server
-                Recorder vsTmp = (Recorder)EvtObj.m_lstData.Find(obj => { return obj.GetType() == typeof(Recorder) ? ((Recorder)obj).Uuid == tile.nDeviceUID : false; });
+                Recorder recorder = (Recorder)EvtObj.m_lstData.Find(obj => { return obj.GetType() == typeof(Recorder) ? ((Recorder)obj).Uuid == tile.nDeviceUID : false; });
 
-                if (vsTmp != null)
+                if (recorder != null)
                 {
                     if (EvtObj.m_nCommand == EVENT_TYPE.CONNECTED)
                     {
