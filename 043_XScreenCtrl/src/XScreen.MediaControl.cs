@@ -407,22 +407,22 @@ namespace XScreenCtrl
 				//empty Tile.2. 비어있는 타일(보이지 않는 것)
 				if (targetTile == null)
 				{
-					XTile.BaseTile seltmp = null, vistmp = null;
+					XTile.BaseTile selectedTile = null, visibleTile = null;
 					foreach (XTile.BaseTile tile in arrTiles)
 					{
 						//BaseTile이 아닌 Tile만 검색
 						//Currnet issue : empty Tile에서만 재생.
 						if ((tile).GetType() == typeof(XTile.Tile))
 						{
-							if (tile.bSelected && seltmp == null)
+							if (tile.bSelected && selectedTile == null)
 							{
-								seltmp = tile;
+								selectedTile = tile;
 							}
-							if (tile.bVisible && vistmp == null)
+							if (tile.bVisible && visibleTile == null)
 							{
-								vistmp = tile;
+								visibleTile = tile;
 							}
-							if (seltmp != null && vistmp != null)
+							if (selectedTile != null && visibleTile != null)
 							{
 								break;
 							}
@@ -430,17 +430,17 @@ namespace XScreenCtrl
 					}
 					// Fallback: the selected tile, or the first visible tile when the selected one
 					// is hidden. Nothing is chosen when no tile is selected.
-					if (seltmp != null)
+					if (selectedTile != null)
 					{
-						if (seltmp.bVisible)
+						if (selectedTile.bVisible)
 						{
-							targetTile = seltmp;
+							targetTile = selectedTile;
 						}
 						else
 						{
-							if (vistmp != null)
+							if (visibleTile != null)
 							{
-								targetTile = vistmp;
+								targetTile = visibleTile;
 							}
 						}
 					}
@@ -480,7 +480,7 @@ namespace XScreenCtrl
 				//locatedTile - case 2.1 비어있지는 않으나 보이는 tile (2x2XGrid)에서 타일Size 줄이기쪽 참조.
 				if (targetTile == null)
 				{
-					XTile.BaseTile seltmp = null, vistmp = null;
+					XTile.BaseTile selectedTile = null, visibleTile = null;
 
 					foreach (XTile.BaseTile tile in arrTiles)
 					{
@@ -488,31 +488,31 @@ namespace XScreenCtrl
 						//Currnet issue : empty Tile에서만 재생.
 						if ((tile).GetType() == typeof(XTile.Tile))
 						{
-							if (tile.bSelected && seltmp == null)
+							if (tile.bSelected && selectedTile == null)
 							{
-								seltmp = tile;
+								selectedTile = tile;
 							}
-							if (tile.bVisible && vistmp == null)
+							if (tile.bVisible && visibleTile == null)
 							{
-								vistmp = tile;
+								visibleTile = tile;
 							}
-							if (seltmp != null && vistmp != null)
+							if (selectedTile != null && visibleTile != null)
 							{
 								break;
 							}
 						}
 					}
-					if (seltmp != null)
+					if (selectedTile != null)
 					{
-						if (seltmp.bVisible || bChangeDate)
+						if (selectedTile.bVisible || bChangeDate)
 						{
-							targetTile = seltmp;
+							targetTile = selectedTile;
 						}
 						else
 						{
-							if (vistmp != null)
+							if (visibleTile != null)
 							{
-								targetTile = vistmp;
+								targetTile = visibleTile;
 							}
 						}
 					}
