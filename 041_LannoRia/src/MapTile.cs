@@ -2550,16 +2550,16 @@ namespace LannoRia
                                         // compare them with the world point under the cursor.
                                         float IndX = m_plMapPlane.m_ObjectsList[m_plMapPlane.Selecte_Obj_Index].Position_X * m_plMapPlane.m_ObjectsList[m_plMapPlane.Selecte_Obj_Index].WidthRatio;
                                         float IndY = m_plMapPlane.m_ObjectsList[m_plMapPlane.Selecte_Obj_Index].Position_Y * m_plMapPlane.m_ObjectsList[m_plMapPlane.Selecte_Obj_Index].HeightRatio;
-                                        float Temp_X = NowPos.X;
-                                        float Temp_Z = NowPos.Z;
+                                        float NowX = NowPos.X;
+                                        float NowZ = NowPos.Z;
                                         // The drag angle comes from the offset between the pointer
                                         // and the scaled object position. acos(dz/dist) gives
                                         // 0..pi, and the sign of dx extends it to -pi..pi. For
                                         // example, dx = -1 and dz = 0 gives acos(0) = pi/2,
                                         // negated to -pi/2. When the pointer sits exactly on the
                                         // object, dist is 0 and the division yields NaN.
-                                        float fDz = Temp_Z - IndY;
-                                        float fDx = Temp_X - IndX;
+                                        float fDz = NowZ - IndY;
+                                        float fDx = NowX - IndX;
                                         float fDist = Math.Abs((float)Math.Sqrt(Math.Pow(fDz, 2) + Math.Pow(fDx, 2)));
                                         float fAngle = (float)Math.Acos(fDz / fDist);
                                         if (fDx < 0) fAngle *= -1;

@@ -653,8 +653,8 @@ namespace LannoRia
 		
 		public void SetAngle(float angle)
 		{
-			float tmpAngle = (angle*180/(float)Math.PI);
-			this.m_fDegree = tmpAngle - m_PanAngle;
+			float fDegree = (angle*180/(float)Math.PI);
+			this.m_fDegree = fDegree - m_PanAngle;
 			
 			this.m_matAngle.RotationY(angle);
             m_fAngle2D = angle;
