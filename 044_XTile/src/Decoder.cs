@@ -427,18 +427,18 @@ namespace XTile
             int nRet = 0, pic_unit_size_max_flag = -1, pic_unit_size_plus128 = -1;
             ushort tmp_mb_x = 0, tmp_mb_y = 0;
             byte tmp_sps_mb_y_flag = 0, field_pic_flag = 0, frame_mbs_only_flag = 0;
-            byte[] nRecvFrameData = new byte[20];                       // pcodec.h FrameHead
+            byte[] nRecvFrameData = new byte[FrameHead.SIZE];                       // pcodec.h FrameHead
 
             this.m_nDecodingFrameLength = nInLength;
 
-            if (pInBuf == IntPtr.Zero || nInLength < 20)
+            if (pInBuf == IntPtr.Zero || nInLength < FrameHead.SIZE)
             {
                 m_bWaitNextIFrame = true;
                 return 1;
             }
 
             // Copy Read Frame Header
-            Marshal.Copy(pInBuf, nRecvFrameData, 0, 20);
+            Marshal.Copy(pInBuf, nRecvFrameData, 0, FrameHead.SIZE);
 
             this.m_nDecodingFrameType =((FrameHead)pInBuf.GetStructure(typeof(FrameHead))).m_nFrameType;
 
@@ -448,8 +448,8 @@ namespace XTile
                 {
                     if (nRecvFrameData[19] == (byte)DvrConfig.VideoFrameFlag.H264_STREAM)
                     {
-                        pInBuf = pInBuf + 20;
-                        nInLength -= 20;
+                        pInBuf = pInBuf + FrameHead.SIZE;
+                        nInLength -= FrameHead.SIZE;
 
                         nRet = BitReader.get_H264_SPS_Info(pInBuf, nInLength, out tmp_mb_x, out tmp_mb_y, out tmp_sps_mb_y_flag, out field_pic_flag, out frame_mbs_only_flag, out pic_unit_size_max_flag, out pic_unit_size_plus128);
                         if (nRet <= 0)
@@ -458,16 +458,16 @@ namespace XTile
                             return nRet;
                         }
 
-                        pInBuf = pInBuf - 20;
-                        nInLength += 20;
+                        pInBuf = pInBuf - FrameHead.SIZE;
+                        nInLength += FrameHead.SIZE;
                     }
                 }
                 else
                 {
 					if ((int)m_rStatus.m_nVideoCodec == (int)CODEC_TYPE.H264)
 					{
-						pInBuf = pInBuf + 20;
-						nInLength -= 20;
+						pInBuf = pInBuf + FrameHead.SIZE;
+						nInLength -= FrameHead.SIZE;
 
 						nRet = BitReader.get_H264_SPS_Info(pInBuf, nInLength, out tmp_mb_x, out tmp_mb_y, out tmp_sps_mb_y_flag, out field_pic_flag, out frame_mbs_only_flag, out pic_unit_size_max_flag, out pic_unit_size_plus128);
 						if (nRet <= 0)
@@ -476,13 +476,13 @@ namespace XTile
 							return nRet;
 						}
 
-						pInBuf = pInBuf - 20;
-						nInLength += 20;
+						pInBuf = pInBuf - FrameHead.SIZE;
+						nInLength += FrameHead.SIZE;
 					}
 					if ((int)m_rStatus.m_nVideoCodec == (int)CODEC_TYPE.H265 || (int)m_rStatus.m_nVideoCodec == (int)CODEC_TYPE.H265V2)
 					{
-						pInBuf = pInBuf + 20;
-						nInLength -= 20;
+						pInBuf = pInBuf + FrameHead.SIZE;
+						nInLength -= FrameHead.SIZE;
 
 						nRet = BitReader.get_H265_SPS_Info(pInBuf, nInLength, out tmp_sps_mb_y_flag, out pic_unit_size_max_flag, out pic_unit_size_plus128);
 						if (nRet <= 0)
@@ -490,8 +490,8 @@ namespace XTile
 							m_bWaitNextIFrame = false;
 						}
 
-						pInBuf = pInBuf - 20;
-						nInLength += 20;
+						pInBuf = pInBuf - FrameHead.SIZE;
+						nInLength += FrameHead.SIZE;
 					}
 				}
         
