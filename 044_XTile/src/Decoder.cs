@@ -427,7 +427,7 @@ namespace XTile
             int nRet = 0, pic_unit_size_max_flag = -1, pic_unit_size_plus128 = -1;
             ushort tmp_mb_x = 0, tmp_mb_y = 0;
             byte tmp_sps_mb_y_flag = 0, field_pic_flag = 0, frame_mbs_only_flag = 0;
-            byte[] nRecvFrameData = new byte[FrameHead.SIZE];                       // pcodec.h FrameHead
+            byte[] btRecvFrameHead = new byte[FrameHead.SIZE];                       // pcodec.h FrameHead
 
             this.m_nDecodingFrameLength = nInLength;
 
@@ -438,7 +438,7 @@ namespace XTile
             }
 
             // Copy Read Frame Header
-            Marshal.Copy(pInBuf, nRecvFrameData, 0, FrameHead.SIZE);
+            Marshal.Copy(pInBuf, btRecvFrameHead, 0, FrameHead.SIZE);
 
             this.m_nDecodingFrameType =((FrameHead)pInBuf.GetStructure(typeof(FrameHead))).m_nFrameType;
 
@@ -446,7 +446,7 @@ namespace XTile
             {
                 if (XTile.IsTranscodingCam(m_rStatus.m_bReceiveMobileStream))
                 {
-                    if (nRecvFrameData[19] == (byte)DvrConfig.VideoFrameFlag.H264_STREAM)
+                    if (btRecvFrameHead[19] == (byte)DvrConfig.VideoFrameFlag.H264_STREAM)
                     {
                         pInBuf = pInBuf + FrameHead.SIZE;
                         nInLength -= FrameHead.SIZE;
