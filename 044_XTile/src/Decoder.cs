@@ -464,7 +464,7 @@ namespace XTile
                 }
                 else
                 {
-					if ((int)m_rStatus.m_nVideoCodec == (int)CODEC_TYPE.H264)
+					if (m_rStatus.m_nVideoCodec == CODEC_TYPE.H264)
 					{
 						pInBuf = pInBuf + FrameHead.SIZE;
 						nInLength -= FrameHead.SIZE;
@@ -479,7 +479,7 @@ namespace XTile
 						pInBuf = pInBuf - FrameHead.SIZE;
 						nInLength += FrameHead.SIZE;
 					}
-					if ((int)m_rStatus.m_nVideoCodec == (int)CODEC_TYPE.H265 || (int)m_rStatus.m_nVideoCodec == (int)CODEC_TYPE.H265V2)
+					if (m_rStatus.m_nVideoCodec == CODEC_TYPE.H265 || m_rStatus.m_nVideoCodec == CODEC_TYPE.H265V2)
 					{
 						pInBuf = pInBuf + FrameHead.SIZE;
 						nInLength -= FrameHead.SIZE;
