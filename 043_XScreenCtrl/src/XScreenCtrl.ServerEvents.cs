@@ -561,7 +561,7 @@ namespace XScreenCtrl
                     // On NX700 viewers a failed playback request falls back to live video on the
                     // same tile, while other failures close the media.
                     if (m_nViewerType == MAN_TYPE.NX700 &&
-                        (int)((MediaReq)EvtObj.m_lstData[0]).m_nStreamType == (int)STREAM_TYPE.PLAYBACK)
+                        ((MediaReq)EvtObj.m_lstData[0]).m_nStreamType == STREAM_TYPE.PLAYBACK)
                     {
                         Req_MediaOpen(
                             (Tile)tile,
