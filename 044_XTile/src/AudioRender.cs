@@ -259,12 +259,12 @@ namespace XTile
 
             // The queue keeps its own copy, so later changes the caller makes to btAudioBuf do not
             // reach queued audio.
-            byte[] btAudioBuf2 = new byte[btAudioBuf.Length];
-            btAudioBuf.CopyTo(btAudioBuf2, 0);
+            byte[] btAudioBufCopy = new byte[btAudioBuf.Length];
+            btAudioBuf.CopyTo(btAudioBufCopy, 0);
 
             lock (m_AudioQueue)
             {
-                m_AudioQueue.Enqueue(btAudioBuf2);
+                m_AudioQueue.Enqueue(btAudioBufCopy);
                 // The queue is capped at 50 frames. Once it is full, the oldest frame is dropped.
                 if (m_AudioQueue.Count > 50)
                 {
