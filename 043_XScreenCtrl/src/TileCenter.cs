@@ -1033,18 +1033,18 @@ namespace XScreenCtrl
         /// <returns></returns>
         public List<Tile> GetTileWithDeviceUID(Guid nDeviceUID)
         {
-            List<Tile> tils = new List<Tile>();
+            List<Tile> tiles = new List<Tile>();
             lock (m_lstTile)
             {
                 foreach (BaseTile tile in m_lstTile)
                 {
                     if (tile.GetType() != typeof(Tile)) continue;
                     if (((Tile)tile).bMediaOpen && ((Tile)tile).nDeviceUID == nDeviceUID)
-                        tils.Add((Tile)tile);
+                        tiles.Add((Tile)tile);
                 }
             }
 
-            return tils;
+            return tiles;
         }
 
         /// <summary>
