@@ -407,10 +407,10 @@ namespace LannoRia
             fileDlg.DereferenceLinks = false;
             if (fileDlg.ShowDialog() == DialogResult.OK)
             {
-                FileInfo ff = new FileInfo(fileDlg.FileName);
+                FileInfo fileInfo = new FileInfo(fileDlg.FileName);
                 // Icon images are limited to 50000 bytes. Larger files are reported to the host
                 // with a localized message instead of being loaded.
-                if (ff.Length <= 50000)
+                if (fileInfo.Length <= 50000)
                 {
                     string fileExt = Path.GetExtension(fileDlg.FileName);
                     // .url and .lnk files are refused even though the filter lists only images,
@@ -3135,16 +3135,16 @@ namespace LannoRia
         {
             for (int iter = 0; iter < m_plMapPlane.m_ObjectsList.Count; iter++)
             {
-                bool bFlag = false;
+                bool bParentFound = false;
                 for (int iter2 = 0; iter2 < siteTable.List.Count; iter2++)
                 {
                     if (m_plMapPlane.m_ObjectsList[iter].pid == siteTable.List[iter2].m_Uuid)
                     {
-                        bFlag = true;
+                        bParentFound = true;
                         break;
                     }
                 }
-                if (!bFlag)
+                if (!bParentFound)
                 {
                     // Drops objects whose parent is not in the site table. The index is stepped
                     // back after each removal so the shifted element is still checked.
