@@ -2832,13 +2832,13 @@ namespace LannoRia
                     XMapObjects gpsobj = new XMapObjects(device, this);
                     gpsobj.m_ObjectKind = CommonLib.MAP_OBJECT_TYPE.GPS_ICON;
                     gpsobj.ObjectName = "GPS Point";
-                    byte[] by = new byte[16];
-                    for (int j = 0; j < by.Length; j++)
+                    byte[] btUid = new byte[16];
+                    for (int j = 0; j < btUid.Length; j++)
                     {
-                        if (j < 15) by[j] = 0x00;
-                        else by[j] = (byte)(i + 1);
+                        if (j < 15) btUid[j] = 0x00;
+                        else btUid[j] = (byte)(i + 1);
                     }
-                    gpsobj.uid = new Guid(by);
+                    gpsobj.uid = new Guid(btUid);
                     gpsobj.pid = Guid.Empty;
                     gpsobj.Position_X = 0.0f;
                     gpsobj.Position_Y = 0.0f;
