@@ -371,14 +371,14 @@ namespace XScreenCtrl
 
         private void Menu_DefogAll_Click(object sender, EventArgs e)
         {
-            List<BaseTile> lst = m_TileCenter.GetTileList(); 
+            List<BaseTile> lstTiles = m_TileCenter.GetTileList(); 
             // The All item flips on its own check state. Only tiles with open media are changed,
             // so tiles with closed media keep their own setting.
             if(!m_Menu_DefogAll.Checked) // check
             {
-                for(int i = 0; i < lst.Count; i++)
+                for(int i = 0; i < lstTiles.Count; i++)
                 {   
-                    BaseTile selectedTile = lst[i];
+                    BaseTile selectedTile = lstTiles[i];
                     if (selectedTile == null || selectedTile.GetType() != typeof(Tile))
                         continue;
 
@@ -392,9 +392,9 @@ namespace XScreenCtrl
             }
             else
             {
-                for(int i = 0; i < lst.Count; i++)
+                for(int i = 0; i < lstTiles.Count; i++)
                 {   
-                    BaseTile selectedTile = lst[i];
+                    BaseTile selectedTile = lstTiles[i];
                     if (selectedTile == null || selectedTile.GetType() != typeof(Tile))
                         continue;
                     
@@ -429,14 +429,14 @@ namespace XScreenCtrl
 
         private void Menu_StabilizerAll_Click(object sender, EventArgs e)
         {
-            List<BaseTile> lst = m_TileCenter.GetTileList(); 
+            List<BaseTile> lstTiles = m_TileCenter.GetTileList(); 
             // Works the same way as defog-all: the check state decides the direction, and only
             // tiles with open media are switched.
             if(!m_Menu_StabilizerAll.Checked) // check
             {
-                for(int i = 0; i < lst.Count; i++)
+                for(int i = 0; i < lstTiles.Count; i++)
                 {   
-                    BaseTile selectedTile = lst[i];
+                    BaseTile selectedTile = lstTiles[i];
                     if (selectedTile == null || selectedTile.GetType() != typeof(Tile))
                         continue;
 
@@ -450,9 +450,9 @@ namespace XScreenCtrl
             }
             else
             {
-                for(int i = 0; i < lst.Count; i++)
+                for(int i = 0; i < lstTiles.Count; i++)
                 {   
-                    BaseTile selectedTile = lst[i];
+                    BaseTile selectedTile = lstTiles[i];
                     if (selectedTile == null || selectedTile.GetType() != typeof(Tile))
                         continue;
                     
