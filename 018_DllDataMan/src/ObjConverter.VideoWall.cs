@@ -83,14 +83,14 @@ namespace DllDataMan
 
             if(channel.EntityList != null)
             {
-                foreach(EntityStubModel tmp in channel.EntityList)
+                foreach(EntityStubModel entity in channel.EntityList)
                 {
-                    if(!String.IsNullOrEmpty(tmp.guid))
+                    if(!String.IsNullOrEmpty(entity.guid))
                     {
                         // String.IsNullOrEmpty is used rather than a null check because new
                         // Guid("") throws FormatException. Entities with a missing or empty guid
                         // are therefore skipped, not added with Guid.Empty.
-                        monitor.m_lstEntity.Add(new Guid(tmp.guid), (ENTITY_TYPE)(uint)tmp.type);
+                        monitor.m_lstEntity.Add(new Guid(entity.guid), (ENTITY_TYPE)(uint)entity.type);
                     }
                 }
             }
@@ -128,24 +128,24 @@ namespace DllDataMan
             wallLayout.m_strWallPattern = layoutModel.Pattern;
             if(layoutModel.AdditionalInfoList != null)
             {
-                foreach (AdditionalInfoStubModel  tmp in layoutModel.AdditionalInfoList)
+                foreach (AdditionalInfoStubModel  additionalInfo in layoutModel.AdditionalInfoList)
                 {
                     // Keys are compared with ordinal, case-sensitive equality, so "UserGroup_ID"
                     // is ignored. Unknown keys are skipped silently.
-                    if (tmp.Key == "usergroup_id")
+                    if (additionalInfo.Key == "usergroup_id")
                     {
                         // 추가정보중 USERGROUP_ID
-                        wallLayout.m_UserGroupUuid = new Guid(tmp.Value);
+                        wallLayout.m_UserGroupUuid = new Guid(additionalInfo.Value);
                     }
-                    else if (tmp.Key == "row")
+                    else if (additionalInfo.Key == "row")
                     {
                         // 추가정보중 LAYOUT행
-                        UInt32.TryParse(tmp.Value, out wallLayout.m_nRow);
+                        UInt32.TryParse(additionalInfo.Value, out wallLayout.m_nRow);
                     }
-                    else if (tmp.Key == "column")
+                    else if (additionalInfo.Key == "column")
                     {
                         // 추가정보중 LAYOUT열
-                        UInt32.TryParse(tmp.Value,out wallLayout.m_nCol);
+                        UInt32.TryParse(additionalInfo.Value,out wallLayout.m_nCol);
                     }
                 }
             }
@@ -203,17 +203,17 @@ namespace DllDataMan
 
             if (sequenceStubModel.SequenceItemList != null)
             {
-                foreach (SequenceItemStubModel tmp in sequenceStubModel.SequenceItemList)
+                foreach (SequenceItemStubModel itemModel in sequenceStubModel.SequenceItemList)
                 {
                     WallSequence.WallSequenceItem WallSequenceItem = new WallSequence.WallSequenceItem();
 
                     // A missing layout id gives Guid.Empty, but the item is still added. Consumers
                     // must tolerate empty references in the item list.
-                    WallSequenceItem.m_WallLayoutUuid = (tmp.WallLayoutID != null) ? new Guid(tmp.WallLayoutID) : Guid.Empty;
+                    WallSequenceItem.m_WallLayoutUuid = (itemModel.WallLayoutID != null) ? new Guid(itemModel.WallLayoutID) : Guid.Empty;
                     // Duration and Order are cast without range checks, so a negative Duration of
                     // -1 wraps to 4294967295.
-                    WallSequenceItem.m_nDuration = (uint)tmp.Duration;
-                    WallSequenceItem.m_nOrder = (uint)tmp.Order;
+                    WallSequenceItem.m_nDuration = (uint)itemModel.Duration;
+                    WallSequenceItem.m_nOrder = (uint)itemModel.Order;
 
                     wallSequence.m_lstWallSequenceItem.Add(WallSequenceItem);
                 }
@@ -221,12 +221,12 @@ namespace DllDataMan
 
             if (sequenceStubModel.AdditionalInfoList != null)
             {
-                foreach (AdditionalInfoStubModel tmp in sequenceStubModel.AdditionalInfoList)
+                foreach (AdditionalInfoStubModel additionalInfo in sequenceStubModel.AdditionalInfoList)
                 {
-                    if (tmp.Key == "usergroup_id")
+                    if (additionalInfo.Key == "usergroup_id")
                     {
                         // 추가정보중 USERGROUP_ID
-                        wallSequence.m_UserGroupUuid = new Guid(tmp.Value);
+                        wallSequence.m_UserGroupUuid = new Guid(additionalInfo.Value);
                     }
                 }
             }
@@ -247,37 +247,37 @@ namespace DllDataMan
 
             if (spotStubModel.SpotEventList != null)
             {
-                foreach (SpotEventStubModel tmp in spotStubModel.SpotEventList)
+                foreach (SpotEventStubModel eventModel in spotStubModel.SpotEventList)
                 {
                     WallSpot.WallSpotEvent spotEvent = new WallSpot.WallSpotEvent();
 
-                    spotEvent.m_nWallLayoutUuid = (tmp.WallLayoutID != null) ? new Guid(tmp.WallLayoutID) : Guid.Empty;
+                    spotEvent.m_nWallLayoutUuid = (eventModel.WallLayoutID != null) ? new Guid(eventModel.WallLayoutID) : Guid.Empty;
                     // For a wall spot, TargetID holds the monitor layout the event switches to.
                     // For a tile spot the same field is read as a camera.
-                    spotEvent.m_MonitorLayoutUuid   = (tmp.TargetID != null) ? new Guid(tmp.TargetID) : Guid.Empty;
-                    spotEvent.m_EventSenderUuid     = (tmp.SenderID != null) ? new Guid(tmp.SenderID) : Guid.Empty;
-                    spotEvent.m_nEventSenderType    = (SPOT_EVENT_SENDER_TYPE)tmp.SenderType;
+                    spotEvent.m_MonitorLayoutUuid   = (eventModel.TargetID != null) ? new Guid(eventModel.TargetID) : Guid.Empty;
+                    spotEvent.m_EventSenderUuid     = (eventModel.SenderID != null) ? new Guid(eventModel.SenderID) : Guid.Empty;
+                    spotEvent.m_nEventSenderType    = (SPOT_EVENT_SENDER_TYPE)eventModel.SenderType;
                     // A null or non-numeric EventFlag gives 0, the same result as an explicit "0".
                     // The flag is parsed as a 64-bit unsigned value, so a negative number fails
                     // and also gives 0.
-                    UInt64.TryParse(tmp.EventFlag, out spotEvent.m_nEventFlag);
+                    UInt64.TryParse(eventModel.EventFlag, out spotEvent.m_nEventFlag);
                     wallSpot.m_lstWallSpotEvent.Add(spotEvent);
                 }
             }
 
             if (spotStubModel.AdditionalInfoList != null)
             {
-                foreach (AdditionalInfoStubModel tmp in spotStubModel.AdditionalInfoList)
+                foreach (AdditionalInfoStubModel additionalInfo in spotStubModel.AdditionalInfoList)
                 {
-                    if (tmp.Key == "usergroup_id")
+                    if (additionalInfo.Key == "usergroup_id")
                     {
                         // 추가정보중 USERGROUP_ID
-                        wallSpot.m_UserGroupUuid = new Guid(tmp.Value);
+                        wallSpot.m_UserGroupUuid = new Guid(additionalInfo.Value);
                     }
-                    else if (tmp.Key == "reset_time")
+                    else if (additionalInfo.Key == "reset_time")
                     {
                         // 추가정보중 ResetTime
-                        UInt32.TryParse(tmp.Value, out wallSpot.m_nResetTime);
+                        UInt32.TryParse(additionalInfo.Value, out wallSpot.m_nResetTime);
                     }
                 }
             }
@@ -299,15 +299,15 @@ namespace DllDataMan
 
             if (spotStubModel.SpotEventList != null)
             {
-                foreach (SpotEventStubModel tmp in spotStubModel.SpotEventList)
+                foreach (SpotEventStubModel eventModel in spotStubModel.SpotEventList)
                 {
                     MonitorSpot.MonitorSpotEvent monitorSpotEvent = new MonitorSpot.MonitorSpotEvent();
                     // Monitor spot events read MonitorLayoutID, whereas wall spot events read
                     // TargetID. Callers must fill the field that matches the spot kind.
-                    monitorSpotEvent.m_MonitorLayoutUuid = (tmp.MonitorLayoutID != null) ? new Guid(tmp.MonitorLayoutID) : Guid.Empty;
-                    monitorSpotEvent.m_EventSenderUuid = (tmp.SenderID != null) ? new Guid(tmp.SenderID) : Guid.Empty;
-                    monitorSpotEvent.m_nEventSenderType = (SPOT_EVENT_SENDER_TYPE)tmp.SenderType;
-                    UInt64.TryParse(tmp.EventFlag, out monitorSpotEvent.m_nEventFlag);
+                    monitorSpotEvent.m_MonitorLayoutUuid = (eventModel.MonitorLayoutID != null) ? new Guid(eventModel.MonitorLayoutID) : Guid.Empty;
+                    monitorSpotEvent.m_EventSenderUuid = (eventModel.SenderID != null) ? new Guid(eventModel.SenderID) : Guid.Empty;
+                    monitorSpotEvent.m_nEventSenderType = (SPOT_EVENT_SENDER_TYPE)eventModel.SenderType;
+                    UInt64.TryParse(eventModel.EventFlag, out monitorSpotEvent.m_nEventFlag);
 
                     spot.m_lstMonitorSpotEvent.Add(monitorSpotEvent);
                 }
@@ -315,12 +315,12 @@ namespace DllDataMan
 
             if (spotStubModel.AdditionalInfoList != null)
             {
-                foreach (AdditionalInfoStubModel tmp in spotStubModel.AdditionalInfoList)
+                foreach (AdditionalInfoStubModel additionalInfo in spotStubModel.AdditionalInfoList)
                 {
-                    if(tmp.Key == "usergroup_id")
+                    if(additionalInfo.Key == "usergroup_id")
                     {
                         // 추가정보중 USERGROUP_ID
-                        spot.m_UserGroupUuid = new Guid(tmp.Value);
+                        spot.m_UserGroupUuid = new Guid(additionalInfo.Value);
                     }
                 }
             }
@@ -341,14 +341,14 @@ namespace DllDataMan
 
             if (spotStubModel.SpotEventList != null)
             {
-                foreach (SpotEventStubModel tmp in spotStubModel.SpotEventList)
+                foreach (SpotEventStubModel eventModel in spotStubModel.SpotEventList)
                 {
                     TileSpot.TileSpotEvent tileEvent = new TileSpot.TileSpotEvent();
                     // In a tile spot, TargetID is taken as the camera shown when the event fires.
-                    tileEvent.m_CameraUuid = (tmp.TargetID != null) ? new Guid(tmp.TargetID) : Guid.Empty;
-                    tileEvent.m_EventSenderUuid = (tmp.SenderID != null) ? new Guid(tmp.SenderID) : Guid.Empty;
-                    tileEvent.m_nEventSenderType = (SPOT_EVENT_SENDER_TYPE)tmp.SenderType;
-                    UInt64.TryParse(tmp.EventFlag, out tileEvent.m_nEventFlag);
+                    tileEvent.m_CameraUuid = (eventModel.TargetID != null) ? new Guid(eventModel.TargetID) : Guid.Empty;
+                    tileEvent.m_EventSenderUuid = (eventModel.SenderID != null) ? new Guid(eventModel.SenderID) : Guid.Empty;
+                    tileEvent.m_nEventSenderType = (SPOT_EVENT_SENDER_TYPE)eventModel.SenderType;
+                    UInt64.TryParse(eventModel.EventFlag, out tileEvent.m_nEventFlag);
 
                     Tilespot.m_lstTileSpotEvent.Add(tileEvent);
                 }
@@ -356,14 +356,14 @@ namespace DllDataMan
 
             if (spotStubModel.SpotItemList != null)
             {
-                foreach (SpotItemStubModel tmp in spotStubModel.SpotItemList)
+                foreach (SpotItemStubModel itemModel in spotStubModel.SpotItemList)
                 {
                     TileSpot.TileSpotItem tileItem = new TileSpot.TileSpotItem();
-                    tileItem.m_nMonitorNumber = (uint) tmp.MonitorNum;
-                    tileItem.m_nTilePatternID = (uint) tmp.PatternID;
+                    tileItem.m_nMonitorNumber = (uint) itemModel.MonitorNum;
+                    tileItem.m_nTilePatternID = (uint) itemModel.PatternID;
                     // Order is kept as int here, while the other orders in this file are uint.
                     // Negative values survive unchanged.
-                    tileItem.m_nOrder = (int)tmp.Order;
+                    tileItem.m_nOrder = (int)itemModel.Order;
 
                     Tilespot.m_lstTileSpotItem.Add(tileItem);
                 }
@@ -371,20 +371,20 @@ namespace DllDataMan
 
             if (spotStubModel.AdditionalInfoList != null)
             {
-                foreach (AdditionalInfoStubModel tmp in spotStubModel.AdditionalInfoList)
+                foreach (AdditionalInfoStubModel additionalInfo in spotStubModel.AdditionalInfoList)
                 {
-                    if (tmp.Key == "usergroup_id")
+                    if (additionalInfo.Key == "usergroup_id")
                     {
                         // 추가정보중 USERGROUP_ID
-                        Tilespot.m_UserGroupUuid = new Guid(tmp.Value);
+                        Tilespot.m_UserGroupUuid = new Guid(additionalInfo.Value);
                     }
-                    else if (tmp.Key == "tile_pattern_id")
+                    else if (additionalInfo.Key == "tile_pattern_id")
                     {
                         // 추가정보중 Tile Pattern ID
                         uint iPattern = 0;
                         // A failed parse leaves iPattern at 0, so an invalid tile_pattern_id
                         // becomes LAYOUT_PATTERN value 0 rather than an error.
-                        UInt32.TryParse(tmp.Value, out iPattern);
+                        UInt32.TryParse(additionalInfo.Value, out iPattern);
                         Tilespot.m_nLayoutPattern = (LAYOUT_PATTERN)iPattern; 
                     }
                 }
@@ -407,13 +407,13 @@ namespace DllDataMan
 
             if(sequenceStubModel.SequenceItemList != null)
             {
-                foreach(SequenceItemStubModel tmp in sequenceStubModel.SequenceItemList)
+                foreach(SequenceItemStubModel itemModel in sequenceStubModel.SequenceItemList)
                 {
                     MonitorSequence.MonitorSequenceItem sequenceItem = new MonitorSequence.MonitorSequenceItem();
 
-                    sequenceItem.m_MonitorLayoutUuid = (tmp.MonitorLayoutID != null) ? new Guid(tmp.MonitorLayoutID) : Guid.Empty;
-                    sequenceItem.m_nDuration = (uint)tmp.Duration;
-                    sequenceItem.m_nOrder = (uint)tmp.Order;
+                    sequenceItem.m_MonitorLayoutUuid = (itemModel.MonitorLayoutID != null) ? new Guid(itemModel.MonitorLayoutID) : Guid.Empty;
+                    sequenceItem.m_nDuration = (uint)itemModel.Duration;
+                    sequenceItem.m_nOrder = (uint)itemModel.Order;
 
                     sequence.m_lstMonitorSequenceItem.Add(sequenceItem);
                 }
@@ -421,12 +421,12 @@ namespace DllDataMan
 
             if(sequenceStubModel.AdditionalInfoList != null)
             {
-                foreach(AdditionalInfoStubModel tmp in sequenceStubModel.AdditionalInfoList)
+                foreach(AdditionalInfoStubModel additionalInfo in sequenceStubModel.AdditionalInfoList)
                 {
-                    if(tmp.Key == "usergroup_id")
+                    if(additionalInfo.Key == "usergroup_id")
                     {
                         // 추가정보중 USERGROUP_ID
-                        sequence.m_UserGroupUuid = new Guid(tmp.Value);
+                        sequence.m_UserGroupUuid = new Guid(additionalInfo.Value);
                     }
                 }
             }
