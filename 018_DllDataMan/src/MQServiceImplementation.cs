@@ -383,15 +383,15 @@ namespace DllDataMan
                 {
                     // MQMsg is the payload object taken from the envelope. ToString turns it back
                     // into JSON text for the typed decode.
-                    DBUpdateMsg obj = JsonConvert.DeserializeObject<DBUpdateMsg>(MQMsg.ToString(), jsonSettings);
+                    DBUpdateMsg msg = JsonConvert.DeserializeObject<DBUpdateMsg>(MQMsg.ToString(), jsonSettings);
                     ALREDOR_CMS_DB_UPDATE data = new ALREDOR_CMS_DB_UPDATE();
                     {
-                        data.uid = obj.UpdatedUnit;
-                        data.parent_uid = obj.ParentUID;
-                        data.uid_type = obj.Type;
-                        data.operation = obj.CRUDOperation;
-                        data.request_uid = obj.FromWhere;
-                        data.units = obj.units;
+                        data.uid = msg.UpdatedUnit;
+                        data.parent_uid = msg.ParentUID;
+                        data.uid_type = msg.Type;
+                        data.operation = msg.CRUDOperation;
+                        data.request_uid = msg.FromWhere;
+                        data.units = msg.units;
                         // In the MDS model, updates that carry this login's UID in FromWhere are
                         // skipped, because this client made the change itself. Federation changes
                         // are always applied.
@@ -413,17 +413,17 @@ namespace DllDataMan
                 {
                     // Batched form. Unlike the single message, it has no units copy, no
                     // self-request filter and no SM key, and the whole list goes in one call.
-                    List<DBUpdateMsg> objList = JsonConvert.DeserializeObject<List<DBUpdateMsg>>(MQMsg.ToString());
+                    List<DBUpdateMsg> msgList = JsonConvert.DeserializeObject<List<DBUpdateMsg>>(MQMsg.ToString());
                     List<ALREDOR_CMS_DB_UPDATE> updateList = new List<ALREDOR_CMS_DB_UPDATE>();
-                    foreach (DBUpdateMsg obj in objList)
+                    foreach (DBUpdateMsg msg in msgList)
                     {
                         ALREDOR_CMS_DB_UPDATE data = new ALREDOR_CMS_DB_UPDATE();
                         {
-                            data.uid = obj.UpdatedUnit;
-                            data.parent_uid = obj.ParentUID;
-                            data.uid_type = obj.Type;
-                            data.operation = obj.CRUDOperation;
-                            data.request_uid = obj.FromWhere;
+                            data.uid = msg.UpdatedUnit;
+                            data.parent_uid = msg.ParentUID;
+                            data.uid_type = msg.Type;
+                            data.operation = msg.CRUDOperation;
+                            data.request_uid = msg.FromWhere;
                             updateList.Add(data);
                         }
                     }
@@ -434,17 +434,17 @@ namespace DllDataMan
                 {
                     // Same decoding as DBUpdateMsgList, but sent to the entity handler instead of
                     // the channel handler.
-                    List<DBUpdateMsg> objList = JsonConvert.DeserializeObject<List<DBUpdateMsg>>(MQMsg.ToString());
+                    List<DBUpdateMsg> msgList = JsonConvert.DeserializeObject<List<DBUpdateMsg>>(MQMsg.ToString());
                     List<ALREDOR_CMS_DB_UPDATE> updateList = new List<ALREDOR_CMS_DB_UPDATE>();
-                    foreach (DBUpdateMsg obj in objList)
+                    foreach (DBUpdateMsg msg in msgList)
                     {
                         ALREDOR_CMS_DB_UPDATE data = new ALREDOR_CMS_DB_UPDATE();
                         {
-                            data.uid = obj.UpdatedUnit;
-                            data.parent_uid = obj.ParentUID;
-                            data.uid_type = obj.Type;
-                            data.operation = obj.CRUDOperation;
-                            data.request_uid = obj.FromWhere;
+                            data.uid = msg.UpdatedUnit;
+                            data.parent_uid = msg.ParentUID;
+                            data.uid_type = msg.Type;
+                            data.operation = msg.CRUDOperation;
+                            data.request_uid = msg.FromWhere;
                             updateList.Add(data);
                         }
                     }
@@ -452,23 +452,23 @@ namespace DllDataMan
                 }
                 else if (strType == "DBUpdateMsgNew")
                 {
-                    DBUpdateMsgNew obj = JsonConvert.DeserializeObject<DBUpdateMsgNew>(MQMsg.ToString());
+                    DBUpdateMsgNew msg = JsonConvert.DeserializeObject<DBUpdateMsgNew>(MQMsg.ToString());
                     AlredorDBUpdateMsg evt = new AlredorDBUpdateMsg();
                     {
-                        evt.m_nType = obj.Type;
-                        evt.m_nOperation = obj.CRUDOperation;
-                        evt.m_nRequestUid = obj.FromWhere;
+                        evt.m_nType = msg.Type;
+                        evt.m_nOperation = msg.CRUDOperation;
+                        evt.m_nRequestUid = msg.FromWhere;
                         // A missing list leaves the matching AlredorDBUpdateMsg list empty. A present
                         // list with a null UID array throws and drops the message.
-                        if (obj.ChannelUIDList != null)
+                        if (msg.ChannelUIDList != null)
                         {
-                            for (int i = 0; i < obj.ChannelUIDList.UID.Length; i++)
-                                evt.m_lstChannelUIDList.Add(obj.ChannelUIDList.UID[i]);
+                            for (int i = 0; i < msg.ChannelUIDList.UID.Length; i++)
+                                evt.m_lstChannelUIDList.Add(msg.ChannelUIDList.UID[i]);
                         }
-                        if (obj.ParentUIDList != null)
+                        if (msg.ParentUIDList != null)
                         {
-                            for (int i = 0; i < obj.ParentUIDList.UID.Length; i++)
-                                evt.m_lstParentUIDList.Add(obj.ParentUIDList.UID[i]);
+                            for (int i = 0; i < msg.ParentUIDList.UID.Length; i++)
+                                evt.m_lstParentUIDList.Add(msg.ParentUIDList.UID[i]);
                         }
                     }
                     m_dataMan.NotifyAssginUpdate(m_nSMKey, evt);
@@ -477,36 +477,36 @@ namespace DllDataMan
                 {
                     // Mapping form splits UIDs into External and Original. Original UIDs go to the
                     // same lists DBUpdateMsgNew fills, and External UIDs go to the external lists.
-                    DBUpdateMsgMapping obj = JsonConvert.DeserializeObject<DBUpdateMsgMapping>(MQMsg.ToString());
+                    DBUpdateMsgMapping msg = JsonConvert.DeserializeObject<DBUpdateMsgMapping>(MQMsg.ToString());
                     AlredorDBUpdateMsg evt = new AlredorDBUpdateMsg();
                     {
-                        evt.m_nType = obj.Type;
-                        evt.m_nOperation = obj.CRUDOperation;
-                        evt.m_nRequestUid = obj.FromWhere;
-                        if (obj.ChannelList != null)
+                        evt.m_nType = msg.Type;
+                        evt.m_nOperation = msg.CRUDOperation;
+                        evt.m_nRequestUid = msg.FromWhere;
+                        if (msg.ChannelList != null)
                         {
-                            if (obj.ChannelList.External != null)
+                            if (msg.ChannelList.External != null)
                             {
-                                for (int i = 0; i < obj.ChannelList.External.UID.Length; i++)
-                                    evt.m_lstExternalChannelUIDList.Add(obj.ChannelList.External.UID[i]);
+                                for (int i = 0; i < msg.ChannelList.External.UID.Length; i++)
+                                    evt.m_lstExternalChannelUIDList.Add(msg.ChannelList.External.UID[i]);
                             }
-                            if (obj.ChannelList.Original != null)
+                            if (msg.ChannelList.Original != null)
                             {
-                                for (int i = 0; i < obj.ChannelList.Original.UID.Length; i++)
-                                    evt.m_lstChannelUIDList.Add(obj.ChannelList.Original.UID[i]);
+                                for (int i = 0; i < msg.ChannelList.Original.UID.Length; i++)
+                                    evt.m_lstChannelUIDList.Add(msg.ChannelList.Original.UID[i]);
                             }
                         }
-                        if (obj.ParentList != null)
+                        if (msg.ParentList != null)
                         {
-                            if (obj.ParentList.External != null)
+                            if (msg.ParentList.External != null)
                             {
-                                for (int i = 0; i < obj.ParentList.External.UID.Length; i++)
-                                    evt.m_lstExternalParentUIDList.Add(obj.ParentList.External.UID[i]);
+                                for (int i = 0; i < msg.ParentList.External.UID.Length; i++)
+                                    evt.m_lstExternalParentUIDList.Add(msg.ParentList.External.UID[i]);
                             }
-                            if (obj.ParentList.Original != null)
+                            if (msg.ParentList.Original != null)
                             {
-                                for (int i = 0; i < obj.ParentList.Original.UID.Length; i++)
-                                    evt.m_lstParentUIDList.Add(obj.ParentList.Original.UID[i]);
+                                for (int i = 0; i < msg.ParentList.Original.UID.Length; i++)
+                                    evt.m_lstParentUIDList.Add(msg.ParentList.Original.UID[i]);
                             }
                         }
                     }
@@ -514,38 +514,38 @@ namespace DllDataMan
                 }
                 else if (strType == "EventMessageNotification")
                 {
-                    EventMessageNotification obj = JsonConvert.DeserializeObject<EventMessageNotification>(MQMsg.ToString());
+                    EventMessageNotification msg = JsonConvert.DeserializeObject<EventMessageNotification>(MQMsg.ToString());
                     CommonLib.Control.Log log = new CommonLib.Control.Log();
                     {
-                        log.m_nLogID = obj.ID;
+                        log.m_nLogID = msg.ID;
                         // The JSON numbers are cast straight to the enums, so values outside the
                         // enum pass through unchecked. SourceID and SourceParentID must be valid
                         // GUID strings, or the whole log is dropped.
-                        log.m_nType = (LOG_TYPE)(uint)obj.Type;
-                        log.Uuid = new Guid(obj.SourceID);
-                        log.m_DeviceUuid = new Guid(obj.SourceParentID);
-                        log.m_strUser = obj.UserID;
-                        log.m_strKeyword = obj.ResultKeyword;
-                        log.m_strDescription = obj.ResultDescription;
-                        log.m_strName = obj.Classification;
-                        log.m_nDeviceTime = (ulong)obj.OccurrenceTime;
+                        log.m_nType = (LOG_TYPE)(uint)msg.Type;
+                        log.Uuid = new Guid(msg.SourceID);
+                        log.m_DeviceUuid = new Guid(msg.SourceParentID);
+                        log.m_strUser = msg.UserID;
+                        log.m_strKeyword = msg.ResultKeyword;
+                        log.m_strDescription = msg.ResultDescription;
+                        log.m_strName = msg.Classification;
+                        log.m_nDeviceTime = (ulong)msg.OccurrenceTime;
                         // DetectionTime is narrowed to int seconds before conversion. A value
                         // above int.MaxValue would wrap.
-                        log.m_tTime = CommUtil.ConvertTimeTToDateTime((int)obj.DetectionTime, DateTimeKind.Local);
-                        log.m_nResCode = (RES_CODE)obj.Operation;
-                        log.m_nStatus = (CONFIRM_STATUS)obj.Status;
-                        log.m_nSubLogType = (uint)obj.SubType;
-                        log.m_nSourceType = (uint)obj.SourceType;
-                        if (obj.MetaInfo != null)
+                        log.m_tTime = CommUtil.ConvertTimeTToDateTime((int)msg.DetectionTime, DateTimeKind.Local);
+                        log.m_nResCode = (RES_CODE)msg.Operation;
+                        log.m_nStatus = (CONFIRM_STATUS)msg.Status;
+                        log.m_nSubLogType = (uint)msg.SubType;
+                        log.m_nSourceType = (uint)msg.SourceType;
+                        if (msg.MetaInfo != null)
                         {
                             // ElementID is parsed without a null check. A MetaInfo without an
                             // ElementID fails the GUID constructor and drops the log.
-                            log.m_nElementID = new Guid(obj.MetaInfo.ElementID);
+                            log.m_nElementID = new Guid(msg.MetaInfo.ElementID);
                             try
                             {
-                                if (obj.MetaInfo.Message != null)
+                                if (msg.MetaInfo.Message != null)
                                 {
-                                    log.m_strLogMsg = obj.MetaInfo.Message;
+                                    log.m_strLogMsg = msg.MetaInfo.Message;
                                 }
                             }
                             catch (Exception)
@@ -554,17 +554,17 @@ namespace DllDataMan
                             }
                         }
 
-                        if (obj.Parameter != null && obj.Parameter.Length > 0)
+                        if (msg.Parameter != null && msg.Parameter.Length > 0)
                         {
                             MQ_Event parameter = new MQ_Event();
-                            for (int i = 0; i < obj.Parameter.Length; i++)
+                            for (int i = 0; i < msg.Parameter.Length; i++)
                             {
-                                parameter.Parameter.Add(obj.Parameter[i].key, obj.Parameter[i].value);
+                                parameter.Parameter.Add(msg.Parameter[i].key, msg.Parameter[i].value);
                                 // A "message" parameter overrides the MetaInfo message set above.
                                 // If the key repeats, the last one wins.
-                                if (obj.Parameter[i].key == "message")
+                                if (msg.Parameter[i].key == "message")
                                 {
-                                    log.m_strLogMsg = string.Format("{0}", obj.Parameter[i].value);
+                                    log.m_strLogMsg = string.Format("{0}", msg.Parameter[i].value);
                                 }
                             }
                             log.m_evtExtraInfo = parameter;
@@ -574,57 +574,57 @@ namespace DllDataMan
                 }
                 else if (strType == "DBUpdateNotiDeviceAssignment")
                 {
-                    DBUpdateNotiDeviceAssignment obj = JsonConvert.DeserializeObject<DBUpdateNotiDeviceAssignment>(MQMsg.ToString());
+                    DBUpdateNotiDeviceAssignment msg = JsonConvert.DeserializeObject<DBUpdateNotiDeviceAssignment>(MQMsg.ToString());
                     AlredorChildFederationAssignUpdateMsg evt = new AlredorChildFederationAssignUpdateMsg();
                     {
-                        evt.m_nType = obj.Type;
-                        evt.m_nOperation = obj.CRUDOperation;
-                        evt.m_nRequestUid = obj.FromWhere;
-                        if (obj.ParentList != null)
+                        evt.m_nType = msg.Type;
+                        evt.m_nOperation = msg.CRUDOperation;
+                        evt.m_nRequestUid = msg.FromWhere;
+                        if (msg.ParentList != null)
                         {
-                            if (obj.ParentList.External != null)
+                            if (msg.ParentList.External != null)
                             {
-                                for (int i = 0; i < obj.ParentList.External.UID.Length; i++)
-                                    evt.m_lstExternalParentUIDList.Add(obj.ParentList.External.UID[i]);
+                                for (int i = 0; i < msg.ParentList.External.UID.Length; i++)
+                                    evt.m_lstExternalParentUIDList.Add(msg.ParentList.External.UID[i]);
                             }
-                            if (obj.ParentList.Original != null)
+                            if (msg.ParentList.Original != null)
                             {
-                                for (int i = 0; i < obj.ParentList.Original.UID.Length; i++)
-                                    evt.m_lstParentUIDList.Add(obj.ParentList.Original.UID[i]);
+                                for (int i = 0; i < msg.ParentList.Original.UID.Length; i++)
+                                    evt.m_lstParentUIDList.Add(msg.ParentList.Original.UID[i]);
                             }
                         }
-                        if (obj.SiteUIDList != null)
+                        if (msg.SiteUIDList != null)
                         {
-                            for (int i = 0; i < obj.SiteUIDList.Length; i++)
-                                evt.m_lstSiteUIDList.Add(obj.SiteUIDList[i]);
+                            for (int i = 0; i < msg.SiteUIDList.Length; i++)
+                                evt.m_lstSiteUIDList.Add(msg.SiteUIDList[i]);
                         }
                     }
                     m_dataMan.NotifyChildFederationAssginUpdate(m_nSMKey, evt);
                 }
                 else if (strType == "MsgCMSLogConfirmAnnouncement")
                 {
-                    MsgCMSLogConfirmAnnouncement obj = JsonConvert.DeserializeObject<MsgCMSLogConfirmAnnouncement>(MQMsg.ToString());
+                    MsgCMSLogConfirmAnnouncement msg = JsonConvert.DeserializeObject<MsgCMSLogConfirmAnnouncement>(MQMsg.ToString());
                     CommonLib.Control.Log log = new CommonLib.Control.Log();
                     {
-                        log.m_nLogID = obj.logID;
-                        log.m_nType = (LOG_TYPE)(uint)obj.subType;
-                        log.Uuid = new Guid(obj.uid);
-                        log.m_DeviceUuid = new Guid(obj.deviceUID);
-                        log.m_strUser = obj.userID;
-                        log.m_strKeyword = obj.keyword;
-                        log.m_strDescription = obj.description;
-                        log.m_strName = obj.className;
+                        log.m_nLogID = msg.logID;
+                        log.m_nType = (LOG_TYPE)(uint)msg.subType;
+                        log.Uuid = new Guid(msg.uid);
+                        log.m_DeviceUuid = new Guid(msg.deviceUID);
+                        log.m_strUser = msg.userID;
+                        log.m_strKeyword = msg.keyword;
+                        log.m_strDescription = msg.description;
+                        log.m_strName = msg.className;
                         // Confirm notices fill m_tConfirmTime, not m_tTime, and carry no device
                         // time, sub log type or source type.
-                        log.m_tConfirmTime = CommUtil.ConvertTimeTToDateTime((int)obj.confirmTime, DateTimeKind.Local);
-                        log.m_nResCode = (RES_CODE)obj.resCode;
-                        log.m_nStatus = (CONFIRM_STATUS)obj.logStatus;
-                        if (obj.Parameter != null && obj.Parameter.Length > 0)
+                        log.m_tConfirmTime = CommUtil.ConvertTimeTToDateTime((int)msg.confirmTime, DateTimeKind.Local);
+                        log.m_nResCode = (RES_CODE)msg.resCode;
+                        log.m_nStatus = (CONFIRM_STATUS)msg.logStatus;
+                        if (msg.Parameter != null && msg.Parameter.Length > 0)
                         {
                             MQ_Event parameter = new MQ_Event();
-                            for (int i = 0; i < obj.Parameter.Length; i++)
+                            for (int i = 0; i < msg.Parameter.Length; i++)
                             {
-                                parameter.Parameter.Add(obj.Parameter[i].key, obj.Parameter[i].value);
+                                parameter.Parameter.Add(msg.Parameter[i].key, msg.Parameter[i].value);
                             }
                             log.m_evtExtraInfo = parameter;
                         }
@@ -633,20 +633,20 @@ namespace DllDataMan
                 }
                 else if (strType == "MsgCMSCameraControlChangedNotification")
                 {
-                    MsgCMSCameraControlChangedNotification obj = JsonConvert.DeserializeObject<MsgCMSCameraControlChangedNotification>(MQMsg.ToString());
+                    MsgCMSCameraControlChangedNotification msg = JsonConvert.DeserializeObject<MsgCMSCameraControlChangedNotification>(MQMsg.ToString());
 
                     // 다른 CMS에서 ptz 권한을 가져간 경우
-                    if (obj.status != null && obj.status != "" && m_nCurLogInUID != new Guid(obj.status))
+                    if (msg.status != null && msg.status != "" && m_nCurLogInUID != new Guid(msg.status))
                     {
                         CommonLib.Control.PtzAuthority ptzAuthority = new CommonLib.Control.PtzAuthority();
-                        ptzAuthority.Uuid = new Guid(obj.cameraUID);
+                        ptzAuthority.Uuid = new Guid(msg.cameraUID);
                         ptzAuthority.m_resCode = RES_CODE.RC_SUCCESS;
                         m_dataMan.NotifyPTZAuthority(m_nSMKey, ptzAuthority);
                     }
                 }
                 else if (strType == "MsgForcedDisconnect")
                 {
-                    MsgForcedDisconnect obj = JsonConvert.DeserializeObject<MsgForcedDisconnect>(MQMsg.ToString());
+                    MsgForcedDisconnect msg = JsonConvert.DeserializeObject<MsgForcedDisconnect>(MQMsg.ToString());
                     
                     // A forced disconnect is reported as a failed user-login log with
                     // RC_EXIST_USER, naming the user from the message.
@@ -655,7 +655,7 @@ namespace DllDataMan
                         log.m_nType = (LOG_TYPE)(uint)CommonLib.LOG_TYPE.LOG_TYPE_USER_LOGIN;
                         log.m_nStatus = CONFIRM_STATUS.CONFIRM_STATUS_FAIL;
                         log.m_nResCode = RES_CODE.RC_EXIST_USER;
-                        log.m_strUser = obj.name;
+                        log.m_strUser = msg.name;
                     }
                     m_dataMan.NotifyEventLog(m_nSMKey, log);
                 }
@@ -663,17 +663,17 @@ namespace DllDataMan
                 {
                     // TargetID and every MappingPID and MappingID must be GUID strings. One bad
                     // entry drops the whole media gateway change.
-                    MappingListUpdateList obj = JsonConvert.DeserializeObject<MappingListUpdateList>(MQMsg.ToString(), new JsonSerializerSettings
+                    MappingListUpdateList msg = JsonConvert.DeserializeObject<MappingListUpdateList>(MQMsg.ToString(), new JsonSerializerSettings
                     {
                         NullValueHandling = NullValueHandling.Ignore,
                         DefaultValueHandling = DefaultValueHandling.Include
                     });
                     CommonLib.Control.ChangeMediagatewayInfo evt = new CommonLib.Control.ChangeMediagatewayInfo();
                     {
-                        evt.m_NewMediagatewayUuid = new Guid(obj.TargetID);
-                        if (obj.Mapping != null)
+                        evt.m_NewMediagatewayUuid = new Guid(msg.TargetID);
+                        if (msg.Mapping != null)
                         {
-                            foreach (MappingListUpdate map in obj.Mapping)
+                            foreach (MappingListUpdate map in msg.Mapping)
                             {
                                 CommonLib.Control.ChangeMediagatewayInfo.DeviceInfo info = new CommonLib.Control.ChangeMediagatewayInfo.DeviceInfo();
                                 {
@@ -688,88 +688,88 @@ namespace DllDataMan
                 }
                 else if (strType == "MsgAnnouncement")
                 {
-                    MsgAnnouncement obj = JsonConvert.DeserializeObject<MsgAnnouncement>(MQMsg.ToString());
+                    MsgAnnouncement msg = JsonConvert.DeserializeObject<MsgAnnouncement>(MQMsg.ToString());
 
-                    String strAnnounDate = obj.AnnouncementDate;
-                    String strAnnounID = obj.AnnouncementID;
+                    String strAnnounDate = msg.AnnouncementDate;
+                    String strAnnounID = msg.AnnouncementID;
 
                     m_dataMan.NotifyAnnouncement(m_nSMKey, strAnnounID, strAnnounDate);
                 }
                 else if (strType == "ActionMessage")
                 {
-                    ActionMessage obj = JsonConvert.DeserializeObject<ActionMessage>(MQMsg.ToString(), new JsonSerializerSettings
+                    ActionMessage msg = JsonConvert.DeserializeObject<ActionMessage>(MQMsg.ToString(), new JsonSerializerSettings
                     {
                         NullValueHandling = NullValueHandling.Ignore,
                         DefaultValueHandling = DefaultValueHandling.Include
                     });
                     CommonLib.Channels.EventActionInfo evt = new CommonLib.Channels.EventActionInfo(new Guid(), new Guid());
                     {
-                        evt.m_strID = obj.ID;
-                        evt.m_nActionType = (uint)obj.Type;
-                        evt.m_nActionSubType = (uint)obj.SubType;
+                        evt.m_strID = msg.ID;
+                        evt.m_nActionType = (uint)msg.Type;
+                        evt.m_nActionSubType = (uint)msg.SubType;
                         // Log, instant viewer and PTZ metadata are all optional. Each part is
                         // filled only when present.
-                        if (obj.MetaInfo != null)
+                        if (msg.MetaInfo != null)
                         {
-                            if (obj.MetaInfo.EventMessageNotification != null)
+                            if (msg.MetaInfo.EventMessageNotification != null)
                             {
 
                                 // 전달 받은 이벤트로그 정보 채우기.
-                                evt.m_MetaInfo.m_Log.m_nLogID = obj.MetaInfo.EventMessageNotification.ID;
-                                evt.m_MetaInfo.m_Log.m_nType = (LOG_TYPE)(uint)obj.MetaInfo.EventMessageNotification.Type;
-                                evt.m_MetaInfo.m_Log.Uuid = new Guid(obj.MetaInfo.EventMessageNotification.SourceID);
-                                evt.m_MetaInfo.m_Log.m_DeviceUuid = new Guid(obj.MetaInfo.EventMessageNotification.SourceParentID);
-                                evt.m_MetaInfo.m_Log.m_strUser = obj.MetaInfo.EventMessageNotification.UserID;
-                                evt.m_MetaInfo.m_Log.m_strKeyword = obj.MetaInfo.EventMessageNotification.ResultKeyword;
-                                evt.m_MetaInfo.m_Log.m_strDescription = obj.MetaInfo.EventMessageNotification.ResultDescription;
-                                evt.m_MetaInfo.m_Log.m_strName = obj.MetaInfo.EventMessageNotification.Classification;
-                                evt.m_MetaInfo.m_Log.m_nDeviceTime = (ulong)obj.MetaInfo.EventMessageNotification.OccurrenceTime;
-                                evt.m_MetaInfo.m_Log.m_tTime = CommUtil.ConvertTimeTToDateTime((int)obj.MetaInfo.EventMessageNotification.DetectionTime, DateTimeKind.Local);
-                                evt.m_MetaInfo.m_Log.m_nResCode = (RES_CODE)obj.MetaInfo.EventMessageNotification.Operation;
-                                evt.m_MetaInfo.m_Log.m_nStatus = (CONFIRM_STATUS)obj.MetaInfo.EventMessageNotification.Status;
-                                evt.m_MetaInfo.m_Log.m_nSubLogType = (uint)obj.MetaInfo.EventMessageNotification.SubType;
-                                evt.m_MetaInfo.m_Log.m_nSourceType = (ulong)obj.MetaInfo.EventMessageNotification.SourceType;
-                                if (obj.MetaInfo.EventMessageNotification.Parameter != null && obj.MetaInfo.EventMessageNotification.Parameter.Length > 0)
+                                evt.m_MetaInfo.m_Log.m_nLogID = msg.MetaInfo.EventMessageNotification.ID;
+                                evt.m_MetaInfo.m_Log.m_nType = (LOG_TYPE)(uint)msg.MetaInfo.EventMessageNotification.Type;
+                                evt.m_MetaInfo.m_Log.Uuid = new Guid(msg.MetaInfo.EventMessageNotification.SourceID);
+                                evt.m_MetaInfo.m_Log.m_DeviceUuid = new Guid(msg.MetaInfo.EventMessageNotification.SourceParentID);
+                                evt.m_MetaInfo.m_Log.m_strUser = msg.MetaInfo.EventMessageNotification.UserID;
+                                evt.m_MetaInfo.m_Log.m_strKeyword = msg.MetaInfo.EventMessageNotification.ResultKeyword;
+                                evt.m_MetaInfo.m_Log.m_strDescription = msg.MetaInfo.EventMessageNotification.ResultDescription;
+                                evt.m_MetaInfo.m_Log.m_strName = msg.MetaInfo.EventMessageNotification.Classification;
+                                evt.m_MetaInfo.m_Log.m_nDeviceTime = (ulong)msg.MetaInfo.EventMessageNotification.OccurrenceTime;
+                                evt.m_MetaInfo.m_Log.m_tTime = CommUtil.ConvertTimeTToDateTime((int)msg.MetaInfo.EventMessageNotification.DetectionTime, DateTimeKind.Local);
+                                evt.m_MetaInfo.m_Log.m_nResCode = (RES_CODE)msg.MetaInfo.EventMessageNotification.Operation;
+                                evt.m_MetaInfo.m_Log.m_nStatus = (CONFIRM_STATUS)msg.MetaInfo.EventMessageNotification.Status;
+                                evt.m_MetaInfo.m_Log.m_nSubLogType = (uint)msg.MetaInfo.EventMessageNotification.SubType;
+                                evt.m_MetaInfo.m_Log.m_nSourceType = (ulong)msg.MetaInfo.EventMessageNotification.SourceType;
+                                if (msg.MetaInfo.EventMessageNotification.Parameter != null && msg.MetaInfo.EventMessageNotification.Parameter.Length > 0)
                                 {
                                     MQ_Event parameter = new MQ_Event();
-                                    for (int i = 0; i < obj.MetaInfo.EventMessageNotification.Parameter.Length; i++)
+                                    for (int i = 0; i < msg.MetaInfo.EventMessageNotification.Parameter.Length; i++)
                                     {
-                                        parameter.Parameter.Add(obj.MetaInfo.EventMessageNotification.Parameter[i].key, obj.MetaInfo.EventMessageNotification.Parameter[i].value);
+                                        parameter.Parameter.Add(msg.MetaInfo.EventMessageNotification.Parameter[i].key, msg.MetaInfo.EventMessageNotification.Parameter[i].value);
                                     }
                                     evt.m_MetaInfo.m_Log.m_evtExtraInfo = parameter;
                                 }
                             }
-                            if (obj.MetaInfo.InstantViewer != null)
+                            if (msg.MetaInfo.InstantViewer != null)
                             {
                                 // 전달 받은 라이브 뷰어 정보 채우기.
-                                evt.m_MetaInfo.m_InstantViewer.m_cameraGuid = new Guid(obj.MetaInfo.InstantViewer.CamID);
+                                evt.m_MetaInfo.m_InstantViewer.m_cameraGuid = new Guid(msg.MetaInfo.InstantViewer.CamID);
                             }
                         }
 
                         // 전달 받은 라이브 뷰어 정보 채우기.
-                        if (obj.MetaInfo != null && obj.MetaInfo.InstantViewer != null)
+                        if (msg.MetaInfo != null && msg.MetaInfo.InstantViewer != null)
                         {
-                            evt.m_MetaInfo.m_InstantViewer.m_cameraGuid = new Guid(obj.MetaInfo.InstantViewer.CamID);
+                            evt.m_MetaInfo.m_InstantViewer.m_cameraGuid = new Guid(msg.MetaInfo.InstantViewer.CamID);
                         }
 
                         // 전달 받은 PTZ 관련 정보 채우기.
-                        if (obj.MetaInfo != null && obj.MetaInfo.CameraPTZ != null)
+                        if (msg.MetaInfo != null && msg.MetaInfo.CameraPTZ != null)
                         {
-                            for (int i = 0; i < obj.MetaInfo.CameraPTZ.Length; i++)
+                            for (int i = 0; i < msg.MetaInfo.CameraPTZ.Length; i++)
                             {
                                 CommonLib.Channels.EventActionInfo.ImmervisionPresetInfo immv = new EventActionInfo.ImmervisionPresetInfo();
-                                immv.m_nCamGUID = new Guid(obj.MetaInfo.CameraPTZ[i].camID);
-                                immv.m_nCamType = (CAMERA_SUBTYPE)obj.MetaInfo.CameraPTZ[i].cameraType;
-                                immv.m_nEventActionType = (uint)obj.MetaInfo.CameraPTZ[i].actionType;
+                                immv.m_nCamGUID = new Guid(msg.MetaInfo.CameraPTZ[i].camID);
+                                immv.m_nCamType = (CAMERA_SUBTYPE)msg.MetaInfo.CameraPTZ[i].cameraType;
+                                immv.m_nEventActionType = (uint)msg.MetaInfo.CameraPTZ[i].actionType;
 
                                 // 프리셋 정보는 이미지가 발생한 정보에서만 설정되어 있으므로, 정보가 있는 경우에만 체크.
-                                if (obj.MetaInfo.CameraPTZ[i].presetInfo != null)
+                                if (msg.MetaInfo.CameraPTZ[i].presetInfo != null)
                                 {
-                                    immv.m_PresetInfo.m_nIsAbsolute = (uint)obj.MetaInfo.CameraPTZ[i].presetInfo.isAbsolute;
-                                    immv.m_PresetInfo.m_nIndex = (uint)obj.MetaInfo.CameraPTZ[i].presetInfo.index;
-                                    immv.m_PresetInfo.m_nPan = (float)obj.MetaInfo.CameraPTZ[i].presetInfo.pan;
-                                    immv.m_PresetInfo.m_nTilt = (float)obj.MetaInfo.CameraPTZ[i].presetInfo.tilt;
-                                    immv.m_PresetInfo.m_nZoom = (float)obj.MetaInfo.CameraPTZ[i].presetInfo.zoom;
+                                    immv.m_PresetInfo.m_nIsAbsolute = (uint)msg.MetaInfo.CameraPTZ[i].presetInfo.isAbsolute;
+                                    immv.m_PresetInfo.m_nIndex = (uint)msg.MetaInfo.CameraPTZ[i].presetInfo.index;
+                                    immv.m_PresetInfo.m_nPan = (float)msg.MetaInfo.CameraPTZ[i].presetInfo.pan;
+                                    immv.m_PresetInfo.m_nTilt = (float)msg.MetaInfo.CameraPTZ[i].presetInfo.tilt;
+                                    immv.m_PresetInfo.m_nZoom = (float)msg.MetaInfo.CameraPTZ[i].presetInfo.zoom;
                                 }
 
                                 evt.m_MetaInfo.m_lstImmvPresetInfo.Add(immv);
@@ -778,7 +778,7 @@ namespace DllDataMan
 
                         // 타겟 설정하기.
                         Guid tarDevGuid = Guid.Empty;
-                        if (Guid.TryParse(obj.Target.ID, out tarDevGuid))
+                        if (Guid.TryParse(msg.Target.ID, out tarDevGuid))
                         {
                             evt.m_Target.m_Guid = tarDevGuid;
                         }
@@ -786,7 +786,7 @@ namespace DllDataMan
                         {
                             evt.m_Target.m_Guid = Guid.Empty;
                         }
-                        evt.m_Target.m_nType = (uint)obj.Target.Type;
+                        evt.m_Target.m_nType = (uint)msg.Target.Type;
                     }
                     m_dataMan.NotifyActionMessage(m_nSMKey, evt);
                 }
