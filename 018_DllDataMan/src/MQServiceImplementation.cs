@@ -652,7 +652,7 @@ namespace DllDataMan
                     // RC_EXIST_USER, naming the user from the message.
                     CommonLib.Control.Log log = new CommonLib.Control.Log();
                     {
-                        log.m_nType = (LOG_TYPE)(uint)CommonLib.LOG_TYPE.LOG_TYPE_USER_LOGIN;
+                        log.m_nType = CommonLib.LOG_TYPE.LOG_TYPE_USER_LOGIN;
                         log.m_nStatus = CONFIRM_STATUS.CONFIRM_STATUS_FAIL;
                         log.m_nResCode = RES_CODE.RC_EXIST_USER;
                         log.m_strUser = msg.name;
