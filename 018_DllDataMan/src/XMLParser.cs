@@ -284,7 +284,7 @@ namespace DllDataMan
             {                 
                 xmlfilereader = CreateXmlReader(xmlData);
                 xmlfilereader.WhitespaceHandling = WhitespaceHandling.None;               
-                uint nTemp = 0;
+                uint nServerResult = 0;
                 try
                 {
                     while (xmlfilereader.Read() == bResult)
@@ -297,7 +297,7 @@ namespace DllDataMan
                                         break;
                                     if (xmlfilereader.Name == "RESULT")
                                     {                                      
-                                        nTemp = uint.Parse(xmlfilereader.ReadString());
+                                        nServerResult = uint.Parse(xmlfilereader.ReadString());
                                     }
                                     break;
                                 }
@@ -322,7 +322,7 @@ namespace DllDataMan
 
                 // Worked values: <RESULT>1</RESULT> gives 0. <RESULT>0</RESULT> and
                 // <RESULT>7</RESULT> both give 1091.
-                if (nTemp == 1)
+                if (nServerResult == 1)
                 {
                     nResult = 0;
                 }
@@ -1006,7 +1006,7 @@ namespace DllDataMan
             xmlfilereader = CreateXmlReader(xmlData);
             xmlfilereader.WhitespaceHandling = WhitespaceHandling.None;
 
-            uint nTemp = 0;
+            uint nMapID = 0;
             try
             {
                 while (xmlfilereader.Read() == bResult)
@@ -1020,8 +1020,8 @@ namespace DllDataMan
 
                                 if (xmlfilereader.Name == "MapID")
                                 {
-                                    nTemp = uint.Parse(xmlfilereader.ReadString());
-                                    return nTemp;
+                                    nMapID = uint.Parse(xmlfilereader.ReadString());
+                                    return nMapID;
                                 }
                                 break;
                             }
@@ -1042,7 +1042,7 @@ namespace DllDataMan
                 return 0;
             }
 
-            return nTemp;
+            return nMapID;
         }
         //==========================================
         // New Version
@@ -3014,17 +3014,17 @@ namespace DllDataMan
         public static unsafe void ConvertCharToString(sbyte* szSrc, ref string strDst)
         {
             Int32 size;                
-            byte[] temp = null;
+            byte[] buffer = null;
 
             // The count includes the terminator so the whole C string is copied, for example 3 for
             // "ab".
             size = (Int32)GetAnsiLength(szSrc) + 1;
            
-            temp = new byte[size];
-            System.Runtime.InteropServices.Marshal.Copy((IntPtr)szSrc, temp, 0, size);
+            buffer = new byte[size];
+            System.Runtime.InteropServices.Marshal.Copy((IntPtr)szSrc, buffer, 0, size);
             // Uses the system ANSI code page, the same one StringToHGlobalAnsi uses above, so text
             // makes the round trip unchanged.
-            strDst = System.Text.Encoding.Default.GetString(temp, 0, size);
+            strDst = System.Text.Encoding.Default.GetString(buffer, 0, size);
             Int32 nstr = strDst.IndexOf('\0');
             if (nstr > -1)
             {
