@@ -170,23 +170,23 @@ namespace DllSystemMan
                              OnEventEx(evt, new List<MAN_TYPE> { MAN_TYPE.LOGIN_MAN });
 
                              //============================Set last active tap==========================================
-                             EventObj evt2 = new EventObj(EVENT_TYPE.EVT_TAB);
+                             EventObj tabEvt = new EventObj(EVENT_TYPE.EVT_TAB);
                              CommonLib.Control.ShowViewer view = new CommonLib.Control.ShowViewer();
                              view.m_nManType = MAN_TYPE.LOGIN_MAN;
                              view.m_bShow = true;
-                             evt2.m_lstData.Add(view);
+                             tabEvt.m_lstData.Add(view);
 
-                             OnEventEx(evt2, new List<MAN_TYPE> { MAN_TYPE.VLIST_MAN });
+                             OnEventEx(tabEvt, new List<MAN_TYPE> { MAN_TYPE.VLIST_MAN });
 
                              //Notify Recorder Information
                              RequestObj ReqObj3 = new RequestObj(REQ_TYPE.REQ_REQUEST);
                              ReqObj3.m_nSeqID = base.GetNextSeqID();
 
-                             List<BaseUnit> channel1 = m_DataCenter.GetChannelList(CHANNEL_TYPE.MANAGEMENT_SERVER_CHANNEL);
+                             List<BaseUnit> lstMgmtServer = m_DataCenter.GetChannelList(CHANNEL_TYPE.MANAGEMENT_SERVER_CHANNEL);
                              // Only the first management server is added to the request, ahead of
                              // all media device channels. The receiver gets the server first in
                              // the list.
-                             foreach (BaseUnit ulist in channel1)
+                             foreach (BaseUnit ulist in lstMgmtServer)
                              {
                                  ReqObj3.m_lstData.Add(ulist);
                                  break;

@@ -433,16 +433,16 @@ namespace DllSystemMan
                     });
 
                     // CAM,REC, GW
-                    foreach (BaseObj temp in ResObj.m_lstData)
+                    foreach (BaseObj item in ResObj.m_lstData)
                     {
-                        if (temp is BaseUnit)
+                        if (item is BaseUnit)
                         {
-                            BaseUnit pChannel = (BaseUnit)temp;
+                            BaseUnit pChannel = (BaseUnit)item;
                             m_DataCenter.AddChannel(ref pChannel);
                         }
-                        else if (temp is BaseEntity)
+                        else if (item is BaseEntity)
                         {
-                            BaseEntity Entity = (BaseEntity)temp;
+                            BaseEntity Entity = (BaseEntity)item;
                             m_DataCenter.AddEntity(ref Entity);
                         }
                     }
