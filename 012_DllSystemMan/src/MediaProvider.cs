@@ -149,10 +149,10 @@ namespace DllSystemMan
                     if (agent.GetMediaTokenCount() > 0)
                     {
                         Thread.Sleep(1000);
-                        RequestObj reqobj2 = new RequestObj(REQ_TYPE.MED_OPEN);
-                        reqobj2.m_nSeqID = CommUtil.GetNextSeqID();
-                        reqobj2.m_lstData.Add(medreq);
-                        agent.Req_MediaOpen(ref reqobj2);
+                        RequestObj reqobjReopen = new RequestObj(REQ_TYPE.MED_OPEN);
+                        reqobjReopen.m_nSeqID = CommUtil.GetNextSeqID();
+                        reqobjReopen.m_lstData.Add(medreq);
+                        agent.Req_MediaOpen(ref reqobjReopen);
                     }
                 }
             }

@@ -237,13 +237,13 @@ namespace DllSystemMan
                                     {
                                         m_nStatus = SERVICE_STATUS.STT_ST; // System Man은 Stop 상태가 된다.
 
-                                        RequestObj pReqObj2 = new RequestObj(REQ_TYPE.SERVICE_STOP);
-                                        pReqObj2.m_nSeqID = GetNextSeqID();
+                                        RequestObj pStopReqObj = new RequestObj(REQ_TYPE.SERVICE_STOP);
+                                        pStopReqObj.m_nSeqID = GetNextSeqID();
 
                                         // Stops the transaction side only when the service was
                                         // still running; when the status is some other non-stopped
                                         // value, only the local status below is set to stop.
-                                        RequestEx(ref pReqObj2, MAN_TYPE.MG_TRANSACTION);
+                                        RequestEx(ref pStopReqObj, MAN_TYPE.MG_TRANSACTION);
                                     }
 
                                     // The stop status is set again here so that it holds whether
