@@ -49,16 +49,16 @@ namespace DllVmdViewMan
     {
       ArrayList observers = new ArrayList();
 
-      string temp;
+      string strPort;
 
       // Ports sit in sections "0", "1", … in order. The first empty one ends the list, so entries
       // must stay contiguous, and at most 50 are read.
       for (int i = 0; i < maximumVMDCount; i++)
       {
-        temp = IPWallInfo.GetIniValue(i.ToString(), "port");
-        if (temp != string.Empty)
+        strPort = IPWallInfo.GetIniValue(i.ToString(), "port");
+        if (strPort != string.Empty)
         {
-          observers.Add(temp);
+          observers.Add(strPort);
         }
         else break;
       }
@@ -103,12 +103,12 @@ namespace DllVmdViewMan
       // ObserversArrayList저장.
       ArrayList ObserversArrayList = new ArrayList();
 
-      string temp;
+      string strPort;
 
       for (int i = 0; i < maximumVMDCount; i++)
       {
-        temp = IPWallInfo.GetIniValue(i.ToString(), "port");
-        if (temp != string.Empty)
+        strPort = IPWallInfo.GetIniValue(i.ToString(), "port");
+        if (strPort != string.Empty)
         {
           ObserversArrayList.Add(port);
         }
