@@ -672,14 +672,14 @@ namespace DllInstantMan
 				m_lbDeviceName.Text = $"{m_InstantLanguage.strDevice} : {GetDeviceName(log.Uuid, bUseNameExt: true)}";
 				return;
 			}
-			EventInfo eventInfo2 = m_DataCenter.EvtTable.Get(log.m_nType);
-			if (eventInfo2 != null)
+			EventInfo unitEventInfo = m_DataCenter.EvtTable.Get(log.m_nType);
+			if (unitEventInfo != null)
 			{
-				if (eventInfo2.m_nUnitType == UNIT_TYPE.UNIT_TYPE_RESOURCE)
+				if (unitEventInfo.m_nUnitType == UNIT_TYPE.UNIT_TYPE_RESOURCE)
 				{
 					m_lbDeviceName.Text = $"{m_InstantLanguage.strDevice} : {GetDeviceName(log.m_DeviceUuid, bUseNameExt: true)}";
 				}
-				else if (eventInfo2.m_nUnitType == UNIT_TYPE.HA_SERVER)
+				else if (unitEventInfo.m_nUnitType == UNIT_TYPE.HA_SERVER)
 				{
 					m_lbDeviceName.Text = $"{m_InstantLanguage.strDevice} : HA Server";
 				}
