@@ -128,11 +128,11 @@ namespace DllInstantMan
 				}
 				// Metadata comes from the popup's POS channel first, then from the current log's
 				// channel. At most one of them is opened.
-				if (m_DataCenter.GetChannel(m_CurInsPopUpInfo.nPosID) as Epos is Epos posEpos)
+				if (m_DataCenter.GetChannel(m_CurInsPopUpInfo.nPosID) is Epos posEpos)
 				{
 					Req_MetaDataOpen(posEpos, mediaReq.m_nStreamType, mediaReq.m_nTrackID);
 				}
-				else if (m_CurrentLog != null && m_DataCenter.GetChannel(m_CurrentLog.Uuid) as Epos is Epos logEpos)
+				else if (m_CurrentLog != null && m_DataCenter.GetChannel(m_CurrentLog.Uuid) is Epos logEpos)
 				{
 					Req_MetaDataOpen(logEpos, mediaReq.m_nStreamType, mediaReq.m_nTrackID);
 				}
@@ -142,7 +142,7 @@ namespace DllInstantMan
 
 		private int Res_MediaClose(RequestObj ResObj)
 		{
-			if (m_DataCenter.GetChannel(m_CurInsPopUpInfo.nPosID) as Epos is Epos epos)
+			if (m_DataCenter.GetChannel(m_CurInsPopUpInfo.nPosID) is Epos epos)
 			{
 				// The stream type has to match the one the metadata was opened with: playback when
 				// the popup is in playback mode, otherwise the basic live stream.
@@ -562,7 +562,7 @@ namespace DllInstantMan
 				// "msg(Cam1,Cam2)". If the POS has no cameras, the description stays empty.
 				if (log.m_nType == LOG_TYPE.EPOS_OCCUR)
 				{
-					if (GetUnit(log.Uuid) as Epos is Epos epos && epos.m_lstCameraGuid.Count > 0)
+					if (GetUnit(log.Uuid) is Epos epos && epos.m_lstCameraGuid.Count > 0)
 					{
 						StringBuilder stringBuilder = new StringBuilder();
 						foreach (Guid item in epos.m_lstCameraGuid)
