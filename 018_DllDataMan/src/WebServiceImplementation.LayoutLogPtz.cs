@@ -725,8 +725,8 @@ namespace DllDataMan
             LogMessageStubModel message = ObjConverter.ConvertTransferLogMessage(logInfo);
 
         
-            string strRequestBody2 = JsonConvert.SerializeObject(message, Newtonsoft.Json.Formatting.Indented, new JsonSerializerSettings { DefaultValueHandling = DefaultValueHandling.Ignore });
-            byteData = System.Text.Encoding.UTF8.GetBytes(strRequestBody2);
+            string strRequestBody = JsonConvert.SerializeObject(message, Newtonsoft.Json.Formatting.Indented, new JsonSerializerSettings { DefaultValueHandling = DefaultValueHandling.Ignore });
+            byteData = System.Text.Encoding.UTF8.GetBytes(strRequestBody);
            
             string strResult = "";
             int uResult = WebServerConfirmLogRequest(m_strHttp + m_WebServerURL + ":" + m_nV1Port + "/V1/Workflow/Event", ref strResult, byteData);

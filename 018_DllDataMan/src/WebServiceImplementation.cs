@@ -304,9 +304,9 @@ namespace DllDataMan
 
             http = m_strHttp + m_WebServerURL + ":" + m_nV1Port + "/V1/Management/Database/restart";
 
-            string response1 = null;
+            string restartResponse = null;
 
-            WebServerRequest_JSON(http, ref response1, null, true);
+            WebServerRequest_JSON(http, ref restartResponse, null, true);
 
             return GetResult(response);
         }
