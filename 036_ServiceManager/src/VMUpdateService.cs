@@ -519,8 +519,8 @@ namespace ServiceManager
 
                             if (fConfirm)
                             {
-                                string[] sToken2 = HistoryQueue[nPivotQueue].Split(ClassDefine.UPDATE_DELIMETER);
-                                fResult = UpdateNetIProcess(false, sToken2, ref fSkip);
+                                string[] sPivotToken = HistoryQueue[nPivotQueue].Split(ClassDefine.UPDATE_DELIMETER);
+                                fResult = UpdateNetIProcess(false, sPivotToken, ref fSkip);
                             }
                             else
                             {
