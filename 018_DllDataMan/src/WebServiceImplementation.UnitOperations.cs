@@ -386,27 +386,21 @@ namespace DllDataMan
                 UserGroupStubModel usergroup = new UserGroupStubModel();
                 m_WebServiceStub.GET_USERGROUP(nUID, ref usergroup);
 
-                UserGroup usergroupData = ObjConverter.ConvertUserGroup(usergroup);
-
-                return usergroupData;
+                return ObjConverter.ConvertUserGroup(usergroup);
             }
             else if (typeof(User) == tID)
             {
                 UserStubModel user = new UserStubModel();
                 m_WebServiceStub.GET_USER(nUID, ref user);
 
-                User userData = ObjConverter.ConvertUser(user);
-
-                return userData;
+                return ObjConverter.ConvertUser(user);
             }
             else if (typeof(Site) == tID)
             {
                 SiteListStubModel site = new SiteListStubModel();
                 m_WebServiceStub.GET_SITE(nUID, ref site);
 
-                Site siteData = ObjConverter.ConvertSite(site.SITE[0]);
-
-                return siteData;
+                return ObjConverter.ConvertSite(site.SITE[0]);
             }
             else if (typeof(Email) == tID)
             {
@@ -415,9 +409,7 @@ namespace DllDataMan
                 EmailListStubModel emailListData = new EmailListStubModel();
                 m_WebServiceStub.GET_EMAIL(ref emailListData);
 
-                Email emailData = ObjConverter.convertEmail(emailListData.EMAIL[0]);
-
-                return emailData;
+                return ObjConverter.convertEmail(emailListData.EMAIL[0]);
             }
             else if (typeof(Camera) == tID)
             {
@@ -445,9 +437,7 @@ namespace DllDataMan
                 ChannelStubModel channel = new ChannelStubModel();
                 m_WebServiceStub.GET_CHANNEL(nUID, ref channel);
 
-                Epos com = ObjConverter.convertEpos(channel);
-
-                return com;
+                return ObjConverter.convertEpos(channel);
             }
             else if (typeof(WallSpot) == tID || typeof(MonitorSpot) == tID || typeof(TileSpot) == tID || typeof(MonitorSequence) == tID)
             {
@@ -934,9 +924,7 @@ namespace DllDataMan
             string strStatus = null;
 
 
-            int nStatusCode = WebServerRequestFederation(strMKXP, ref strStatus, postData);
-            
-            return nStatusCode;
+            return WebServerRequestFederation(strMKXP, ref strStatus, postData);
         }
 
 
@@ -965,9 +953,7 @@ namespace DllDataMan
             string strStatus = null;
 
            
-            int nStatusCode = WebServerRequestFederation(strMKXP, ref strStatus, postData, true);
-
-            return nStatusCode;
+            return WebServerRequestFederation(strMKXP, ref strStatus, postData, true);
         }
 
       
@@ -1027,9 +1013,7 @@ namespace DllDataMan
             string strStatus = null;
 
             
-            int nStatusCode = WebServerRequestFederation(strMKXP, ref strStatus, postData, true);
-
-            return nStatusCode;
+            return WebServerRequestFederation(strMKXP, ref strStatus, postData, true);
         }
 
         /// <summary>
@@ -1055,9 +1039,7 @@ namespace DllDataMan
             string strStatus = null;
 
 
-            int nStatusCode = WebServerRequestFederation(strMKXP, ref strStatus, postData);
-
-            return nStatusCode;
+            return WebServerRequestFederation(strMKXP, ref strStatus, postData);
         }
 
         /// <summary>

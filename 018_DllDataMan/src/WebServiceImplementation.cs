@@ -861,9 +861,7 @@ namespace DllDataMan
 
             WebServiceStubDll.DataBaseImportResultStubModel value = JsonConvert.DeserializeObject<WebServiceStubDll.DataBaseImportResultStubModel>(json);
 
-            int result = value.Code;
-
-            return result;
+            return value.Code;
         }
 
         public int ForceLogInRequest(string strID, string strPwd, ref string LogInUserUID, ref string LogInUserGroupUID, ref string LogInSiteUID, ref uint LockTime, ref uint PasswordChangePeriod, string strIp, ref uint nLogInFailCnt, ref string strSessionID
