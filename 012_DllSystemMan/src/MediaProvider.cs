@@ -1403,9 +1403,7 @@ namespace DllSystemMan
                 List<KeyValuePair<String, MediaAgent>> kvListWorking = m_lstAgent.Where(n => n.Value.m_CamUuid == cam_uuid && n.Value.m_nProfile == nProfile && n.Value.m_nStreamType == nType).ToList();
                 foreach(KeyValuePair<String, MediaAgent> kv in kvListWorking)
                 {
-                    MediaAgent agent = (MediaAgent)kv.Value;
-
-                    return agent;
+                    return kv.Value;
                 }
             }
 

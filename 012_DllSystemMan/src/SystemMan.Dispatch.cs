@@ -425,9 +425,7 @@ namespace DllSystemMan
             // the stack unchanged.
             ReqObj.PushRequestor(m_nManType);
 
-            int nRet = InputMan.Request(ref ReqObj);
-
-            return nRet;
+            return InputMan.Request(ref ReqObj);
         }
 
         /// <summary>
