@@ -319,9 +319,7 @@ namespace DllMediaMan
             lock (m_lstSession)
             {
                 // Filters by STREAM_TYPE values cast to uint, not by SESSION_TYPE.
-                List<BaseSession> lstSession = m_lstSession.Where(kv => kv.Value.SessType == (uint)nSessType).Select(kv => kv.Value).ToList();
-                
-                return lstSession;
+                return m_lstSession.Where(kv => kv.Value.SessType == (uint)nSessType).Select(kv => kv.Value).ToList();
             }
         }
 
