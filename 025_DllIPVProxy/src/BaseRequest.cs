@@ -89,8 +89,7 @@ namespace DllIPVProxy
             }
             else
             {
-                String sResult = Convert.ToBase64String(bt);
-                return sResult;
+                return Convert.ToBase64String(bt);
             }
         }
 
