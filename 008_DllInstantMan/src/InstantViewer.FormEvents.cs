@@ -135,7 +135,7 @@ namespace DllInstantMan
 
                 FormHeader.Invalidate();
             }
-            else if (m.Msg == 0x001C) // WM_ACTIVATEAPP
+            else if (m.Msg == Win32API.WM_ACTIVATEAPP)
             {
                 // This handles the whole application losing focus, which a plain WM_ACTIVATE does
                 // not always report. Only the deactivate case needs handling here.
