@@ -366,7 +366,7 @@ namespace DllSystemMan
             {
                 // Authority changes are copied into the stored channel instance rather than
                 // replacing it, so other holders of that object see the new values.
-                BaseUnit pChannelOld = m_DataCenter.GetChannel((pChannel as BaseObj).Uuid);
+                BaseUnit pChannelOld = m_DataCenter.GetChannel(pChannel.Uuid);
                 // A channel deleted in the meantime returns 0, and the request is not forwarded.
                 if (pChannelOld == null) return 0; // 없어졌네 
 
@@ -458,11 +458,11 @@ namespace DllSystemMan
 
                     if (ResObj.m_nSubCommand == SUB_REQ_TYPE.REQ_DEVICE_GET_REC_ALL)
                     {
-                        pEvt = new EventObj((EVENT_TYPE)(EVENT_TYPE.DEVICE_GET_EVENT), (SUB_EVENT_TYPE)(SUB_EVENT_TYPE.DEVICE_GET_GW_REC_E));
+                        pEvt = new EventObj(EVENT_TYPE.DEVICE_GET_EVENT, SUB_EVENT_TYPE.DEVICE_GET_GW_REC_E);
                     }
                     else
                     {
-                        pEvt = new EventObj((EVENT_TYPE)(EVENT_TYPE.DEVICE_GET_EVENT), (SUB_EVENT_TYPE)(SUB_EVENT_TYPE.DEVICE_GET_COMPOSITE_SUB_E));
+                        pEvt = new EventObj(EVENT_TYPE.DEVICE_GET_EVENT, SUB_EVENT_TYPE.DEVICE_GET_COMPOSITE_SUB_E);
                     }
 
                     // Takes the Uuid of the first BaseUnit left after filtering, if there is one.
@@ -476,11 +476,11 @@ namespace DllSystemMan
                             BaseUnit pChannel = (BaseUnit)pObj;
                             // Only channels that the data center actually holds after the adds are
                             // included in the notification.
-                            BaseUnit pChannelTest = m_DataCenter.GetChannel((pChannel as BaseObj).Uuid);
+                            BaseUnit pChannelTest = m_DataCenter.GetChannel(pChannel.Uuid);
 
                             if (pChannelTest != null)
                             {
-                                pEvt.m_lstData.Add(pChannel as BaseObj);
+                                pEvt.m_lstData.Add(pChannel);
                             }
                         }
                     }
@@ -506,7 +506,7 @@ namespace DllSystemMan
                 foreach (BaseObj obj in lstData)
                 {
                     BaseUnit pChannel = (BaseUnit)obj;
-                    BaseUnit pRealChannel = m_DataCenter.GetChannel((pChannel as BaseObj).Uuid);
+                    BaseUnit pRealChannel = m_DataCenter.GetChannel(pChannel.Uuid);
                     // A unit that is missing or whose stored type differs is skipped and left out
                     // of the response.
                     if (pRealChannel == null || pChannel.GetType() != pRealChannel.GetType()) continue; // 없어졌네 
@@ -573,7 +573,7 @@ namespace DllSystemMan
                     }
 
                     m_DataCenter.UpdateChannel(pRealChannel);
-                    ResObj.m_lstData.Add(pRealChannel as BaseObj);
+                    ResObj.m_lstData.Add(pRealChannel);
                 }
 
                 m_DataCenter.UnLock();
@@ -586,12 +586,12 @@ namespace DllSystemMan
 
                     List<BaseUnit> lstCam = new List<BaseUnit>();
                     BaseUnit pChannelTest = (BaseUnit)ResObj.m_lstData[0];
-                    m_DataCenter.GetSubChannels((pChannelTest as BaseObj).Uuid, ref lstCam);
+                    m_DataCenter.GetSubChannels(pChannelTest.Uuid, ref lstCam);
                     for (int i = 0; i < lstCam.Count; i++)
                     {
                         BaseUnit pCam = lstCam[i];
                         pCam.Status = pChannelTest.Status;
-                        ResObj.m_lstData.Add(pCam as BaseObj);
+                        ResObj.m_lstData.Add(pCam);
                     }
                     m_DataCenter.UnLock();
                 }
@@ -634,7 +634,7 @@ namespace DllSystemMan
                 }
 
                 // Notify Event
-                EventObj pEvt = new EventObj((ResObj.m_nResCode == RES_CODE.NONE) ? (EVENT_TYPE)(EVENT_TYPE.DEVICE_EVENT) : (EVENT_TYPE)(EVENT_TYPE.DEVICE_FAIL_EVENT));
+                EventObj pEvt = new EventObj((ResObj.m_nResCode == RES_CODE.NONE) ? EVENT_TYPE.DEVICE_EVENT : EVENT_TYPE.DEVICE_FAIL_EVENT);
                 if (pEvt.m_nCommand == EVENT_TYPE.DEVICE_EVENT) pEvt.m_nSubCommand = SUB_EVENT_TYPE.DEVICE_GET_GW_REC_E;
                 // Takes the Uuid of the first unit that survived, if any unit survived.
                 if (ResObj.m_lstData.Count > 0) pEvt.m_Uuid = (ResObj.m_lstData[0] as BaseUnit).Uuid;
@@ -662,13 +662,13 @@ namespace DllSystemMan
                 foreach (BaseUnit pChannel in lstData)
                 {
                     // Units with an empty Uuid are traced and skipped rather than looked up.
-                    if ((pChannel as BaseObj).Uuid == Guid.Empty)
+                    if (pChannel.Uuid == Guid.Empty)
                     {
                         Trace.WriteLine("[EXCEPTION] Evt_DeviceConnect : m_nUID = 0 ");
                         continue;
                     }
 
-                    BaseUnit pRealChannel = m_DataCenter.GetChannel((pChannel as BaseObj).Uuid);
+                    BaseUnit pRealChannel = m_DataCenter.GetChannel(pChannel.Uuid);
                     if (pRealChannel == null || pChannel.GetType() != pRealChannel.GetType()) continue; // 없어졌네 
 
                     pRealChannel.Status = pChannel.Status;
@@ -715,7 +715,7 @@ namespace DllSystemMan
                     }
 
                     m_DataCenter.UpdateChannel(pRealChannel);
-                    EvtObj.m_lstData.Add(pRealChannel as BaseObj);
+                    EvtObj.m_lstData.Add(pRealChannel);
                 };
 
                 // Note! : Slow Video & Access Denied 사용하기 때문에, UpdateMediaChannel 해야 함.
