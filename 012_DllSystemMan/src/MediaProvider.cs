@@ -82,7 +82,7 @@ namespace DllSystemMan
 
                     foreach (KeyValuePair<String, MediaAgent> kv in m_lstAgent)
                     {
-                        agent = (MediaAgent)kv.Value;
+                        agent = kv.Value;
 
                         if (agent.m_nAgentMID == m_nNextMediaID || agent.GetMediaToken(m_nNextMediaID) != null)
                         {
@@ -113,7 +113,7 @@ namespace DllSystemMan
 
             foreach(KeyValuePair<String, MediaAgent> kv in lstAgent)
             {
-                MediaAgent agent = (MediaAgent)kv.Value;
+                MediaAgent agent = kv.Value;
                 UInt32 nLastMediaReceivedTick = agent.m_tLastMediaReceived;
                 UInt32 nCurrTick = Win32API.GetTickCount();
                 BaseUnit unit = m_DataCenter.GetChannel(agent.m_CamUuid);
@@ -176,7 +176,7 @@ namespace DllSystemMan
 
             foreach (KeyValuePair<String, MediaAgent> kv in lstAgent)
             {
-                MediaAgent agent = (MediaAgent)kv.Value;
+                MediaAgent agent = kv.Value;
                 BaseUnit unit = m_DataCenter.GetChannel(agent.m_CamUuid);
 
                 if (unit != null && unit is Camera)
@@ -434,7 +434,7 @@ namespace DllSystemMan
 
             if ((agent = GetMediaAgent(medreq.Uuid, medreq.m_nAgentMID)) == null)
             {
-                return (int)m_ISysMan.OnResponseEx(ResObj);
+                return m_ISysMan.OnResponseEx(ResObj);
             }
 
             nRet = agent.Res_MediaClose(ResObj);
@@ -516,7 +516,7 @@ namespace DllSystemMan
                                 token.m_bListen = true;
                             }
 
-                            return (int)m_ISysMan.OnResponseEx(ReqObj);
+                            return m_ISysMan.OnResponseEx(ReqObj);
                         }
 
                         RequestObj request = new RequestObj(REQ_TYPE.LST_OFF);
@@ -1519,7 +1519,7 @@ namespace DllSystemMan
 
             foreach (KeyValuePair<String, MediaAgent> kv in kvList)
             {
-                MediaAgent agent = (MediaAgent)kv.Value;
+                MediaAgent agent = kv.Value;
 
                 if (agent.GetListenCount() > 0)
                 {
@@ -1622,7 +1622,7 @@ namespace DllSystemMan
 
             foreach (KeyValuePair<String, MediaAgent> kv in lstKV)
             {
-                MediaAgent agent = (MediaAgent)kv.Value;
+                MediaAgent agent = kv.Value;
 
                 DeleteMediaAgent(agent.m_CamUuid, agent.m_nAgentMID, agent.m_nStreamType, bNotifyEvent);
             }
@@ -1657,7 +1657,7 @@ namespace DllSystemMan
 
             foreach (KeyValuePair<String, MediaAgent> kv in lstKV)
             {
-                MediaAgent agent = (MediaAgent)kv.Value;
+                MediaAgent agent = kv.Value;
 
                 DeleteMediaAgent(agent.m_CamUuid, agent.m_nAgentMID, agent.m_nStreamType, bNotifyEvent);
             }
@@ -1698,7 +1698,7 @@ namespace DllSystemMan
 
             foreach (KeyValuePair<String, MediaAgent> kv in lstKV)
             {
-                MediaAgent agent = (MediaAgent)kv.Value;
+                MediaAgent agent = kv.Value;
 
                 if (agent != null && agent.m_nAgentMID != 0)
                 {
