@@ -847,7 +847,7 @@ namespace DllDataMan
                         {
                             log.m_nSourceType = (uint)evt.sourceType;
                         }
-                        log.m_evtExtraInfo = (MQ_Event)evt;
+                        log.m_evtExtraInfo = evt;
                         if (evt.Parameter != null)
                         {
                             String strTemp = "";

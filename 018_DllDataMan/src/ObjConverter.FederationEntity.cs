@@ -246,7 +246,7 @@ namespace DllDataMan
         /// </summary>
         public static FederationEventFilterStubModel ConvertFederationEvent(FederationEventInfo federationEventInfo) {
             return new FederationEventFilterStubModel() {
-                EventCode = (int)federationEventInfo.fedevent_code,
+                EventCode = federationEventInfo.fedevent_code,
                 SystemUuid = federationEventInfo.fedevent_systemuuid,
                 Status = federationEventInfo.fedevent_status,
                 Source = (int)federationEventInfo.fedevent_type

@@ -80,7 +80,7 @@ namespace CommonLib.Channels
     public class RecordSchedule : BaseConfig
     {
         public uint m_nRevisionNumber;
-        public Guid[] m_nRecordScheduleGuidArray = new Guid[(int)EVENT_TYPE_COUNT];
+        public Guid[] m_nRecordScheduleGuidArray = new Guid[EVENT_TYPE_COUNT];
 
         /// <summary>Event types a recording schedule maps.</summary>
         const int EVENT_TYPE_COUNT = 32;

@@ -235,20 +235,20 @@ namespace DllDataMan
             }
             else if (Obj is Camera)
             {
-                ((BaseUnit)(Camera)Obj).Extension = true;
-                ((BaseUnit)(Camera)Obj).Status = ENTITY_STATUS.INSTALL;
+                ((Camera)Obj).Extension = true;
+                ((Camera)Obj).Status = ENTITY_STATUS.INSTALL;
                 InsertExternalCamera(Obj, ref nUID);
             }
             else if (Obj is Sensor)
             {
-                ((BaseUnit)(Sensor)Obj).Extension = true;
-                ((BaseUnit)(Sensor)Obj).Status = ENTITY_STATUS.INSTALL;
+                ((Sensor)Obj).Extension = true;
+                ((Sensor)Obj).Status = ENTITY_STATUS.INSTALL;
                 InsertExternalAlarmIn(Obj, ref nUID);
             }
             else if (Obj is Relay)
             {
-                ((BaseUnit)(Relay)Obj).Extension = true;
-                ((BaseUnit)(Relay)Obj).Status = ENTITY_STATUS.INSTALL;
+                ((Relay)Obj).Extension = true;
+                ((Relay)Obj).Status = ENTITY_STATUS.INSTALL;
                 InsertExternalAlarmOut(Obj, ref nUID);
             }
             else if (Obj is Favorite)

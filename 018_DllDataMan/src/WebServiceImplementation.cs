@@ -799,7 +799,7 @@ namespace DllDataMan
                 // the completed handler so the caller never sees it twice.
                 if (nRatio < 100 && (nRatio % 10) == 0)
                 {
-                    TriggerCallback(CallBack, (int)INFO_CALLBACK_TYPE.EXPORT_FILE_DOWNLOAD, (uint)nRatio, (int)WEBSERVER_RESULT.OK);
+                    TriggerCallback(CallBack, (int)INFO_CALLBACK_TYPE.EXPORT_FILE_DOWNLOAD, nRatio, (int)WEBSERVER_RESULT.OK);
                 }
             }
         }
@@ -818,7 +818,7 @@ namespace DllDataMan
             {
                 if (nRatio < 100 && (nRatio % 10) == 0)
                 {
-                    TriggerCallback(CallBack, (int)INFO_CALLBACK_TYPE.IMPORT_FILE_UPLOAD, (uint)nRatio, (int)WEBSERVER_RESULT.OK);
+                    TriggerCallback(CallBack, (int)INFO_CALLBACK_TYPE.IMPORT_FILE_UPLOAD, nRatio, (int)WEBSERVER_RESULT.OK);
                 }
             }
         }
@@ -838,7 +838,7 @@ namespace DllDataMan
                         string result = System.Text.Encoding.UTF8.GetString(e.Result);
                         nResult = GetImportResult(result);
                     }
-                    TriggerCallback(CallBack, (int)INFO_CALLBACK_TYPE.IMPORT_FILE_UPLOAD, 100, (int)nResult);
+                    TriggerCallback(CallBack, (int)INFO_CALLBACK_TYPE.IMPORT_FILE_UPLOAD, 100, nResult);
                 }
                 catch (Exception)
                 {
