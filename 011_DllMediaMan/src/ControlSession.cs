@@ -519,14 +519,14 @@ namespace DllMediaMan
             if (header.nBodyType == CS_PACKET_TYPE.REQQUEST_JSON)
             {
                 // Decode Object Name:Value
-                string strObject = Encoding.UTF8.GetString(packet.Buffer, nHeadSize, (int)header.nBodySize);
+                string strObject = Encoding.UTF8.GetString(packet.Buffer, nHeadSize, header.nBodySize);
                 // Response
                 OnResponse(header, packet, strObject);
             }
             else if (header.nBodyType == CS_PACKET_TYPE.EVENT_JSON)
             {
                 // Decode Object Name:Value
-                string strObject = Encoding.UTF8.GetString(packet.Buffer, nHeadSize, (int)header.nBodySize);
+                string strObject = Encoding.UTF8.GetString(packet.Buffer, nHeadSize, header.nBodySize);
                 // Event
                 OnEvent(header, packet, strObject);
             }
@@ -1185,7 +1185,7 @@ namespace DllMediaMan
             if (header.nExtBodySize > 0)
             {
                 // with external param
-                int nRes = CommUtil.SaveFile(strFileName, btPacket, nHeadSize + header.nBodySize, (int)header.nExtBodySize);
+                int nRes = CommUtil.SaveFile(strFileName, btPacket, nHeadSize + header.nBodySize, header.nExtBodySize);
                 // A file-save result overrides the code only when the server reported success, so
                 // server errors are kept.
                 if (ResObj.m_nResCode == RES_CODE.SUCCESS)

@@ -418,7 +418,7 @@ namespace DllMediaMan
                     }
                     else if (mediaHeader.nMediaType == MEDIA_TYPE.EVENT || mediaHeader.nMediaType == MEDIA_TYPE.TEXT || mediaHeader.nMediaType == MEDIA_TYPE.POSLOG)
                     {
-                        baseFrame = new MetaFrame((MEDIA_TYPE)mediaHeader.nMediaType);
+                        baseFrame = new MetaFrame(mediaHeader.nMediaType);
                         baseFrame.m_nSequence = mediaHeader.nSequence;
                         baseFrame.m_tRecTime = mediaHeader.tRecTime;
                         baseFrame.m_nTimeStamp = mediaHeader.nTimeStamp;

@@ -386,7 +386,7 @@ namespace DllMediaMan
 
             int StartByte = payload[1];
 
-            int Stap_A_or_NALU = ((byte)payload[0] & 0x1F);
+            int Stap_A_or_NALU = (payload[0] & 0x1F);
 
             if (((payload_head | nal_unit_type) == 0x65) || ((payload_head | nal_unit_type) == 0x61) || ((payload_head | nal_unit_type) == 0x21) || ((payload_head | nal_unit_type) == 0x25))
             {
@@ -627,8 +627,8 @@ namespace DllMediaMan
                 ((VideoFrame)h265).m_nWidth = (UInt16)m_nWidth;
                 ((VideoFrame)h265).m_nHeight = (UInt16)m_nHeight;
                 ((VideoFrame)h265).m_nFrameType = h265FrameType;
-                ((BaseFrame)(VideoFrame)h265).m_nCodecType = CODEC_TYPE.H265;
-                ((BaseFrame)(VideoFrame)h265).m_nTimeStamp = timeStamp / 90;
+                ((VideoFrame)h265).m_nCodecType = CODEC_TYPE.H265;
+                ((VideoFrame)h265).m_nTimeStamp = timeStamp / 90;
                 h265.m_btFrame = frameBuffer;
             }
 
@@ -717,8 +717,8 @@ namespace DllMediaMan
                 ((VideoFrame)h264).m_nWidth = (UInt16)m_nWidth;
                 ((VideoFrame)h264).m_nHeight = (UInt16)m_nHeight;
                 ((VideoFrame)h264).m_nFrameType = h264FrameType;
-                ((BaseFrame)(VideoFrame)h264).m_nCodecType = CODEC_TYPE.H264;
-                ((BaseFrame)(VideoFrame)h264).m_nTimeStamp = timeStamp / 90;
+                ((VideoFrame)h264).m_nCodecType = CODEC_TYPE.H264;
+                ((VideoFrame)h264).m_nTimeStamp = timeStamp / 90;
                 h264.m_btFrame = frameBuffer;
             }
 
@@ -786,7 +786,7 @@ namespace DllMediaMan
                 ((VideoFrame)mpeg4).m_nFrameType = mpeg4FrameType;
                 ((VideoFrame)mpeg4).m_nWidth = (UInt16)m_nWidth;
                 ((VideoFrame)mpeg4).m_nHeight = (UInt16)m_nHeight;
-                ((BaseFrame)(VideoFrame)mpeg4).m_nTimeStamp = timeStamp / 90;
+                ((VideoFrame)mpeg4).m_nTimeStamp = timeStamp / 90;
                 mpeg4.m_nCodecType = CODEC_TYPE.MPEG4;
                 if (frameBuffer.Length > nsumBufLen)
                 {
@@ -859,8 +859,8 @@ namespace DllMediaMan
                 ((VideoFrame)jpg).m_nWidth = (UInt16)jpgWidth;
                 ((VideoFrame)jpg).m_nHeight = (UInt16)jpgHeight;
                 ((VideoFrame)jpg).m_nFrameType = FRAME_TYPE.IFRAME;
-                ((BaseFrame)(VideoFrame)jpg).m_nCodecType = CODEC_TYPE.MJPEG;
-                ((BaseFrame)(VideoFrame)jpg).m_nTimeStamp = timeStamp / 90;
+                ((VideoFrame)jpg).m_nCodecType = CODEC_TYPE.MJPEG;
+                ((VideoFrame)jpg).m_nTimeStamp = timeStamp / 90;
                 if (frameBuffer.Length > nsumBufLen)
                 {
                     Array.Resize<byte>(ref frameBuffer, nsumBufLen);
@@ -913,13 +913,13 @@ namespace DllMediaMan
                 // ※ 상황에 따라 압축방식방식(A-Law, G.726)을 변경해 주어야함(?)
                 ((AudioFrame)audio).m_nChannel = 1; //Allways 1
                 ((AudioFrame)audio).m_nSampling = 8;
-                ((BaseFrame)(AudioFrame)audio).m_nTimeStamp = nTimeStamp / 90;
+                ((AudioFrame)audio).m_nTimeStamp = nTimeStamp / 90;
 
                 // 압축방식에 따른 비트율
                 if (nPayLoadType == G711_PAYLOAD_TYPE)
                 {
                     ((AudioFrame)audio).m_nBits = 8; 
-                    ((BaseFrame)(AudioFrame)audio).m_nCodecType = CODEC_TYPE.PCMU_G711;
+                    ((AudioFrame)audio).m_nCodecType = CODEC_TYPE.PCMU_G711;
                 }
                 else
                 {
@@ -932,7 +932,7 @@ namespace DllMediaMan
                     else if (nPayLoadType == G726_PAYLOAD_TYPE4)
                         ((AudioFrame)audio).m_nBits = 5;
 
-                    ((BaseFrame)(AudioFrame)audio).m_nCodecType = CODEC_TYPE.G726;
+                    ((AudioFrame)audio).m_nCodecType = CODEC_TYPE.G726;
                 }
                 ///////////////////////////////////////////////////////////////////////////
             }
