@@ -652,7 +652,7 @@ namespace DllTSMan
             {
                 // 0x104 signals that no sink has been set up, which is a different code from the
                 // 0xFFFF that OnEvent returns.
-                return (int)0x104;
+                return 0x104;
             }
 
             return TSSink.OnEvent(EvtObj);
