@@ -739,7 +739,7 @@ namespace DllZalnoroProxy
                         pkt.m_nTileIndex = (int)item.m_nTileIndex;
                         pkt.m_nDeviceUID = (int)item.m_nDeviceUID;
                         pkt.m_nCameraUID = (int)item.m_nCameraUID;
-                        pkt.m_nTrackID = (int)item.m_nTrackID;
+                        pkt.m_nTrackID = item.m_nTrackID;
                         pkt.m_TimeList = item.m_TimeList;
 
                         SendPacket = SC_HEADER_PACKET.Binary_StructuresToBytes(sPacket, pkt);
