@@ -82,22 +82,22 @@ namespace DllVmdAgentMan
                     return false;
                 }
 
-                if ((int)header.nBodySize < 0 || (int)header.nBodySize > m_nMaxBodySize)
+                if (header.nBodySize < 0 || header.nBodySize > m_nMaxBodySize)
                 {
                     //패킷 이상이므로 세션 종료
                     this.Close();
                     return false;
                 }
 
-                if (packet.RecvLength < nSize + (int)header.nBodySize)
+                if (packet.RecvLength < nSize + header.nBodySize)
                 {
-                    if (packet.Length < nSize + (int)header.nBodySize)
-                        packet.Length = nSize + (int)header.nBodySize;
+                    if (packet.Length < nSize + header.nBodySize)
+                        packet.Length = nSize + header.nBodySize;
 
                     return false;
                 }
 
-                packet.PacketLength = nSize + (int)header.nBodySize;
+                packet.PacketLength = nSize + header.nBodySize;
             }
             catch (Exception)
             {
@@ -145,7 +145,7 @@ namespace DllVmdAgentMan
         {
             foreach (var item in preCommQueue)
             {
-                RecvPacket packet = (RecvPacket)item;
+                RecvPacket packet = item;
                 this.ExecuteCommandOne(packet);
 
             }
@@ -413,10 +413,10 @@ namespace DllVmdAgentMan
 
                             EventObj EvtObj = new EventObj(EVENT_TYPE.VIEWER_VMD_MONITOR);
 
-                            for (int i = 0; i < (int)config_osd_packet.m_lstCount && i < config_osd_packet.m_lstMonitorOsdInfo.Length; i++)
+                            for (int i = 0; i < config_osd_packet.m_lstCount && i < config_osd_packet.m_lstMonitorOsdInfo.Length; i++)
                             {
-                                VmdViewerOsdInfo obj = this.GetVmdViewerOSDInfo((uint)(config_osd_packet.m_lstMonitorOsdInfo[i].m_nVmdMonitorIndex),
-                                    (string)(config_osd_packet.m_lstMonitorOsdInfo[i].strWallOsdFlag));
+                                VmdViewerOsdInfo obj = this.GetVmdViewerOSDInfo(config_osd_packet.m_lstMonitorOsdInfo[i].m_nVmdMonitorIndex,
+                                    config_osd_packet.m_lstMonitorOsdInfo[i].strWallOsdFlag);
 
                                 obj.m_nOSD_TextSize = config_osd_packet.m_lstMonitorOsdInfo[i].m_nOsdTextSize;  //Pixcel단위로 처리, 5~72  
                                 obj.m_nOSD_IconSize = config_osd_packet.m_lstMonitorOsdInfo[i].m_nOsdIconSize;  //Pixcel단위로 처리, 5~72
