@@ -361,7 +361,7 @@ namespace DllDeviceMan
                 }
 
                 // Always takes index 0 rather than i, since the head is removed each pass.
-                session = (MediaSession)m_lstMediaSess[0];
+                session = m_lstMediaSess[0];
                 m_lstMediaSess.RemoveAt(0);
 
                 reqObj = new RequestObj();
