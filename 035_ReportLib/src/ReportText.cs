@@ -884,7 +884,7 @@ namespace ReportLib
 
         /// <summary>
         /// Returns the first stored log type, which the Is*Type checks use to place an event in a
-        /// group. With no stored types it returns (LOG_TYPE)0.
+        /// group. With no stored types it returns LOG_TYPE.NONE.
         /// </summary>
         public LOG_TYPE GetUnitType()
         {
@@ -892,7 +892,7 @@ namespace ReportLib
             {
                 return m_lstLogType[0];
             }
-            return (LOG_TYPE)0;
+            return LOG_TYPE.NONE;
         }
     }
 
