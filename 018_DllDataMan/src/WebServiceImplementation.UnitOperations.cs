@@ -318,8 +318,7 @@ namespace DllDataMan
 
             foreach (SiteStubModel site in siteList.SITE)
             {
-                Site tempStie = ObjConverter.ConvertSite(site);
-                lstreturn.Add(tempStie);
+                lstreturn.Add(ObjConverter.ConvertSite(site));
             }
            
 
@@ -651,8 +650,7 @@ namespace DllDataMan
                         baseChannel.ParentUuid = recorder.Uuid;
                         lstChannel.Add(baseChannel);
 
-                        List<BaseEntity> tempEntity = ObjConverter.ConvertEntityList(channel.EntityList);
-                        lstEntity.AddRange(tempEntity);
+                        lstEntity.AddRange(ObjConverter.ConvertEntityList(channel.EntityList));
                     }
                     else if (channel.type == (int)UNIT_TYPE.SENSOR)
                     {
