@@ -850,33 +850,33 @@ namespace DllDataMan
                         log.m_evtExtraInfo = evt;
                         if (evt.Parameter != null)
                         {
-                            String strTemp = "";
+                            String strValue = "";
                             // Known parameter keys override fields set above. userID and subType
                             // take precedence over the top-level values.
-                            if (evt.Parameter.TryGetValue("message", out strTemp))
+                            if (evt.Parameter.TryGetValue("message", out strValue))
                             {
-                                log.m_strLogMsg = string.Format("{0}", strTemp);
+                                log.m_strLogMsg = string.Format("{0}", strValue);
                             }
 
-                            if (evt.Parameter.TryGetValue("elementID", out strTemp))
+                            if (evt.Parameter.TryGetValue("elementID", out strValue))
                             {
-                                log.m_nElementID = new Guid(strTemp);
+                                log.m_nElementID = new Guid(strValue);
                             }
 
-                            if (evt.Parameter.TryGetValue("userID", out strTemp))
+                            if (evt.Parameter.TryGetValue("userID", out strValue))
                             {
-                                log.m_strUser = string.Format("{0}", strTemp);
+                                log.m_strUser = string.Format("{0}", strValue);
                             }
 
-                            if (evt.Parameter.TryGetValue("subType", out strTemp))
+                            if (evt.Parameter.TryGetValue("subType", out strValue))
                             {
                                 // subType and playtime must be plain unsigned integers. Any other
                                 // text makes Parse throw, and the whole event is dropped.
-                                log.m_nSubLogType = uint.Parse(strTemp);
+                                log.m_nSubLogType = uint.Parse(strValue);
                             }
-                            if (evt.Parameter.TryGetValue("playtime", out strTemp))
+                            if (evt.Parameter.TryGetValue("playtime", out strValue))
                             {
-                                log.PlayTimeTick = UInt64.Parse(strTemp);
+                                log.PlayTimeTick = UInt64.Parse(strValue);
                             }
                         }
                     }
