@@ -358,7 +358,7 @@ namespace DllDataMan
             // For DAY and SCHEDULE cycles every item goes into the list slot for nSubType
             // (Sunday); only WEEK uses the incoming SubType as the day slot.
             uint nIndex = nSubType;
-            uint nTmpSubType = nSubType;
+            uint nOnTimeType = nSubType;
             uint nType = (uint)scheduleObjectModel.SubType;
 
 
@@ -376,7 +376,7 @@ namespace DllDataMan
                 case (uint)ScheduleInfo.TIME_CYCLE.SCHEDULE:
                     {
                         if (bHolidayDate == true)
-                            nTmpSubType = nType - 1; /*1->0, 2->1*/
+                            nOnTimeType = nType - 1; /*1->0, 2->1*/
                         break;
                     }
             }
@@ -393,7 +393,7 @@ namespace DllDataMan
             }
             else
             {
-                if (nTmpSubType == (uint)ScheduleInfo.ScheduleDateInfo.ONTIME_TYPE.ONTIME)
+                if (nOnTimeType == (uint)ScheduleInfo.ScheduleDateInfo.ONTIME_TYPE.ONTIME)
                 {
 
                     scheduleDateInfo = new ScheduleInfo.ScheduleDateInfo();
@@ -422,12 +422,12 @@ namespace DllDataMan
                                 "\nData - " + scheduleObjectModel.StartTime);
                         }
                     }
-                    scheduleDateInfo.m_nType = nTmpSubType;
+                    scheduleDateInfo.m_nType = nOnTimeType;
                     schedule.m_lstScheduleDay.Add(scheduleDateInfo);
                 }
                 else
                 {
-                    if (nTmpSubType == (uint)ScheduleInfo.ScheduleDateInfo.ONTIME_TYPE.ON_WEEK)
+                    if (nOnTimeType == (uint)ScheduleInfo.ScheduleDateInfo.ONTIME_TYPE.ON_WEEK)
                     {
                         string holiday = scheduleObjectModel.StartTime;
                         scheduleDateInfo = new ScheduleInfo.ScheduleDateInfo();
@@ -437,7 +437,7 @@ namespace DllDataMan
                         scheduleDateInfo.m_nMonth = UInt32.Parse(holiday.Substring(0, 2));
                         scheduleDateInfo.m_nWeek = UInt32.Parse(holiday.Substring(2, 1));
                         scheduleDateInfo.m_nDayofWeek = UInt32.Parse(holiday.Substring(3, 1));
-                        scheduleDateInfo.m_nType = nTmpSubType;
+                        scheduleDateInfo.m_nType = nOnTimeType;
                         schedule.m_lstScheduleDay.Add(scheduleDateInfo);
                     }
                 }
