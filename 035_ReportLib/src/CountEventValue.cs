@@ -61,29 +61,29 @@ namespace ReportLib
             m_lstCntEvent.Clear();
 
             // TSM/User
-            string strTemp;
+            string strEventName;
             // Each single-type bucket takes its display name from the event table entry for that
             // same type.
-            strTemp = DataCenter.GetInstance().EvtTable.Get(LOG_TYPE.LOG_TYPE_USER_NORMAL).m_strName;
+            strEventName = DataCenter.GetInstance().EvtTable.Get(LOG_TYPE.LOG_TYPE_USER_NORMAL).m_strName;
             // The six zeros are the starting counters. The name and the log type (or list of
             // types) that the bucket matches come last.
-            m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strTemp, LOG_TYPE.LOG_TYPE_USER_NORMAL));
+            m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strEventName, LOG_TYPE.LOG_TYPE_USER_NORMAL));
                       
             // TSM/System 
-            strTemp = DataCenter.GetInstance().EvtTable.Get(LOG_TYPE.LOG_TYPE_SYSTEM_NORMAL).m_strName;
-            m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strTemp, LOG_TYPE.LOG_TYPE_SYSTEM_NORMAL));
+            strEventName = DataCenter.GetInstance().EvtTable.Get(LOG_TYPE.LOG_TYPE_SYSTEM_NORMAL).m_strName;
+            m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strEventName, LOG_TYPE.LOG_TYPE_SYSTEM_NORMAL));
                         
             // Device/System
-            strTemp = DataCenter.GetInstance().EvtTable.Get(LOG_TYPE.LOG_TYPE_DEVICE_NORMAL).m_strName;
-            m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strTemp, LOG_TYPE.LOG_TYPE_DEVICE_NORMAL));
+            strEventName = DataCenter.GetInstance().EvtTable.Get(LOG_TYPE.LOG_TYPE_DEVICE_NORMAL).m_strName;
+            m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strEventName, LOG_TYPE.LOG_TYPE_DEVICE_NORMAL));
                         
             // 장치/카메라/감지(모션)
-            strTemp = DataCenter.GetInstance().EvtTable.Get(LOG_TYPE.LOG_TYPE_VIDEO_MOTION_DETECT).m_strName;
-            m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strTemp, LOG_TYPE.LOG_TYPE_VIDEO_MOTION_DETECT));
+            strEventName = DataCenter.GetInstance().EvtTable.Get(LOG_TYPE.LOG_TYPE_VIDEO_MOTION_DETECT).m_strName;
+            m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strEventName, LOG_TYPE.LOG_TYPE_VIDEO_MOTION_DETECT));
                        
             // 장치/카메라/감지(오디오)
-            strTemp = DataCenter.GetInstance().EvtTable.Get(LOG_TYPE.LOG_TYPE_AUDIO_LEVEL_DETECT).m_strName;
-            m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strTemp, LOG_TYPE.LOG_TYPE_AUDIO_LEVEL_DETECT));
+            strEventName = DataCenter.GetInstance().EvtTable.Get(LOG_TYPE.LOG_TYPE_AUDIO_LEVEL_DETECT).m_strName;
+            m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strEventName, LOG_TYPE.LOG_TYPE_AUDIO_LEVEL_DETECT));
                         
             // 장치/카메라/감지(인지) / Video Loss
             List<LOG_TYPE> lstSignalLogType = new List<LOG_TYPE>();           
@@ -95,44 +95,44 @@ namespace ReportLib
             lstSignalLogType.Add(LOG_TYPE.LOG_TYPE_CAMERA_SIGNAL_NOTDETECT);
             lstSignalLogType.Add(LOG_TYPE.LOG_TYPE_CAMERA_SIGNAL_NOTDETECT_MANUAL);
             // The group is named after the first type in the list, LOG_TYPE_CAMERA_SIGNAL_DETECT.
-            strTemp = DataCenter.GetInstance().EvtTable.Get(LOG_TYPE.LOG_TYPE_CAMERA_SIGNAL_DETECT).m_strName;            
-            m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strTemp, lstSignalLogType));
+            strEventName = DataCenter.GetInstance().EvtTable.Get(LOG_TYPE.LOG_TYPE_CAMERA_SIGNAL_DETECT).m_strName;            
+            m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strEventName, lstSignalLogType));
 
             // 장치/카메라(VA)/passing
-            strTemp = DataCenter.GetInstance().EvtTable.Get(LOG_TYPE.LOG_TYPE_VA_PASSING).m_strName;
-            m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strTemp, LOG_TYPE.LOG_TYPE_VA_PASSING));
+            strEventName = DataCenter.GetInstance().EvtTable.Get(LOG_TYPE.LOG_TYPE_VA_PASSING).m_strName;
+            m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strEventName, LOG_TYPE.LOG_TYPE_VA_PASSING));
                         
             // 장치/카메라(VA)/Entering
-            strTemp = DataCenter.GetInstance().EvtTable.Get(LOG_TYPE.LOG_TYPE_VA_ENTRY).m_strName;
-            m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strTemp, LOG_TYPE.LOG_TYPE_VA_ENTRY));
+            strEventName = DataCenter.GetInstance().EvtTable.Get(LOG_TYPE.LOG_TYPE_VA_ENTRY).m_strName;
+            m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strEventName, LOG_TYPE.LOG_TYPE_VA_ENTRY));
                        
             // 장치/카메라(VA)/Exiting
-            strTemp = DataCenter.GetInstance().EvtTable.Get(LOG_TYPE.LOG_TYPE_VA_EXIT).m_strName;
-            m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strTemp, LOG_TYPE.LOG_TYPE_VA_EXIT));
+            strEventName = DataCenter.GetInstance().EvtTable.Get(LOG_TYPE.LOG_TYPE_VA_EXIT).m_strName;
+            m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strEventName, LOG_TYPE.LOG_TYPE_VA_EXIT));
                         
             // 장치/카메라(VA)/Disappear
-            strTemp = DataCenter.GetInstance().EvtTable.Get(LOG_TYPE.LOG_TYPE_VA_DISAPPEAR).m_strName;
-            m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strTemp, LOG_TYPE.LOG_TYPE_VA_DISAPPEAR));
+            strEventName = DataCenter.GetInstance().EvtTable.Get(LOG_TYPE.LOG_TYPE_VA_DISAPPEAR).m_strName;
+            m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strEventName, LOG_TYPE.LOG_TYPE_VA_DISAPPEAR));
                         
             // 장치/카메라(VA)/Scene Change
-            strTemp = DataCenter.GetInstance().EvtTable.Get(LOG_TYPE.LOG_TYPE_VA_SCENE_CHANGE).m_strName;
-            m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strTemp, LOG_TYPE.LOG_TYPE_VA_SCENE_CHANGE));
+            strEventName = DataCenter.GetInstance().EvtTable.Get(LOG_TYPE.LOG_TYPE_VA_SCENE_CHANGE).m_strName;
+            m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strEventName, LOG_TYPE.LOG_TYPE_VA_SCENE_CHANGE));
                         
             // 장치/카메라(VA)/Tracking
-            strTemp = DataCenter.GetInstance().EvtTable.Get(LOG_TYPE.LOG_TYPE_VA_TRACKING).m_strName;
-            m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strTemp, LOG_TYPE.LOG_TYPE_VA_TRACKING));
+            strEventName = DataCenter.GetInstance().EvtTable.Get(LOG_TYPE.LOG_TYPE_VA_TRACKING).m_strName;
+            m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strEventName, LOG_TYPE.LOG_TYPE_VA_TRACKING));
                        
             // 장치/카메라(VA)/FD
-            strTemp = DataCenter.GetInstance().EvtTable.Get(LOG_TYPE.LOG_TYPE_VA_FD).m_strName;
-            m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strTemp, LOG_TYPE.LOG_TYPE_VA_FD));
+            strEventName = DataCenter.GetInstance().EvtTable.Get(LOG_TYPE.LOG_TYPE_VA_FD).m_strName;
+            m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strEventName, LOG_TYPE.LOG_TYPE_VA_FD));
                        
             // 장치/센서
-            strTemp = DataCenter.GetInstance().EvtTable.Get(LOG_TYPE.LOG_TYPE_SENSOR_MAKE).m_strName;
-            m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strTemp, LOG_TYPE.LOG_TYPE_SENSOR_MAKE));
+            strEventName = DataCenter.GetInstance().EvtTable.Get(LOG_TYPE.LOG_TYPE_SENSOR_MAKE).m_strName;
+            m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strEventName, LOG_TYPE.LOG_TYPE_SENSOR_MAKE));
                         
             // 장치/알람출력
-            strTemp = DataCenter.GetInstance().EvtTable.Get(LOG_TYPE.LOG_TYPE_ALARMOUT_MAKE).m_strName;
-            m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strTemp, LOG_TYPE.LOG_TYPE_ALARMOUT_MAKE));
+            strEventName = DataCenter.GetInstance().EvtTable.Get(LOG_TYPE.LOG_TYPE_ALARMOUT_MAKE).m_strName;
+            m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strEventName, LOG_TYPE.LOG_TYPE_ALARMOUT_MAKE));
             
             //-----------------------------------------------------------            
             // Camera System            
@@ -163,11 +163,11 @@ namespace ReportLib
 
             // The name joins two localized words with a space because no single event table entry
             // covers the group.
-            strTemp = Language.GetInstance().GetText("IDS_CMS_CAMERA") + " " + Language.GetInstance().GetText("IDS_CMS_SYSTEM");
-            m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strTemp,lstCameraSystemLogType));
+            strEventName = Language.GetInstance().GetText("IDS_CMS_CAMERA") + " " + Language.GetInstance().GetText("IDS_CMS_SYSTEM");
+            m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strEventName,lstCameraSystemLogType));
                        
             // HA
-            strTemp = Language.GetInstance().GetText("IDS_CMS_HA");
+            strEventName = Language.GetInstance().GetText("IDS_CMS_HA");
             // The HA bucket holds whatever types the event table lists for the HA sensor input
             // unit. If the table has none, the list is empty and the bucket matches nothing
             // directly.
@@ -179,10 +179,10 @@ namespace ReportLib
             }
             // The type list is built at Init time, so event table entries added later are not
             // picked up until Init runs again.
-            m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strTemp, lstHaLogType));
+            m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strEventName, lstHaLogType));
                         
             // Access
-            strTemp = Language.GetInstance().GetText("IDS_CMS_ACCESS_CONTROL");
+            strEventName = Language.GetInstance().GetText("IDS_CMS_ACCESS_CONTROL");
             // This clears the list returned for the HA unit before the variable is pointed at the
             // access control list. lstHaLogType already holds copies of the LOG_TYPE values, so the
             // HA bucket keeps its types.
@@ -195,10 +195,10 @@ namespace ReportLib
             {
                 lstAccessLogType.Add(iLstEventInfo[i].m_nLogType);
             }
-            m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strTemp, lstAccessLogType));
+            m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strEventName, lstAccessLogType));
                         
             // Door
-            strTemp = Language.GetInstance().GetText("IDS_CMS_DOOR");
+            strEventName = Language.GetInstance().GetText("IDS_CMS_DOOR");
             iLstEventInfo.Clear();
             // The Door bucket holds every type the event table lists for the door unit.
             iLstEventInfo = DataCenter.GetInstance().EvtTable.GetList(UNIT_TYPE.UNIT_TYPE_DOOR);
@@ -208,51 +208,51 @@ namespace ReportLib
                 lstDoorLogType.Add(iLstEventInfo[i].m_nLogType);
             }
 
-            m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strTemp, lstDoorLogType));
+            m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strEventName, lstDoorLogType));
                         
             // VA_ZONE_DWELLTIME
-            strTemp = DataCenter.GetInstance().EvtTable.Get(LOG_TYPE.LOG_TYPE_VA_ZONE_DWELLTIME).m_strName;
-            m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strTemp, LOG_TYPE.LOG_TYPE_VA_ZONE_DWELLTIME));
+            strEventName = DataCenter.GetInstance().EvtTable.Get(LOG_TYPE.LOG_TYPE_VA_ZONE_DWELLTIME).m_strName;
+            m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strEventName, LOG_TYPE.LOG_TYPE_VA_ZONE_DWELLTIME));
                         
             // VA_ZONE_OCCUPANCY
-            strTemp = DataCenter.GetInstance().EvtTable.Get(LOG_TYPE.LOG_TYPE_VA_ZONE_OCCUPANCY).m_strName;
-            m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strTemp, LOG_TYPE.LOG_TYPE_VA_ZONE_OCCUPANCY));
+            strEventName = DataCenter.GetInstance().EvtTable.Get(LOG_TYPE.LOG_TYPE_VA_ZONE_OCCUPANCY).m_strName;
+            m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strEventName, LOG_TYPE.LOG_TYPE_VA_ZONE_OCCUPANCY));
                        
             // Intrusion Detect
-            strTemp = Language.GetInstance().GetText("IDS_CMS_ID_SYSTEM");
+            strEventName = Language.GetInstance().GetText("IDS_CMS_ID_SYSTEM");
             // Detect and not-detect are counted in the same bucket.
             List<LOG_TYPE> lstIntrusionLogType = new List<LOG_TYPE>();
             lstIntrusionLogType.Add(LOG_TYPE.LOG_TYPE_MW_PIR_DETECT);
             lstIntrusionLogType.Add(LOG_TYPE.LOG_TYPE_MW_PIR_NOT_DETECT);                   
-            m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strTemp, lstIntrusionLogType));            
+            m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strEventName, lstIntrusionLogType));            
                         
             // Epos
-            strTemp = "EPOS";
+            strEventName = "EPOS";
             iLstEventInfo.Clear();
             iLstEventInfo = DataCenter.GetInstance().EvtTable.GetList(UNIT_TYPE.UNIT_TYPE_EPOS);
             List<LOG_TYPE> lstEposLogType = new List<LOG_TYPE>();
             // The bucket matches only LOG_TYPE_EPOS. The list fetched just above is not used to
             // fill it.
             lstEposLogType.Add(LOG_TYPE.LOG_TYPE_EPOS);
-            m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strTemp, lstEposLogType));
+            m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strEventName, lstEposLogType));
                         
             // Defocused
-            strTemp = DataCenter.GetInstance().EvtTable.Get(LOG_TYPE.LOG_TYPE_DEFOCUSED_DETECT).m_strName;
-            m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strTemp, LOG_TYPE.LOG_TYPE_DEFOCUSED_DETECT));
+            strEventName = DataCenter.GetInstance().EvtTable.Get(LOG_TYPE.LOG_TYPE_DEFOCUSED_DETECT).m_strName;
+            m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strEventName, LOG_TYPE.LOG_TYPE_DEFOCUSED_DETECT));
                        
             // Asset Protection
-            strTemp = DataCenter.GetInstance().EvtTable.Get(LOG_TYPE.LOG_TYPE_ASSET_PORTECTION_DETECT).m_strName;
-            m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strTemp, LOG_TYPE.LOG_TYPE_ASSET_PORTECTION_DETECT));
+            strEventName = DataCenter.GetInstance().EvtTable.Get(LOG_TYPE.LOG_TYPE_ASSET_PORTECTION_DETECT).m_strName;
+            m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strEventName, LOG_TYPE.LOG_TYPE_ASSET_PORTECTION_DETECT));
                        
             // Camera Tempering
-            strTemp = DataCenter.GetInstance().EvtTable.Get(LOG_TYPE.LOG_TYPE_CAMERA_TEMPERING_DETECT).m_strName;
-            m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strTemp, LOG_TYPE.LOG_TYPE_CAMERA_TEMPERING_DETECT));
+            strEventName = DataCenter.GetInstance().EvtTable.Get(LOG_TYPE.LOG_TYPE_CAMERA_TEMPERING_DETECT).m_strName;
+            m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strEventName, LOG_TYPE.LOG_TYPE_CAMERA_TEMPERING_DETECT));
                        
             // VideoAnalytic
 
             // VA_CROWD_DETECTION
-            strTemp = DataCenter.GetInstance().EvtTable.Get(LOG_TYPE.LOG_TYPE_VA_CROWD_DETECTION).m_strName;
-            m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strTemp, LOG_TYPE.LOG_TYPE_VA_CROWD_DETECTION));
+            strEventName = DataCenter.GetInstance().EvtTable.Get(LOG_TYPE.LOG_TYPE_VA_CROWD_DETECTION).m_strName;
+            m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strEventName, LOG_TYPE.LOG_TYPE_VA_CROWD_DETECTION));
            
             // VA_LOITERING
             List<LOG_TYPE> lstLoiteringLogType = new List<LOG_TYPE>();
@@ -261,31 +261,31 @@ namespace ReportLib
             lstLoiteringLogType.Add(LOG_TYPE.LOG_TYPE_VA_IV_LOITERING);
             // The name is taken from the IV variant, even though the plain variant is listed
             // first.
-            strTemp = DataCenter.GetInstance().EvtTable.Get(LOG_TYPE.LOG_TYPE_VA_IV_LOITERING).m_strName;
-            m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strTemp, lstLoiteringLogType));
+            strEventName = DataCenter.GetInstance().EvtTable.Get(LOG_TYPE.LOG_TYPE_VA_IV_LOITERING).m_strName;
+            m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strEventName, lstLoiteringLogType));
                         
             // VA_OCCUPANCY
-            strTemp = DataCenter.GetInstance().EvtTable.Get(LOG_TYPE.LOG_TYPE_VA_OCCUPANCY).m_strName;
-            m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strTemp, LOG_TYPE.LOG_TYPE_VA_OCCUPANCY));
+            strEventName = DataCenter.GetInstance().EvtTable.Get(LOG_TYPE.LOG_TYPE_VA_OCCUPANCY).m_strName;
+            m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strEventName, LOG_TYPE.LOG_TYPE_VA_OCCUPANCY));
             
             // VA_STOPPED_VEHICLE
-            strTemp = DataCenter.GetInstance().EvtTable.Get(LOG_TYPE.LOG_TYPE_VA_STOPPED_VEHICLE).m_strName;
-            m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strTemp, LOG_TYPE.LOG_TYPE_VA_STOPPED_VEHICLE));
+            strEventName = DataCenter.GetInstance().EvtTable.Get(LOG_TYPE.LOG_TYPE_VA_STOPPED_VEHICLE).m_strName;
+            m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strEventName, LOG_TYPE.LOG_TYPE_VA_STOPPED_VEHICLE));
                         
             // VA_SUSPICIOUS_OBJECT
-            strTemp = DataCenter.GetInstance().EvtTable.Get(LOG_TYPE.LOG_TYPE_VA_SUSPICIOUS_OBJECT).m_strName;
-            m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strTemp, LOG_TYPE.LOG_TYPE_VA_SUSPICIOUS_OBJECT));
+            strEventName = DataCenter.GetInstance().EvtTable.Get(LOG_TYPE.LOG_TYPE_VA_SUSPICIOUS_OBJECT).m_strName;
+            m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strEventName, LOG_TYPE.LOG_TYPE_VA_SUSPICIOUS_OBJECT));
                         
             // VA_THERMAL_CAMERA
-            strTemp = DataCenter.GetInstance().EvtTable.Get(LOG_TYPE.LOG_TYPE_VA_THERMAL_CAMERA).m_strName;
-            m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strTemp, LOG_TYPE.LOG_TYPE_VA_THERMAL_CAMERA));
+            strEventName = DataCenter.GetInstance().EvtTable.Get(LOG_TYPE.LOG_TYPE_VA_THERMAL_CAMERA).m_strName;
+            m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strEventName, LOG_TYPE.LOG_TYPE_VA_THERMAL_CAMERA));
                         
             // VA_VEHICLE_TAIL_GATING
-            strTemp = DataCenter.GetInstance().EvtTable.Get(LOG_TYPE.LOG_TYPE_VA_VEHICLE_TAIL_GATING).m_strName;
-            m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strTemp, LOG_TYPE.LOG_TYPE_VA_VEHICLE_TAIL_GATING));
+            strEventName = DataCenter.GetInstance().EvtTable.Get(LOG_TYPE.LOG_TYPE_VA_VEHICLE_TAIL_GATING).m_strName;
+            m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strEventName, LOG_TYPE.LOG_TYPE_VA_VEHICLE_TAIL_GATING));
                        
             // Intercom (변경 시 반드시 Category Search Bar Form과 함께 검토해볼 것)
-            strTemp = "Intercom";
+            strEventName = "Intercom";
             List<LOG_TYPE> lstIntercomLogType = new List<LOG_TYPE>();
             lstIntercomLogType.Add(LOG_TYPE.LOG_TYPE_INTERCOM_CALL);
             lstIntercomLogType.Add(LOG_TYPE.LOG_TYPE_INTERCOM_ANSWER);
@@ -293,15 +293,15 @@ namespace ReportLib
             lstIntercomLogType.Add(LOG_TYPE.LOG_TYPE_INTERCOM_ENDING);
             lstIntercomLogType.Add(LOG_TYPE.LOG_TYPE_INTERCOM_CALLING);
             lstIntercomLogType.Add(LOG_TYPE.LOG_TYPE_INTERCOM_ANSWERING);
-            m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strTemp, lstIntercomLogType));
+            m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strEventName, lstIntercomLogType));
 
             // VA_FOG_DETECTION
-            strTemp = DataCenter.GetInstance().EvtTable.Get(LOG_TYPE.LOG_TYPE_VA_FOG_DETECTION).m_strName;
-            m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strTemp, LOG_TYPE.LOG_TYPE_VA_FOG_DETECTION));
+            strEventName = DataCenter.GetInstance().EvtTable.Get(LOG_TYPE.LOG_TYPE_VA_FOG_DETECTION).m_strName;
+            m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strEventName, LOG_TYPE.LOG_TYPE_VA_FOG_DETECTION));
            
             // IV_Intrusion Detection
-            strTemp = DataCenter.GetInstance().EvtTable.Get(LOG_TYPE.LOG_TYPE_VA_IV_INTRUSION).m_strName;
-            m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strTemp, LOG_TYPE.LOG_TYPE_VA_IV_INTRUSION));
+            strEventName = DataCenter.GetInstance().EvtTable.Get(LOG_TYPE.LOG_TYPE_VA_IV_INTRUSION).m_strName;
+            m_lstCntEvent.Add(new CountEvent(0, 0, 0, 0, 0, 0, strEventName, LOG_TYPE.LOG_TYPE_VA_IV_INTRUSION));
             
         }
 
