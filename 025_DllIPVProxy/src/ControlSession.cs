@@ -603,7 +603,7 @@ namespace DllIPVProxy
         // @return error
         public int Request(RequestObj ReqObj)
         {
-            byte[] bTemp = null;
+            byte[] bPacketData = null;
             SendPacket packet = null;
 
             //연결 상태 체크
@@ -620,7 +620,7 @@ namespace DllIPVProxy
                         {
                             byte[] bData = xmlMaker.MakeLoginData(_reqLogin, false);
                             int type = (int)IPV_REQ_TYPE.IPV_LOGIN_REQ;
-                            bTemp = Binary_StructuresToBytes(type, bData);
+                            bPacketData = Binary_StructuresToBytes(type, bData);
 
                             SetRequestQueueData(ReqObj);
                         }
@@ -629,14 +629,14 @@ namespace DllIPVProxy
                 case REQ_TYPE.DATA_REQ_SERVER_INFO:
                     byte[] bServerInfoData = xmlMaker.MakeServerInfoData(new reqServerInfo(), false);
                     int serverInfoType = (int)IPV_REQ_TYPE.IPV_SERVER_INFO_REQ;
-                    bTemp = Binary_StructuresToBytes(serverInfoType, bServerInfoData);
+                    bPacketData = Binary_StructuresToBytes(serverInfoType, bServerInfoData);
 
                     SetRequestQueueData(ReqObj);
                     break;
                 case REQ_TYPE.DATA_REQ_UNIT_LIST:
                     byte[] bUnitListData = xmlMaker.MakeUnitListData(new reqUnitList(), false);
                     int unitListType = (int)IPV_REQ_TYPE.IPV_UNIT_LIST_REQ;
-                    bTemp = Binary_StructuresToBytes(unitListType, bUnitListData);
+                    bPacketData = Binary_StructuresToBytes(unitListType, bUnitListData);
 
                     SetRequestQueueData(ReqObj);
                     break;
@@ -650,7 +650,7 @@ namespace DllIPVProxy
                             _reqWinTop.hwndSpecified = true;
                             byte[] bData = xmlMaker.MakeWinTopData(_reqWinTop, false);
                             int type = (int)IPV_REQ_TYPE.IPV_WIN_TOP;
-                            bTemp = Binary_StructuresToBytes(type, bData);
+                            bPacketData = Binary_StructuresToBytes(type, bData);
 
                             SetRequestQueueData(ReqObj);
                         }
@@ -665,7 +665,7 @@ namespace DllIPVProxy
                             _reqWinMinimize.hwndSpecified = true;
                             byte[] bData = xmlMaker.MakeWinMinimizeData(_reqWinMinimize, false);
                             int type = (int)IPV_REQ_TYPE.IPV_WIN_MINIMIZE_REQ;
-                            bTemp = Binary_StructuresToBytes(type, bData);
+                            bPacketData = Binary_StructuresToBytes(type, bData);
 
                             SetRequestQueueData(ReqObj);
                         }
@@ -680,7 +680,7 @@ namespace DllIPVProxy
                             _reqWinMaximize.hwndSpecified = true;
                             byte[] bData = xmlMaker.MakeWinMaximizeData(_reqWinMaximize, false);
                             int type = (int)IPV_REQ_TYPE.IPV_WIN_MAXIMIZE_REQ;
-                            bTemp = Binary_StructuresToBytes(type, bData);
+                            bPacketData = Binary_StructuresToBytes(type, bData);
 
                             SetRequestQueueData(ReqObj);
                         }
@@ -695,7 +695,7 @@ namespace DllIPVProxy
                             _reqWinRestore.hwndSpecified = true;
                             byte[] bData = xmlMaker.MakeWinRestoreData(_reqWinRestore, false);
                             int type = (int)IPV_REQ_TYPE.IPV_WIN_RESTORE_REQ;
-                            bTemp = Binary_StructuresToBytes(type, bData);
+                            bPacketData = Binary_StructuresToBytes(type, bData);
 
                             SetRequestQueueData(ReqObj);
                         }
@@ -710,7 +710,7 @@ namespace DllIPVProxy
                             _reqWinClose.hwndSpecified = true;
                             byte[] bData = xmlMaker.MakeWinCloseData(_reqWinClose, false);
                             int type = (int)IPV_REQ_TYPE.IPV_WIN_CLOSE_REQ;
-                            bTemp = Binary_StructuresToBytes(type, bData);
+                            bPacketData = Binary_StructuresToBytes(type, bData);
 
                             SetRequestQueueData(ReqObj);
                         }
@@ -719,7 +719,7 @@ namespace DllIPVProxy
                 case REQ_TYPE.DATA_REQ_WIN_CLEAR:
                     byte[] bClearData = xmlMaker.MakeClearData(new reqClear(), false);
                     int clearType = (int)IPV_REQ_TYPE.IPV_WIN_CLEAR_REQ;
-                    bTemp = Binary_StructuresToBytes(clearType, bClearData);
+                    bPacketData = Binary_StructuresToBytes(clearType, bClearData);
 
                     SetRequestQueueData(ReqObj);
                     break;
@@ -736,7 +736,7 @@ namespace DllIPVProxy
                             _reqWinMove.heightSpecified = true;
                             byte[] bData = xmlMaker.MakeWinMoveData(_reqWinMove, false);
                             int type = (int)IPV_REQ_TYPE.IPV_WIN_MOVE_REQ;
-                            bTemp = Binary_StructuresToBytes(type, bData);
+                            bPacketData = Binary_StructuresToBytes(type, bData);
                         }
                     }
                     break;
@@ -754,7 +754,7 @@ namespace DllIPVProxy
                                 _reqWinCreate.ySpecified = true;
                                 byte[] bData = xmlMaker.MakeWinCreateData(_reqWinCreate, false);
                                 int type = (int)IPV_REQ_TYPE.IPV_WIN_CREATE_REQ;
-                                bTemp = Binary_StructuresToBytes(type, bData);
+                                bPacketData = Binary_StructuresToBytes(type, bData);
 
                                 SetRequestQueueData(ReqObj);
                             }
@@ -786,7 +786,7 @@ namespace DllIPVProxy
                             {
                                 byte[] netpclistadd = xmlMaker.MakeNetPCListAddData(reqnetpcadd, false);
                                 int type = (int)IPV_REQ_TYPE.IPV_NETPC_LIST_ADD_REQ;
-                                bTemp = Binary_StructuresToBytes(type, netpclistadd);
+                                bPacketData = Binary_StructuresToBytes(type, netpclistadd);
 
                                 SetRequestQueueData(ReqObj);
                             }
@@ -801,7 +801,7 @@ namespace DllIPVProxy
                         {
                             byte[] netpclistdelete = xmlMaker.MakeNetPCListDeleteData(reqnetpclistdelete, false);
                             int type = (int)IPV_REQ_TYPE.IPV_NETPC_LIST_DELETE_REQ;
-                            bTemp = Binary_StructuresToBytes(type, netpclistdelete);
+                            bPacketData = Binary_StructuresToBytes(type, netpclistdelete);
 
                             SetRequestQueueData(ReqObj);
                         }
@@ -820,7 +820,7 @@ namespace DllIPVProxy
                             reqnetpclistmodify.soundSpecified = true;
                             byte[] netpclistmodifydata = xmlMaker.MakeNetPCListModifyData(reqnetpclistmodify, false);
                             int type = (int)IPV_REQ_TYPE.IPV_NETPC_LIST_MODIFY_REQ;
-                            bTemp = Binary_StructuresToBytes(type, netpclistmodifydata);
+                            bPacketData = Binary_StructuresToBytes(type, netpclistmodifydata);
 
                             SetRequestQueueData(ReqObj);
                         }
@@ -838,7 +838,7 @@ namespace DllIPVProxy
                             reqnetpccreate.ySpecified = true;
                             byte[] netpccreatedata = xmlMaker.MakeNetPCCreateData(reqnetpccreate, false);
                             int type = (int)IPV_REQ_TYPE.IPV_NETPC_CREATE_REQ;
-                            bTemp = Binary_StructuresToBytes(type, netpccreatedata);
+                            bPacketData = Binary_StructuresToBytes(type, netpccreatedata);
 
                             SetRequestQueueData(ReqObj);
                         }
@@ -853,7 +853,7 @@ namespace DllIPVProxy
                         {
                             byte[] xml = xmlMaker.MakeReqDirInfoData(reqdirinfo, false);
                             int type = (int)IPV_REQ_TYPE.IPV_DIR_INFO_REQ;
-                            bTemp = Binary_StructuresToBytes(type, xml);
+                            bPacketData = Binary_StructuresToBytes(type, xml);
 
                             SetRequestQueueData(ReqObj);
                         }
@@ -861,18 +861,18 @@ namespace DllIPVProxy
                     break;
             }
 
-            if (null == bTemp) return 258;
+            if (null == bPacketData) return 258;
 
-            byte[] bSend = new byte[bTemp.Length - 8];
-            for (int i = 0; i < bTemp.Length - 8; i++)
+            byte[] bSend = new byte[bPacketData.Length - 8];
+            for (int i = 0; i < bPacketData.Length - 8; i++)
             {
-                bSend[i] = bTemp[i + 8];
+                bSend[i] = bPacketData[i + 8];
             }
             String IPVSend = Encoding.UTF8.GetString(bSend);
             if (ReqObj.m_nCommand != REQ_TYPE.DATA_REQ_LOGIN)
                 Debug.WriteLine("[SEND XML]\r\n" + IPVSend + "\r\n[SEND XML]");
 
-            packet = new SendPacket(Client, bTemp);
+            packet = new SendPacket(Client, bPacketData);
             BeginSend(packet, true);
 
             //thread로 처리
