@@ -227,7 +227,7 @@ namespace DllInstantMan
             {
                 Monitor.Enter(playbacktimelock, ref lockTaken);
 
-                SYSTEM_TIME tmpRecTime;
+                SYSTEM_TIME recDate;
 
                 if (this.m_bRepeatPlayBack == true)
                 {
@@ -272,13 +272,13 @@ namespace DllInstantMan
                 // midnight of its own day, e.g. 2020-05-03 14:22:10 gives 2020-05-03 00:00:00.
                 if (m_CurStartTime.wYear == 1970)
                 {
-                    tmpRecTime = new SYSTEM_TIME((int)args.m_tRecTime.wYear, (int)args.m_tRecTime.wMonth, (int)args.m_tRecTime.wDay, 0, 0, 0, 0);
-                    m_CurStartTime = tmpRecTime;
+                    recDate = new SYSTEM_TIME((int)args.m_tRecTime.wYear, (int)args.m_tRecTime.wMonth, (int)args.m_tRecTime.wDay, 0, 0, 0, 0);
+                    m_CurStartTime = recDate;
                 }
                 if (m_CurEndTime.wYear == 1970)
                 {
-                    tmpRecTime = new SYSTEM_TIME((int)args.m_tRecTime.wYear, (int)args.m_tRecTime.wMonth, (int)args.m_tRecTime.wDay, 0, 0, 0, 0);
-                    this.m_CurEndTime = tmpRecTime;
+                    recDate = new SYSTEM_TIME((int)args.m_tRecTime.wYear, (int)args.m_tRecTime.wMonth, (int)args.m_tRecTime.wDay, 0, 0, 0, 0);
+                    this.m_CurEndTime = recDate;
                 }
             }
             finally
@@ -394,8 +394,8 @@ namespace DllInstantMan
             if (PlayBackRecTime.wMonth != 0)
             {
                 var data = GotoTimePicker.GetTime();
-                SYSTEM_TIME tmpTime = new SYSTEM_TIME((int)PlayBackRecTime.wYear, (int)PlayBackRecTime.wMonth, (int)PlayBackRecTime.wDay, data.Hour, data.Minute, data.Second, 0);
-                Reqeust_MediaControl(MEDIA_CONTROL.MEDIA_SEEK, 1, tmpTime);
+                SYSTEM_TIME seekTime = new SYSTEM_TIME((int)PlayBackRecTime.wYear, (int)PlayBackRecTime.wMonth, (int)PlayBackRecTime.wDay, data.Hour, data.Minute, data.Second, 0);
+                Reqeust_MediaControl(MEDIA_CONTROL.MEDIA_SEEK, 1, seekTime);
             }
             /*mediacontrol 전에 ResponseRecInfo 오면 timeline에 추가되지 않는 문제 발생(4.22)
             => thread 사용해서라도 mediacontrol 후에 RecInfo 받아오도록 함->결국 5.14 response_mediaopen에서 기다리도록 수정
@@ -593,14 +593,14 @@ namespace DllInstantMan
                 if (this.PlayBackRecTime.wYear != this.m_CurInsPopUpInfo.PlaybackTimestamp.wYear || this.PlayBackRecTime.wMonth != this.m_CurInsPopUpInfo.PlaybackTimestamp.wMonth || this.PlayBackRecTime.wDay != this.m_CurInsPopUpInfo.PlaybackTimestamp.wDay)
                 {
                     m_nSpeed = 1;
-                    SYSTEM_TIME tmpTime = new SYSTEM_TIME();
-                    tmpTime.wYear = this.m_CurInsPopUpInfo.PlaybackTimestamp.wYear;
-                    tmpTime.wMonth = this.m_CurInsPopUpInfo.PlaybackTimestamp.wMonth;
-                    tmpTime.wDay = this.m_CurInsPopUpInfo.PlaybackTimestamp.wDay;
-                    tmpTime.wHour = 0;
-                    tmpTime.wMinute = 0;
-                    tmpTime.wSecond = 0;
-                    Reqeust_MediaControl(MEDIA_CONTROL.MEDIA_FORWARD, 1, tmpTime);
+                    SYSTEM_TIME forwardTime = new SYSTEM_TIME();
+                    forwardTime.wYear = this.m_CurInsPopUpInfo.PlaybackTimestamp.wYear;
+                    forwardTime.wMonth = this.m_CurInsPopUpInfo.PlaybackTimestamp.wMonth;
+                    forwardTime.wDay = this.m_CurInsPopUpInfo.PlaybackTimestamp.wDay;
+                    forwardTime.wHour = 0;
+                    forwardTime.wMinute = 0;
+                    forwardTime.wSecond = 0;
+                    Reqeust_MediaControl(MEDIA_CONTROL.MEDIA_FORWARD, 1, forwardTime);
                 }
                 else
                 {
@@ -632,8 +632,8 @@ namespace DllInstantMan
                 {
                     // The 1970 date is passed with a jump in direction 1, toward the beginning.
                     // END uses the same date with -1.
-                    SYSTEM_TIME tmpTime = new SYSTEM_TIME(1970, 1, 1, 0, 0, 0, 0);
-                    Reqeust_MediaControl(MEDIA_CONTROL.MEDIA_JUMP, 1, tmpTime);
+                    SYSTEM_TIME jumpTime = new SYSTEM_TIME(1970, 1, 1, 0, 0, 0, 0);
+                    Reqeust_MediaControl(MEDIA_CONTROL.MEDIA_JUMP, 1, jumpTime);
                 }
             }
             else if (nCtrl == XTile.PLAYBACK_CONTROL.END)
@@ -648,8 +648,8 @@ namespace DllInstantMan
                     {
                         if (!(this.PlayBackRecTime.wHour == 0 && this.PlayBackRecTime.wMinute == 0 && this.PlayBackRecTime.wSecond == 0))
                         {
-                            SYSTEM_TIME tmpTime = new SYSTEM_TIME(1970, 1, 1, 0, 0, 0, 0);
-                            Reqeust_MediaControl(MEDIA_CONTROL.MEDIA_JUMP, -1, tmpTime);
+                            SYSTEM_TIME jumpTime = new SYSTEM_TIME(1970, 1, 1, 0, 0, 0, 0);
+                            Reqeust_MediaControl(MEDIA_CONTROL.MEDIA_JUMP, -1, jumpTime);
                         }
                     }
                 }

@@ -443,7 +443,7 @@ namespace DllInstantMan
 
                     SetReqestRecTypeCondition(ref rectype, ref ivevttype);
 
-                    SearchTime tmptime = new SearchTime();
+                    SearchTime searchTime = new SearchTime();
 
                     // TimeZone 적용
                     if (recorder.m_TimeZone != null)
@@ -470,17 +470,17 @@ namespace DllInstantMan
                         endTime.bDST = 0;
                     }
 
-                    tmptime.m_tStart = startTime;
-                    tmptime.m_tEnd = endTime;
-                    tmptime.m_nTrackID = TrackID;
-                    tmptime.Uuid = recorder.Uuid;
-                    tmptime.m_nStreamType = CommonLib.STREAM_TYPE.LOW_PLAYBACK_STREAM;
-                    tmptime.m_nRecType = rectype;
-                    tmptime.m_nIVEvtType = ivevttype;
-                    tmptime.m_lstCamUuid.Add(nPlaybackUID);
+                    searchTime.m_tStart = startTime;
+                    searchTime.m_tEnd = endTime;
+                    searchTime.m_nTrackID = TrackID;
+                    searchTime.Uuid = recorder.Uuid;
+                    searchTime.m_nStreamType = CommonLib.STREAM_TYPE.LOW_PLAYBACK_STREAM;
+                    searchTime.m_nRecType = rectype;
+                    searchTime.m_nIVEvtType = ivevttype;
+                    searchTime.m_lstCamUuid.Add(nPlaybackUID);
 
                     CommonLib.RequestObj reqObj = new CommonLib.RequestObj(CommonLib.REQ_TYPE.RETRIEVE_TIMELINE);
-                    reqObj.m_lstData.Add(tmptime);
+                    reqObj.m_lstData.Add(searchTime);
                     reqObj.m_nNodeUuid = nPlaybackUID;
 
                     Del_Request(ref reqObj);
@@ -697,14 +697,14 @@ namespace DllInstantMan
                         endDate.bDST = recorder.m_TimeZone.IsDaylightSavingTime(endDate.ToDateTime()) ? (byte)1 : (byte)0;
                     }
 
-                    SearchTime tmptime = new SearchTime();
-                    tmptime.m_tStart = startDate;
-                    tmptime.m_tEnd = endDate;
-                    tmptime.Uuid = recorder.Uuid;
-                    tmptime.m_nStreamType = CommonLib.STREAM_TYPE.LOW_PLAYBACK_STREAM;
-                    tmptime.m_lstCamUuid.Add(nPlayBackUID);
+                    SearchTime searchTime = new SearchTime();
+                    searchTime.m_tStart = startDate;
+                    searchTime.m_tEnd = endDate;
+                    searchTime.Uuid = recorder.Uuid;
+                    searchTime.m_nStreamType = CommonLib.STREAM_TYPE.LOW_PLAYBACK_STREAM;
+                    searchTime.m_lstCamUuid.Add(nPlayBackUID);
                     RequestObj reqObj = new RequestObj();
-                    reqObj.m_lstData.Add(tmptime);
+                    reqObj.m_lstData.Add(searchTime);
                     reqObj.m_nNodeUuid = nPlayBackUID;
                     reqObj.m_nCommand = CommonLib.REQ_TYPE.RETRIEVE_CALENDAR;
                     Del_Request(ref reqObj);
