@@ -39,7 +39,7 @@ namespace DllInstantMan.UIPannel
             {
                 if (tmpUnit is CommonLib.Channels.Camera)
                 {
-                    CommonLib.Channels.Camera tempUnit = tmpUnit as CommonLib.Channels.Camera;
+                    CommonLib.Channels.Camera camera = tmpUnit as CommonLib.Channels.Camera;
                 }
             }
 
@@ -58,12 +58,12 @@ namespace DllInstantMan.UIPannel
             {
                 if (tmpUnit is CommonLib.Channels.Camera)
                 {
-                    var tempUnit = tmpUnit as CommonLib.Channels.Camera;
+                    var camera = tmpUnit as CommonLib.Channels.Camera;
 
                     // Both sides are cast to Int64 so the enum flag can be masked. The test passes
                     // only when every bit of CCD_AUX_CTRL is set in the capability, not just some
                     // of them.
-                    if (((Int64)tempUnit.Capability & (Int64)CommonLib.DaemonCapability.CCD_AUX_CTRL) == (Int64)CommonLib.DaemonCapability.CCD_AUX_CTRL)
+                    if (((Int64)camera.Capability & (Int64)CommonLib.DaemonCapability.CCD_AUX_CTRL) == (Int64)CommonLib.DaemonCapability.CCD_AUX_CTRL)
                     {
                         bRes = true;
                     }
@@ -79,12 +79,12 @@ namespace DllInstantMan.UIPannel
         public void DoAuxControl(uint index, int status, Guid nCamUID)
         {
             CommonLib.Control.ExtAuxCtrl nCtrl = new CommonLib.Control.ExtAuxCtrl();
-            CommonLib.Control.ExtAuxCtrl.ListItem tempItem = new CommonLib.Control.ExtAuxCtrl.ListItem();
-            tempItem.m_nIndex = index;
-            tempItem.m_nStatus = status;
-            tempItem.m_nType = (uint)CommonLib.EXT_CTRL_TYPE.ECT_AUX_CTRL;
+            CommonLib.Control.ExtAuxCtrl.ListItem auxItem = new CommonLib.Control.ExtAuxCtrl.ListItem();
+            auxItem.m_nIndex = index;
+            auxItem.m_nStatus = status;
+            auxItem.m_nType = (uint)CommonLib.EXT_CTRL_TYPE.ECT_AUX_CTRL;
 
-            nCtrl.m_lstItem.Add(tempItem);
+            nCtrl.m_lstItem.Add(auxItem);
 
             nCtrl.Uuid = nCamUID;
 
