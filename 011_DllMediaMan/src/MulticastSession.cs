@@ -574,9 +574,9 @@ namespace DllMediaMan
 
                     if (h265Frame != null && timeStamp == p_timeStamp)
                     {
-                        int nTmpLen = nSumBufLen + h265Frame.Length;
+                        int nTotalLen = nSumBufLen + h265Frame.Length;
 
-                        if (nTmpLen < FRAME_BUFFER_SIZE)
+                        if (nTotalLen < FRAME_BUFFER_SIZE)
                         {
                             Buffer.BlockCopy(h265Frame, 0, frameBuffer, nSumBufLen, h265Frame.Length);
                             nSumBufLen += h265Frame.Length;
@@ -587,7 +587,7 @@ namespace DllMediaMan
                             Buffer.BlockCopy(h265Frame, 0, frameBuffer, nSumBufLen, h265Frame.Length);
                             nSumBufLen += h265Frame.Length;
 
-                            FRAME_BUFFER_SIZE = nTmpLen;
+                            FRAME_BUFFER_SIZE = nTotalLen;
                         }
                     }
 
@@ -678,9 +678,9 @@ namespace DllMediaMan
                     h264Frame = ExtractH264NALUnit(payload);
                     if (h264Frame != null)
                     {
-                        int nTmpLen = nsumBufLen + h264Frame.Length;
+                        int nTotalLen = nsumBufLen + h264Frame.Length;
 
-                        if (nTmpLen < FRAME_BUFFER_SIZE)
+                        if (nTotalLen < FRAME_BUFFER_SIZE)
                         {
                             Buffer.BlockCopy(h264Frame, 0, frameBuffer, nsumBufLen, h264Frame.Length);
                             nsumBufLen += h264Frame.Length;
@@ -691,7 +691,7 @@ namespace DllMediaMan
                             Buffer.BlockCopy(h264Frame, 0, frameBuffer, nsumBufLen, h264Frame.Length);
                             nsumBufLen += h264Frame.Length;
 
-                            FRAME_BUFFER_SIZE = nTmpLen;
+                            FRAME_BUFFER_SIZE = nTotalLen;
                         }
                     }
 
@@ -757,9 +757,9 @@ namespace DllMediaMan
                     timeStamp = ExtractTimeStamp(p.Buffer);
 
                     mpeg4Frame = GetPayLoad(p);
-                    int nTmpLen = nsumBufLen + mpeg4Frame.Length;
+                    int nTotalLen = nsumBufLen + mpeg4Frame.Length;
 
-                    if (nTmpLen < FRAME_BUFFER_SIZE)
+                    if (nTotalLen < FRAME_BUFFER_SIZE)
                     {
                         Buffer.BlockCopy(mpeg4Frame, 0, frameBuffer, nsumBufLen, mpeg4Frame.Length);
                         nsumBufLen += mpeg4Frame.Length;
@@ -770,7 +770,7 @@ namespace DllMediaMan
                         Buffer.BlockCopy(mpeg4Frame, 0, frameBuffer, nsumBufLen, mpeg4Frame.Length);
                         nsumBufLen += mpeg4Frame.Length;
 
-                        FRAME_BUFFER_SIZE = nTmpLen;
+                        FRAME_BUFFER_SIZE = nTotalLen;
                     }
                     
                     if (marker)
@@ -827,9 +827,9 @@ namespace DllMediaMan
                     timeStamp = ExtractTimeStamp(p.Buffer);
                     jpgFrame = ExtractJPEGPayLoad(GetPayLoad(p));
 
-                    int nTmpLen = nsumBufLen + jpgFrame.Length;
+                    int nTotalLen = nsumBufLen + jpgFrame.Length;
 
-                    if (nTmpLen < FRAME_BUFFER_SIZE)
+                    if (nTotalLen < FRAME_BUFFER_SIZE)
                     {
                         Buffer.BlockCopy(jpgFrame, 0, frameBuffer, nsumBufLen, jpgFrame.Length);
                         nsumBufLen += jpgFrame.Length;
@@ -840,7 +840,7 @@ namespace DllMediaMan
                         Buffer.BlockCopy(jpgFrame, 0, frameBuffer, nsumBufLen, jpgFrame.Length);
                         nsumBufLen += jpgFrame.Length;
 
-                        FRAME_BUFFER_SIZE = nTmpLen;
+                        FRAME_BUFFER_SIZE = nTotalLen;
                     }
                     m_bFrameDrop = true;
 
@@ -896,9 +896,9 @@ namespace DllMediaMan
                     }
                     else
                     {
-                        int nTmpLen = frameBuffer.Length;
+                        int nOldLen = frameBuffer.Length;
                         Array.Resize<byte>(ref frameBuffer, frameBuffer.Length + testFrame.Length);
-                        Buffer.BlockCopy(testFrame, 0, frameBuffer, nTmpLen, testFrame.Length);
+                        Buffer.BlockCopy(testFrame, 0, frameBuffer, nOldLen, testFrame.Length);
                     }
                 }
 
@@ -1155,18 +1155,18 @@ namespace DllMediaMan
                     {
                         if (nPayLoadNum == H264_PAYLOAD_TYPE)
                         {
-                            RecvPacket tmpPacket = null;
+                            RecvPacket firstPacket = null;
                             lock (m_RtpPackets)
                             {
                                 if (m_RtpPackets.Count > 0)
-                                    tmpPacket = (RecvPacket)m_RtpPackets.Peek();
+                                    firstPacket = (RecvPacket)m_RtpPackets.Peek();
                             }
 
-                            if (tmpPacket != null)
+                            if (firstPacket != null)
                             {
-                                byte[] tmpPayload = this.GetPayLoad(tmpPacket);
+                                byte[] firstPayload = this.GetPayLoad(firstPacket);
 
-                                if (IsH264Codec(tmpPayload))
+                                if (IsH264Codec(firstPayload))
                                 {
                                     media = MakeH264Frame();
                                 }
