@@ -203,10 +203,10 @@ namespace DllDeviceMan
         {
             BaseUnit storedUnit = null;
             byte[] OID = null; ;
-            byte[] TmpOID = null;
+            byte[] storedOID = null;
 
             // Initialize Field
-            storedUnit = null; TmpOID = null;
+            storedUnit = null; storedOID = null;
 
             Monitor.Enter(m_lstUnit);
             OID = CommUtil.GetOIDFromBaseUnit(unit);
@@ -215,15 +215,15 @@ namespace DllDeviceMan
             foreach (BaseUnit listUnit in m_lstUnit)
             {
                 storedUnit = listUnit;
-                TmpOID = CommUtil.GetOIDFromBaseUnit(storedUnit);
+                storedOID = CommUtil.GetOIDFromBaseUnit(storedUnit);
 
                 // Units without an OID are skipped. If the passed unit has no OID, nothing matches
                 // and -1 is returned.
-                if (OID == null || TmpOID == null)
+                if (OID == null || storedOID == null)
                     continue;
 
                 // An exact OID match including MAC, while UpdateObject matches without MAC.
-                if (DeviceCenter.CompareOID(OID, TmpOID) == 0)
+                if (DeviceCenter.CompareOID(OID, storedOID) == 0)
                 {
                     m_lstUnit.Remove(storedUnit);
                     Monitor.Exit(m_lstUnit);
@@ -253,7 +253,7 @@ namespace DllDeviceMan
             int i = 0;
 
             byte[] OID = null;
-            byte[] TmpOID = null;
+            byte[] storedOID = null;
 
             BaseUnit storedUnit = null;
             BaseUnit newUnit = null;
@@ -266,15 +266,15 @@ namespace DllDeviceMan
             {
                 storedUnit = listUnit;
 
-                TmpOID = CommUtil.GetOIDFromBaseUnit(storedUnit);
+                storedOID = CommUtil.GetOIDFromBaseUnit(storedUnit);
 
-                if (OID == null || TmpOID == null)
+                if (OID == null || storedOID == null)
                 {
                     ++i;
                     continue;
                 }
 
-                if (DeviceCenter.CompareOIDWithoutMAC(OID, TmpOID) == 0)
+                if (DeviceCenter.CompareOIDWithoutMAC(OID, storedOID) == 0)
                 {
                     // The stored entry is replaced as a whole, not merged with the old one.
                     if (unit.GetType() == typeof(VideoWall))
