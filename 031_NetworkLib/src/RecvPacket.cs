@@ -134,19 +134,19 @@ namespace NetworkLib
             {
                 if (m_nLength < value)
                 {
-                    byte[] btTemp = new byte[value];
-                    System.Buffer.BlockCopy(m_btBuffer, 0, btTemp, 0, m_nRecvLength);
+                    byte[] btNewBuffer = new byte[value];
+                    System.Buffer.BlockCopy(m_btBuffer, 0, btNewBuffer, 0, m_nRecvLength);
                     m_nLength = value;
                     m_btBuffer = null;
-                    m_btBuffer = btTemp;
+                    m_btBuffer = btNewBuffer;
                 }
                 else if ( m_nRecvLength < value )
                 {
-                    byte[] btTemp = new byte[value];
-                    System.Buffer.BlockCopy(m_btBuffer, 0, btTemp, 0, m_nRecvLength);
+                    byte[] btNewBuffer = new byte[value];
+                    System.Buffer.BlockCopy(m_btBuffer, 0, btNewBuffer, 0, m_nRecvLength);
                     m_nLength = value;
                     m_btBuffer = null;
-                    m_btBuffer = btTemp;
+                    m_btBuffer = btNewBuffer;
                 }
             }
 		}
