@@ -638,13 +638,13 @@ namespace DllSystemMan
                 else if (EvtObj.m_nCommand == EVENT_TYPE.MEDIA_PLAY_TO_END)
                 {
                     MediaReq medReq = (MediaReq)EvtObj.m_lstData[0];
-                    MediaReq medReqTemp = new MediaReq();
-                    medReqTemp.Uuid = medReq.Uuid;
-                    medReqTemp.m_nProfile = medReq.m_nProfile;
-                    medReqTemp.m_nMediaID = token.m_nMediaID;
-                    medReqTemp.m_nStreamType = m_nStreamType;
+                    MediaReq tokenMedReq = new MediaReq();
+                    tokenMedReq.Uuid = medReq.Uuid;
+                    tokenMedReq.m_nProfile = medReq.m_nProfile;
+                    tokenMedReq.m_nMediaID = token.m_nMediaID;
+                    tokenMedReq.m_nStreamType = m_nStreamType;
                     eObj.m_lstData.Clear();
-                    eObj.m_lstData.Add(medReqTemp);
+                    eObj.m_lstData.Add(tokenMedReq);
                 }
                 m_ISysMan.OnEventEx(eObj, lstReqMan);
             }

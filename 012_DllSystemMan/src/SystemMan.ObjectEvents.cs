@@ -191,10 +191,10 @@ namespace DllSystemMan
                                             // The cast assumes every entry in m_lstData is a
                                             // BaseUnit; any other type throws
                                             // InvalidCastException.
-                                            BaseUnit tempUnit = m_DataCenter.GetChannel(((BaseUnit)EvtObj.m_lstData[i]).Uuid);
-                                            if (tempUnit != null && tempUnit.Uuid != EvtObj.m_Uuid)
+                                            BaseUnit storedUnit = m_DataCenter.GetChannel(((BaseUnit)EvtObj.m_lstData[i]).Uuid);
+                                            if (storedUnit != null && storedUnit.Uuid != EvtObj.m_Uuid)
                                             {
-                                                lstObjUnit.Add(tempUnit);
+                                                lstObjUnit.Add(storedUnit);
                                             }
                                         }
                                         break;
