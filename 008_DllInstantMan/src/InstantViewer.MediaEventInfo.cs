@@ -325,7 +325,7 @@ namespace DllInstantMan
 					m_lbEvtType.Size = new Size(m_EvtInfoBox.Size.Width - m_lbConfirmTime.Width, m_lbEvtType.Size.Height);
 					m_bCreateEPosPanel = false;
 				}
-				else if ((int)m_DataCenter.EvtTable.Get(InsPopupInfo.log.m_nType).m_nUnitType == 18)
+				else if (m_DataCenter.EvtTable.Get(InsPopupInfo.log.m_nType).m_nUnitType == UNIT_TYPE.EPOS)
 				{
 					if (!m_bCreateEPosPanel)
 					{
