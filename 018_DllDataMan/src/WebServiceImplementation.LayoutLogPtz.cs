@@ -394,8 +394,7 @@ namespace DllDataMan
             HTTP_STATUS_CODE HttpStatus = m_WebServiceStub.GET_FAVORITE(nUID, ref favoriteInfo);
             if (HttpStatus == HTTP_STATUS_CODE.HTTP_OK && favoriteInfo != null)
             {
-                List<Favorite> list = ObjConverter.ConvertFavorite(favoriteInfo);
-                FavoriteInfoList.AddRange(list);
+                FavoriteInfoList.AddRange(ObjConverter.ConvertFavorite(favoriteInfo));
                 return FavoriteInfoList;
             }
             return null;
@@ -448,8 +447,7 @@ namespace DllDataMan
             {
                 return null;
             }
-            List<Layout> list = ObjConverter.ConvertLayoutListForVMC(model);
-            layoutInfoList.AddRange(list);
+            layoutInfoList.AddRange(ObjConverter.ConvertLayoutListForVMC(model));
             return layoutInfoList;
         }
 

@@ -55,8 +55,7 @@ namespace DllDataMan
 				nResult = (int)m_WebServiceStub.GET_SPOT(ParentUuid.ToString(), Uuid.ToString(), "deep", ref spot_ret);
 				if (nResult == (int)HTTP_STATUS_CODE.HTTP_OK && spot_ret != null)
 				{
-					BaseObj obj = ObjConverter.ConvertStubModelToMonitorSpot(spot_ret);
-					spotList.Add(obj);
+					spotList.Add(ObjConverter.ConvertStubModelToMonitorSpot(spot_ret));
 					return spotList;
 				}
 
@@ -103,8 +102,7 @@ namespace DllDataMan
 				nResult = (int)m_WebServiceStub.GET_SPOT(ParentUuid.ToString(), Uuid.ToString(), "deep", ref spot_ret);
 				if (nResult == (int)HTTP_STATUS_CODE.HTTP_OK && spot_ret != null)
 				{
-					BaseObj obj = ObjConverter.ConvertStubModelToWallSpot(spot_ret);
-					spotList.Add(obj);
+					spotList.Add(ObjConverter.ConvertStubModelToWallSpot(spot_ret));
 					return spotList;
 				}
 
@@ -149,8 +147,7 @@ namespace DllDataMan
 				nResult = (int)m_WebServiceStub.GET_SPOT(ParentuUuid.ToString(), Uuid.ToString(), "deep", ref spot_ret);
 				if (nResult == (int)HTTP_STATUS_CODE.HTTP_OK && spot_ret != null)
 				{
-					BaseObj obj = ObjConverter.ConvertStubModelToTileSpot(spot_ret);
-					spotList.Add(obj);
+					spotList.Add(ObjConverter.ConvertStubModelToTileSpot(spot_ret));
 					return spotList;
 				}
 
@@ -195,8 +192,7 @@ namespace DllDataMan
 			nResult = (int)m_WebServiceStub.GET_SEQUENCE(ParentUuid.ToString(), Uuid.ToString(), "deep", ref layout_ret);
 			if (nResult == (int)HTTP_STATUS_CODE.HTTP_OK && layout_ret != null)
 			{
-				BaseObj obj = ObjConverter.ConvertStubModelToMonitorSequence(layout_ret);
-				l_monitorSeq.Add(obj);
+				l_monitorSeq.Add(ObjConverter.ConvertStubModelToMonitorSequence(layout_ret));
 				return l_monitorSeq;
 			}
 
