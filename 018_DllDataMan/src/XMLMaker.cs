@@ -659,24 +659,24 @@ namespace DllDataMan
             writer.WriteEndElement();
             // 조회 시간 설정 조건 
             writer.WriteElementString("TimeBase", string.Format("{0}", (uint)logQuery.m_nTimeType));
-            string sTemp = "";
-            string eTemp = "";
+            string strStartTime = "";
+            string strEndTime = "";
             DateTime dt;
             // By default the start and end times go as time_t values counted from the UTC instant,
             // so the local time is first converted to UTC.
             dt = logQuery.m_tStart.ToUniversalTime();
-            sTemp = string.Format("{0}", CommUtil.ConvertDateTimeToTimeT(dt));
+            strStartTime = string.Format("{0}", CommUtil.ConvertDateTimeToTimeT(dt));
             dt = logQuery.m_tEnd.ToUniversalTime();
-            eTemp = string.Format("{0}", CommUtil.ConvertDateTimeToTimeT(dt));
+            strEndTime = string.Format("{0}", CommUtil.ConvertDateTimeToTimeT(dt));
             // In time-string mode the values above are replaced with the local times formatted as
             // "yyyy-MM-dd HH:mm:ss", with no UTC conversion.
             if (logQuery.m_nTimeType == CONFIRM_TIME_TYPE.CT_TIMESTRING)
             {
-                sTemp = string.Format("{0:yyyy-MM-dd HH:mm:ss}", logQuery.m_tStart);
-                eTemp = string.Format("{0:yyyy-MM-dd HH:mm:ss}", logQuery.m_tEnd);
+                strStartTime = string.Format("{0:yyyy-MM-dd HH:mm:ss}", logQuery.m_tStart);
+                strEndTime = string.Format("{0:yyyy-MM-dd HH:mm:ss}", logQuery.m_tEnd);
             }
-            writer.WriteElementString("StartTime", string.Format("{0}", sTemp));
-            writer.WriteElementString("EndTime", string.Format("{0}", eTemp));
+            writer.WriteElementString("StartTime", string.Format("{0}", strStartTime));
+            writer.WriteElementString("EndTime", string.Format("{0}", strEndTime));
             // Page is written from the result start index as given, with no conversion.
             writer.WriteElementString("Page", string.Format("{0}", logQuery.m_nResStartIndex));
             writer.WriteElementString("NumPerPage", string.Format("{0}", (uint)logQuery.m_nResCount));
