@@ -390,27 +390,27 @@ namespace VMM
                     {
                         for (int nColumn = Column; nColumn < Column + ColumnCount; nColumn++)
                         {
-                            MonitorTile temp = GetMonitorTileTag(nRow, nColumn);
+                            MonitorTile cellTile = GetMonitorTileTag(nRow, nColumn);
                             // The position is written before the copy, so each entry in
                             // glistbeforeTile keeps where the tile sat and its state before the
                             // overwrite.
-                            temp.nRow = (uint)nRow;//수정 20130226
-                            temp.nColumn = (uint)nColumn;//수정 20130226
-                            glistbeforeTile.Add(temp.Copy());
+                            cellTile.nRow = (uint)nRow;//수정 20130226
+                            cellTile.nColumn = (uint)nColumn;//수정 20130226
+                            glistbeforeTile.Add(cellTile.Copy());
 
-                            temp.nSourceIndex = monitorTile.nSourceIndex;
+                            cellTile.nSourceIndex = monitorTile.nSourceIndex;
                             // strMLName is cleared, so the text written below shows an empty name
                             // on every cell of the range.
-                            temp.strMLName = "";
-                            temp.nSourceType = monitorTile.nSourceType;
-                            temp.nLayoutPattern = monitorTile.nLayoutPattern;
-                            temp.layoutCameraGroup = monitorTile.layoutCameraGroup;
-                            temp.LayoutItemUuid = monitorTile.LayoutItemUuid;
-                            temp.nLayoutType = monitorTile.nLayoutType;
-                            temp.nItemType = monitorTile.nItemType;
+                            cellTile.strMLName = "";
+                            cellTile.nSourceType = monitorTile.nSourceType;
+                            cellTile.nLayoutPattern = monitorTile.nLayoutPattern;
+                            cellTile.layoutCameraGroup = monitorTile.layoutCameraGroup;
+                            cellTile.LayoutItemUuid = monitorTile.LayoutItemUuid;
+                            cellTile.nLayoutType = monitorTile.nLayoutType;
+                            cellTile.nItemType = monitorTile.nItemType;
 
-                            SetMonitorTileTag(nRow, nColumn, temp.Copy());
-                            SetCellText(SpreadType, nRow, nColumn, temp.nWallMonitorIndex.ToString(), temp.strMLName);
+                            SetMonitorTileTag(nRow, nColumn, cellTile.Copy());
+                            SetCellText(SpreadType, nRow, nColumn, cellTile.nWallMonitorIndex.ToString(), cellTile.strMLName);
 
                             nCount++;
                         }
@@ -434,10 +434,10 @@ namespace VMM
                 {
                     for (int nColumn = Column; nColumn < Column + ColumnCount; nColumn++)
                     {
-                        WallMonitor temp = (WallMonitor)m_fpSpreadWall_Sheet1.Cells[nRow, nColumn].Tag;
-                        if (temp != null)
+                        WallMonitor cellMonitor = (WallMonitor)m_fpSpreadWall_Sheet1.Cells[nRow, nColumn].Tag;
+                        if (cellMonitor != null)
                         {
-                            temp.m_nSourceIndex = wallMonitor.m_nSourceIndex;
+                            cellMonitor.m_nSourceIndex = wallMonitor.m_nSourceIndex;
 
                             // The top-left tag is known to be non-null, so that cell is always the
                             // one kept. Every other tagged cell in the range takes the source
@@ -446,8 +446,8 @@ namespace VMM
                             if (bFirstCell)
                             {
 
-                                m_fpSpreadWall_Sheet1.Cells[nRow, nColumn].Tag = temp;
-                                SetCellText(SpreadType, nRow, nColumn, temp.m_nWallMonitorIndex.ToString(), temp.m_strSourceName);
+                                m_fpSpreadWall_Sheet1.Cells[nRow, nColumn].Tag = cellMonitor;
+                                SetCellText(SpreadType, nRow, nColumn, cellMonitor.m_nWallMonitorIndex.ToString(), cellMonitor.m_strSourceName);
                                 bFirstCell = false;
                             }
                             else

@@ -116,9 +116,9 @@ namespace VMM
                         // and clears the stored name and description.
                         if (monitorTile.strItemInfo == "" && monitorTile.strMLName == "")
                         {
-                            Layout temp = new Layout();
-                            temp.m_nLayoutType = LAYOUT_TYPE.APP_LAYOUT_NOT_CHANGE;
-                            layoutDoubleclicked_MonitorLayout = temp;
+                            Layout notChangeLayout = new Layout();
+                            notChangeLayout.m_nLayoutType = LAYOUT_TYPE.APP_LAYOUT_NOT_CHANGE;
+                            layoutDoubleclicked_MonitorLayout = notChangeLayout;
 
                             strfpSpreadWallCell_MonitorLayoutName = "";
                             strfpSpreadWallCell_MonitorLayoutDescription = "";
