@@ -192,8 +192,8 @@ namespace VMM
             }
             
             List<WallMonitor> wallMonitorList = ucspread.GetSelectedWallMonitorTagList();
-            VideoWall temp = new VideoWall();
-            temp.m_lstWallMonitor = wallMonitorList;
+            VideoWall spreadWall = new VideoWall();
+            spreadWall.m_lstWallMonitor = wallMonitorList;
             foreach (UnitModel unitParent in Decoders)
             {
                 foreach (UnitModel unitDecoder in unitParent.Children)
@@ -207,7 +207,7 @@ namespace VMM
                             selectedWallComboItem.wallDevice.m_nWallType == WALL_TYPE.CELL_NUMBER_WALL_TYPE ||
                             selectedWallComboItem.wallDevice.m_nWallType == WALL_TYPE.DIRECT_WALL_TYPE)
                         {
-                            if (temp.m_lstWallMonitor.FindAll(x => x.m_DecoderUuid == unitDecoder.Uuid &&
+                            if (spreadWall.m_lstWallMonitor.FindAll(x => x.m_DecoderUuid == unitDecoder.Uuid &&
                                                             x.m_nDecoderMonitorIndex == (unitMonitor.Unit as DecoderMonitor).m_nDecoderMonitorIndex).Count > 0)
                             {
                                 unitMonitor.IsBold = true;
@@ -264,9 +264,9 @@ namespace VMM
             decoderSource.ParentUuid = vmgUuid;
             decoderSource.m_nDecoderType = DECODER_TYPE.NONE_DECODER_TYPE;
             decoderSource.Name = "Other Device";
-            var list = allDecoderOfVMG.ToList();
-            list.Add(decoderSource);
-            allDecoderOfVMG = list;
+            var decoderItems = allDecoderOfVMG.ToList();
+            decoderItems.Add(decoderSource);
+            allDecoderOfVMG = decoderItems;
             linearDevices = new SortedList<System.Guid, List<UnitModel>>();
             Decoders = CMCommUtil.SortUnitListAsUnitModelsForDecoderMonitorTree(allDecoderOfVMG, rootItem, systemManager.m_UserInfo.ParentUuid);
 
@@ -617,10 +617,10 @@ namespace VMM
                     int nByteDecoderCount = 0;
                     foreach (DecoderMonitor each in targetList)
                     {
-                        DecoderServer temp = dataCenter.SelectItem(CHANNEL_TYPE.DECODER, each.ParentUuid) as DecoderServer;
-                        if (temp != null)
+                        DecoderServer parentDecoder = dataCenter.SelectItem(CHANNEL_TYPE.DECODER, each.ParentUuid) as DecoderServer;
+                        if (parentDecoder != null)
                         {
-                            if (temp.m_nDecoderType == DECODER_TYPE.DECODER_BYTE_TYPE)
+                            if (parentDecoder.m_nDecoderType == DECODER_TYPE.DECODER_BYTE_TYPE)
                             {
                                 ++nByteDecoderCount;
                             }
@@ -782,7 +782,7 @@ namespace VMM
             uint returnValue = 0;
             try
             {
-                List<DecoderMonitor> temp = new List<DecoderMonitor>();
+                List<DecoderMonitor> lstDecoderMonitor = new List<DecoderMonitor>();
 
                 // 연결되어 있는 디코더 가져오기
                 List<BaseUnit> lstDecoder = dataCenter.SelectItemList(CHANNEL_TYPE.DECODER_MONITOR, "list") as List<BaseUnit>;
@@ -792,11 +792,11 @@ namespace VMM
                     {
                         if (decoder.Uuid == DecoderUuid)
                         {
-                            for (int i = 0; i < temp.Count; i++)
+                            for (int i = 0; i < lstDecoderMonitor.Count; i++)
                             {
-                                if (DecoderMonitorUuid == temp[i].Uuid)
+                                if (DecoderMonitorUuid == lstDecoderMonitor[i].Uuid)
                                 {
-                                    returnValue = temp[i].m_nDecoderMonitorIndex;
+                                    returnValue = lstDecoderMonitor[i].m_nDecoderMonitorIndex;
                                     break;
                                 }
                             }
