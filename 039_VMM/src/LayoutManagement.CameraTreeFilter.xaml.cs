@@ -88,14 +88,14 @@ namespace VMM
                                 // WallLayout are not scanned.
                                 if (unit.GetType() == typeof(WallLayout))
                                 {
-                                    foreach (WallLayout.WallLayoutItem temp in ((WallLayout)unit).m_lstWallLayoutItem)
+                                    foreach (WallLayout.WallLayoutItem wallLayoutItem in ((WallLayout)unit).m_lstWallLayoutItem)
                                     {
                                         // Empty monitor ids and repeated ids are skipped, so the
                                         // first wall layout item seen for an id is the one kept.
-                                        if (temp.m_MonitorItemUuid == Guid.Empty) { }
-                                        else if (WallLayoutItems.ContainsKey(temp.m_MonitorItemUuid)) { }
+                                        if (wallLayoutItem.m_MonitorItemUuid == Guid.Empty) { }
+                                        else if (WallLayoutItems.ContainsKey(wallLayoutItem.m_MonitorItemUuid)) { }
                                         else
-                                            WallLayoutItems.Add(temp.m_MonitorItemUuid, temp);
+                                            WallLayoutItems.Add(wallLayoutItem.m_MonitorItemUuid, wallLayoutItem);
                                     }
                                 }
                             }

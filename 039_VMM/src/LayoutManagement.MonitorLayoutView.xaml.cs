@@ -86,18 +86,18 @@ namespace VMM
                     // The wall editor spread is read at the navigator's selected cell, so both
                     // spreads must share the same row and column grid. They are kept in sync when
                     // the view becomes visible.
-                    MonitorTile temp = ucspread.GetMonitorTileTag(MonitorLayoutView.ucspread_WallLayout.iSelectedRow, MonitorLayoutView.ucspread_WallLayout.iSelectedColumn);
+                    MonitorTile selectedTile = ucspread.GetMonitorTileTag(MonitorLayoutView.ucspread_WallLayout.iSelectedRow, MonitorLayoutView.ucspread_WallLayout.iSelectedColumn);
 
                     if (!MonitorLayoutView.IsSelectPattern)
                     {
                         // With no pattern picked and the first camera slot empty, an analog
                         // decoder gets the analog decoder pattern and a digital one gets 2x2.
                         // Index 0 must exist in the camera array.
-                        if (temp.nDecoderType == DECODER_TYPE.DECODER_TYPE_ANALOG && temp.layoutCameraGroup.m_arrCamUuid[0] == System.Guid.Empty)
+                        if (selectedTile.nDecoderType == DECODER_TYPE.DECODER_TYPE_ANALOG && selectedTile.layoutCameraGroup.m_arrCamUuid[0] == System.Guid.Empty)
                         {
                             layout.m_nPattern = LAYOUT_PATTERN.LAYOUT_PATTERN_ANALOG_DECODER;
                         }
-                        else if (temp.nDecoderType == DECODER_TYPE.DECODER_TYPE_DIGITAL && temp.layoutCameraGroup.m_arrCamUuid[0] == System.Guid.Empty)
+                        else if (selectedTile.nDecoderType == DECODER_TYPE.DECODER_TYPE_DIGITAL && selectedTile.layoutCameraGroup.m_arrCamUuid[0] == System.Guid.Empty)
                         {
                             layout.m_nPattern = LAYOUT_PATTERN.LAYOUT_PATTERN_2x2;
                         }
@@ -113,10 +113,10 @@ namespace VMM
             // with gLayout's pattern and screen mode.
             if (tile.LayoutItemUuid != System.Guid.Empty && MonitorLayoutView.gNewExitedLayout != LayoutManagementPopupUserControlMonitorLayoutView.NEW_EXISTED_LAYOUT.NEW_LAYOUT)
             {
-                CommonLib.Channels.Layout temp = new CommonLib.Channels.Layout();
-                temp.m_nPattern = MonitorLayoutView.gLayout.m_nPattern;
-                temp.m_nScreenMode = MonitorLayoutView.gLayout.m_nScreenMode;
-                layout = MonitorLayoutView.ucspread_MonitorLayout.SaveMonitorLayout(temp).DeepCopy();
+                CommonLib.Channels.Layout patternLayout = new CommonLib.Channels.Layout();
+                patternLayout.m_nPattern = MonitorLayoutView.gLayout.m_nPattern;
+                patternLayout.m_nScreenMode = MonitorLayoutView.gLayout.m_nScreenMode;
+                layout = MonitorLayoutView.ucspread_MonitorLayout.SaveMonitorLayout(patternLayout).DeepCopy();
 
                 var layout32temp = dataCenter.SelectItem(CONFIGURATION_TYPE.TYPE_VIDEOWALL_MONITOR_LAYOUT, tile.LayoutItemUuid) as CommonLib.Channels.Layout;
                 layout32temp.m_arrCamUuid = layout.m_arrCamUuid;

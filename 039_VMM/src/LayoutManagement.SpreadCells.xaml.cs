@@ -682,8 +682,8 @@ namespace VMM
 
                     if (layout == null)
                     {
-                        VideoWall temp = ucSelectedWallDevice.DeepCopy();
-                        VideoWall vw = dataCenter.SelectItem(CHANNEL_TYPE.VIDEOWALL, temp.Uuid) as VideoWall;
+                        VideoWall wallCopy = ucSelectedWallDevice.DeepCopy();
+                        VideoWall vw = dataCenter.SelectItem(CHANNEL_TYPE.VIDEOWALL, wallCopy.Uuid) as VideoWall;
                         systemManager.SVMC_ShowMonitorLayout(ucSelectedWallDevice.ParentUuid,
                                                               ucSelectedWallDevice.Uuid,
                                                               selectedWallLayoutNodeItem.wallLayout.Uuid,
@@ -695,8 +695,8 @@ namespace VMM
                     if (monitorTile.nLayoutPattern != layout.m_nPattern ||
                         !CommUtil.CompareCameraUuid(monitorTile.layoutCameraGroup.m_arrCamUuid, layout.m_arrCamUuid))
                     {
-                        VideoWall temp = ucSelectedWallDevice.DeepCopy();
-                        VideoWall vw = dataCenter.SelectItem(CHANNEL_TYPE.VIDEOWALL, temp.Uuid) as VideoWall;
+                        VideoWall wallCopy = ucSelectedWallDevice.DeepCopy();
+                        VideoWall vw = dataCenter.SelectItem(CHANNEL_TYPE.VIDEOWALL, wallCopy.Uuid) as VideoWall;
 
                         if (vw != null && vw.m_LastWallModeType == WALLMODE.NORMAL)
                         {
@@ -711,10 +711,10 @@ namespace VMM
 
                 if (!bUnsavedCGOnly)
                 {
-                    VideoWall temp = ucSelectedWallDevice.DeepCopy();
-                    if (temp != null)
+                    VideoWall wallCopy = ucSelectedWallDevice.DeepCopy();
+                    if (wallCopy != null)
                     {
-                        VideoWall vw = dataCenter.SelectItem(CHANNEL_TYPE.VIDEOWALL, temp.Uuid) as VideoWall;
+                        VideoWall vw = dataCenter.SelectItem(CHANNEL_TYPE.VIDEOWALL, wallCopy.Uuid) as VideoWall;
                         if (vw != null)
                         {
                             // Outside NORMAL mode, relay, credence tag and secondary console cells
