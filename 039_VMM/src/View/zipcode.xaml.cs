@@ -276,8 +276,8 @@ namespace VMM.View
                 // new text even if the method returns at the null check.
                 nc.Description = DateTime.Now.ToString();
 
-                MonitorSequence.MonitorSequenceItem item1 = new MonitorSequence.MonitorSequenceItem();
-                MonitorSequence.MonitorSequenceItem item2 = new MonitorSequence.MonitorSequenceItem();
+                MonitorSequence.MonitorSequenceItem firstItem = new MonitorSequence.MonitorSequenceItem();
+                MonitorSequence.MonitorSequenceItem secondItem = new MonitorSequence.MonitorSequenceItem();
                 var listLayout = dataCenter.SelectItemList(CONFIGURATION_TYPE.MonitorLayout, "list") as List<BaseConfig>;
                 if (listLayout == null)
                     return;
@@ -285,21 +285,21 @@ namespace VMM.View
                 // both items keep their default layout field.
                 if (listLayout.Count > 1)
                 {
-                    item1.m_MonitorLayoutUuid = listLayout[0].Uuid;
-                    item2.m_MonitorLayoutUuid = listLayout[1].Uuid;
+                    firstItem.m_MonitorLayoutUuid = listLayout[0].Uuid;
+                    secondItem.m_MonitorLayoutUuid = listLayout[1].Uuid;
                 }
 
-                item1.m_nDuration = 10;
-                item1.m_nOrder = 1;
+                firstItem.m_nDuration = 10;
+                firstItem.m_nOrder = 1;
 
-                item2.m_nDuration = 20;
-                item2.m_nOrder = 2;
+                secondItem.m_nDuration = 20;
+                secondItem.m_nOrder = 2;
 
                 // Clearing first leaves exactly two items: order 1 lasting 10 and order 2 lasting
                 // 20, 30 in all.
                 nc.m_lstMonitorSequenceItem.Clear();
-                nc.m_lstMonitorSequenceItem.Add(item1);
-                nc.m_lstMonitorSequenceItem.Add(item2);
+                nc.m_lstMonitorSequenceItem.Add(firstItem);
+                nc.m_lstMonitorSequenceItem.Add(secondItem);
 
                 systemManager.SVMC_SetMonitorSeq(nc);
             }
