@@ -1462,16 +1462,16 @@ namespace VMM
                             if (!bExisted && newDevice.m_strModelType.Contains("Wall"))
                             {
                                 String strStatus = "Unregistration";
-                                List<BaseUnit> al = dataCenter.SelectItemList(CHANNEL_TYPE.WALL, "list") as List<BaseUnit>;
-                                if (al != null)
+                                List<BaseUnit> wallUnits = dataCenter.SelectItemList(CHANNEL_TYPE.WALL, "list") as List<BaseUnit>;
+                                if (wallUnits != null)
                                 {
-                                    List<BaseUnit> tmp = al.FindAll(
+                                    List<BaseUnit> sameAddressWalls = wallUnits.FindAll(
                                         delegate(BaseUnit x)
                                     {
                                         return (((VideoWall)x).NetInfo.GetAddress(CommonLib.ADDRESS_TYPE.LIVE) == newDevice.m_strIPAddress
                                         && ((VideoWall)x).NetInfo.GetPort(CommonLib.ADDRESS_TYPE.LIVE) == newDevice.m_nPort);
                                     });
-                                    if (tmp != null && tmp.Count > 0)
+                                    if (sameAddressWalls != null && sameAddressWalls.Count > 0)
                                     {
                                         strStatus = "Registration";
                                     }
