@@ -1277,20 +1277,20 @@ namespace VMM
 
                 SpotEventItemCollection.Clear();
 
-                uint tmpNumber = 1;
+                uint rowNumber = 1;
 
                 // A grid row appears only when the sender is a child of some recorder in the tree
                 // and the mapped camera and its recorder still exist. Numbers stay consecutive
                 // over the rows actually shown.
                 foreach (CommonLib.Channels.TileSpot.TileSpotEvent SpotEvent in CurrentSpotEventList)
                 {
-                    Func<VMM.Infrastructure.EnhancedTreeViewItem, bool> orderby = null;
+                    Func<VMM.Infrastructure.EnhancedTreeViewItem, bool> matchesSender = null;
                     UnitModel findDevice = null;
                     foreach (UnitModel device in ExternalDevices)
                     {
                         var child = device.Children;
-                        orderby = x => ((VMM.Model.UnitModel)x).Unit.Uuid == SpotEvent.m_EventSenderUuid;
-                        findDevice = child.FirstOrDefault(orderby) as VMM.Model.UnitModel;
+                        matchesSender = x => ((VMM.Model.UnitModel)x).Unit.Uuid == SpotEvent.m_EventSenderUuid;
+                        findDevice = child.FirstOrDefault(matchesSender) as VMM.Model.UnitModel;
                         if (findDevice != null)
                         {
                             break;
@@ -1316,7 +1316,7 @@ namespace VMM
                                 UnitModel model = findDevice;
                                 EventTypeTreeItemModel eventModel = new EventTypeTreeItemModel((CommonLib.LOG_TYPE)SpotEvent.m_nEventFlag, 0);
 
-                                SpotEventItemCollection.Add(new SpotEventGridItem(tmpNumber++,
+                                SpotEventItemCollection.Add(new SpotEventGridItem(rowNumber++,
                                                                                      model.Name,
                                                                                     eventModel.Text,
                                                                                     SpotEvent.m_EventSenderUuid,
@@ -1459,8 +1459,7 @@ namespace VMM
             List<CommonLib.Channels.TileSpot.TileSpotEvent> RemoveList = new List<CommonLib.Channels.TileSpot.TileSpotEvent>();
             foreach (CommonLib.Channels.TileSpot.TileSpotEvent spotevent in CurrentSpotEventList)
             {
-                Predicate<CommonLib.BaseObj> temp = null;
-                if (SoruceList.Find(temp = item => item.Uuid == spotevent.m_EventSenderUuid) == null)
+                if (SoruceList.Find(item => item.Uuid == spotevent.m_EventSenderUuid) == null)
                 {
                     RemoveList.Add(spotevent);
                 }
