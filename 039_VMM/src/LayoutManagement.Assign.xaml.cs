@@ -71,9 +71,9 @@ namespace VMM
                 {
                     List<VMM.Model.UnitModel> ListLayout = new List<VMM.Model.UnitModel>();
 
-                    foreach (VMM.Model.UnitModel t in selectedItems.GetObjectData())
+                    foreach (VMM.Model.UnitModel selectedModel in selectedItems.GetObjectData())
                     {
-                        ListLayout.Add(t);
+                        ListLayout.Add(selectedModel);
                     }
 
                     var IsNotSupported = false;
@@ -343,13 +343,13 @@ namespace VMM
                     Guid[] ptUUID = new Guid[CommonLib.DEF_VALUE.MAX_SCREEN_TILE_NUM];
                     int camIndex = 0;
 
-                    foreach (var t in selectedItems.GetObjectData())
+                    foreach (var selectedModel in selectedItems.GetObjectData())
                     {
                         // Non-camera units are skipped. Cameras beyond MAX_SCREEN_TILE_NUM are
                         // left out without notice.
-                        if (t.UnitType == typeof(Channels.Camera) && camIndex < CommonLib.DEF_VALUE.MAX_SCREEN_TILE_NUM)
+                        if (selectedModel.UnitType == typeof(Channels.Camera) && camIndex < CommonLib.DEF_VALUE.MAX_SCREEN_TILE_NUM)
                         {
-                            Guid uuid = t.Uuid;
+                            Guid uuid = selectedModel.Uuid;
                             Control.MediaReq ctrl = new Control.MediaReq { Uuid = uuid };
                             ptUUID[camIndex] = ctrl.Uuid;
                             camIndex++;
@@ -369,11 +369,11 @@ namespace VMM
                         listDeviceUID = new List<Guid>()
                     };
 
-                    foreach (var t in selectedItems.GetObjectData())
+                    foreach (var selectedModel in selectedItems.GetObjectData())
                     {
-                        if (t.UnitType == typeof(Channels.Recorder))
+                        if (selectedModel.UnitType == typeof(Channels.Recorder))
                         {
-                            selectedDevice.listDeviceUID.Add(t.Uuid);
+                            selectedDevice.listDeviceUID.Add(selectedModel.Uuid);
                         }
                     }
 
@@ -409,9 +409,9 @@ namespace VMM
 
                     var selectedObj = new List<VMM.Model.UnitModel>();
 
-                    foreach (VMM.Model.UnitModel t in selectedItems.GetObjectData())
+                    foreach (VMM.Model.UnitModel selectedModel in selectedItems.GetObjectData())
                     {
-                        selectedObj.Add(t);
+                        selectedObj.Add(selectedModel);
                     }
 
                     var IsNotSupported = false;
@@ -531,9 +531,9 @@ namespace VMM
 
                     var selectedObj = new List<VMM.Model.UnitModel>();
 
-                    foreach (VMM.Model.UnitModel t in selectedItems.GetObjectData())
+                    foreach (VMM.Model.UnitModel selectedModel in selectedItems.GetObjectData())
                     {
-                        selectedObj.Add(t);
+                        selectedObj.Add(selectedModel);
                     }
 
                     var IsNotSupported = false;
@@ -651,9 +651,9 @@ namespace VMM
 
                     var selectedObj = new List<VMM.Model.UnitModel>();
 
-                    foreach (VMM.Model.UnitModel t in selectedItems.GetObjectData())
+                    foreach (VMM.Model.UnitModel selectedModel in selectedItems.GetObjectData())
                     {
-                        selectedObj.Add(t);
+                        selectedObj.Add(selectedModel);
                     }
 
                     var IsNotSupported = false;
@@ -786,11 +786,11 @@ namespace VMM
                     Guid[] ptUUID = new Guid[CommonLib.DEF_VALUE.MAX_SCREEN_TILE_NUM];
                     int camIndex = 0;
 
-                    foreach (var s in selectedItems.GetObjectData())
+                    foreach (var selectedModel in selectedItems.GetObjectData())
                     {
-                        if (s.UnitType == typeof(Channels.Camera) && camIndex < CommonLib.DEF_VALUE.MAX_SCREEN_TILE_NUM)
+                        if (selectedModel.UnitType == typeof(Channels.Camera) && camIndex < CommonLib.DEF_VALUE.MAX_SCREEN_TILE_NUM)
                         {
-                            Guid uuid = s.Uuid;
+                            Guid uuid = selectedModel.Uuid;
                             Control.MediaReq ctrl = new Control.MediaReq { Uuid = uuid };
                             ptUUID[camIndex] = ctrl.Uuid;
                             camIndex++;

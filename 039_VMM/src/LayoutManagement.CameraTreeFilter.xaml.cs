@@ -141,9 +141,9 @@ namespace VMM
                         BaseObj unit = siteItem.Unit;
                         if (unit.GetType() == typeof(Site))
                         {
-                            foreach (EnhancedTreeViewItem a in siteItem.Children)
+                            foreach (EnhancedTreeViewItem childItem in siteItem.Children)
                             {
-                                UnitModel camera = (UnitModel)a;
+                                UnitModel camera = (UnitModel)childItem;
                                 // If several ordering entries match a camera, the last one wins. A
                                 // camera with no entry keeps whatever OrderingNumber it already
                                 // had.
@@ -168,9 +168,9 @@ namespace VMM
                         BaseObj unit = siteItem.Unit;
                         if (unit.GetType() == typeof(Site))
                         {
-                            foreach (EnhancedTreeViewItem a in siteItem.Children)
+                            foreach (EnhancedTreeViewItem childItem in siteItem.Children)
                             {
-                                UnitModel camera = (UnitModel)a;
+                                UnitModel camera = (UnitModel)childItem;
                                 foreach (Site.Ordering ordering in ((Site)unit).m_lstOrdering)
                                 {
                                     if (ordering.m_nDeviceID == camera.Uuid)
@@ -205,9 +205,9 @@ namespace VMM
                     // This walks the device lists of every site in _siteToDevices, not just the
                     // current siteItem's. Device visibility therefore does not depend on which
                     // site triggered the loop.
-                    foreach (List<UnitModel> a in _siteToDevices.Select(f => f.Value))
+                    foreach (List<UnitModel> siteDevices in _siteToDevices.Select(f => f.Value))
                     {
-                        foreach (UnitModel deviceChild in a)
+                        foreach (UnitModel deviceChild in siteDevices)
                         {
                             isFiltered = false;
                             // Each device starts hidden and becomes visible only when at least one

@@ -117,11 +117,11 @@ namespace VMM
                                                 // previous number.
                                                 foreach (var childsite in track.Children) // 자식 사이트 순서대로 참조해서
                                                 {
-                                                    foreach (Site.Ordering o in ((Site)track.Unit).m_lstOrdering) // 셀렉트된 노드와 같은 Uid를 갖는 디바이스의 표시 순서 번호를 다시 매김
+                                                    foreach (Site.Ordering ordering in ((Site)track.Unit).m_lstOrdering) // 셀렉트된 노드와 같은 Uid를 갖는 디바이스의 표시 순서 번호를 다시 매김
                                                     {
-                                                        if (o.m_nDeviceID == childsite.Uuid)
+                                                        if (ordering.m_nDeviceID == childsite.Uuid)
                                                         {
-                                                            childsite.OrderingNumber = o.m_nOrderingNumber;
+                                                            childsite.OrderingNumber = ordering.m_nOrderingNumber;
                                                         }
                                                     }
                                                 }

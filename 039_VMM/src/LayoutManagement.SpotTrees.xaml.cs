@@ -134,9 +134,9 @@ namespace VMM
                 }
             }
 
-            foreach (var o in siteList)
+            foreach (var siteObj in siteList)
             {
-                var subSite = o as Site;
+                var subSite = siteObj as Site;
                 if (!_siteDictionary.ContainsKey(subSite.Uuid))
                 {
                     var unit = new UnitModel(subSite);

@@ -457,7 +457,7 @@ namespace VMM
                         List<BaseObj> walls = dataCenter.SelectAllItemsOfWall(currentWall.Uuid);
                         if (walls != null)
                         {
-                            Dictionary<Guid, WallLayout.WallLayoutItem> d1 = new Dictionary<Guid, WallLayout.WallLayoutItem>();
+                            Dictionary<Guid, WallLayout.WallLayoutItem> wallLayoutItems = new Dictionary<Guid, WallLayout.WallLayoutItem>();
 
                             foreach (BaseObj bobj in walls)
                             {
@@ -469,8 +469,8 @@ namespace VMM
                                     {
                                         // Empty and repeated layout items are skipped.
                                         // Dictionary.Add would throw on a duplicate key.
-                                        if (wlItem.m_MonitorItemUuid == Guid.Empty || d1.ContainsKey(wlItem.m_MonitorItemUuid)) continue;
-                                        d1.Add(wlItem.m_MonitorItemUuid, wlItem);
+                                        if (wlItem.m_MonitorItemUuid == Guid.Empty || wallLayoutItems.ContainsKey(wlItem.m_MonitorItemUuid)) continue;
+                                        wallLayoutItems.Add(wlItem.m_MonitorItemUuid, wlItem);
                                     }
                                 }
                             }
@@ -478,16 +478,16 @@ namespace VMM
                             Dictionary<Guid, BaseConfig> lstLayouts=dataCenter.SelectItemList(CONFIGURATION_TYPE.LAYOUT, "dictionary") as Dictionary< Guid, BaseConfig>;
 
 
-                            foreach (KeyValuePair<Guid, WallLayout.WallLayoutItem> kv1 in d1)
+                            foreach (KeyValuePair<Guid, WallLayout.WallLayoutItem> kv in wallLayoutItems)
                             {
-                                if (lstLayouts.ContainsKey(kv1.Key))
+                                if (lstLayouts.ContainsKey(kv.Key))
                                 {
                                     for (int i = 0; i < DEF_VALUE.MAX_SCREEN_TILE_NUM; i++)
                                     {
                                         // Collects each non-empty camera slot once. For example, a
                                         // layout with slots [A, Empty, B, A, …] adds A and B.
-                                        if(((Layout)lstLayouts[kv1.Key]).m_arrCamUuid[i] != Guid.Empty && !dSelectedLayoutAllCameraDict.ContainsKey(((Layout)lstLayouts[kv1.Key]).m_arrCamUuid[i]))
-                                            dSelectedLayoutAllCameraDict.Add(((Layout)lstLayouts[kv1.Key]).m_arrCamUuid[i], kv1.Value);
+                                        if(((Layout)lstLayouts[kv.Key]).m_arrCamUuid[i] != Guid.Empty && !dSelectedLayoutAllCameraDict.ContainsKey(((Layout)lstLayouts[kv.Key]).m_arrCamUuid[i]))
+                                            dSelectedLayoutAllCameraDict.Add(((Layout)lstLayouts[kv.Key]).m_arrCamUuid[i], kv.Value);
                                     }
                                 }
                             }

@@ -151,14 +151,14 @@ namespace VMM
                             wallLayoutItem.m_nMonitorItemType = mt.nItemType;
                             wlnew.m_lstWallLayoutItem.Add(wallLayoutItem);
 
-                            MonitorLayoutInfoEx a = new MonitorLayoutInfoEx(wallLayoutItem.m_nWallMonitorIndex,
+                            MonitorLayoutInfoEx monitorLayoutInfo = new MonitorLayoutInfoEx(wallLayoutItem.m_nWallMonitorIndex,
                                                                             wallLayoutItem.m_nMonitorItemType,
                                                                             wallLayoutItem.m_MonitorItemUuid,
                                                                             "",
                                                                             wlnew.Uuid,
                                                                             mt.nLayoutPattern,
                                                                             mt.layoutCameraGroup.m_arrCamUuid);
-                            lstMonitorLayoutInfoEx.Add(a);
+                            lstMonitorLayoutInfoEx.Add(monitorLayoutInfo);
 
                             // (r + 1) * (c + 1) equals rows * cols only at the last cell, so every
                             // map entry but the last gets a trailing comma. In a 2x3 grid that
