@@ -140,39 +140,39 @@ namespace VMM
             Wall_Sequence.Header = lh.GetText("IDS_SVM_MENU_SEQUENCE");
             Wall_Spot.Header = lh.GetText("IDS_SVM_MENU_SPOT");
             // Only the selection in treeviewMainMenuNew is used to rebuild the path.
-            TreeViewItem v = treeviewMainMenuNew.SelectedItem as TreeViewItem; ;
-            if (v != null)
+            TreeViewItem selectedMenuItem = treeviewMainMenuNew.SelectedItem as TreeViewItem; ;
+            if (selectedMenuItem != null)
             {
                 // The case labels must match the XAML Tag strings exactly, including the
                 // "[MENU]Decorder" spelling.
-                switch (v.Tag.ToString())
+                switch (selectedMenuItem.Tag.ToString())
                 {
                     case "[MENU]VM Gateway":
                         // For example, with English headers this shows "Registration > VM
                         // Gateway".
-                        textblockMenuPath.Text = RegistrationNew.Header + " > " + v.Header;
+                        textblockMenuPath.Text = RegistrationNew.Header + " > " + selectedMenuItem.Header;
                         break;
                     case "[MENU]Decorder":
-                        textblockMenuPath.Text = RegistrationNew.Header + " > " + v.Header;
+                        textblockMenuPath.Text = RegistrationNew.Header + " > " + selectedMenuItem.Header;
                         break;
                     case "[MENU]Wall":
-                        textblockMenuPath.Text = RegistrationNew.Header + " > " + v.Header;
+                        textblockMenuPath.Text = RegistrationNew.Header + " > " + selectedMenuItem.Header;
                         break;
                     case "[MENU]Assignment":
-                          textblockMenuPath.Text = RegistrationNew.Header + " > " + v.Header;
+                          textblockMenuPath.Text = RegistrationNew.Header + " > " + selectedMenuItem.Header;
                         break;
 
                     case "[MENU]Layout Management":
-                        textblockMenuPath.Text = SpotManagementNew.Header + " > " + v.Header;
+                        textblockMenuPath.Text = SpotManagementNew.Header + " > " + selectedMenuItem.Header;
                         break;
                     case "[MENU]Monitor Spot":
-                        textblockMenuPath.Text = SpotManagementNew.Header + " > " + v.Header;
+                        textblockMenuPath.Text = SpotManagementNew.Header + " > " + selectedMenuItem.Header;
                         break;
                     case "[MENU]Tile Spot":
-                        textblockMenuPath.Text = SpotManagementNew.Header + " > " + v.Header;
+                        textblockMenuPath.Text = SpotManagementNew.Header + " > " + selectedMenuItem.Header;
                         break;
                     case "[MENU]Monitor Sequence":
-                        textblockMenuPath.Text = SpotManagementNew.Header + " > " + v.Header;
+                        textblockMenuPath.Text = SpotManagementNew.Header + " > " + selectedMenuItem.Header;
                         break;
 
                     // Top-level items show only their own header, with no parent prefix.
