@@ -79,19 +79,19 @@ namespace VMM
         /// </summary>
         private void SelectedMonitorPowerOnOff(uint nType)
         {
-            CellRange r = ucspread.cellRange();
-            if (r == null) return;
+            CellRange selectedRange = ucspread.cellRange();
+            if (selectedRange == null) return;
             // Upper bounds are exclusive, so Row 2 with RowCount 3 covers rows 2, 3 and 4.
-            for (int i = r.Row; i < r.Row + r.RowCount; i++)
+            for (int i = selectedRange.Row; i < selectedRange.Row + selectedRange.RowCount; i++)
 			{
-                for (int j = r.Column; j < r.Column + r.ColumnCount; j++)
+                for (int j = selectedRange.Column; j < selectedRange.Column + selectedRange.ColumnCount; j++)
 			    {
-                    WallMonitor m = ucspread.GetWallMonitorTag(i, j);
-                    if (m != null)
+                    WallMonitor monitor = ucspread.GetWallMonitorTag(i, j);
+                    if (monitor != null)
                     {
                         // The tag holds a 1-based monitor index that is sent 0-based, so monitor 3
                         // goes out as 2.
-                        systemManager.SVMC_PowerSaving(wallDevice.ParentUuid, wallDevice.Uuid, m.m_nWallMonitorIndex - 1, nType);
+                        systemManager.SVMC_PowerSaving(wallDevice.ParentUuid, wallDevice.Uuid, monitor.m_nWallMonitorIndex - 1, nType);
                         // Spaces commands 50 ms apart on the UI thread, so 12 selected monitors
                         // block for about 600 ms.
                         Thread.Sleep(50);
