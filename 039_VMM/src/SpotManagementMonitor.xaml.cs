@@ -918,15 +918,15 @@ namespace VMM
             // Tokens are joined with commas in the dictionary's enumeration order. Example: a 2×2
             // wall with indexes 1 to 4 and only monitors 1 and 4 checked gives "L1,X2,X3,L4".
             string strMonitorString = "";
-            foreach (string s2 in channelModel.Values)
+            foreach (string token in channelModel.Values)
             {
                 if (strMonitorString == "")
                 {
-                    strMonitorString += s2;
+                    strMonitorString += token;
                 }
                 else
                 {
-                    strMonitorString = strMonitorString + "," + s2;
+                    strMonitorString = strMonitorString + "," + token;
                 }
             }
 
