@@ -151,10 +151,10 @@ namespace VMM
             string strRet = "";
 
             // An empty cell reads as "" rather than null.
-            Object obj = m_fpSpreadWall_Sheet1.Cells[iRow, iColumn].Value;
-            if (obj != null)
+            Object cellValue = m_fpSpreadWall_Sheet1.Cells[iRow, iColumn].Value;
+            if (cellValue != null)
             {
-                strRet = obj.ToString();
+                strRet = cellValue.ToString();
             }
 
             return strRet;
