@@ -2842,7 +2842,7 @@ namespace VMM
                                     // user's Uuid, which the session-ending checks in OnEvent
                                     // compare against.
                                     mainTopMenu.SetLoginInformation(obj as User);
-									((BaseObj)m_LoginInformation).Uuid = ((User)obj).Uuid;
+									m_LoginInformation.Uuid = ((User)obj).Uuid;
 
                                     List<BaseUnit> list = dataCenter.SelectItemList(CHANNEL_TYPE.WALL_DEVICE, DEF_VALUE.SELECT) as List<BaseUnit>;
                                     List<VideoWall> walllist = new List<VideoWall>();
