@@ -394,7 +394,7 @@ namespace VMM
             // The window's place is sent in the wall's own resolution, as the VMD reports it back.
             if (ucSelectedWallDevice == null || targetSourceInfo == null) return;
             VmgIPWallItemInfo info = new VmgIPWallItemInfo();
-            info.m_TargetWinUnit = (WINUNIT)targetSourceInfo.WinUnit.Copy();
+            info.m_TargetWinUnit = targetSourceInfo.WinUnit.Copy();
             info.m_TargetWinUnit.nWinUnitType = nWinUnitType;
             info.m_TargetWinUnit.nX = (int)ConvertSizeX_UItoOriginal(targetSourceInfo.WinUnit.nX);
             info.m_TargetWinUnit.nY = (int)ConvertSizeY_UItoOriginal(targetSourceInfo.WinUnit.nY);
