@@ -972,20 +972,20 @@ namespace VMM
             {
                 for (int nCnt = 0; nCnt < EvtObj.m_lstData.Count; nCnt++)
                 {
-                    BaseObj obj_ = EvtObj.m_lstData[nCnt];
-                    if (obj_ == null)
+                    BaseObj data = EvtObj.m_lstData[nCnt];
+                    if (data == null)
                         continue;
 
-                    switch (obj_.DataType)
+                    switch (data.DataType)
                     {
                         case DATA_TYPE.DATA_TYPE_COMPONENT:
                             {
-                                BaseComponent item = obj_ as BaseComponent;
+                                BaseComponent item = data as BaseComponent;
                                 switch (item.ChannelType)
                                 {
                                     case CHANNEL_TYPE.USER_VMG:
                                         {
-                                            Vmg vmdg = obj_ as Vmg;
+                                            Vmg vmdg = data as Vmg;
                                             if (vmdg != null)
                                             {
                                                 WriteLog(
@@ -999,7 +999,7 @@ namespace VMM
                                         }
                                     case CHANNEL_TYPE.WALL_DEVICE:
                                         {
-                                            VideoWall wall = obj_ as VideoWall;
+                                            VideoWall wall = data as VideoWall;
                                             if (wall != null)
 											{
 												// A wall whose only change is its saved wall-mode
@@ -1017,7 +1017,7 @@ namespace VMM
                                         }
                                     case CHANNEL_TYPE.USER_DEVICE:
                                         {
-                                            DecoderServer decoder = obj_ as DecoderServer;
+                                            DecoderServer decoder = data as DecoderServer;
                                             if (decoder != null)
                                             {
                                                 // A decoder is logged only when its parent VMG is
@@ -1032,12 +1032,12 @@ namespace VMM
                                 break;
                             }
                         case DATA_TYPE.DATA_TYPE_CONFIG:
-                            BaseConfig config = obj_ as BaseConfig;
+                            BaseConfig config = data as BaseConfig;
                             switch (config.ConfigType)
                             {
                                 case CONFIGURATION_TYPE.WALL_LAYOUT:
                                     {
-                                        WallLayout wlayout = obj_ as WallLayout;
+                                        WallLayout wlayout = data as WallLayout;
                                         if (wlayout != null)
                                         {
                                             // Wall-bound configs are logged only when their wall
@@ -1058,7 +1058,7 @@ namespace VMM
                                     }
                                 case CONFIGURATION_TYPE.MONITOR_LAYOUT:
                                     {
-                                        Layout layout = obj_ as Layout;
+                                        Layout layout = data as Layout;
                                         if (layout != null)
                                             WriteLog(
                                                     lang.GetText(LANG_SVM.IDS_SVM_MONITOR_LAYOUT),
@@ -1070,7 +1070,7 @@ namespace VMM
                                     }
                                 case CONFIGURATION_TYPE.WALL_SEQUENCE:
                                     {
-                                        WallSequence wsequence = obj_ as WallSequence;
+                                        WallSequence wsequence = data as WallSequence;
                                         if (wsequence != null)
                                         {
                                             VideoWall wall = dataCenter.SelectItem(CHANNEL_TYPE.WALL_DEVICE, wsequence.m_WallUuid) as VideoWall;
@@ -1088,7 +1088,7 @@ namespace VMM
                                     }
                                 case CONFIGURATION_TYPE.WALL_SPOT:
                                     {
-                                        WallSpot spot = obj_ as WallSpot;
+                                        WallSpot spot = data as WallSpot;
                                         if (spot != null)
                                         {
                                             VideoWall wall = dataCenter.SelectItem(CHANNEL_TYPE.WALL_DEVICE, spot.m_WallUuid) as VideoWall;
@@ -1106,7 +1106,7 @@ namespace VMM
                                     }
                                 case CONFIGURATION_TYPE.MONITOR_SPOT:
                                     {
-                                        MonitorSpot spot = obj_ as MonitorSpot;
+                                        MonitorSpot spot = data as MonitorSpot;
                                         if (spot != null)
                                         {
                                             VideoWall wall = dataCenter.SelectItem(CHANNEL_TYPE.WALL_DEVICE, spot.m_WallUuid) as VideoWall;
@@ -1124,7 +1124,7 @@ namespace VMM
                                     }
                                 case CONFIGURATION_TYPE.TILE_SPOT:
                                     {
-                                        TileSpot spot = obj_ as TileSpot;
+                                        TileSpot spot = data as TileSpot;
                                         if (spot != null)
                                         {
                                             VideoWall wall = dataCenter.SelectItem(CHANNEL_TYPE.WALL_DEVICE, spot.m_WallUuid) as VideoWall;
@@ -1142,7 +1142,7 @@ namespace VMM
                                     }
 								case CONFIGURATION_TYPE.MONITOR_SEQUENCE:
 									{
-										MonitorSequence sequence = obj_ as MonitorSequence;
+										MonitorSequence sequence = data as MonitorSequence;
 										if (sequence != null)
 										{
 											VideoWall wall = dataCenter.SelectItem(CHANNEL_TYPE.WALL_DEVICE, sequence.m_WallUuid) as VideoWall;
@@ -1181,15 +1181,15 @@ namespace VMM
             {
                 for (int nCnt = 0; nCnt < EvtObj.m_lstData.Count; nCnt++)
                 {
-                    BaseObj obj_ = EvtObj.m_lstData[nCnt];
-                    if (obj_ == null)
+                    BaseObj data = EvtObj.m_lstData[nCnt];
+                    if (data == null)
                         continue;
 
-                    switch (obj_.DataType)
+                    switch (data.DataType)
                     {
                         case DATA_TYPE.DATA_TYPE_COMPONENT:
                             {
-                                BaseComponent item = obj_ as BaseComponent;
+                                BaseComponent item = data as BaseComponent;
                                 switch (item.ChannelType)
                                 {
                                     case CHANNEL_TYPE.USER_VMG:
@@ -1199,7 +1199,7 @@ namespace VMM
                                         }
                                     case CHANNEL_TYPE.WALL_DEVICE:
                                         {
-                                            wall = obj_ as VideoWall;
+                                            wall = data as VideoWall;
                                             if (wall != null)
                                             {
 												if (dataCenter.IsChangedOnlyWallMode(wall))
@@ -1223,12 +1223,12 @@ namespace VMM
                                 break;
                             }
                         case DATA_TYPE.DATA_TYPE_CONFIG:
-                            BaseConfig config = obj_ as BaseConfig;
+                            BaseConfig config = data as BaseConfig;
                             switch (config.ConfigType)
                             {
                                 case CONFIGURATION_TYPE.WALL_LAYOUT:
                                     {
-                                        WallLayout layout = obj_ as WallLayout;
+                                        WallLayout layout = data as WallLayout;
                                         if (layout != null)
                                         {
                                             VideoWall wallDevice = dataCenter.SelectItem(CHANNEL_TYPE.WALL_DEVICE, layout.m_WallUuid) as VideoWall;
@@ -1248,7 +1248,7 @@ namespace VMM
                                     }
                                 case CONFIGURATION_TYPE.MONITOR_LAYOUT:
                                     {
-                                        Layout layout = obj_ as Layout;
+                                        Layout layout = data as Layout;
                                         if (layout != null)
                                         {
                                             // A monitor layout save is logged only when the layout
@@ -1275,7 +1275,7 @@ namespace VMM
                                     }
                                 case CONFIGURATION_TYPE.WALL_SEQUENCE:
                                     {
-                                        WallSequence sequence = obj_ as WallSequence;
+                                        WallSequence sequence = data as WallSequence;
                                         if (sequence != null)
                                         {
                                             VideoWall wallDevice = dataCenter.SelectItem(CHANNEL_TYPE.WALL_DEVICE, sequence.m_WallUuid) as VideoWall;
@@ -1293,7 +1293,7 @@ namespace VMM
                                     }
                                 case CONFIGURATION_TYPE.WALL_SPOT:
                                     {
-                                        WallSpot spot = obj_ as WallSpot;
+                                        WallSpot spot = data as WallSpot;
                                         if (spot != null)
                                         {
                                             VideoWall wallDevice = dataCenter.SelectItem(CHANNEL_TYPE.WALL_DEVICE, spot.m_WallUuid) as VideoWall;
@@ -1311,7 +1311,7 @@ namespace VMM
                                     }
                                 case CONFIGURATION_TYPE.MONITOR_SPOT:
                                     {
-                                        MonitorSpot spot = obj_ as MonitorSpot;
+                                        MonitorSpot spot = data as MonitorSpot;
                                         if (spot != null)
                                         {
                                             VideoWall wallDevice = dataCenter.SelectItem(CHANNEL_TYPE.WALL_DEVICE, spot.m_WallUuid) as VideoWall;
@@ -1329,7 +1329,7 @@ namespace VMM
                                     }
                                 case CONFIGURATION_TYPE.TILE_SPOT:
                                     {
-                                        TileSpot spot = obj_ as TileSpot;
+                                        TileSpot spot = data as TileSpot;
                                         if (spot != null)
                                         {
                                             VideoWall wallDevice = dataCenter.SelectItem(CHANNEL_TYPE.WALL_DEVICE, spot.m_WallUuid) as VideoWall;
