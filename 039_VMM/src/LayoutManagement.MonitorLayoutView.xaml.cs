@@ -118,16 +118,16 @@ namespace VMM
                 patternLayout.m_nScreenMode = MonitorLayoutView.gLayout.m_nScreenMode;
                 layout = MonitorLayoutView.ucspread_MonitorLayout.SaveMonitorLayout(patternLayout).DeepCopy();
 
-                var layout32temp = dataCenter.SelectItem(CONFIGURATION_TYPE.TYPE_VIDEOWALL_MONITOR_LAYOUT, tile.LayoutItemUuid) as CommonLib.Channels.Layout;
-                layout32temp.m_arrCamUuid = layout.m_arrCamUuid;
+                var storedLayout = dataCenter.SelectItem(CONFIGURATION_TYPE.TYPE_VIDEOWALL_MONITOR_LAYOUT, tile.LayoutItemUuid) as CommonLib.Channels.Layout;
+                storedLayout.m_arrCamUuid = layout.m_arrCamUuid;
 
-                if (layout32temp == null)
+                if (storedLayout == null)
                 {
                     return null;
                 }
                 else
                 {
-                    return layout32temp;
+                    return storedLayout;
                 }
             }
             else
