@@ -138,16 +138,16 @@ namespace VMM.View
 
             // Orders 1 and 2 are added in that order. Each lasts 30, so one pass totals 60 in
             // m_nDuration's unit.
-            WallSequence.WallSequenceItem  newItem = new WallSequence.WallSequenceItem();
-            newItem.m_nOrder  = 1;
-            newItem.m_nDuration = 30;
+            WallSequence.WallSequenceItem  firstItem = new WallSequence.WallSequenceItem();
+            firstItem.m_nOrder  = 1;
+            firstItem.m_nDuration = 30;
 
-            WallSequence.WallSequenceItem newItem2  = new WallSequence.WallSequenceItem ();
-            newItem2.m_nOrder  = 2;
-            newItem2.m_nDuration = 30;
+            WallSequence.WallSequenceItem secondItem  = new WallSequence.WallSequenceItem ();
+            secondItem.m_nOrder  = 2;
+            secondItem.m_nDuration = 30;
 
-            newWallSequence.m_lstWallSequenceItem.Add(newItem);
-            newWallSequence.m_lstWallSequenceItem.Add(newItem2);
+            newWallSequence.m_lstWallSequenceItem.Add(firstItem);
+            newWallSequence.m_lstWallSequenceItem.Add(secondItem);
             systemManager.SVMC_AddWallLayoutSeq(newWallSequence);
         }
 
