@@ -62,12 +62,12 @@ namespace VMM
 
             // 언어 설정 추가
             CommonLib.Language language = CommonLib.Language.GetInstance();
-            List<string> list = language.GetLanguageValues();
+            List<string> languages = language.GetLanguageValues();
 
             // OSD, Map 제외
-            for (int i = 2; i < list.Count; i++)
+            for (int i = 2; i < languages.Count; i++)
             {
-                comboboxLanguage.Items.Add(list[i]);
+                comboboxLanguage.Items.Add(languages[i]);
             }
 
             comboboxLanguage.SelectedIndex = (int)CommonLib.Language.GetInstance().nLanguageType-1;
