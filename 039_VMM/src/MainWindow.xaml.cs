@@ -2844,9 +2844,9 @@ namespace VMM
                                     mainTopMenu.SetLoginInformation(obj as User);
 									m_LoginInformation.Uuid = ((User)obj).Uuid;
 
-                                    List<BaseUnit> list = dataCenter.SelectItemList(CHANNEL_TYPE.WALL_DEVICE, DEF_VALUE.SELECT) as List<BaseUnit>;
+                                    List<BaseUnit> wallUnits = dataCenter.SelectItemList(CHANNEL_TYPE.WALL_DEVICE, DEF_VALUE.SELECT) as List<BaseUnit>;
                                     List<VideoWall> walllist = new List<VideoWall>();
-                                    foreach (VideoWall wall in list)
+                                    foreach (VideoWall wall in wallUnits)
                                     {
                                         walllist.Add(wall);
                                     }
@@ -2855,7 +2855,7 @@ namespace VMM
 
                                     // With walls registered the operator lands on layout
                                     // management; with none, on VMG registration.
-                                    if (list.Count > 0)
+                                    if (wallUnits.Count > 0)
                                     {
                                         mainMenu.SpotManagementNew.IsSelected = true;
                                         mainMenu.Layout_Management.IsSelected = true;
