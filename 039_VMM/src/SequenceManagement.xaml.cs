@@ -69,12 +69,12 @@ namespace VMM
 		{
 			SequenceNodeCollection.Clear();
 			
-			var list = this.dataCenter.SelectItemList(CONFIGURATION_TYPE.CONFIG_WALL_LAYOUT_SEQ, "list") as List<BaseConfig>;
-			if (list != null)
+			var wallSequences = this.dataCenter.SelectItemList(CONFIGURATION_TYPE.CONFIG_WALL_LAYOUT_SEQ, "list") as List<BaseConfig>;
+			if (wallSequences != null)
 			{
 				// Each element must be a WallSequence, or the cast throws. With no wall selected,
 				// nothing is added.
-				foreach (WallSequence item in list)
+				foreach (WallSequence item in wallSequences)
 				{
 					if (SelectedWallDevice != null && SelectedWallDevice.Uuid == item.m_WallUuid)
 						SequenceNodeCollection.Add(new SequenceNodeItem(item, false));
@@ -445,10 +445,10 @@ namespace VMM
 				CommUtil.GetRegValue(CommUtil.m_strSVMRoot + "(" + CommonLib.SERVICE_NAME.VMM.ToString() + ")" + "\\" + "MaxWLSeqCnt",	ref nMaxCnt, 5);
 				
 				uint nCnt = 0;
-				var list = this.dataCenter.SelectItemList(CONFIGURATION_TYPE.CONFIG_WALL_LAYOUT_SEQ, "list") as List<BaseConfig>;
-				if (list != null)
+				var wallSequences = this.dataCenter.SelectItemList(CONFIGURATION_TYPE.CONFIG_WALL_LAYOUT_SEQ, "list") as List<BaseConfig>;
+				if (wallSequences != null)
 				{
-					foreach (WallSequence item in list)
+					foreach (WallSequence item in wallSequences)
 					{
 						if (item.m_WallUuid == SelectedWallDevice.Uuid)
 							nCnt++;
