@@ -263,13 +263,13 @@ namespace VMM.View
 
         private void btnUpdateMSeq_Click(object sender, RoutedEventArgs e)
         {
-            var list = dataCenter.SelectItemList(CONFIGURATION_TYPE.MonitorSeq, "list") as List<BaseConfig>;
+            var monitorSequences = dataCenter.SelectItemList(CONFIGURATION_TYPE.MonitorSeq, "list") as List<BaseConfig>;
 
-            if (list != null && list.Count > 0)
+            if (monitorSequences != null && monitorSequences.Count > 0)
             {
                 // Only the first monitor sequence is updated. A non-MonitorSequence entry ends the
                 // handler with no change.
-                var nc = list[0] as MonitorSequence;
+                var nc = monitorSequences[0] as MonitorSequence;
                 if (nc == null)
                     return;
                 // Description is stamped before the layout lookup, so the cached object keeps the
@@ -307,12 +307,12 @@ namespace VMM.View
 
         private void btnDeleteMSeq_Click(object sender, RoutedEventArgs e)
         {
-            var list = dataCenter.SelectItemList(CONFIGURATION_TYPE.MonitorSeq, "list") as List<BaseConfig>;
+            var monitorSequences = dataCenter.SelectItemList(CONFIGURATION_TYPE.MonitorSeq, "list") as List<BaseConfig>;
 
-            if (list != null && list.Count > 0)
+            if (monitorSequences != null && monitorSequences.Count > 0)
             {
                 // Only the first entry is deleted, and only if it is a MonitorSequence.
-                var nc = list[0] as MonitorSequence;
+                var nc = monitorSequences[0] as MonitorSequence;
                 if (nc != null)
                 {
                     systemManager.SVMC_DeleteMonitorSeq(nc.Uuid);
@@ -324,11 +324,11 @@ namespace VMM.View
         {
             // wallUuid is never reassigned, so the request always carries Guid.Empty as the wall.
             Guid wallUuid = Guid.Empty;
-            var list = dataCenter.SelectItemList(CONFIGURATION_TYPE.MonitorSeq, "list") as List<BaseConfig>;
+            var monitorSequences = dataCenter.SelectItemList(CONFIGURATION_TYPE.MonitorSeq, "list") as List<BaseConfig>;
 
-            if (list != null && list.Count > 0)
+            if (monitorSequences != null && monitorSequences.Count > 0)
             {
-                var nc = list[0] as MonitorSequence;
+                var nc = monitorSequences[0] as MonitorSequence;
                 if (nc != null)
                 {
                     systemManager.SVMC_GetMonitorSeq(wallUuid, nc.Uuid);
