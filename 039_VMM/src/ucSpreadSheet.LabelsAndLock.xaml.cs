@@ -269,11 +269,11 @@ namespace VMM
                 if (_carmonitr)
                 {
 
-                  List<CommonLib.Channels.BaseConfig> list = dataCenter.SelectItemList(CONFIGURATION_TYPE.USER_GROUP, "list") as List<CommonLib.Channels.BaseConfig>;
+                  List<CommonLib.Channels.BaseConfig> userGroups = dataCenter.SelectItemList(CONFIGURATION_TYPE.USER_GROUP, "list") as List<CommonLib.Channels.BaseConfig>;
 
-                  if (list != null)
+                  if (userGroups != null)
                   {
-                    foreach (CommonLib.Channels.UserGroup usergroup in list)
+                    foreach (CommonLib.Channels.UserGroup usergroup in userGroups)
                     {
 
                       SiteTable _tblGroupTemp = dataCenter.GetSiteTable(usergroup.Uuid);
