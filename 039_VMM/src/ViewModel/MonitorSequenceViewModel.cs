@@ -437,11 +437,11 @@ namespace VMM.ViewModel
                 // The first layout entry has no layout behind it. Rows set to it are skipped on
                 // apply when its Unit is null.
                 MonitorLayouts.Add(new MonitorLayoutItemModel(null));
-                var list = dataCenter.SelectItemList(CONFIGURATION_TYPE.WALL_LAYOUT, "list") as List<BaseConfig>;
+                var layouts = dataCenter.SelectItemList(CONFIGURATION_TYPE.WALL_LAYOUT, "list") as List<BaseConfig>;
                 // Video-wall-type layouts are excluded, and the rest are sorted by name.
-                list = list.FindAll(item => (item as Layout != null) && (((Layout)item).m_nLayoutType != LAYOUT_TYPE.LAYOUT_TYPE_VIDEO_WALL)).ToList();
-                list = list.OrderBy(f => f.Name).ToList();
-                foreach (Layout layout in list)
+                layouts = layouts.FindAll(item => (item as Layout != null) && (((Layout)item).m_nLayoutType != LAYOUT_TYPE.LAYOUT_TYPE_VIDEO_WALL)).ToList();
+                layouts = layouts.OrderBy(f => f.Name).ToList();
+                foreach (Layout layout in layouts)
                 {
                     MonitorLayouts.Add(new MonitorLayoutItemModel(layout));
                 }
