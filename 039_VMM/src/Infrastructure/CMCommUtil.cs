@@ -348,9 +348,9 @@ namespace VMM.Infrastructure
 
             // Objects that are not BaseUnit are removed first, because the cast in the name sort
             // would otherwise throw InvalidCastException.
-            List<CommonLib.BaseObj> list = units.ToList();
-            list.RemoveAll(item => !(item is CommonLib.BaseUnit));
-            units = list.OrderBy(item => ((CommonLib.BaseUnit)item).Name);
+            List<CommonLib.BaseObj> unitList = units.ToList();
+            unitList.RemoveAll(item => !(item is CommonLib.BaseUnit));
+            units = unitList.OrderBy(item => ((CommonLib.BaseUnit)item).Name);
 
             // OrderBy is stable, so ranking by type after the name sort keeps name order within
             // each rank. Example: servers "B" and "A" and VMG "V" become A, B, V after the name
@@ -455,9 +455,9 @@ namespace VMM.Infrastructure
         {
             rootItem.Children.Clear();
 
-            List<CommonLib.BaseObj> list = units.ToList();
-            list.RemoveAll(item => !(item is CommonLib.BaseUnit));
-            units = list.OrderBy(item => ((CommonLib.BaseUnit)item).Name);
+            List<CommonLib.BaseObj> unitList = units.ToList();
+            unitList.RemoveAll(item => !(item is CommonLib.BaseUnit));
+            units = unitList.OrderBy(item => ((CommonLib.BaseUnit)item).Name);
 
             IEnumerable<UnitModel> res = from e in units.OrderBy(e => e.GetType() == typeof(Vmg) ? 0 : e.GetType() == typeof(VideoWall) ? 1 : 2)
                                          where e.GetType() == typeof(Vmg) || e.GetType() == typeof(VideoWall)
@@ -544,9 +544,9 @@ namespace VMM.Infrastructure
         {
             rootItem.Children.Clear();
 
-            List<CommonLib.BaseObj> list = units.ToList();
-            list.RemoveAll(item => !(item is CommonLib.BaseUnit));
-            units = list.OrderBy(item => ((CommonLib.BaseUnit)item).Name);
+            List<CommonLib.BaseObj> unitList = units.ToList();
+            unitList.RemoveAll(item => !(item is CommonLib.BaseUnit));
+            units = unitList.OrderBy(item => ((CommonLib.BaseUnit)item).Name);
 
             IEnumerable<UnitModel> res = from e in units.OrderBy(e => e.GetType() == typeof(Vmg) ? 0 : e.GetType() == typeof(DecoderServer) ? 1 : 2)
                                          where e.GetType() == typeof(Vmg) || e.GetType() == typeof(DecoderServer)
