@@ -1254,10 +1254,10 @@ namespace VMM
                                             // A monitor layout save is logged only when the layout
                                             // is a node in the layout table of the first user
                                             // group the data center returns.
-                                            List<BaseConfig> list = dataCenter.SelectItemList(CONFIGURATION_TYPE.MONITOR_LAYOUT_TABLE, DEF_VALUE.SELECT) as List<BaseConfig>;
-                                            if (list != null)
+                                            List<BaseConfig> userGroups = dataCenter.SelectItemList(CONFIGURATION_TYPE.MONITOR_LAYOUT_TABLE, DEF_VALUE.SELECT) as List<BaseConfig>;
+                                            if (userGroups != null)
                                             {
-                                                UserGroup user = list[0] as UserGroup;
+                                                UserGroup user = userGroups[0] as UserGroup;
                                                 
                                                 LayoutTable layouttable = dataCenter.GetLayoutTable(user.Uuid);
                                                 if (layouttable.GetNode(layout.Uuid) != null)
