@@ -1751,7 +1751,7 @@ namespace VMM
                          orderby e.GetType() == typeof(Site) ? 1 : e.GetType() == typeof(Recorder) ? 2 : (e.GetType() == typeof(Camera) || e.GetType() == typeof(Sensor) || e.GetType() == typeof(CommonLib.Channels.Relay)) ? 3 : 4
                          select new UnitModel((BaseUnit)e);
 
-            var list = result.ToList();
+            var unitModels = result.ToList();
             #region Camera-Site-Device Tree 완성
             _siteDictionary.Clear();
             _cameraToDevice.Clear();
@@ -1761,7 +1761,7 @@ namespace VMM
             Dictionary<Guid, UnitModel> recorderDictionary = new Dictionary<Guid, UnitModel>();
             Dictionary<Guid, UnitModel> nonRecorderModelDictionary = new Dictionary<Guid, UnitModel>();
             //모든 레코더 먼저 
-            foreach (UnitModel model in list)
+            foreach (UnitModel model in unitModels)
             {
                 // Recorders become top-level nodes, collapsed, in the order above. The first model
                 // per Uuid wins in each dictionary.
