@@ -814,16 +814,16 @@ namespace VMM
         {
             try
             {
-                foreach (UnitModel e in treeviewDecoder.Items)
+                foreach (UnitModel unitParent in treeviewDecoder.Items)
                 {
-                    if (e.Children.Count == 0)
+                    if (unitParent.Children.Count == 0)
                     {
                         continue;
                     }
-                    foreach (UnitModel i in e.Children)
+                    foreach (UnitModel unitDecoder in unitParent.Children)
                     {
-                        BaseObj am = i.Unit;
-                        if (am.ParentUuid != DecoderUuid)
+                        BaseObj unit = unitDecoder.Unit;
+                        if (unit.ParentUuid != DecoderUuid)
                         {
                             continue;
                         }
