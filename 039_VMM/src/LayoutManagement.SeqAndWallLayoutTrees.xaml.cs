@@ -598,10 +598,9 @@ namespace VMM
                             {
                                 if (monitorTile.layoutCameraGroup != null)
                                 {
-                                    foreach (Guid k in monitorTile.layoutCameraGroup.m_arrCamUuid)
+                                    foreach (Guid cameraUuid in monitorTile.layoutCameraGroup.m_arrCamUuid)
                                     {
-                                        Guid id = k;
-                                        cameraInLayout.Add(id);
+                                        cameraInLayout.Add(cameraUuid);
                                     }
                                 }
                             }
@@ -611,10 +610,9 @@ namespace VMM
                                 Layout find = dataCenter.SelectItem(CONFIGURATION_TYPE.LAYOUT, monitorTile.LayoutItemUuid) as Layout;
                                 if (find != null)
                                 {
-                                    foreach (Guid g in find.m_arrCamUuid)
+                                    foreach (Guid cameraUuid in find.m_arrCamUuid)
                                     {
-                                        Guid id = g;
-                                        cameraInLayout.Add(id);
+                                        cameraInLayout.Add(cameraUuid);
                                     }
                                 }
                             }

@@ -476,10 +476,10 @@ namespace VMM
                             // "L" plus the wall monitor index. For "L1,L3", monitors 1 and 3 get a
                             // disabled combo. The match is exact, so "L1" does not match monitor
                             // 12.
-                            string[] str = mounitorspot.m_strActivMonitor.Split(',');
-                            foreach (string i in str)
+                            string[] tokens = mounitorspot.m_strActivMonitor.Split(',');
+                            foreach (string token in tokens)
                             {
-                                if (i == "L" + mlTile.nWallMonitorIndex.ToString())
+                                if (token == "L" + mlTile.nWallMonitorIndex.ToString())
                                 {
                                     comboboxSourceNumber.IsEnabled = false;
                                     break;
