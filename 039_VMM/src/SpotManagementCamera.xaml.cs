@@ -230,11 +230,11 @@ namespace VMM
         {
             CommonLib.Channels.UserGroup root = null;
 
-            foreach (var e in units)
+            foreach (var unit in units)
             {
-                if (e is CommonLib.Channels.UserGroup)
+                if (unit is CommonLib.Channels.UserGroup)
                 {
-                    root = e as CommonLib.Channels.UserGroup;
+                    root = unit as CommonLib.Channels.UserGroup;
                     break;
                 }
             }
@@ -255,7 +255,7 @@ namespace VMM
 
             // Materialised once, so every UnitModel is created a single time. The dictionaries
             // below and the tree then hold the same objects.
-            var ss = orderQuery.ToList();
+            var unitModels = orderQuery.ToList();
 
             var siteSingle = new Dictionary<uint, ObservableCollection<VMM.Infrastructure.EnhancedTreeViewItem>>();
             var siteToModel = new List<VMM.Model.UnitModel>();
@@ -272,7 +272,7 @@ namespace VMM
 
             // Recorders become collapsed top-level nodes. Every other unit is keyed by Uuid, and
             // the first one seen wins.
-            foreach (var oderedUnit in ss)
+            foreach (var oderedUnit in unitModels)
             {
                 if (oderedUnit.UnitType == typeof(CommonLib.Channels.Recorder))
                 {
