@@ -704,9 +704,9 @@ namespace VMM
             {
                 bool hasChild = false;
                 // A recorder that still has any camera mapped to it keeps its node.
-                foreach (var m in _cameraToDevice.Values)
+                foreach (var deviceModel in _cameraToDevice.Values)
                 {
-                    if (model == m)
+                    if (model == deviceModel)
                     {
                         hasChild = true;
                         break;
