@@ -40,9 +40,9 @@ namespace VMM
       ml = (MLTile)m_fpSpreadWall.ActiveSheet.Cells[0, 0].Tag;
       // Before reassigning, a top cell whose camera appears anywhere in the new layout is cleared,
       // so the same camera is not shown twice.
-      foreach (Guid g in MLayout.m_arrCamUuid)
+      foreach (Guid cameraUuid in MLayout.m_arrCamUuid)
       {
-        if (g == ml.CamUuid)
+        if (cameraUuid == ml.CamUuid)
         {
           ml.CamUuid = Guid.Empty;
           ml.strCameraName = "";
@@ -56,9 +56,9 @@ namespace VMM
       }
 
       ml = (MLTile)m_fpSpreadWall.ActiveSheet.Cells[0, 2].Tag;
-      foreach (Guid g in MLayout.m_arrCamUuid)
+      foreach (Guid cameraUuid in MLayout.m_arrCamUuid)
       {
-        if (g == ml.CamUuid)
+        if (cameraUuid == ml.CamUuid)
         {
           ml.CamUuid = Guid.Empty;
           ml.strCameraName = "";
@@ -143,9 +143,9 @@ namespace VMM
             // Cells outside the window lose any camera that the new layout also uses.
             if (ml.CamUuid != Guid.Empty)
             {
-              foreach (Guid g in MLayout.m_arrCamUuid)
+              foreach (Guid cameraUuid in MLayout.m_arrCamUuid)
               {
-                if (g == ml.CamUuid)
+                if (cameraUuid == ml.CamUuid)
                 {
                   ml.CamUuid = Guid.Empty;
                   ml.strCameraName = string.Empty;
@@ -154,7 +154,7 @@ namespace VMM
                   SetCellText(SPREAD_TYPE.MOITORLAYOUT_SPREAD, i, j, ml);
                   continue;
                 }
-                if (g == Guid.Empty)
+                if (cameraUuid == Guid.Empty)
                 {
                   break;
                 }
