@@ -549,9 +549,9 @@ namespace VMM
 
                     // Rows already flagged as alarm are pushed through DEviceAlarmChanged, so the
                     // enable state of related rows matches what a user click would produce.
-                    foreach (var tt in CameraItemCollection)
+                    foreach (var cameraItem in CameraItemCollection)
                     {
-                        if (tt.IsAlarm) DEviceAlarmChanged(true, tt.CamUID);
+                        if (cameraItem.IsAlarm) DEviceAlarmChanged(true, cameraItem.CamUID);
                     }
 
                 }
