@@ -267,8 +267,8 @@ namespace VMM
         /// </summary>
         private void layoutSearchTextbox_TextChanged(object sender, TextChangedEventArgs e)
         {
-                String aa = monitorlayoutSearchTextbox.Text;
-                if (aa == "")
+                String searchText = monitorlayoutSearchTextbox.Text;
+                if (searchText == "")
                 {
                     RefreshLayoutTreeView("");
                 }                
@@ -376,11 +376,11 @@ namespace VMM
                 // Matching ignores case. An empty search box keeps every layout, since
                 // Contains("") is always true.
                 string searchWord = wallayoutSearchTextbox.Text.ToLower();
-                foreach(WallLayoutNodeItem it in wallLayoutNodes)
+                foreach(WallLayoutNodeItem nodeItem in wallLayoutNodes)
                 {
-                    if (it.Text.ToLower().Contains(searchWord))
+                    if (nodeItem.Text.ToLower().Contains(searchWord))
                     {
-                        searchedSortedWLN.Add(it);
+                        searchedSortedWLN.Add(nodeItem);
                     }
                 }
                 // An unchecked toggle sorts descending and a checked one ascending. Index 0 orders
