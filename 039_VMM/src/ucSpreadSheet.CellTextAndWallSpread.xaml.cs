@@ -378,7 +378,7 @@ namespace VMM
                             }
                             else
                             {
-                                monitorTile.nDeviceType = 0;
+                                monitorTile.nDeviceType = SVM_DEVICE_TYPE.NONE;
                                 monitorTile.DecoderUuid = Guid.Empty;
                             }
 

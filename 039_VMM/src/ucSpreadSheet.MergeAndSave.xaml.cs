@@ -152,7 +152,7 @@ namespace VMM
                                                 WallMonitor walmornitor = GetWallMonitorInfo(wallDevice, bmTile.nSourceIndex);
                                                 if (walmornitor == null)
                                                 {
-                                                    bmTile.nDeviceType = 0;
+                                                    bmTile.nDeviceType = SVM_DEVICE_TYPE.NONE;
                                                 }
                                                 else
                                                 {
@@ -165,7 +165,7 @@ namespace VMM
                                                     SetCellText(SPREAD_TYPE.WALLLAYOUT_SPREAD, spanRow, spanCol, bmTile.nWallMonitorIndex.ToString(), bmTile.strMLName);
                                                     if (bmTile.nSourceIndex == 0)
                                                     {
-                                                        bmTile.nDeviceType = 0;
+                                                        bmTile.nDeviceType = SVM_DEVICE_TYPE.NONE;
                                                     }
                                                 }
 
@@ -215,7 +215,7 @@ namespace VMM
 
                                                 if (ActiveMonitorTile.nSourceIndex == 0 || walmornitor == null)
                                                 {
-                                                    ActiveMonitorTile.nDeviceType = 0;
+                                                    ActiveMonitorTile.nDeviceType = SVM_DEVICE_TYPE.NONE;
                                                 }
                                                 else
                                                 {
@@ -493,7 +493,7 @@ namespace VMM
 
                                                             if (walmornitor == null)
                                                             {
-                                                                ActiveMonitorTile.nDeviceType = 0;
+                                                                ActiveMonitorTile.nDeviceType = SVM_DEVICE_TYPE.NONE;
                                                             }
                                                             else
                                                             {
@@ -509,7 +509,7 @@ namespace VMM
                                                                 SetCellText(SPREAD_TYPE.WALLLAYOUT_SPREAD,spanRow, spanCol, ActiveMonitorTile.nWallMonitorIndex.ToString(), ActiveMonitorTile.strMLName);
                                                                 if (ActiveMonitorTile.nSourceIndex == 0)
                                                                 {
-                                                                    ActiveMonitorTile.nDeviceType = 0;
+                                                                    ActiveMonitorTile.nDeviceType = SVM_DEVICE_TYPE.NONE;
                                                                 }
                                                             }
                                                             SetMonitorTileTag(spanRow, spanCol, ActiveMonitorTile.Copy());
