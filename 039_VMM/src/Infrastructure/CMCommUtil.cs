@@ -217,7 +217,7 @@ namespace VMM.Infrastructure
                     {
                         // Layout type zero picks its icon by screen mode; every other layout type
                         // uses the SVM set.
-                        if (((Layout)model.Unit).m_nLayoutType == 0)
+                        if (((Layout)model.Unit).m_nLayoutType == LAYOUT_TYPE.NORMAL)
                         {
                             if (((Layout)model.Unit).m_nScreenMode == SCREEN_MODE.SCREEN_INDIVIDUAL)
                             {
