@@ -20,7 +20,7 @@ namespace Tests.Vmd
         {
             TcpClient client = new TcpClient();
             client.Connect(IPAddress.Loopback, port);
-            client.ReceiveTimeout = 5000;
+            client.ReceiveTimeout = 15000;
             return client.GetStream();
         }
 

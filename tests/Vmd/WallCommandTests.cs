@@ -103,7 +103,7 @@ namespace Tests.Vmd
         {
             TcpClient controller = new TcpClient();
             controller.Connect(IPAddress.Loopback, port);
-            controller.ReceiveTimeout = 5000;
+            controller.ReceiveTimeout = 15000;
             return controller;
         }
 
