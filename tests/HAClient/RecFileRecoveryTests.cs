@@ -2,6 +2,7 @@ using System;
 using System.Collections.Concurrent;
 using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
 using HARecFileRecoveryService;
 using HAUtility.DataDefinition;
 using PipeLibrary;
@@ -157,6 +158,27 @@ $@"<?xml version=""1.0""?>
                 // the client service watches the recovery service only beside a recording server
                 Directory.Delete(Path.GetFullPath(Path.Combine(host.Home, "..", "..", "..", "Recording Server")), true);
             }
+        }
+
+        [Serializable]
+        private sealed class NotAMessagePart
+        {
+            public string Text = "plain";
+        }
+
+        // The recovery pipe's messages are read back with the types they hold (here a file list);
+        // data of any other type is refused.
+        [Fact]
+        public void APipeMessageIsReadBackButDataOfAnotherTypeIsRefused()
+        {
+            RECFILERECOVERY_MESSAGE message = new RECFILERECOVERY_MESSAGE_RECOVERY_FILES_INFO();
+            RecFileInfoList files = new RecFileInfoList { new RecFileInfo("cam1\\rec001.nmd", 250000) };
+            message.SetData(files);
+            RecFileInfoList read = (RecFileInfoList)RECFILERECOVERY_MESSAGE.Deserialize(message.Serialize()).GetData();
+            Assert.Equal("cam1\\rec001.nmd", read[0].standbyName);
+
+            message.SetData(new NotAMessagePart());
+            Assert.Throws<SerializationException>(() => RECFILERECOVERY_MESSAGE.Deserialize(message.Serialize()));
         }
     }
 }

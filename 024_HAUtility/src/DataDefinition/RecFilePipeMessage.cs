@@ -103,6 +103,7 @@ namespace HAUtility.DataDefinition
         public static RECFILERECOVERY_MESSAGE Deserialize(byte[] recData)
         {
             System.Runtime.Serialization.IFormatter fm = new BinaryFormatter();
+            fm.Binder = new PipeMessageBinder();
             System.IO.MemoryStream ms = new System.IO.MemoryStream(recData);
             return (RECFILERECOVERY_MESSAGE)fm.Deserialize(ms);
         }
