@@ -200,6 +200,7 @@ namespace HAClientService.Handler
     private static void threadProcMessageHandler(object obj)
     {
       var formatter = new BinaryFormatter();
+      formatter.Binder = new PipeMessageBinder();
       var pipeMessageListener = (IPipeListener)obj;
       var log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
       MemoryStream mem = null;
