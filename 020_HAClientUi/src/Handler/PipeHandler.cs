@@ -100,6 +100,7 @@ namespace HAClientUi.Handler
         private static void threadProcMessageHandler(object obj)
         {
             BinaryFormatter formatter = new BinaryFormatter();
+            formatter.Binder = new PipeMessageBinder();
             IPipeListener pipeListener = ( IPipeListener ) obj;
 
             ILog log = LogManager.GetLogger( MethodBase.GetCurrentMethod().DeclaringType );
