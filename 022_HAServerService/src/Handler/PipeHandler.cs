@@ -254,6 +254,7 @@ namespace HAServerService.Handler
         private static void threadProcMessageHandler(object obj)
         {
             BinaryFormatter formatter = new BinaryFormatter();
+            formatter.Binder = new PipeMessageBinder();
             MemoryStream memoryStream = null;
             IPipeListener pipeMessageListener = (IPipeListener)obj;
 
