@@ -43,6 +43,7 @@ namespace HAServerUi.Handler
         private static void threadProcMessageHandler(object obj)
         {
             BinaryFormatter formatter = new BinaryFormatter();
+            formatter.Binder = new PipeMessageBinder();
             IPipeListener pipeListener = (IPipeListener)obj;
             ILog log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
             MemoryStream stream = null;
