@@ -481,6 +481,7 @@ namespace PanoramaView
             if (m_dicPanoramaImageGenerator.ContainsKey(assignInfo.Uuid))
             {
                 PanoramaImageGenerator panoramaImageGenerator = m_dicPanoramaImageGenerator[assignInfo.Uuid];
+                panoramaImageGenerator.StopOnMediaThread();
 
                 //Pano Map 설정 전에 박스 연결 해제
                 MediaOpenOrCloseForBoxCamera(assignInfo.Uuid, false);
@@ -494,8 +495,6 @@ namespace PanoramaView
                 //Pano Map 설정 후에 박스 연결 설정
                 if (panoramaImageGenerator.m_lstBoxCamUid.Count > 1)
                     MediaOpenOrCloseForBoxCamera(assignInfo.Uuid, true);
-
-                panoramaImageGenerator.StopOnMediaThread();
 
                 PanoramaMapInfo panoramaMapInfo = new PanoramaMapInfo();
                 panoramaMapInfo.Uuid = assignInfo.Uuid;
