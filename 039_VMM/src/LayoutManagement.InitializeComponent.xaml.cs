@@ -420,7 +420,7 @@ namespace VMM
 			buttonUnmergeAll = new Button { Name = "buttonUnmergeAll" };
 			buttonUnmergeAll.Click += buttonUnmergeAll_Click;
 			buttonPause = new Button { Name = "buttonPause" };
-			buttonPause.Click += buttonUnmergeAll_Click;
+			buttonPause.Click += Button_Click;
 			AddRow(grid1, Row(buttonDisplayWallLayout, buttonEventClearOne, buttonEventClearAll, buttonImportWallLayout,
 				buttonNewWallLayout, buttonUnmerge, buttonUnmergeAll, buttonPause), GridLength.Auto);
 
