@@ -49,14 +49,20 @@ namespace VMM
                 {
                     bMonitorChangeMode = false;
 
-                    // An MLTile tag invokes CellDoubleClick here, before the MonitorTile cast below; any
-                    // exception in this handler lands in the catch and is logged.
+                    // An MLTile tag resets the click flags and invokes CellDoubleClick here once, and
+                    // does not go on to the MonitorTile handling below; any exception in this handler
+                    // lands in the catch and is logged.
                     if (m_fpSpreadWall_Sheet1.Cells[nSelectedRow, nSelectedColumn].Tag.GetType() != typeof(MonitorTile))
                     {
                         if (m_fpSpreadWall_Sheet1.Cells[nSelectedRow, nSelectedColumn].Tag.GetType() == typeof(MLTile))
                         {
+                            isFirstClick = true;
+                            isDoubleClick = false;
+                            milliseconds = 0;
+
                             if (CellDoubleClick != null)
                                 CellDoubleClick();
+                            return;
                         }
                     }
 
