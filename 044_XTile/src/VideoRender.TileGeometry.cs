@@ -163,6 +163,7 @@ namespace XTile
             {
                 CreateBuffersFailed = true;
                 LogLib.LogManager.OutputDebugString(LogLib.EnumErrLevel.ERR, this, "[EXCEPTION] XTile.OnCreateVertexBuffer2() : " + ex.Message);
+                return;
             }
             CreateBuffersFailed = false;
         }
