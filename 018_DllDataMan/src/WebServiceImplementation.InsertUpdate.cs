@@ -330,10 +330,9 @@ namespace DllDataMan
                 ((Recorder)Obj).ExtUuid = register.externalId;
                 ((Recorder)Obj).Status = ENTITY_STATUS.ENTITY_ON;
                 ((Recorder)Obj).Extension = true;
+                nRet = (int)ExceptionCode.EX_SUCCESS;
             }
 
-            // On success this returns the HTTP status value rather than EX_SUCCESS, so callers
-            // comparing the result should allow for that.
             return nRet;
         }
 

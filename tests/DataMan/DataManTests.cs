@@ -167,6 +167,29 @@ namespace Tests.DataMan
         }
 
         [Fact]
+        public void RecorderRegisteredAtTheSmIsReportedAsSuccess()
+        {
+            Guid added = Guid.NewGuid();
+            using (SmRestServer sm = new SmRestServer(req =>
+                req.Method == "POST" && req.PathAndQuery == "/v2/components"
+                    ? Tuple.Create(200, "{\"guid\":\"" + added + "\",\"externalId\":\"EXT-1\"}")
+                    : Tuple.Create(404, "")))
+            {
+                WebServiceImplementation web = new WebServiceImplementation(Guid.Empty);
+                web.SetWebServerInfo("127.0.0.1", sm.Port);
+                web.SetLogInInfo(Guid.Empty, Guid.Empty, "admin", "pw");
+                web.SetSessionInfo("", "S-1");
+                Recorder recorder = new Recorder(Guid.Empty, Guid.Empty, RECORDER_TYPE.DVR);
+                recorder.NetInfo.m_strMacAddress = "00:16:6C:12:34:56";
+                Guid uid = Guid.Empty;
+
+                Assert.Equal((int)ExceptionCode.EX_SUCCESS, web.InsertExternalDevice(recorder, ref uid));
+                Assert.Equal(added, uid);
+                Assert.Equal("EXT-1", recorder.ExtUuid);
+            }
+        }
+
+        [Fact]
         public void RequestWithoutUnitsIsRefusedAndAnswered()
         {
             DllDataMan.DataMan dataMan = new DllDataMan.DataMan();
