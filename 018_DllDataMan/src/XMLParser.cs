@@ -3112,10 +3112,6 @@ namespace DllDataMan
                 return;
             }
 
-            // Moves the reader onto the first child. The loop's Read then runs before the first
-            // test, so that first child is never itself tested as a MAP.
-            xmlfilereader.Read();
-
             BaseObj = layoutInfo;
             mapInfo = null;
 
