@@ -149,5 +149,18 @@ namespace Tests.CommonLib
             Assert.Equal(H264(0, FRAME_TYPE.I_FRAME).m_btFrame, reader.GetNextFrame(MEDIA_TYPE.VIDEO).m_btFrame.Take(8).ToArray());
             reader.Close();
         }
+
+        [Fact]
+        public void SecFileWithoutAnIFrameIndexPlaysBackwardToNoFrame()
+        {
+            // No index at the file's end: the reader opens it with an empty I-frame list.
+            string file = Path.Combine(m_dir, "noindex.sec");
+            File.WriteAllBytes(file, new byte[100]);
+            SecReader reader = new SecReader(file);
+            Assert.False(reader.IsClose);
+
+            Assert.Null(reader.GetNextVideoIFrame(-8));
+            reader.Close();
+        }
     }
 }

@@ -1484,8 +1484,8 @@ namespace CommonLib.Backup
             {
                 if (nSpeed < 0)
                 {
-                    if(m_lstIFrameIndex[m_lstIFrameIndex.Count-1].Position <= m_nCurPosition)
-                        if(m_lstIFrameIndex.Count >= 2)
+                    if(m_lstIFrameIndex.Count >= 2)
+                        if(m_lstIFrameIndex[m_lstIFrameIndex.Count-1].Position <= m_nCurPosition)
                             m_nCurIFrameIndex = m_lstIFrameIndex.Count-2;
                 }
             }
@@ -1494,6 +1494,10 @@ namespace CommonLib.Backup
 
         public override BaseFrame GetVideoIFrame(int nIFrameIndex)
         {
+            if (nIFrameIndex >= m_lstIFrameIndex.Count)
+            {
+                return null;
+            }
             SEC_IFRAME_INDEX iIndex = m_lstIFrameIndex[nIFrameIndex];
             BaseFrame iFrame = null;
 
