@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Reflection;
 using PipeLibrary;
@@ -138,6 +139,43 @@ namespace Tests.HAClientSide
             {
                 File.Delete(HAEnvironment.SERVICE_LIST_CONFIGURATION_PATH);
                 File.Delete(HAEnvironment.CLIENT_TARGETSERVICE_PATH);
+            }
+        }
+
+        [Fact]
+        public void ServiceKeepsCheckingWhenTheRecoveryServiceIsNotInstalled()
+        {
+            // a node beside a recording server, on a host whose service list lacks the recovery service
+            string root = Path.Combine(host.Scratch, "no-recovery-service");
+            string hostDir = Path.Combine(root, "host");
+            Directory.CreateDirectory(Path.Combine(root, "HA", "Bin", "Config"));
+            Directory.CreateDirectory(Path.Combine(root, "Recording Server", "Bin"));
+            Directory.CreateDirectory(Path.Combine(hostDir, "services"));
+            Directory.CreateDirectory(Path.Combine(root, "tmp"));
+            string bin = Path.GetDirectoryName(new Uri(typeof(ClientServiceTests).Assembly.CodeBase).LocalPath); // not the shadow copy
+            ProcessStartInfo start = new ProcessStartInfo("mono-service",
+                "--no-daemon -l:\"" + Path.Combine(root, "client.lock") + "\" -d:\"" + bin + "\" HAClientService.exe");
+            start.UseShellExecute = false;
+            start.EnvironmentVariables["HA_HOME_PATH"] = Path.Combine(root, "HA", "Bin", "Config");
+            start.EnvironmentVariables["HA_HOST_DIR"] = hostDir;
+            start.EnvironmentVariables["TMPDIR"] = Path.Combine(root, "tmp");
+            start.EnvironmentVariables["MONO_IOMAP"] = "all";
+            using (Process service = Process.Start(start))
+            {
+                try
+                {
+                    // the watchdog asks for the service every 5 s
+                    string hostLog = Path.Combine(hostDir, "host.log");
+                    Assert.True(HAClientHost.WaitUntil(() => File.Exists(hostLog) &&
+                        File.ReadAllText(hostLog).Split(new[] { "sc: query HA Rec File Recovery Service" }, StringSplitOptions.None).Length > 2 || service.HasExited, 30000), "no second check");
+                    Assert.False(service.HasExited, "the client service process ended");
+                }
+                finally
+                {
+                    if (!service.HasExited)
+                        service.Kill();
+                    service.WaitForExit(5000);
+                }
             }
         }
 

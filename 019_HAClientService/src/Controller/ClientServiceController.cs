@@ -1052,21 +1052,28 @@ namespace HAClientService.Controller
         /// <summary>
         /// Every 5 s, starts the recovery service if it is neither running nor starting. The loop
         /// ends only by Thread.Abort. The null check always passes, and an exception from the
-        /// lookup or Start ends the thread.
+        /// lookup or Start is logged and the check goes on.
         /// </summary>
         public void RecoveryServiceLifeCheckThread()
         {
             while (true)
             {
                 Thread.Sleep(5000);
-                ServiceController sc = new ServiceController(HAEnvironment.HA_RECOVERY_SERVICE_NAME);
-                if (sc != null)
+                try
                 {
-                    if (sc.Status != ServiceControllerStatus.Running && sc.Status != ServiceControllerStatus.StartPending)
+                    ServiceController sc = new ServiceController(HAEnvironment.HA_RECOVERY_SERVICE_NAME);
+                    if (sc != null)
                     {
-                        sc.Start(); // restart the service if it is not running
+                        if (sc.Status != ServiceControllerStatus.Running && sc.Status != ServiceControllerStatus.StartPending)
+                        {
+                            sc.Start(); // restart the service if it is not running
+                        }
+                        sc.Dispose();
                     }
-                    sc.Dispose();
+                }
+                catch (Exception e)
+                {
+                    log.Error(string.Format("[ClientServiceController] RecoveryServiceLifeCheckThread : Exception - {0}", e.Message));
                 }
             }
         }
