@@ -31,7 +31,8 @@ namespace Tests.HAServer
         /// <param name="home">The %HA_HOME_PATH% to use (kept afterwards); a fresh one if null.</param>
         /// <param name="playUiPipe">Whether this test plays the UI's end of the pipe (quicker notices to the UI).</param>
         /// <param name="withPassword">Whether HAServer.ini holds Password; else its Password is empty.</param>
-        public HAServerRun(string home = null, bool playUiPipe = true, int failureDetectionTime = 20000, bool withPassword = true)
+        /// <param name="redisLauncher">The text of the redis-server launcher to use; the shipped one if null.</param>
+        public HAServerRun(string home = null, bool playUiPipe = true, int failureDetectionTime = 20000, bool withPassword = true, string redisLauncher = null)
         {
             HAHome.Ensure();
             string bin = Path.GetDirectoryName(new Uri(typeof(HAServerRun).Assembly.CodeBase).LocalPath); // not the shadow copy
@@ -41,7 +42,10 @@ namespace Tests.HAServer
             Directory.CreateDirectory(Home);
             RedisPort = FreePortPair();
             string launcher = Path.Combine(Home, "redis-server.exe");
-            File.Copy(Path.Combine(bin, "redis-server.exe"), launcher, true);
+            if (redisLauncher == null)
+                File.Copy(Path.Combine(bin, "redis-server.exe"), launcher, true);
+            else
+                File.WriteAllText(launcher, redisLauncher);
             Process.Start("chmod", "+x \"" + launcher + "\"").WaitForExit();
             File.WriteAllText(Path.Combine(Home, "HAServer.ini"), string.Format(
                 "<?xml version=\"1.0\"?><ServerConfigurations>" +

@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -39,6 +41,30 @@ namespace Tests.HAServer
                 server.WaitUntilEnabled();
                 Assert.Equal("Unauthorized", server.Login(HAUtility.HAEnvironment.SERVER_PASSWORD_DEFAULT));
                 Assert.Equal("Fail", server.Login(HAServerRun.Password));
+            }
+        }
+
+        // Job 1 with a Redis that runs only from about 3.6 s after the start (its launcher hands
+        // over to it and ends): the service, which looks for it once a second, finds it at its
+        // fifth look and goes on.
+        [Fact]
+        public void ServiceGoesOnWithARedisThatComesUpLate()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "ha_late_redis_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            string redis = Path.Combine(dir, "redis-server"); // the name the service looks for
+            File.Copy("/usr/bin/redis-server", redis);
+            System.Diagnostics.Process.Start("chmod", "+x \"" + redis + "\"").WaitForExit();
+            try
+            {
+                using (HAServerRun server = new HAServerRun(redisLauncher: "#!/bin/sh\n(sleep 3.6; exec \"" + redis + "\" \"$@\") >/dev/null 2>&1 &\n"))
+                {
+                    server.WaitUntilEnabled(30000);
+                }
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
             }
         }
 

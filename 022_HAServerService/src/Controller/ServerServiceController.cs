@@ -808,7 +808,7 @@ namespace HAServerService.Controller
                     Thread.Sleep(1000);
                     timer++;
                     log.Info(String.Format("[ServerServiceController] EnableState : Redis Start......waiting.... {0}", timer));
-                    if (timer > 4)
+                    if (timer > 4 && serviceChk.GetLength(0) == 0)
                     {
                         if (reconnected)
                         {
