@@ -119,8 +119,8 @@ namespace HAServerService.Handler
                 }
                 catch (Exception e)
                 {
-                    // On failure the status stays Starting, so later Start calls return true
-                    // without retrying until Stop runs.
+                    // On failure the status becomes Error, so a later Start tries again.
+                    Status = ModuleStatus.Error;
                     log.Error(string.Format("[RedisMessageHandler] Start : Exception : {0}", e));
                     return false;
                 }
@@ -142,7 +142,7 @@ namespace HAServerService.Handler
 
                 // redisConsumer Stop
                 log.Debug("[RedisMessageHandler] Stop : redisConsumer Stop");
-                // This assumes Start created both modules; a Starting state left by a failed Start
+                // This assumes Start created both modules; an Error state left by a failed Start
                 // can reach here with null references.
                 this.redisConsumer.Stop();
 
