@@ -503,7 +503,7 @@ namespace HAClientService.Handler
                         {
                             if (redisPublishManager == null || statusWanted == redisPublishManager.GetStatus)
                             {
-                                log.Debug($"[RedisMessageHandler] CheckModulesStatus : Modules Status Changed - {statusWanted} // CONSUMER[{redisConsumer.GetStatus}] PUBLISH_MANAGER[{redisPublishManager.GetStatus}]");
+                                log.Debug($"[RedisMessageHandler] CheckModulesStatus : Modules Status Changed - {statusWanted} // CONSUMER[{redisConsumer?.GetStatus}] PUBLISH_MANAGER[{redisPublishManager?.GetStatus}]");
                                 Status = statusWanted;
 
                                 if (CheckModulesStatusTimer != null)
@@ -523,7 +523,7 @@ namespace HAClientService.Handler
                     // further ticks.
                     if (timeoutCount == HAEnvironment.MODULE_CHANGE_STATUS_TIMEOUT_MAX_COUNT)
                     {
-                        string statusText = $"Modules Status - redisConsumer({redisConsumer.GetStatus}) / redisPublishManager({redisPublishManager.GetStatus})";
+                        string statusText = $"Modules Status - redisConsumer({redisConsumer?.GetStatus}) / redisPublishManager({redisPublishManager?.GetStatus})";
                         log.Debug($"[RedisMessageHandler] CheckModulesStatus : Modules Status Changed Timeout");
                         log.Debug($"[RedisMessageHandler] CheckModulesStatus : {statusText}");
                         if(statusWanted == ModuleStatus.Started)

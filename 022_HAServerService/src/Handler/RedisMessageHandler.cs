@@ -404,10 +404,9 @@ namespace HAServerService.Handler
                     // halts but the timer is not disposed, so Status keeps its intermediate value.
                     if (timeoutCount == HAEnvironment.MODULE_CHANGE_STATUS_TIMEOUT_MAX_COUNT)
                     {
-                        // This reads both modules' status, so a null module throws here and the
-                        // error is only logged.
-                        string description = "Modules Status - redisConsumer(" + redisConsumer.GetStatus +
-                            ") / redisPublishManager(" + redisPublishManager.GetStatus + ")";
+                        // This reads both modules' status; a null module shows as empty.
+                        string description = "Modules Status - redisConsumer(" + redisConsumer?.GetStatus +
+                            ") / redisPublishManager(" + redisPublishManager?.GetStatus + ")";
 
                         log.Debug("[RedisMessageHandler] CheckModulesStatus : Modules Status Changed Timeout");
                         log.Debug(string.Format("[RedisMessageHandler] CheckModulesStatus : {0}", description));
