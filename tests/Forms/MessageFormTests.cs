@@ -151,5 +151,34 @@ namespace Tests.Forms
                 Assert.True(server.Requests >= 1);
             }
         }
+
+        /// <summary>Shows the dialog and tells which thread ran its closing: the one that shows it, or another.</summary>
+        private static DialogResult Run(int port, Action<ServerStatusCheckForm> act, out bool closedOnItsThread)
+        {
+            int uiThread = 0, closingThread = -1;
+            DialogResult result = DialogRunner.Run(
+                () =>
+                {
+                    uiThread = Thread.CurrentThread.ManagedThreadId;
+                    var f = new ServerStatusCheckForm("127.0.0.1", (uint)port);
+                    f.FormClosing += (s, e) => closingThread = Thread.CurrentThread.ManagedThreadId;
+                    return f;
+                },
+                act,
+                f => f.ShowDialog());
+            closedOnItsThread = closingThread == uiThread;
+            return result;
+        }
+
+        [Fact]
+        public void ServerAnswerClosesTheDialogOnTheThreadThatShowsIt()
+        {
+            using (var server = new StatusServer("true"))
+            {
+                bool closedOnItsThread;
+                Assert.Equal(DialogResult.OK, Run(server.Port, f => { }, out closedOnItsThread));
+                Assert.True(closedOnItsThread);
+            }
+        }
     }
 }

@@ -188,7 +188,7 @@ namespace CommonMessageForms
             if (m_nServerStatus != 1091)
             {
                 m_bServerOK = true;
-                DialogResult = System.Windows.Forms.DialogResult.OK;
+                SetDialogResult(System.Windows.Forms.DialogResult.OK);
             }
             else
             {
@@ -244,6 +244,22 @@ namespace CommonMessageForms
                 // Cycles 0 to 11, matching the twelve loading frames.
                 loadingImageNum = (++loadingImageNum) % 12;
                 LoadingImgPicBox.Refresh();
+            }
+        }
+
+        private delegate void SetDialogResultDele(DialogResult result);
+
+        private void SetDialogResult(DialogResult result)
+        {
+            // The status response and the timer run on thread-pool threads, so the result that
+            // closes the dialog is set on the UI thread.
+            if (this.InvokeRequired)
+            {
+                this.BeginInvoke(new SetDialogResultDele(SetDialogResult), new object[] { result });
+            }
+            else
+            {
+                DialogResult = result;
             }
         }
 
