@@ -180,5 +180,20 @@ namespace Tests.Forms
                 Assert.True(closedOnItsThread);
             }
         }
+
+        [Fact]
+        public void CancelClosesTheDialogOnTheThreadThatShowsIt()
+        {
+            // no server on the port: every status request fails and the dialog waits for the user
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            bool closedOnItsThread;
+            Assert.Equal(DialogResult.Cancel, Run(port,
+                f => typeof(ServerStatusCheckForm).GetMethod("Cancel_btn_Click", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(f, new object[] { null, null }),
+                out closedOnItsThread));
+            Assert.True(closedOnItsThread);
+        }
     }
 }

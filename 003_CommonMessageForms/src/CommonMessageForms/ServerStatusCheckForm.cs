@@ -203,7 +203,7 @@ namespace CommonMessageForms
             // rearmed.
             if (m_bCancel == true)
             {
-                DialogResult = System.Windows.Forms.DialogResult.Cancel;
+                SetDialogResult(System.Windows.Forms.DialogResult.Cancel);
                 return;
             }
 
