@@ -1,4 +1,6 @@
 using System;
+using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -38,6 +40,37 @@ namespace Tests.Forms
                 box => box.CloseTitle(),
                 box => box.ShowDialog());
             Assert.Equal(DialogResult.Cancel, result);
+        }
+
+        [Fact]
+        public void OpenFolderBoxWarnsWhenTheSavedFileAndItsFolderAreGone()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            bool warned = false;
+            DialogResult result = DialogRunner.Run(
+                () =>
+                {
+                    var box = new TwoBtnForm("Capture", MSG_IMAGE_TYPE.NONE, MSG_FORM_TYPE.OPENFOLDER, Screen.PrimaryScreen) { MessageText = "Saved" };
+                    box.SetOpenFolderPath(folder);
+                    box.SetSelectFilePath(Path.Combine(folder, "capture.jpg"));
+                    return box;
+                },
+                box =>
+                {
+                    // the wrong-path warning is a dialog of its own: it is answered once it shows
+                    var timer = new System.Windows.Forms.Timer { Interval = 200 };
+                    timer.Tick += (s, e) =>
+                    {
+                        OneBtnForm warning = Application.OpenForms.OfType<OneBtnForm>().FirstOrDefault();
+                        if (warning != null) { timer.Stop(); warned = true; warning.CloseTitleByEnter(); }
+                    };
+                    timer.Start();
+                    ((Button)box.Controls.Find("btn_OK", true)[0]).PerformClick();
+                    timer.Dispose();
+                },
+                box => box.ShowDialog());
+            Assert.Equal(DialogResult.OK, result);
+            Assert.True(warned);
         }
 
         [Fact]

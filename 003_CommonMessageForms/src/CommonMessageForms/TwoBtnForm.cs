@@ -374,8 +374,8 @@ namespace CommonMessageForms
         /// <summary>
         /// Opening happens only when a folder path was set. With no file path, the folder opens if
         /// it exists, and otherwise a warning is shown. An existing file is highlighted in Explorer
-        /// via /select, and a missing file falls back to opening the folder. The dialog always
-        /// returns OK.
+        /// via /select, and a missing file falls back to opening the folder, or to the same warning
+        /// when the folder is missing too. The dialog always returns OK.
         /// </summary>
         private void btn_OK_Click(object sender, EventArgs e)
         {
@@ -404,9 +404,15 @@ namespace CommonMessageForms
                         startInfo.WorkingDirectory = winDir; 
                         Process.Start(startInfo);
 			        }
-			        else
+			        else if (Directory.Exists(m_path))
 			        {
 			          Process.Start(m_path);
+			        }
+			        else
+			        {
+			          OneBtnForm oneForm = new OneBtnForm("", MSG_IMAGE_TYPE.WARNING_ERROR, Screen.FromControl(this));
+			          oneForm.MessageText = Language.GetInstance().GetText("IDS_CMS_WRONG_PATH");
+			          oneForm.ShowDialog();
 			        }
                 }
             }
@@ -415,14 +421,23 @@ namespace CommonMessageForms
         }
 
         /// <summary>
-        /// Enter opens m_path directly, without the file selection or the existence checks, and
-        /// still returns OK.
+        /// Enter opens m_path directly, without the file selection, or shows the wrong-path warning
+        /// when the folder is missing, and still returns OK.
         /// </summary>
         public override void CloseTitleByEnter()
         {
             if (m_path != null)
             {
-                Process.Start(m_path);
+                if (Directory.Exists(m_path))
+                {
+                    Process.Start(m_path);
+                }
+                else
+                {
+                    OneBtnForm oneForm = new OneBtnForm("", MSG_IMAGE_TYPE.WARNING_ERROR, Screen.FromControl(this));
+                    oneForm.MessageText = Language.GetInstance().GetText("IDS_CMS_WRONG_PATH");
+                    oneForm.ShowDialog();
+                }
             }
             DialogResult = DialogResult.OK;
             Close();
