@@ -50,8 +50,9 @@ namespace DllSystemMan
         }
 
         /// <summary>
-        /// The finalizer runs Release on the finalizer thread. Release does not guard against a
-        /// second call, so a Release already made explicitly will run again here.
+        /// The finalizer runs Release on the finalizer thread for an instance that was never
+        /// released. Release suppresses it, so a Release already made explicitly does not run again
+        /// here.
         /// </summary>
         ~SystemMan()
         {
@@ -126,6 +127,8 @@ namespace DllSystemMan
 
         public void Release()
         {
+            GC.SuppressFinalize(this);
+
             // Cleared before the timer is disposed, so a callback that fires during shutdown can
             // see that status checking has stopped.
             m_bCheckStatus = false;
