@@ -62,9 +62,9 @@ namespace DllVmdAgentMan
         /// </summary>
         public CommonLib.RequestObj PopRequest(uint nSeqID)
         {
-            uint tickCount = Win32API.GetTickCount();
             lock (this.m_lstToken)
             {
+                uint tickCount = Win32API.GetTickCount();
                 for (int i = this.m_lstToken.Count - 1; i >= 0; i--)
                 {
                     ReqToken token = this.m_lstToken[i];
@@ -103,9 +103,9 @@ namespace DllVmdAgentMan
         /// </summary>
         public RequestObj PopRequest(Guid nCamUUID, uint nMonitorIndex)
         {
-            uint tickCount = Win32API.GetTickCount();
             lock (this.m_lstToken)
             {
+                uint tickCount = Win32API.GetTickCount();
                 for (int i = this.m_lstToken.Count - 1; i >= 0; i--)
                 {
                     ReqToken token = this.m_lstToken[i];

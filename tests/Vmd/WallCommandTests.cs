@@ -516,4 +516,32 @@ namespace Tests.Vmd
             Assert.DoesNotContain("Render2DText", log.ToString());
         }
     }
+
+    /// <summary>The agent's queue of controller requests that wait for their answers.</summary>
+    public class AgentRequestQueueTests
+    {
+        [Fact]
+        public void RequestPushedWhileAPopWaitsForTheQueueIsKept()
+        {
+            Type type = typeof(global::DllVmdAgentMan.VmdAgentMan).Assembly.GetType("DllVmdAgentMan.RequestQueue");
+            object queue = Activator.CreateInstance(type, new DataCenter());
+            object list = type.GetField("m_lstToken", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(queue);
+            MethodInfo pop = type.GetMethod("PopRequest", new[] { typeof(uint) });
+            RequestObj request = new RequestObj(REQ_TYPE.VMD_SHOW_CAMERA);
+            request.m_nSeqID = 7;
+            request.m_lstData.Add(new CameraItem());
+
+            System.Threading.Thread popper = new System.Threading.Thread(() => pop.Invoke(queue, new object[] { 6u }));
+            lock (list)
+            {
+                // the pop for another answer waits for the queue while the request is pushed
+                popper.Start();
+                Assert.True(VmdRun.Until(() => (popper.ThreadState & System.Threading.ThreadState.WaitSleepJoin) != 0, 5000));
+                System.Threading.Thread.Sleep(50);
+                type.GetMethod("PushRequest").Invoke(queue, new object[] { request });
+            }
+            popper.Join();
+            Assert.Same(request, pop.Invoke(queue, new object[] { 7u }));
+        }
+    }
 }
