@@ -383,16 +383,7 @@ namespace CommonMessageForms
             {
                 if (m_strFilePath == "")
                 {
-                    if (Directory.Exists(m_path))
-                    {
-                        Process.Start(m_path);
-                    }
-                    else
-                    {
-                        OneBtnForm oneForm = new OneBtnForm("", MSG_IMAGE_TYPE.WARNING_ERROR, Screen.FromControl(this));
-                        oneForm.MessageText = Language.GetInstance().GetText("IDS_CMS_WRONG_PATH");
-                        oneForm.ShowDialog();
-                    }
+                    OpenFolder();
                 }
                 else
                 {
@@ -404,15 +395,9 @@ namespace CommonMessageForms
                         startInfo.WorkingDirectory = winDir; 
                         Process.Start(startInfo);
 			        }
-			        else if (Directory.Exists(m_path))
-			        {
-			          Process.Start(m_path);
-			        }
 			        else
 			        {
-			          OneBtnForm oneForm = new OneBtnForm("", MSG_IMAGE_TYPE.WARNING_ERROR, Screen.FromControl(this));
-			          oneForm.MessageText = Language.GetInstance().GetText("IDS_CMS_WRONG_PATH");
-			          oneForm.ShowDialog();
+			          OpenFolder();
 			        }
                 }
             }
@@ -428,19 +413,27 @@ namespace CommonMessageForms
         {
             if (m_path != null)
             {
-                if (Directory.Exists(m_path))
-                {
-                    Process.Start(m_path);
-                }
-                else
-                {
-                    OneBtnForm oneForm = new OneBtnForm("", MSG_IMAGE_TYPE.WARNING_ERROR, Screen.FromControl(this));
-                    oneForm.MessageText = Language.GetInstance().GetText("IDS_CMS_WRONG_PATH");
-                    oneForm.ShowDialog();
-                }
+                OpenFolder();
             }
             DialogResult = DialogResult.OK;
             Close();
+        }
+
+        /// <summary>
+        /// Opens m_path when the folder exists, and otherwise shows the wrong-path warning.
+        /// </summary>
+        private void OpenFolder()
+        {
+            if (Directory.Exists(m_path))
+            {
+                Process.Start(m_path);
+            }
+            else
+            {
+                OneBtnForm oneForm = new OneBtnForm("", MSG_IMAGE_TYPE.WARNING_ERROR, Screen.FromControl(this));
+                oneForm.MessageText = Language.GetInstance().GetText("IDS_CMS_WRONG_PATH");
+                oneForm.ShowDialog();
+            }
         }
 
         private void btn_Cancel_Click(object sender, EventArgs e)
