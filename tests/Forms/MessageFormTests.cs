@@ -218,10 +218,7 @@ namespace Tests.Forms
         public void CancelClosesTheDialogOnTheThreadThatShowsIt()
         {
             // no server on the port: every status request fails and the dialog waits for the user
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
+            int port = Tests.Vmd.VmdRun.FreePort();
             bool closedOnItsThread;
             Assert.Equal(DialogResult.Cancel, Run(port,
                 f => typeof(ServerStatusCheckForm).GetMethod("Cancel_btn_Click", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(f, new object[] { null, null }),
