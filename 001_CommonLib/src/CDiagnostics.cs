@@ -7,15 +7,15 @@ namespace CommonLib
 {
     /// <summary>
     /// System load for _SystemInfo: CPU rate, memory use and the traffic of one network card.
-    /// The counters are shared (static); CreateNetworkCounter picks the card the network calls
-    /// read. Fan and temperature have no source on a PC and read 0.
+    /// The CPU counter is shared (static); each instance's CreateNetworkCounter picks the card
+    /// that instance's network calls read. Fan and temperature have no source on a PC and read 0.
     /// </summary>
     public class CDiagnostics
     {
         static PerformanceCounter m_cpuCounter;
-        static NetworkInterface m_nic;
-        static long m_nLastBytes;
-        static DateTime m_tLastRead;
+        NetworkInterface m_nic;
+        long m_nLastBytes;
+        DateTime m_tLastRead;
 
         public static void CreateSystemCounter()
         {
@@ -31,7 +31,7 @@ namespace CommonLib
             }
         }
 
-        public static void CreateNetworkCounter(string szNetName)
+        public void CreateNetworkCounter(string szNetName)
         {
             if (String.IsNullOrEmpty(szNetName) || szNetName.Trim() == "")
                 return;
@@ -43,7 +43,7 @@ namespace CommonLib
             }
         }
 
-        public static void CloseCounter()
+        public void CloseCounter()
         {
             if (m_cpuCounter != null)
             {
@@ -79,7 +79,7 @@ namespace CommonLib
         /// <summary>
         /// Load of the card in percent of its speed since the last call.
         /// </summary>
-        public static void GetNetworkBandWidth(ref float fRate)
+        public void GetNetworkBandWidth(ref float fRate)
         {
             fRate = 0.0f;
             if (m_nic == null)
@@ -93,7 +93,7 @@ namespace CommonLib
             m_tLastRead = DateTime.Now;
         }
 
-        public static void GetNetworkBytes(ref UInt64 nSent, ref UInt64 nReceived, ref UInt64 nTotal)
+        public void GetNetworkBytes(ref UInt64 nSent, ref UInt64 nReceived, ref UInt64 nTotal)
         {
             if (m_nic == null)
                 return;

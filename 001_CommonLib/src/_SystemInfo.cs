@@ -774,15 +774,15 @@ namespace CommonLib
 			m_netDiagnostic2 = new CDiagnostics();
 
 			CDiagnostics.CreateSystemCounter();
-			CDiagnostics.CreateNetworkCounter(szNetName1);
-			CDiagnostics.CreateNetworkCounter(szNetName2);
+			m_netDiagnostic1.CreateNetworkCounter(szNetName1);
+			m_netDiagnostic2.CreateNetworkCounter(szNetName2);
 		}
 
 		public static void StopDiagnostics()
 		{
-			CDiagnostics.CloseCounter();
-			CDiagnostics.CloseCounter();
-			CDiagnostics.CloseCounter();
+			m_sysDiagnostic.CloseCounter();
+			m_netDiagnostic1.CloseCounter();
+			m_netDiagnostic2.CloseCounter();
 		}
 
 		public static int GetSystemInformation(ref SystemInformation Info)
@@ -802,8 +802,8 @@ namespace CommonLib
 
 			if (m_szNetName1.Trim() != "")
 			{
-				CDiagnostics.GetNetworkBandWidth(ref fNetwork01Performance);
-				CDiagnostics.GetNetworkBytes(ref nTotalSentBytes01, ref nTotalReceivedBytes01, ref nTotalBytes01);
+				m_netDiagnostic1.GetNetworkBandWidth(ref fNetwork01Performance);
+				m_netDiagnostic1.GetNetworkBytes(ref nTotalSentBytes01, ref nTotalReceivedBytes01, ref nTotalBytes01);
 
 				Info.m_nNetwork01Performance = fNetwork01Performance;
 
@@ -818,8 +818,8 @@ namespace CommonLib
 
 			if (m_szNetName2.Trim() != "")
 			{
-				CDiagnostics.GetNetworkBandWidth(ref fNetwork02Performance);
-				CDiagnostics.GetNetworkBytes(ref nTotalSentBytes02, ref nTotalReceivedBytes02, ref nTotalBytes02);
+				m_netDiagnostic2.GetNetworkBandWidth(ref fNetwork02Performance);
+				m_netDiagnostic2.GetNetworkBytes(ref nTotalSentBytes02, ref nTotalReceivedBytes02, ref nTotalBytes02);
 
 				Info.m_nNetwork02Performance = fNetwork02Performance;
 

@@ -4,6 +4,10 @@ using System.Diagnostics;
 using System.Drawing;
 using System.Globalization;
 using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.NetworkInformation;
+using System.Net.Sockets;
 using System.Threading;
 using CommonLib;
 using CommonLib.Channels;
@@ -114,6 +118,31 @@ namespace Tests.CommonLib
             MetaRect rect = Assert.Single(meta.m_dicMetaRect).Value;
             Assert.Equal(new DateTime(2024, 5, 6, 7, 8, 9), rect.m_tDateTime);
             Assert.Equal(new RectangleF(10.5f, 20f, 39.5f, 60.5f), rect.m_rectBoundingBox);
+        }
+
+        [Fact]
+        public void EachConfiguredAdapterReportsItsOwnSentAmount()
+        {
+            NetworkInterface lo = NetworkInterface.GetAllNetworkInterfaces().First(n => n.NetworkInterfaceType == NetworkInterfaceType.Loopback);
+            NetworkInterface other = NetworkInterface.GetAllNetworkInterfaces().First(n => n.NetworkInterfaceType != NetworkInterfaceType.Loopback);
+            // 2 MiB sent over loopback, so its sent MiB differ from the other card's
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            TcpClient client = new TcpClient();
+            client.Connect((IPEndPoint)listener.LocalEndpoint);
+            TcpClient peer = listener.AcceptTcpClient();
+            new Thread(() => { client.GetStream().Write(new byte[2 << 20], 0, 2 << 20); client.Close(); }).Start();
+            peer.GetStream().CopyTo(Stream.Null);
+            peer.Close();
+            listener.Stop();
+
+            _SystemInfo.StartDiagnostics(lo.Name, other.Name);
+            SystemInformation info = new SystemInformation();
+            _SystemInfo.GetSystemInformation(ref info);
+            _SystemInfo.StopDiagnostics();
+
+            Assert.Equal(lo.GetIPv4Statistics().BytesSent >> 20, info.m_nNetwork01UseAmount);
+            Assert.Equal(other.GetIPv4Statistics().BytesSent >> 20, info.m_nNetwork02UseAmount);
         }
 
         [Fact]
