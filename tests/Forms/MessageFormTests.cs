@@ -215,6 +215,36 @@ namespace Tests.Forms
         }
 
         [Fact]
+        public void DialogClosedWhileATickWaitsToDrawEndsThatTickQuietly()
+        {
+            // no server on the port: the dialog waits and its ticks go on
+            int port = Tests.Vmd.VmdRun.FreePort();
+            Exception tickError = null;
+            Thread tick = null;
+            DialogRunner.Run(
+                () => new ServerStatusCheckForm("127.0.0.1", (uint)port),
+                f =>
+                {
+                    // a tick, run as the timer runs it, waits for this thread to draw; the result
+                    // is then set, as a status response sets it, before that drawing is done
+                    var onTimer = typeof(ServerStatusCheckForm).GetMethod("OnTimer", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+                    tick = new Thread(() =>
+                    {
+                        try { onTimer.Invoke(f, new object[] { f }); }
+                        catch (System.Reflection.TargetInvocationException e) { tickError = e.InnerException; }
+                    }) { IsBackground = true };
+                    tick.Start();
+                    Thread.Sleep(300);
+                    f.DialogResult = DialogResult.OK;
+                },
+                // the thread that showed the dialog goes on handling its messages, the waiting
+                // drawing among them
+                f => { DialogResult r = f.ShowDialog(); Application.DoEvents(); return r; });
+            Assert.True(tick.Join(2000));
+            Assert.Null(tickError);
+        }
+
+        [Fact]
         public void CancelClosesTheDialogOnTheThreadThatShowsIt()
         {
             // no server on the port: every status request fails and the dialog waits for the user

@@ -219,11 +219,20 @@ namespace CommonMessageForms
                     update.BeginInvoke(new AsyncCallback(OnAsyncIsAliveServer2Response), null);
                 }
                 
-                DrawStatus();
-
-                if (LogInTimer != null)
+                try
                 {
-                    LogInTimer.Change(500, 0);
+                    DrawStatus();
+
+                    if (LogInTimer != null)
+                    {
+                        LogInTimer.Change(500, 0);
+                    }
+                }
+                catch (InvalidOperationException)
+                {
+                    // A status response closed the form during this tick: the drawing found the
+                    // form gone, or the rearm found the timer that the closing disposed
+                    // (ObjectDisposedException is an InvalidOperationException).
                 }
             }
         }
