@@ -290,19 +290,17 @@ namespace DllSystemMan
 
                     if(bu is Recorder)
                     {
+                        AuthAgent oAuthAgent = m_AuthStatus.GetAuthAgent(bu.Uuid);
                         //disconnect인 경우 update하는경우는 해당 recorder관련 auth를 삭제해줘야 함
                         m_AuthStatus.DeleteAuthAgent(bu.Uuid);
 
-                        AuthAgent oAuthAgent = m_AuthStatus.GetAuthAgent(bu.Uuid);
                         if (oAuthAgent != null && oAuthAgent.Authority > 0)
                         {			
                             //삭제되엇던 녹화서버가 다시 UPDATE되면 해당계정에 대한 녹화서버에 대한 권한정보 채워줌.
                             RequestObj oRO = new RequestObj(REQ_TYPE.QUERY_COMMON, SUB_REQ_TYPE.SEARCH_AUTHORITY);
                             SearchAuthority oAuth = new SearchAuthority();
                             oAuth.Uuid = bu.Uuid;
-                            // ParentUuid comes from the first element of the rebuilt list, which
-                            // is the first unit returned by the data center.
-                            oAuth.ParentUuid = ((BaseUnit)EvtObj.m_lstData[0]).ParentUuid;
+                            oAuth.ParentUuid = bu.ParentUuid;
 
                             oRO.m_lstData.Add(oAuth);
                             Req_SearchAuthority(ref oRO);
