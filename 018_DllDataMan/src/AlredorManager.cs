@@ -154,8 +154,8 @@ namespace DllDataMan
         ****************************************************************************************************/
         public AlredorManager()
         {
-            // This overload creates no broker client, queue or thread, so Release and the listener
-            // methods cannot be used on an instance built this way.
+            // This overload creates no broker client, queue or thread, so the listener methods
+            // cannot be used on an instance built this way; Release skips what is missing.
             m_strServerIp = null;
             m_nServerPort = 0;
             m_CurLogInUuid = System.Guid.Empty;
@@ -172,12 +172,15 @@ namespace DllDataMan
         {
             // The broker is disconnected first so no new events are queued while the worker is
             // stopping.
-            m_MQClient.Disconnect();
+            if (m_MQClient != null)
+            {
+                m_MQClient.Disconnect();
+            }
             m_bThread = false;
 
             // The worker gets up to five seconds to see the cleared flag; after that it is
             // aborted, and the second Join waits for the abort to finish.
-            if(!m_SendEventThread.Join(5000))
+            if(m_SendEventThread != null && !m_SendEventThread.Join(5000))
             {
                 if(m_SendEventThread.IsAlive)
                 {
