@@ -32,7 +32,8 @@ namespace Tests.HAServer
         /// <param name="playUiPipe">Whether this test plays the UI's end of the pipe (quicker notices to the UI).</param>
         /// <param name="withPassword">Whether HAServer.ini holds Password; else its Password is empty.</param>
         /// <param name="redisLauncher">The text of the redis-server launcher to use; the shipped one if null.</param>
-        public HAServerRun(string home = null, bool playUiPipe = true, int failureDetectionTime = 20000, bool withPassword = true, string redisLauncher = null)
+        /// <param name="networkCard">The server's NetworkCard (name(MAC)); loopback, which no MAC names, if null.</param>
+        public HAServerRun(string home = null, bool playUiPipe = true, int failureDetectionTime = 20000, bool withPassword = true, string redisLauncher = null, string networkCard = null)
         {
             HAHome.Ensure();
             string bin = Path.GetDirectoryName(new Uri(typeof(HAServerRun).Assembly.CodeBase).LocalPath); // not the shadow copy
@@ -52,10 +53,10 @@ namespace Tests.HAServer
                 "<ServerAddress>127.0.0.1</ServerAddress><ServerPort>{0}</ServerPort>" +
                 "<SMAddress>127.0.0.1</SMAddress><SMPort>{1}</SMPort>" +
                 "<FailureDetectionTime>{2}</FailureDetectionTime><FailoverSuccessTime>60000</FailoverSuccessTime>" +
-                "<FailbackSuccessTime>60000</FailbackSuccessTime><NetworkCard>lo(000000000000)</NetworkCard>" +
+                "<FailbackSuccessTime>60000</FailbackSuccessTime><NetworkCard>{4}</NetworkCard>" +
                 "<Password>{3}</Password><IsHAServerEnable>true</IsHAServerEnable><Language>English</Language>" +
                 "<LisenceCheckPeriod>180000</LisenceCheckPeriod></ServerConfigurations>",
-                RedisPort, FreePortPair(), failureDetectionTime, withPassword ? EncryptedPassword() : ""));
+                RedisPort, FreePortPair(), failureDetectionTime, withPassword ? EncryptedPassword() : "", networkCard ?? "lo(000000000000)"));
 
             // The UI's end of the service's pipe: without it every notice to the UI is retried for seconds.
             if (playUiPipe)
@@ -109,6 +110,21 @@ namespace Tests.HAServer
                 }
             }
             Assert.True(false, "the login server did not start within " + timeoutMs + " ms");
+        }
+
+        public bool HasExited { get { return service.HasExited; } }
+
+        /// <summary>Sends the UI's request or notice over the service's pipe until the pipe takes it.</summary>
+        public static void ToService(HAUtility.DataDefinition.PIPE_SERVER_MESSAGE_TYPE type)
+        {
+            MemoryStream message = new MemoryStream();
+            new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Serialize(message, new HAUtility.DataDefinition.PIPE_SERVER_MESSAGE(type));
+            Stopwatch watch = Stopwatch.StartNew();
+            while (PipeLibrary.SolralixPipe.Send(HAUtility.DataDefinition.PIPE_NAME.HA_SERVER_SERVICE_PIPE, message.ToArray()) != PipeLibrary.PipeErrCode.Success)
+            {
+                Assert.True(watch.ElapsedMilliseconds < 30000, "the service's pipe took no " + type);
+                Thread.Sleep(200);
+            }
         }
 
         /// <summary>Sends a password to the login server and returns its reply.</summary>

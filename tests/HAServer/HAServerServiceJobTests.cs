@@ -4,6 +4,7 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using System.Threading;
 using HAUtility.DataDefinition;
 using Xunit;
 
@@ -66,6 +67,37 @@ namespace Tests.HAServer
             {
                 Directory.Delete(dir, true);
             }
+        }
+
+        // Job 1 on a card that is up, the server then disabled from its UI and its settings saved
+        // with a card that is not up: the card check stops the stopped server once more, and the
+        // service stays up.
+        [Fact]
+        public void ADisabledServerOutlivesItsCardGoingDown()
+        {
+            HAHome.Ensure(); // before the card lookup reads HAEnvironment
+            string card = Tests.HAClientSide.HAClientHost.ClientNic();
+            System.Diagnostics.Stopwatch started = System.Diagnostics.Stopwatch.StartNew();
+            using (HAServerRun server = new HAServerRun(networkCard: card))
+            {
+                server.WaitUntilEnabled();
+                HAServerRun.ToService(PIPE_SERVER_MESSAGE_TYPE.UI_REQUEST_HA_SERVER_DISABLE);
+                Assert.True(Tests.Vmd.VmdRun.Until(() => !LoginOpen(server.LoginPort), 30000), "the server did not stop");
+                // the card is first looked at 10 s after the start, then every 5 s
+                Thread.Sleep(Math.Max(0, 13000 - (int)started.ElapsedMilliseconds));
+
+                string ini = Path.Combine(server.Home, "HAServer.ini");
+                File.WriteAllText(ini, File.ReadAllText(ini).Replace(card, "nic9(02:FC:00:00:00:99)"));
+                HAServerRun.ToService(PIPE_SERVER_MESSAGE_TYPE.UI_NOTIFY_CONFIG_UPDATED);
+                Thread.Sleep(7000);
+                Assert.False(server.HasExited, "the service process ended");
+            }
+        }
+
+        private static bool LoginOpen(int port)
+        {
+            try { using (new TcpClient("127.0.0.1", port)) return true; }
+            catch (SocketException) { return false; }
         }
 
         // Job 2: an active and a standby client registering over Redis are approved and recorded

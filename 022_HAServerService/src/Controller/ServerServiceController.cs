@@ -992,11 +992,11 @@ namespace HAServerService.Controller
             this.caldavioEventMessageHandler = null;
             this.statusUpdateHandler = null;
 
-            this.clientData.Dispose();
+            this.clientData?.Dispose();
             this.clientData = null;
             log.Debug("[ServerServiceController] Stop : Delete Client List");
 
-            this.ErrorHandleTimer.Change(Timeout.Infinite, Timeout.Infinite);
+            this.ErrorHandleTimer?.Change(Timeout.Infinite, Timeout.Infinite);
             if (errorQueue != null)
             {
                 this.errorQueue.Clear();
