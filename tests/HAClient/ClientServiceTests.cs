@@ -142,6 +142,41 @@ namespace Tests.HAClientSide
             }
         }
 
+        // The UI's Disable while the client's card is down (its settings name a card that is not
+        // up): the node is disabled, and stays so once the card is back.
+        [Fact]
+        public void ADisableWhileTheCardIsDownIsKeptWhenTheCardIsBack()
+        {
+            string nic = HAClientHost.ClientNic();
+            host.WriteClientConfig(false, nic);
+            string ini = Path.Combine(host.Home, "HAClient.ini");
+            string settings = File.ReadAllText(ini);
+            using (UiPipe ui = new UiPipe())
+            using (FakeHAServer server = new FakeHAServer(host.RedisPort))
+            {
+                ClientServiceNode service = ClientServiceNode.Start();
+                try
+                {
+                    Assert.True(HAClientHost.WaitUntil(() => service.State == HAClientState.STANDBY, 10000), "state " + service.State);
+                    File.WriteAllText(ini, settings.Replace("<ClientNetworkCard>" + nic, "<ClientNetworkCard>nic9(02:FC:00:00:00:99)"));
+                    Thread.Sleep(2000); // the service reloads its settings
+                    MemoryStream request = new MemoryStream();
+                    new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Serialize(request, new PIPE_CLIENT_MESSAGE(PIPE_CLIENT_MESSAGE_TYPE.UI_REQUEST_UNREGISTRATION));
+                    Assert.True(HAClientHost.WaitUntil(() => SolralixPipe.Send(PIPE_NAME.HA_SERVICE_PIPE, request.ToArray()) == PipeErrCode.Success, 10000), "the service's pipe took no request");
+                    Assert.True(HAClientHost.WaitUntil(() => service.State == HAClientState.DISABLE, 10000), "state " + service.State);
+
+                    File.WriteAllText(ini, settings);
+                    Thread.Sleep(5000); // a repair timer would try every second
+                    Assert.Equal(HAClientState.DISABLE, service.State);
+                    Assert.Equal(1, server.Count(REDIS_MESSAGE_TYPE.CLIENT_LOGIN_STANDBY));
+                }
+                finally
+                {
+                    service.Stop();
+                }
+            }
+        }
+
         [Fact]
         public void ServiceKeepsCheckingWhenTheRecoveryServiceIsNotInstalled()
         {

@@ -346,7 +346,8 @@ namespace HAClientService.Controller
             else
             {
                 // The node moves to waiting-for-disable before checking the NIC. The final DISABLE
-                // then arrives through the server's DISABLED reply.
+                // then arrives through the server's DISABLED reply, or is set here when the client
+                // NIC is down.
                 ChangeState(HAClientState.WAITING, HAClientState.DISABLE);
 
                 // Only the client NIC is needed to reach the server here. A down target NIC does
@@ -355,8 +356,10 @@ namespace HAClientService.Controller
                 if (network_status != ERROR_CODE.ERROR_0000)
                 {
                     log.Error(string.Format("[ClientServiceController] RequestUnregisteration : HA NIC Status is not UP[{0}]", network_status));
-                    //notify to client service
-                    OnErrorStatus(new ErrorInfo(network_status));
+                    //notify to client service, with the local disable; a queued error would later
+                    //run a repair-driven disable whose repair timer registers the node again
+                    clientStatus.ErrInfo = new ErrorInfo(network_status);
+                    DisableState(HAClientDisableMode.DISABLE, true);
                     bRet = false;
                 }
                 else
