@@ -180,5 +180,17 @@ $@"<?xml version=""1.0""?>
             message.SetData(new NotAMessagePart());
             Assert.Throws<SerializationException>(() => RECFILERECOVERY_MESSAGE.Deserialize(message.Serialize()));
         }
+
+        // A recovery event goes to the server in its string form over Redis (021 publishes
+        // ToString, the server reads it with Deserialize(string)) and is read back whole.
+        [Fact]
+        public void ARecoveryEventIsReadBackFromItsStringForm()
+        {
+            RECOVERY_REDIS_MESSAGE sent = new RECOVERY_REDIS_MESSAGE_ACTIVE_REQUEST { srcKey = "127.0.0.6", destKey = "127.0.0.5" };
+            string text = ServiceStack.Text.TypeSerializer.DeserializeFromString<string>(ServiceStack.Text.TypeSerializer.SerializeToString(sent.ToString()));
+            RECOVERY_REDIS_MESSAGE read = RECOVERY_REDIS_MESSAGE.Deserialize(text);
+            Assert.IsType<RECOVERY_REDIS_MESSAGE_ACTIVE_REQUEST>(read);
+            Assert.Equal("(127.0.0.6->127.0.0.5)", read.GetKeyMessage());
+        }
     }
 }

@@ -110,14 +110,16 @@ namespace HAUtility.DataDefinition
 
         public static RECFILERECOVERY_MESSAGE Deserialize(string recData)
         {
-            byte[] rec = System.Text.Encoding.Default.GetBytes(recData);
+            // ISO-8859-1 (28591) maps every byte to one char and back, so the binary form comes
+            // through the string whole; the system code page would replace bytes it cannot map.
+            byte[] rec = System.Text.Encoding.GetEncoding(28591).GetBytes(recData);
             return RECFILERECOVERY_MESSAGE.Deserialize(rec);
         }
 
         public override string ToString()
         {
             byte[] data = Serialize();
-            return System.Text.Encoding.Default.GetString(data);
+            return System.Text.Encoding.GetEncoding(28591).GetString(data);
         }
     }
 
