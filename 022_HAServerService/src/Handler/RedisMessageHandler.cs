@@ -142,13 +142,13 @@ namespace HAServerService.Handler
 
                 // redisConsumer Stop
                 log.Debug("[RedisMessageHandler] Stop : redisConsumer Stop");
-                // This assumes Start created both modules; an Error state left by a failed Start
-                // can reach here with null references.
-                this.redisConsumer.Stop();
+                // An Error state left by a failed Start can reach here with a module never
+                // created; only the created ones are stopped.
+                this.redisConsumer?.Stop();
 
                 // redisPublishManager Stop
                 log.Debug("[RedisMessageHandler] Stop : redisPublishManager Stop");
-                this.redisPublishManager.Stop();
+                this.redisPublishManager?.Stop();
 
                 // The references are cleared right after the final status is requested, and the
                 // timer uses those nulls to confirm Stopped.
