@@ -388,10 +388,11 @@ namespace HAClientService.Handler
                     }
                     Status = ModuleStatus.Stopping;
                     
-                    redisPublishManager.Stop();
+                    // After a Start that failed part-way a module may never have been created.
+                    redisPublishManager?.Stop();
                     log.Debug($"[RedisMessageHandler] Stop : redisConsumner Stop & redisPublisher Stop");
 
-                    redisConsumer.Stop();
+                    redisConsumer?.Stop();
 
                     UpdateFinalStatus(ModuleStatus.Stopped);
 
