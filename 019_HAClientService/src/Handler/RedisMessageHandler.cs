@@ -322,6 +322,11 @@ namespace HAClientService.Handler
                     this.redisPort = redisPort;
                     this.clientNetworkCardMAC = clientNetworkCardMAC;
 
+                    // Modules left by an earlier Start or Stop that failed part-way (Status Error)
+                    // are stopped before they are replaced.
+                    redisPublishManager?.Stop();
+                    redisConsumer?.Stop();
+
                     #region RedisPublishManager Start
                     // A failure here is only logged and the consumer is still started. Status then
                     // stays Starting until the module check times out.
