@@ -148,8 +148,9 @@ namespace DllIPVProxy
             switch (ReqObj.m_nCommand )
             {
                 case REQ_TYPE.RRQ_CONTROL_CONNECT :
-                    // Indexes m_lstData[0] before neo_connect checks the count, so an empty list
-                    // throws here instead of returning NEOE_PARAMS_ERR.
+                    // An empty data list gets NEOE_PARAMS_ERR, as neo_connect gives it.
+                    if (ReqObj.m_lstData.Count <= 0)
+                        return (int)RES_CODE.NEOE_PARAMS_ERR;
                     IPVideoWall ivwInfo = ReqObj.m_lstData[0] as IPVideoWall;
                     if (ivwInfo != null)
                         return (int)neo_connect(ReqObj);

@@ -82,5 +82,12 @@ namespace Tests.Network
         {
             Assert.Equal(RES_CODE.ERRCODE_LOGINFAIL, Connect("wrong").m_nResCode);
         }
+
+        [Fact]
+        public void AConnectWithoutItsWallIsRefusedAsAParameterError()
+        {
+            RequestObj connect = new RequestObj(REQ_TYPE.RRQ_CONTROL_CONNECT, SUB_REQ_TYPE.SUB_REQ_INVALID);
+            Assert.Equal((int)RES_CODE.NEOE_PARAMS_ERR, m_Proxy.Request(ref connect));
+        }
     }
 }
