@@ -507,10 +507,10 @@ namespace XScreenCtrl
                 case REQ_TYPE.IVRULE_INFO:
                     return Res_IVRuleInfo(ResObj);
                 case REQ_TYPE.EVENT:
-                    // Assumes a map tile exists when an EVENT reply arrives, since the result is
-                    // used without a null check.
+                    // A screen without a map tile passes the reply on to the minimap only.
                     MapTile mapTile = m_TileCenter.GetMapTile();
-                    mapTile.OnResponse(ResObj);
+                    if (mapTile != null)
+                        mapTile.OnResponse(ResObj);
                     if (bRenderMiniMap && m_TileCenter.MiniMapTile != null)
                         m_TileCenter.MiniMapTile.OnResponse(ResObj);
                     break; 

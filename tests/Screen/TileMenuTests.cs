@@ -101,6 +101,16 @@ namespace Tests.ScreenCtrl
         }
 
         [Fact]
+        public void AnEventAnswerOnAScreenWithoutAMap_IsTaken()
+        {
+            ScreenRunner.Run(4, screen =>
+            {
+                screen.SetLayoutPattern(SCREEN_MODE.TILE, LAYOUT_PATTERN.TILE_2_2);
+                Assert.Equal(0, screen.OnResponse(new RequestObj(REQ_TYPE.EVENT)));
+            });
+        }
+
+        [Fact]
         public void TheBellScreen_OffersOnlyClosingForAnOpenTile()
         {
             ScreenRunner.Run(4, screen =>
