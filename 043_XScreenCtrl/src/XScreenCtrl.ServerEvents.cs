@@ -203,19 +203,18 @@ namespace XScreenCtrl
                         tile.Status.m_nPtzInstType = ((Camera)obj).m_nInstType;
                         tile.Status.m_nLensType = ((Camera)obj).m_nLensType;
 
-                        // A recording tile is shown as connected when its parent recorder is
-                        // online and enabled, because playback comes from the recorder and not
-                        // from the camera; if the recorder is not found, the flags are left
-                        // unchanged.
+                        // A recording tile is shown as connected only while its parent recorder
+                        // is online and enabled, and takes the recorder's disable flag, because
+                        // playback comes from the recorder and not from the camera; if the
+                        // recorder is not found, the flags are left unchanged.
                         if (tile.nStreamType == STREAM_TYPE.RECORDING)
                         {
                             BaseUnit baseunit = m_DataCenter.GetChannel(((Camera)obj).ParentUuid);
-                            if (baseunit != null && baseunit.GetType() == typeof(Recorder)
-                                && (((Recorder)baseunit).Status & ENTITY_STATUS.CONNECT) == ENTITY_STATUS.CONNECT
-                                && ((Recorder)baseunit).Disable == false)
+                            if (baseunit != null && baseunit.GetType() == typeof(Recorder))
                             {
-                                tile.bConnect = true;
-                                tile.bDisable = false;
+                                tile.bConnect = (((Recorder)baseunit).Status & ENTITY_STATUS.CONNECT) == ENTITY_STATUS.CONNECT
+                                    && ((Recorder)baseunit).Disable == false;
+                                tile.bDisable = ((Recorder)baseunit).Disable;
                             }
                         }
                         else

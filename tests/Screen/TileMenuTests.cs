@@ -91,6 +91,35 @@ namespace Tests.ScreenCtrl
         }
 
         [Fact]
+        public void ARecordingTile_IsNoLongerConnectedOnceItsRecorderIsOffline()
+        {
+            Guid recId = Guid.NewGuid();
+            BaseUnit recorder = new Recorder(recId, Guid.Empty, RECORDER_TYPE.NONE);
+            DataCenter.GetInstance().AddChannel(ref recorder);
+            try
+            {
+                ScreenRunner.Run(4, screen =>
+                {
+                    screen.SetLayoutPattern(SCREEN_MODE.TILE, LAYOUT_PATTERN.TILE_2_2);
+                    Camera camera = new Camera(Guid.NewGuid(), recId) { Capability = ENTITY_CAPABILITY.RECORDING_SEARCH };
+                    TileStatus status = ScreenRunner.Tiles(screen).GetTile(1u).Status;
+                    status.m_CamUuid = camera.Uuid;
+                    status.m_nStreamType = STREAM_TYPE.RECORDING;
+                    status.m_bMediaOpen = true;
+                    status.m_bConnect = true;
+                    EventObj update = new EventObj(EVENT_TYPE.EVENT_UPDATE_OBJECT);
+                    update.m_lstData.Add(camera);
+                    screen.OnEvent(update);
+                    Assert.False(status.m_bConnect);
+                });
+            }
+            finally
+            {
+                DataCenter.GetInstance().DeleteChannel(recId);
+            }
+        }
+
+        [Fact]
         public void AnOpenAnswerForACameraNoLongerInTheDataCenter_IsDropped()
         {
             ScreenRunner.Run(4, screen =>
