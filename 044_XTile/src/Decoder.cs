@@ -350,9 +350,9 @@ namespace XTile
                         int nHighByte = btSrc[x * nWidth * 2 + i * 2 + 1];
                         int n = (nHighByte << 8) + nLowByte;
 
-                        btDest[x * nWidth * 3 + i * 3] = (byte)((n >> 11) * 8);
+                        btDest[x * nWidth * 3 + i * 3 + 2] = (byte)((n >> 11) * 8);
                         btDest[x * nWidth * 3 + i * 3 + 1] = (byte)((n >> 5 & 0x0000003F) * 4);
-                        btDest[x * nWidth * 3 + i * 3 + 2] = (byte)((n & 0x0000001F) * 8);
+                        btDest[x * nWidth * 3 + i * 3] = (byte)((n & 0x0000001F) * 8);
                     }
                 }
             }
@@ -366,9 +366,9 @@ namespace XTile
                         int nHighByte = btSrc[x * nWidth * 2 + i * 2 + 1];
                         int n = (nHighByte << 8) + nLowByte;
 
-                        btDest[x * nWidth * 3 + i * 3] = (byte)((n >> 10 & 0x0000001F) * 8);
+                        btDest[x * nWidth * 3 + i * 3 + 2] = (byte)((n >> 10 & 0x0000001F) * 8);
                         btDest[x * nWidth * 3 + i * 3 + 1] = (byte)((n >> 5 & 0x0000001F) * 8);
-                        btDest[x * nWidth * 3 + i * 3 + 2] = (byte)((n & 0x0000001F) * 8);
+                        btDest[x * nWidth * 3 + i * 3] = (byte)((n & 0x0000001F) * 8);
                     }
                 }
             }

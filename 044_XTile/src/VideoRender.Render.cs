@@ -115,17 +115,16 @@ namespace XTile
                         int color = (nG << 8) + nB;
 
                         // The texture's low byte lands in byte 0 and the high byte in byte 1, so
-                        // color is the little-endian 16-bit pixel. Output byte 0 takes the top
-                        // five bits (bits 11-15), scaled by 8, so 0x1F becomes 248 and full white
-                        // never reaches 255.
-                        btFrame[row * nWidth * 3 + col * 3] = (byte)(((color >> 11) * 8));
+                        // color is the little-endian 16-bit pixel. Output byte 2 takes the top
+                        // five bits (red, bits 11-15), scaled by 8, so 0x1F becomes 248 and full
+                        // white never reaches 255.
+                        btFrame[row * nWidth * 3 + col * 3 + 2] = (byte)(((color >> 11) * 8));
                         // The middle field has six bits (bits 5-10), so it is masked with 63 and
                         // scaled by 4, giving 0-252.
                         btFrame[row * nWidth * 3 + col * 3 + 1] = (byte)((((color >> 5) & 63) * 4));
-                        // The low five bits go to output byte 2. The byte order is the reverse of
-                        // the 32-bit and 24-bit branches, where byte 0 is copied from byte 0
-                        // unchanged.
-                        btFrame[row * nWidth * 3 + col * 3 + 2] = (byte)(((color & 31) * 8));
+                        // The low five bits (blue) go to output byte 0, the same blue, green, red
+                        // order as the 32-bit and 24-bit branches.
+                        btFrame[row * nWidth * 3 + col * 3] = (byte)(((color & 31) * 8));
                     }
                 }
             }
@@ -149,12 +148,13 @@ namespace XTile
 
                         int color = (nG << 8) + nB;
 
-                        // X1R5G5B5 has three five-bit fields at bits 10, 5 and 0. Bit 15 is
-                        // dropped by the 0x1f mask, and each field is scaled by 8 to 0-248.
-                        // Example: 0x7FFF gives 248, 248, 248.
-                        btFrame[row * nWidth * 3 + col * 3] = (byte)((((color >> 10) & 0x1f) * 8));
+                        // X1R5G5B5 has three five-bit fields (red, green, blue) at bits 10, 5
+                        // and 0, written blue first like the other branches. Bit 15 is dropped by
+                        // the 0x1f mask, and each field is scaled by 8 to 0-248. Example: 0x7FFF
+                        // gives 248, 248, 248.
+                        btFrame[row * nWidth * 3 + col * 3 + 2] = (byte)((((color >> 10) & 0x1f) * 8));
                         btFrame[row * nWidth * 3 + col * 3 + 1] = (byte)((((color >> 5) & 0x1f) * 8));
-                        btFrame[row * nWidth * 3 + col * 3 + 2] = (byte)(((color & 0x1f) * 8));
+                        btFrame[row * nWidth * 3 + col * 3] = (byte)(((color & 0x1f) * 8));
                     }
                 }
                 return;
