@@ -1024,6 +1024,7 @@ namespace XTile
                 CreateBuffersFailed = true;
 
                 LogManager.OutputDebugString(LogType.LOG_SYSTEM, this, "[EXCEPTION] XTile.OnCreateIndexBuffer() : " + e.Message);
+                return;
             }
 
             CreateBuffersFailed = false;

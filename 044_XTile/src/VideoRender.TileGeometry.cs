@@ -224,6 +224,7 @@ namespace XTile
             {
                 CreateBuffersFailed = true;
                 LogLib.LogManager.OutputDebugString(LogLib.EnumErrLevel.ERR, this, "[EXCEPTION] XTile.OnCreateIndexBuffer2() : " + ex.Message);
+                return;
             }
             CreateBuffersFailed = false;
         }
