@@ -52,7 +52,7 @@ namespace VMM
                     // An MLTile tag resets the click flags and invokes CellDoubleClick here once, and
                     // does not go on to the MonitorTile handling below; any exception in this handler
                     // lands in the catch and is logged.
-                    if (m_fpSpreadWall_Sheet1.Cells[nSelectedRow, nSelectedColumn].Tag.GetType() != typeof(MonitorTile))
+                    if (m_fpSpreadWall_Sheet1.Cells[nSelectedRow, nSelectedColumn].Tag != null && m_fpSpreadWall_Sheet1.Cells[nSelectedRow, nSelectedColumn].Tag.GetType() != typeof(MonitorTile))
                     {
                         if (m_fpSpreadWall_Sheet1.Cells[nSelectedRow, nSelectedColumn].Tag.GetType() == typeof(MLTile))
                         {
