@@ -209,10 +209,13 @@ namespace VMM
 
 		private int ComparisonDraggedCamerasUIDList(uint a, uint b)
 		{
-			// A zero b becomes a + 1, so a nonzero a compares lower, e.g. (5, 0) gives -1; an a of
-			// uint.MaxValue wraps b to 0 and gives 1.
+			// A zero b becomes a + 1 and a zero a becomes b + 1, so a nonzero value compares lower
+			// than zero, e.g. (5, 0) gives -1 and (0, 5) gives 1; a uint.MaxValue wraps the other
+			// to 0 and compares higher than zero.
 			if (b == 0 && a != b)
 				b = a + 1;
+			else if (a == 0 && a != b)
+				a = b + 1;
 
 			if (a > b)
 				return 1;
