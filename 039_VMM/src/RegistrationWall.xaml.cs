@@ -400,7 +400,14 @@ namespace VMM
                 wallDevice.Description = textboxDescription.Text;
                 wallDevice.NetInfo.m_strModelName = textboxModel.Text;
                 wallDevice.NetInfo.SetAddress(CommonLib.ADDRESS_TYPE.LIVE, maskedtextboxIP.Text);
-                wallDevice.NetInfo.SetPort(CommonLib.ADDRESS_TYPE.LIVE, UInt16.Parse(textboxPort.Text));
+                UInt16 nPort = 0;
+                if (!UInt16.TryParse(textboxPort.Text, out nPort))
+                {
+                    popupAlert alert = popupAlert.Instance();
+                    alert.ShowDialog(MESSAGEBOX_TITLE.ERROR, language.GetText("IDS_SVM_MSG_PLEASE_INPUT_CORRECT_PORT"), this);
+                    return;
+                }
+                wallDevice.NetInfo.SetPort(CommonLib.ADDRESS_TYPE.LIVE, nPort);
 
                 String strWallPattern = "";
                 String strWallLayout = "";
