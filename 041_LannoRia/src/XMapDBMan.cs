@@ -128,11 +128,11 @@ namespace LannoRia
                     Layout.Map.MapEntry EntryInfo = new Layout.Map.MapEntry();
 
                     EntryInfo.m_strEntryName = "Wall";
-                    // The entry GUID for a wall is built from "0" and the parent GUID from the
-                    // wall's 1-based index. The values are only placeholders, because loading
-                    // reads nothing from a wall entry except its coordinates.
-                    EntryInfo.m_nEntryGUID = new System.Guid("0");
-                    EntryInfo.m_nParentGUID = new System.Guid((i + 1).ToString());
+                    // The entry GUID for a wall is empty and the parent GUID holds the wall's
+                    // 1-based index in its last digits. The values are only placeholders, because
+                    // loading reads nothing from a wall entry except its coordinates.
+                    EntryInfo.m_nEntryGUID = Guid.Empty;
+                    EntryInfo.m_nParentGUID = new System.Guid((i + 1).ToString("x32"));
                     EntryInfo.m_nEntryType = MAP_OBJECT_TYPE.WALL;
                     EntryInfo.m_fX = m_Parent.m_plMapPlane.m_lstWall[i].StartPos.X;
                     EntryInfo.m_fY = m_Parent.m_plMapPlane.m_lstWall[i].StartPos.Y;

@@ -1,8 +1,12 @@
 using System;
 using System.Collections.Concurrent;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
 using CommonLib;
 using CommonLib.Channels;
 using CommonLib.Control;
+using DxLibDirect3D;
 using Tests.DataMan;
 using Xunit;
 
@@ -196,5 +200,38 @@ namespace Tests.VMM
                 }
             }
         }
+    }
+
+    /// <summary>The map tile (041) the layout editor places walls and texts on.</summary>
+    public class MapTileTests
+    {
+        [Fact]
+        public void ALayoutWithAWallIsSavedWithTheWallsStartAndEnd()
+        {
+            using (Form form = new Form())
+            {
+                DxDevice device = new DxDevice(form.Handle);
+                global::LannoRia.MapTile tile = new global::LannoRia.MapTile(1, device);
+                tile.m_plMapPlane = new global::LannoRia.XMapPlane(device, tile);
+                string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N")) + "/";
+                try
+                {
+                    // The layout's folder, which loading a layout sets.
+                    typeof(global::LannoRia.XMapPlane).GetField("m_strSaveFilePath", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(tile.m_plMapPlane, folder);
+                    tile.m_plMapPlane.Set3DWallList(1f, 2f, 3f, 4f);
+                    object dbMan = typeof(global::LannoRia.MapTile).GetField("DBManager", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(tile);
+                    Layout saved = (Layout)dbMan.GetType().GetMethod("SaveLayoutInfo").Invoke(dbMan, null);
+
+                    Layout.Map.MapEntry wall = Assert.Single(saved.m_lstMap[0].m_lstEntry, entry => entry.m_nEntryType == MAP_OBJECT_TYPE.WALL);
+                    Assert.Equal(new[] { 1f, 2f, 3f, 4f }, new[] { wall.m_fX, wall.m_fY, wall.m_fLatitude, wall.m_fLongitude });
+                }
+                finally
+                {
+                    tile.m_plMapPlane.Dispose();
+                    if (Directory.Exists(folder)) Directory.Delete(folder, true);
+                }
+            }
+        }
+
     }
 }
