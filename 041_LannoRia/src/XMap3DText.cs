@@ -27,10 +27,11 @@ namespace LannoRia
         public XMap3DText(DxDevice RE_device)
         {
             this.device = RE_device;
-            // With m_Text already "Test", setting Text to "Test" builds no mesh, and Render would
-            // then hit a null mesh.
+            // The mesh of the initial "Test" is built here, so Render draws it until Text is set
+            // to another value.
             this.m_Text = "Test";
             this.currentFont = new Font(this.fontName, 5f);
+            this.mesh3DText = new DxMesh(this.device.PtrOutDevice, this.fontName, 5, this.m_Text, 1f, 0.1f);
             this.textMaterial = new DxMaterial();
             this.textMaterial.SetAmbientColor(255f, 255f, 255f, 255f);
             this.textMaterial.SetDiffuseColor(255f, 255f, 255f, 255f);
@@ -78,8 +79,7 @@ namespace LannoRia
         }
 
         /// <summary>
-        /// Text must have been set to a value other than the current one first, or mesh3DText is
-        /// still null.
+        /// Draws the mesh of the current text, "Test" until Text is set to another value.
         /// </summary>
         public void Render(DxMatrix ObjectWorld, BillboradMatrice BillMat)
         {

@@ -233,5 +233,16 @@ namespace Tests.VMM
             }
         }
 
+        [Fact]
+        public void A3DTextIsDrawnBeforeItsTextIsSet()
+        {
+            using (Form form = new Form())
+            {
+                Type type = typeof(global::LannoRia.MapTile).Assembly.GetType("LannoRia.XMap3DText");
+                IDisposable text = (IDisposable)Activator.CreateInstance(type, new DxDevice(form.Handle));
+                type.GetMethod("Render").Invoke(text, new object[] { new DxMatrix(), new global::LannoRia.BillboradMatrice() });
+                text.Dispose();
+            }
+        }
     }
 }
