@@ -168,7 +168,7 @@ namespace Tests.HAServer
             PipeLibrary.SolralixPipe.Send(pipe.Name, new byte[] { 0 });
         }
 
-        private static bool PortOpen(int port)
+        internal static bool PortOpen(int port)
         {
             try
             {

@@ -82,7 +82,7 @@ namespace Tests.HAServer
             {
                 server.WaitUntilEnabled();
                 HAServerRun.ToService(PIPE_SERVER_MESSAGE_TYPE.UI_REQUEST_HA_SERVER_DISABLE);
-                Assert.True(Tests.Vmd.VmdRun.Until(() => !LoginOpen(server.LoginPort), 30000), "the server did not stop");
+                Assert.True(Tests.Vmd.VmdRun.Until(() => !HAServerRun.PortOpen(server.LoginPort), 30000), "the server did not stop");
                 // the card is first looked at 10 s after the start, then every 5 s
                 Thread.Sleep(Math.Max(0, 13000 - (int)started.ElapsedMilliseconds));
 
@@ -92,12 +92,6 @@ namespace Tests.HAServer
                 Thread.Sleep(7000);
                 Assert.False(server.HasExited, "the service process ended");
             }
-        }
-
-        private static bool LoginOpen(int port)
-        {
-            try { using (new TcpClient("127.0.0.1", port)) return true; }
-            catch (SocketException) { return false; }
         }
 
         // Job 2: an active and a standby client registering over Redis are approved and recorded
