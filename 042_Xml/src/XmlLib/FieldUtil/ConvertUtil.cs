@@ -622,7 +622,7 @@ namespace XmlLib.FieldUtil
             }
         }
 
-        public static void ConvCameraUid(List<uint> lstCamUid, CAMERA_UID[] cameraUidXml)
+        public static CAMERA_UID[] ConvCameraUid(List<uint> lstCamUid, CAMERA_UID[] cameraUidXml)
         {
             if (lstCamUid.Count > 0)
             {
@@ -635,6 +635,8 @@ namespace XmlLib.FieldUtil
                     cameraUidXml[i].UID = lstCamUid[i];
                 }
             }
+
+            return cameraUidXml;
         }
 
         /// <summary>
@@ -651,7 +653,7 @@ namespace XmlLib.FieldUtil
             }
         }
 
-        public static void ConvCameraUidDevice(List<uint> lstCamUidDevice, CAMERA_UID_DEVICE[] cameraUidDeviceXml)
+        public static CAMERA_UID_DEVICE[] ConvCameraUidDevice(List<uint> lstCamUidDevice, CAMERA_UID_DEVICE[] cameraUidDeviceXml)
         {
             if (lstCamUidDevice.Count > 0)
             {
@@ -664,6 +666,8 @@ namespace XmlLib.FieldUtil
                     cameraUidDeviceXml[i].UID = lstCamUidDevice[i];
                 }
             }
+
+            return cameraUidDeviceXml;
         }
 
         #endregion
