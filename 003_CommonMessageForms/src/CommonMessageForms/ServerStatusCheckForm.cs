@@ -82,8 +82,8 @@ namespace CommonMessageForms
 
             string strBuffer = "";
             int nRet = WebServerStatusRequest2(strURL, ref strBuffer);
-            // 1091 means the request threw a WebException; the SSL fields keep their previous
-            // values.
+            // 1091 means the request threw a WebException, or an IOException while reading the
+            // body; the SSL fields keep their previous values.
             if (nRet == 1091)
             {
                 return 1091;
@@ -147,7 +147,7 @@ namespace CommonMessageForms
                 }
 
             }
-            catch (WebException e)
+            catch (Exception e) when (e is WebException || e is IOException)
             {
                 if (webResponse != null)
                 {
