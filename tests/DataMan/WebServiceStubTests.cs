@@ -81,5 +81,19 @@ namespace Tests.DataMan
                 Assert.False(sm.Requests.TryTake(out req, 300));
             }
         }
+
+        [Fact]
+        public void DeletingOneSpotsMappingOfAUserGroupTargetsThatSpot()
+        {
+            using (SmRestServer sm = new SmRestServer(req => Tuple.Create(200, "")))
+            {
+                WebServiceStub stub = new WebServiceStub("127.0.0.1", sm.Port.ToString(), "admin", "pw", "S-1", true);
+                Assert.Equal(HTTP_STATUS_CODE.HTTP_OK, stub.DELETE_USERGROUP_MAPPING(7, 42));
+                SmRestServer.Request req;
+                Assert.True(sm.Requests.TryTake(out req, 1000));
+                Assert.Equal("DELETE", req.Method);
+                Assert.Equal("/v2/domains/usergroups/7/mapping/42", req.PathAndQuery);
+            }
+        }
     }
 }

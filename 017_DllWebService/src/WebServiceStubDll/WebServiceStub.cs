@@ -1766,7 +1766,7 @@ namespace WebServiceStubDll
         public HTTP_STATUS_CODE DELETE_USERGROUP_MAPPING(long usergroup_id, long spot_id)
         {
             HTTP_STATUS_CODE returnCode = 0;
-            string requestURL = m_strHttp + m_strAddress + ":" + m_strPort + "/v2/domains/usergroups/" + usergroup_id + "/mapping"; 
+            string requestURL = m_strHttp + m_strAddress + ":" + m_strPort + "/v2/domains/usergroups/" + usergroup_id + "/mapping/" + spot_id; 
 
             returnCode = DELETE(requestURL, m_bUser, true);
 
