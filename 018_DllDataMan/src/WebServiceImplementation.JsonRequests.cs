@@ -819,8 +819,9 @@ namespace DllDataMan
 
 
             }
-            catch (WebException webExcep)
+            catch (Exception excep) when (excep is WebException || excep is IOException)
             {
+                WebException webExcep = excep as WebException;
                 if (oHttpWebResponse != null)
                 {
                     oHttpWebResponse.Close();
@@ -830,8 +831,8 @@ namespace DllDataMan
                     oDataStream.Close();
                 }
 
-                LogManager.OutputDebugString(CommonData.E_LOG_FILE_INDEX.E_LOG_DATAMAN, this, "####[" + oHttpWebRequest.Method + "]" + strURL + " : " + webExcep.Message + " ", SUB_LOG_TYPE.E_LOG_ERROR);
-                if (webExcep.Response != null)
+                LogManager.OutputDebugString(CommonData.E_LOG_FILE_INDEX.E_LOG_DATAMAN, this, "####[" + oHttpWebRequest.Method + "]" + strURL + " : " + excep.Message + " ", SUB_LOG_TYPE.E_LOG_ERROR);
+                if (webExcep?.Response != null)
                 {
                     int nStatusCode = (int)((HttpWebResponse)webExcep.Response).StatusCode;
                     webExcep.Response.Close();
