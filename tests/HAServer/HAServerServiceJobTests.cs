@@ -70,10 +70,10 @@ namespace Tests.HAServer
         }
 
         // Job 1 on a card that is up, the server then disabled from its UI and its settings saved
-        // with a card that is not up: the card check stops the stopped server once more, and the
-        // service stays up.
+        // disabled with a card that is not up: the card check stops the stopped server once more,
+        // and the service stays up; with its card again, the card check leaves it stopped.
         [Fact]
-        public void ADisabledServerOutlivesItsCardGoingDown()
+        public void ADisabledServerOutlivesItsCardGoingDownAndStaysStoppedWhenItComesBack()
         {
             HAHome.Ensure(); // before the card lookup reads HAEnvironment
             string card = Tests.HAClientSide.HAClientHost.ClientNic();
@@ -87,10 +87,14 @@ namespace Tests.HAServer
                 Thread.Sleep(Math.Max(0, 13000 - (int)started.ElapsedMilliseconds));
 
                 string ini = Path.Combine(server.Home, "HAServer.ini");
-                File.WriteAllText(ini, File.ReadAllText(ini).Replace(card, "nic9(02:FC:00:00:00:99)"));
+                File.WriteAllText(ini, File.ReadAllText(ini).Replace(card, "nic9(02:FC:00:00:00:99)").Replace("<IsHAServerEnable>true<", "<IsHAServerEnable>false<"));
                 HAServerRun.ToService(PIPE_SERVER_MESSAGE_TYPE.UI_NOTIFY_CONFIG_UPDATED);
                 Thread.Sleep(7000);
                 Assert.False(server.HasExited, "the service process ended");
+
+                File.WriteAllText(ini, File.ReadAllText(ini).Replace("nic9(02:FC:00:00:00:99)", card));
+                HAServerRun.ToService(PIPE_SERVER_MESSAGE_TYPE.UI_NOTIFY_CONFIG_UPDATED);
+                Assert.False(Tests.Vmd.VmdRun.Until(() => HAServerRun.PortOpen(server.LoginPort), 20000), "the disabled server was started");
             }
         }
 

@@ -177,7 +177,8 @@ namespace HAServerService.Controller
                     this.Stop(false);
                 }
 
-                Start();
+                if (this.configuration.IsHAServerEnable == true)
+                    Start();
             }
         }
 
